@@ -1,0 +1,17 @@
+namespace Mivoza.Pdf.Annotations
+{
+	/// <summary>
+	/// 
+	/// </summary>
+	public enum Pdf3DProjectionClippingStyle
+	{
+		/// <summary>
+		/// 
+		/// </summary>
+		ExplicitNearFar = 0,
+		/// <summary>
+		/// 
+		/// </summary>
+		AutomaticNearFar = 1
+	}
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+namespace Mivoza.Pdf.Content
+{
+    /// <summary>
+    /// Represents a collection of PdfTextFragments.
+    /// </summary>
+    public sealed class PdfTextFragmentCollection : ReadOnlyCollection<PdfTextFragment>
+    {
+        internal PdfTextFragmentCollection(IList<PdfTextFragment> list)
+            : base(list)
+        { }
+    }
+}

@@ -1,0 +1,290 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.IO;
+using Mivoza.Pdf.Core;
+using Mivoza.Pdf.Pcl;
+
+namespace Mivoza.Pdf.Core.Cos
+{
+    /// <summary>
+    /// Represents a stream object.
+    /// </summary>
+    public class PdfCosStream : PdfCosDictionaryContainer
+    {
+        #region Private Members
+
+        private bool detachFlag;
+
+        private bool isObjectStream;
+
+        private long reduceValue;
+
+
+        private PdfStream internalStream;
+
+
+        #endregion Private Members
+
+        #region Internal Members
+
+        /// <summary>
+        /// Only stores the flag; nothing in this class reads it.
+        /// </summary>
+        internal bool DetachFunction
+        {
+            get
+            {
+                return this.detachFlag;
+            }
+            set
+            {
+                this.detachFlag = value;
+            }
+        }
+
+        #region PDF Stream Reader
+
+        /// <summary>
+        /// When set to true the internal stream keeps its current position while it is decoded.
+        /// </summary>
+        internal bool CloseConfig
+        {
+            get
+            {
+                return this.isObjectStream;
+            }
+            set
+            {
+                this.isObjectStream = value;
+            }
+        }
+
+        internal long Reduce
+        {
+            get
+            {
+                return this.reduceValue;
+            }
+            set
+            {
+                this.reduceValue = value;
+            }
+        }
+        #endregion PDF Stream Reader
+
+        #endregion Internal Members
+
+        #region Construction
+
+        /// <summary>
+        /// Initializes a new instance of the PdfCosStream class.
+        /// </summary>
+        public PdfCosStream()
+        {
+        }
+
+        /// <summary>
+        /// Initializes new instance of PdfCosStream class with specified entries.
+        /// </summary>
+        /// <param name="items"></param>
+        internal PdfCosStream(Dictionary<PdfCosName, PdfCosObject> items)
+            : base(items)
+        {
+
+        }
+
+        #endregion Construction
+
+        #region Public Properties
+
+        /// <summary>
+        /// Internal stream. 
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Advanced)]
+        public PdfStream InternalStream
+        {
+            get
+            {
+                return internalStream;
+            }
+            set
+            {
+                internalStream = value;
+            }
+        }
+
+        /// <summary>
+        /// Decoded contents of the internal stream (InternalStream), produced by applying the stream filters.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Advanced)]
+        public PdfStream DecodedStream
+        {
+            get
+            {
+                // Non-object streams are decoded from the start; object streams carry on from
+                // their current position.
+                if (!isObjectStream)
+                {
+                    internalStream.Position = 0;
+                }
+                // Filter may be one name or an array of names; a single name is wrapped in an
+                // array so both forms decode the same way.
+                PdfCosArray filterArray = this[PdfNames.Filter] as PdfCosArray;
+                if (filterArray == null)
+                {
+                    filterArray = new PdfCosArray();
+                    PdfCosName xObjectFilterName = this[PdfNames.Filter] as PdfCosName;
+                    if (xObjectFilterName != null)
+                    {
+                        filterArray.Add(xObjectFilterName);
+                    }
+                }
+                // DecodeParms may be one dictionary or an array; a single dictionary is wrapped to
+                // line up with the filters.
+                PdfCosArray paramsArray = this[PdfNames.DecodeParms] as PdfCosArray;
+                if (paramsArray == null)
+                {
+                    PdfCosDictionary paramsXObjectDictionary = this[PdfNames.DecodeParms] as PdfCosDictionary;
+                    if (paramsXObjectDictionary != null)
+                    {
+                        paramsArray = new PdfCosArray();
+                        paramsArray.Add(paramsXObjectDictionary);
+                    }
+                }
+
+                if (paramsArray == null)
+                {
+                    paramsArray = new PdfCosArray();
+                }
+                // One null is appended per filter so the parameter list is never shorter than the
+                // filter list; with no DecodeParms, each filter gets null.
+                for (int i = 0; i < filterArray.Length; i++)
+                {
+                    paramsArray.Add(PdfCosNull.AttachAssistant);
+                }
+
+                for (int i = 0; i < filterArray.Length; i++)
+                {
+                    // Throws if a Filter array entry is not a name.
+                    string filterName = (filterArray[i] as PdfCosName).Value;
+                    if (filterName == XmlFileSite.SaveToolbox(36491))
+                    {
+                        // For this filter the stream itself is passed as its parameters in place
+                        // of the DecodeParms entry.
+                        paramsArray[i] = this;
+
+                    }
+                }
+
+                // Decoding works on a clone so the internal stream's own data is left as it is.
+                PdfStream internalDecodedStream = internalStream.Clone();
+                if (isObjectStream)
+                {
+                    internalDecodedStream.Position = internalStream.Position;
+                }
+                PdfBlockStream decodedStream = ClientList.UpdateResource(internalDecodedStream, filterArray, paramsArray, isObjectStream);
+
+                if (isObjectStream)
+                {
+                    // The internal stream is moved past what was just decoded, so the next read of
+                    // an object stream continues from there.
+                    internalStream.Position = internalDecodedStream.Position;
+                }
+
+                return decodedStream;
+            }
+        }
+
+        /// <summary>
+        /// Stream contents.
+        /// </summary>
+        public byte[] Stream
+        {
+            get
+            {
+                if (internalStream == null)
+                {
+                    return null;
+                }
+                // Fails when the internal stream is set but is not a PdfBlockStream.
+                return (internalStream as PdfBlockStream).UncheckDatabase();
+            }
+            set
+            {
+                // Setting null clears the stream; otherwise the bytes are copied into a new block
+                // stream.
+                if (value != null)
+                {
+                    internalStream = new PdfBlockStream();
+                    internalStream.Write(value, 0, value.Length);
+                }
+                else
+                {
+                    internalStream = null;
+                }
+            }
+        }
+
+        #endregion Public Properties
+
+        #region Methods
+
+        /// <summary>
+        /// Returns a string representation of the PdfCosStream.
+        /// </summary>
+        /// <returns>String representation of the PdfCosStream.</returns>
+        public override string ToString()
+        {
+            return string.Format(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(36512), ObjectNumber, DisposeSelection, base.ToString());
+        }
+
+
+        internal override void QuoteForm(MenuItemConverter writer, long ownerNumber)
+        {
+            // saveContextID makes sure the stream is written only once for each writer context.
+            if (InsertOutline || !writer.EditBuilder)
+            {
+                if (writer.ShowDatabase != this.saveContextID)
+                {
+                    saveContextID = writer.ShowDatabase;
+
+                    PdfStream stream = this.internalStream;
+                    if (stream != null)
+                    {
+                        // The stream is rewound because the content passed to DisconnectPackage
+                        // has to start at its first byte.
+                        stream.Position = 0;
+                        stream = writer.SelectClient.DisconnectPackage(stream, (int)ObjectNumber, 0);
+                        // The length entry is set from the transformed stream before the
+                        // dictionary is written, so it matches the bytes written after it.
+                        this[XmlFileSite.SaveToolbox(36609)] = new PdfCosNumber(stream.Length);
+                    }
+
+                    // The offset is recorded under the object number before the header is written,
+                    // so it points at the object start.
+                    writer.SplitSelection[ObjectNumber] = writer.CloneDialog.Position;
+                    TreeNodeSerializer.CloneDialog(writer.CloneDialog, new long[] { ObjectNumber });
+
+
+                    TreeNodeSerializer.OrderPlugin(writer.CloneDialog, XmlFileSite.SaveToolbox(36106));
+                    ExtractProcess(writer, ObjectNumber);
+                    if (stream != null)
+                    {
+                        TreeNodeSerializer.OrderPlugin(writer.CloneDialog, XmlFileSite.SaveToolbox(36624));
+
+                        stream.WriteTo(writer.CloneDialog);
+
+                        TreeNodeSerializer.OrderPlugin(writer.CloneDialog, XmlFileSite.SaveToolbox(36641));
+                    }
+                    TreeNodeSerializer.OrderPlugin(writer.CloneDialog, XmlFileSite.SaveToolbox(36119));
+                }
+            }
+        }
+
+
+
+        #endregion Methods
+    }
+}

@@ -1,0 +1,855 @@
+using System;
+using System.IO;
+using System.Text;
+using Mivoza.Pdf.Core.Cos;
+using Mivoza.Pdf.Pcl;
+
+namespace Mivoza.Pdf.Core.Security
+{
+public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
+{
+    internal ConnectionQueue logAvailable;
+    private byte[] optionsToken = new byte[32]
+    {
+        40, 191, 78, 94, 78, 117, 138, 65,
+        100, 0, 78, 86, 255, 250, 1, 8,
+        46, 46, 0, 182, 208, 104, 62, 128,
+        47, 12, 169, 254, 100, 83, 105, 122
+    };
+    protected byte[] stateRC4 = new byte[256];
+    protected byte[] ownerKey = new byte[32];
+    private byte[] windowCount = new byte[32];
+    protected byte[] userKey = new byte[32];
+    private byte[] parentId = new byte[32];
+    private bool optionsSet;
+    private string managerInstance;
+    private string timerCount;
+    private int handlerSet;
+    private int namesList;
+    private bool previousManager;
+    private long currentLine;
+    private byte[] queryID;
+    private byte[] variableMap;
+    private int node;
+    private byte[] windowInstance;
+
+    public bool EncryptMetadata
+    {
+        get
+        {
+            return optionsSet;
+        }
+        set
+        {
+            optionsSet = value;
+            if (optionsSet && handlerSet == 40)
+            {
+                handlerSet = 128;
+            }
+        }
+    }
+
+    public string UserPassword
+    {
+        get
+        {
+            return managerInstance;
+        }
+        set
+        {
+            managerInstance = value;
+            windowInstance = managerInstance != null ? PageService.ChangePciture.SelectClient(managerInstance) : null;
+        }
+    }
+
+    public string OwnerPassword
+    {
+        get
+        {
+            return timerCount;
+        }
+        set
+        {
+            timerCount = value;
+        }
+    }
+
+    public virtual int KeySize
+    {
+        get
+        {
+            return handlerSet;
+        }
+        set
+        {
+            handlerSet = value;
+        }
+    }
+
+    public bool EnablePrint
+    {
+        get
+        {
+            return (currentLine & 4) == 4;
+        }
+        set
+        {
+            if (value)
+            {
+                currentLine |= 4L;
+            }
+            else
+            {
+                currentLine &= -5;
+            }
+        }
+    }
+
+    public bool HighQualityPrint
+    {
+        get
+        {
+            return (currentLine & 2048) == 2048;
+        }
+        set
+        {
+            if (value)
+            {
+                currentLine |= 2048L;
+            }
+            else
+            {
+                currentLine &= -2049;
+            }
+        }
+    }
+
+    public bool EnableDocumentChange
+    {
+        get
+        {
+            return (currentLine & 8) == 8;
+        }
+        set
+        {
+            if (value)
+            {
+                currentLine |= 8L;
+            }
+            else
+            {
+                currentLine &= -9;
+            }
+        }
+    }
+
+    public bool EnableAnnotationsAndFieldsEdit
+    {
+        get
+        {
+            return (currentLine & 32) == 32;
+        }
+        set
+        {
+            if (value)
+            {
+                currentLine |= 32L;
+            }
+            else
+            {
+                currentLine &= -33;
+            }
+        }
+    }
+
+    public bool EnableFormsFill
+    {
+        get
+        {
+            return (currentLine & 256) == 256;
+        }
+        set
+        {
+            if (value)
+            {
+                currentLine |= 256L;
+            }
+            else
+            {
+                currentLine &= -257;
+            }
+        }
+    }
+
+    public bool EnableDocumentAssembly
+    {
+        get
+        {
+            return (currentLine & 1024) == 1024;
+        }
+        set
+        {
+            if (value)
+            {
+                currentLine |= 1024L;
+            }
+            else
+            {
+                currentLine &= -1025;
+            }
+        }
+    }
+
+    public bool EnableContentExtraction
+    {
+        get
+        {
+            return (currentLine & 0x10) == 16;
+        }
+        set
+        {
+            if (value)
+            {
+                currentLine |= 16L;
+            }
+            else
+            {
+                currentLine &= -17;
+            }
+        }
+    }
+
+    public bool EnableContentExtractionForAccessibility
+    {
+        get
+        {
+            return (currentLine & 0x200) == 512;
+        }
+        set
+        {
+            if (value)
+            {
+                currentLine |= 512L;
+            }
+            else
+            {
+                currentLine &= -513;
+            }
+        }
+    }
+
+    internal int ProcessDomain
+    {
+        get
+        {
+            return namesList;
+        }
+        set
+        {
+            namesList = value;
+        }
+    }
+
+    internal bool PublishPane
+    {
+        get
+        {
+            return previousManager;
+        }
+        set
+        {
+            previousManager = value;
+        }
+    }
+
+    internal long UncheckFile
+    {
+        get
+        {
+            return currentLine;
+        }
+        set
+        {
+            currentLine = value;
+        }
+    }
+
+    internal byte[] FindAssistant
+    {
+        get
+        {
+            return queryID;
+        }
+        set
+        {
+            queryID = value;
+        }
+    }
+
+    public PdfStandardSecurityHandler()
+    {
+        currentLine = 4294967292L;
+        managerInstance = null;
+        timerCount = null;
+        handlerSet = 128;
+        optionsSet = true;
+    }
+
+    internal override void QuoteForm()
+    {
+        InsertOutline(null);
+    }
+
+    internal virtual void InsertOutline(byte[] optionsSet)
+    {
+        logAvailable = new ConnectionQueue();
+        ListCommand();
+        LoadAction(optionsSet);
+        DeployFunction();
+        TestConnection();
+        if (handlerSet == 128)
+        {
+            node = 16;
+        }
+        else
+        {
+            node = 10;
+        }
+    }
+
+    private void ListCommand()
+    {
+        if (windowInstance == null)
+        {
+            Array.Copy(optionsToken, 0, parentId, 0, 32);
+        }
+        else
+        {
+            Array.Copy(windowInstance, 0, parentId, 0, Math.Min(windowInstance.Length, 32));
+            if (windowInstance.Length < 32)
+            {
+                Array.Copy(optionsToken, 0, parentId, managerInstance.Length, 32 - windowInstance.Length);
+            }
+        }
+        byte[] array = timerCount != null ? PageService.ChangePciture.SelectClient(timerCount) : null;
+        if (array == null || array.Length == 0)
+        {
+            Array.Copy(optionsToken, 0, windowCount, 0, 32);
+            return;
+        }
+        Array.Copy(array, 0, windowCount, 0, Math.Min(array.Length, 32));
+        if (timerCount.Length < 32)
+        {
+            Array.Copy(optionsToken, 0, windowCount, timerCount.Length, 32 - timerCount.Length);
+        }
+    }
+
+    private void DeployFunction()
+    {
+        variableMap = new byte[handlerSet == 128 ? 16 : 5];
+        MemoryStream memoryStream = new MemoryStream();
+        memoryStream.Write(parentId, 0, parentId.Length);
+        memoryStream.Write(ownerKey, 0, ownerKey.Length);
+        long num = UncheckFile;
+        byte[] array = new byte[4];
+        array[0] = (byte)num;
+        array[1] = (byte)(num >> 8);
+        array[2] = (byte)(num >> 16);
+        array[3] = (byte)(num >> 24);
+        memoryStream.Write(array, 0, 4);
+        if (queryID != null)
+        {
+            memoryStream.Write(queryID, 0, queryID.Length);
+        }
+        if (!optionsSet)
+        {
+            memoryStream.WriteByte(byte.MaxValue);
+            memoryStream.WriteByte(byte.MaxValue);
+            memoryStream.WriteByte(byte.MaxValue);
+            memoryStream.WriteByte(byte.MaxValue);
+        }
+        byte[] array2 = logAvailable.DisposeMemory(memoryStream.ToArray());
+        Array.Copy(array2, 0, variableMap, 0, variableMap.Length);
+        if (handlerSet == 128 || namesList == 3)
+        {
+            for (int i = 0; i < 50; i++)
+            {
+                Array.Copy(logAvailable.DisposeMemory(variableMap), 0, variableMap, 0, variableMap.Length);
+                logAvailable.FindAssistant();
+            }
+        }
+    }
+
+    private void LoadAction(byte[] optionsSet)
+    {
+        if (optionsSet == null)
+        {
+            byte[] array = logAvailable.DisposeMemory(windowCount);
+            if (handlerSet == 128 || namesList == 3)
+            {
+                for (int i = 0; i < 50; i++)
+                {
+                    array = logAvailable.DisposeMemory(array);
+                }
+            }
+            byte[] array2 = new byte[handlerSet == 128 ? 16 : 5];
+            Array.Copy(array, 0, array2, 0, array2.Length);
+            SetupRC4(array2, 0, array2.Length);
+            EncryptRC4(parentId, 0, ownerKey.Length, ownerKey);
+            if (handlerSet == 128 || namesList == 3)
+            {
+                for (int j = 1; j < 20; j++)
+                {
+                    for (int k = 0; k < array2.Length; k++)
+                    {
+                        array2[k] = (byte)(array[k] ^ j);
+                    }
+                    SetupRC4(array2, 0, array2.Length);
+                    EncryptRC4(ownerKey, 0, ownerKey.Length, ownerKey);
+                }
+            }
+        }
+        else
+        {
+            Array.Copy(optionsSet, 0, ownerKey, 0, ownerKey.Length);
+        }
+    }
+
+    private void TestConnection()
+    {
+        if (handlerSet == 128 || namesList == 3)
+        {
+            MemoryStream memoryStream = new MemoryStream();
+            memoryStream.Write(optionsToken, 0, optionsToken.Length);
+            if (queryID != null)
+            {
+                memoryStream.Write(queryID, 0, queryID.Length);
+            }
+            byte[] array = logAvailable.DisposeMemory(memoryStream.ToArray());
+            Array.Copy(array, 0, userKey, 0, 16);
+            SetupRC4(variableMap, 0, variableMap.Length);
+            EncryptRC4(userKey, 0, userKey.Length, userKey);
+            for (int i = 1; i < 20; i++)
+            {
+                for (int j = 0; j < variableMap.Length; j++)
+                {
+                    array[j] = (byte)(variableMap[j] ^ i);
+                }
+                SetupRC4(array, 0, variableMap.Length);
+                EncryptRC4(userKey, 0, 16, userKey);
+            }
+            Random random = new Random();
+            for (int k = 16; k < 32; k++)
+            {
+                userKey[k] = (byte)random.Next(256);
+            }
+        }
+        else
+        {
+            SetupRC4(variableMap, 0, variableMap.Length);
+            EncryptRC4(optionsToken, 0, optionsToken.Length, userKey);
+        }
+    }
+
+    protected byte[] GetObjectEncryptionKey(int objectID, int generationNumber, byte[] salt)
+    {
+        byte[] array = new byte[5];
+        array[0] = (byte)objectID;
+        array[1] = (byte)(objectID >> 8);
+        array[2] = (byte)(objectID >> 16);
+        array[3] = (byte)generationNumber;
+        array[4] = (byte)(generationNumber >> 8);
+        MemoryStream memoryStream = new MemoryStream();
+        memoryStream.Write(variableMap, 0, variableMap.Length);
+        memoryStream.Write(array, 0, array.Length);
+        if (salt != null)
+        {
+            memoryStream.Write(salt, 0, salt.Length);
+        }
+        byte[] array2 = logAvailable.DisposeMemory(memoryStream.ToArray());
+        byte[] array3 = new byte[node];
+        Array.Copy(array2, 0, array3, 0, node);
+        return array3;
+    }
+
+    protected void SetupRC4(byte[] key, int offset, int length)
+    {
+        int num = 0;
+        int num2 = 0;
+        for (int i = 0; i < 256; i++)
+        {
+            stateRC4[i] = (byte)i;
+        }
+        for (int j = 0; j < 256; j++)
+        {
+            num2 = ((key[num + offset] + stateRC4[j] + num2) & 0xFF);
+            byte b = stateRC4[j];
+            stateRC4[j] = stateRC4[num2];
+            stateRC4[num2] = b;
+            num = (num + 1) % length;
+        }
+    }
+
+    protected void EncryptRC4(byte[] dataIn, int offset, int length, byte[] dataOut)
+    {
+        length += offset;
+        int num = 0;
+        int num2 = 0;
+        for (int i = offset; i < length; i++)
+        {
+            num2 = ((num2 + 1) & 0xFF);
+            num = ((stateRC4[num2] + num) & 0xFF);
+            byte b = stateRC4[num2];
+            stateRC4[num2] = stateRC4[num];
+            stateRC4[num] = b;
+            dataOut[i - offset] = (byte)(dataIn[i] ^ stateRC4[(stateRC4[num2] + stateRC4[num]) & 0xFF]);
+        }
+    }
+
+    internal bool EnableGroup(byte[] optionsSet, byte[] managerInstance)
+    {
+        bool result = true;
+        if (optionsSet == null)
+        {
+            return false;
+        }
+        if (handlerSet == 256)
+        {
+            if (optionsSet.Length < 48)
+            {
+                return false;
+            }
+            byte[] array = new byte[8];
+            byte[] array2 = new byte[8];
+            Array.Copy(optionsSet, 32, array, 0, 8);
+            Array.Copy(optionsSet, 40, array2, 0, 8);
+            string text = this.managerInstance ?? "";
+            string s = DomainResolver.UpdateResource(text);
+            byte[] bytes = Encoding.UTF8.GetBytes(s);
+            int num = (bytes.Length <= 127) ? bytes.Length : 127;
+            byte[] array3 = new byte[num + 8];
+            Array.Copy(bytes, 0, array3, 0, num);
+            Array.Copy(array, 0, array3, num, 8);
+            EmulatorType emulatorType = new EmulatorType();
+            byte[] array4 = emulatorType.QuoteForm(array3);
+            if (namesList == 6)
+            {
+                if (num < bytes.Length)
+                {
+                    byte[] array5 = new byte[num];
+                    Buffer.BlockCopy(bytes, 0, array5, 0, num);
+                    bytes = array5;
+                }
+                array4 = ComputeStrongHash(bytes, array4, null);
+            }
+            for (int i = 0; i < 32; i++)
+            {
+                if (optionsSet[i] != array4[i])
+                {
+                    result = false;
+                    break;
+                }
+            }
+        }
+        else
+        {
+            if (managerInstance != null && managerInstance.Length < ownerKey.Length)
+            {
+                return false;
+            }
+            InsertOutline(managerInstance);
+            int num2 = (handlerSet != 128 && namesList != 3) ? 32 : 16;
+            if (optionsSet.Length < num2)
+            {
+                return false;
+            }
+            for (int j = 0; j < num2; j++)
+            {
+                if (optionsSet[j] != userKey[j])
+                {
+                    result = false;
+                    break;
+                }
+            }
+        }
+        return result;
+    }
+
+    internal bool DetachStream(byte[] optionsSet, byte[] managerInstance)
+    {
+        if (handlerSet == 256)
+        {
+            if (managerInstance == null || managerInstance.Length < 48 || optionsSet == null || optionsSet.Length < 48)
+            {
+                return false;
+            }
+            byte[] array = new byte[8];
+            byte[] array2 = new byte[8];
+            Array.Copy(managerInstance, 32, array, 0, 8);
+            Array.Copy(managerInstance, 40, array2, 0, 8);
+            string text = timerCount ?? "";
+            string s = DomainResolver.UpdateResource(text);
+            byte[] bytes = Encoding.UTF8.GetBytes(s);
+            int num = (bytes.Length <= 127) ? bytes.Length : 127;
+            byte[] array3 = new byte[num + 8 + 48];
+            Array.Copy(bytes, 0, array3, 0, num);
+            Array.Copy(array, 0, array3, num, 8);
+            Array.Copy(optionsSet, 0, array3, num + 8, 48);
+            EmulatorType emulatorType = new EmulatorType();
+            byte[] array4 = emulatorType.QuoteForm(array3);
+            if (namesList == 6)
+            {
+                if (optionsSet.Length > 48)
+                {
+                    byte[] array5 = new byte[48];
+                    Buffer.BlockCopy(optionsSet, 0, array5, 0, 48);
+                    optionsSet = array5;
+                }
+                if (num < bytes.Length)
+                {
+                    byte[] array6 = new byte[num];
+                    Buffer.BlockCopy(bytes, 0, array6, 0, num);
+                    bytes = array6;
+                }
+                array4 = ComputeStrongHash(bytes, array4, optionsSet);
+            }
+            bool result = true;
+            for (int i = 0; i < 32; i++)
+            {
+                if (managerInstance[i] != array4[i])
+                {
+                    result = false;
+                    break;
+                }
+            }
+            return result;
+        }
+        if (managerInstance == null || managerInstance.Length < 32)
+        {
+            return false;
+        }
+        logAvailable = new ConnectionQueue();
+        ListCommand();
+        byte[] array7 = logAvailable.DisposeMemory(windowCount);
+        if (handlerSet == 128 || namesList == 3)
+        {
+            for (int j = 0; j < 50; j++)
+            {
+                array7 = logAvailable.DisposeMemory(array7);
+            }
+        }
+        byte[] array8 = new byte[handlerSet == 128 ? 16 : 5];
+        Array.Copy(array7, 0, array8, 0, array8.Length);
+        byte[] array9 = new byte[32];
+        if (handlerSet == 40 && namesList != 3)
+        {
+            SetupRC4(array8, 0, array8.Length);
+            EncryptRC4(managerInstance, 0, array9.Length, array9);
+        }
+        else
+        {
+            Array.Copy(managerInstance, 0, array9, 0, array9.Length);
+            for (int num2 = 19; num2 >= 0; num2--)
+            {
+                for (int k = 0; k < array8.Length; k++)
+                {
+                    array8[k] = (byte)(array7[k] ^ num2);
+                }
+                SetupRC4(array8, 0, array8.Length);
+                EncryptRC4(array9, 0, array9.Length, array9);
+            }
+        }
+        windowInstance = array9;
+        return EnableGroup(optionsSet, managerInstance);
+    }
+
+    protected byte[] ComputeStrongHash(byte[] password, byte[] k, byte[] u)
+    {
+        PartitionTable[] array = new PartitionTable[3]
+        {
+            new EmulatorType(),
+            new SymbolService(384),
+            new SymbolService(512)
+        };
+        byte[] array2 = new byte[65536];
+        byte[] array3 = new byte[16];
+        byte[] array4 = new byte[16];
+        int num = 0;
+        int num2 = 1;
+        byte[] array5 = new byte[65536];
+        for (int i = 0; i < 64 || i - 32 < array5[num2 - 1]; i++)
+        {
+            num = 0;
+            for (int j = 0; j < 64; j++)
+            {
+                Buffer.BlockCopy(password, 0, array2, num, password.Length);
+                num += password.Length;
+                Buffer.BlockCopy(k, 0, array2, num, k.Length);
+                num += k.Length;
+                if (u != null)
+                {
+                    Buffer.BlockCopy(u, 0, array2, num, u.Length);
+                    num += u.Length;
+                }
+            }
+            num2 = num;
+            Buffer.BlockCopy(k, 0, array3, 0, 16);
+            Buffer.BlockCopy(k, 16, array4, 0, 16);
+            TreeNodeProvider treeNodeProvider = new TreeNodeProvider();
+            treeNodeProvider.CloneDialog(true, array4, array3);
+            num = 0;
+            while (num < num2)
+            {
+                treeNodeProvider.ListResource(array2, num, array5, num);
+                num += 16;
+            }
+            int num3 = 0;
+            for (int k2 = 0; k2 < 16; k2++)
+            {
+                num3 %= 3;
+                num3 += array5[k2] % 3;
+                num3 %= 3;
+            }
+            k = array[num3].QuoteForm(array5, 0, num2);
+        }
+        if (k.Length > 32)
+        {
+            byte[] array6 = new byte[32];
+            Buffer.BlockCopy(k, 0, array6, 0, 32);
+            k = array6;
+        }
+        return k;
+    }
+
+    internal override byte[] DisconnectPackage(byte[] optionsSet, int managerInstance, int timerCount)
+    {
+        return optionsSet;
+    }
+
+    internal override byte[] SplitToolbox(byte[] optionsSet, int managerInstance, int timerCount)
+    {
+        return optionsSet;
+    }
+
+    internal override PdfStream DisconnectPackage(PdfStream optionsSet, int managerInstance, int timerCount)
+    {
+        return optionsSet;
+    }
+
+    internal override PdfStream SplitToolbox(PdfStream optionsSet, int managerInstance, int timerCount)
+    {
+        return optionsSet;
+    }
+
+    internal override PdfCosDictionaryContainer DisableAction()
+    {
+        PdfCosDictionary pdfCosDictionary = new PdfCosDictionary();
+        pdfCosDictionary[XmlFileSite.SaveToolbox(157970)] = new PdfCosName(XmlFileSite.SaveToolbox(157985));
+        pdfCosDictionary[XmlFileSite.SaveToolbox(36609)] = new PdfCosNumber((double)handlerSet);
+        pdfCosDictionary[XmlFileSite.SaveToolbox(1676)] = new PdfCosString(ownerKey);
+        pdfCosDictionary[XmlFileSite.SaveToolbox(452)] = new PdfCosString(userKey);
+        pdfCosDictionary[XmlFileSite.SaveToolbox(188)] = new PdfCosNumber((double)(int)UncheckFile);
+        PdfCosDictionaryContainer result = new PdfCosDictionaryContainer(pdfCosDictionary);
+        return result;
+    }
+
+    internal static PdfSecurityHandler ShowProject(PdfCosDictionaryContainer optionsSet, byte[] managerInstance, string timerCount)
+    {
+        if (optionsSet == null)
+        {
+            return new RegistryTable();
+        }
+        byte[] handlerSet;
+        byte[] namesList;
+        byte[] previousManager;
+        byte[] currentLine;
+        byte[] queryID;
+        PdfStandardSecurityHandler pdfStandardSecurityHandler = CloneConnection(optionsSet, managerInstance, timerCount, out handlerSet, out namesList, out previousManager, out currentLine, out queryID);
+        bool flag = pdfStandardSecurityHandler.EnableGroup(handlerSet, namesList);
+        if (!flag)
+        {
+            bool flag2 = pdfStandardSecurityHandler.DetachStream(handlerSet, namesList);
+            if (!flag2)
+            {
+                throw new ClientDictionary(XmlFileSite.SaveToolbox(158004));
+            }
+        }
+        if (pdfStandardSecurityHandler.KeySize == 256)
+        {
+            (pdfStandardSecurityHandler as PdfAesSecurityHandler).ChangeGroup(flag, handlerSet, previousManager, namesList, currentLine, queryID);
+        }
+        return pdfStandardSecurityHandler;
+    }
+
+    internal static PdfStandardSecurityHandler CloneConnection(PdfCosDictionaryContainer optionsSet, byte[] managerInstance, string timerCount, out byte[] handlerSet, out byte[] namesList, out byte[] previousManager, out byte[] currentLine, out byte[] queryID)
+    {
+        string text = optionsSet.ConnectPath(XmlFileSite.SaveToolbox(157970), "");
+        if (text != XmlFileSite.SaveToolbox(157985))
+        {
+            throw new TextFileTree(XmlFileSite.SaveToolbox(158091));
+        }
+        int num = optionsSet.CloneConnection(XmlFileSite.SaveToolbox(168), -1);
+        int num2 = optionsSet.CloneConnection(XmlFileSite.SaveToolbox(14009), -1);
+        if ((num != 1 || num2 != 2) && (num != 1 || num2 != 3) && (num != 2 || num2 != 3) && (num != 2 || num2 != 2) && (num != 5 || num2 != 5) && (num != 5 || num2 != 6) && (num != 4 || num2 != 4))
+        {
+            throw new TextFileTree(XmlFileSite.SaveToolbox(158144));
+        }
+        long num3 = (long)optionsSet.ShowProject(XmlFileSite.SaveToolbox(188), -1.0);
+        int num4 = optionsSet.CloneConnection(XmlFileSite.SaveToolbox(36609), -1);
+        handlerSet = optionsSet.TestConnection(XmlFileSite.SaveToolbox(452), null);
+        if (handlerSet == null)
+        {
+            throw new TextFileTree(XmlFileSite.SaveToolbox(158203));
+        }
+        namesList = optionsSet.TestConnection(XmlFileSite.SaveToolbox(1676), null);
+        previousManager = optionsSet.TestConnection(XmlFileSite.SaveToolbox(158238), null);
+        currentLine = optionsSet.TestConnection(XmlFileSite.SaveToolbox(158245), null);
+        queryID = optionsSet.TestConnection(XmlFileSite.SaveToolbox(158252), null);
+        PdfStandardSecurityHandler pdfStandardSecurityHandler = null;
+        if ((num == 4 && num2 == 4) || (num == 5 && num2 == 6) || (num == 5 && num2 == 5))
+        {
+            string text2 = optionsSet.ConnectPath(XmlFileSite.SaveToolbox(158265), "");
+            PdfCosDictionary pdfCosDictionary = optionsSet[PdfNames.CF] as PdfCosDictionary;
+            if (pdfCosDictionary != null)
+            {
+                PdfCosDictionary pdfCosDictionary2 = pdfCosDictionary[text2] as PdfCosDictionary;
+                if (pdfCosDictionary2 != null)
+                {
+                    string text3 = pdfCosDictionary2.ConnectPath(XmlFileSite.SaveToolbox(158276), "");
+                    if (text3 == XmlFileSite.SaveToolbox(158285) || text3 == XmlFileSite.SaveToolbox(158298))
+                    {
+                        pdfStandardSecurityHandler = new PdfAesSecurityHandler();
+                        if (num2 == 6)
+                        {
+                            (pdfStandardSecurityHandler as PdfAesSecurityHandler).UseEnhancedPasswordValidation = true;
+                        }
+                    }
+                    else
+                    {
+                        pdfStandardSecurityHandler = new PdfRc4SecurityHandler();
+                    }
+                }
+            }
+            pdfStandardSecurityHandler.EncryptMetadata = optionsSet.CloseAssembly(XmlFileSite.SaveToolbox(158311), true);
+        }
+        else
+        {
+            pdfStandardSecurityHandler = new PdfRc4SecurityHandler();
+        }
+        pdfStandardSecurityHandler.UncheckFile = num3;
+        pdfStandardSecurityHandler.ProcessDomain = num2;
+        pdfStandardSecurityHandler.UserPassword = timerCount;
+        pdfStandardSecurityHandler.OwnerPassword = timerCount;
+        pdfStandardSecurityHandler.FindAssistant = managerInstance;
+        if (num == 1)
+        {
+            pdfStandardSecurityHandler.KeySize = 40;
+        }
+        else
+        {
+            pdfStandardSecurityHandler.KeySize = num4;
+        }
+        return pdfStandardSecurityHandler;
+    }
+}
+}

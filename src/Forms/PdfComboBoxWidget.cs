@@ -1,0 +1,164 @@
+using Mivoza.Pdf.Annotations;
+using Mivoza.Pdf.Core;
+using Mivoza.Pdf.Core.Cos;
+using Mivoza.Pdf.Graphics;
+using Mivoza.Pdf.Pcl;
+
+namespace Mivoza.Pdf.Forms
+{
+	public class PdfComboBoxWidget : PdfFieldWidget
+	{
+		#region Constructors
+
+		public PdfComboBoxWidget() : base()
+		{
+		}
+
+		internal PdfComboBoxWidget(PdfCosDictionary dictionary) : base(dictionary)
+		{
+		}
+
+		#endregion
+
+		#region Properties
+
+		internal PdfComboBoxField UnregisterComponent
+		{
+			get
+			{
+				return Field as PdfComboBoxField;
+			}
+		}
+
+		#endregion
+
+		#region Methods
+
+		/// <summary>
+		/// Regenerates the normal appearance. When CloseConfig.OrderPlugin is set, the method
+		/// returns and nothing is drawn.
+		/// </summary>
+		internal override void CopyQueue()
+		{
+			if (CloseConfig.OrderPlugin)
+			{
+				return;
+			}
+
+			PdfStandardRectangle bounds = CloseConfig;
+			int rotation = Rotation;
+			double width = bounds.Width;
+			double height = bounds.Height;
+
+			// For quarter-turn rotations the box is drawn with width and height swapped, e.g.
+			// 100x20 becomes 20x100.
+			if (rotation == 90 || rotation == 270 || rotation == -90 || rotation == -270)
+			{
+				double temp = width;
+				width = height;
+				height = temp;
+			}
+
+			NormalAppearance = new PdfAnnotationAppearance(width, height);
+
+			NormalAppearance.Graphics.ConnectAddin();
+			PdfCosArray matrix = ClearDatabase();
+			appearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
+
+			HideDeployment(appearance);
+
+			double[] padding = FreeOptions(appearance, false);
+
+			// The drawn area is inset by the padding on each side. For example, with a width of
+			// 100 and left and right padding of 2 each, the area is 96 wide.
+			PaneAttribute.ExtractProcess(appearance.Graphics.ShowDatabase.InternalStream, padding[0], padding[1], width - padding[0] - padding[2], height - padding[1] - padding[3], 0);
+			PaneAttribute.DisconnectPackage(appearance.Graphics.ShowDatabase.InternalStream);
+
+			// Text is drawn only when there is a font and a selection; otherwise only the
+			// background and border are drawn.
+			if (Font != null && UnregisterComponent.SelectedIndex != -1)
+			{
+				PdfCosDictionary defaultResources = AddPackage[PdfNames.DR] as PdfCosDictionary;
+
+				if (defaultResources == null)
+				{
+					defaultResources = new PdfCosDictionary();
+					AddPackage[PdfNames.DR] = defaultResources;
+				}
+
+				PdfCosDictionary fonts = new PdfCosDictionary();
+				// The DR font dictionary is replaced rather than merged, so it ends up holding
+				// only this widget's font.
+				defaultResources[PdfNames.Font] = fonts;
+				fonts[Font.ProcessDomain] = Font.InsertOutline;
+				string defaultAppearance = ResolveImage(Font, TextColor);
+				AddPackage[PdfNames.DA] = new PdfCosString(defaultAppearance);
+
+				PdfCosDictionary resources = appearance.ContentStreamContainer[PdfNames.Resources] as PdfCosDictionary;
+
+				if (resources == null)
+				{
+					resources = new PdfCosDictionary();
+					appearance.ContentStreamContainer[PdfNames.Resources] = resources;
+				}
+
+				PdfCosDictionary resourceFonts = resources[PdfNames.Font] as PdfCosDictionary;
+
+				if (resourceFonts == null)
+				{
+					resourceFonts = new PdfCosDictionary();
+					resources[PdfNames.Font] = resourceFonts;
+				}
+
+				resourceFonts[Font.ProcessDomain] = Font.InsertOutline;
+
+				PdfCosArray procSet = new PdfCosArray();
+				procSet.Add(PdfNames.PDF);
+				procSet.Add(PdfNames.Text);
+				procSet.Add(PdfNames.ImageC);
+				procSet.Add(PdfNames.ImageB);
+				procSet.Add(PdfNames.ImageI);
+				resources[PdfNames.ProcSet] = procSet;
+
+				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(11630));
+				string fontAppearance = ResolveImage(Font, TextColor);
+
+				// A size of 0 (auto) is drawn at 10 pt, then restored so that the stored DA string
+				// keeps the auto size.
+				if (Font.Size == 0)
+				{
+					Font.Size = 10;
+					fontAppearance = ResolveImage(Font, TextColor);
+					Font.Size = 0;
+				}
+
+				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, fontAppearance);
+				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(3233));
+
+				// The text is centred vertically, e.g. a height of 20 with a font metric of 10
+				// gives y = 5. A negative result falls back to 1.
+				double y = (height - Font.CloseResource) / 2;
+
+				if (y < 0)
+				{
+					y = 1;
+				}
+
+				// The left indent is twice the left padding, with a minimum of 2.
+				double x = System.Math.Max(padding[0] * 2, 2);
+				TreeNodeSerializer.ShowDatabase(appearance.Graphics.ShowDatabase.InternalStream, new double[] { x, y });
+				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(11653));
+
+				byte[] textBytes = Font.UnregisterDisk(UnregisterComponent.SelectedItem.Name);
+				appearance.Graphics.ShowDatabase.InternalStream.Write(textBytes, 0, textBytes.Length);
+
+				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(11660));
+				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(11669));
+
+				appearance.Graphics.CompressAndClose();
+			}
+		}
+
+		#endregion
+	}
+}

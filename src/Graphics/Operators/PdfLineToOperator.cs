@@ -1,0 +1,84 @@
+namespace Mivoza.Pdf.Graphics.Operators
+{
+    using System.IO;
+    using Mivoza.Pdf.Pcl;
+
+    /// <summary>
+    /// Represents the l operator.
+    /// </summary>
+    public class PdfLineToOperator : PdfContentStreamOperator
+    {
+        #region fields
+        private double x;
+        private double y; 
+        #endregion
+
+        #region initialization
+        /// <summary>
+        /// Initializes new instance of l operator.
+        /// </summary>
+        public PdfLineToOperator()
+            : base(PdfContentStreamOperatorType.LineTo)
+        {
+        }
+
+        /// <summary>
+        /// Initializes new instance of l operator with the specified coordinates.
+        /// </summary>
+        /// <param name="x">X coordinate.</param>
+        /// <param name="y">Y coordinate.</param>
+        public PdfLineToOperator(double x, double y)
+            : base(PdfContentStreamOperatorType.LineTo)
+        {
+            this.x = x;
+            this.y = y;
+        }
+        #endregion
+
+        #region properties
+        /// <summary>
+        /// Gets or sets X coordinate.
+        /// </summary>
+        public double X
+        {
+            get
+            {
+                return this.x;
+            }
+
+            set
+            {
+                this.x = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets Y coordinate.
+        /// </summary>
+        public double Y
+        {
+            get
+            {
+                return this.y;
+            }
+
+            set
+            {
+                this.y = value;
+            }
+        } 
+        #endregion
+
+        #region methods
+        /// <summary>
+        /// Writes x, y, then the keyword. The line runs from the current point to this point.
+        /// </summary>
+        internal override void Serialize(Stream stream)
+        {
+            PdfContentWriter.WriteDoubleArray(stream, new[] { this.x, this.y });
+
+            base.Serialize(stream);
+        } 
+        #endregion
+    }
+}

@@ -1,0 +1,241 @@
+using Mivoza.Pdf.Pcl;
+
+namespace Mivoza.Pdf.Graphics
+{
+    /// <summary>
+    /// Represents the Code 128 set C barcode.
+    /// </summary>
+    public class PdfCode128CBarcode : PdfCode128Barcode
+    {
+        internal const char nodeToken = 'ú';
+        internal const char previousLock = 'û';
+
+        /// <summary>
+        /// Initializes a new instance of the <c>PdfCode128CBarcode</c> class.
+        /// </summary>
+        public PdfCode128CBarcode()
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <c>PdfCode128CBarcode</c> class.
+        /// </summary>
+        /// <param name="data">Barcode data.</param>
+        public PdfCode128CBarcode(string data)
+            : base(data)
+        {
+        }
+
+        /// <summary>
+        /// Initializes the barcode data.
+        /// </summary>
+        protected override void Initialize()
+        {
+            base.Initialize();
+
+            // The start symbol must be set before the table is filled, because line 146 uses it as
+            // a key.
+            startSymbol = 'þ';
+            allowedSymbols = XmlFileSite.SaveToolbox(232049);
+
+            colorID['\x0'] = new OptionsEditor('\x0', 0, new byte[] { 2, 1, 2, 2, 2, 2 });
+            colorID['\x1'] = new OptionsEditor('\x1', 1, new byte[] { 2, 2, 2, 1, 2, 2 });
+            colorID['\x2'] = new OptionsEditor('\x2', 2, new byte[] { 2, 2, 2, 2, 2, 1 });
+            colorID['\x3'] = new OptionsEditor('\x3', 3, new byte[] { 1, 2, 1, 2, 2, 3 });
+            colorID['\x4'] = new OptionsEditor('\x4', 4, new byte[] { 1, 2, 1, 3, 2, 2 });
+            colorID['\x5'] = new OptionsEditor('\x5', 5, new byte[] { 1, 3, 1, 2, 2, 2 });
+            colorID['\x6'] = new OptionsEditor('\x6', 6, new byte[] { 1, 2, 2, 2, 1, 3 });
+            colorID['\x7'] = new OptionsEditor('\x7', 7, new byte[] { 1, 2, 2, 3, 1, 2 });
+            colorID['\x8'] = new OptionsEditor('\x8', 8, new byte[] { 1, 3, 2, 2, 1, 2 });
+            colorID['\x9'] = new OptionsEditor('\x9', 9, new byte[] { 2, 2, 1, 2, 1, 3 });
+            colorID['\xa'] = new OptionsEditor('\xa', 10, new byte[] { 2, 2, 1, 3, 1, 2 });
+            colorID['\xb'] = new OptionsEditor('\xb', 11, new byte[] { 2, 3, 1, 2, 1, 2 });
+            colorID['\xc'] = new OptionsEditor('\xc', 12, new byte[] { 1, 1, 2, 2, 3, 2 });
+            colorID['\xd'] = new OptionsEditor('\xd', 13, new byte[] { 1, 2, 2, 1, 3, 2 });
+            colorID['\xe'] = new OptionsEditor('\xe', 14, new byte[] { 1, 2, 2, 2, 3, 1 });
+            colorID['\xf'] = new OptionsEditor('\xf', 15, new byte[] { 1, 1, 3, 2, 2, 2 });
+            colorID['\x10'] = new OptionsEditor('\x10', 16, new byte[] { 1, 2, 3, 1, 2, 2 });
+            colorID['\x11'] = new OptionsEditor('\x11', 17, new byte[] { 1, 2, 3, 2, 2, 1 });
+            colorID['\x12'] = new OptionsEditor('\x12', 18, new byte[] { 2, 2, 3, 2, 1, 1 });
+            colorID['\x13'] = new OptionsEditor('\x13', 19, new byte[] { 2, 2, 1, 1, 3, 2 });
+            colorID['\x14'] = new OptionsEditor('\x14', 20, new byte[] { 2, 2, 1, 2, 3, 1 });
+            colorID['\x15'] = new OptionsEditor('\x15', 21, new byte[] { 2, 1, 3, 2, 1, 2 });
+            colorID['\x16'] = new OptionsEditor('\x16', 22, new byte[] { 2, 2, 3, 1, 1, 2 });
+            colorID['\x17'] = new OptionsEditor('\x17', 23, new byte[] { 3, 1, 2, 1, 3, 1 });
+            colorID['\x18'] = new OptionsEditor('\x18', 24, new byte[] { 3, 1, 1, 2, 2, 2 });
+            colorID['\x19'] = new OptionsEditor('\x19', 25, new byte[] { 3, 2, 1, 1, 2, 2 });
+            colorID['\x1a'] = new OptionsEditor('\x1a', 26, new byte[] { 3, 2, 1, 2, 2, 1 });
+            colorID['\x1b'] = new OptionsEditor('\x1b', 27, new byte[] { 3, 1, 2, 2, 1, 2 });
+            colorID['\x1c'] = new OptionsEditor('\x1c', 28, new byte[] { 3, 2, 2, 1, 1, 2 });
+            colorID['\x1d'] = new OptionsEditor('\x1d', 29, new byte[] { 3, 2, 2, 2, 1, 1 });
+            colorID['\x1e'] = new OptionsEditor('\x1e', 30, new byte[] { 2, 1, 2, 1, 2, 3 });
+            colorID['\x1f'] = new OptionsEditor('\x1f', 31, new byte[] { 2, 1, 2, 3, 2, 1 });
+            colorID[' '] = new OptionsEditor(' ', 32, new byte[] { 2, 3, 2, 1, 2, 1 });
+            colorID['!'] = new OptionsEditor('!', 33, new byte[] { 1, 1, 1, 3, 2, 3 });
+            colorID['"'] = new OptionsEditor('"', 34, new byte[] { 1, 3, 1, 1, 2, 3 });
+            colorID['#'] = new OptionsEditor('#', 35, new byte[] { 1, 3, 1, 3, 2, 1 });
+            colorID['$'] = new OptionsEditor('$', 36, new byte[] { 1, 1, 2, 3, 1, 3 });
+            colorID['%'] = new OptionsEditor('%', 37, new byte[] { 1, 3, 2, 1, 1, 3 });
+            colorID['&'] = new OptionsEditor('&', 38, new byte[] { 1, 3, 2, 3, 1, 1 });
+            colorID['\''] = new OptionsEditor('\'', 39, new byte[] { 2, 1, 1, 3, 1, 3 });
+            colorID['('] = new OptionsEditor('(', 40, new byte[] { 2, 3, 1, 1, 1, 3 });
+            colorID[')'] = new OptionsEditor(')', 41, new byte[] { 2, 3, 1, 3, 1, 1 });
+            colorID['*'] = new OptionsEditor('*', 42, new byte[] { 1, 1, 2, 1, 3, 3 });
+            colorID['+'] = new OptionsEditor('+', 43, new byte[] { 1, 1, 2, 3, 3, 1 });
+            colorID[','] = new OptionsEditor(',', 44, new byte[] { 1, 3, 2, 1, 3, 1 });
+            colorID['-'] = new OptionsEditor('-', 45, new byte[] { 1, 1, 3, 1, 2, 3 });
+            colorID['.'] = new OptionsEditor('.', 46, new byte[] { 1, 1, 3, 3, 2, 1 });
+            colorID['/'] = new OptionsEditor('/', 47, new byte[] { 1, 3, 3, 1, 2, 1 });
+            colorID['0'] = new OptionsEditor('0', 48, new byte[] { 3, 1, 3, 1, 2, 1 });
+            colorID['1'] = new OptionsEditor('1', 49, new byte[] { 2, 1, 1, 3, 3, 1 });
+            colorID['2'] = new OptionsEditor('2', 50, new byte[] { 2, 3, 1, 1, 3, 1 });
+            colorID['3'] = new OptionsEditor('3', 51, new byte[] { 2, 1, 3, 1, 1, 3 });
+            colorID['4'] = new OptionsEditor('4', 52, new byte[] { 2, 1, 3, 3, 1, 1 });
+            colorID['5'] = new OptionsEditor('5', 53, new byte[] { 2, 1, 3, 1, 3, 1 });
+            colorID['6'] = new OptionsEditor('6', 54, new byte[] { 3, 1, 1, 1, 2, 3 });
+            colorID['7'] = new OptionsEditor('7', 55, new byte[] { 3, 1, 1, 3, 2, 1 });
+            colorID['8'] = new OptionsEditor('8', 56, new byte[] { 3, 3, 1, 1, 2, 1 });
+            colorID['9'] = new OptionsEditor('9', 57, new byte[] { 3, 1, 2, 1, 1, 3 });
+            colorID[':'] = new OptionsEditor(':', 58, new byte[] { 3, 1, 2, 3, 1, 1 });
+            colorID[';'] = new OptionsEditor(';', 59, new byte[] { 3, 3, 2, 1, 1, 1 });
+            colorID['<'] = new OptionsEditor('<', 60, new byte[] { 3, 1, 4, 1, 1, 1 });
+            colorID['='] = new OptionsEditor('=', 61, new byte[] { 2, 2, 1, 4, 1, 1 });
+            colorID['>'] = new OptionsEditor('>', 62, new byte[] { 4, 3, 1, 1, 1, 1 });
+            colorID['?'] = new OptionsEditor('?', 63, new byte[] { 1, 1, 1, 2, 2, 4 });
+            colorID['@'] = new OptionsEditor('@', 64, new byte[] { 1, 1, 1, 4, 2, 2 });
+            colorID['A'] = new OptionsEditor('A', 65, new byte[] { 1, 2, 1, 1, 2, 4 });
+            colorID['B'] = new OptionsEditor('B', 66, new byte[] { 1, 2, 1, 4, 2, 1 });
+            colorID['C'] = new OptionsEditor('C', 67, new byte[] { 1, 4, 1, 1, 2, 2 });
+            colorID['D'] = new OptionsEditor('D', 68, new byte[] { 1, 4, 1, 2, 2, 1 });
+            colorID['E'] = new OptionsEditor('E', 69, new byte[] { 1, 1, 2, 2, 1, 4 });
+            colorID['F'] = new OptionsEditor('F', 70, new byte[] { 1, 1, 2, 4, 1, 2 });
+            colorID['G'] = new OptionsEditor('G', 71, new byte[] { 1, 2, 2, 1, 1, 4 });
+            colorID['H'] = new OptionsEditor('H', 72, new byte[] { 1, 2, 2, 4, 1, 1 });
+            colorID['I'] = new OptionsEditor('I', 73, new byte[] { 1, 4, 2, 1, 1, 2 });
+            colorID['J'] = new OptionsEditor('J', 74, new byte[] { 1, 4, 2, 2, 1, 1 });
+            colorID['K'] = new OptionsEditor('K', 75, new byte[] { 2, 4, 1, 2, 1, 1 });
+            colorID['L'] = new OptionsEditor('L', 76, new byte[] { 2, 2, 1, 1, 1, 4 });
+            colorID['M'] = new OptionsEditor('M', 77, new byte[] { 4, 1, 3, 1, 1, 1 });
+            colorID['N'] = new OptionsEditor('N', 78, new byte[] { 2, 4, 1, 1, 1, 2 });
+            colorID['O'] = new OptionsEditor('O', 79, new byte[] { 1, 3, 4, 1, 1, 1 });
+            colorID['P'] = new OptionsEditor('P', 80, new byte[] { 1, 1, 1, 2, 4, 2 });
+            colorID['Q'] = new OptionsEditor('Q', 81, new byte[] { 1, 2, 1, 1, 4, 2 });
+            colorID['R'] = new OptionsEditor('R', 82, new byte[] { 1, 2, 1, 2, 4, 1 });
+            colorID['S'] = new OptionsEditor('S', 83, new byte[] { 1, 1, 4, 2, 1, 2 });
+            colorID['T'] = new OptionsEditor('T', 84, new byte[] { 1, 2, 4, 1, 1, 2 });
+            colorID['U'] = new OptionsEditor('U', 85, new byte[] { 1, 2, 4, 2, 1, 1 });
+            colorID['V'] = new OptionsEditor('V', 86, new byte[] { 4, 1, 1, 2, 1, 2 });
+            colorID['W'] = new OptionsEditor('W', 87, new byte[] { 4, 2, 1, 1, 1, 2 });
+            colorID['X'] = new OptionsEditor('X', 88, new byte[] { 4, 2, 1, 2, 1, 1 });
+            colorID['Y'] = new OptionsEditor('Y', 89, new byte[] { 2, 1, 2, 1, 4, 1 });
+            colorID['Z'] = new OptionsEditor('Z', 90, new byte[] { 2, 1, 4, 1, 2, 1 });
+            colorID['['] = new OptionsEditor('[', 91, new byte[] { 4, 1, 2, 1, 2, 1 });
+            colorID['\\'] = new OptionsEditor('\\', 92, new byte[] { 1, 1, 1, 1, 4, 3 });
+            colorID[']'] = new OptionsEditor(']', 93, new byte[] { 1, 1, 1, 3, 4, 1 });
+            colorID['^'] = new OptionsEditor('^', 94, new byte[] { 1, 3, 1, 1, 4, 1 });
+            colorID['_'] = new OptionsEditor('_', 95, new byte[] { 1, 1, 4, 1, 1, 3 });
+            colorID['`'] = new OptionsEditor('`', 96, new byte[] { 1, 1, 4, 3, 1, 1 });
+            colorID['a'] = new OptionsEditor('a', 97, new byte[] { 4, 1, 1, 1, 1, 3 });
+            colorID['b'] = new OptionsEditor('b', 98, new byte[] { 4, 1, 1, 3, 1, 1 });
+            colorID['c'] = new OptionsEditor('c', 99, new byte[] { 1, 1, 3, 1, 4, 1 });
+            // Entries past 'c' are keyed by special characters rather than by their value. For
+            // example, the 'ð' key carries 0x66, not its char code, so lookups by value must go
+            // through GetSymbolByValue.
+            colorID['ð'] = new OptionsEditor('ð', 0x66, new byte[] { 4, 1, 1, 1, 3, 1 });
+            // nodeToken is the key for value 0x65, and the constant previousLock ('û') is the key
+            // for value 100.
+            colorID[nodeToken] = new OptionsEditor(nodeToken, 0x65, new byte[] { 3, 1, 1, 1, 4, 1 });
+            colorID['û'] = new OptionsEditor('û', 100, new byte[] { 1, 1, 4, 1, 3, 1 });
+            colorID[startSymbol] = new OptionsEditor(startSymbol, 0x69, new byte[] { 2, 1, 1, 2, 3, 2 });
+            // This entry has seven elements instead of six and a value of -1, so it is never
+            // produced as a checksum result.
+            colorID['ÿ'] = new OptionsEditor('ÿ', -1, new byte[] { 2, 3, 3, 1, 1, 1, 2 });
+        }
+
+        /// <summary>
+        /// Gets check sum symbol.
+        /// </summary>
+        /// <returns>Check sum symbol.</returns>
+        protected internal override char[] GetCheckSumSymbols()
+        {
+            // The check symbol is built only when the checksum is enabled; otherwise null is
+            // returned, so callers must handle a missing checksum array.
+            if (enableCheckSum)
+            {
+                // The sum starts from the start symbol's weight and then adds each data pair's
+                // weight times its 1-based position. With the table values above, "1234" gives 105
+                // + 12*1 + 34*2 = 185, and 185 % 103 = 82.
+                OptionsEditor code128ModuleSet = colorID[startSymbol];
+                int sum = code128ModuleSet.SplitQueue;
+
+                // The data comes from a virtual hook so a subclass can choose which text the
+                // checksum covers without changing how the bars are encoded.
+                string dataLocal = GetDataForChecksum();
+                // Set C consumes two digits per symbol, so odd-length data gets a fixed prefix to
+                // make whole pairs. This prefix must stay identical to the one in GetDataToEncode,
+                // or the check symbol will describe different pairs than the ones drawn.
+                if ((dataLocal.Length % 2) == 1)
+                {
+                    dataLocal = XmlFileSite.SaveToolbox(145876) + dataLocal;
+                }
+
+                for (int i = 0; i < dataLocal.Length; i += 2)
+                {
+                    string dataPair = dataLocal.Substring(i, 2);
+                    // int.Parse throws on a pair that is not numeric. This method does not check
+                    // the characters against allowedSymbols itself.
+                    int symbolValue = int.Parse(dataPair);
+                    // The table keys '\x0' through 'c' have char codes 0 to 99, equal to their
+                    // values. Casting the parsed pair to char therefore selects the entry for that
+                    // two-digit value.
+                    code128ModuleSet = colorID[(char)symbolValue];
+                    if (code128ModuleSet != null)
+                        sum += code128ModuleSet.SplitQueue * ((i / 2) + 1);
+                }
+
+                // The reduced sum always lies in 0..102, so it maps back to a single symbol
+                // through GetSymbolByValue.
+                sum %= 103;
+
+                char pdfCode128CCheckOptions = GetSymbolByValue(sum);
+                char[] colorCodeInstance = new char[] { pdfCode128CCheckOptions };
+                return colorCodeInstance;
+            }
+
+            return null;
+        }
+
+        protected internal virtual string GetDataForChecksum()
+        {
+            return data;
+        }
+
+        /// <summary>
+        /// Gets data to encode. Code 128 set C uses double digit encoding: "21" is encoded as the single code 21.
+        /// </summary>
+        /// <param name="originalData">Original data.</param>
+        /// <returns>Data to encode.</returns>
+        protected override string GetDataToEncode(string originalData)
+        {
+            System.Text.StringBuilder builder = new System.Text.StringBuilder();
+
+            string dataNode = originalData;
+            // The same prefix as in GetCheckSumSymbols is used here, so both methods split the
+            // data into the same pairs.
+            if ((originalData.Length % 2) == 1)
+                dataNode = XmlFileSite.SaveToolbox(145876) + dataNode;
+
+            for (int i = 0; i < dataNode.Length; i += 2)
+            {
+                string dataSequence = dataNode.Substring(i, 2);
+
+                // Each pair becomes one character whose code equals the pair's numeric value, for
+                // example "21" becomes '\x15'. These characters are the keys of the table above.
+                char c = (char)int.Parse(dataSequence);
+                builder.Append(c);
+            }
+
+            return builder.ToString();
+        }
+    }
+}

@@ -1,0 +1,245 @@
+namespace Mivoza.Pdf.Graphics
+{
+    using System;
+    using System.IO;
+    using Mivoza.Pdf.Core;
+    using Mivoza.Pdf.Core.Cos;
+    using Mivoza.Pdf.Pcl;
+
+    /// <summary>
+    /// Represents a one byte PDF font with non-configurable encoding.
+    /// </summary>
+    public class PdfType1Font : PdfFont
+    {
+        private double[] widths;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="PdfType1Font"/> class.
+        /// </summary>
+        internal PdfType1Font(Stream metricsStream, bool isAfm, Stream fontStream, double size, bool embed)
+        {
+            Size = size;
+
+            Type1FontMetrics metrics;
+            if (isAfm)
+            {
+                metrics = AfmMetricsReader.Read(metricsStream);
+            }
+            else
+            {
+                PfmFileReader reader = new PfmFileReader("");
+                metrics = reader.Read(metricsStream);
+            }
+
+            InternalDictionary = CreateCosDictionary(metrics, embed ? fontStream : null);
+
+            LoadFontMetrics();
+        }
+
+        internal PdfType1Font(PdfCosDictionary dictionary)
+        {
+            InternalDictionary = dictionary;
+
+            PdfCosArray widths = dictionary[PdfNames.Widths] as PdfCosArray;
+            if (widths != null)
+            {
+                double[] resultWidths = widths.GetNumbers();
+                int first = dictionary.GetNumber(TextConstants.FirstChar, 0);
+                int last = dictionary.GetNumber(TextConstants.LastChar, 255);
+                this.widths = new double[256];
+                int start = Math.Max(first, 0);
+                int end = Math.Min(Math.Min(last, this.widths.Length - 1), first + resultWidths.Length - 1);
+                for (int i = start; i <= end; i++)
+                {
+                    this.widths[i] = (double)resultWidths[i - first];
+                }
+            }
+            LoadFontMetrics();
+        }
+
+        /// <summary>
+        /// Initializes a PdfType1Font instance.
+        /// </summary>
+        /// <param name="metricsStream">AFM metrics font stream. Font will be use font metrics from this stream.</param>
+        /// <param name="fontStream">Type 1 font stream. Font will be include font program from this stream to the output document.</param>
+        /// <param name="size">Font size.</param>
+        /// <param name="embed">Specifies whether font program from said <paramref name="fontStream">stream</paramref> must be embedded into document.</param>
+        /// <returns>The PdfType1Font instance.</returns>
+        public static PdfType1Font CreateWithAfmMetrics(Stream metricsStream, Stream fontStream, double size, bool embed)
+        {
+            return new PdfType1Font(metricsStream, true, fontStream, size, embed);
+        }
+
+        /// <summary>
+        /// Initializes a PdfType1Font instance.
+        /// </summary>
+        /// <param name="metricsStream">PFM metrics font stream. Font will be use font metrics from this stream.</param>
+        /// <param name="fontStream">Type 1 font stream. Font will be include font program from this stream to the output document.</param>
+        /// <param name="size">Font size.</param>
+        /// <param name="embed">Specifies whether font program from said <paramref name="fontStream">stream</paramref> must be embedded into document.</param>
+        /// <returns>The PdfType1Font instance.</returns>
+        public static PdfType1Font CreateWithPfmMetrics(Stream metricsStream, Stream fontStream, double size, bool embed)
+        {
+            return new PdfType1Font(metricsStream, false, fontStream, size, embed);
+        }
+
+        #region Private Methods
+
+        private PdfCosDictionaryContainer CreateCosDictionary(Type1FontMetrics metrics, Stream fontStream)
+        {
+            // char widths
+            widths = new double[256];
+            for (int i = 0; i < 256; i++)
+            {
+                if (metrics.CharMetricsDictionary.ContainsKey(i))
+                {
+                    widths[i] = metrics.CharMetricsDictionary[i];
+                }
+                else
+                {
+                    widths[i] = metrics.DefaultWidth;
+                }
+            }
+
+            //font descriptor dictionary
+            PdfCosDictionaryContainer fontDescriptorDictionary = new PdfCosDictionaryContainer();
+
+            fontDescriptorDictionary[PdfNames.Type] = PdfNames.FontDescriptor;
+            fontDescriptorDictionary[PdfNames.FontName] = new PdfCosName(TextConstants.SlashChar + PdfUtils2.FilterName(metrics.FontName));
+            fontDescriptorDictionary[PdfNames.CapHeight] = new PdfCosNumber(metrics.CapHeight);
+            fontDescriptorDictionary[PdfNames.Ascent] = new PdfCosNumber(metrics.Ascent);
+            fontDescriptorDictionary[PdfNames.Descent] = new PdfCosNumber(metrics.Descent);
+            fontDescriptorDictionary[PdfNames.ItalicAngle] = new PdfCosNumber(metrics.ItalicAngle);
+            fontDescriptorDictionary[PdfNames.StemV] = new PdfCosNumber(metrics.StemV);
+            fontDescriptorDictionary[PdfNames.FontBBox] = new PdfCosArray(metrics.FontBoundingRectange);
+            fontDescriptorDictionary[PdfNames.Flags] = new PdfCosNumber((int)metrics.PdfFlags);
+
+            if (fontStream != null)
+            {
+                int[] lengths;
+
+                PdfBlockStream encryptedStream = PfbFileReader.Read(fontStream, out lengths);
+                PdfCosStream type1FontProgramStream = new PdfCosStream();
+
+                type1FontProgramStream.InternalStream = PdfStreamUtils.ClonePdfBlockStream(encryptedStream);
+                encryptedStream.Dispose();
+                encryptedStream = null;
+                type1FontProgramStream[PdfNames.Filter] = PdfNames.FlateDecode;
+                type1FontProgramStream[PdfNames.Length1] = new PdfCosNumber(lengths[0]);
+                type1FontProgramStream[PdfNames.Length2] = new PdfCosNumber(lengths[1]);
+                type1FontProgramStream[PdfNames.Length3] = new PdfCosNumber(lengths[2]);
+                fontDescriptorDictionary[PdfNames.FontFile] = type1FontProgramStream;
+            }
+
+            //font dictionary
+            PdfCosDictionaryContainer fontDictionary = new PdfCosDictionaryContainer();
+
+            fontDictionary[PdfNames.Type] = PdfNames.Font;
+            fontDictionary[PdfNames.Subtype] = PdfNames.Type1;
+            fontDictionary[PdfNames.BaseFont] = new PdfCosName(TextConstants.SlashChar + PdfUtils2.FilterName(metrics.FontName));
+            fontDictionary[PdfNames.Name] = new PdfCosName(TextConstants.SlashChar + PdfUtils2.FilterName(metrics.FontName));
+            fontDictionary[PdfNames.Encoding] = PdfNames.WinAnsiEncoding;
+            fontDictionary[PdfNames.FirstChar] = new PdfCosNumber(0);
+            fontDictionary[PdfNames.LastChar] = new PdfCosNumber(255);
+            PdfCosArray widthsArray = new PdfCosArray(widths);
+            fontDictionary[PdfNames.Widths] = widthsArray;
+            fontDictionary[PdfNames.FontDescriptor] = fontDescriptorDictionary;
+
+            return fontDictionary;
+        }
+
+        private void LoadFontMetrics()
+        {
+            PdfCosDictionary fontDescriptorDictionary = InternalDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
+            if (fontDescriptorDictionary != null)
+            {
+                string fontName = PdfUtils2.UnfilterName(fontDescriptorDictionary.GetName(TextConstants.FontName, TextConstants.SlashChar).Substring(1));
+                PdfCosArray arr = fontDescriptorDictionary[PdfNames.FontBBox] as PdfCosArray;
+
+                if (arr == null)
+                {
+                    //setup default values
+                    arr = new PdfCosArray(new double[4]);
+                }
+
+                double ascent = fontDescriptorDictionary.GetNumber(TextConstants.Ascent, 0.0);
+                double descent = fontDescriptorDictionary.GetNumber(TextConstants.Descent, 0.0);
+                double leading = fontDescriptorDictionary.GetNumber(TextConstants.Leading, 0.0);
+                double capHeight = fontDescriptorDictionary.GetNumber(TextConstants.CapHeight, 0.0);
+                double xheight = fontDescriptorDictionary.GetNumber(TextConstants.XHeight, 0.0);
+                double stemv = fontDescriptorDictionary.GetNumber(TextConstants.StemV, 0.0);
+                double stemh = fontDescriptorDictionary.GetNumber(TextConstants.StemH, 0.0);
+                double avgWidth = fontDescriptorDictionary.GetNumber(TextConstants.AvgWidth, 0.0);
+                double missingWidth = fontDescriptorDictionary.GetNumber(TextConstants.MissingWidth, 0.0);
+
+                fontMetrics = new PdfFontMetrics(fontName,
+                    ascent,
+                    descent,
+                    leading,
+                    capHeight,
+                    xheight,
+                    stemv,
+                    stemh,
+                    avgWidth,
+                    missingWidth,
+                    arr.GetNumbers());
+            }
+        }
+
+        #endregion
+
+        #region Protected Properties
+
+        internal override double UnscaledHeight
+        {
+            get
+            {
+                double capHeight = 750;
+                PdfCosDictionary fontDescriptorDictionary = InternalDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
+                capHeight = fontDescriptorDictionary.GetNumber(TextConstants.CapHeight, -1.0);
+                if (capHeight < 0)
+                {
+                    capHeight = fontDescriptorDictionary.GetNumber(TextConstants.Ascent, -1.0);
+                    if (capHeight < 0)
+                    {
+                        capHeight = 750;
+                    }
+                }
+                return (Size * capHeight) / 1000;
+            }
+        }
+
+        internal override double ScaledGlyphWidth
+        {
+            get
+            {
+                return Size;
+            }
+        }
+
+        internal override bool IsOneByte
+        {
+            get { return true; }
+        }
+
+        internal override byte[] ConvertString(string s)
+        {
+            s = TextConstants.OpenPdfStringChar + UpdateString(s) + TextConstants.ClosePdfStringChar;
+            byte[] buffer = PdfObject.Encoding.Pdf2Bytes(s);
+            return buffer;
+        }
+
+        internal override double GetCharWidth(char c)
+        {
+            byte[] codes = PdfObject.Encoding.Pdf2Bytes(c.ToString());
+            double width = 0;
+            if (codes[0] < widths.Length)
+            {
+                width = widths[(int)codes[0]];
+            }
+            return width;
+        }
+
+        #endregion
+    }
+}

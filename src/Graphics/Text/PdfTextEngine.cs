@@ -1,0 +1,104 @@
+using System;
+using System.Text;
+using System.Collections.Generic;
+using Mivoza.Pdf.Pcl;
+
+namespace Mivoza.Pdf.Graphics.Text
+{
+    public class PdfTextEngine
+    {
+        internal PdfTextEngine()
+        {
+        }
+
+        public static PdfSize MeasureString(string s, PdfFont font)
+        {
+            if (s == null)
+            {
+                throw new ArgumentNullException(XmlFileSite.SaveToolbox(283362));
+            }
+
+            if (font == null)
+            {
+                throw new ArgumentNullException(XmlFileSite.SaveToolbox(283397));
+            }
+
+            PdfSize size = new PdfSize();
+
+            size.Width = font.DisconnectPackage(s);
+            size.Height = font.Size;
+
+            return size;
+        }
+
+        public static PdfTextLineCollection WrapString(string s, PdfFont font, double width)
+        {
+            if (s == null)
+            {
+                throw new ArgumentNullException(XmlFileSite.SaveToolbox(283362));
+            }
+
+            if (font == null)
+            {
+                throw new ArgumentNullException(XmlFileSite.SaveToolbox(283397));
+            }
+
+            if (width <= 0)
+            {
+                throw new ArgumentOutOfRangeException(XmlFileSite.SaveToolbox(283438));
+            }
+
+            List<PdfTextLine> lines = new List<PdfTextLine>();
+            PdfStringLayoutOptions options = new PdfStringLayoutOptions();
+            options.Width = width;
+            List<string> stringLines = ComponentTree.ConnectAddin(s, font, options);
+
+            for (int i = 0; i < stringLines.Count; i++)
+            {
+                string raw = stringLines[i];
+                string line = raw.TrimEnd(' ', '\r', '\n', '\t');
+                PdfTextLine l = new PdfTextLine(line, new PdfVisualRectangle(0, 0, font.DisconnectPackage(line), font.Size));
+                lines.Add(l);
+            }
+
+            return new PdfTextLineCollection(lines);
+        }
+
+        public static double GetStringHeight(string s, PdfFont font, double width)
+        {
+            PdfTextLineCollection lines = WrapString(s, font, width);
+            return lines.Count * font.Size;
+        }
+
+        public static string GetStringInBox(string s, PdfFont font, double width, double height)
+        {
+            if (s == null)
+            {
+                throw new ArgumentNullException(XmlFileSite.SaveToolbox(283362));
+            }
+
+            if (font == null)
+            {
+                throw new ArgumentNullException(XmlFileSite.SaveToolbox(283397));
+            }
+
+            if (width <= 0)
+            {
+                throw new ArgumentOutOfRangeException(XmlFileSite.SaveToolbox(283438));
+            }
+
+            PdfStringLayoutOptions options = new PdfStringLayoutOptions();
+            options.Width = width;
+            List<string> lines = ComponentTree.ConnectAddin(s, font, options);
+            int lineCount = Math.Min((int)(height / font.Size), lines.Count);
+
+            StringBuilder sb = new StringBuilder();
+            for (int i = 0; i < lineCount; i++)
+            {
+                sb.Append(lines[i]);
+            }
+
+            return sb.ToString();
+        }
+    }
+}

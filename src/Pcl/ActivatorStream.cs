@@ -1,0 +1,175 @@
+// ReSharper disable once CheckNamespace
+namespace Mivoza.Pdf.Pcl
+{
+   using System.Collections.Generic;
+   using System.IO;
+   using Mivoza.Pdf.Core;
+   using Mivoza.Pdf.Core.Cos;
+
+   internal class ActivatorStream
+   {
+      private string lastKnownAction;
+      private AspectSettings updateInProgress;
+      private string transformState;
+
+      protected ActivatorStream()
+      {
+         lastKnownAction = "";
+         updateInProgress = new AspectSettings();
+      }
+
+      internal string OrderPlugin
+      {
+         get { return lastKnownAction; }
+         set { lastKnownAction = value; }
+      }
+
+      public AspectSettings ConnectAddin
+      {
+         get { return updateInProgress; }
+      }
+
+      internal string SplitQueue
+      {
+         get { return transformState; }
+      }
+      internal static ActivatorStream ShowDatabase(Stream documentStream)
+      {
+         return ShowDatabase(string.Empty, documentStream);
+      }
+
+      /// <summary>
+      /// When id is non-null, CloneDialog runs even if parsing throws; the exception is still
+      /// rethrown.
+      /// </summary>
+      internal static ActivatorStream ShowDatabase(string id, Stream documentStream)
+      {
+         var writer = new ActivatorStream();
+         writer.OrderPlugin = id;
+
+         try
+         {
+            writer.SelectClient(documentStream);
+         }
+         catch
+         {
+            throw;
+         }
+
+         finally
+         {
+            if (id != null)
+            {
+               writer.CloneDialog();
+            }
+         }
+
+         return writer;
+      }
+
+      internal void CloneDialog()
+      {
+      }
+
+      /// <summary>
+      /// The start position is captured before the parser reads, so the parser can work relative to
+      /// where the data begins.
+      /// </summary>
+      private void SelectClient(Stream documentStream)
+      {
+         long streamPosition = documentStream.Position;
+
+         ConnectionDesigner sourceViewer = new ConnectionDesigner(documentStream);
+         sourceViewer.RebuildRegistry(streamPosition);
+         sourceViewer.SplitToolbox();
+         sourceViewer.AttachAssistant();
+         sourceViewer.ResolveImage();
+
+         PdfCosDictionary fdf = sourceViewer.CloneConnection[PdfNames.FDF] as PdfCosDictionary;
+         if (fdf != null)
+         {
+            PdfCosArray fields = fdf[PdfNames.Fields] as PdfCosArray;
+            if (fields != null)
+            {
+               SplitSelection(fields, "", updateInProgress);
+            }
+         }
+
+         // This line runs even when no /FDF dictionary was found, so fdf may be null here.
+         string doc = fdf.ConnectPath("/F", "");
+         transformState = doc;
+
+         // The stream is disposed only for a non-empty id; with the empty id of the one-argument
+         // overload the caller keeps it open.
+         if (this.lastKnownAction != "")
+         {
+            documentStream.Dispose();
+         }
+      }
+
+      internal void SplitSelection(PdfCosArray fields, string id, AspectSettings values)
+      {
+         SplitSelection(fields, id, values, new List<PdfCosArray>());
+      }
+
+      /// <summary>
+      /// ancestors holds the arrays currently being walked; an array already on that path is
+      /// skipped, so a cyclic /Kids reference cannot recurse forever.
+      /// </summary>
+      private void SplitSelection(PdfCosArray fields, string id, AspectSettings values, List<PdfCosArray> ancestors)
+      {
+         foreach (PdfCosArray a in ancestors)
+         {
+            if (object.ReferenceEquals(a, fields))
+            {
+               return;
+            }
+         }
+
+         ancestors.Add(fields);
+
+         for (int i = 0; i < fields.Length; i++)
+         {
+            PdfCosDictionary field = fields[i] as PdfCosDictionary;
+
+            // Partial names are joined with dots, e.g. parent "a" and child "b" give "a.b"; a
+            // top-level field keeps its bare /T.
+            string n = field.ConnectPath("/T", "");
+            if (id != "")
+            {
+               n = id + "." + n;
+            }
+
+            PdfCosArray kids = field[PdfNames.Kids] as PdfCosArray;
+            // An empty /Kids array counts as a leaf, so the node itself is recorded as a field.
+            bool hasKids = kids != null && kids.Length != 0;
+            if (hasKids)
+            {
+               SplitSelection(kids, n, values, ancestors);
+            }
+            else
+            {
+               StubManager value = new StubManager();
+               value.SplitSelection = n;
+               value.ListResource = field.ConnectPath("/V", "");
+               // Absent entries keep long.MaxValue, which the flag-applying code treats as "leave
+               // unchanged".
+               value.EditBuilder = (long)field.ShowProject("/Ff", long.MaxValue);
+
+               value.AttachPath = (long)field.ShowProject(PdfNames.F, long.MaxValue);
+               value.ChangePciture = (long)field.ShowProject(PdfNames.H, long.MaxValue);
+               value.UncheckDatabase = (long)field.ShowProject("/F", long.MaxValue);
+               value.CloneCondition = (long)field.ShowProject("/A", long.MaxValue);
+
+               value.CloseResource = (long)field.ShowProject("/P", long.MaxValue);
+
+               values.Add(value);
+            }
+         }
+
+         // Popped on exit so sibling subtrees may share the same array without being seen as a
+         // cycle.
+         ancestors.RemoveAt(ancestors.Count - 1);
+      }
+   }
+}

@@ -1,0 +1,11 @@
+namespace Mivoza.Pdf.Pcl
+{
+    internal enum AssemblyInfo
+    {
+        optionsSet,
+        managerInstance,
+        timerCount,
+        handlerSet,
+        namesList
+    }
+}

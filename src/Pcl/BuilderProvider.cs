@@ -1,0 +1,251 @@
+using System;
+using System.IO;
+using System.Text;
+
+namespace Mivoza.Pdf.Pcl
+{
+    class BuilderProvider
+    {
+
+        public BuilderProvider()
+        {
+        }
+
+        /// <summary>
+        /// Parses a text glyph map in three parts: an attribute block ending at "dataStart", a
+        /// position block ending at "dataEnd", and a final block that must also end with "dataEnd".
+        /// Any missing marker throws.
+        /// </summary>
+        internal static DiskLoader UpdateResource(Stream stream)
+        {
+            StreamReader sr = new StreamReader(stream, Encoding.UTF8);
+
+            string line = sr.ReadLine();
+
+            if (line == null)
+                throw new System.Exception("GlyphMap.txt is empty");
+
+            // The first line must begin with this exact marker.
+            if (!line.StartsWith("metsrif"))
+                throw new System.Exception("GlyphMap.txt does not begin with a valid mapping name 'firstmap'");
+
+            DiskLoader glyphMap = new DiskLoader();
+
+            bool readAttributesDone = false;
+
+            while (true)
+            {
+                line = sr.ReadLine();
+
+                if (line == null)
+                    break;
+
+                // Lines with only one word, such as bare keys, are skipped, so "dataStart" must
+                // carry a value to be recognised.
+                string[] keyValue = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+
+                if (keyValue.Length <= 1)
+                    continue;
+
+                switch (keyValue[0])
+                {
+                    case "type":
+                        glyphMap.QuoteForm = keyValue[1];
+                        break;
+
+                    case "idname":
+                        glyphMap.DisconnectPackage = keyValue[1];
+                        break;
+
+                    case "strAngle":
+                        glyphMap.SplitToolbox = keyValue[1];
+                        break;
+
+                    case "bCheckIndent":
+                        glyphMap.DisableAction = keyValue[1];
+                        break;
+
+                    case "chFrtAngle":
+                        // Needs four numbers after the key, otherwise the index is out of range.
+                        // Parsing uses the current culture, so decimal separators depend on the
+                        // machine.
+                        glyphMap.UncheckFile = new double[] { double.Parse(keyValue[1]), double.Parse(keyValue[2]), double.Parse(keyValue[3]), double.Parse(keyValue[4]) };
+                        break;
+
+                    case "strPath":
+                        glyphMap.DeployFunction = keyValue[1];
+                        break;
+
+                    case "strPath2":
+                        glyphMap.PublishPane = keyValue[1];
+                        break;
+
+                    case "iMarginY":
+                        glyphMap.LoadAction = double.Parse(keyValue[1]);
+                        break;
+
+                    case "iMarginY2":
+                        glyphMap.TestConnection = double.Parse(keyValue[1]);
+                        break;
+
+                    case "iSchSize":
+                        glyphMap.EnableGroup = double.Parse(keyValue[1]);
+                        break;
+
+                    case "iCuEnd":
+                        glyphMap.DetachStream = double.Parse(keyValue[1]);
+                        break;
+
+                    case "iCuMarInter":
+                        glyphMap.ShowProject = double.Parse(keyValue[1]);
+                        break;
+
+                    case "iCuMarX":
+                        glyphMap.CloneConnection = double.Parse(keyValue[1]);
+                        break;
+
+                    case "iCuOculX":
+                        glyphMap.FindAssistant = double.Parse(keyValue[1]);
+                        break;
+
+                    case "iCuOculY":
+                        glyphMap.ListCommand = double.Parse(keyValue[1]);
+                        break;
+
+                    case "iDropCollect":
+                        glyphMap.InsertOutline = double.Parse(keyValue[1]);
+                        break;
+
+                    case "strPolicy":
+                        // True only when the value matches exactly; any other value gives false.
+                        glyphMap.ProcessDomain = keyValue[1] == "tnyH";
+                        break;
+
+                    case "dataStart":
+                        readAttributesDone = true;
+                        break;
+
+                    default:
+                        continue;
+                }
+
+                // Stops at "dataStart" so the position lines are not read as attributes.
+                if (readAttributesDone)
+                    break;
+            }
+
+            if (!readAttributesDone)
+                throw new System.Exception("'dataEnd' cannot be found.");
+            
+            bool readCmapDataDone = false;
+
+            double minpos = 0;
+            double maxpos = 0;
+
+            // Starts at 999, so when no position line is read the first index stays 999 and the
+            // last stays 0.
+            int minIndex = 999;
+            int maxIndex = 0;
+
+            while (true)
+            {
+                line = sr.ReadLine();
+
+                if (line == null)
+                    break;
+
+                if (line.StartsWith("dataEnd"))
+                {
+                    readCmapDataDone = true;
+                    break;
+                }
+
+                // Words are split on both spaces and semicolons, so "index 65; pos 500" gives four
+                // words.
+                string[] strings = line.Split(new char[] { ' ', ';' }, StringSplitOptions.RemoveEmptyEntries);
+
+                int ind = 0;
+
+                for (int j = 0; j < strings.Length; j++)
+                {
+                    bool done = false;
+
+                    switch (strings[j])
+                    {
+                        case "index":
+                            // A line with "index" as its last word throws because there is no next
+                            // word to parse.
+                            ind = int.Parse(strings[j + 1]); break;
+
+                        case "pos":
+                            // Positions are stored under the current index, which is 0 when "pos"
+                            // comes before any "index". A later line with the same index
+                            // overwrites the earlier one.
+                            glyphMap.ConnectPath[ind] = double.Parse(strings[j + 1]);
+
+                            done = true;
+                            break;
+                    }
+                    if (done)
+                        break;
+                }
+
+                // Always true here, because ind is set again for each line before this check.
+                if (ind != -1)
+                {
+                    // Index 0x20 is the space character; its position becomes the space position.
+                    if (ind == 0x20)
+                    {
+                        minpos = glyphMap.ConnectPath[ind];
+                    }
+
+
+                    if (ind < minIndex)
+                        minIndex = ind;
+
+                    if (ind > maxIndex)
+                        maxIndex = ind;
+
+                    // Maximum starts at 0, so when every position is negative the maximum stays 0.
+                    if (glyphMap.ConnectPath[ind] > maxpos)
+                    {
+                        maxpos = glyphMap.ConnectPath[ind];
+                    }
+                }
+
+                ind = -1;
+            }
+
+            // These summary values are set before the "dataEnd" check, but the exception below
+            // still discards the whole map.
+            glyphMap.PrintProject = minpos;
+            glyphMap.HideIcon = minIndex;
+            glyphMap.DisposeMemory = maxIndex;
+            glyphMap.ChangeGroup = maxpos;
+
+            if (!readCmapDataDone)
+                throw new System.Exception("'dataEnd' cannot be found.");
+
+            bool glyMapFound = false;
+            while (true)
+            {
+                line = sr.ReadLine();
+
+                if (line == null)
+                    break;
+
+                if (line.StartsWith("dataEnd"))
+                {
+                    glyMapFound = true;
+                    break;
+                }
+            }
+
+            if (!glyMapFound)
+                throw new System.Exception("'dataEnd' cannot be found.");
+
+            return glyphMap;
+        }
+
+    }
+}

@@ -1,0 +1,15 @@
+namespace Mivoza.Pdf.Pcl
+{
+    /// <summary>
+    /// Members number from 0 in declaration order, so reordering or inserting changes their values.
+    /// </summary>
+    internal enum ComponentList
+    {
+        optionsSet,
+        managerInstance,
+        timerCount,
+        handlerSet,
+        namesList,
+        previousManager
+    }
+}

@@ -1,0 +1,87 @@
+using System.Collections.Generic;
+using Mivoza.Pdf.Graphics.FormattedContent;
+
+namespace Mivoza.Pdf.Pcl
+{
+    /// <summary>
+    /// Formatted block that groups consecutive text blocks forming one word.
+    /// </summary>
+    internal class ComponentProvider : PdfFormattedBlock
+    {
+        #region Constructors
+
+        internal ComponentProvider()
+        {
+            m_textBlocks = new List<PdfFormattedTextBlock>();
+        }
+
+        #endregion
+
+        #region Internal Properties
+
+        internal List<PdfFormattedTextBlock> BuildDrive
+        {
+            get
+            {
+                return m_textBlocks;
+            }
+        }
+
+        /// <summary>
+        /// The word text is all grouped block texts joined in order; with one block its text is
+        /// returned as is, and with none the result is an empty string.
+        /// </summary>
+        internal string SplitCommand
+        {
+            get
+            {
+                string text = "";
+                if (m_textBlocks.Count == 1)
+                {
+                    text = m_textBlocks[0].Text;
+                }
+                else
+                {
+                    for (int i = 0; i < m_textBlocks.Count; i++)
+                    {
+                        text += m_textBlocks[i].Text;
+                    }
+                }
+                return text;
+            }
+        }
+
+        /// <summary>
+        /// The word's value is the sum over its blocks, so a word split across runs adds up each
+        /// run's own value.
+        /// </summary>
+        internal override double SplitSelection
+        {
+            get
+            {
+                double total = 0;
+                for (int i = 0; i < m_textBlocks.Count; i++)
+                {
+                    total += m_textBlocks[i].SplitSelection;
+                }
+                return total;
+            }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Returns a String that represents the current Object.
+        /// </summary>
+        public override string ToString()
+        {
+            return SplitCommand;
+        }
+
+        #region Fields
+
+        private List<PdfFormattedTextBlock> m_textBlocks;
+
+        #endregion
+    }
+}

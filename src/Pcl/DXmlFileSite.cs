@@ -1,0 +1,341 @@
+using System;
+using System.IO;
+using System.Xml;
+using System.Text;
+using System.Collections.Generic;
+using Mivoza.Pdf.Core;
+using Mivoza.Pdf.Core.Cos;
+
+namespace Mivoza.Pdf.Pcl
+{
+    class TreeNodeResolver
+    {
+        private NodeProvider root;
+        private Dictionary<string, Dictionary<string, string>> resources;
+        private bool insideResources;
+        private NodeSet tokens;
+
+        internal TreeNodeResolver()
+        {
+        }
+
+        internal NodeProvider ConnectAddin
+        {
+            get { return root; }
+            set { root = value; }
+        }
+
+        internal Dictionary<string, Dictionary<string, string>> SplitQueue
+        {
+            get { return resources; }
+            set { resources = value; }
+        }
+
+        /// <summary>
+        /// Writes the "LTR " marker bytes before the XML, so a reader must skip them before
+        /// parsing.
+        /// </summary>
+        internal void ShowDatabase(Stream stream)
+        {
+            TreeNodeSerializer.OrderPlugin(stream, "LTR ");
+            XmlWriterSettings settings = new XmlWriterSettings();
+            settings.Encoding = System.Text.Encoding.UTF8;
+            XmlWriter xmlw = XmlWriter.Create(stream, settings);
+            this.root.SplitSelection(xmlw);
+            xmlw.Flush();
+        }
+
+        /// <summary>
+        /// Rebuilds the node tree from XML; elements named "WP" with content are not added as
+        /// nodes, and their CDATA is read as style rules.
+        /// </summary>
+        internal void CloneDialog(Stream stream)
+        {
+            // Tokens are shared by name during one read, so equal names give the same Deployment
+            // instance.
+            tokens = new NodeSet();
+
+            Stack<NodeProvider> containerStack = new Stack<NodeProvider>();
+
+            XmlReaderSettings settings = new XmlReaderSettings();
+            settings.DtdProcessing = DtdProcessing.Ignore;
+            XmlReader xmlr = XmlReader.Create(stream, settings);
+
+            ReadRoot(xmlr);
+            containerStack.Push(this.root);
+
+            NodeProvider parentContainer = null;
+
+            while (xmlr.Read())
+            {
+                parentContainer = containerStack.Peek();
+
+                if (xmlr.NodeType == XmlNodeType.Element)
+                {
+                    Deployment xmlToken = tokens.SaveToolbox(xmlr.Name);
+
+                    if (xmlToken.SaveToolbox == "WP" && !xmlr.IsEmptyElement)
+                    {
+                        insideResources = true;
+                    }
+                    else
+                    {
+                        NodeProvider newContainer = new NodeProvider(xmlToken);
+                        newContainer.ListResource = this;
+                        newContainer.BuildDrive = parentContainer;
+                        newContainer.SplitCommand = new List<NodeProvider>();
+
+                        if (xmlr.HasAttributes)
+                        {
+                            ReadAttributes(xmlr, newContainer);
+                        }
+
+                        newContainer.UnregisterDisk();
+                        parentContainer.SplitCommand.Add(newContainer);
+
+                        // Only non-empty elements are pushed, since empty ones get no end-element
+                        // event to pop them.
+                        if (!xmlr.IsEmptyElement)
+                        {
+                            containerStack.Push(newContainer);
+                        }
+                    }
+                }
+                else if (xmlr.NodeType == XmlNodeType.Text)
+                {
+                    NodeProvider container = new NodeProvider(tokens.SaveToolbox("\x83D\x83CX"));
+                    container.AttachPath = StoreResolver.managerInstance;
+                    container.ListResource = this;
+                    container.BuildDrive = parentContainer;
+                    container.ChangePciture = xmlr.Value.Trim();
+                    parentContainer.SplitCommand.Add(container);
+                }
+                else if (xmlr.NodeType == XmlNodeType.EndElement)
+                {
+                    // The matching "WP" start pushed nothing, so its end must not pop.
+                    if (xmlr.Name == "WP")
+                    {
+                        insideResources = false;
+                        continue;
+                    }
+
+                    containerStack.Pop();
+                    // Reading stops once the root closes, leaving any trailing content unread.
+                    if (containerStack.Count == 0)
+                        break;
+
+                }
+                else if (xmlr.NodeType == XmlNodeType.CDATA && insideResources)
+                {
+                    //Resources
+                    if (resources == null)
+                    {
+                        resources = new Dictionary<string, Dictionary<string, string>>();
+                    }
+
+                    string propertyList = xmlr.Value;
+
+                    // Rule text like "sel { a: b; }" splits into alternating selector and body
+                    // parts, so i steps by two.
+                    string[] separatedByCurly = propertyList.Split(new char[] { '{', '}' });
+
+                    for (int i = 0; i < separatedByCurly.Length - 1; i += 2)
+                    {
+                        Dictionary<string, string> props = new Dictionary<string, string>();
+
+                        string[] separatedByColon = separatedByCurly[i + 1].Split(new char[] { ';' });
+
+                        string key = "";
+                        for (int j = 0; j < separatedByColon.Length; ++j)
+                        {
+                            string objectNameList = separatedByColon[j];
+
+                            string[] keyValue = objectNameList.Split(new char[] { ':' });
+                            key = keyValue[0].Trim();
+
+                            // Parts with an empty key are skipped; a non-empty key with no colon
+                            // throws on keyValue[1].
+                            if (key != "")
+                            {
+                                props[key] = keyValue[1].Trim();
+                            }
+                        }
+
+                        // A repeated selector replaces the rules stored under it earlier.
+                        resources[separatedByCurly[i].Trim()] = props;
+                    }
+                }
+            }
+            tokens.DetachMenu();
+            tokens = null;
+        }
+
+        /// <summary>
+        /// Builds the root from the first element; the finally block runs the scan even if
+        /// MoveToContent throws.
+        /// </summary>
+        private void ReadRoot(XmlReader reader)
+        {
+            XmlNodeType xmlNodeType = XmlNodeType.None;
+
+            try
+            {
+                xmlNodeType = reader.MoveToContent();
+            }
+            finally
+            {
+                while (xmlNodeType != XmlNodeType.Element)
+                {
+                    if (!reader.Read())
+                        break;
+
+                    xmlNodeType = reader.NodeType;
+                }
+
+                Deployment xmlToken = tokens.SaveToolbox(reader.Name);
+
+                this.root = new NodeProvider(xmlToken);
+
+                this.root.SplitCommand = new List<NodeProvider>();
+
+                if (reader.HasAttributes)
+                {
+                    ReadAttributes(reader, this.root);
+                }
+            }
+
+            this.root.UnregisterDisk();
+            this.root.ListResource = this;
+        }
+
+        private void ReadAttributes(XmlReader reader, NodeProvider node)
+        {
+            // Replaces any existing attributes; a repeated token keeps the last value.
+            node.CloneCondition = new Dictionary<Deployment, string>();
+
+            while (reader.MoveToNextAttribute())
+            {
+                Deployment xmlToken = tokens.SaveToolbox(reader.Name);
+
+                node.CloneCondition[xmlToken] = reader.Value;
+            }
+            // Moves back to the element so the read loop continues from it.
+            reader.MoveToElement();
+        }
+    }
+
+    class Deployment
+    {
+        private string name;
+
+        internal Deployment(string name)
+        {
+            SaveToolbox = name;
+        }
+
+        internal string SaveToolbox
+        {
+            get
+            {
+                return name;
+            }
+            set
+            {
+                // Null and empty names are rejected with ArgumentNullException.
+                if (string.IsNullOrEmpty(value))
+                {
+                    throw new ArgumentNullException("XmlToken");
+                }
+
+                name = value;
+            }
+        }
+
+        internal string DetachMenu
+        {
+            get
+            {
+                string namespaceName = "";
+
+                int indexOfColon = name.IndexOf("\x3CAF");
+
+                if (indexOfColon != -1)
+                {
+                    namespaceName = name.Substring(0, indexOfColon);
+                }
+                return namespaceName;
+            }
+        }
+
+        internal string OrderPlugin
+        {
+            get
+            {
+                string localName = name;
+
+                int indexOfColon = name.IndexOf("\x3CAF");
+
+                if (indexOfColon != -1)
+                {
+                    localName = name.Substring(indexOfColon + 1);
+                }
+                return localName;
+            }
+        }
+
+        public override int GetHashCode()
+        {
+            // Equality and hashing use only the name, so tokens with the same name act as one key.
+            return name.GetHashCode();
+        }
+
+        public override bool Equals(object obj)
+        {
+            bool equals = false;
+
+            Deployment otherToken = obj as Deployment;
+
+            if (otherToken != null)
+            {
+                equals = name.Equals(otherToken.SaveToolbox);
+            }
+            return equals;
+        }
+
+        public override string ToString()
+        {
+            return name;
+        }
+    }
+    class NodeSet
+    {
+        private Dictionary<string, Deployment> tokens;
+
+        internal NodeSet()
+        {
+            tokens = new Dictionary<string, Deployment>();
+        }
+
+        internal Deployment SaveToolbox(string name)
+        {
+            Deployment xmlToken = null;
+
+            if (this.tokens.ContainsKey(name))
+            {
+                xmlToken = this.tokens[name];
+            }
+            else
+            {
+                xmlToken = new Deployment(name);
+                this.tokens[name] = xmlToken;
+            }
+            return xmlToken;
+        }
+
+        internal void DetachMenu()
+        {
+            tokens.Clear();
+        }
+    }
+
+}

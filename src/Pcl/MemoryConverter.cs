@@ -1,0 +1,22 @@
+using Mivoza.Pdf.Core;
+using Mivoza.Pdf.Core.Cos;
+using System.IO;
+namespace Mivoza.Pdf.Pcl
+{
+    class MemoryConverter
+    {
+        private bool optionsSet; 
+        internal MemoryConverter(PdfCosDictionary optionsSet)
+        {
+            if (optionsSet != null) { this.optionsSet = optionsSet.ConnectPath(XmlFileSite.SaveToolbox(140133), "") == XmlFileSite.SaveToolbox(32624); }
+        }
+        internal Stream SaveToolbox(Stream optionsSet)
+        {
+            ControlStream photoInfo = new ControlStream(optionsSet);
+            photoInfo.BuildPciture(this.optionsSet);
+            PdfBlockStream outputStream = new PdfBlockStream();
+            photoInfo.DetachFunction(outputStream);
+            return outputStream;
+        }
+    }
+}

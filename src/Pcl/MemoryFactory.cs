@@ -1,0 +1,11 @@
+namespace Mivoza.Pdf.Pcl
+{
+    /// <summary>
+    /// Members number from 0 upward, so reordering changes the values.
+    /// </summary>
+    internal enum MemoryFactory
+    {
+        optionsSet,
+        managerInstance
+    }
+}

@@ -1,0 +1,15 @@
+namespace Mivoza.Pdf.Pcl
+{
+	internal class MenuItemProvider
+	{
+		internal int optionsSet;
+
+		internal int managerInstance;
+
+		internal int timerCount;
+
+		internal int handlerSet;
+
+		internal int namesList;
+	}
+}

@@ -1,0 +1,362 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Mivoza.Pdf.Core;
+using Mivoza.Pdf.Core.Cos;
+using Mivoza.Pdf.Core.Filters;
+using Mivoza.Pdf.Imaging.Tiff;
+
+namespace Mivoza.Pdf.Pcl
+{
+	/// <summary>
+	/// Holds one TIFF directory's tags and strip data and turns them into a PDF image stream.
+	/// </summary>
+	internal class MethodSite
+	{
+		#region Fields
+
+		Dictionary<ActivatorAttribute, PluginList> m_fields;
+		List<byte[]> m_rows;
+		byte[] m_colorMapByteArray;
+		int[] m_bitsPerSample;
+		int[] m_extraSamples;
+		#endregion
+
+		#region Constructors
+
+		internal MethodSite()
+		{
+			m_fields = new Dictionary<ActivatorAttribute, PluginList>();
+			m_rows = new List<byte[]>();
+		}
+		#endregion
+
+		#region Properties
+
+		internal Dictionary<ActivatorAttribute, PluginList> Fields
+		{
+			get { return m_fields; }
+		}
+
+		internal List<byte[]> Rows
+		{
+			get { return m_rows; }
+		}
+
+		internal byte[] ColorMap
+		{
+			get { return m_colorMapByteArray; }
+			set { m_colorMapByteArray = value; }
+		}
+
+		internal int[] BitsPerSample
+		{
+			get { return m_bitsPerSample; }
+			set { m_bitsPerSample = value; }
+		}
+
+		internal int[] ExtraSamples
+		{
+			get { return m_extraSamples; }
+			set { m_extraSamples = value; }
+		}
+
+		internal int Width
+		{
+			get
+			{
+				// -1 means the tag is absent.
+				int width = -1;
+				if (m_fields.ContainsKey(ActivatorAttribute.timerCount))
+				{
+					PluginList pluginList = m_fields[ActivatorAttribute.timerCount];
+					width = pluginList.Value;
+				}
+				return width;
+			}
+		}
+
+		internal int Height
+		{
+			get
+			{
+				int height = -1;
+				if (m_fields.ContainsKey(ActivatorAttribute.handlerSet))
+				{
+					PluginList pluginList = m_fields[ActivatorAttribute.handlerSet];
+					height = pluginList.Value;
+				}
+				return height;
+			}
+		}
+		#endregion
+
+		#region Methods
+
+		/// <summary>
+		/// Throws when the photometric tag is missing; compression and predictor fall back to
+		/// defaults when their tags are absent.
+		/// </summary>
+		internal PdfCosStream CreateImage()
+		{
+			PluginList field = null;
+			DriveEventArgs photometric = DriveEventArgs.optionsSet;
+			if (!m_fields.ContainsKey(ActivatorAttribute.currentLine))
+			{
+				throw new TiffDecodeException(XmlFileSite.SaveToolbox(284080));
+			}
+			field = m_fields[ActivatorAttribute.currentLine];
+			photometric = (DriveEventArgs)field.Value;
+
+			WindowLayout compression = WindowLayout.optionsSet;
+			if (m_fields.ContainsKey(ActivatorAttribute.previousManager))
+			{
+				field = m_fields[ActivatorAttribute.previousManager];
+				compression = (WindowLayout)field.Value;
+			}
+
+			int predictor = 1;
+			if (m_fields.ContainsKey(ActivatorAttribute.outputEnabled))
+			{
+				field = m_fields[ActivatorAttribute.outputEnabled];
+				predictor = field.Value;
+			}
+
+			PdfCosStream layout = CreateImageStream(compression, predictor, photometric);
+			// Photometric values not listed leave the image without a colour space.
+			switch (photometric)
+			{
+				case DriveEventArgs.optionsSet:
+				case DriveEventArgs.managerInstance:
+					layout[PdfNames.ColorSpace] = PdfNames.DeviceGray;
+					break;
+				case DriveEventArgs.timerCount:
+					layout[PdfNames.ColorSpace] = PdfNames.DeviceRGB;
+					break;
+				case DriveEventArgs.handlerSet:
+					if (m_colorMapByteArray != null)
+					{
+						PdfCosStream lookup = new PdfCosStream();
+						lookup[PdfNames.Filter] = PdfNames.FlateDecode;
+						lookup.InternalStream = ClientList.CloneDialog(new MemoryStream(m_colorMapByteArray));
+						PdfCosArray fields = new PdfCosArray();
+						fields.Add(PdfNames.Indexed);
+						fields.Add(PdfNames.DeviceRGB);
+						// Indexed colour space high value is the last index: a 768 byte map gives
+						// 255.
+						fields.Add(new PdfCosNumber(m_colorMapByteArray.Length / 3 - 1));
+						fields.Add(lookup);
+						layout[PdfNames.ColorSpace] = fields;
+					}
+					else
+					{
+						layout[PdfNames.ColorSpace] = PdfNames.DeviceGray;
+					}
+					break;
+				case DriveEventArgs.previousManager:
+					layout[PdfNames.ColorSpace] = PdfNames.DeviceCMYK;
+					break;
+			}
+			return layout;
+		}
+
+		private PdfCosStream CreateImageStream(WindowLayout compression, int predictor, DriveEventArgs photometric)
+		{
+			PdfCosStream image = new PdfCosStream();
+			image[PdfNames.Subtype] = PdfNames.Image;
+			image[PdfNames.Width] = new PdfCosNumber(Width);
+			image[PdfNames.Height] = new PdfCosNumber(Height);
+			image[PdfNames.BitsPerComponent] = new PdfCosNumber(m_bitsPerSample[0]);
+
+			// The mask buffer exists only when extra samples are declared; it is attached later
+			// only if it keeps any bytes.
+			PdfBlockStream alpha = null;
+			if (m_extraSamples != null)
+			{
+				alpha = new PdfBlockStream();
+			}
+			PdfBlockStream content = new PdfBlockStream();
+
+			switch (compression)
+			{
+				case WindowLayout.optionsSet:
+					{
+						for (int i = 0; i < m_rows.Count; i++)
+						{
+							if (m_extraSamples != null)
+							{
+								PdfBlockStream color = ExtractAlpha(new MemoryStream(m_rows[i]), photometric, alpha);
+								color.WriteTo(content);
+							}
+							else
+							{
+								content.Write(m_rows[i], 0, m_rows[i].Length);
+							}
+						}
+						content.Position = 0;
+						image.InternalStream = ClientList.CloneDialog(content);
+						image[PdfNames.Filter] = PdfNames.FlateDecode;
+						break;
+					}
+				case WindowLayout.currentLine:
+				case WindowLayout.queryID:
+					{
+						for (int i = 0; i < m_rows.Count; i++)
+						{
+							PdfBlockStream dest = ClientList.ShowDatabase(new MemoryStream(m_rows[i]));
+							if (m_extraSamples != null)
+							{
+								dest = ExtractAlpha(dest, photometric, alpha);
+							}
+							dest.WriteTo(content);
+						}
+						content.Position = 0;
+						image.InternalStream = ClientList.CloneDialog(content);
+						image[PdfNames.Filter] = PdfNames.FlateDecode;
+						break;
+					}
+				case WindowLayout.namesList:
+					{
+						PdfCosDictionary filter = new PdfCosDictionary();
+						filter[PdfNames.Colors] = new PdfCosNumber(m_bitsPerSample.Length);
+						filter[PdfNames.BitsPerComponent] = new PdfCosNumber(m_bitsPerSample[0]);
+						filter[PdfNames.Columns] = image[PdfNames.Width];
+						filter[PdfNames.Predictor] = new PdfCosNumber(2);
+						// One decoder is reused; it is reset before each strip because every strip
+						// is coded on its own.
+						LineScope decoder = new LineScope(null);
+						for (int i = 0; i < m_rows.Count; i++)
+						{
+							decoder.SaveToolbox(null);
+							PdfBlockStream dest = decoder.DetachMenu(new MemoryStream(m_rows[i]));
+							if (predictor == 2)
+							{
+								dest = ClientList.SelectClient(dest, filter);
+							}
+							if (m_extraSamples != null)
+							{
+								dest = ExtractAlpha(dest, photometric, alpha);
+							}
+							dest.WriteTo(content);
+						}
+						content.Position = 0;
+						image.InternalStream = ClientList.CloneDialog(content);
+						image[PdfNames.Filter] = PdfNames.FlateDecode;
+						break;
+					}
+				case WindowLayout.managerInstance:
+				case WindowLayout.timerCount:
+				case WindowLayout.handlerSet:
+					{
+						PdfCosDictionary filter = new PdfCosDictionary();
+						filter[PdfNames.Columns] = new PdfCosNumber(Width);
+						// K is -1 for one type, 0 for another, 1 for the third, matching the CCITT
+						// filter parameter.
+						int k = -1;
+						if (compression == WindowLayout.timerCount)
+						{
+							k = 0;
+						}
+						else if (compression == WindowLayout.managerInstance)
+						{
+							k = 1;
+						}
+						filter[PdfNames.K] = new PdfCosNumber(k);
+						if (photometric == DriveEventArgs.optionsSet)
+						{
+							// With photometric 0, a 1 bit means black, so the decoder is told to
+							// invert.
+							filter[PdfNames.BlackIs1] = new PdfCosBoolean(true);
+						}
+						DirectoryQueue decoder = new DirectoryQueue(filter);
+						for (int i = 0; i < m_rows.Count; i++)
+						{
+							PdfBlockStream dest = decoder.DisconnectPane(new MemoryStream(m_rows[i]));
+							dest.WriteTo(content);
+						}
+						content.Position = 0;
+						CcittEncoder ccittEncoder = new CcittEncoder(Width, Height, content);
+						image.InternalStream = ccittEncoder.Encode();
+						image[PdfNames.Filter] = PdfNames.CCITTFaxDecode;
+						// The data is re-encoded, so the output parameters are rewritten to
+						// describe what CcittEncoder produced, not the source.
+						filter[PdfNames.K] = new PdfCosNumber(-1);
+						filter[PdfNames.BlackIs1] = new PdfCosBoolean(false);
+						image[PdfNames.DecodeParms] = filter;
+						break;
+					}
+			}
+
+			// An empty buffer means every alpha value was 255, so no soft mask is added.
+			if (!object.ReferenceEquals(alpha, null) && alpha.Length > 0)
+			{
+				PdfCosStream mask = new PdfCosStream();
+				mask[PdfNames.Width] = new PdfCosNumber(Width);
+				mask[PdfNames.Height] = new PdfCosNumber(Height);
+				mask[PdfNames.BitsPerComponent] = new PdfCosNumber(8);
+				mask[PdfNames.Filter] = PdfNames.FlateDecode;
+				mask[PdfNames.Subtype] = PdfNames.Image;
+				mask[PdfNames.ColorSpace] = PdfNames.DeviceGray;
+				mask.InternalStream = ClientList.CloneDialog(alpha);
+				image[PdfNames.SMask] = mask;
+			}
+			return image;
+		}
+
+		/// <summary>
+		/// Splits interleaved samples into the first three colour bytes and the fourth byte for
+		/// alpha, row by row.
+		/// </summary>
+		private PdfBlockStream ExtractAlpha(Stream input, DriveEventArgs photometric, Stream alpha)
+		{
+			PdfBlockStream component = new PdfBlockStream();
+			int rowLength = 0;
+			int colorRowLength = 0;
+			int width = Width;
+			int samples = m_bitsPerSample.Length;
+			bool hasTransparency = false;
+			// Only applies to RGB with at least four samples; the overflow guard keeps samples
+			// times width within int. Otherwise rows are empty and no data is copied.
+			if (photometric == DriveEventArgs.timerCount && samples >= 4 && width > 0 && width <= int.MaxValue / samples)
+			{
+				rowLength = samples * width;
+				colorRowLength = 3 * width;
+			}
+			else
+			{
+				width = 0;
+			}
+			byte[] row = new byte[rowLength];
+			byte[] colorRow = new byte[colorRowLength];
+			// Assumes each read returns a whole row; a short last read reuses stale bytes from the
+			// previous row.
+			while (input.Read(row, 0, row.Length) > 0)
+			{
+				for (int i = 0; i < width; i++)
+				{
+					// Copies 3 colour bytes per pixel, skipping the alpha and any further samples.
+					Array.Copy(row, i * samples, colorRow, 3 * i, 3);
+				}
+				if (!object.ReferenceEquals(alpha, null))
+				{
+					for (int i = 0; i < width; i++)
+					{
+						alpha.WriteByte(row[samples * i + 3]);
+						if (row[samples * i + 3] != 255)
+						{
+							hasTransparency = true;
+						}
+					}
+				}
+				component.Write(colorRow, 0, colorRow.Length);
+			}
+			// Fully opaque alpha is discarded so the image gets no mask.
+			if (!hasTransparency)
+			{
+				alpha.SetLength(0);
+			}
+			return component;
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,121 @@
+namespace Mivoza.Pdf.Pcl
+{
+    /// <summary>
+    /// One barcode symbol: its character, its numeric value for check digits, and its alternating
+    /// bar/space widths in modules.
+    /// </summary>
+    internal class OptionsEditor
+    {
+        protected char optionsSet;
+
+        protected int managerInstance;
+
+        protected byte[] timerCount;
+
+        internal OptionsEditor()
+        {
+        }
+
+        internal OptionsEditor(char symbol, int value, byte[] widths)
+        {
+            this.optionsSet = symbol;
+            this.managerInstance = value;
+            this.timerCount = widths;
+        }
+
+        internal char ConnectAddin
+        {
+            get
+            {
+                return optionsSet;
+            }
+            set
+            {
+                optionsSet = value;
+            }
+        }
+
+        internal int SplitQueue
+        {
+            get
+            {
+                return managerInstance;
+            }
+            set
+            {
+                managerInstance = value;
+            }
+        }
+
+        internal byte[] ShowDatabase
+        {
+            get
+            {
+                return timerCount;
+            }
+            set
+            {
+                timerCount = value;
+            }
+        }
+
+        /// <summary>
+        /// With ratio 1 the width is the sum of the module counts; otherwise any element wider than
+        /// 1 counts as ratio and the rest as 1, e.g. {1,2,1} at ratio 3 gives 5.
+        /// </summary>
+        internal virtual double OrderPlugin(double ratio)
+        {
+            double width = 0.0;
+            double unit = 1.0;
+
+            if (this.timerCount != null)
+            {
+                if (ratio == 1.0)
+                {
+                    for (int inx = 0; inx < this.timerCount.Length; inx++)
+                    {
+                        width += this.timerCount[inx];
+                    }
+                }
+                else
+                {
+                    for (int inx = 0; inx < this.timerCount.Length; inx++)
+                    {
+                        if (this.timerCount[inx] > 1)
+                            width += ratio * unit;
+                        else
+                            width += unit;
+                    }
+                }
+            }
+            return width;
+        }
+    }
+    
+    /// <summary>
+    /// Treats every element as one module with a one-module gap between them: n elements give 2n -
+    /// 1.
+    /// </summary>
+    internal class SolutionStack : OptionsEditor
+    {
+        internal SolutionStack()
+        {
+        }
+
+        internal SolutionStack(char symbol, int value, byte[] widths)
+            : base(symbol, value, widths)
+        {
+        }
+
+        internal override double OrderPlugin(double ratio)
+        {
+            double width = 0.0;
+
+            if (this.timerCount != null)
+                width = 2 * this.timerCount.Length - 1;
+
+            return width;
+        }
+    }
+
+}

@@ -1,0 +1,821 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using Mivoza.Pdf.Core;
+using Mivoza.Pdf.Core.Cos;
+using Mivoza.Pdf.Graphics;
+using Mivoza.Pdf.Pcl;
+
+namespace Mivoza.Pdf.Pcl{
+    /// <summary>
+    /// Font built from an existing font dictionary with a descendant font. Widths come from that
+    /// font's W array, and codes not listed fall back to its DW value, or to 1000 when DW is
+    /// absent.
+    /// </summary>
+    internal class ToolboxInfo : PdfFont
+    {
+        private Dictionary<int, int> glyphWidths;
+        private int defaultWidth;
+        internal ToolboxInfo(PdfCosDictionary fontDictionary)
+            : base()
+        {
+            InsertOutline = fontDictionary;
+            glyphWidths = new Dictionary<int, int>();
+            defaultWidth = 1000;
+            LoadFontInfo();
+        }
+        internal override double CloseResource
+        {
+            get
+            {
+                double height = 750;
+                PdfCosDictionary descriptor = null;
+                PdfCosArray descendantFonts = InsertOutline[PdfNames.DescendantFonts] as PdfCosArray;
+                PdfCosDictionary descendantFont = descendantFonts[0] as PdfCosDictionary;
+                descriptor = descendantFont[PdfNames.FontDescriptor] as PdfCosDictionary;
+                // The two descriptor keys are tried in turn, and -1 marks a missing entry, so only
+                // a negative result falls through to 750. The value is in 1000ths of the size:
+                // size 12 with 800 gives 9.6. Unlike LoadFontInfo, nothing here is null-checked,
+                // so the dictionary must have DescendantFonts with a descriptor.
+                height = descriptor.ShowProject(XmlFileSite.SaveToolbox(177235), -1);
+                if (height < 0)
+                {
+                    height = descriptor.ShowProject(XmlFileSite.SaveToolbox(176640), -1);
+                    if (height < 0)
+                    {
+                        height = 750;
+                    }
+                }
+                return Size * height / 1000;
+            }
+        }
+        internal override double BuildDrive
+        {
+            get
+            {
+                return Size;
+            }
+        }
+        internal override bool SplitCommand
+        {
+            get
+            {
+                return false;
+            }
+        }
+        private void LoadFontInfo()
+        {
+            PdfCosDictionary descriptor = null;
+            PdfCosArray descendantFonts = InsertOutline[PdfNames.DescendantFonts] as PdfCosArray;
+            if (descendantFonts != null)
+            {
+                PdfCosDictionary descendantFont = descendantFonts[0] as PdfCosDictionary;
+                if (descendantFont != null)
+                {
+                    defaultWidth = descendantFont.CloneConnection(PdfNames.DW, 1000);
+                    PdfCosArray widthsArray = descendantFont[PdfNames.W] as PdfCosArray;
+                    if (widthsArray != null)
+                    {
+                        int firstCode, lastCode, width, code, count, subCount;
+                        PdfCosObject entry;
+                        PdfCosArray widthList = null;
+                        count = widthsArray.Length;
+                        int position = 0;
+                        // W holds two entry forms: "first [w1 w2 ...]" uses two slots and "first
+                        // last w" uses three. For example, [10 [500 600] 20 25 700] sets 10=500,
+                        // 11=600 and 20 through 25 = 700.
+                        while (position < count)
+                        {
+                            firstCode = (int)widthsArray.GetElementAsNumber(position);
+                            entry = widthsArray[position + 1];
+                            widthList = entry as PdfCosArray;
+                            if (widthList != null)
+                            {
+                                subCount = widthList.Length;
+                                code = 0;
+                                for (; code < subCount; code++)
+                                {
+                                    width = (int)widthList.GetElementAsNumber(code);
+                                    // Adding in long keeps firstCode plus offset from overflowing
+                                    // int. Codes outside the char range are dropped because
+                                    // SplitToolbox looks widths up by char.
+                                    long mappedCode = (long)firstCode + code;
+                                    if (mappedCode >= char.MinValue && mappedCode <= char.MaxValue)
+                                    {
+                                        glyphWidths[(int)mappedCode] = width;
+                                    }
+                                }
+                                position += 2;
+                            }
+                            else
+                            {
+                                lastCode = (int)widthsArray.GetElementAsNumber(position + 1);
+                                width = (int)widthsArray.GetElementAsNumber(position + 2);
+                                // The range is clamped to the char span. When last is below first
+                                // the loop does not run, and a later entry overwrites an earlier
+                                // width for the same code.
+                                code = Math.Max(firstCode, (int)char.MinValue);
+                                lastCode = Math.Min(lastCode, (int)char.MaxValue);
+                                for (; code <= lastCode; code++)
+                                {
+                                    glyphWidths[code] = width;
+                                }
+                                position += 3;
+                            }
+                        }
+                    }
+                    descriptor = descendantFont[PdfNames.FontDescriptor] as PdfCosDictionary;
+                }
+            }
+            if (descriptor != null)
+            {
+                // Substring(1) drops the first character of the stored name. The stored value, or
+                // the fallback when the key is absent, must be non-empty or Substring throws.
+                string fontName = DirectoryDictionary.SplitQueue(descriptor.ConnectPath(XmlFileSite.SaveToolbox(179334), XmlFileSite.SaveToolbox(330)).Substring(1));
+                PdfCosArray boundingBox = descriptor[PdfNames.FontBBox] as PdfCosArray;
+                if (boundingBox == null)
+                {
+                    // A missing bounding box is treated as four zeros.
+                    boundingBox = new PdfCosArray(new double[4]);
+                }
+                // Each metric is 0 when its descriptor entry is absent.
+                double metric1 = descriptor.ShowProject(XmlFileSite.SaveToolbox(176640), 0);
+                double metric2 = descriptor.ShowProject(XmlFileSite.SaveToolbox(178324), 0);
+                double metric3 = descriptor.ShowProject(XmlFileSite.SaveToolbox(180382), 0);
+                double metric4 = descriptor.ShowProject(XmlFileSite.SaveToolbox(177235), 0);
+                double metric5 = descriptor.ShowProject(XmlFileSite.SaveToolbox(184714), 0);
+                double metric6 = descriptor.ShowProject(XmlFileSite.SaveToolbox(183263), 0);
+                double metric7 = descriptor.ShowProject(XmlFileSite.SaveToolbox(183250), 0);
+                double metric8 = descriptor.ShowProject(XmlFileSite.SaveToolbox(176698), 0);
+                double metric9 = descriptor.ShowProject(XmlFileSite.SaveToolbox(180675), 0);
+                fontMetrics = new PdfFontMetrics(fontName, metric1, metric2, metric3, metric4, metric5, metric6, metric7, metric8, metric9, boundingBox.ListCommand());
+            }
+        }
+        internal override byte[] UnregisterDisk(string text)
+        {
+            byte[] result = null;
+            // The text goes through ListPath and is wrapped between two fixed strings before being
+            // encoded to bytes.
+            text = XmlFileSite.SaveToolbox(146731) + ListPath(text) + XmlFileSite.SaveToolbox(146734);
+            result = DockingPaneTree.ChangePciture.SelectClient(text);
+            return result;
+        }
+        internal override double SplitToolbox(char charCode)
+        {
+            int width = defaultWidth;
+            // TryGetValue sets width to 0 on a miss, so the default has to be assigned again here.
+            if (!glyphWidths.TryGetValue(charCode, out width))
+            {
+                width = defaultWidth;
+            }
+            return width;
+        }
+    }
+}
+namespace Mivoza.Pdf.Graphics
+{
+    /// <summary>
+    /// TrueType font loaded either from an existing font dictionary or from a font program stream.
+    /// When a font file is present, text is mapped to two-byte glyph ids. Otherwise it goes through
+    /// the dictionary's encoding.
+    /// </summary>
+    public class PdfTrueTypeFont : PdfFont
+    {
+        private ProcessStream fontFile;
+        /// <summary>
+        /// Flat triples (first code, last code, width) built by LoadWidths and used only when no
+        /// font file is loaded.
+        /// </summary>
+        private ushort[] widthRanges;
+        protected bool enableTextCopy;
+        private bool isEmbedded;
+        private string fontName;
+        internal PdfTrueTypeFont(PdfCosDictionary fontDictionary, bool loadFontFile)
+            : base()
+        {
+            InsertOutline = fontDictionary;
+            PdfCosDictionary descriptor = InsertOutline[PdfNames.FontDescriptor] as PdfCosDictionary;
+            if (descriptor != null)
+            {
+                PdfCosStream fontFileStream = descriptor[PdfNames.FontFile2] as PdfCosStream;
+                // When loadFontFile is false, the embedded program is skipped even if present. The
+                // name then comes from the dictionary, and everything up to and including the
+                // separator is removed.
+                if (fontFileStream != null && loadFontFile != false)
+                {
+                    fontFile = new Pcl.NodeStack(fontFileStream.DecodedStream);
+                    fontName = fontFile.SplitToolbox;
+                }
+                else
+                {
+                    fontName = fontDictionary.ConnectPath(XmlFileSite.SaveToolbox(176767), XmlFileSite.SaveToolbox(330)).Substring(1);
+                    int separatorIndex = fontName.IndexOf(XmlFileSite.SaveToolbox(164103));
+                    if (separatorIndex != -1)
+                    {
+                        fontName = fontName.Substring(separatorIndex + 1);
+                    }
+                }
+            }
+            // The encoding is looked up by the dictionary's Encoding name, with a fixed fallback
+            // name when the entry is missing.
+            string encodingName = fontDictionary.GetKeyValueAsString(PdfNames.Encoding, XmlFileSite.SaveToolbox(34272));
+            encoding = Core.Encodings.PdfEncoding.ListResource(encodingName);
+            enableTextCopy = true;
+            LoadFontMetrics();
+        }
+        internal PdfTrueTypeFont(Stream stream, double size, bool embed)
+            : this(stream, size, embed, false)
+        {
+        }
+        internal PdfTrueTypeFont(Stream stream, double size, bool embed, bool composite)
+            : base()
+        {
+            Size = size;
+            fontFile = new Pcl.NodeStack(stream);
+            InitializeFromFontFile(embed, composite);
+        }
+        /// <summary>
+        /// Only size, font file, dictionary and metrics are carried over. The font file and
+        /// dictionary are the same objects, so subsetting through either font affects both.
+        /// </summary>
+        internal PdfTrueTypeFont(PdfTrueTypeFont font)
+        {
+            Size = font.Size;
+            fontFile = font.TestConnection;
+            InsertOutline = font.InsertOutline;
+            fontMetrics = font.fontMetrics;
+        }
+        internal PdfTrueTypeFont(Stream stream, int fontIndex, double size, bool embed, bool composite)
+        {
+            Size = size;
+            fontFile = new Pcl.NodeStack(stream);
+            (fontFile as Pcl.NodeStack).AddPackage = fontIndex;
+            InitializeFromFontFile(embed, composite);
+        }
+        internal ProcessStream TestConnection
+        {
+            get { return fontFile; }
+            set { fontFile = value; }
+        }
+        internal bool EnableGroup
+        {
+            get { return isEmbedded; }
+            // The setter acts only while the font is currently embedded, so once set to false it
+            // cannot be switched back on here. Turning it off rewrites BaseFont and Name with the
+            // part before the separator replaced by a fixed prefix.
+            set
+            {
+                if (isEmbedded)
+                {
+                    isEmbedded = value;
+                    fontFile.DisableAction = isEmbedded;
+                    if (!isEmbedded)
+                    {
+                        string baseFontName = InsertOutline.ConnectPath(XmlFileSite.SaveToolbox(176767), string.Empty);
+                        int separatorIndex = baseFontName.IndexOf(XmlFileSite.SaveToolbox(164103));
+                        if (separatorIndex >= 0)
+                        {
+                            baseFontName = XmlFileSite.SaveToolbox(330) + baseFontName.Substring(separatorIndex + 1);
+                        }
+                        InsertOutline[PdfNames.BaseFont] = new PdfCosName(baseFontName);
+                        InsertOutline[PdfNames.Name] = new PdfCosName(baseFontName);
+                    }
+                }
+            }
+        }
+        internal override double CloseResource
+        {
+            get
+            {
+                double height = 750;
+                PdfCosDictionary descriptor = null;
+                // A simple font keeps its descriptor directly in the dictionary, while a composite
+                // font keeps it in the first descendant font. The two keys are tried in the
+                // opposite order from ToolboxInfo.CloseResource.
+                if (SplitCommand)
+                {
+                    descriptor = InsertOutline[PdfNames.FontDescriptor] as PdfCosDictionary;
+                }
+                else
+                {
+                    PdfCosArray descendantFonts = InsertOutline[PdfNames.DescendantFonts] as PdfCosArray;
+                    PdfCosDictionary descendantFont = descendantFonts[0] as PdfCosDictionary;
+                    descriptor = descendantFont[PdfNames.FontDescriptor] as PdfCosDictionary;
+                }
+                height = descriptor.ShowProject(XmlFileSite.SaveToolbox(176640), -1);
+                if (height < 0)
+                {
+                    height = descriptor.ShowProject(XmlFileSite.SaveToolbox(177235), -1);
+                    if (height < 0)
+                    {
+                        height = 750;
+                    }
+                }
+                return Size * height / 1000;
+            }
+        }
+        internal override double BuildDrive
+        {
+            get
+            {
+                double height = Size;
+                // The line height grows beyond Size only when ascent plus the absolute descent
+                // exceeds 1000 units. Ascent 900 and descent -250 give 1150, so size 10 yields
+                // 11.5.
+                double fontHeight = fontMetrics.Ascent + Math.Abs(fontMetrics.Descent);
+                if (fontHeight > 1000)
+                {
+                    height = fontHeight / 1000 * Size;
+                }
+                return height;
+            }
+        }
+        public string Name
+        {
+            get { return fontName; }
+        }
+        internal override bool SplitCommand
+        {
+            get
+            {
+                // This check decides between the single-byte path and the two-byte glyph path in
+                // every encoding method.
+                return InsertOutline.ConnectPath(XmlFileSite.SaveToolbox(471), string.Empty) == XmlFileSite.SaveToolbox(183946);
+            }
+        }
+        private void InitializeFromFontFile(bool embed, bool composite)
+        {
+            // isEmbedded starts true whatever embed is. DetachStream runs before the name and
+            // dictionary are read from the file, and the dictionary must exist before
+            // LoadFontMetrics reads it.
+            isEmbedded = true;
+            enableTextCopy = true;
+            fontFile.DetachStream();
+            fontName = fontFile.SplitToolbox;
+            InsertOutline = fontFile.EnableGroup(embed, composite);
+            LoadFontMetrics();
+        }
+        private void LoadFontMetrics()
+        {
+            // LoadWidths needs either Widths or a descendant W array. With neither present,
+            // descendantWidths stays null and reading its Length throws.
+            LoadWidths();
+            PdfCosDictionary descriptor = InsertOutline[PdfNames.FontDescriptor] as PdfCosDictionary;
+            if (descriptor == null)
+            {
+                PdfCosArray descendantFonts = InsertOutline[PdfNames.DescendantFonts] as PdfCosArray;
+                if (descendantFonts != null)
+                {
+                    PdfCosDictionary descendantFont = descendantFonts[0] as PdfCosDictionary;
+                    if (descendantFont != null)
+                    {
+                        descriptor = descendantFont[PdfNames.FontDescriptor] as PdfCosDictionary;
+                    }
+                }
+            }
+            if (descriptor != null)
+            {
+                string descriptorFontName = DirectoryDictionary.SplitQueue(descriptor.ConnectPath(XmlFileSite.SaveToolbox(179334), XmlFileSite.SaveToolbox(330)).Substring(1));
+                PdfCosArray boundingBox = descriptor[PdfNames.FontBBox] as PdfCosArray;
+                if (boundingBox == null)
+                {
+                    boundingBox = new PdfCosArray(new double[4]);
+                }
+                double metric1 = descriptor.ShowProject(XmlFileSite.SaveToolbox(176640), 0);
+                double metric2 = descriptor.ShowProject(XmlFileSite.SaveToolbox(178324), 0);
+                double metric3 = descriptor.ShowProject(XmlFileSite.SaveToolbox(180382), 0);
+                double metric4 = descriptor.ShowProject(XmlFileSite.SaveToolbox(177235), 0);
+                double metric5 = descriptor.ShowProject(XmlFileSite.SaveToolbox(184714), 0);
+                double metric6 = descriptor.ShowProject(XmlFileSite.SaveToolbox(183263), 0);
+                double metric7 = descriptor.ShowProject(XmlFileSite.SaveToolbox(183250), 0);
+                double metric8 = descriptor.ShowProject(XmlFileSite.SaveToolbox(176698), 0);
+                double metric9 = descriptor.ShowProject(XmlFileSite.SaveToolbox(180675), 0);
+                fontMetrics = new PdfFontMetrics(descriptorFontName, metric1, metric2, metric3, metric4, metric5, metric6, metric7, metric8, metric9, boundingBox.ListCommand());
+            }
+        }
+        private void LoadWidths()
+        {
+            List<ushort> ranges = new List<ushort>();
+            PdfCosArray descendantWidths = null;
+            PdfCosArray widths = InsertOutline[PdfNames.Widths] as PdfCosArray;
+            if (widths == null)
+            {
+                PdfCosArray descendantFonts = InsertOutline[PdfNames.DescendantFonts] as PdfCosArray;
+                if (descendantFonts != null)
+                {
+                    PdfCosDictionary descendantFont = descendantFonts[0] as PdfCosDictionary;
+                    if (descendantFont != null)
+                    {
+                        descendantWidths = descendantFont[PdfNames.W] as PdfCosArray;
+                    }
+                }
+            }
+            if (widths != null)
+            {
+                // Widths is indexed from the dictionary's first-code entry (0 if absent), and each
+                // width becomes a one-code range. First code 32 with [250 333] gives (32,32,250)
+                // and (33,33,333).
+                int code = InsertOutline.CloneConnection(XmlFileSite.SaveToolbox(179048), 0);
+                for (int index = 0; index < widths.Length; index++)
+                {
+                    double width = widths.GetElementAsNumber(index);
+                    ranges.Add((ushort)code);
+                    ranges.Add((ushort)code);
+                    ranges.Add((ushort)width);
+                    code++;
+                }
+            }
+            else
+            {
+                ushort firstCode, lastCode, glyphWidth;
+                int count, subCount, offset;
+                PdfCosObject entry;
+                PdfCosArray widthList = null;
+                count = descendantWidths.Length;
+                int position = 0;
+                while (position < count)
+                {
+                    // The two forms are the same as ToolboxInfo's W parsing. Codes and widths are
+                    // cast to ushort, so values above 65535 wrap.
+                    firstCode = (ushort)descendantWidths.GetElementAsNumber(position);
+                    entry = descendantWidths[position + 1];
+                    widthList = entry as PdfCosArray;
+                    if (widthList != null)
+                    {
+                        subCount = widthList.Length;
+                        for (offset = 0; offset < subCount; offset++)
+                        {
+                            glyphWidth = (ushort)widthList.GetElementAsNumber(offset);
+                            ranges.Add((ushort)(firstCode + offset));
+                            ranges.Add((ushort)(firstCode + offset));
+                            ranges.Add(glyphWidth);
+                        }
+                        position += 2;
+                    }
+                    else
+                    {
+                        lastCode = (ushort)descendantWidths.GetElementAsNumber(position + 1);
+                        glyphWidth = (ushort)descendantWidths.GetElementAsNumber(position + 2);
+                        ranges.Add(firstCode);
+                        ranges.Add(lastCode);
+                        ranges.Add(glyphWidth);
+                        position += 3;
+                    }
+                }
+            }
+            widthRanges = ranges.ToArray();
+        }
+        internal PdfTrueTypeFont CloneConnection()
+        {
+            // The clone is built from the same dictionary without loading the program. If this
+            // font has no file yet, one is loaded from FontFile2 or from ProcessDomain and kept on
+            // this font too.
+            PdfTrueTypeFont clone = new PdfTrueTypeFont(InsertOutline, false);
+            if (fontFile == null)
+            {
+                PdfCosDictionary descriptor = InsertOutline[PdfNames.FontDescriptor] as PdfCosDictionary;
+                if (descriptor != null)
+                {
+                    PdfCosStream fontFileStream = descriptor[PdfNames.FontFile2] as PdfCosStream;
+                    if (fontFileStream != null)
+                    {
+                        fontFile = new Pcl.NodeStack(fontFileStream.DecodedStream);
+                        fontFile.DetachStream();
+                    }
+                    else
+                    {
+                        Stream fontData = ProcessStream.FreeOptions(ProcessDomain, 0);
+                        fontFile = new Pcl.NodeStack(fontData);
+                        fontFile.DetachStream();
+                        fontData = null;
+                    }
+                }
+            }
+            if (fontFile != null)
+            {
+                clone.TestConnection = fontFile;
+                // The clone gets a fresh dictionary from the font file, with both embed and
+                // composite true. Without a descriptor or file, the clone keeps the parsed
+                // dictionary.
+                clone.InsertOutline = fontFile.EnableGroup(true, true);
+                clone.Size = Size;
+                clone.LoadFontMetrics();
+            }
+            return clone;
+        }
+        public override byte[] EncodeString(string text)
+        {
+            if (text == null)
+            {
+                throw new ArgumentNullException(XmlFileSite.SaveToolbox(146746));
+            }
+            byte[] result = null;
+            if (SplitCommand)
+            {
+                text = ListPath(text);
+                result = PageService.ChangePciture.SelectClient(text);
+            }
+            else if (fontFile != null)
+            {
+                // Two bytes per character, holding the glyph id high byte first: glyph 0x0123
+                // gives 01 23. Characters with no glyph stay 00 00.
+                result = new byte[text.Length * 2];
+                for (int i = 0; i < text.Length; i++)
+                {
+                    int glyph = fontFile.AttachAssistant(text[i]);
+                    if (glyph >= 0)
+                    {
+                        result[2 * i] = (byte)((glyph >> 8) & 0xFF);
+                        result[2 * i + 1] = (byte)(glyph & 0xFF);
+                    }
+                }
+            }
+            else
+            {
+                result = encoding.SelectClient(text);
+            }
+            return result;
+        }
+        internal override byte[] UnregisterDisk(string text)
+        {
+            byte[] result = null;
+            if (SplitCommand)
+            {
+                text = XmlFileSite.SaveToolbox(146731) + ListPath(text) + XmlFileSite.SaveToolbox(146734);
+                result = PageService.ChangePciture.SelectClient(text);
+            }
+            else
+            {
+                // Each glyph is written as a formatted high/low byte pair between a fixed opening
+                // and closing string. Characters with no glyph are left out, whereas EncodeString
+                // writes zeros for them.
+                StringBuilder builder = new StringBuilder(XmlFileSite.SaveToolbox(35826));
+                int i, glyph, j;
+                if (fontFile != null)
+                {
+                    for (i = 0; i < text.Length; i++)
+                    {
+                        glyph = fontFile.AttachAssistant(text[i]);
+                        if (glyph >= 0)
+                        {
+                            builder.AppendFormat(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(267784), ((glyph >> 8) & 255), (glyph & 255));
+                        }
+                    }
+                }
+                else
+                {
+                    result = encoding.SelectClient(text);
+                    for (j = 0; j < result.Length; j++)
+                    {
+                        builder.AppendFormat(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(35811), result[j]);
+                    }
+                }
+                builder.Append(XmlFileSite.SaveToolbox(35829));
+                result = PageService.ChangePciture.SelectClient(builder.ToString());
+            }
+            return result;
+        }
+        internal byte[] ConnectPath(int[] glyphs)
+        {
+            byte[] result = null;
+            StringBuilder builder = new StringBuilder(XmlFileSite.SaveToolbox(35826));
+            // Same output as UnregisterDisk, taking glyph ids directly. Negative ids are skipped.
+            for (int i = 0; i < glyphs.Length; i++)
+            {
+                int glyph = glyphs[i];
+                if (glyph >= 0)
+                {
+                    builder.AppendFormat(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(267784), ((glyph >> 8) & 255), (glyph & 255));
+                }
+            }
+            builder.Append(XmlFileSite.SaveToolbox(35829));
+            result = PageService.ChangePciture.SelectClient(builder.ToString());
+            return result;
+        }
+        internal override byte[] EnableContext(string text, double width)
+        {
+            byte[] result = null;
+            if (SplitCommand)
+            {
+                result = base.EnableContext(text, width);
+            }
+            else
+            {
+                int spaceCount = 0;
+                int i;
+                for (i = 0; i < text.Length; i++)
+                {
+                    if (text[i] == ' ')
+                    {
+                        spaceCount++;
+                    }
+                }
+                string spacing = string.Empty;
+                double wordSpacing;
+                StringBuilder builder;
+                int j, glyph;
+                if (spaceCount > 0)
+                {
+                    // Spare width is shared across the spaces in 1000ths of the size. Width 100, a
+                    // DisconnectPackage result of 88, 3 spaces and size 10 give 1000*12/3/10 =
+                    // 400. If the text is wider, the value is negative.
+                    wordSpacing = 1000 * (width - DisconnectPackage(text)) / spaceCount / Size;
+                    spacing = string.Format(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(267813), wordSpacing);
+                }
+                builder = new StringBuilder(XmlFileSite.SaveToolbox(35826));
+                // With no spaces, spacing stays empty. This path needs fontFile, and unmapped
+                // characters are written as glyph 0 rather than dropped.
+                for (j = 0; j < text.Length; j++)
+                {
+                    if (text[j] == ' ')
+                    {
+                        builder.Append(spacing);
+                    }
+                    glyph = fontFile.AttachAssistant(text[j]);
+                    if (glyph == -1)
+                    {
+                        glyph = 0;
+                    }
+                    builder.AppendFormat(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(267784), ((glyph >> 8) & 255), (glyph & 255));
+                }
+                builder.Append(XmlFileSite.SaveToolbox(35829));
+                result = PageService.ChangePciture.SelectClient(builder.ToString());
+            }
+            return result;
+        }
+        internal void CloseAssembly(int[] glyphs)
+        {
+            // Glyphs are recorded in the font file first. For a composite font, only glyphs not
+            // yet covered by W get a width entry added.
+            fontFile.ShowProject(glyphs);
+            if (!SplitCommand)
+            {
+                PdfCosArray descendantFonts = InsertOutline[PdfNames.DescendantFonts] as PdfCosArray;
+                PdfCosDictionary descendantFont = descendantFonts[0] as PdfCosDictionary;
+                PdfCosArray widths = descendantFont[PdfNames.W] as PdfCosArray;
+                for (int i = 0; i < glyphs.Length; i++)
+                {
+                    bool found = false;
+                    int glyph = glyphs[i];
+                    if (glyph >= 0)
+                    {
+                        // An entry followed by a number is the "first last w" form, and the extra
+                        // j += 2 skips the rest of it. An array is the list form, and the extra
+                        // j++ skips it. The loop's own j++ does the remaining step.
+                        for (int j = 0; j < widths.Length; j++)
+                        {
+                            double firstGlyph = widths.GetElementAsNumber(j);
+                            PdfCosNumber lastGlyphNumber = widths.PublishPane(j + 1) as PdfCosNumber;
+                            if (lastGlyphNumber != null)
+                            {
+                                double lastGlyph = lastGlyphNumber.Value;
+                                if (firstGlyph <= glyph && glyph <= lastGlyph)
+                                {
+                                    found = true;
+                                    break;
+                                }
+                                j += 2;
+                            }
+                            else
+                            {
+                                PdfCosArray widthList = widths[j + 1] as PdfCosArray;
+                                if (widthList != null)
+                                {
+                                    if (firstGlyph <= glyph && glyph < firstGlyph + widthList.Length)
+                                    {
+                                        found = true;
+                                        break;
+                                    }
+                                    j++;
+                                }
+                            }
+                        }
+                        if (!found)
+                        {
+                            // New entries use the "glyph [width]" form, so later calls find them
+                            // and do not add them twice.
+                            double glyphWidth = fontFile.ChangeAction(glyph);
+                            PdfCosArray widthEntry = new PdfCosArray(new double[] { glyphWidth });
+                            widths.Add(new PdfCosNumber(glyph));
+                            widths.Add(widthEntry);
+                        }
+                    }
+                }
+            }
+        }
+        internal override void QuoteForm(string text)
+        {
+            List<int> glyphs = new List<int>();
+            for (int i = 0; i < text.Length; i++)
+            {
+                int glyph = fontFile.AttachAssistant(text[i]);
+                if (glyph >= 0)
+                {
+                    glyphs.Add(glyph);
+                }
+            }
+            CloseAssembly(glyphs.ToArray());
+            // The text itself is passed to the font file only while enableTextCopy is set.
+            if (enableTextCopy)
+            {
+                fontFile.ShowProject(text);
+            }
+        }
+        /// <summary>
+        /// Returns 0 when no font file is loaded.
+        /// </summary>
+        internal ushort PrintProject(int glyph)
+        {
+            ushort width = 0;
+            if (fontFile != null)
+            {
+                width = fontFile.ProcessSelection(glyph);
+                glyph = (ushort)(width * 1000d / 2048d + 0.5);
+            }
+            return width;
+        }
+        internal int ChangeGroup(int[] glyphs)
+        {
+            int total = 0;
+            for (int i = 0; i < glyphs.Length; i++)
+            {
+                // The ushort widths are summed in an int.
+                total += PrintProject(glyphs[i]);
+            }
+            return total;
+        }
+        public int GetGlyphEmWidth(int glyph)
+        {
+            int width = 0;
+            if (fontFile != null)
+            {
+                width = fontFile.ProcessSelection(glyph);
+            }
+            return width;
+        }
+        public void UpdateCharsSubset(char[] chars)
+        {
+            string text = new string(chars);
+            QuoteForm(text);
+        }
+        public void UpdateGlyphsSubset(int[] glyphs)
+        {
+            CloseAssembly(glyphs);
+        }
+        internal override double SplitToolbox(char charCode)
+        {
+            double width = 0;
+            if (fontFile != null)
+            {
+                int glyph = fontFile.AttachAssistant(charCode);
+                width = fontFile.ChangeAction(glyph);
+            }
+            else
+            {
+                if (widthRanges != null)
+                {
+                    // The first triple whose range contains the code wins.
+                    for (int i = 0; i < widthRanges.Length; i += 3)
+                    {
+                        if (charCode >= widthRanges[i] && charCode <= widthRanges[i + 1])
+                        {
+                            width = widthRanges[i + 2];
+                            break;
+                        }
+                    }
+                }
+                // A code with no range, or one listed with width 0, is given 1000.
+                if (width == 0)
+                {
+                    width = 1000;
+                }
+            }
+            return width;
+        }
+    }
+    /// <summary>
+    /// Single-byte variant. Every stream-based constructor passes composite as false.
+    /// </summary>
+    public class PdfAnsiTrueTypeFont : PdfTrueTypeFont
+    {
+        internal PdfAnsiTrueTypeFont(PdfCosDictionary fontDictionary, bool loadFontFile)
+            : base(fontDictionary, loadFontFile)
+        {
+        }
+        public PdfAnsiTrueTypeFont(Stream stream, double size, bool embed)
+            : base(stream, size, embed, false)
+        {
+        }
+        public PdfAnsiTrueTypeFont(Stream stream, int index, double size, bool embed)
+            : base(stream, index, size, embed, false)
+        {
+        }
+        public PdfAnsiTrueTypeFont(PdfAnsiTrueTypeFont font)
+            : base(font)
+        {
+        }
+    }
+
+}

@@ -1,0 +1,11 @@
+namespace Mivoza.Pdf.Pcl
+{
+    /// <summary>
+    /// Values are 0 and 1, and only these two are named.
+    /// </summary>
+    internal enum PathDictionary
+    {
+        optionsSet = 0,
+        managerInstance = 1
+    }
+}

@@ -1,0 +1,13 @@
+namespace Mivoza.Pdf.Pcl
+{
+    /// <summary>
+    /// Members number from 0 upward, so reordering changes the values.
+    /// </summary>
+    internal enum RegistryManager
+    {
+        optionsSet = 0,
+        managerInstance,
+        timerCount,
+        handlerSet
+    }
+}

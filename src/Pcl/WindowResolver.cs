@@ -1,0 +1,31 @@
+namespace Mivoza.Pdf.Pcl
+{
+
+	/// <summary>
+	/// coordinate
+	/// </summary>
+	internal sealed class WindowResolver
+	{
+		private EmulatorStream xValue;
+		private EmulatorStream yValue;
+
+		/// <summary>
+		/// Stores both references as given; nothing is copied.
+		/// </summary>
+		internal WindowResolver(EmulatorStream xValue, EmulatorStream yValue)
+		{
+			this.xValue = xValue;
+			this.yValue = yValue;
+		}
+
+		internal EmulatorStream DetachMenu()
+		{
+			return xValue;
+		}
+
+		internal EmulatorStream OrderPlugin()
+		{
+			return yValue;
+		}
+	}
+}

@@ -1,0 +1,1994 @@
+using System;
+using System.IO;
+
+using Mivoza.Pdf.Actions;
+using Mivoza.Pdf.Annotations;
+using Mivoza.Pdf.Core;
+using Mivoza.Pdf.Core.Cos;
+using Mivoza.Pdf.Core.Security;
+using Mivoza.Pdf.Destinations;
+using Mivoza.Pdf.Forms;
+using Mivoza.Pdf.Graphics.OptionalContent;
+using Mivoza.Pdf.Pcl;
+
+namespace Mivoza.Pdf
+{
+    /// <summary>
+    /// Represents a PDF fixed document.
+    /// </summary>
+    public class PdfFixedDocument : PdfDocument
+    {
+        private PdfSaveSession package;
+        private PdfDocumentFeatures documentFeatures;
+        private long offsetStart;
+        private PdfVersionExtension versionExtension;
+        private PdfPageCollection pages;
+        private PdfOutlineItemCollection outlineCollection;
+        private PdfForm form;
+        private PdfNamedDestinationCollection namedDestinations;
+        private PdfJavaScriptBlockCollection javaScripts;
+        private PdfDocumentFileAttachmentCollection fileAttachemnts;
+        private PdfOutputIntentCollection outputIntents;
+        private PdfPageLabelingRangeCollection pageLabelingRanges;
+        private PdfOptionalContentProperties optionalContentProperties;
+        private PdfXmpMetadata xmpMetadata;
+        private PdfAction openAction;
+        private PdfJavaScriptAction ecmaScriptActionBeforeClose;
+        private PdfJavaScriptAction ecmaScriptActionBeforeSave;
+        private PdfJavaScriptAction ecmaScriptActionAfterSave;
+        private PdfJavaScriptAction ecmaScriptActionBeforePrint;
+        private PdfJavaScriptAction ecmaScriptActionAfterPrint;
+        private PdfDocumentInformation documentInformation;
+        private PdfViewerPreferences viewerPreferences;
+
+        /// <summary>
+        /// Initializes a new empty document.
+        /// </summary>
+        public PdfFixedDocument()
+        {
+            pdfFile = new PdfFile();
+            InitDocument(pdfFile);
+        }
+
+        /// <summary>
+        /// Initializes a document with the content of a stream.
+        /// </summary>
+        /// <param name="stream">Input stream with the PDF document content.</param>
+        public PdfFixedDocument(Stream stream)
+            : this(stream, null, null)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a document with the content of a stream.
+        /// </summary>
+        /// <param name="stream">Input stream with the PDF document content.</param>
+        /// <param name="documentFeatures">Document features used for document member allocation.</param>
+        public PdfFixedDocument(Stream stream, PdfDocumentFeatures documentFeatures)
+            : this(stream, null, documentFeatures)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a document with the content of a stream.
+        /// </summary>
+        /// <param name="stream">Input stream with the PDF document content.</param>
+        /// <param name="password">User or owner password if stream is encrypted.</param>
+        public PdfFixedDocument(Stream stream, string password)
+            : this(stream, password, null)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a document with the content of a stream.
+        /// </summary>
+        /// <param name="stream">Input stream with the PDF document content.</param>
+        /// <param name="password">User or owner password if stream is encrypted.</param>
+        /// <param name="documentFeatures">Document features used for document member allocation.</param>
+        public PdfFixedDocument(Stream stream, string password, PdfDocumentFeatures documentFeatures)
+        {
+            pdfFile = new PdfFile(stream, password, documentFeatures);
+            this.documentFeatures = documentFeatures;
+            InitDocument(pdfFile);
+        }
+
+        /// <summary>
+        /// Appends the content of a stream to the end of the document.
+        /// </summary>
+        /// <param name="stream">Input stream with the PDF document content.</param>
+        public void AppendFile(Stream stream)
+        {
+            // Appending means inserting after the last page and the last outline item.
+            InsertFile(Pages.Count, Outline.Count, stream);
+        }
+
+        /// <summary>
+        /// Inserts the content of a stream to the specified position of the document.
+        /// </summary>
+        /// <param name="pageIndex">Specifies the starting page index of the inserted content.</param>
+        /// <param name="outlineIndex">Specifies the index of the outline after which added outlines are inserted.</param>
+        /// <param name="stream">Input stream with the PDF document content.</param>
+        public void InsertFile(int pageIndex, int outlineIndex, Stream stream)
+        {
+            // The inserted stream is opened with no password or feature set, so every page in it
+            // is extracted.
+            var inputFile = new PdfFile(stream);
+            // page holds only the most recently extracted page; every page is inserted inside the
+            // loop.
+            PdfPage page = null;
+
+            for (var ix = 0; ix < inputFile.PageCount; ix++)
+            {
+                page = inputFile.ExtractPage(ix);
+                Pages.Insert(pageIndex + ix, page);
+            }
+
+            var outlineCollection = inputFile.ExtractOutlines();
+
+            var inputNamedDestinations = inputFile.ExtractNamedDestinations(true);
+
+            for (var ix = 0; ix < inputNamedDestinations.Count; ix++)
+            {
+                var pageNumberDestination = inputNamedDestinations[ix].Destination as PdfPageNumberDestination;
+
+                if (pageNumberDestination != null)
+                {
+                    // Page-number destinations in the inserted file count from its first page;
+                    // shifting them by pageIndex makes them count in this document. Inserting at
+                    // page 4, a destination to page 2 becomes page 6.
+                    pageNumberDestination.PageNumber = pageNumberDestination.PageNumber + pageIndex;
+                }
+            }
+
+            // Annotations are patched after all pages are inserted, because the loop indexes
+            // Pages[pageIndex + n] and resolves destinations against doc.Pages.
+            UpdateAnnotations(this, pageIndex, inputFile.PageCount, inputNamedDestinations);
+
+            // Outline destinations are resolved before the outlines are added to this document,
+            // using the same named destination list as the annotations.
+            UpdateOutlineItemCollection(this, pageIndex, outlineCollection, inputNamedDestinations);
+
+            for (int ix = 0; ix < outlineCollection.Count; ix++)
+            {
+                // Outlines go in at consecutive positions starting at outlineIndex, so their order
+                // from the source file is kept.
+                Outline.Insert(ix + outlineIndex, outlineCollection[ix]);
+            }
+
+            var javaScripts = inputFile.ExtractJavaScriptFragments();
+
+            // count restarts at zero for each script, so every name collision is numbered from _0.
+            var count = 0;
+
+            for (int ix = 0; ix < javaScripts.Count; ix++)
+            {
+                count = 0;
+
+                // A script whose name already exists is renamed by appending "_" and a counter
+                // until the name is free. The suffix builds on the already changed name, so "a"
+                // becomes "a_0", then "a_0_1", then "a_0_1_2", and not "a_1".
+                if (JavaScriptBlocks[javaScripts[ix].Name] != null)
+                {
+                    javaScripts[ix].Name = javaScripts[ix].Name + "_" + count.ToString();                    
+
+                    while (JavaScriptBlocks[javaScripts[ix].Name] != null)
+                    {
+                        count++;
+
+                        javaScripts[ix].Name = javaScripts[ix].Name + "_" + count.ToString();
+                    }
+                }
+
+                JavaScriptBlocks.Add(javaScripts[ix]);
+            }
+
+            var fileAttachments = inputFile.ExtractFileAttachments();
+
+            for (var ix = 0; ix < fileAttachments.Count; ix++)
+            {
+                count = 0;
+
+                // File attachments are renamed with the same suffix rule as the scripts, so their
+                // names stay distinct once merged.
+                if (FileAttachments[fileAttachments[ix].NameString.Value] != null)
+                {
+                    fileAttachments[ix].NameString.Value = fileAttachments[ix].NameString.Value + "_" + count.ToString();                    
+
+                    while (FileAttachments[fileAttachments[ix].NameString.Value] != null)
+                    {
+                        count++;
+
+                        fileAttachments[ix].NameString.Value = fileAttachments[ix].NameString.Value + "_" + count.ToString();
+                    }
+                }
+
+                FileAttachments.Add(fileAttachments[ix]);
+            }
+            
+            // Layer order from the inserted file is merged only when this document already has
+            // optional content properties; if it has none, the inserted file's order is dropped.
+            if (optionalContentProperties != null)
+            {
+                var inData = inputFile.Parser.OptionalContentPropertiesDictionary;
+
+                if (inData != null)
+                {
+                    var inDefaultProps = inData[PdfNames.D] as PdfCosDictionary;
+
+                    if (inDefaultProps != null)
+                    {
+                        var inOrder = inDefaultProps[PdfNames.Order] as PdfCosArray;
+
+                        if (inOrder != null)
+                        {
+                            // The root node is only a temporary holder; only its children are
+                            // copied into this document's display tree.
+                            PdfOptionalContentDisplayTreeNode inNode = new PdfOptionalContentDisplayTreeNode("first_node_in");
+
+                            FillInNode(inNode, inOrder);
+
+                            for (var ix = 0; ix < inNode.Nodes.Count; ix++)
+                            {
+                                optionalContentProperties.DisplayTree.Nodes.Add(inNode.Nodes[ix]);
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Rebuilds the display tree from an Order array. Each string starts a labelled node, each
+        /// indirect object is matched to one of this document's optional content groups by identity
+        /// of the underlying object, and a nested array becomes the children of the node created
+        /// just before it.
+        /// </summary>
+        private void FillInNode(PdfOptionalContentDisplayTreeNode node, PdfCosArray array)
+        {
+            var currentTreeNode = node;
+
+            for (var ix = 0; ix < array.Length; ix++)
+            {
+                var innerPdfCosArray = array[ix] as PdfCosArray;
+
+                if (innerPdfCosArray != null)
+                {
+                    // A nested array attaches to the most recently created node, which is how
+                    // Order arrays express nesting; an array that comes first attaches to the node
+                    // passed in.
+                    FillInNode(currentTreeNode, innerPdfCosArray);
+                }
+                else
+                {
+                    var innerPdfCosNull = array[ix] as PdfCosString;
+
+                    if (innerPdfCosNull != null)
+                    {
+                        currentTreeNode = new PdfOptionalContentDisplayTreeNode(innerPdfCosNull.Value);
+                        node.Nodes.Add(currentTreeNode);
+                    }
+                    else
+                    {
+                        var innerPdfCosOCG = array[ix] as PdfCosIndirectObject;
+
+                        if (innerPdfCosOCG != null)
+                        {
+                            // The match is against this document's groups, so inserted pages'
+                            // groups have to be present in OptionalContentGroups for their entries
+                            // to appear in the tree; groups with no match are skipped.
+                            for (var jx = 0; jx < optionalContentProperties.OptionalContentGroups.Count; jx++)
+                            {
+                                // The comparison is by reference to the same object, not by name,
+                                // so two groups that share a name are still told apart.
+                                if ((optionalContentProperties.OptionalContentGroups[jx].BaseObject as PdfCosDictionaryContainer).CosObject == innerPdfCosOCG.CosObject)
+                                {
+                                    currentTreeNode = new PdfOptionalContentDisplayTreeNode(optionalContentProperties.OptionalContentGroups[jx]);
+                                    node.Nodes.Add(currentTreeNode);
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Updates link annotation destinations of the inserted pages.
+        /// </summary>
+        /// <param name="doc">Document to update</param>
+        /// <param name="pageIndex">Index of the first inserted page</param>
+        /// <param name="numPages">Number of inserted pages</param>
+        /// <param name="inNamedDestinations">Named destinations of the inserted document</param>
+        void UpdateAnnotations(PdfFixedDocument doc, int pageIndex, int numPages, PdfNamedDestinationCollection inNamedDestinations)
+        {
+            for (int pageStamp = 0; pageStamp < numPages; pageStamp++)
+            {
+                PdfAnnotationCollection anotationsCol = Pages[pageStamp + pageIndex].Annotations;
+
+                for (int annotIndex = 0; annotIndex < anotationsCol.Count; annotIndex++)
+                {
+                     PdfLinkAnnotation existCol = anotationsCol[annotIndex] as PdfLinkAnnotation;
+                        
+                     if (existCol != null)
+                     {
+                        if (existCol.Destination == null)
+                        {
+                            var goAction = existCol.Action as PdfGoToAction;
+
+                            if (goAction != null && goAction.Destination != null)
+                            {
+                                if (goAction.Destination.Type == PdfDestinationType.NamedDestination)
+                                {
+                                    // A name not found in the source file leaves the destination
+                                    // unchanged.
+                                    var namedDestination = inNamedDestinations[((PdfNamedDestination)goAction.Destination).Name];
+
+                                    if (namedDestination != null)
+                                    {
+                                        goAction.Destination = namedDestination.Destination;
+                                    }
+                                }
+                                else if (goAction.Destination.Type == PdfDestinationType.PageNumberDestination)
+                                {
+                                    var pageNumberDestionation = goAction.Destination as PdfPageNumberDestination;
+
+                                    // The source destination array is copied element by element so
+                                    // that changing the new destination leaves the source one as
+                                    // it was.
+                                    var destiArray = new PdfCosArray();
+
+                                    for (var ix = 0; ix < pageNumberDestionation.CosArray.Length; ix++)
+                                    {
+                                        destiArray.Add(pageNumberDestionation.CosArray[ix]);
+                                    }
+
+                                    var destination = new PdfPageDirectDestination(destiArray);
+
+                                    // The page number was not shifted in this path, so pageIndex
+                                    // is added here; a number that lands outside the page count
+                                    // throws.
+                                    destination.Page = doc.Pages[pageIndex + pageNumberDestionation.PageNumber];
+
+                                    goAction.Destination = destination;
+                                }
+                            }
+                        }
+                        else
+                        {
+                            if (existCol.Destination.Type == PdfDestinationType.NamedDestination)
+                            {
+                                var namedDestination = inNamedDestinations[((PdfNamedDestination) existCol.Destination).Name];
+
+                                if (namedDestination != null)
+                                {
+                                    existCol.Destination = namedDestination.Destination;
+                                }
+                            }
+                            else if (existCol.Destination.Type == PdfDestinationType.PageNumberDestination)
+                            {
+                                var pageNumberDestionation = existCol.Destination as PdfPageNumberDestination;
+
+                                var destiArray = new PdfCosArray();
+
+                                for (var ix = 0; ix < pageNumberDestionation.CosArray.Length; ix++)
+                                {
+                                    destiArray.Add(pageNumberDestionation.CosArray[ix]);
+                                }
+
+                                var destination = new PdfPageDirectDestination(destiArray);
+
+                                destination.Page = doc.Pages[pageIndex + pageNumberDestionation.PageNumber];
+
+                                existCol.Destination = destination;
+                            }
+                        }
+                     }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Walks the outline tree recursively and applies the same destination rewriting as
+        /// UpdateAnnotations to the item destination, or to a GoTo action when the item has no
+        /// destination.
+        /// </summary>
+        void UpdateOutlineItemCollection(PdfFixedDocument doc, int pageIndex, PdfOutlineItemCollection outlines, PdfNamedDestinationCollection inNamedDestinations)
+        {
+            for (int ix = 0; ix < outlines.Count; ix++)
+            {
+                if (outlines[ix].Destination != null)
+                {
+                    if (outlines[ix].Destination.Type == PdfDestinationType.NamedDestination)
+                    {
+                        var namedDestination = inNamedDestinations[((PdfNamedDestination) outlines[ix].Destination).Name];
+
+                        if (namedDestination != null)
+                        {
+                            outlines[ix].Destination = namedDestination.Destination;
+                        }
+                    }
+                    else if (outlines[ix].Destination.Type == PdfDestinationType.PageNumberDestination)
+                    {
+                        var pageNumberDestionation = outlines[ix].Destination as PdfPageNumberDestination;
+
+                        var destiArray = new PdfCosArray();
+
+                        for (var jx = 0; jx < pageNumberDestionation.CosArray.Length; jx++)
+                        {
+                            destiArray.Add(pageNumberDestionation.CosArray[jx]);
+                        }
+
+                        var destination = new PdfPageDirectDestination(destiArray);
+
+                        destination.Page = doc.Pages[pageIndex + pageNumberDestionation.PageNumber];
+
+                        outlines[ix].Destination = destination;
+                    }
+                }
+                else
+                {
+                    var goAction = outlines[ix].Action as PdfGoToAction;
+
+                    if (goAction != null && goAction.Destination != null)
+                    {
+                        if (goAction.Destination.Type == PdfDestinationType.NamedDestination)
+                        {
+                            var namedDestination = inNamedDestinations[((PdfNamedDestination)goAction.Destination).Name];
+
+                            if (namedDestination != null)
+                            {
+                                goAction.Destination = namedDestination.Destination;
+                            }
+                        }
+                        else if (goAction.Destination.Type == PdfDestinationType.PageNumberDestination)
+                        {
+                            var pageNumberDestionation = goAction.Destination as PdfPageNumberDestination;
+
+                            var destiArray = new PdfCosArray();
+
+                            for (var jx = 0; jx < pageNumberDestionation.CosArray.Length; jx++)
+                            {
+                                destiArray.Add(pageNumberDestionation.CosArray[jx]);
+                            }
+
+                            var destination = new PdfPageDirectDestination(destiArray);
+
+                            destination.Page = doc.Pages[pageIndex + pageNumberDestionation.PageNumber];
+
+                            goAction.Destination = destination;
+                        }
+                    }
+                }
+
+                // Child items are handled after their parent, with the same page offset, so the
+                // whole subtree refers to inserted pages.
+                if (outlines[ix].Items.Count > 0)
+                {
+                    UpdateOutlineItemCollection(doc, pageIndex, outlines[ix].Items, inNamedDestinations);
+                }
+            }
+        }        
+
+        internal PdfSaveSession Package
+        {
+            get
+            {
+                return package;
+            }
+        }
+
+
+        /// <summary>
+        /// PDF file version.
+        /// </summary>
+        public PdfVersion PdfVersion
+        {
+            // Only header versions 1.0 through 1.7 are recognised; any other header gives Unknown.
+            get
+            {
+                PdfVersion version = PdfVersion.Unknown;
+
+                string headerVersion = pdfFile.HeaderVersion;
+
+                switch (headerVersion)
+                {
+                    case "1.0":
+                        {
+                            version = PdfVersion.Version10;
+                            break;
+                        }
+                    case "1.1":
+                        {
+                            version = PdfVersion.Version11;
+                            break;
+                        }
+                    case "1.2":
+                        {
+                            version = PdfVersion.Version12;
+                            break;
+                        }
+                    case "1.3":
+                        {
+                            version = PdfVersion.Version13;
+                            break;
+                        }
+                    case "1.4":
+                        {
+                            version = PdfVersion.Version14;
+                            break;
+                        }
+                    case "1.5":
+                        {
+                            version = PdfVersion.Version15;
+                            break;
+                        }
+                    case "1.6":
+                        {
+                            version = PdfVersion.Version16;
+                            break;
+                        }
+                    case "1.7":
+                        {
+                            version = PdfVersion.Version17;
+                            break;
+                        }
+                }
+
+                return version;
+            }
+            // Unknown is rejected. The value goes to the catalog Version entry, not the file
+            // header, so the getter keeps returning the header version after an assignment.
+            set
+            {
+                if (value == PdfVersion.Unknown)
+                {
+                    throw new ArgumentOutOfRangeException("PdfVersion", "Can not assign 'Unknown' version.");
+                }
+
+                // 1.4 is the fallback when an enum value has no case below.
+                string pdfVersion = "1.4";
+
+                switch (value)
+                {
+                    case PdfVersion.Version10:
+                        {
+                            pdfVersion = "1.0";
+                            break;
+                        }
+                    case PdfVersion.Version11:
+                        {
+                            pdfVersion = "1.1";
+                            break;
+                        }
+                    case PdfVersion.Version12:
+                        {
+                            pdfVersion = "1.2";
+                            break;
+                        }
+                    case PdfVersion.Version13:
+                        {
+                            pdfVersion = "1.3";
+                            break;
+                        }
+                    case PdfVersion.Version14:
+                        {
+                            pdfVersion = "1.4";
+                            break;
+                        }
+                    case PdfVersion.Version15:
+                        {
+                            pdfVersion = "1.5";
+                            break;
+                        }
+                    case PdfVersion.Version16:
+                        {
+                            pdfVersion = "1.6";
+                            break;
+                        }
+                    case PdfVersion.Version17:
+                        {
+                            pdfVersion = "1.7";
+                            break;
+                        }
+                }
+
+                DocumentFile.Catalog[PdfNames.Version] = new PdfCosName(pdfVersion);
+            }
+        }
+
+        /// <summary>
+        /// Specifies a version extension of PDF specification.
+        /// </summary>
+        public PdfVersionExtension VersionExtension
+        {
+            get
+            {
+                return versionExtension;
+            }
+            set
+            {
+                // Assigning the same instance again writes nothing.
+                if (versionExtension != value)
+                {
+                    versionExtension = value;
+
+                    if (versionExtension != null)
+                    {
+                        var pdfValue = DocumentFile.Catalog[PdfNames.Extensions] as PdfCosDictionary;
+
+                        if (pdfValue == null)
+                        {
+                            pdfValue = new PdfCosDictionary();
+                            DocumentFile.Catalog[PdfNames.Extensions] = pdfValue;
+                        }
+
+                        var versionExtensionDictionary = pdfValue[PdfNames.ADBE] as PdfCosDictionary;
+
+                        if (versionExtensionDictionary == null)
+                        {
+                            // When there is no ADBE entry, the extension's own dictionary is
+                            // placed there, so later changes to that object show up in the
+                            // catalog.
+                            pdfValue[PdfNames.ADBE] = versionExtension.CosDictionary;
+                        }
+                        else
+                        {
+                            // When an ADBE entry exists, only the level and base version are
+                            // copied into it, and any other keys in it are kept.
+                            versionExtensionDictionary[PdfNames.ExtensionLevel] = versionExtension.CosDictionary[PdfNames.ExtensionLevel];
+                            versionExtensionDictionary[PdfNames.BaseVersion] = versionExtension.CosDictionary[PdfNames.BaseVersion];
+                        }
+                    }
+                    else
+                    {
+                        var pdfValue = DocumentFile.Catalog[PdfNames.Extensions] as PdfCosDictionary;
+
+                        if (pdfValue != null)
+                        {
+                            var versionExtensionDictionary = pdfValue[PdfNames.ADBE] as PdfCosDictionary;
+
+                            if (versionExtensionDictionary != null)
+                            {
+                                // Clearing keeps the Extensions and ADBE dictionaries and removes
+                                // only the two keys.
+                                versionExtensionDictionary[PdfNames.ExtensionLevel] = null;
+                                versionExtensionDictionary[PdfNames.BaseVersion] = null;
+                            }
+                        }
+                    }
+                }
+
+            }
+        }
+
+        /// <summary>
+        /// Gets the document pages.
+        /// </summary>
+        public PdfPageCollection Pages
+        {
+            get
+            {
+                return pages;
+            }
+        }
+
+        /// <summary>
+        /// Gets the outline of the document.
+        /// </summary>
+        public PdfOutlineItemCollection Outline
+        {
+            get
+            {
+                return outlineCollection;
+            }
+        }
+
+        /// <summary>
+        /// Gets the document interactive form.
+        /// </summary>
+        public PdfForm Form
+        {
+            get
+            {
+                return form;
+            }
+        }
+
+        /// <summary>
+        /// Gets the document named destination collection.
+        /// </summary>
+        public PdfNamedDestinationCollection NamedDestinations
+        {
+            get
+            {
+                return namedDestinations;
+            }
+        }
+
+        /// <summary>
+        /// Gets the document JavaScript collection.
+        /// </summary>
+        public PdfJavaScriptBlockCollection JavaScriptBlocks
+        {
+            get
+            {
+                return javaScripts;
+            }
+        }
+
+        /// <summary>
+        /// Gets the document attachment collection.
+        /// </summary>
+        public PdfDocumentFileAttachmentCollection FileAttachments
+        {
+            get
+            {
+                return fileAttachemnts;
+            }
+        }
+
+        /// <summary>
+        /// Document output intents. It tells the document intented color model and color profile for rendering.
+        /// </summary>
+        public PdfOutputIntentCollection OutputIntents
+        {
+            get
+            {
+                return outputIntents;
+            }
+            set
+            {
+                // null removes OutputIntents from the catalog; otherwise the collection's own
+                // array is placed there.
+                outputIntents = value;
+
+                if (outputIntents != null)
+                {
+                    pdfFile.Catalog[PdfNames.OutputIntents] = outputIntents.CosArray;
+                }
+                else
+                {
+                    pdfFile.Catalog[PdfNames.OutputIntents] = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Document page labeling ranges. Use page lableing ranges to assign custom labels to pages.
+        /// </summary>
+        public PdfPageLabelingRangeCollection PageLabelingRanges
+        {
+            get
+            {
+                return pageLabelingRanges;
+            }
+        }
+
+        /// <summary>
+        /// Document optional content properties. It used for document level content cofiguration.
+        /// </summary>
+        public PdfOptionalContentProperties OptionalContentProperties
+        {
+            get
+            {
+                return optionalContentProperties;
+            }
+            set
+            {
+                optionalContentProperties = value;
+
+                if (optionalContentProperties != null)
+                {
+                    pdfFile.Catalog[PdfNames.OCProperties] = optionalContentProperties.CosDictionary;
+                }
+                else
+                {
+                    pdfFile.Catalog[PdfNames.OCProperties] = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets document metadata.
+        /// </summary>
+        public PdfXmpMetadata XmpMetadata
+        {
+            get
+            {
+                return xmpMetadata;
+            }
+            set
+            {
+                xmpMetadata = value;
+
+                if (xmpMetadata != null)
+                {
+                    pdfFile.Catalog[PdfNames.Metadata] = xmpMetadata.BaseCosObject;
+                }
+                else
+                {
+                    pdfFile.Catalog[PdfNames.Metadata] = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Action to perform when document is opend.
+        /// </summary>
+        public PdfAction OpenAction
+        {
+            get
+            {
+                return openAction;
+            }
+            set
+            {
+                openAction = value;
+
+                if (openAction != null)
+                {
+                    DocumentFile.Catalog[PdfNames.OpenAction] = openAction.CosDictionary;
+                }
+                else
+                {
+                    DocumentFile.Catalog[PdfNames.OpenAction] = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// JavaScript action to perform before close attempt.
+        /// </summary>
+        public PdfJavaScriptAction BeforeCloseAction
+        {
+            get
+            {
+                return ecmaScriptActionBeforeClose;
+            }
+            set
+            {
+                ecmaScriptActionBeforeClose = value;
+
+                ApplyAdditonalAction(PdfNames.WC, ecmaScriptActionBeforeClose);
+            }
+        }
+
+        /// <summary>
+        /// JavaScript action to perform before save.
+        /// </summary>
+        public PdfJavaScriptAction BeforeSaveAction
+        {
+            get
+            {
+                return ecmaScriptActionBeforeSave;
+            }
+            set
+            {
+                ecmaScriptActionBeforeSave = value;
+
+                ApplyAdditonalAction(PdfNames.WS, ecmaScriptActionBeforeSave);
+            }
+        }
+
+        /// <summary>
+        /// JavaScript action to perform after save.
+        /// </summary>
+        public PdfJavaScriptAction AfterSaveAction
+        {
+            get
+            {
+                return ecmaScriptActionAfterSave;
+            }
+            set
+            {
+                ecmaScriptActionAfterSave = value;
+
+                ApplyAdditonalAction(PdfNames.DS, ecmaScriptActionAfterSave);
+            }
+        }
+
+        /// <summary>
+        /// JavaScript action to perform before print.
+        /// </summary>
+        public PdfJavaScriptAction BeforePrintAction
+        {
+            get
+            {
+                return ecmaScriptActionBeforePrint;
+            }
+            set
+            {
+                ecmaScriptActionBeforePrint = value;
+
+                ApplyAdditonalAction(PdfNames.WP, ecmaScriptActionBeforePrint);
+            }
+        }
+
+        /// <summary>
+        /// JavaScript action to perform after print.
+        /// </summary>
+        public PdfJavaScriptAction AfterPrintAction
+        {
+            get
+            {
+                return ecmaScriptActionAfterPrint;
+            }
+            set
+            {
+                ecmaScriptActionAfterPrint = value;
+
+                ApplyAdditonalAction(PdfNames.DP, ecmaScriptActionAfterPrint);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets an object that contains general information on the document.
+        /// </summary>
+        public PdfDocumentInformation DocumentInformation
+        {
+            get
+            {
+                return documentInformation;
+            }
+            set
+            {
+                if (documentInformation != value)
+                {
+                    documentInformation = value;
+
+                    if (documentInformation != null)
+                    {
+                        DocumentFile.Info = documentInformation.CosDictionary;
+                    }
+                    else
+                    {
+                        DocumentFile.Info = null;
+                        // Clearing the info dictionary also removes the catalog Metadata entry,
+                        // but the xmpMetadata field still holds its value.
+                        DocumentFile.Catalog[PdfNames.Metadata] = null;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets preferences for the viewer application to display the document.
+        /// </summary>
+        public PdfViewerPreferences ViewerPreferences
+        {
+            get
+            {
+                return viewerPreferences;
+            }
+            set
+            {
+                if (viewerPreferences != value)
+                {
+                    viewerPreferences = value;
+
+                    if (viewerPreferences != null)
+                    {
+                        DocumentFile.Catalog[PdfNames.ViewerPreferences] = viewerPreferences.CosDictionary;
+                    }
+                    else
+                    {
+                        DocumentFile.Catalog[PdfNames.ViewerPreferences] = null;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets how should document be displayed when it is opened.
+        /// </summary>
+        public PdfDisplayMode DisplayMode
+        {
+            get
+            {
+                PdfDisplayMode displayMode = PdfDisplayMode.UseNone;
+
+                // An absent PageMode reads as UseNone, and an unrecognised name also gives
+                // UseNone.
+                string pageMode = DocumentFile.Catalog.GetStringValue(PdfNames.PageMode, PdfNames.UseNone);
+
+                if (pageMode == PdfNames.UseNone)
+                {
+                    displayMode = PdfDisplayMode.UseNone;
+                }
+                else if (pageMode == PdfNames.UseOutlines)
+                {
+                    displayMode = PdfDisplayMode.UseOutlines;
+                }
+                else if (pageMode == PdfNames.UseThumbs)
+                {
+                    displayMode = PdfDisplayMode.UseThumbs;
+                }
+                else if (pageMode == PdfNames.FullScreen)
+                {
+                    displayMode = PdfDisplayMode.FullScreen;
+                }
+                else if (pageMode == PdfNames.UseOC)
+                {
+                    displayMode = PdfDisplayMode.UseOC;
+                }
+                else if (pageMode == PdfNames.UseAttachments)
+                {
+                    displayMode = PdfDisplayMode.UseAttachments;
+                }
+
+                return displayMode;
+            }
+            set
+            {
+                if (DisplayMode != value)
+                {
+                    // The enum member name is written as the PDF name, so the PdfDisplayMode
+                    // member names must match the PageMode names exactly.
+                    DocumentFile.Catalog[PdfNames.PageMode] = new PdfCosName("/" + value.ToString());
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets a layout how pages should be displaied.
+        /// </summary>
+        public PdfPageLayout PageLayout
+        {
+            get
+            {
+                PdfPageLayout pageLayout = PdfPageLayout.SinglePage;
+
+                string pageLayoutNameString = DocumentFile.Catalog.GetStringValue(PdfNames.PageLayout, PdfNames.SinglePage);
+
+                if (pageLayoutNameString == PdfNames.SinglePage)
+                {
+                    pageLayout = PdfPageLayout.SinglePage;
+                }
+                else if (pageLayoutNameString == PdfNames.OneColumn)
+                {
+                    pageLayout = PdfPageLayout.OneColumn;
+                }
+                else if (pageLayoutNameString == PdfNames.TwoColumnLeft)
+                {
+                    pageLayout = PdfPageLayout.TwoColumnLeft;
+                }
+                else if (pageLayoutNameString == PdfNames.TwoColumnRight)
+                {
+                    pageLayout = PdfPageLayout.TwoColumnRight;
+                }
+                else if (pageLayoutNameString == PdfNames.TwoPageLeft)
+                {
+                    pageLayout = PdfPageLayout.TwoPageLeft;
+                }
+                else if (pageLayoutNameString == PdfNames.TwoPageRight)
+                {
+                    pageLayout = PdfPageLayout.TwoPageRight;
+                }
+
+                return pageLayout;
+            }
+            set
+            {
+                if (PageLayout != value)
+                {
+                    // As with DisplayMode, the PdfPageLayout member names are written as the
+                    // layout names and must match them.
+                    DocumentFile.Catalog[PdfNames.PageLayout] = new PdfCosName("/" + value.ToString());
+                }
+            }
+        }
+
+        /// <summary>
+        /// Applies additonal actions.
+        /// </summary>
+        private void ApplyAdditonalAction(PdfCosName actionEvent, PdfAction action)
+        {
+            if (action != null)
+            {
+                var pdfValue = DocumentFile.Catalog[PdfNames.AA] as PdfCosDictionary;
+
+                if (pdfValue == null)
+                {
+                    pdfValue = new PdfCosDictionary();
+                    DocumentFile.Catalog[PdfNames.AA] = pdfValue;
+                }
+
+                pdfValue[actionEvent] = action.CosDictionary;
+            }
+            else
+            {
+                var pdfValue = DocumentFile.Catalog[PdfNames.AA] as PdfCosDictionary;
+
+                if (pdfValue != null)
+                {
+                    pdfValue[actionEvent] = null;
+
+                    if (pdfValue.Count == 0)
+                    {
+                        DocumentFile.Catalog[PdfNames.AA] = null;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Detaches every page before writing. Save and EndSave both call this last, after all
+        /// catalog updates.
+        /// </summary>
+        private void DetachKids()
+        {
+            if (pages != null)
+            {
+                for (var ix = 0; ix < Pages.Count; ix++)
+                {
+                    Pages[ix].Detach();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Updates Form field dictionary resources.
+        /// </summary>
+        private void UpdateForm()
+        {
+            // The form's existing DR resources are the starting point; each field's own DR is
+            // merged in.
+            var resources = form != null ? form.FormDictionary[PdfNames.DR] as PdfCosDictionary : null;
+
+            if (Form != null)
+            {
+                var array = form.FormDictionary[PdfNames.Fields] as PdfCosArray;
+
+                if (array != null)
+                {
+                    for (var ix = 0; ix < array.Length; ix++)
+                    {
+                        var field = array[ix] as PdfCosDictionary;
+
+                        if (field != null)
+                        {
+                            // Clearing Parent on a top-level field would mark it dirty, so the
+                            // previous dirty state is put back; only the Parent change is hidden
+                            // from the dirty tracking.
+                            bool i = field.IsDirty;
+
+                            field[PdfNames.Parent] = null;
+
+                            field.IsDirty = i;
+
+                            var fieldDefaultResources = field[PdfNames.DR] as PdfCosDictionary;
+
+                            if (fieldDefaultResources != null)
+                            {
+                                resources = ResourceMerger.Merge(resources, fieldDefaultResources);
+                            }
+                        }
+                    }
+                }
+                // DR is written back even when no field had resources, so a null result removes
+                // DR.
+                form.FormDictionary[PdfNames.DR] = resources;
+            }
+        }
+
+        /// <summary>
+        /// Updates JavaScript resources.
+        /// </summary>
+        private void UpdateJavaScript()
+        {
+            if (javaScripts != null && javaScripts.Count > 0)
+            {
+                var pdfValue = pdfFile.Catalog[PdfNames.Names] as PdfCosDictionary;
+
+                if (pdfValue == null)
+                {
+                    pdfValue = new PdfCosDictionary();
+                    pdfFile.Catalog[PdfNames.Names] = pdfValue;
+                }
+
+                var javaScriptDictionary = pdfValue[PdfNames.JavaScript] as PdfCosDictionary;
+
+                if (javaScriptDictionary == null)
+                {
+                    javaScriptDictionary = new PdfCosDictionaryContainer();
+                    pdfValue[PdfNames.JavaScript] = javaScriptDictionary;
+                }
+
+                // PrepareForSave must run before NamesArray is read, so the array reflects the
+                // current collection.
+                javaScripts.PrepareForSave();
+
+                javaScriptDictionary[PdfNames.Names] = javaScripts.NamesArray;
+            }
+        }
+
+        /// <summary>
+        /// Updates named destinations resources.
+        /// </summary>
+        private void UpdateNamedDestinations()
+        {
+            if (namedDestinations != null && namedDestinations.Count > 0)
+            {
+                var pdfValue = pdfFile.Catalog[PdfNames.Names] as PdfCosDictionary;
+
+                if (pdfValue == null)
+                {
+                    pdfValue = new PdfCosDictionary();
+                    pdfFile.Catalog[PdfNames.Names] = pdfValue;
+                }
+
+                var destsNames = pdfValue[PdfNames.Dests] as PdfCosDictionary;
+
+                if (destsNames == null)
+                {
+                    destsNames = new PdfCosDictionaryContainer();
+                    pdfValue[PdfNames.Dests] = destsNames;
+                }
+
+                namedDestinations.PrepareForSave();
+
+                destsNames[PdfNames.Names] = namedDestinations.NamesArray;
+                // Kids is cleared because the whole tree is now in the flat Names array; a Kids
+                // entry left over from the loaded file would compete with it.
+                destsNames[PdfNames.Kids] = null;
+            }
+        }
+
+        /// <summary>
+        /// Updates file attachment resources.
+        /// </summary>
+        protected override void UpdateFileAttachments()
+        {
+            if (fileAttachemnts != null && fileAttachemnts.Count > 0)
+            {
+                var pdfValue = DocumentFile.Catalog[PdfNames.Names] as PdfCosDictionary;
+
+                if (pdfValue == null)
+                {
+                    pdfValue = new PdfCosDictionary();
+                    DocumentFile.Catalog[PdfNames.Names] = pdfValue;
+                }
+
+                var embeddedFilesNames = pdfValue[PdfNames.EmbeddedFiles] as PdfCosDictionary;
+
+                if (embeddedFilesNames == null)
+                {
+                    embeddedFilesNames = new PdfCosDictionaryContainer();
+                    pdfValue[PdfNames.EmbeddedFiles] = embeddedFilesNames;
+                }
+
+                fileAttachemnts.PrepareForSave();
+
+                embeddedFilesNames[PdfNames.Names] = fileAttachemnts.NamesArray;
+            }
+        }
+
+        /// <summary>
+        /// Only the placeholder outline dictionary made by InitOutlines carries the PageMode
+        /// marker. If no items were added, it is removed from the catalog, the marker is removed in
+        /// every case, and the catalog's dirty state is restored.
+        /// </summary>
+        private void UpdateOutlines()
+        {
+            var outlines = pdfFile.Catalog[PdfNames.Outlines] as PdfCosDictionary;
+
+            if (outlines != null)
+            {
+                if (outlines[PdfNames.PageMode] != null)
+                {
+                    bool i = pdfFile.Catalog.IsDirty;
+
+                    if (Outline.Count == 0)
+                    {
+                        pdfFile.Catalog[PdfNames.Outlines] = null;
+                    }
+
+                    outlines[PdfNames.PageMode] = null;
+                    
+                    pdfFile.Catalog.IsDirty = i;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Updates page labeling ranges.
+        /// </summary>
+        private void UpdatePageLabelingRanges()
+        {
+            // An empty labelling collection removes PageLabels without marking the catalog dirty.
+            if (pageLabelingRanges.Count == 0)
+            {
+                bool i = pdfFile.Catalog.IsDirty;
+
+                DocumentFile.Catalog[PdfNames.PageLabels] = null;
+
+                pdfFile.Catalog.IsDirty = i;
+            }
+        }
+
+        /// <summary>
+        /// Updates metadata.
+        /// </summary>
+        private void UpdateMetadata()
+        {
+            // XMP is refreshed from the info dictionary only when both are present.
+            if (xmpMetadata != null && documentInformation != null)
+            {
+                xmpMetadata.UpdateMetadata(documentInformation);
+            }
+        }
+
+        /// <summary>
+        /// Updates optional content properties.
+        /// </summary>
+        private void UpdateOptionalContentProperties()
+        {
+            // With no groups, OCProperties is removed and the catalog is marked clean, so a
+            // document with no layers writes none.
+            if (optionalContentProperties != null && optionalContentProperties.OptionalContentGroups.Count > 0)
+            {
+                PdfCosArray ON = new PdfCosArray();
+                PdfCosArray OFF = new PdfCosArray();
+                PdfCosArray LOCKED = new PdfCosArray();
+
+                for (var ix = 0; ix < optionalContentProperties.OptionalContentGroups.Count; ix++)
+                {
+                    if (optionalContentProperties.OptionalContentGroups[ix].DefaultState == PdfOptionalContentGroupState.On)
+                    {
+                        // OnGroups, OffGroups and LockedGroups are added to on every save with no
+                        // clearing first, so saving twice adds each group again.
+                        optionalContentProperties.OnGroups.Add(optionalContentProperties.OptionalContentGroups[ix]);
+                    }
+                    else
+                    {
+                        optionalContentProperties.OffGroups.Add(optionalContentProperties.OptionalContentGroups[ix]);
+                    }
+
+                    if (optionalContentProperties.OptionalContentGroups[ix].Locked == true)
+                    {
+                        optionalContentProperties.LockedGroups.Add(optionalContentProperties.OptionalContentGroups[ix]);
+                    }
+
+                    // ON, OFF and LOCKED hold groups whose view, print and export states are not
+                    // Off; they become the View, Print and Export usage application entries.
+                    if (optionalContentProperties.OptionalContentGroups[ix].VisibilityState != PdfOptionalContentGroupState.Off)
+                    {
+                        ON.Add(optionalContentProperties.OptionalContentGroups[ix].BaseObject);
+                    }
+
+                    if (optionalContentProperties.OptionalContentGroups[ix].PrintState != PdfOptionalContentGroupState.Off)
+                    {
+                        OFF.Add(optionalContentProperties.OptionalContentGroups[ix].BaseObject);
+                    }
+
+                    if (optionalContentProperties.OptionalContentGroups[ix].ExportState != PdfOptionalContentGroupState.Off)
+                    {
+                        LOCKED.Add(optionalContentProperties.OptionalContentGroups[ix].BaseObject);
+                    }
+                }
+
+                PdfCosDictionary defaultConfiguration = optionalContentProperties.CosDictionary[PdfNames.D] as PdfCosDictionary;
+
+                // Order is rebuilt from the display tree each time, so edits to the tree appear in
+                // the saved file.
+                defaultConfiguration[PdfNames.Order] = optionalContentProperties.DisplayTree.Nodes.ToCosArray();
+
+                PdfCosArray usageApplicationArray = null;
+
+                // AS is only created when at least one event list is non-empty; each dictionary
+                // below is added only when its list has entries.
+                if (ON.Length > 0 || OFF.Length > 0 || LOCKED.Length > 0)
+                {
+                    usageApplicationArray = new PdfCosArray();
+                    defaultConfiguration[PdfNames.AS] = usageApplicationArray;
+                }
+
+                if (ON.Length > 0)
+                {
+                    var viewStateArray = new PdfCosArray();
+                    viewStateArray.Add(PdfNames.View);
+
+                    var usageApplicationDictionary = new PdfCosDictionary();
+                    usageApplicationDictionary[PdfNames.Event] = PdfNames.View;
+                    usageApplicationDictionary[PdfNames.OCGs] = ON;
+                    usageApplicationDictionary[PdfNames.Category] = viewStateArray;
+
+                    usageApplicationArray.Add(usageApplicationDictionary);
+                }
+
+                if (OFF.Length > 0)
+                {
+                    var viewStateArray = new PdfCosArray();
+                    viewStateArray.Add(PdfNames.Print);
+
+                    var usageApplicationDictionary = new PdfCosDictionary();
+                    usageApplicationDictionary[PdfNames.Event] = PdfNames.Print;
+                    usageApplicationDictionary[PdfNames.OCGs] = OFF;
+                    usageApplicationDictionary[PdfNames.Category] = viewStateArray;
+
+                    usageApplicationArray.Add(usageApplicationDictionary);
+                }
+
+                if (LOCKED.Length > 0)
+                {
+                    var viewStateArray = new PdfCosArray();
+                    viewStateArray.Add(PdfNames.Export);
+
+                    var usageApplicationDictionary = new PdfCosDictionary();
+                    usageApplicationDictionary[PdfNames.Event] = PdfNames.Export;
+                    usageApplicationDictionary[PdfNames.OCGs] = LOCKED;
+                    usageApplicationDictionary[PdfNames.Category] = viewStateArray;
+
+                    usageApplicationArray.Add(usageApplicationDictionary);
+                }
+            }
+            else
+            {
+                pdfFile.Catalog[PdfNames.OCProperties] = null;
+                pdfFile.Catalog.IsDirty = false;
+            }
+
+        }
+
+        /// <summary>
+        /// Saves a document to a stream.
+        /// </summary>
+        /// <param name="stream">The output stream to save a document to.</param>
+        /// <param name="securityHandler">Specifies the security filter to apply to the current document.</param>
+        public override void Save(Stream stream, PdfSecurityHandler securityHandler)
+        {
+            // The update steps run before any bytes are written, so catalog and name trees are
+            // current. Detaching pages is kept last so the steps that read pages run first.
+            UpdateForm();
+            UpdateOutlines();
+            UpdatePageLabelingRanges();
+            UpdateJavaScript();
+            UpdateNamedDestinations();
+            UpdateFileAttachments();
+            UpdateOptionalContentProperties();
+            UpdateMetadata();
+            DetachKids();
+
+            var standardSecurityHandler = securityHandler as PdfStandardSecurityHandler;
+
+            // A standard security handler is bound to this document's objects and initialised
+            // before writing begins.
+            if (standardSecurityHandler != null)
+            {
+                standardSecurityHandler.Document = CosDocument;
+                standardSecurityHandler.Initialize(null);
+            }
+
+            // Documents loaded with features are written through WriteFromOffset starting at
+            // offsetStart; all others are written in full.
+            if (documentFeatures == null)
+            {
+                pdfFile.Write(stream, CosDocument, securityHandler);                
+            }
+            else
+            {
+                pdfFile.WriteFromOffset(stream, CosDocument, securityHandler, offsetStart);                
+            }
+
+            AddCondition(stream, false);
+        }
+
+        /// <summary>
+        /// Begins to save the document.
+        /// </summary>
+        /// <param name="stream">The output stream to save the document to.</param>
+        public void BeginSave(Stream stream)
+        {
+            BeginSave(stream, null);
+        }
+
+        /// <summary>
+        /// Begins to save the document.
+        /// </summary>
+        /// <param name="stream">The output stream to save the document to.</param>
+        /// <param name="securityHandler">Specifies the security filter to apply to the current document.</param>
+        public void BeginSave(Stream stream, PdfSecurityHandler securityHandler)
+        {
+            var standardSecurityHandler = securityHandler as PdfStandardSecurityHandler;
+
+            if (standardSecurityHandler != null)
+            {
+                standardSecurityHandler.Document = CosDocument;
+                standardSecurityHandler.Initialize(null);
+            }
+
+            package = pdfFile.BeginWrite(stream, securityHandler, offsetStart);
+        }
+
+        /// <summary>
+        /// Ends save.
+        /// </summary>
+        public void EndSave()
+        {
+            UpdateForm();
+            UpdateOutlines();
+            UpdatePageLabelingRanges();
+            UpdateJavaScript();
+            UpdateNamedDestinations();
+            UpdateFileAttachments();
+            UpdateOptionalContentProperties();
+            UpdateMetadata();
+            DetachKids();
+
+            // The same update sequence as Save runs first, so changes made between BeginSave and
+            // EndSave are included.
+            pdfFile.EndWrite(package, CosDocument);
+
+            AddCondition(package.OutputStream, false);
+        }
+
+        /// <summary>
+        /// Initializes document properties.
+        /// </summary>
+        protected override void InitDocument(PdfFile file)
+        {
+            base.InitDocument(file);
+
+            // The security handler found while parsing is kept on the document, so a loaded
+            // encrypted file keeps its handler unless Save is given another.
+            securityHandler = file.SecurityHandler;
+
+            // With no features supplied, a PdfDocumentFeatures(true) is used, so a document built
+            // without features gets every collection allocated.
+            var documentFeatures = this.documentFeatures ?? new PdfDocumentFeatures(true);
+
+            // Perms is removed from the catalog before the document members are built from it.
+            file.Catalog[PdfNames.Perms] = null;
+
+            if (documentFeatures.EnablePages == true)
+            {
+                // Pages is only allocated when EnablePages is set; form, link and optional content
+                // setup below all index into pages and depend on it.
+                pages = new PdfPageCollection(this, documentFeatures.EnablePageGraphics, documentFeatures.EnablePageAnnotations, documentFeatures.EnableDocumentFormFields);
+            }
+
+            InitVersionExtension();
+
+            if (documentFeatures.EnableDocumentOutline == true)
+            {
+                InitOutlines();
+            }
+
+            // Form fields need both pages and the form-field feature, because the form is loaded
+            // against page widgets.
+            if (documentFeatures.EnablePages == true && documentFeatures.EnableDocumentFormFields == true)
+            {
+                InitForm(file.Catalog);
+            }
+
+            // Link resolution walks every page's annotations, so it needs both pages and
+            // annotations enabled.
+            if (documentFeatures.EnablePages == true && documentFeatures.EnablePageAnnotations == true)
+            {
+                InitLinks();
+            }
+
+            if (documentFeatures.EnableDocumentFileAttachments == true)
+            {
+                InitFileAttachments();
+            }
+
+            if (documentFeatures.EnableDocumentNamedDestinations == true)
+            {
+                InitNamedDestinations();
+            }
+
+            if (documentFeatures.EnableDocumentJavaScriptFragments == true)
+            {
+                InitJavaScript();
+            }
+
+            InitPageLabelingRanges();
+
+            InitAdditionalActions();
+
+            InitOutputIntents();
+
+            InitOptionalContentProperties();
+
+            InitDocInfoAndViewerPrefs();
+
+            // Perms is cleared again here because the Init* steps after the first clear run
+            // against the same catalog and the value must not survive into a save.
+            pdfFile.Catalog[PdfNames.Perms] = null;
+
+            // The Init* calls above can write to the catalog, so its dirty flag is cleared after
+            // them all; otherwise a freshly loaded document would count as changed before the
+            // caller touches it.
+            pdfFile.Catalog.IsDirty = false;
+
+            // offsetStart is 1 unless document features were passed, in which case it takes the
+            // parser's start offset, which Save then hands to WriteFromOffset.
+            offsetStart = 1;
+
+            if (this.documentFeatures != null)
+            {
+                offsetStart = pdfFile.Parser.StartOffset;
+            }
+
+            // The parser is released last, so every Init* step that reads through it
+            // (InitNamedDestinations uses GetPageIndex) must run before this line.
+            pdfFile.Parser = null;
+        }
+
+        private void InitVersionExtension()
+        {
+            var extensions = DocumentFile.Catalog[PdfNames.Extensions] as PdfCosDictionary;
+
+            if (extensions != null)
+            {
+                var adbeExtensionDictionary = extensions[PdfNames.ADBE] as PdfCosDictionary;
+
+                if (adbeExtensionDictionary != null)
+                {
+                    versionExtension = new PdfVersionExtension(adbeExtensionDictionary);
+                }
+            }
+        }
+
+        private void InitLinks()
+        {
+            for (var ix = 0; ix < pages.Count; ix++)
+            {
+                pages[ix].Prepare();
+
+                var annotationsCol = pages[ix].Annotations;
+
+                for (var jx = 0; jx < annotationsCol.Count; jx++)
+                {
+                    var existCol = annotationsCol[jx] as PdfLinkAnnotation;
+
+                    if (existCol != null)
+                    {
+                        var goAction = existCol.Action as PdfGoToAction;
+
+                        // Direct GoTo destinations are tied to the loaded page whose dictionary is
+                        // the first array element. A page index outside the collection is ignored.
+                        if (goAction != null && goAction.Destination != null && goAction.Destination.Type != PdfDestinationType.NamedDestination)
+                        {
+                            var pageDictionary = goAction.Destination.CosArray[0] as PdfCosDictionary;
+
+                            if (pageDictionary != null)
+                            {
+                                var pageIndex = pages.FindPageIndex(pageDictionary);
+
+                                if (pageIndex != -1)
+                                {
+                                    if (pageIndex < pages.Count)
+                                    {
+                                        var destination = goAction.Destination as PdfPageDirectDestination;
+
+                                        destination.Page = pages[pageIndex];
+                                    }
+                                }
+                            }
+                        }
+                        else
+                        {
+                            // This branch is also reached for named GoTo actions, and then handles
+                            // the annotation's own destination.
+                            var destination = existCol.Destination as PdfPageDirectDestination;
+
+                            if (destination != null)
+                            {
+                                var pageDictionary = destination.CosArray[0] as PdfCosDictionary;
+
+                                if (pageDictionary != null)
+                                {
+                                    var pageIndex = pages.FindPageIndex(pageDictionary);
+                                    if (pageIndex != -1)
+                                    {
+                                        if (pageIndex < pages.Count)
+                                        {
+                                            destination.Page = pages[pageIndex];
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// With no Outlines in the catalog, a placeholder is added with Count 0 and a PageMode
+        /// marker; UpdateOutlines uses that marker to drop the placeholder if it stays empty.
+        /// </summary>
+        private void InitOutlines()
+        {
+            outlineCollection = new PdfOutlineItemCollection(null);
+
+            outlineCollection.Document = this;
+
+            var outlines = DocumentFile.Catalog[PdfNames.Outlines] as PdfCosDictionary;
+
+            if (outlines != null)
+            {
+                var first = outlines[PdfNames.First] as PdfCosDictionary;
+
+                ReadOutlineDictionaries(first, outlineCollection);
+
+                outlines.IsDirty = false;
+            }
+            else
+            {
+                outlines = new PdfCosDictionaryContainer();
+                outlines[PdfNames.Type] = PdfNames.Outlines;
+                outlines[PdfNames.Count] = new PdfCosNumber(0);
+                outlines[PdfNames.PageMode] = new PdfCosBoolean(true);
+                // The placeholder is marked clean so that creating it does not count as a change.
+                outlines.IsDirty = false;
+                DocumentFile.Catalog[PdfNames.Outlines] = outlines;
+            }
+        }
+
+        /// <summary>
+        /// Reads one sibling chain through Next and recurses into First for children. A Next cycle
+        /// in the file would loop forever.
+        /// </summary>
+        private void ReadOutlineDictionaries(PdfCosDictionary itemDictionary, PdfOutlineItemCollection outlines)
+        {
+            while (itemDictionary != null)
+            {
+                // Next is read before the item is wrapped, so the chain is followed as the file
+                // gives it.
+                var nextOutlineDictionay = itemDictionary[PdfNames.Next] as PdfCosDictionary;
+
+                var item = new PdfOutlineItem(itemDictionary);
+                outlines.Add(item);
+
+                // Adding a child marks the parent dictionary dirty; this undoes that for items
+                // only being loaded.
+                if (outlines.ParentItem != null)
+                    outlines.ParentItem.CosDictionary.IsDirty = false;
+
+                var destination = item.Destination as PdfPageDirectDestination;
+
+                if (destination != null)
+                {
+                    var destinationPageDictionary = destination.CosArray[0] as PdfCosDictionary;
+
+                    if (destinationPageDictionary != null)
+                    {
+                        for (var ix = 0; ix < pages.Count; ix++)
+                        {
+                            // Pages are matched by reference against each page's container; a
+                            // destination naming no loaded page keeps no Page.
+                            if (destinationPageDictionary == pages[ix].ContentStreamContainer)
+                            {
+                                destination.Page = pages[ix];
+                                break;
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    var actionDictionary = item.Action as PdfGoToAction;
+
+                    if (actionDictionary != null)
+                    {
+                        destination = actionDictionary.Destination as PdfPageDirectDestination;
+
+                        if (destination != null)
+                        {
+                            var destinationPageDictionary = destination.CosArray[0] as PdfCosDictionary;
+
+                            if (destinationPageDictionary != null)
+                            {
+                                for (var ix = 0; ix < pages.Count; ix++)
+                                {
+                                    if (destinationPageDictionary == pages[ix].ContentStreamContainer)
+                                    {
+                                        destination.Page = pages[ix];
+                                        break;
+                                    }
+                                }
+                            }
+                        }
+                    }
+
+                }
+
+                ReadOutlineDictionaries(itemDictionary[PdfNames.First] as PdfCosDictionary, item.Items);
+
+                itemDictionary = nextOutlineDictionay;
+
+                item.CosDictionary.IsDirty = false;
+            }
+        }
+
+        private void InitForm(PdfCosDictionary catalog)
+        {
+            form = new PdfForm(this, catalog);
+            form.LoadFields();
+        }
+
+        void InitAdditionalActions()
+        {
+            var pdfValue = DocumentFile.Catalog[PdfNames.OpenAction] as PdfCosDictionary;
+            if (pdfValue != null)
+                openAction = PdfAction.CreateFromDictionary(pdfValue);
+
+            var adictionary = DocumentFile.Catalog[PdfNames.AA] as PdfCosDictionary;
+
+            if (adictionary != null)
+            {
+                var pdictionary = adictionary[PdfNames.WC] as PdfCosDictionary;
+
+                if (pdictionary != null)
+                {
+                    ecmaScriptActionBeforeClose = PdfAction.CreateFromDictionary(pdictionary) as PdfJavaScriptAction;
+                }
+
+                pdictionary = adictionary[PdfNames.WS] as PdfCosDictionary;
+
+                if (pdictionary != null)
+                {
+                    ecmaScriptActionBeforeSave = PdfAction.CreateFromDictionary(pdictionary) as PdfJavaScriptAction;
+                }
+
+                pdictionary = adictionary[PdfNames.DS] as PdfCosDictionary;
+
+                if (pdictionary != null)
+                {
+                    ecmaScriptActionAfterSave = PdfAction.CreateFromDictionary(pdictionary) as PdfJavaScriptAction;
+                }
+
+                pdictionary = adictionary[PdfNames.WP] as PdfCosDictionary;
+
+                if (pdictionary != null)
+                {
+                    ecmaScriptActionBeforePrint = PdfAction.CreateFromDictionary(pdictionary) as PdfJavaScriptAction;
+                }
+
+                pdictionary = adictionary[PdfNames.DP] as PdfCosDictionary;
+
+                if (pdictionary != null)
+                {
+                    ecmaScriptActionAfterPrint = PdfAction.CreateFromDictionary(pdictionary) as PdfJavaScriptAction;
+                }
+            }
+        }        
+
+        private void InitDocInfoAndViewerPrefs()
+        {
+            if (DocumentFile.Info != null)
+            {
+                documentInformation = new PdfDocumentInformation(DocumentFile.Info);
+            }
+
+            var dictionary = DocumentFile.Catalog[PdfNames.ViewerPreferences] as PdfCosDictionary;
+
+            if (dictionary != null)
+            {
+                viewerPreferences = new PdfViewerPreferences(dictionary);
+            }
+
+            var streamDictionary = DocumentFile.Catalog[PdfNames.Metadata] as PdfCosStream;
+
+            if (streamDictionary != null)
+            {
+                xmpMetadata = new PdfXmpMetadata(streamDictionary);
+            }
+        }
+
+        private void InitJavaScript()
+        {
+            javaScripts = new PdfJavaScriptBlockCollection(pdfFile.Catalog);
+        }
+
+        private void InitNamedDestinations()
+        {
+            namedDestinations = new PdfNamedDestinationCollection(pdfFile.Catalog, false);
+
+            for (var ix = 0; ix < namedDestinations.Count; ix++)
+            {
+                var destination = namedDestinations[ix].Destination as PdfPageDirectDestination;
+
+                if (destination != null)
+                {
+                    var page = destination.CosArray[0] as PdfCosDictionaryContainer;
+
+                    if (page != null)
+                    {
+                        // The page index comes from the parser, so this has to run before
+                        // InitDocument clears Parser; a negative index means the page was not
+                        // found.
+                        var pageNumber = pdfFile.Parser.GetPageIndex(page.ObjectReference);
+
+                        if (pageNumber >= 0)
+                        {
+                            destination.Page = pages[pageNumber];
+                        }
+                    }
+                }
+            }
+        }
+
+        private void InitFileAttachments()
+        {
+            fileAttachemnts = new PdfDocumentFileAttachmentCollection(pdfFile.Catalog);
+        }
+
+        private void InitOutputIntents()
+        {
+            var outputIntentsArray = DocumentFile.Catalog[PdfNames.OutputIntents] as PdfCosArray;
+
+            if (outputIntentsArray != null)
+            {
+                outputIntents = new PdfOutputIntentCollection(outputIntentsArray);
+            }
+        }
+
+
+        private void InitOptionalContentProperties()
+        {
+            var ocProperties = pdfFile.Catalog[PdfNames.OCProperties] as PdfCosDictionary;
+
+            if (ocProperties != null)
+            {
+                optionalContentProperties = new PdfOptionalContentProperties(ocProperties);
+                // This loops over pages without a null check, so a document with OCProperties
+                // needs EnablePages.
+                for (var ix = 0; ix < pages.Count; ix++)
+                {
+                    var resources = pages[ix].CosDictionary[PdfNames.Resources] as PdfCosDictionary;
+
+                    if (resources != null)
+                    {
+                        var properties = resources[PdfNames.Properties] as PdfCosDictionary;
+
+                        if (properties != null)
+                        {
+                            // IsLoading is set while groups already in the file are added to the
+                            // page, and cleared once they all are.
+                            pages[ix].OptionalContentGroups.IsLoading = true;
+
+                            string[] keys = properties.Keys;
+
+                            foreach(var key in keys)
+                            {
+                                var ocg = properties[key] as PdfCosDictionary;
+
+                                if (ocg != null)
+                                {
+                                    var type = ocg.GetKeyValueAsString(PdfNames.Type, "");
+
+                                    // Only Properties entries whose Type is /OCG are linked to
+                                    // groups; other optional content dictionaries are skipped.
+                                    if (type == "/OCG")
+                                    {
+                                        var optionalContentGroup = optionalContentProperties.OptionalContentGroups.FindByDictionary(ocg);
+
+                                        if (optionalContentGroup != null)
+                                        {
+                                            pages[ix].OptionalContentGroups.Add(optionalContentGroup);
+                                        }
+                                    }
+                                }
+                            }
+
+                            pages[ix].OptionalContentGroups.IsLoading = false;
+                        }
+                    }
+                }
+            }
+        }
+
+        private void InitPageLabelingRanges()
+        {
+            pageLabelingRanges = new PdfPageLabelingRangeCollection(pdfFile.Catalog);
+        }
+
+        private void AddCondition(Stream stream, bool close)
+        {
+        }
+    }
+}

@@ -1,0 +1,209 @@
+using System.Collections.Generic;
+using Mivoza.Pdf.Graphics.Operators;
+using Mivoza.Pdf.Core;
+using Mivoza.Pdf.Core.Cos;
+using Mivoza.Pdf.Pcl;
+
+namespace Mivoza.Pdf.Transforms
+{
+    /// <summary>
+    /// Represents base class for page content stream transforms. Page content stream transforms can transform page content stream of any PDF page. Page content stream transform can work with re-applied PDF pages.
+    /// </summary>
+    public class PdfPageTransform
+    {
+        #region Protected fields
+
+        /// <summary>
+        /// List of output operators. List of operators that is returned by method PdfPageTransform.TransformOperator.
+        /// </summary>
+		protected List<PdfContentStreamOperator> outputOperators;
+
+        /// <summary>
+        /// Current PDF content stream container that is transformed. For re-applied PDF pages this container is clone of the original PDF page content stream container.
+        /// </summary>
+        protected PdfContentStreamContainer context;
+
+        /// <summary>
+        /// Stack of transformed PDF content streams. For multiple content streams this stack is required to transform content streams in correct order.
+        /// </summary>
+        protected Stack<PdfBlockStream> transformedStreams;
+
+        /// <summary>
+        /// Work buffer for cloning data.
+        /// </summary>
+        protected byte[] workBuffer;
+
+        #endregion Protected fields
+
+        /// <summary>
+        /// Containers whose content streams are currently being transformed around the current context.
+        /// </summary>
+        private readonly List<PdfContentStreamContainer> enclosingContainers = new List<PdfContentStreamContainer>();
+
+        #region Public constructors
+
+        /// <summary>
+        /// Initializes a new instance of the PdfPageTransform class.
+        /// </summary>
+        public PdfPageTransform()
+        {
+            transformedStreams = new Stack<PdfBlockStream>();
+            workBuffer = new byte[4096];
+        }
+        #endregion Public constructors
+
+        #region Public properties
+
+        /// <summary>
+        /// Gets current PDF content stream container that is transformed. For re-applied PDF pages this container is clone of the original PDF page content stream container.
+        /// </summary>
+        public PdfContentStreamContainer Context
+        {
+            get { return context; }
+            internal set { context = value; }
+        }
+
+        #endregion Public properties
+        #region Internal methods
+
+		internal virtual void TransformContent()
+		{
+			transformedStreams.Push(new PdfBlockStream());
+			outputOperators = new List<PdfContentStreamOperator>();
+
+			Setup();
+
+			PdfCosArray contents = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+			PdfContentStreamOperatorHandler operatorHandler;
+
+            if (contents != null)
+            {
+                operatorHandler = new PdfContentStreamOperatorHandler(this);
+                operatorHandler.Context = context;
+
+                for (int i = 0; i < contents.Length; i++)
+                {
+                    PdfCosStream contentStream = contents[i] as PdfCosStream;
+
+                    if (contentStream != null)
+                    {
+						operatorHandler.ParseContent(contentStream.DecodedStream, false, false);
+                    }
+                }
+
+				operatorHandler.HandleEndParsing();
+            }
+
+			var newStream = transformedStreams.Pop();
+
+			PdfCosName flateDecode = null;
+
+			if (newStream.Length > 16)
+			{
+				newStream = ClientList.CloneDialog(newStream);
+
+				flateDecode = PdfNames.FlateDecode;
+			}
+
+			if (context.ContentStreamContainer[PdfNames.Contents] != null)
+			{
+				var newContents = new PdfCosStream();
+				newContents[PdfNames.Filter] = flateDecode;
+				newContents.InternalStream = newStream;
+
+				context.ContentStreamContainer[PdfNames.Contents] = newContents;
+
+                (context as PdfPage).CloseSymbol();
+            }
+			else
+			{
+				(context.ContentStreamContainer as PdfCosStream).InternalStream = newStream;
+				context.ContentStreamContainer[PdfNames.Filter] = flateDecode;
+			}
+
+            CleanUp();
+        }
+
+		internal void WriteOperator(PdfContentStreamOperator inputOperator)
+		{
+			inputOperator.Context = context;
+
+			TransformOperator(inputOperator, outputOperators);
+
+			var currentTranformedStream = transformedStreams.Peek();
+
+			foreach (var outputOperator in outputOperators)
+			{
+				outputOperator.AttachQueue(currentTranformedStream);
+				currentTranformedStream.WriteByte((byte)'\n');
+			}
+
+            PdfDisplayFormXObjectOperator displayFormXObjectOperator = inputOperator as PdfDisplayFormXObjectOperator;
+
+            if (displayFormXObjectOperator != null && outputOperators.Count > 0)
+            {
+                outputOperators.Clear();
+
+                PdfContentStreamContainer oldContainer = context;
+                PdfContentStreamContainer newContainer = displayFormXObjectOperator.FormXObject;
+
+                if (!IsEnclosingContainer(newContainer))
+                {
+                    enclosingContainers.Add(oldContainer);
+                    try
+                    {
+                        context = newContainer;
+
+                        TransformContent();
+
+                        context = oldContainer;
+                    }
+                    finally
+                    {
+                        enclosingContainers.RemoveAt(enclosingContainers.Count - 1);
+                    }
+                }
+            }
+
+			outputOperators.Clear();
+		}
+
+        private bool IsEnclosingContainer(PdfContentStreamContainer container)
+        {
+            if (ReferenceEquals(container.ContentStreamContainer, context.ContentStreamContainer))
+                return true;
+
+            foreach (var enclosing in enclosingContainers)
+            {
+                if (ReferenceEquals(container.ContentStreamContainer, enclosing.ContentStreamContainer))
+                    return true;
+            }
+
+            return false;
+        }
+
+		/// <summary>
+		/// Method for transformation of given PDF content stream operator into list of output PDF content stream operators. In this method you specify how to transform any input PDF content stream operator. Implement this method in derived classes to create own page content stream transformations. If you do not override this method InputOperator is used as output operator.
+		/// </summary>
+		/// <param name="input">PDF content stream operator that is parsed from original page content stream.</param>
+		/// <param name="output">List of PDF content stram operators that should be used as output operators.</param>
+		protected virtual void TransformOperator(PdfContentStreamOperator input, List<PdfContentStreamOperator> output)
+		{
+			output.Add(input);
+		}
+
+		/// <summary>
+		/// Setups PdfPageTransform class before transform method call. Here you can initialize helper objects or parameters if needed.
+		/// </summary>
+		protected virtual void Setup()
+		{ }
+
+        /// <summary>
+        /// Cleans up PDF page content stream transform after transformation was complited. For example you can dispose helper objects here if needed.
+        /// </summary>
+        protected virtual void CleanUp()
+        { }
+
+        #endregion Internal methods
+    }
+}
