@@ -15,13 +15,13 @@ namespace Mivoza.Pdf.Annotations
 
 		private PdfFileSpecificationDictionary _embeddedFile;
 
-		private static string paperclipCommandsStart = PdfStringTable.GetString(3653);
-		private static string paperclipCommandsMiddle = PdfStringTable.GetString(3855);
-		private static string paperclipCommandsEnd = PdfStringTable.GetString(4407);
-		private static string graphCommands = PdfStringTable.GetString(4957);
-		private static string pushPinCommands = PdfStringTable.GetString(7019);
-		private static string tagCommandsStart = PdfStringTable.GetString(7849);
-		private static string tagCommandsEnd = PdfStringTable.GetString(9583);
+		private static string paperclipCommandsStart = XmlFileSite.SaveToolbox(3653);
+		private static string paperclipCommandsMiddle = XmlFileSite.SaveToolbox(3855);
+		private static string paperclipCommandsEnd = XmlFileSite.SaveToolbox(4407);
+		private static string graphCommands = XmlFileSite.SaveToolbox(4957);
+		private static string pushPinCommands = XmlFileSite.SaveToolbox(7019);
+		private static string tagCommandsStart = XmlFileSite.SaveToolbox(7849);
+		private static string tagCommandsEnd = XmlFileSite.SaveToolbox(9583);
 
 		#endregion
 

@@ -81,7 +81,7 @@ namespace Mivoza.Pdf.Annotations
 			{
 				if (this.Page == null)
 				{
-					throw new ArgumentException(LocalizationManager.Get(11731));
+					throw new ArgumentException(XmlFileSite.SaveToolbox(11731));
 				}
 
 				#region Reset points and return.
@@ -225,7 +225,7 @@ namespace Mivoza.Pdf.Annotations
 					// or four components.
 					if (value.ColorSpace.Type != PdfColorSpaceType.Gray && value.ColorSpace.Type != PdfColorSpaceType.Rgb && value.ColorSpace.Type != PdfColorSpaceType.Cmyk)
 					{
-						throw new ArgumentOutOfRangeException(LocalizationManager.Get(11879), LocalizationManager.Get(11896));
+						throw new ArgumentOutOfRangeException(XmlFileSite.SaveToolbox(11879), XmlFileSite.SaveToolbox(11896));
 					}
 
 					double[] colorComponents = value.Components;
@@ -255,7 +255,7 @@ namespace Mivoza.Pdf.Annotations
 
 				if (bs != null)
 				{
-					borderWidth = bs.GetNumber(LocalizationManager.Get(1827), 1);
+					borderWidth = bs.GetNumber(XmlFileSite.SaveToolbox(1827), 1);
 				}
 
 				return borderWidth;
@@ -264,7 +264,7 @@ namespace Mivoza.Pdf.Annotations
 			{
 				if (value < 0)
 				{
-					throw new ArgumentOutOfRangeException(LocalizationManager.Get(3142));
+					throw new ArgumentOutOfRangeException(XmlFileSite.SaveToolbox(3142));
 				}
 
 				// Setting the current width again skips the dictionary write and the appearance
@@ -302,7 +302,7 @@ namespace Mivoza.Pdf.Annotations
 			// rectangle directly is rejected.
 			set
 			{
-				throw new InvalidOperationException(LocalizationManager.Get(11967));
+				throw new InvalidOperationException(XmlFileSite.SaveToolbox(11967));
 			}
 		}
 
@@ -341,11 +341,11 @@ namespace Mivoza.Pdf.Annotations
 				gs[PdfNames.ca] = new PdfCosNumber(this.Opacity);
 
 				PdfCosDictionary extGState = new PdfCosDictionary();
-				extGState[LocalizationManager.Get(3165)] = gs;
+				extGState[XmlFileSite.SaveToolbox(3165)] = gs;
 
 				resources[PdfNames.ExtGState] = extGState;
 
-				af = LocalizationManager.Get(12153);
+				af = XmlFileSite.SaveToolbox(12153);
 			}
 
 			appearanceStream[PdfNames.Resources] = resources;
@@ -377,7 +377,7 @@ namespace Mivoza.Pdf.Annotations
 				double scaleWidth = rect.Height / height;
 
 				PdfContentWriter.WriteNumbers(appearanceStream.InternalStream, new double[] { scaleWidth, 0, 0, scaleHeight });
-				PdfContentWriter.WriteOperator(appearanceStream.InternalStream, LocalizationManager.Get(12178));
+				PdfContentWriter.WriteOperator(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(12178));
 			}
 
 			double[] bbox = new double[] { 0, 0, width, height };
@@ -402,7 +402,7 @@ namespace Mivoza.Pdf.Annotations
 				// set the line width.
 
 				PdfContentWriter.WriteNumbers(appearanceStream.InternalStream, new double[] { inkWidth });
-				PdfContentWriter.WriteOperator(appearanceStream.InternalStream, LocalizationManager.Get(3218));
+				PdfContentWriter.WriteOperator(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(3218));
 
 				// draw paths.
 
@@ -430,7 +430,7 @@ namespace Mivoza.Pdf.Annotations
 								// move to starting point of the path.
 
 								PdfContentWriter.WriteNumbers(appearanceStream.InternalStream, new double[] { x, y });
-								PdfContentWriter.WriteOperator(appearanceStream.InternalStream, LocalizationManager.Get(3223));
+								PdfContentWriter.WriteOperator(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(3223));
 							}
 
 							// Points after the first are emitted as line segments, stepping two
@@ -442,14 +442,14 @@ namespace Mivoza.Pdf.Annotations
 								double y = commands[pt + 1] - rect.LLY;
 
 								PdfContentWriter.WriteNumbers(appearanceStream.InternalStream, new double[] { x, y });
-								PdfContentWriter.WriteOperator(appearanceStream.InternalStream, LocalizationManager.Get(12193));
+								PdfContentWriter.WriteOperator(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(12193));
 							}
 
 							// The path is stroked only when it holds at least two points. A
 							// single-point path gets a move-to with nothing stroked.
 							if (commands.Length > 3)
 							{
-								PdfContentWriter.WriteOperator(appearanceStream.InternalStream, LocalizationManager.Get(12198));
+								PdfContentWriter.WriteOperator(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(12198));
 							}
 						}
 					}

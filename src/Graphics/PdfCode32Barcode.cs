@@ -1,3 +1,4 @@
+using Mivoza.Pdf.Pcl;
 namespace Mivoza.Pdf.Graphics
 {
     /// <summary>
@@ -9,7 +10,7 @@ namespace Mivoza.Pdf.Graphics
         /// Lookup table for base-32 digits, indexed by remainder 0 to 31, so it must hold at least
         /// 32 characters.
         /// </summary>
-        private string outputEnabled = Pcl.StringResources.Get(232180);
+        private string outputEnabled = XmlFileSite.SaveToolbox(232180);
 
         /// <summary>
         /// Initializes a new instance of the PdfCode32Barcode class.
@@ -39,7 +40,7 @@ namespace Mivoza.Pdf.Graphics
             // wide one, matching this ratio.
             wideToNarrowRatio = 3; //a wide bar is 3 times the width of a narrow bar
 
-            allowedSymbols = Pcl.StringResources.Get(232072);
+            allowedSymbols = XmlFileSite.SaveToolbox(232072);
             // GetCheckSumSymbols reads data[0] through data[7] directly, so the data must be
             // exactly eight digits.
             requiredLength = new int[] { 8 };
@@ -179,7 +180,7 @@ namespace Mivoza.Pdf.Graphics
                 builder.Insert(0, outputEnabled[num]);
             }
             // A fixed prefix is placed in front of the base-32 symbols.
-            return (Pcl.StringResources.Get(145876))
+            return (XmlFileSite.SaveToolbox(145876))
                 + (builder.ToString());
         }
 
@@ -189,7 +190,7 @@ namespace Mivoza.Pdf.Graphics
         protected override string GetBarcodeText()
         {
             // A fixed prefix is placed in front of the text the base class produces.
-            return Pcl.StringResources.Get(36675) + (base.GetBarcodeText());
+            return XmlFileSite.SaveToolbox(36675) + (base.GetBarcodeText());
         }
 
 

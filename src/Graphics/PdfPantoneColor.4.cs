@@ -26,7 +26,7 @@ namespace Mivoza.Pdf.Graphics
 				// The colorant name comes from the shared string table by numeric key. Each getter
 				// uses its own key, so reusing a key would give two colours the same separation
 				// name.
-				colorSpace.Colorant = StringTable.GetString(262406);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(262406);
 				// The transform has to be attached before the colour space is handed to the
 				// constructor, because the returned colour keeps no reference to the local
 				// function variable.
@@ -47,7 +47,7 @@ namespace Mivoza.Pdf.Graphics
 				// outside the process-colour range that the tint transform produces.
 				tintTransform.C1 = new double[] { 0, 0.38f, 0.78f, 0.29f };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(262433);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(262433);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -65,7 +65,7 @@ namespace Mivoza.Pdf.Graphics
 				// It sits alongside float-suffixed values in the same array.
 				tintTransform.C1 = new double[] { 0, 0.52f, 1, 0.54f };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(262460);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(262460);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -81,7 +81,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 0.55f, 1, 0.64f };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(262487);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(262487);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -99,7 +99,7 @@ namespace Mivoza.Pdf.Graphics
 				// transform.
 				tintTransform.C1 = new double[] { 0, 0.04f, 0.18f, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(262514);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(262514);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -115,7 +115,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 0.06f, 0.3f, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(262543);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(262543);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -133,7 +133,7 @@ namespace Mivoza.Pdf.Graphics
 				// while 0.1f carries float rounding, about 0.1000000015.
 				tintTransform.C1 = new double[] { 0, 0.1f, 0.5, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(262572);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(262572);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -149,7 +149,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 0.09f, 0.79f, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(262601);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(262601);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -165,7 +165,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 0.1f, 0.99f, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(262630);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(262630);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -181,7 +181,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 0.18f, 1, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(262659);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(262659);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -197,7 +197,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 0.22f, 0.85f, 0.11f };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(262688);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(262688);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -215,7 +215,7 @@ namespace Mivoza.Pdf.Graphics
 				// entries in the array.
 				tintTransform.C1 = new double[] { 0, 0.25, 0.95f, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(262717);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(262717);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -231,7 +231,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 0.3f, 0.95f, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(262746);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(262746);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -247,7 +247,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 0.3f, 0.55f, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(262775);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(262775);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -263,7 +263,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 0.35f, 0.69f, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(262804);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(262804);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -280,7 +280,7 @@ namespace Mivoza.Pdf.Graphics
 				// Yellow is the exact integer 1, while cyan and black come from float literals.
 				tintTransform.C1 = new double[] { 0, 0.42f, 1, 0.07f };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(262833);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(262833);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -296,7 +296,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 0.53f, 1, 0.04f };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(262862);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(262862);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -312,7 +312,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 0.46f, 1, 0.11f };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(262891);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(262891);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -330,7 +330,7 @@ namespace Mivoza.Pdf.Graphics
 				// changes the colour without any error being raised.
 				tintTransform.C1 = new double[] { 0, 0.18f, 0.15f, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(262920);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(262920);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -346,7 +346,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 0.6f, 0.6f, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(262949);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(262949);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -364,7 +364,7 @@ namespace Mivoza.Pdf.Graphics
 				// float-suffixed 0.75f would also be exact, because 0.75 is a binary fraction.
 				tintTransform.C1 = new double[] { 0, 0.75, 0.75, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(262978);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(262978);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -382,7 +382,7 @@ namespace Mivoza.Pdf.Graphics
 				// rounding.
 				tintTransform.C1 = new double[] { 0, 0.7f, 0.6f, 0.05f };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263007);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263007);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -398,7 +398,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 0.6f, 0.45f, 0.18f };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263036);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263036);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -414,7 +414,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 0.8f, 0.42f, 0.2f };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263065);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263065);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -432,7 +432,7 @@ namespace Mivoza.Pdf.Graphics
 				// from float literals.
 				tintTransform.C1 = new double[] { 0, 1, 0.3f, 0.61f };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263094);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263094);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -448,7 +448,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 0.09f, 0.05f, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263123);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263123);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -464,7 +464,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 0.55f, 0.23f, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263152);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263152);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -480,7 +480,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 0.75, 0.3f, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263181);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263181);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -496,7 +496,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 0.9f, 0.3f, 0.07f };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263210);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263210);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -512,7 +512,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 1, 0.45f, 0.18f };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263239);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263239);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -528,7 +528,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 1, 0.65f, 0.28f };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263268);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263268);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -546,7 +546,7 @@ namespace Mivoza.Pdf.Graphics
 				// 0.5500000119 as a double.
 				tintTransform.C1 = new double[] { 0, 0.8f, 0.45f, 0.55f };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263297);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263297);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -562,7 +562,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 0.18f, 0.03f, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263326);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263326);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -581,7 +581,7 @@ namespace Mivoza.Pdf.Graphics
 				// four.
 				tintTransform.C1 = new double[] { 0.02f, 0.31f, 0, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263355);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263355);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -597,7 +597,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 0.38f, 0.02f, 0.05f };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263384);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263384);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -613,7 +613,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 0.55f, 0.03f, 0.1f };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263413);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263413);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -629,7 +629,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 0.75, 0.15f, 0.15f };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263442);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263442);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -646,7 +646,7 @@ namespace Mivoza.Pdf.Graphics
 				// With C0 of zero and N of 1, a tint of 0.5 gives 0, 0.4, 0.075, 0.1.
 				tintTransform.C1 = new double[] { 0, 0.8f, 0.15f, 0.2f };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263471);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263471);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -662,7 +662,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0, 1, 0.1f, 0.35f };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263500);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263500);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -680,7 +680,7 @@ namespace Mivoza.Pdf.Graphics
 				// zero, so at any tint only cyan and magenta ink are produced.
 				tintTransform.C1 = new double[] { 0.03f, 0.08f, 0, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263529);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263529);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -696,7 +696,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0.06f, 0.2f, 0, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263558);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263558);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -712,7 +712,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0.15f, 0.35f, 0, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263587);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263587);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -730,7 +730,7 @@ namespace Mivoza.Pdf.Graphics
 				// exponential function.
 				tintTransform.C1 = new double[] { 0.2f, 0.35f, 0, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263616);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263616);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -746,7 +746,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfExponentialFunction tintTransform = new PdfExponentialFunction(true);
 				tintTransform.C1 = new double[] { 0.3f, 0.4f, 0, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263645);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263645);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -764,7 +764,7 @@ namespace Mivoza.Pdf.Graphics
 				// about 0.3600000143.
 				tintTransform.C1 = new double[] { 0.36f, 0.5, 0, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263674);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263674);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -782,7 +782,7 @@ namespace Mivoza.Pdf.Graphics
 				// into the double array.
 				tintTransform.C1 = new double[] { 0.5, 0.7f, 0, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263703);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263703);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -800,7 +800,7 @@ namespace Mivoza.Pdf.Graphics
 				// gives 0.03, 0.025, 0, 0.
 				tintTransform.C1 = new double[] { 0.06f, 0.05f, 0, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263732);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263732);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}
@@ -818,7 +818,7 @@ namespace Mivoza.Pdf.Graphics
 				// string table key and its own four-entry C1 array in the same order.
 				tintTransform.C1 = new double[] { 0.2f, 0.17f, 0, 0 };
 				PdfSeparationColorSpace colorSpace = new PdfSeparationColorSpace();
-				colorSpace.Colorant = StringTable.GetString(263761);
+				colorSpace.Colorant = XmlFileSite.SaveToolbox(263761);
 				colorSpace.TintTransform = tintTransform;
 				return new PdfPantoneColor(colorSpace);
 			}

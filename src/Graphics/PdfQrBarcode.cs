@@ -17,7 +17,7 @@ namespace Mivoza.Pdf.Graphics
         {
             errorCorrectionLevel = PdfQrBarcodeErrorCorrectionLevel.L;
             characterSet = PdfQrBarcodeCharacterSet.ISO88591;
-            data = Resources.GetString(13304);
+            data = XmlFileSite.SaveToolbox(13304);
             generator = new QrCodeGenerator();
 		}
 
