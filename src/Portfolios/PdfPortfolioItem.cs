@@ -17,7 +17,7 @@ namespace Mivoza.Pdf.Portfolios
         #endregion
 
         #region Fields
-        AttachmentContainer attachment;
+        PdfCosFileSpecification attachment;
         PdfCosString embeddedFileName;
         PdfPortfolioItemAttributes attributes;
         PdfPortfolioFolder folder;
@@ -28,11 +28,11 @@ namespace Mivoza.Pdf.Portfolios
 
         public PdfPortfolioItem()
         {
-            EmbeddedFile embeddedFile = new EmbeddedFile();
-            FileSpecification fileSpec = new FileSpecification();
+            PdfCosEmbeddedFile embeddedFile = new PdfCosEmbeddedFile();
+            PdfCosEmbeddedFileDictionary fileSpec = new PdfCosEmbeddedFileDictionary();
             fileSpec.EmbeddedFile = embeddedFile;
-            attachment = new AttachmentContainer();
-            attachment.FileSpecification = fileSpec;
+            attachment = new PdfCosFileSpecification();
+            attachment.EmbeddedFiles = fileSpec;
             embeddedFileName = new PdfCosString();
 
             // One clock read so creation and modify dates start equal.
@@ -45,7 +45,7 @@ namespace Mivoza.Pdf.Portfolios
         internal PdfPortfolioItem(PdfCosDictionary container)
         {
             embeddedFileName = new PdfCosString();
-            attachment = new AttachmentContainer(container);
+            attachment = new PdfCosFileSpecification(container);
             PdfCosDictionary attrContainer = container[PdfNames.CI] as PdfCosDictionary;
             if (attrContainer != null)
                 attributes = new PdfPortfolioItemAttributes(attrContainer);
@@ -72,7 +72,7 @@ namespace Mivoza.Pdf.Portfolios
 
         #region Properties
 
-        internal AttachmentContainer Container
+        internal PdfCosFileSpecification Container
         {
             get { return attachment; }
             set { attachment = value; }
@@ -89,8 +89,8 @@ namespace Mivoza.Pdf.Portfolios
             get
             {
                 byte[] data = null;
-                if (attachment != null && attachment.FileSpecification != null && attachment.FileSpecification.EmbeddedFile != null)
-                    data = attachment.FileSpecification.EmbeddedFile.Data;
+                if (attachment != null && attachment.EmbeddedFiles != null && attachment.EmbeddedFiles.EmbeddedFile != null)
+                    data = attachment.EmbeddedFiles.EmbeddedFile.Data;
 
                 return data;
             }
@@ -103,19 +103,19 @@ namespace Mivoza.Pdf.Portfolios
 
                 // create containers first
                 if (attachment == null)
-                    attachment = new AttachmentContainer();
+                    attachment = new PdfCosFileSpecification();
 
-                if (attachment.FileSpecification == null)
-                    attachment.FileSpecification = new FileSpecification();
+                if (attachment.EmbeddedFiles == null)
+                    attachment.EmbeddedFiles = new PdfCosEmbeddedFileDictionary();
 
 
-                if (attachment.FileSpecification.EmbeddedFile == null)
-                    attachment.FileSpecification.EmbeddedFile = new EmbeddedFile();
+                if (attachment.EmbeddedFiles.EmbeddedFile == null)
+                    attachment.EmbeddedFiles.EmbeddedFile = new PdfCosEmbeddedFile();
 
-                attachment.FileSpecification.EmbeddedFile.Data = value;
+                attachment.EmbeddedFiles.EmbeddedFile.Data = value;
                 // update dates
-                attachment.FileSpecification.EmbeddedFile.CreationDate = DateTime.Now;
-                attachment.FileSpecification.EmbeddedFile.ModifiedDate = DateTime.Now;    
+                attachment.EmbeddedFiles.EmbeddedFile.CreationDate = DateTime.Now;
+                attachment.EmbeddedFiles.EmbeddedFile.ModifyDate = DateTime.Now;    
             }
         }
 
@@ -142,27 +142,27 @@ namespace Mivoza.Pdf.Portfolios
             get
             {
                 string mimeType = null;
-                if (attachment != null && attachment.FileSpecification != null && attachment.FileSpecification.EmbeddedFile != null)
-                    mimeType = attachment.FileSpecification.EmbeddedFile.MimeType;
+                if (attachment != null && attachment.EmbeddedFiles != null && attachment.EmbeddedFiles.EmbeddedFile != null)
+                    mimeType = attachment.EmbeddedFiles.EmbeddedFile.MimeType;
 
                 return mimeType;
             }
             set
             {
                 if (this.attachment == null)
-                    this.attachment = new AttachmentContainer();
+                    this.attachment = new PdfCosFileSpecification();
 
 
-                if (attachment.FileSpecification == null)
-                    attachment.FileSpecification = new FileSpecification();
+                if (attachment.EmbeddedFiles == null)
+                    attachment.EmbeddedFiles = new PdfCosEmbeddedFileDictionary();
 
 
-                if (attachment.FileSpecification.EmbeddedFile == null)
-                    attachment.FileSpecification.EmbeddedFile = new EmbeddedFile();
+                if (attachment.EmbeddedFiles.EmbeddedFile == null)
+                    attachment.EmbeddedFiles.EmbeddedFile = new PdfCosEmbeddedFile();
 
-                attachment.FileSpecification.EmbeddedFile.MimeType = value;
+                attachment.EmbeddedFiles.EmbeddedFile.MimeType = value;
                 // Changing the MIME type also marks the file as modified now.
-                attachment.FileSpecification.EmbeddedFile.ModifiedDate = DateTime.Now;
+                attachment.EmbeddedFiles.EmbeddedFile.ModifyDate = DateTime.Now;
             }
         }
 
@@ -185,21 +185,21 @@ namespace Mivoza.Pdf.Portfolios
             {
                 DateTime val = DateTime.MinValue;
                 // Returns DateTime.MinValue when there is no embedded file to read from.
-                if (attachment != null && attachment.FileSpecification != null && attachment.FileSpecification.EmbeddedFile != null)
-                    val = attachment.FileSpecification.EmbeddedFile.CreationDate;
+                if (attachment != null && attachment.EmbeddedFiles != null && attachment.EmbeddedFiles.EmbeddedFile != null)
+                    val = attachment.EmbeddedFiles.EmbeddedFile.CreationDate;
 
                 return val;
             }
             set
             {
                 if (this.attachment == null)
-                    attachment = new AttachmentContainer();
-                if (attachment.FileSpecification == null)
-                    attachment.FileSpecification = new FileSpecification();
-                if (attachment.FileSpecification.EmbeddedFile == null)
-                    attachment.FileSpecification.EmbeddedFile = new EmbeddedFile();
+                    attachment = new PdfCosFileSpecification();
+                if (attachment.EmbeddedFiles == null)
+                    attachment.EmbeddedFiles = new PdfCosEmbeddedFileDictionary();
+                if (attachment.EmbeddedFiles.EmbeddedFile == null)
+                    attachment.EmbeddedFiles.EmbeddedFile = new PdfCosEmbeddedFile();
 
-                attachment.FileSpecification.EmbeddedFile.CreationDate = value;
+                attachment.EmbeddedFiles.EmbeddedFile.CreationDate = value;
             }
         }
 
@@ -208,8 +208,8 @@ namespace Mivoza.Pdf.Portfolios
             get
             {
                 DateTime val = DateTime.MinValue;
-                if (attachment != null && attachment.FileSpecification != null && attachment.FileSpecification.EmbeddedFile != null)
-                    val = attachment.FileSpecification.EmbeddedFile.ModifiedDate;
+                if (attachment != null && attachment.EmbeddedFiles != null && attachment.EmbeddedFiles.EmbeddedFile != null)
+                    val = attachment.EmbeddedFiles.EmbeddedFile.ModifyDate;
 
                 return val;
             }
@@ -217,16 +217,16 @@ namespace Mivoza.Pdf.Portfolios
             {
                 if (attachment == null)
 				{
-					this.attachment = new AttachmentContainer();
+					this.attachment = new PdfCosFileSpecification();
 				}
-				if (attachment.FileSpecification == null)
+				if (attachment.EmbeddedFiles == null)
 				{
-					attachment.FileSpecification = new FileSpecification();
+					attachment.EmbeddedFiles = new PdfCosEmbeddedFileDictionary();
 				}
-				if (attachment.FileSpecification.EmbeddedFile == null)
-					attachment.FileSpecification.EmbeddedFile = new EmbeddedFile();
+				if (attachment.EmbeddedFiles.EmbeddedFile == null)
+					attachment.EmbeddedFiles.EmbeddedFile = new PdfCosEmbeddedFile();
 
-                attachment.FileSpecification.EmbeddedFile.ModifiedDate = value;
+                attachment.EmbeddedFiles.EmbeddedFile.ModifyDate = value;
             }
         }
 
@@ -242,9 +242,9 @@ namespace Mivoza.Pdf.Portfolios
                     // Assumes an attachment is present; the CI entry is written into the
                     // attachment's dictionary.
                     if (attributes != null)
-                        attachment.Container[PdfNames.CI] = attributes.Container;
+                        attachment.CosDictionary[PdfNames.CI] = attributes.SaveToolbox;
                     else
-                        attachment.Container[PdfNames.CI] = null;
+                        attachment.CosDictionary[PdfNames.CI] = null;
                 }
             }
         }

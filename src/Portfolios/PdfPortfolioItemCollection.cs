@@ -4,7 +4,6 @@ namespace Mivoza.Pdf.Portfolios
 	using System.Collections.ObjectModel;
 	using Mivoza.Pdf.Core;
 	using Mivoza.Pdf.Core.Cos;
-	using Mivoza.Pdf.FileStructure;
 	using Mivoza.Pdf.Pcl;
 
 	/// <summary>
@@ -46,7 +45,7 @@ namespace Mivoza.Pdf.Portfolios
 			{
 				PdfCosDictionary itemDictionary = this.itemsArray[i + 1] as PdfCosDictionary;
 				PdfPortfolioItem item = new PdfPortfolioItem(itemDictionary);
-				item.SplitQueue = this.itemsArray[i] as PdfCosString;
+				item.EmbeddedFileName = this.itemsArray[i] as PdfCosString;
 
 				// Calls the base method so the override does not insert the pair into itemsArray a
 				// second time.
@@ -117,15 +116,15 @@ namespace Mivoza.Pdf.Portfolios
 
 				// An empty name is replaced by the current ticks plus the count, so two items
 				// added within the same tick still get different names.
-				if (string.IsNullOrEmpty(newItem.SplitQueue.Value))
+				if (string.IsNullOrEmpty(newItem.EmbeddedFileName.Value))
 				{
-					newItem.SplitQueue.Value = DateTime.Now.Ticks.ToString() + this.Count.ToString();
+					newItem.EmbeddedFileName.Value = DateTime.Now.Ticks.ToString() + this.Count.ToString();
 				}
 
 				// The name goes at 2*index and the dictionary at 2*index+1, matching the item's
 				// position in the list.
-				this.itemsArray.Insert(index * 2, newItem.SplitQueue);
-				this.itemsArray.Insert((index * 2) + 1, newItem.ConnectAddin.DetachMenu);
+				this.itemsArray.Insert(index * 2, newItem.EmbeddedFileName);
+				this.itemsArray.Insert((index * 2) + 1, newItem.Container.CosDictionary);
 			}
 		}
 
@@ -136,8 +135,8 @@ namespace Mivoza.Pdf.Portfolios
 		{
 			base.SetItem(index, newItem);
 
-			this.itemsArray[index * 2] = newItem.SplitQueue;
-			this.itemsArray[(index * 2) + 1] = newItem.ConnectAddin.DetachMenu;
+			this.itemsArray[index * 2] = newItem.EmbeddedFileName;
+			this.itemsArray[(index * 2) + 1] = newItem.Container.CosDictionary;
 		}
 
 		/// <summary>
@@ -171,7 +170,7 @@ namespace Mivoza.Pdf.Portfolios
 			{
 				// Every name is rewritten through SelectClient and then SplitSelection before
 				// sorting.
-				this[i].SplitQueue.Value = optionCollection.SplitSelection(optionCollection.SelectClient(this[i].SplitQueue.Value));
+				this[i].EmbeddedFileName.Value = optionCollection.SplitSelection(optionCollection.SelectClient(this[i].EmbeddedFileName.Value));
 			}
 
 			bool sorted = false;
@@ -184,7 +183,7 @@ namespace Mivoza.Pdf.Portfolios
 
 				for (i = 0; i < this.Count - 1; i++)
 				{
-					if (string.CompareOrdinal(this[i].SplitQueue.Value, this[i + 1].SplitQueue.Value) > 0)
+					if (string.CompareOrdinal(this[i].EmbeddedFileName.Value, this[i + 1].EmbeddedFileName.Value) > 0)
 					{
 						PdfPortfolioItem temp = this[i];
 						this[i] = this[i + 1];
@@ -208,7 +207,7 @@ namespace Mivoza.Pdf.Portfolios
 				for (int i = 0; i < this.Count; i++)
 				{
 					// Returns the first item whose name matches, or null if none does.
-					if (this[i].SplitQueue.Value == name)
+					if (this[i].EmbeddedFileName.Value == name)
 					{
 						item = this[i];
 						break;

@@ -3,7 +3,6 @@ namespace Mivoza.Pdf.Portfolios
 	using System;
 	using Mivoza.Pdf.Core;
 	using Mivoza.Pdf.Core.Cos;
-	using Mivoza.Pdf.FileStructure;
 	using Mivoza.Pdf.Pcl;
 
 	/// <summary>
