@@ -623,44 +623,44 @@ namespace Mivoza.Pdf.FlowDocument
 
             // Holds one counter per level. For example, a level-3 heading gets three entries, such
             // as 2.1.4.
-            headingFlowContent.TOCIndex = new int[headingFlowContent.Level];
+            headingFlowContent.CloneConnection = new int[headingFlowContent.Level];
 
             if (topLevelMatch || headingLevelMatch)
             {
                 // Copies the found heading's counters. That array can be no longer than this one,
                 // because its level is the same or lower.
-                Array.Copy(m_headingList[tocIndex].TOCIndex, headingFlowContent.TOCIndex, m_headingList[tocIndex].TOCIndex.Length);
+                Array.Copy(m_headingList[tocIndex].CloneConnection, headingFlowContent.CloneConnection, m_headingList[tocIndex].CloneConnection.Length);
 
                 if (topLevelMatch)
                 {
                     // Going deeper under a shallower heading: the new sublevels start at 1. For
                     // example, 2.1 followed by a level-3 heading gives 2.1.1.
-                    for (tocIndex = m_headingList[tocIndex].TOCIndex.Length; tocIndex < headingFlowContent.TOCIndex.Length; tocIndex++)
+                    for (tocIndex = m_headingList[tocIndex].CloneConnection.Length; tocIndex < headingFlowContent.CloneConnection.Length; tocIndex++)
                     {
-                        headingFlowContent.TOCIndex[tocIndex] = 1;
+                        headingFlowContent.CloneConnection[tocIndex] = 1;
                     }
                 }
                 else
                 {
                     // A sibling at the same level increments the last counter. For example, 2.1.3
                     // followed by a level-3 heading gives 2.1.4.
-                    headingFlowContent.TOCIndex[headingFlowContent.Level - 1]++;
+                    headingFlowContent.CloneConnection[headingFlowContent.Level - 1]++;
                 }
             }
             else
             {
                 // With no earlier match, every level starts at 1, giving 1, 1.1 and so on.
-                for (tocIndex = 0; tocIndex < headingFlowContent.TOCIndex.Length; tocIndex++)
+                for (tocIndex = 0; tocIndex < headingFlowContent.CloneConnection.Length; tocIndex++)
                 {
-                    headingFlowContent.TOCIndex[tocIndex] = 1;                    
+                    headingFlowContent.CloneConnection[tocIndex] = 1;                    
                 }
             }
 
             // Clones the first block's formatting so the number prefix looks like the heading
             // text. The heading paragraph must have at least one block.
-            PdfFormattedTextBlock tocEntryTextBlock = new PdfFormattedTextBlock(headingFlowContent.ParagraphContent.Paragraphs[0].Blocks[0] as PdfFormattedTextBlock);
-            tocEntryTextBlock.Text = headingFlowContent.TocEntry + Characters.HorizontalBar;
-            headingFlowContent.ParagraphContent.Paragraphs[0].Blocks.Insert(0, tocEntryTextBlock);
+            PdfFormattedTextBlock tocEntryTextBlock = new PdfFormattedTextBlock(headingFlowContent.ShowProject.Paragraphs[0].Blocks[0] as PdfFormattedTextBlock);
+            tocEntryTextBlock.Text = headingFlowContent.ConnectPath + Characters.HorizontalBar;
+            headingFlowContent.ShowProject.Paragraphs[0].Blocks.Insert(0, tocEntryTextBlock);
         }
 
 
@@ -686,12 +686,12 @@ namespace Mivoza.Pdf.FlowDocument
                     // Uses the heading's own text form as the bookmark title.
                     item.Title = m_headingList[i].ToString();
                     PdfNamedDestination dest = new PdfNamedDestination();
-                    dest.Name = m_headingList[i].Destination;
+                    dest.Name = m_headingList[i].CloseAssembly;
                     item.Destination = dest;
 
-                    if (m_headingList[i].Parent != null)
+                    if (m_headingList[i].PrintProject != null)
                     {
-                        PdfOutlineItem parentItem = items[m_headingList[i].Parent];
+                        PdfOutlineItem parentItem = items[m_headingList[i].PrintProject];
                         itemsCollection = parentItem.Items;
                     }
 
@@ -736,18 +736,18 @@ namespace Mivoza.Pdf.FlowDocument
                         || tocSettings.MaxHeadingLevelForContentsPage == 0)
                     {
                         PdfNamedDestination destLink = new PdfNamedDestination();
-                        destLink.Name = m_headingList[i].Destination;
+                        destLink.Name = m_headingList[i].CloseAssembly;
                         PdfGoToAction action = new PdfGoToAction();
                         action.Destination = destLink;
 
-                        PdfFormattedTextBlock headingPdfTextBlock = new PdfFormattedTextBlock(m_headingList[i].ParagraphContent.ToString(), tocSettings.ContentsTextFont);
+                        PdfFormattedTextBlock headingPdfTextBlock = new PdfFormattedTextBlock(m_headingList[i].ShowProject.ToString(), tocSettings.ContentsTextFont);
                         headingPdfTextBlock.TextColor = tocSettings.ContentsTextColor;
                         headingPdfTextBlock.Action = action;
 
                         // Page numbers are 1-based and taken from the heading's first page at this
                         // point. Inserting the contents page earlier does not renumber entries
                         // already built.
-                        PdfFormattedFillTextBlock pageNumberPdfTextBlock = new PdfFormattedFillTextBlock(string.Format(PdfDocumentResources.GetResource("TocPageNumber"), m_fixedDocument.Pages.IndexOf(m_headingList[i].ParentPage) + 1), tocSettings.ContentsTextFont);
+                        PdfFormattedFillTextBlock pageNumberPdfTextBlock = new PdfFormattedFillTextBlock(string.Format(PdfDocumentResources.GetResource("TocPageNumber"), m_fixedDocument.Pages.IndexOf(m_headingList[i].ChangeGroup) + 1), tocSettings.ContentsTextFont);
                         pageNumberPdfTextBlock.TextColor = tocSettings.ContentsTextColor;
                         pageNumberPdfTextBlock.FillCharacter = tocSettings.ContentsEntryFiller;
                         pageNumberPdfTextBlock.Action = action;
@@ -810,14 +810,14 @@ namespace Mivoza.Pdf.FlowDocument
                 {
                     if (m_headingList[i].Level < headingFlowContent.Level)
                     {
-                        headingFlowContent.Parent = m_headingList[i];
+                        headingFlowContent.PrintProject = m_headingList[i];
                         break;
                     }
                 }
 
                 m_headingList.Add(headingFlowContent);
                 // Uses the 1-based count so each heading gets a unique destination name.
-                headingFlowContent.Destination = PdfDocumentResources.GetResource("TocHeainingEntryDestination") + m_headingList.Count.ToString();
+                headingFlowContent.CloseAssembly = PdfDocumentResources.GetResource("TocHeainingEntryDestination") + m_headingList.Count.ToString();
 
                 if (headingFlowContent.AutoNumber)
                 {
@@ -836,11 +836,11 @@ namespace Mivoza.Pdf.FlowDocument
             double occupiedVerticalBounds = 0;
             PdfVisualRectangle[] contentBounds = new PdfVisualRectangle[3] { new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle() };
 
-            flowContent.BeginLoad();
+            flowContent.DeployFunction();
 
             do
             {
-                loadResult = flowContent.Load(m_pageDefaults.Margins.Left, m_currentVerticalBounds, AvailableWidth, AvailableHeight, contentBounds, ref occupiedVerticalBounds);
+                loadResult = flowContent.LoadAction(m_pageDefaults.Margins.Left, m_currentVerticalBounds, AvailableWidth, AvailableHeight, contentBounds, ref occupiedVerticalBounds);
 
                 // Load results: 1 means everything fits and the loop is done; 0 means part fits
                 // and the rest continues on the next page; -1 means nothing fits on this page.
@@ -875,7 +875,7 @@ namespace Mivoza.Pdf.FlowDocument
                         if (headingFlowContent != null)
                         {
                             bookmarkDefined = true;
-                            headingFlowContent.ParentPage = m_currentPage;
+                            headingFlowContent.ChangeGroup = m_currentPage;
 
                             PdfPageDirectDestination destination = new PdfPageDirectDestination();
                             destination.Page = m_currentPage;
@@ -885,7 +885,7 @@ namespace Mivoza.Pdf.FlowDocument
                             destination.Zoom = 0;
 
                             PdfNamedDestination namedDestination = new PdfNamedDestination();
-                            namedDestination.Name = headingFlowContent.Destination;
+                            namedDestination.Name = headingFlowContent.CloseAssembly;
                             namedDestination.Destination = destination;
 
                             m_fixedDocument.NamedDestinations.Add(namedDestination);
@@ -904,7 +904,7 @@ namespace Mivoza.Pdf.FlowDocument
                         m_beforeContentDraw(this, args);
                     }
 
-                    flowContent.Draw(m_currentPage.Graphics, m_pageDefaults.Margins.Left, m_currentVerticalBounds, AvailableWidth, AvailableHeight, contentBounds);
+                    flowContent.TestConnection(m_currentPage.Graphics, m_pageDefaults.Margins.Left, m_currentVerticalBounds, AvailableWidth, AvailableHeight, contentBounds);
 
                     if (m_afterContentDraw != null)
                     {

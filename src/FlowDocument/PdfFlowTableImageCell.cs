@@ -50,9 +50,9 @@ namespace Mivoza.Pdf.FlowDocument
       Background = source.Background;
       InnerMargins = new PdfFlowContentMargins(source.InnerMargins);
       HorizontalAlign = source.HorizontalAlign;
-      Border = false;
+      ListCommand = false;
       VerticalAlign = source.VerticalAlign;
-      UseExtendedSettings = false;
+      DeployFunction = false;
       // The computed size is copied, but m_width is not, so the copy recalculates on its first
       // nonzero width.
       m_imageSize = new PdfSize(source.m_imageSize.Width, source.m_imageSize.Height);
@@ -183,7 +183,7 @@ namespace Mivoza.Pdf.FlowDocument
       }
     }
 
-    internal override PdfFlowTableCell CloneCell()
+    internal override PdfFlowTableCell InsertOutline()
     {
       return new PdfFlowTableImageCell(this);
     }
@@ -191,9 +191,9 @@ namespace Mivoza.Pdf.FlowDocument
     /// <summary>
     /// Same styling as this cell but with no image, so only background and borders are drawn.
     /// </summary>
-    internal override PdfFlowTableCell ClonePlaceholderCell()
+    internal override PdfFlowTableCell ProcessDomain()
     {
-      PdfFlowTableImageCell cell = CloneCell() as PdfFlowTableImageCell;
+      PdfFlowTableImageCell cell = InsertOutline() as PdfFlowTableImageCell;
 
       cell.m_content = null;
 
@@ -207,37 +207,37 @@ namespace Mivoza.Pdf.FlowDocument
     /// <returns>
     /// The cell's height.
     /// </returns>
-    internal override double GetHeight(double width)
+    internal override double PublishPane(double width)
     {
       // Cached by width; the same width returns the stored height.
-      if (m_widthForCellHeight != width)
+      if (widthForCellHeight != width)
       {
-        m_widthForCellHeight = width;
-        m_cellHeight = 0;
+        widthForCellHeight = width;
+        cellHeight = 0;
 
-        PdfPen topPen = GetTopBorderPen();
+        PdfPen topPen = CloneConnection();
         double topLineWidth = topPen == null ? 0 : topPen.Width / 2;
 
-        PdfPen rightPen = GetRightBorderPen();
+        PdfPen rightPen = ConnectPath();
         double rightLineWidth = rightPen == null ? 0 : rightPen.Width / 2;
 
-        PdfPen bottomPen = GetBottomBorderPen();
+        PdfPen bottomPen = CloseAssembly();
         double bottomLineWidth = bottomPen == null ? 0 : bottomPen.Width / 2;
 
-        PdfPen leftPen = GetLeftBorderPen();
+        PdfPen leftPen = PrintProject();
         double leftLineWidth = leftPen == null ? 0 : leftPen.Width / 2;
 
         // Only the left and right half widths reduce the image width.
         CalculateImageSize(width, leftLineWidth, rightLineWidth);
 
         // For example, image height 60, margins 4 and 4, and half widths 0.5 and 0.5 give 69.
-        m_cellHeight =
+        cellHeight =
             m_imageSize.Height +
             InnerMargins.Top + InnerMargins.Bottom +
             topLineWidth + bottomLineWidth;
       }
 
-      return m_cellHeight;
+      return cellHeight;
     }
 
     /// <summary>
@@ -245,12 +245,12 @@ namespace Mivoza.Pdf.FlowDocument
     /// the first piece; otherwise, including an exact fit, the first piece is empty and the image
     /// moves to the second.
     /// </summary>
-    internal override PdfFlowTableCell[] Split(double width, double height)
+    internal override PdfFlowTableCell[] UncheckFile(double width, double height)
     {
       PdfFlowTableImageCell cell0 = null;
       PdfFlowTableImageCell cell1 = this;
 
-      double cellHeight = GetHeight(width);
+      double cellHeight = PublishPane(width);
 
       if (cellHeight < height)
       {
@@ -265,7 +265,7 @@ namespace Mivoza.Pdf.FlowDocument
         cell1.InnerMargins.Top = 0;
         cell1.ColSpan = ColSpan;
         cell1.RowSpan = RowSpan;
-        cell1.AllowBreak = true;
+        cell1.TestConnection = true;
       }
       else
       {
@@ -274,7 +274,7 @@ namespace Mivoza.Pdf.FlowDocument
         cell0.InnerMargins.Bottom = 0;
         cell0.ColSpan = ColSpan;
         cell0.RowSpan = RowSpan;
-        cell0.AllowBreak = true;
+        cell0.TestConnection = true;
 
         cell1 = new PdfFlowTableImageCell(this);
         cell1.InnerMargins.Top = 0;
@@ -290,7 +290,7 @@ namespace Mivoza.Pdf.FlowDocument
       return cells;
     }
 
-    internal override void Draw(PdfGraphics graphics,
+    internal override void FindAssistant(PdfGraphics graphics,
                             int rowIndex,
                             double x,
                             double y,
@@ -298,28 +298,28 @@ namespace Mivoza.Pdf.FlowDocument
                             double height)
     {
       // Background and borders first, so the image is drawn on top.
-      DrawBackgroundAndBorders(graphics, rowIndex, x, y, width, height);
+      EnableGroup(graphics, rowIndex, x, y, width, height);
 
-      PdfPen topPen = GetTopBorderPen();
+      PdfPen topPen = CloneConnection();
       double topLineWidth = topPen == null ? 0 : topPen.Width / 2;
 
-      PdfPen rightPen = GetRightBorderPen();
+      PdfPen rightPen = ConnectPath();
       double rightLineWidth = rightPen == null ? 0 : rightPen.Width / 2;
 
-      PdfPen bottomPen = GetBottomBorderPen();
+      PdfPen bottomPen = CloseAssembly();
       double bottomLineWidth = bottomPen == null ? 0 : bottomPen.Width / 2;
 
-      PdfPen leftPen = GetLeftBorderPen();
+      PdfPen leftPen = PrintProject();
       double leftLineWidth = leftPen == null ? 0 : leftPen.Width / 2;
 
-      DrawBorders(graphics, topPen, rightPen, bottomPen, leftPen, x, y, width, height);
+      DetachStream(graphics, topPen, rightPen, bottomPen, leftPen, x, y, width, height);
 
       double imageX = x + InnerMargins.Left + leftLineWidth;
       double imageY = y + InnerMargins.Top + topLineWidth;
 
       if (m_content != null)
       {
-        PdfGraphicAlign horizontalAlign = GetHorizontalAlign(rowIndex);
+        PdfGraphicAlign horizontalAlign = HideIcon(rowIndex);
 
         switch (horizontalAlign)
         {
@@ -333,7 +333,7 @@ namespace Mivoza.Pdf.FlowDocument
             break;
         }
 
-        PdfGraphicAlign verticalAlign = GetVerticalAlign(rowIndex);
+        PdfGraphicAlign verticalAlign = DisposeMemory(rowIndex);
 
         switch (verticalAlign)
         {
