@@ -482,50 +482,50 @@ namespace Mivoza.Pdf.Forms
 		private void LoadXmlData (System.IO.Stream stream)
 		{
 			TreeNodeResolver xmlDocument = new TreeNodeResolver();
-			xmlDocument.Load(stream);
+			xmlDocument.CloneDialog(stream);
 			
 			// The root element must have the expected name, otherwise an ArgumentException is
 			// thrown before any field is touched.
-			if (xmlDocument.AvailableNodes.EditBuilder.SaveToolbox != XmlFileSite.SaveToolbox(225968))
+			if (xmlDocument.ConnectAddin.Name.SaveToolbox != XmlFileSite.SaveToolbox(225968))
 			{
 				throw new ArgumentException(XmlFileSite.SaveToolbox(225981));
 			}
 			
-			LoadXmlNodes(xmlDocument.AvailableNodes.SplitCommand);
+			LoadXmlNodes(xmlDocument.ConnectAddin.Children);
 		}
 
 		/// <summary>
 		/// Builds each node's full field name by walking up to the root and joining the segments
 		/// with a separator. A non-empty attribute on a node takes the place of its element name.
 		/// </summary>
-		void LoadXmlNodes (List<NodeProvider> xmlNodes)
+		void LoadXmlNodes (List<XmlTreeNode> xmlNodes)
 		{
 			Deployment xmlFullNameAttr = new Deployment(XmlFileSite.SaveToolbox(226056));
 						
 			for (int i = 0; i < xmlNodes.Count; ++i)
 			{
-				string value = xmlNodes[i].ChangePciture;
+				string value = xmlNodes[i].Text;
 				
-				NodeProvider currNode = xmlNodes[i].BuildDrive;
+				XmlTreeNode currNode = xmlNodes[i].Parent;
 				string fullName = "";
 				
-				while (currNode.EditBuilder.SaveToolbox != XmlFileSite.SaveToolbox(225968))
+				while (currNode.Name.SaveToolbox != XmlFileSite.SaveToolbox(225968))
 				{
 					if (fullName.Length > 0)
 					{
 						fullName = XmlFileSite.SaveToolbox(145939) + fullName;
 					}
 					
-					if (currNode.CloneCondition[xmlFullNameAttr] != null && currNode.CloneCondition[xmlFullNameAttr] != "")
+					if (currNode.Attributes[xmlFullNameAttr] != null && currNode.Attributes[xmlFullNameAttr] != "")
 					{
-						fullName = currNode.CloneCondition[xmlFullNameAttr] + fullName;
+						fullName = currNode.Attributes[xmlFullNameAttr] + fullName;
 					}
 					else
 					{
-						fullName = currNode.EditBuilder.SaveToolbox + fullName;
+						fullName = currNode.Name.SaveToolbox + fullName;
 					}
 					
-					currNode = currNode.BuildDrive;
+					currNode = currNode.Parent;
 				}
 				
 				PdfField field = m_Fields[fullName];
@@ -542,9 +542,9 @@ namespace Mivoza.Pdf.Forms
 				}
 				
 				// Recurses into child nodes so that values nested at any depth are applied.
-				if (xmlNodes[i].SplitCommand != null)
+				if (xmlNodes[i].Children != null)
 				{
-					LoadXmlNodes(xmlNodes[i].SplitCommand);
+					LoadXmlNodes(xmlNodes[i].Children);
 				}
 			}
 		}

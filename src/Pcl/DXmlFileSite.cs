@@ -10,7 +10,7 @@ namespace Mivoza.Pdf.Pcl
 {
     class TreeNodeResolver
     {
-        private NodeProvider root;
+        private XmlTreeNode root;
         private Dictionary<string, Dictionary<string, string>> resources;
         private bool insideResources;
         private NodeSet tokens;
@@ -19,7 +19,7 @@ namespace Mivoza.Pdf.Pcl
         {
         }
 
-        internal NodeProvider ConnectAddin
+        internal XmlTreeNode ConnectAddin
         {
             get { return root; }
             set { root = value; }
@@ -41,7 +41,7 @@ namespace Mivoza.Pdf.Pcl
             XmlWriterSettings settings = new XmlWriterSettings();
             settings.Encoding = System.Text.Encoding.UTF8;
             XmlWriter xmlw = XmlWriter.Create(stream, settings);
-            this.root.SplitSelection(xmlw);
+            this.root.WriteTo(xmlw);
             xmlw.Flush();
         }
 
@@ -55,7 +55,7 @@ namespace Mivoza.Pdf.Pcl
             // instance.
             tokens = new NodeSet();
 
-            Stack<NodeProvider> containerStack = new Stack<NodeProvider>();
+            Stack<XmlTreeNode> containerStack = new Stack<XmlTreeNode>();
 
             XmlReaderSettings settings = new XmlReaderSettings();
             settings.DtdProcessing = DtdProcessing.Ignore;
@@ -64,7 +64,7 @@ namespace Mivoza.Pdf.Pcl
             ReadRoot(xmlr);
             containerStack.Push(this.root);
 
-            NodeProvider parentContainer = null;
+            XmlTreeNode parentContainer = null;
 
             while (xmlr.Read())
             {
@@ -80,18 +80,18 @@ namespace Mivoza.Pdf.Pcl
                     }
                     else
                     {
-                        NodeProvider newContainer = new NodeProvider(xmlToken);
-                        newContainer.ListResource = this;
-                        newContainer.BuildDrive = parentContainer;
-                        newContainer.SplitCommand = new List<NodeProvider>();
+                        XmlTreeNode newContainer = new XmlTreeNode(xmlToken);
+                        newContainer.Owner = this;
+                        newContainer.Parent = parentContainer;
+                        newContainer.Children = new List<XmlTreeNode>();
 
                         if (xmlr.HasAttributes)
                         {
                             ReadAttributes(xmlr, newContainer);
                         }
 
-                        newContainer.UnregisterDisk();
-                        parentContainer.SplitCommand.Add(newContainer);
+                        newContainer.ResolveNamespaceAttribute();
+                        parentContainer.Children.Add(newContainer);
 
                         // Only non-empty elements are pushed, since empty ones get no end-element
                         // event to pop them.
@@ -103,12 +103,12 @@ namespace Mivoza.Pdf.Pcl
                 }
                 else if (xmlr.NodeType == XmlNodeType.Text)
                 {
-                    NodeProvider container = new NodeProvider(tokens.SaveToolbox("\x83D\x83CX"));
-                    container.AttachPath = StoreResolver.managerInstance;
-                    container.ListResource = this;
-                    container.BuildDrive = parentContainer;
-                    container.ChangePciture = xmlr.Value.Trim();
-                    parentContainer.SplitCommand.Add(container);
+                    XmlTreeNode container = new XmlTreeNode(tokens.SaveToolbox("\x83D\x83CX"));
+                    container.NodeType = StoreResolver.managerInstance;
+                    container.Owner = this;
+                    container.Parent = parentContainer;
+                    container.Text = xmlr.Value.Trim();
+                    parentContainer.Children.Add(container);
                 }
                 else if (xmlr.NodeType == XmlNodeType.EndElement)
                 {
@@ -194,9 +194,9 @@ namespace Mivoza.Pdf.Pcl
 
                 Deployment xmlToken = tokens.SaveToolbox(reader.Name);
 
-                this.root = new NodeProvider(xmlToken);
+                this.root = new XmlTreeNode(xmlToken);
 
-                this.root.SplitCommand = new List<NodeProvider>();
+                this.root.Children = new List<XmlTreeNode>();
 
                 if (reader.HasAttributes)
                 {
@@ -204,20 +204,20 @@ namespace Mivoza.Pdf.Pcl
                 }
             }
 
-            this.root.UnregisterDisk();
-            this.root.ListResource = this;
+            this.root.ResolveNamespaceAttribute();
+            this.root.Owner = this;
         }
 
-        private void ReadAttributes(XmlReader reader, NodeProvider node)
+        private void ReadAttributes(XmlReader reader, XmlTreeNode node)
         {
             // Replaces any existing attributes; a repeated token keeps the last value.
-            node.CloneCondition = new Dictionary<Deployment, string>();
+            node.Attributes = new Dictionary<Deployment, string>();
 
             while (reader.MoveToNextAttribute())
             {
                 Deployment xmlToken = tokens.SaveToolbox(reader.Name);
 
-                node.CloneCondition[xmlToken] = reader.Value;
+                node.Attributes[xmlToken] = reader.Value;
             }
             // Moves back to the element so the read loop continues from it.
             reader.MoveToElement();

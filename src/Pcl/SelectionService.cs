@@ -19,14 +19,14 @@ namespace Mivoza.Pdf.Pcl
 
         #region Internal Methods
 
-        internal static PclMacroDefinition FindDefinition(PclMacroDefinition node, PclParameters referenceAttribute)
+        internal static XmlTreeNode FindDefinition(XmlTreeNode node, Deployment referenceAttribute)
         {
-            PclMacroDefinition result = null;
+            XmlTreeNode result = null;
 
-            PclParameters idAttribute = new PclParameters(XmlFileSite.SaveToolbox(280311));
+            Deployment idAttribute = new Deployment(XmlFileSite.SaveToolbox(280311));
             string reference = null;
 
-            if (node.attributeValues.TryGetValue(referenceAttribute, out reference))
+            if (node.Attributes.TryGetValue(referenceAttribute, out reference))
             {
                 if (reference.StartsWith(XmlFileSite.SaveToolbox(280316)))
                 {
@@ -45,26 +45,26 @@ namespace Mivoza.Pdf.Pcl
 
                 // The search starts at the parent rather than the node itself and walks outward,
                 // so the nearest enclosing container that holds a match wins.
-                for (PclMacroDefinition ancestor = node.parentContext; ancestor != null; ancestor = ancestor.parentContext)
+                for (XmlTreeNode ancestor = node.Parent; ancestor != null; ancestor = ancestor.Parent)
                 {
-                    for (int i = 0; i < ancestor.childContexts.Count; i++)
+                    for (int i = 0; i < ancestor.Children.Count; i++)
                     {
                         // Only children of matching container nodes are searched; direct children
                         // of an ancestor are never compared here.
-                        if (ancestor.childContexts[i].attributes.designation == XmlFileSite.SaveToolbox(279557))
+                        if (ancestor.Children[i].Name.SaveToolbox == XmlFileSite.SaveToolbox(279557))
                         {
-                            PclMacroDefinition container = ancestor.childContexts[i];
+                            XmlTreeNode container = ancestor.Children[i];
 
-                            for (int j = 0; j < container.childContexts.Count; j++)
+                            for (int j = 0; j < container.Children.Count; j++)
                             {
                                 string childId = null;
-                                container.childContexts[j].attributeValues.TryGetValue(idAttribute, out childId);
+                                container.Children[j].Attributes.TryGetValue(idAttribute, out childId);
 
                                 // A child with no id attribute leaves childId null and never
                                 // matches a non-null reference.
                                 if (childId == reference)
                                 {
-                                    result = container.childContexts[j];
+                                    result = container.Children[j];
                                     break;
                                 }
                             }
@@ -89,14 +89,14 @@ namespace Mivoza.Pdf.Pcl
         /// Unlike FindDefinition, this matches both direct children of each ancestor with the
         /// resource designation and such children nested one level inside container nodes.
         /// </summary>
-        internal static PclMacroDefinition FindResource(PclMacroDefinition node, PclParameters referenceAttribute)
+        internal static XmlTreeNode FindResource(XmlTreeNode node, Deployment referenceAttribute)
         {
-            PclMacroDefinition result = null;
+            XmlTreeNode result = null;
 
-            PclParameters idAttribute = new PclParameters(XmlFileSite.SaveToolbox(280311));
+            Deployment idAttribute = new Deployment(XmlFileSite.SaveToolbox(280311));
             string reference = null;
 
-            if (node.attributeValues.TryGetValue(referenceAttribute, out reference))
+            if (node.Attributes.TryGetValue(referenceAttribute, out reference))
             {
                 if (reference.StartsWith(XmlFileSite.SaveToolbox(280316)))
                 {
@@ -108,38 +108,38 @@ namespace Mivoza.Pdf.Pcl
                     reference = reference.Substring(1);
                 }
 
-                for (PclMacroDefinition ancestor = node.parentContext; ancestor != null; ancestor = ancestor.parentContext)
+                for (XmlTreeNode ancestor = node.Parent; ancestor != null; ancestor = ancestor.Parent)
                 {
-                    for (int i = 0; i < ancestor.childContexts.Count; i++)
+                    for (int i = 0; i < ancestor.Children.Count; i++)
                     {
                         // A match among the direct children only ends the loop over children, not
                         // the container scan that follows for the same child.
-                        if (ancestor.childContexts[i].attributes.designation == XmlFileSite.SaveToolbox(279566))
+                        if (ancestor.Children[i].Name.SaveToolbox == XmlFileSite.SaveToolbox(279566))
                         {
                             string childId = null;
-                            ancestor.childContexts[i].attributeValues.TryGetValue(idAttribute, out childId);
+                            ancestor.Children[i].Attributes.TryGetValue(idAttribute, out childId);
 
                             if (childId == reference)
                             {
-                                result = ancestor.childContexts[i];
+                                result = ancestor.Children[i];
                                 break;
                             }
                         }
 
-                        if (ancestor.childContexts[i].attributes.designation == XmlFileSite.SaveToolbox(279557))
+                        if (ancestor.Children[i].Name.SaveToolbox == XmlFileSite.SaveToolbox(279557))
                         {
-                            PclMacroDefinition container = ancestor.childContexts[i];
+                            XmlTreeNode container = ancestor.Children[i];
 
-                            for (int j = 0; j < container.childContexts.Count; j++)
+                            for (int j = 0; j < container.Children.Count; j++)
                             {
                                 string childId = null;
-                                container.childContexts[j].attributeValues.TryGetValue(idAttribute, out childId);
+                                container.Children[j].Attributes.TryGetValue(idAttribute, out childId);
 
                                 // The designation check stops a container child with the same id
                                 // but another kind from being returned.
-                                if (container.childContexts[j].attributes.designation == XmlFileSite.SaveToolbox(279566) && childId == reference)
+                                if (container.Children[j].Name.SaveToolbox == XmlFileSite.SaveToolbox(279566) && childId == reference)
                                 {
-                                    result = container.childContexts[j];
+                                    result = container.Children[j];
                                     break;
                                 }
                             }
@@ -163,14 +163,14 @@ namespace Mivoza.Pdf.Pcl
         /// result is the end of the link chain, with selected attributes of each linking gradient
         /// copied onto it.
         /// </summary>
-        internal static PclMacroDefinition FindGradient(PclMacroDefinition node, PclParameters referenceAttribute)
+        internal static XmlTreeNode FindGradient(XmlTreeNode node, Deployment referenceAttribute)
         {
-            PclMacroDefinition result = null;
+            XmlTreeNode result = null;
 
-            PclParameters idAttribute = new PclParameters(XmlFileSite.SaveToolbox(280311));
+            Deployment idAttribute = new Deployment(XmlFileSite.SaveToolbox(280311));
             string reference = null;
 
-            if (node.attributeValues.TryGetValue(referenceAttribute, out reference))
+            if (node.Attributes.TryGetValue(referenceAttribute, out reference))
             {
                 if (reference.StartsWith(XmlFileSite.SaveToolbox(280316)))
                 {
@@ -182,40 +182,40 @@ namespace Mivoza.Pdf.Pcl
                     reference = reference.Substring(1);
                 }
 
-                for (PclMacroDefinition ancestor = node.parentContext; ancestor != null; ancestor = ancestor.parentContext)
+                for (XmlTreeNode ancestor = node.Parent; ancestor != null; ancestor = ancestor.Parent)
                 {
-                    for (int i = 0; i < ancestor.childContexts.Count; i++)
+                    for (int i = 0; i < ancestor.Children.Count; i++)
                     {
                         // Either of the two gradient designations is accepted, so a link may point
                         // from one gradient kind to the other.
-                        if (ancestor.childContexts[i].attributes.designation == XmlFileSite.SaveToolbox(280325) ||
-                            ancestor.childContexts[i].attributes.designation == XmlFileSite.SaveToolbox(280354))
+                        if (ancestor.Children[i].Name.SaveToolbox == XmlFileSite.SaveToolbox(280325) ||
+                            ancestor.Children[i].Name.SaveToolbox == XmlFileSite.SaveToolbox(280354))
                         {
                             string childId = null;
-                            ancestor.childContexts[i].attributeValues.TryGetValue(idAttribute, out childId);
+                            ancestor.Children[i].Attributes.TryGetValue(idAttribute, out childId);
 
                             if (childId == reference)
                             {
-                                result = ancestor.childContexts[i];
+                                result = ancestor.Children[i];
                                 break;
                             }
                         }
 
-                        if (ancestor.childContexts[i].attributes.designation == XmlFileSite.SaveToolbox(279557))
+                        if (ancestor.Children[i].Name.SaveToolbox == XmlFileSite.SaveToolbox(279557))
                         {
-                            PclMacroDefinition container = ancestor.childContexts[i];
+                            XmlTreeNode container = ancestor.Children[i];
 
-                            for (int j = 0; j < container.childContexts.Count; j++)
+                            for (int j = 0; j < container.Children.Count; j++)
                             {
                                 string childId = null;
-                                container.childContexts[j].attributeValues.TryGetValue(idAttribute, out childId);
+                                container.Children[j].Attributes.TryGetValue(idAttribute, out childId);
 
-                                if (container.childContexts[j].attributes.designation == XmlFileSite.SaveToolbox(280325) ||
-                                    container.childContexts[j].attributes.designation == XmlFileSite.SaveToolbox(280354))
+                                if (container.Children[j].Name.SaveToolbox == XmlFileSite.SaveToolbox(280325) ||
+                                    container.Children[j].Name.SaveToolbox == XmlFileSite.SaveToolbox(280354))
                                 {
                                     if (childId == reference)
                                     {
-                                        result = container.childContexts[j];
+                                        result = container.Children[j];
                                         break;
                                     }
                                 }
@@ -234,17 +234,17 @@ namespace Mivoza.Pdf.Pcl
             {
                 // A found gradient that carries a link attribute is treated as a reference to
                 // another gradient.
-                PclParameters linkAttribute = new PclParameters(XmlFileSite.SaveToolbox(279590));
+                Deployment linkAttribute = new Deployment(XmlFileSite.SaveToolbox(279590));
 
-                if (result.attributeValues.ContainsKey(linkAttribute))
+                if (result.Attributes.ContainsKey(linkAttribute))
                 {
                     // The recursion has no cycle guard, so gradients that link to each other in a
                     // loop never return.
-                    PclMacroDefinition linkedDefinition = FindGradient(result, linkAttribute);
+                    XmlTreeNode linkedDefinition = FindGradient(result, linkAttribute);
 
                     if (linkedDefinition != null)
                     {
-                        PclMacroDefinition linkingDefinition = result;
+                        XmlTreeNode linkingDefinition = result;
 
                         // These names cover the units, the axial end points, the radial centre,
                         // radius and focus, and two more attributes. Only these are copied from
@@ -280,15 +280,15 @@ namespace Mivoza.Pdf.Pcl
         /// Copies only the attributes present on the source; an attribute the source lacks keeps
         /// its existing value on the target.
         /// </summary>
-        private static void CopyAttributes(PclMacroDefinition source, PclMacroDefinition target, string[] attributeNames)
+        private static void CopyAttributes(XmlTreeNode source, XmlTreeNode target, string[] attributeNames)
         {
             for (int i = 0; i < attributeNames.Length; i++)
             {
-                PclParameters attribute = new PclParameters(attributeNames[i]);
+                Deployment attribute = new Deployment(attributeNames[i]);
 
-                if (source.attributeValues.ContainsKey(attribute))
+                if (source.Attributes.ContainsKey(attribute))
                 {
-                    target.attributeValues[attribute] = source.attributeValues[attribute];
+                    target.Attributes[attribute] = source.Attributes[attribute];
                 }
             }
         }
@@ -297,20 +297,20 @@ namespace Mivoza.Pdf.Pcl
         /// Returns defaultColor when no gradient is found or its designation is neither gradient
         /// kind.
         /// </summary>
-        internal static PdfColor GetGradientColor(PclMacroDefinition node, PclParameters attribute, PdfVisualRectangle bounds, PdfColor defaultColor)
+        internal static PdfColor GetGradientColor(XmlTreeNode node, Deployment attribute, PdfVisualRectangle bounds, PdfColor defaultColor)
         {
             PdfColor color = defaultColor;
 
-            PclMacroDefinition definition = FindGradient(node, attribute);
+            XmlTreeNode definition = FindGradient(node, attribute);
 
             if (definition != null)
             {
-                if (definition.attributes.designation == XmlFileSite.SaveToolbox(280325))
+                if (definition.Name.SaveToolbox == XmlFileSite.SaveToolbox(280325))
                 {
                     color = CreateAxialGradientColor(definition, bounds);
                 }
 
-                if (definition.attributes.designation == XmlFileSite.SaveToolbox(280354))
+                if (definition.Name.SaveToolbox == XmlFileSite.SaveToolbox(280354))
                 {
                     color = CreateRadialGradientColor(definition, bounds);
                 }
@@ -324,18 +324,18 @@ namespace Mivoza.Pdf.Pcl
         /// these are fractions of the bounds. For example, with bounds Left 10 and Width 200, a
         /// startX of 0.25 maps to 10 + 200 × 0.25 = 60.
         /// </summary>
-        private static PdfColor CreateAxialGradientColor(PclMacroDefinition gradient, PdfVisualRectangle bounds)
+        private static PdfColor CreateAxialGradientColor(XmlTreeNode gradient, PdfVisualRectangle bounds)
         {
-            double startX = GetLengthAttribute(gradient, new PclParameters(XmlFileSite.SaveToolbox(279977)), 0);
-            double startY = GetLengthAttribute(gradient, new PclParameters(XmlFileSite.SaveToolbox(279982)), 0);
-            double endX = GetLengthAttribute(gradient, new PclParameters(XmlFileSite.SaveToolbox(279987)), 1);
-            double endY = GetLengthAttribute(gradient, new PclParameters(XmlFileSite.SaveToolbox(279992)), 1);
+            double startX = GetLengthAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(279977)), 0);
+            double startY = GetLengthAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(279982)), 0);
+            double endX = GetLengthAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(279987)), 1);
+            double endY = GetLengthAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(279992)), 1);
 
             // The initial value is overwritten by TryGetValue, which sets it to null on a miss, so
             // the fallback assignment below is what restores the default.
             string units = XmlFileSite.SaveToolbox(280420);
 
-            if (!gradient.attributeValues.TryGetValue(new PclParameters(XmlFileSite.SaveToolbox(280383)), out units))
+            if (!gradient.Attributes.TryGetValue(new Deployment(XmlFileSite.SaveToolbox(280383)), out units))
             {
                 units = XmlFileSite.SaveToolbox(280420);
             }
@@ -374,21 +374,21 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// The focus becomes a zero-radius start circle and the centre becomes the end circle.
         /// </summary>
-        private static PdfColor CreateRadialGradientColor(PclMacroDefinition gradient, PdfVisualRectangle bounds)
+        private static PdfColor CreateRadialGradientColor(XmlTreeNode gradient, PdfVisualRectangle bounds)
         {
-            double centerX = GetLengthAttribute(gradient, new PclParameters(XmlFileSite.SaveToolbox(279967)), 0);
-            double centerY = GetLengthAttribute(gradient, new PclParameters(XmlFileSite.SaveToolbox(279972)), 0);
+            double centerX = GetLengthAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(279967)), 0);
+            double centerY = GetLengthAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(279972)), 0);
 
-            double radius = GetLengthAttribute(gradient, new PclParameters(XmlFileSite.SaveToolbox(111032)), 0.5);
+            double radius = GetLengthAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(111032)), 0.5);
 
             // Focus coordinates default to 1, not to the centre, when the focus attributes are
             // absent.
-            double focusX = GetLengthAttribute(gradient, new PclParameters(XmlFileSite.SaveToolbox(280410)), 1);
-            double focusY = GetLengthAttribute(gradient, new PclParameters(XmlFileSite.SaveToolbox(280415)), 1);
+            double focusX = GetLengthAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(280410)), 1);
+            double focusY = GetLengthAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(280415)), 1);
 
             string units = XmlFileSite.SaveToolbox(280420);
             
-            if (!gradient.attributeValues.TryGetValue(new PclParameters(XmlFileSite.SaveToolbox(280383)), out units))
+            if (!gradient.Attributes.TryGetValue(new Deployment(XmlFileSite.SaveToolbox(280383)), out units))
             {
                 units = XmlFileSite.SaveToolbox(280420);
             }
@@ -431,7 +431,7 @@ namespace Mivoza.Pdf.Pcl
         /// Builds the colour function from the child stops. It needs at least one child, because
         /// numbers[0] is read with no emptiness check.
         /// </summary>
-        private static PdfFunction CreateGradientFunction(PclMacroDefinition gradient)
+        private static PdfFunction CreateGradientFunction(XmlTreeNode gradient)
         {
             PdfFunction function = null;
 
@@ -441,13 +441,13 @@ namespace Mivoza.Pdf.Pcl
 
             bool isPercent = false;
 
-            for (int i = 0; i < gradient.childContexts.Count; i++)
+            for (int i = 0; i < gradient.Children.Count; i++)
             {
-                PclMacroDefinition childSet = gradient.childContexts[i];
+                XmlTreeNode childSet = gradient.Children[i];
 
                 // A stop offset with a percent sign is divided by 100, so "50%" and "0.5" both
                 // give 0.5.
-                double number = GetLengthAttribute(childSet, new PclParameters(XmlFileSite.SaveToolbox(142881)), 0, out isPercent);
+                double number = GetLengthAttribute(childSet, new Deployment(XmlFileSite.SaveToolbox(142881)), 0, out isPercent);
 
                 if (isPercent)
                 {
@@ -458,7 +458,7 @@ namespace Mivoza.Pdf.Pcl
 
                 // A stop with no colour attribute falls back to black. When ParseColor returns
                 // null for a stop, colors[i].Values would throw later.
-                PdfColor color = GetColorAttribute(childSet, new PclParameters(XmlFileSite.SaveToolbox(280455)), PdfRgbColor.Black);
+                PdfColor color = GetColorAttribute(childSet, new Deployment(XmlFileSite.SaveToolbox(280455)), PdfRgbColor.Black);
                 colors.Add(color);
             }
 
@@ -526,7 +526,7 @@ namespace Mivoza.Pdf.Pcl
         /// Otherwise the value is parsed as a colour, with no default, so an empty or unknown
         /// stroke gives no pen.
         /// </summary>
-        internal static void GetPenAndBrush(PclMacroDefinition node, PclParameters strokeAttribute, PclParameters fillAttribute, PdfVisualRectangle bounds, out PdfPen pen, out PdfBrush brush)
+        internal static void GetPenAndBrush(XmlTreeNode node, Deployment strokeAttribute, Deployment fillAttribute, PdfVisualRectangle bounds, out PdfPen pen, out PdfBrush brush)
         {
             PdfColor penColor = null;
             string color = GetInheritedAttribute(node, strokeAttribute);
@@ -541,7 +541,7 @@ namespace Mivoza.Pdf.Pcl
                 penColor = ParseColor(color, null);
             }
 
-            string penWidth = GetInheritedAttribute(node, new PclParameters(XmlFileSite.SaveToolbox(280483)));
+            string penWidth = GetInheritedAttribute(node, new Deployment(XmlFileSite.SaveToolbox(280483)));
 
             // Stroke width defaults to 1 when no inherited width exists.
             double width = 1;
@@ -639,7 +639,7 @@ namespace Mivoza.Pdf.Pcl
             return number * unitFactor;
         }
 
-        internal static double GetLengthAttribute(PclMacroDefinition node, PclParameters attribute, double defaultValue)
+        internal static double GetLengthAttribute(XmlTreeNode node, Deployment attribute, double defaultValue)
         {
             bool isPercent = false;
 
@@ -650,7 +650,7 @@ namespace Mivoza.Pdf.Pcl
         /// isPercent is only set when the attribute exists; otherwise the default is returned
         /// unchanged.
         /// </summary>
-        internal static double GetLengthAttribute(PclMacroDefinition node, PclParameters attribute, double defaultValue, out bool isPercent)
+        internal static double GetLengthAttribute(XmlTreeNode node, Deployment attribute, double defaultValue, out bool isPercent)
         {
             isPercent = false;
 
@@ -658,7 +658,7 @@ namespace Mivoza.Pdf.Pcl
 
             string value = null;
 
-            if (node.attributeValues.TryGetValue(attribute, out value))
+            if (node.Attributes.TryGetValue(attribute, out value))
             {
                 length = ParseLength(value, defaultValue, out isPercent);
             }
@@ -666,13 +666,13 @@ namespace Mivoza.Pdf.Pcl
             return length;
         }
 
-        internal static PdfColor GetColorAttribute(PclMacroDefinition node, PclParameters attribute, PdfColor defaultColor)
+        internal static PdfColor GetColorAttribute(XmlTreeNode node, Deployment attribute, PdfColor defaultColor)
         {
             PdfColor color = defaultColor;
 
             string value = null;
 
-            if (node.attributeValues.TryGetValue(attribute, out value))
+            if (node.Attributes.TryGetValue(attribute, out value))
             {
                 color = ParseColor(value, color);
             }
@@ -1372,12 +1372,12 @@ namespace Mivoza.Pdf.Pcl
         /// Returns null when the attribute is absent. Otherwise it applies each function name and
         /// argument pair in order to a fresh matrix.
         /// </summary>
-        internal static PdfMatrix ParseTransform(PclMacroDefinition node, PclParameters attribute)
+        internal static PdfMatrix ParseTransform(XmlTreeNode node, Deployment attribute)
         {
             PdfMatrix activeTransform = null;
 
             string transform = null;
-            if (node.attributeValues.TryGetValue(attribute, out transform))
+            if (node.Attributes.TryGetValue(attribute, out transform))
             {
                 activeTransform = new PdfMatrix();
 
@@ -1463,26 +1463,26 @@ namespace Mivoza.Pdf.Pcl
         /// overwriting keys already found. It stops at the first level where the attribute is
         /// known.
         /// </summary>
-        internal static string GetInheritedAttribute(PclMacroDefinition node, PclParameters attribute)
+        internal static string GetInheritedAttribute(XmlTreeNode node, Deployment attribute)
         {
             string value = "";
 
             Dictionary<string, string> inherited = new Dictionary<string, string>();
 
-            PclParameters classAttribute = new PclParameters(XmlFileSite.SaveToolbox(283351));
+            Deployment classAttribute = new Deployment(XmlFileSite.SaveToolbox(283351));
 
-            for (PclMacroDefinition ancestor = node; ancestor != null; ancestor = ancestor.parentContext)
+            for (XmlTreeNode ancestor = node; ancestor != null; ancestor = ancestor.Parent)
             {
-                if (ancestor.attributeValues.TryGetValue(attribute, out value))
+                if (ancestor.Attributes.TryGetValue(attribute, out value))
                 {
                     // Direct attributes overwrite earlier entries, but the loop breaks as soon as
                     // a value is present, so the nearest level wins.
-                    inherited[attribute.attributeDesignation] = value;
+                    inherited[attribute.SaveToolbox] = value;
                 }
 
-                if (ancestor.resource != null)
+                if (ancestor.Styles != null)
                 {
-                    foreach (var item in ancestor.resource)
+                    foreach (var item in ancestor.Styles)
                     {
                         if (!inherited.ContainsKey(item.Key))
                         {
@@ -1491,14 +1491,14 @@ namespace Mivoza.Pdf.Pcl
                     }
                 }
 
-                if (ancestor.parameters.resources != null)
+                if (ancestor.Owner.SplitQueue != null)
                 {
                     string className = null;
 
-                    if (ancestor.attributeValues.TryGetValue(classAttribute, out className) &&
-                        ancestor.parameters.resources.ContainsKey(XmlFileSite.SaveToolbox(145939) + className))
+                    if (ancestor.Attributes.TryGetValue(classAttribute, out className) &&
+                        ancestor.Owner.SplitQueue.ContainsKey(XmlFileSite.SaveToolbox(145939) + className))
                     {
-                        var resourceValues = ancestor.parameters.resources[XmlFileSite.SaveToolbox(145939) + className];
+                        var resourceValues = ancestor.Owner.SplitQueue[XmlFileSite.SaveToolbox(145939) + className];
 
                         foreach (var item in resourceValues)
                         {
@@ -1509,9 +1509,9 @@ namespace Mivoza.Pdf.Pcl
                         }
                     }
 
-                    if (ancestor.parameters.resources.ContainsKey(ancestor.attributes.designation))
+                    if (ancestor.Owner.SplitQueue.ContainsKey(ancestor.Name.SaveToolbox))
                     {
-                        var resourceValues = ancestor.parameters.resources[ancestor.attributes.designation];
+                        var resourceValues = ancestor.Owner.SplitQueue[ancestor.Name.SaveToolbox];
 
                         foreach (var item in resourceValues)
                         {
@@ -1523,7 +1523,7 @@ namespace Mivoza.Pdf.Pcl
                     }
                 }
 
-                if (inherited.TryGetValue(attribute.attributeDesignation, out value))
+                if (inherited.TryGetValue(attribute.SaveToolbox, out value))
                 {
                     break;
                 }

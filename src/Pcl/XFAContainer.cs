@@ -214,26 +214,26 @@ namespace Mivoza.Pdf.Pcl
 
 		internal void Read()
 		{
-			NodeProvider root = parser.ConnectAddin;
+			XmlTreeNode root = parser.ConnectAddin;
 
-			NodeProvider attributeNode = root.EnableContext(new string[] { XmlFileSite.SaveToolbox(3209) });
+			XmlTreeNode attributeNode = root.SelectNode(new string[] { XmlFileSite.SaveToolbox(3209) });
 
 			Deployment attribute = new Deployment(XmlFileSite.SaveToolbox(226211));
 
-			if (attributeNode != null && attributeNode.CloneCondition[attribute] != null)
+			if (attributeNode != null && attributeNode.Attributes[attribute] != null)
 			{
-				rootAttribute = attributeNode.CloneCondition[attribute].Trim();
+				rootAttribute = attributeNode.Attributes[attribute].Trim();
 			}
 
-			NodeProvider fieldsNode = root.EnableContext(new string[] { XmlFileSite.SaveToolbox(225968) });
+			XmlTreeNode fieldsNode = root.SelectNode(new string[] { XmlFileSite.SaveToolbox(225968) });
 
 			if (fieldsNode != null)
 			{
-				fields = ReadFields(fieldsNode.SplitCommand);
+				fields = ReadFields(fieldsNode.Children);
 			}
 		}
 
-		private XfaFieldValueCollection ReadFields(List<NodeProvider> nodes)
+		private XfaFieldValueCollection ReadFields(List<XmlTreeNode> nodes)
 		{
 			XfaFieldValueCollection childStubs = ReadFieldTree(nodes);
 			childStubs = Flatten(childStubs);
@@ -245,7 +245,7 @@ namespace Mivoza.Pdf.Pcl
 		/// Nodes without a name are skipped together with their whole subtree. A named node with no
 		/// children takes its value from a single leaf child, if one exists.
 		/// </summary>
-		private XfaFieldValueCollection ReadFieldTree(List<NodeProvider> nodes)
+		private XfaFieldValueCollection ReadFieldTree(List<XmlTreeNode> nodes)
 		{
 			XfaFieldValueCollection childStubs = new XfaFieldValueCollection(null);
 			Deployment nameAttribute = new Deployment(XmlFileSite.SaveToolbox(211717));
@@ -255,11 +255,11 @@ namespace Mivoza.Pdf.Pcl
 				string name = "";
 				string value = "";
 
-				NodeProvider node = nodes[i];
+				XmlTreeNode node = nodes[i];
 
-				if (node.CloneCondition[nameAttribute] != null)
+				if (node.Attributes[nameAttribute] != null)
 				{
-					name = node.CloneCondition[nameAttribute].Trim();
+					name = node.Attributes[nameAttribute].Trim();
 				}
 
 				if (name.Length > 0)
@@ -267,7 +267,7 @@ namespace Mivoza.Pdf.Pcl
 					XfaFieldValue stub = new XfaFieldValue(name, value);
 					childStubs.Add(stub);
 
-					List<NodeProvider> children = node.ListPath(new string[] { XmlFileSite.SaveToolbox(226261) });
+					List<XmlTreeNode> children = node.SelectNodes(new string[] { XmlFileSite.SaveToolbox(226261) });
 
 					if (children.Count > 0)
 					{
@@ -275,11 +275,11 @@ namespace Mivoza.Pdf.Pcl
 					}
 					else
 					{
-						NodeProvider leafNode = node.EnableContext(new string[] { XmlFileSite.SaveToolbox(226272) });
+						XmlTreeNode leafNode = node.SelectNode(new string[] { XmlFileSite.SaveToolbox(226272) });
 
 						if (leafNode != null)
 						{
-							stub.Value = leafNode.ChangePciture;
+							stub.Value = leafNode.Text;
 						}
 					}
 				}

@@ -16,7 +16,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 		private TreeNodeResolver svgParser;
 		private NodeSet svgNames;
 		private bool isRendered;
-		private Dictionary<NodeProvider, bool> savedStates;
+		private Dictionary<XmlTreeNode, bool> savedStates;
 
 		/// <summary>
 		/// Initializes a new instance of the <see cref="PdfSvgDrawing"/> class from a stream that contains an SVG drawing.
@@ -48,11 +48,11 @@ namespace Mivoza.Pdf.Graphics.Svg
 			this.svgParser.CloneDialog(svgStream);
 
 			this.svgNames = new NodeSet();
-			this.savedStates = new Dictionary<NodeProvider, bool>();
+			this.savedStates = new Dictionary<XmlTreeNode, bool>();
 
 			// The document must have a root whose name matches the expected root tag. Otherwise an
 			// ArgumentException is thrown.
-			if (this.svgParser.ConnectAddin == null || this.svgParser.ConnectAddin.EditBuilder.OrderPlugin != XmlFileSite.SaveToolbox(279480))
+			if (this.svgParser.ConnectAddin == null || this.svgParser.ConnectAddin.Name.OrderPlugin != XmlFileSite.SaveToolbox(279480))
 			{
 				throw new ArgumentException(XmlFileSite.SaveToolbox(279487));
 			}
@@ -113,7 +113,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			}
 		}
 
-		private void RenderRoot(NodeProvider root)
+		private void RenderRoot(XmlTreeNode root)
 		{
 			double viewBoxX = 0;
 			double viewBoxX2 = 0;
@@ -128,7 +128,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			double height = SelectionService.ListResource(root, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276297)), 0, out heightIsPercent);
 
 			string viewBox = "";
-			root.CloneCondition.TryGetValue(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279542)), out viewBox);
+			root.Attributes.TryGetValue(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279542)), out viewBox);
 
 			string[] viewBoxParts;
 
@@ -190,28 +190,28 @@ namespace Mivoza.Pdf.Graphics.Svg
 					targetGraphics = viewBoxForm.Graphics;
 				}
 
-				for (int i = 0; i < root.SplitCommand.Count; i++)
+				for (int i = 0; i < root.Children.Count; i++)
 				{
-					this.RenderElement(targetGraphics, root.SplitCommand[i]);
+					this.RenderElement(targetGraphics, root.Children[i]);
 				}
 			}
 		}
 
-		private void RenderElement(PdfGraphics graphics, NodeProvider element)
+		private void RenderElement(PdfGraphics graphics, XmlTreeNode element)
 		{
 			// Nodes equal to StoreResolver.managerInstance are skipped together with all their
 			// children.
-			if (element.AttachPath == StoreResolver.managerInstance)
+			if (element.NodeType == StoreResolver.managerInstance)
 			{
 				return;
 			}
 
-			if (element.EditBuilder.SaveToolbox == XmlFileSite.SaveToolbox(279557) || element.EditBuilder.SaveToolbox == XmlFileSite.SaveToolbox(279566))
+			if (element.Name.SaveToolbox == XmlFileSite.SaveToolbox(279557) || element.Name.SaveToolbox == XmlFileSite.SaveToolbox(279566))
 			{
 				return;
 			}
 
-			if (element.EditBuilder.SaveToolbox == XmlFileSite.SaveToolbox(279583))
+			if (element.Name.SaveToolbox == XmlFileSite.SaveToolbox(279583))
 			{
 				// This element is replaced by the node that UpdateResource returns. A null result
 				// skips it.
@@ -226,18 +226,18 @@ namespace Mivoza.Pdf.Graphics.Svg
 				this.BeginElement(graphics, element);
 				this.DrawElement(graphics, element);
 
-				for (int i = 0; i < element.SplitCommand.Count; i++)
+				for (int i = 0; i < element.Children.Count; i++)
 				{
-					this.RenderElement(graphics, element.SplitCommand[i]);
+					this.RenderElement(graphics, element.Children[i]);
 				}
 
 				this.EndElement(graphics, element);
 			}
 		}
 
-		private void BeginElement(PdfGraphics graphics, NodeProvider element)
+		private void BeginElement(PdfGraphics graphics, XmlTreeNode element)
 		{
-			string elementName = element.EditBuilder.OrderPlugin;
+			string elementName = element.Name.OrderPlugin;
 
 			if (elementName == XmlFileSite.SaveToolbox(279480))
 			{
@@ -277,9 +277,9 @@ namespace Mivoza.Pdf.Graphics.Svg
 			}
 		}
 
-		private void DrawElement(PdfGraphics graphics, NodeProvider element)
+		private void DrawElement(PdfGraphics graphics, XmlTreeNode element)
 		{
-			string elementName = element.EditBuilder.OrderPlugin;
+			string elementName = element.Name.OrderPlugin;
 
 			if (elementName == XmlFileSite.SaveToolbox(279480))
 			{
@@ -319,9 +319,9 @@ namespace Mivoza.Pdf.Graphics.Svg
 			}
 		}
 
-		private void EndElement(PdfGraphics graphics, NodeProvider element)
+		private void EndElement(PdfGraphics graphics, XmlTreeNode element)
 		{
-			string elementName = element.EditBuilder.OrderPlugin;
+			string elementName = element.Name.OrderPlugin;
 
 			if (elementName == XmlFileSite.SaveToolbox(279480))
 			{
@@ -361,7 +361,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			}
 		}
 
-		private void BeginGroup(PdfGraphics graphics, NodeProvider element)
+		private void BeginGroup(PdfGraphics graphics, XmlTreeNode element)
 		{
 			// This save is paired with RestoreGraphicsState in EndGroup, so the transform and clip
 			// apply only to the group's subtree.
@@ -374,7 +374,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 				graphics.MultiplyTransform(transform.M11, transform.M12, transform.M21, transform.M22, transform.TX, transform.TY);
 			}
 
-			NodeProvider clipPath = SelectionService.SaveToolbox(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279695)));
+			XmlTreeNode clipPath = SelectionService.SaveToolbox(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279695)));
 
 			if (clipPath != null)
 			{
@@ -382,16 +382,16 @@ namespace Mivoza.Pdf.Graphics.Svg
 			}
 		}
 
-		private void EndGroup(PdfGraphics graphics, NodeProvider element)
+		private void EndGroup(PdfGraphics graphics, XmlTreeNode element)
 		{
 			graphics.RestoreGraphicsState();
 		}
 
-		private void BeginSvg(PdfGraphics graphics, NodeProvider element)
+		private void BeginSvg(PdfGraphics graphics, XmlTreeNode element)
 		{
 			graphics.SaveGraphicsState();
 
-			NodeProvider clipPath = SelectionService.SaveToolbox(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279695)));
+			XmlTreeNode clipPath = SelectionService.SaveToolbox(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279695)));
 
 			if (clipPath != null)
 			{
@@ -399,7 +399,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			}
 		}
 
-		private void DrawSvg(PdfGraphics graphics, NodeProvider element)
+		private void DrawSvg(PdfGraphics graphics, XmlTreeNode element)
 		{
 			double width = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276286)), 0);
 			double height = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276297)), 0);
@@ -412,7 +412,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 			string viewBox = "";
 
-			element.CloneCondition.TryGetValue(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279542)), out viewBox);
+			element.Attributes.TryGetValue(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279542)), out viewBox);
 
 			if (viewBox != null)
 			{
@@ -444,7 +444,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 					bool useNonUniformScale = true;
 
 					string aspectRatio = "";
-					element.CloneCondition.TryGetValue(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279714)), out aspectRatio);
+					element.Attributes.TryGetValue(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279714)), out aspectRatio);
 
 					if (aspectRatio != null)
 					{
@@ -583,17 +583,17 @@ namespace Mivoza.Pdf.Graphics.Svg
 			}
 		}
 
-		private void EndSvg(PdfGraphics graphics, NodeProvider element)
+		private void EndSvg(PdfGraphics graphics, XmlTreeNode element)
 		{
 			graphics.RestoreGraphicsState();
 		}
 
-		private void BeginRectangle(PdfGraphics graphics, NodeProvider element)
+		private void BeginRectangle(PdfGraphics graphics, XmlTreeNode element)
 		{
 			this.BeginShape(graphics, element);
 		}
 
-		private void DrawRectangle(PdfGraphics graphics, NodeProvider element)
+		private void DrawRectangle(PdfGraphics graphics, XmlTreeNode element)
 		{
 			double x = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), 0);
 			double y = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), 0);
@@ -644,17 +644,17 @@ namespace Mivoza.Pdf.Graphics.Svg
 			}
 		}
 
-		private void EndRectangle(PdfGraphics graphics, NodeProvider element)
+		private void EndRectangle(PdfGraphics graphics, XmlTreeNode element)
 		{
 			this.EndShape(graphics, element);
 		}
 
-		private void BeginCircle(PdfGraphics graphics, NodeProvider element)
+		private void BeginCircle(PdfGraphics graphics, XmlTreeNode element)
 		{
 			this.BeginShape(graphics, element);
 		}
 
-		private void DrawCircle(PdfGraphics graphics, NodeProvider element)
+		private void DrawCircle(PdfGraphics graphics, XmlTreeNode element)
 		{
 			double centerX = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279967)), 0);
 			double centerY = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279972)), 0);
@@ -671,17 +671,17 @@ namespace Mivoza.Pdf.Graphics.Svg
 			}
 		}
 
-		private void EndCircle(PdfGraphics graphics, NodeProvider element)
+		private void EndCircle(PdfGraphics graphics, XmlTreeNode element)
 		{
 			this.EndShape(graphics, element);
 		}
 
-		private void BeginEllipse(PdfGraphics graphics, NodeProvider element)
+		private void BeginEllipse(PdfGraphics graphics, XmlTreeNode element)
 		{
 			this.BeginShape(graphics, element);
 		}
 
-		private void DrawEllipse(PdfGraphics graphics, NodeProvider element)
+		private void DrawEllipse(PdfGraphics graphics, XmlTreeNode element)
 		{
 			double centerX = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279967)), 0);
 			double centerY = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279972)), 0);
@@ -701,17 +701,17 @@ namespace Mivoza.Pdf.Graphics.Svg
 			}
 		}
 
-		private void EndEllipse(PdfGraphics graphics, NodeProvider element)
+		private void EndEllipse(PdfGraphics graphics, XmlTreeNode element)
 		{
 			this.EndShape(graphics, element);
 		}
 
-		private void BeginLine(PdfGraphics graphics, NodeProvider element)
+		private void BeginLine(PdfGraphics graphics, XmlTreeNode element)
 		{
 			this.BeginShape(graphics, element);
 		}
 
-		private void DrawLine(PdfGraphics graphics, NodeProvider element)
+		private void DrawLine(PdfGraphics graphics, XmlTreeNode element)
 		{
 			double x1 = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279977)), 0);
 			double y1 = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279982)), 0);
@@ -732,25 +732,25 @@ namespace Mivoza.Pdf.Graphics.Svg
 			graphics.DrawLine(pen, x1, y1, x2, y2);
 		}
 
-		private void EndLine(PdfGraphics graphics, NodeProvider element)
+		private void EndLine(PdfGraphics graphics, XmlTreeNode element)
 		{
 			this.EndShape(graphics, element);
 		}
 
-		private void BeginPolyline(PdfGraphics graphics, NodeProvider element)
+		private void BeginPolyline(PdfGraphics graphics, XmlTreeNode element)
 		{
 			this.BeginShape(graphics, element);
 		}
 
-		private void DrawPolyline(PdfGraphics graphics, NodeProvider element, bool closed)
+		private void DrawPolyline(PdfGraphics graphics, XmlTreeNode element, bool closed)
 		{
 			PdfPath path = new PdfPath();
 
 			string points = "";
 
-			if (element.CloneCondition.ContainsKey(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(273727))))
+			if (element.Attributes.ContainsKey(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(273727))))
 			{
-				points = element.CloneCondition[this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(273727))];
+				points = element.Attributes[this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(273727))];
 			}
 
 			// Points are split on whitespace and then on commas. This means "1,2 3,4" works, but
@@ -797,23 +797,23 @@ namespace Mivoza.Pdf.Graphics.Svg
 			graphics.DrawPath(pen, brush, path);
 		}
 
-		private void EndPolyline(PdfGraphics graphics, NodeProvider element)
+		private void EndPolyline(PdfGraphics graphics, XmlTreeNode element)
 		{
 			this.EndShape(graphics, element);
 		}
 
-		private void BeginPath(PdfGraphics graphics, NodeProvider element)
+		private void BeginPath(PdfGraphics graphics, XmlTreeNode element)
 		{
 			this.BeginShape(graphics, element);
 		}
 
-		private void DrawPath(PdfGraphics graphics, NodeProvider element)
+		private void DrawPath(PdfGraphics graphics, XmlTreeNode element)
 		{
 			string pathData = "";
 
-			if (element.CloneCondition.ContainsKey(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(69150))))
+			if (element.Attributes.ContainsKey(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(69150))))
 			{
-				pathData = element.CloneCondition[this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(69150))];
+				pathData = element.Attributes[this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(69150))];
 			}
 
 			// Empty or missing path data draws nothing, and no paint lookup is made.
@@ -1214,40 +1214,40 @@ namespace Mivoza.Pdf.Graphics.Svg
 			}
 		}
 
-		private void EndPath(PdfGraphics graphics, NodeProvider element)
+		private void EndPath(PdfGraphics graphics, XmlTreeNode element)
 		{
 			this.EndShape(graphics, element);
 		}
 
-		private void BeginText(PdfGraphics graphics, NodeProvider element)
+		private void BeginText(PdfGraphics graphics, XmlTreeNode element)
 		{
 			this.BeginShape(graphics, element);
 		}
 
-		private void DrawText(PdfGraphics graphics, NodeProvider element)
+		private void DrawText(PdfGraphics graphics, XmlTreeNode element)
 		{
 			double x = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), 0);
 			double y = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), 0);
 
 			PdfSize spanSize = new PdfSize(0, 0);
 
-			for (int i = 0; i < element.SplitCommand.Count; i++)
+			for (int i = 0; i < element.Children.Count; i++)
 			{
 				// Each span starts where the previous one ended, advanced by its width plus dx and
 				// by its dy. An explicit x or y on a span overrides this position.
-				spanSize = this.DrawTextSpan(graphics, element.SplitCommand[i], x, y);
+				spanSize = this.DrawTextSpan(graphics, element.Children[i], x, y);
 
 				x = x + spanSize.Width;
 				y = y + spanSize.Height;
 			}
 		}
 
-		private void EndText(PdfGraphics graphics, NodeProvider element)
+		private void EndText(PdfGraphics graphics, XmlTreeNode element)
 		{
 			this.EndShape(graphics, element);
 		}
 
-		private PdfSize DrawTextSpan(PdfGraphics graphics, NodeProvider span, double x, double y)
+		private PdfSize DrawTextSpan(PdfGraphics graphics, XmlTreeNode span, double x, double y)
 		{
 			PdfMatrix transform = SelectionService.UncheckDatabase(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279676)));
 
@@ -1342,7 +1342,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 				PdfPen pen = null;
 				PdfBrush brush = null;
 
-				SelectionService.SelectClient(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(x, y, font.DisconnectPackage(span.ChangePciture), fontSize), out pen, out brush);
+				SelectionService.SelectClient(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(x, y, font.DisconnectPackage(span.Text), fontSize), out pen, out brush);
 
 				PdfStringLayoutOptions layout = new PdfStringLayoutOptions();
 				layout.X = x;
@@ -1354,11 +1354,11 @@ namespace Mivoza.Pdf.Graphics.Svg
 				appearance.Brush = brush;
 				appearance.Pen = pen;
 
-				graphics.DrawString(span.ChangePciture + XmlFileSite.SaveToolbox(13304), appearance, layout);
+				graphics.DrawString(span.Text + XmlFileSite.SaveToolbox(13304), appearance, layout);
 
 				// The measured width includes the same suffix that was drawn, so the next span
 				// starts after it.
-				double textWidth = font.DisconnectPackage(span.ChangePciture + XmlFileSite.SaveToolbox(13304));
+				double textWidth = font.DisconnectPackage(span.Text + XmlFileSite.SaveToolbox(13304));
 
 				spanSize.Width = offsetX + textWidth;
 				spanSize.Height = offsetY;
@@ -1368,7 +1368,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 				font.Strikethrough = false;
 			}
 
-			if (span.CloneCondition.ContainsKey(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279676))))
+			if (span.Attributes.ContainsKey(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279676))))
 			{
 				graphics.RestoreGraphicsState();
 			}
@@ -1376,10 +1376,10 @@ namespace Mivoza.Pdf.Graphics.Svg
 			return spanSize;
 		}
 
-		private void BeginShape(PdfGraphics graphics, NodeProvider element)
+		private void BeginShape(PdfGraphics graphics, XmlTreeNode element)
 		{
 			PdfMatrix transform = SelectionService.UncheckDatabase(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279676)));
-			NodeProvider clipPath = SelectionService.SaveToolbox(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279695)));
+			XmlTreeNode clipPath = SelectionService.SaveToolbox(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279695)));
 
 			// State is saved only when a transform or a clip exists, and savedStates records this
 			// so that EndShape restores exactly once for each save.
@@ -1400,7 +1400,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			}
 		}
 
-		private void EndShape(PdfGraphics graphics, NodeProvider element)
+		private void EndShape(PdfGraphics graphics, XmlTreeNode element)
 		{
 			if (this.savedStates.ContainsKey(element))
 			{
@@ -1409,21 +1409,21 @@ namespace Mivoza.Pdf.Graphics.Svg
 			}
 		}
 
-		private void ApplyClipPath(PdfGraphics graphics, NodeProvider element, NodeProvider clipPathElement)
+		private void ApplyClipPath(PdfGraphics graphics, XmlTreeNode element, XmlTreeNode clipPathElement)
 		{
-			NodeProvider child = null;
+			XmlTreeNode child = null;
 			PdfPath clipPath = new PdfPath();
 
 			// Only path and rectangle children contribute to the clip. All of them are combined
 			// into one path.
-			for (int i = 0; i < clipPathElement.SplitCommand.Count; i++)
+			for (int i = 0; i < clipPathElement.Children.Count; i++)
 			{
-				child = clipPathElement.SplitCommand[i];
+				child = clipPathElement.Children[i];
 
-				if (child.EditBuilder.SaveToolbox == XmlFileSite.SaveToolbox(275709))
+				if (child.Name.SaveToolbox == XmlFileSite.SaveToolbox(275709))
 				{
 					string pathData = null;
-					child.CloneCondition.TryGetValue(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(69150)), out pathData);
+					child.Attributes.TryGetValue(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(69150)), out pathData);
 
 					if (pathData != null)
 					{
@@ -1431,7 +1431,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 					}
 				}
 
-				if (child.EditBuilder.SaveToolbox == XmlFileSite.SaveToolbox(279611))
+				if (child.Name.SaveToolbox == XmlFileSite.SaveToolbox(279611))
 				{
 					double x = SelectionService.ListResource(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), 0);
 					double y = SelectionService.ListResource(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), 0);
@@ -1473,7 +1473,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 			string clipRule = null;
 
-			clipPathElement.CloneCondition.TryGetValue(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280277)), out clipRule);
+			clipPathElement.Attributes.TryGetValue(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280277)), out clipRule);
 
 			// The clip rule on the clipPath element takes precedence. Otherwise the rule is looked
 			// up from the clipped element. Anything other than the even-odd value uses nonzero
