@@ -230,7 +230,8 @@ namespace Mivoza.Pdf.Standards
     /// </summary>
     public enum PdfAFormat
     {
-        PdfA1b = 0
+        PdfA1b = 0,
+        PdfA2B = 1
     }
 }
 #endregion

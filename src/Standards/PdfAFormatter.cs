@@ -349,7 +349,7 @@ namespace Mivoza.Pdf.Standards
 
             if (!hasValidSubtype)
             {
-                _options.Add(new PdfAException(PdfAError.AnnotationSubtypeIsInvalidOrMissing, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation subtype is invalid or missing: " + type + "."));
+                _options.Add(new PdfAException(PdfAError.AnnotationTypeIsNotAllowed, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation subtype is invalid or missing: " + type + "."));
             }
 
             var aa = annotation[PdfNames.AA] as PdfCosDictionary;
@@ -364,7 +364,7 @@ namespace Mivoza.Pdf.Standards
                 var subType = action.GetName("S", "");
                 if (ContainsRestrictedAction(subType))
                 {
-                    _options.Add(new PdfAException(PdfAError.PageAnnotationActionTypeIsNotAllowed, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] contains action of restricted type: " + subType + "."));
+                    _options.Add(new PdfAException(PdfAError.AnnotationActionTypeIsNotAllowed, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] contains action of restricted type: " + subType + "."));
                 }
             }
 
@@ -372,7 +372,7 @@ namespace Mivoza.Pdf.Standards
             var cm = annotation.GetNumber(PdfNames.CA, 1d);
             if (cm < 1d)
             {
-                _options.Add(new PdfAException(PdfAError.AnnotationCAPropertyIsNotAllowed, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] CA property is restricted."));
+                _options.Add(new PdfAException(PdfAError.AnnotationOpacityIsNotAllowed, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] CA property is restricted."));
             }
 
             // Flag bits are tested by value: 1 invisible, 2 hidden, 4 print, 8 no-zoom, 16
@@ -383,29 +383,29 @@ namespace Mivoza.Pdf.Standards
                 var flagsValue = annotation.GetInteger(PdfNames.F, 0);
                 if ((flagsValue & 1) == 1)
                 {
-                    _options.Add(new PdfAException(PdfAError.InvisibleAnnotationFlagIsNotAllowed, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation invisible flag is set."));
+                    _options.Add(new PdfAException(PdfAError.AnnotationIsNotVisible, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation invisible flag is set."));
                 }
 
                 if ((flagsValue & 2) == 2)
                 {
-                    _options.Add(new PdfAException(PdfAError.HiddenAnnotationFlagIsNotAllowed, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation hidden flag is set."));
+                    _options.Add(new PdfAException(PdfAError.AnnotationIsHidden, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation hidden flag is set."));
                 }
 
                 if ((flagsValue & 4) == 0)
                 {
-                    _options.Add(new PdfAException(PdfAError.PrintAnnotationFlagIsNotSet, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation print flag is not set."));
+                    _options.Add(new PdfAException(PdfAError.AnnotationIsNotPrintable, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation print flag is not set."));
                 }
 
                 if (type == PdfNames.Text)
                 {
                     if ((flagsValue & 8) == 0)
                     {
-                        _options.Add(new PdfAException(PdfAError.NoZoomAnnotationFlagIsNotSet, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation no-zoom flag is not set."));
+                        _options.Add(new PdfAException(PdfAError.TextAnnotationCanBeZoomed, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation no-zoom flag is not set."));
                     }
 
                     if ((flagsValue & 16) == 0)
                     {
-                        _options.Add(new PdfAException(PdfAError.NoRotateAnnotationFlagIsNotSet, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation no-rotate flag is not set."));
+                        _options.Add(new PdfAException(PdfAError.TextAnnotationCanBeRotated, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation no-rotate flag is not set."));
                     }
                 }
             }
@@ -413,7 +413,7 @@ namespace Mivoza.Pdf.Standards
             {
                 // A missing F entry gives a single error here, and none of the individual flag
                 // checks run.
-                _options.Add(new PdfAException(PdfAError.AnnotationFlagsIsMissing, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation flags entry is missing."));
+                _options.Add(new PdfAException(PdfAError.AnnotationFKeyIsMissing, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation flags entry is missing."));
             }
 
             // A C entry that is not an array is accepted. An array is valid only when it has three
@@ -438,7 +438,7 @@ namespace Mivoza.Pdf.Standards
 
                 if (!validCArray)
                 {
-                    _options.Add(new PdfAException(PdfAError.AnnotationCArrayContainsIncorrectValuesLength, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation C array contains incorrect values for length."));
+                    _options.Add(new PdfAException(PdfAError.AnnotationColorIsNotRgb, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation C array contains incorrect values for length."));
                 }
             }
 
@@ -463,7 +463,7 @@ namespace Mivoza.Pdf.Standards
 
                 if (!validICArray)
                 {
-                    _options.Add(new PdfAException(PdfAError.AnnotationICArrayContainsIncorrectValuesLength, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation IC array contains incorrect values for length."));
+                    _options.Add(new PdfAException(PdfAError.AnnotationInteriorColorIsNotRgb, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation IC array contains incorrect values for length."));
                 }
             }
 
@@ -474,7 +474,7 @@ namespace Mivoza.Pdf.Standards
                 // appearance and resource checks for this annotation are skipped.
                 if (appearanceDictionary[PdfNames.N] == null)
                 {
-                    _options.Add(new PdfAException(PdfAError.AnnotationAppearanceIsMissing, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation N appearance is missing."));
+                    _options.Add(new PdfAException(PdfAError.AnnotationNormalAppearanceIsMissing, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation N appearance is missing."));
                     return;
                 }
 
@@ -482,13 +482,13 @@ namespace Mivoza.Pdf.Standards
                 // but checking still continues.
                 if (appearanceDictionary.Count != 1)
                 {
-                    _options.Add(new PdfAException(PdfAError.AnnotationAppearanceDictionaryContainsMoreThanOneEntry, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation appearance dictionary contains more than one entry."));
+                    _options.Add(new PdfAException(PdfAError.AnnotationAppearancesAreNotAllowed, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation appearance dictionary contains more than one entry."));
                 }
 
                 var N = appearanceDictionary[PdfNames.N] as PdfCosDictionary;
                 if (N == null)
                 {
-                    _options.Add(new PdfAException(PdfAError.AnnotationAppearanceIsMissing, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation N appearance is missing."));
+                    _options.Add(new PdfAException(PdfAError.AnnotationNormalAppearanceIsMissing, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation N appearance is missing."));
                     return;
                 }
 
@@ -510,7 +510,7 @@ namespace Mivoza.Pdf.Standards
                     var appearance = N[key] as PdfCosStream;
                     if (appearance == null)
                     {
-                        _options.Add(new PdfAException(PdfAError.AnnotationAppearanceStateStreamIsMissing, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation appearance state stream is missing."));
+                        _options.Add(new PdfAException(PdfAError.AnnotationAppearanceIsInvalid, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation appearance state stream is missing."));
                     }
                     else
                     {
@@ -526,14 +526,14 @@ namespace Mivoza.Pdf.Standards
             var action = widget[PdfNames.A] as PdfCosDictionary;
             if (action != null)
             {
-                _options.Add(new PdfAException(PdfAError.WidgetAnnotationActionIsNotAllowed, "[PAGE:" + pageIndex + ", WIDGET:" + annotationIndex + "] Widget annotation action is not allowed."));
+                _options.Add(new PdfAException(PdfAError.FieldWidgetActionIsNotAllowed, "[PAGE:" + pageIndex + ", WIDGET:" + annotationIndex + "] Widget annotation action is not allowed."));
             }
 
             var appearance = widget[PdfNames.AP] as PdfCosDictionary;
             // An AP dictionary with no entries counts as missing.
             if (appearance == null || appearance.Count == 0)
             {
-                _options.Add(new PdfAException(PdfAError.WidgetAnnotationAppearanceIsMissing, "[PAGE:" + pageIndex + ", WIDGET:" + annotationIndex + "] Widget annotation appearance dictionary is missing."));
+                _options.Add(new PdfAException(PdfAError.FieldWidgetAppearanceIsMissing, "[PAGE:" + pageIndex + ", WIDGET:" + annotationIndex + "] Widget annotation appearance dictionary is missing."));
             }
 
             var parent = widget[PdfNames.Parent] as PdfCosDictionary;
@@ -548,7 +548,7 @@ namespace Mivoza.Pdf.Standards
                 var additionalActions = parent[PdfNames.AA] as PdfCosDictionary;
                 if (additionalActions != null)
                 {
-                    _options.Add(new PdfAException(PdfAError.FormFieldAdditionalActionsAreNotAllowed, "[PAGE:" + pageIndex + ", WIDGET:" + annotationIndex + "] Form field additional actions are not allowed."));
+                    _options.Add(new PdfAException(PdfAError.FieldAdditionalActionsAreNotAllowed, "[PAGE:" + pageIndex + ", WIDGET:" + annotationIndex + "] Form field additional actions are not allowed."));
                 }
                 parent = parent[PdfNames.Parent] as PdfCosDictionary;
             }
