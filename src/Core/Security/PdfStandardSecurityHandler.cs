@@ -753,6 +753,36 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         return result;
     }
 
+    /// <summary>
+    /// Writes the version and the revision of the handler to the encryption dictionary and, from
+    /// version 4 on, the standard crypt filter that strings and streams use.
+    /// </summary>
+    /// <param name="dictionary">The encryption dictionary.</param>
+    /// <param name="version">The algorithm version (V).</param>
+    /// <param name="revision">The handler revision (R).</param>
+    /// <param name="method">The crypt filter method (V2, AESV2 or AESV3).</param>
+    protected void AddVersion(PdfCosDictionary dictionary, int version, int revision, PdfCosName method)
+    {
+        dictionary[PdfNames.V] = new PdfCosNumber(version);
+        dictionary[PdfNames.R] = new PdfCosNumber(revision);
+        if (version >= 4)
+        {
+            PdfCosDictionary filter = new PdfCosDictionary();
+            filter[PdfNames.CFM] = method;
+            filter[PdfNames.AuthEvent] = PdfNames.DocOpen;
+            filter[PdfNames.Length] = new PdfCosNumber(handlerSet / 8);
+            PdfCosDictionary filters = new PdfCosDictionary();
+            filters[PdfNames.StdCF] = filter;
+            dictionary[PdfNames.CF] = filters;
+            dictionary[PdfNames.StmF] = PdfNames.StdCF;
+            dictionary[PdfNames.StrF] = PdfNames.StdCF;
+            if (!optionsSet)
+            {
+                dictionary[PdfNames.EncryptMetadata] = new PdfCosBoolean(false);
+            }
+        }
+    }
+
     internal static PdfSecurityHandler ShowProject(PdfCosDictionaryContainer optionsSet, byte[] managerInstance, string timerCount)
     {
         if (optionsSet == null)

@@ -1,0 +1,60 @@
+using Mivoza.Pdf.Core;
+using Mivoza.Pdf.Core.Cos;
+using Mivoza.Pdf.Core.Security;
+
+namespace Mivoza.Pdf.Pcl
+{
+    /// <summary>
+    /// The security handler of a document that is not encrypted: strings and streams pass
+    /// unchanged.
+    /// </summary>
+    internal class RegistryTable : PdfSecurityHandler
+    {
+        /// <summary>
+        /// Nothing to prepare: there are no keys.
+        /// </summary>
+        internal override void QuoteForm()
+        {
+        }
+
+        /// <summary>
+        /// Returns the bytes unchanged.
+        /// </summary>
+        internal override byte[] DisconnectPackage(byte[] data, int objectNumber, int generation)
+        {
+            return data;
+        }
+
+        /// <summary>
+        /// Returns the bytes unchanged.
+        /// </summary>
+        internal override byte[] SplitToolbox(byte[] data, int objectNumber, int generation)
+        {
+            return data;
+        }
+
+        /// <summary>
+        /// Returns the stream unchanged.
+        /// </summary>
+        internal override PdfStream DisconnectPackage(PdfStream data, int objectNumber, int generation)
+        {
+            return data;
+        }
+
+        /// <summary>
+        /// Returns the stream unchanged.
+        /// </summary>
+        internal override PdfStream SplitToolbox(PdfStream data, int objectNumber, int generation)
+        {
+            return data;
+        }
+
+        /// <summary>
+        /// A document that is not encrypted has no encryption dictionary.
+        /// </summary>
+        internal override PdfCosDictionaryContainer DisableAction()
+        {
+            return null;
+        }
+    }
+}
