@@ -1,0 +1,287 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Numerics;
+using System.Security.Cryptography;
+using System.Text;
+using Mivoza.Pdf.Core;
+using Mivoza.Pdf.Core.Security;
+using Mivoza.Pdf.Pcl;
+using Xunit;
+
+namespace Mivoza.Pdf.Tests.Security
+{
+    public class SecurityHandlerTests
+    {
+        // The 32-byte password padding of the PDF standard (algorithm 2, step a).
+        private static readonly byte[] Pad =
+        {
+            0x28, 0xBF, 0x4E, 0x5E, 0x4E, 0x75, 0x8A, 0x41, 0x64, 0x00, 0x4E, 0x56, 0xFF, 0xFA, 0x01, 0x08,
+            0x2E, 0x2E, 0x00, 0xB6, 0xD0, 0x68, 0x3E, 0x80, 0x2F, 0x0C, 0xA9, 0xFE, 0x64, 0x53, 0x69, 0x7A
+        };
+
+        private static readonly byte[] Id = Enumerable.Range(1, 16).Select(i => (byte)(i * 11)).ToArray();
+
+        // P = 0xFFFFFFFC (every permission), low-order byte first.
+        private static readonly byte[] AllPermissions = { 0xFC, 0xFF, 0xFF, 0xFF };
+
+        private static readonly byte[] Plain = Encoding.ASCII.GetBytes("BT /F1 12 Tf (Secret text) Tj ET");
+
+        [Theory]
+        [InlineData("Key", "Plaintext", "BBF316E8D940AF0AD3")]
+        [InlineData("Wiki", "pedia", "1021BF0420")]
+        [InlineData("Secret", "Attack at dawn", "45A01F645FC35B383552544B9BF5")]
+        public void Rc4MatchesPublishedVectors(string key, string text, string expected)
+        {
+            byte[] result = new Rc4Probe().Rc4(Encoding.ASCII.GetBytes(key), Encoding.ASCII.GetBytes(text));
+            Assert.Equal(expected, Convert.ToHexString(result));
+            Assert.Equal(Convert.FromHexString(expected), Rc4(Encoding.ASCII.GetBytes(key), Encoding.ASCII.GetBytes(text)));
+        }
+
+        [Theory]
+        [InlineData(40)]
+        [InlineData(128)]
+        public void Rc4KeysFollowAlgorithms1To5AndRoundTrip(int keySize)
+        {
+            bool r3 = keySize == 128;
+            int n = keySize / 8;
+
+            // Algorithm 3: O from the padded (empty) owner and user passwords.
+            byte[] hash = Md5(Pad);
+            for (int i = 0; r3 && i < 50; i++)
+            {
+                hash = Md5(hash);
+            }
+            byte[] ownerRc4Key = hash.Take(n).ToArray();
+            byte[] o = Rc4(ownerRc4Key, Pad);
+            for (int i = 1; r3 && i < 20; i++)
+            {
+                o = Rc4(ownerRc4Key.Select(b => (byte)(b ^ i)).ToArray(), o);
+            }
+
+            // Algorithm 2: the file key.
+            byte[] fileKey = Md5(Pad, o, AllPermissions, Id).Take(n).ToArray();
+            for (int i = 0; r3 && i < 50; i++)
+            {
+                fileKey = Md5(fileKey).Take(n).ToArray();
+            }
+
+            // Algorithms 4 and 5: U (only its first 16 bytes are defined in revision 3).
+            byte[] u = r3 ? Md5(Pad, Id) : Pad;
+            u = Rc4(fileKey, u);
+            for (int i = 1; r3 && i < 20; i++)
+            {
+                u = Rc4(fileKey.Select(b => (byte)(b ^ i)).ToArray(), u);
+            }
+
+            Rc4Probe writer = new Rc4Probe { KeySize = keySize, FindAssistant = Id };
+            writer.InsertOutline(null);
+            Assert.Equal(o, writer.O);
+            Assert.Equal(u, writer.U.Take(u.Length).ToArray());
+
+            // Algorithm 1: the object key of object 7, generation 0, then RC4.
+            byte[] objectKey = Md5(fileKey, new byte[] { 7, 0, 0, 0, 0 }).Take(Math.Min(n + 5, 16)).ToArray();
+            byte[] cipher = writer.DisconnectPackage(Plain, 7, 0);
+            Assert.Equal(Rc4(objectKey, Plain), cipher);
+
+            // A reader given O and U accepts the empty user and owner passwords and decrypts.
+            PdfRc4SecurityHandler reader = new PdfRc4SecurityHandler { KeySize = keySize, FindAssistant = Id };
+            Assert.True(reader.DetachStream(writer.U, writer.O));
+            Assert.True(reader.EnableGroup(writer.U, writer.O));
+            PdfStream stream = reader.SplitToolbox(writer.DisconnectPackage(ToStream(Plain), 7, 0), 7, 0);
+            Assert.Equal(Plain, ReadAll(stream));
+        }
+
+        [Fact]
+        public void Aes128UsesSaltedObjectKeyAndRoundTrips()
+        {
+            AesProbe writer = new AesProbe { FindAssistant = Id };
+            writer.InsertOutline(null);
+            byte[] fileKey = Md5(Pad, writer.O, AllPermissions, Id);
+            for (int i = 0; i < 50; i++)
+            {
+                fileKey = Md5(fileKey);
+            }
+            byte[] objectKey = Md5(fileKey, new byte[] { 9, 0, 0, 0, 0 }, Encoding.ASCII.GetBytes("sAlT"));
+
+            byte[] cipher = writer.DisconnectPackage(Plain, 9, 0);
+            using (Aes aes = Aes.Create())
+            {
+                aes.Key = objectKey;
+                Assert.Equal(Plain, aes.DecryptCbc(cipher.AsSpan(16), cipher.AsSpan(0, 16)));
+            }
+
+            PdfAesSecurityHandler reader = new PdfAesSecurityHandler { FindAssistant = Id };
+            Assert.True(reader.EnableGroup(writer.U, writer.O));
+            Assert.Equal(Plain, reader.SplitToolbox(cipher, 9, 0));
+        }
+
+        [Theory]
+        [InlineData(5)]
+        [InlineData(6)]
+        public void Aes256OpensEntriesBuiltByAlgorithms8To10(int revision)
+        {
+            byte[] fileKey = Enumerable.Range(0, 32).Select(i => (byte)(200 - i)).ToArray();
+            byte[] owner = Encoding.UTF8.GetBytes("Öwner");
+            byte[] salts = Enumerable.Range(0, 32).Select(i => (byte)(i * 7)).ToArray();
+
+            // Algorithm 8 with the empty user password, algorithm 9 with the owner password.
+            byte[] u = Concat(Hash(revision, new byte[0], salts.Take(8).ToArray(), null), salts.Take(16).ToArray());
+            byte[] ue = AesNoPad(Hash(revision, new byte[0], u.Skip(40).ToArray(), null), fileKey);
+            byte[] o = Concat(Hash(revision, owner, salts.Skip(16).Take(8).ToArray(), u), salts.Skip(16).ToArray());
+            byte[] oe = AesNoPad(Hash(revision, owner, o.Skip(40).ToArray(), u), fileKey);
+
+            // Algorithm 10: P = -3904, metadata encrypted.
+            byte[] perms = AesNoPad(fileKey, Concat(BitConverter.GetBytes(-3904), new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, (byte)'T', (byte)'a', (byte)'d', (byte)'b', 1, 2, 3, 4 }));
+
+            byte[] cipher;
+            using (Aes aes = Aes.Create())
+            {
+                aes.Key = fileKey;
+                byte[] iv = Enumerable.Repeat((byte)5, 16).ToArray();
+                cipher = Concat(iv, aes.EncryptCbc(Plain, iv));
+            }
+
+            PdfAesSecurityHandler user = new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = revision };
+            Assert.True(user.EnableGroup(u, o));
+            user.ChangeGroup(true, u, oe, o, ue, perms);
+            Assert.Equal(-3904, user.UncheckFile);
+            Assert.Equal(Plain, user.SplitToolbox(cipher, 3, 0));
+
+            PdfAesSecurityHandler ownerReader = new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = revision, OwnerPassword = "Öwner" };
+            Assert.True(ownerReader.DetachStream(u, o));
+            ownerReader.ChangeGroup(false, u, oe, o, ue, perms);
+            Assert.Equal(Plain, ownerReader.SplitToolbox(cipher, 3, 0));
+
+            PdfAesSecurityHandler wrong = new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = revision, OwnerPassword = "Owner" };
+            Assert.False(wrong.DetachStream(u, o));
+        }
+
+        [Fact]
+        public void Aes256WriterMakesEntriesOfAlgorithm2B()
+        {
+            AesProbe writer = new AesProbe { KeySize = 256, UseEnhancedPasswordValidation = true, OwnerPassword = "owner" };
+            writer.InsertOutline(null);
+            byte[] u = writer.U;
+            byte[] o = writer.O;
+            Assert.Equal(Hash(6, new byte[0], u.Skip(32).Take(8).ToArray(), null), u.Take(32).ToArray());
+            Assert.Equal(Hash(6, Encoding.UTF8.GetBytes("owner"), o.Skip(32).Take(8).ToArray(), u), o.Take(32).ToArray());
+
+            PdfAesSecurityHandler reader = new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = 6, OwnerPassword = "owner" };
+            Assert.True(reader.EnableGroup(u, o));
+            Assert.True(reader.DetachStream(u, o));
+        }
+
+        [Theory]
+        [InlineData("a\u00A0b", "a b")]
+        [InlineData("x\u00ADy\u200Dz", "xyz")]
+        [InlineData("\uFB01\u2168", "fiIX")]
+        public void PasswordsArePreparedWithSaslPrep(string password, string expected)
+        {
+            Assert.Equal(expected, DomainResolver.UpdateResource(password));
+        }
+
+        // Algorithm 2.B (revision 6) or a single SHA-256 (revision 5) of password, salt and U.
+        private static byte[] Hash(int revision, byte[] password, byte[] salt, byte[] u)
+        {
+            byte[] extra = u == null ? new byte[0] : u.Take(48).ToArray();
+            byte[] k = SHA256.HashData(Concat(password, salt, extra));
+            if (revision == 5)
+            {
+                return k;
+            }
+            int round = 0;
+            byte[] e;
+            do
+            {
+                byte[] k1 = Enumerable.Repeat(Concat(password, k, extra), 64).SelectMany(b => b).ToArray();
+                using (Aes aes = Aes.Create())
+                {
+                    aes.Key = k.Take(16).ToArray();
+                    e = aes.EncryptCbc(k1, k.Skip(16).Take(16).ToArray(), PaddingMode.None);
+                }
+                BigInteger first = new BigInteger(e.Take(16).Reverse().Concat(new byte[] { 0 }).ToArray());
+                int mod = (int)(first % 3);
+                k = mod == 0 ? SHA256.HashData(e) : mod == 1 ? SHA384.HashData(e) : SHA512.HashData(e);
+                round++;
+            }
+            while (round < 64 || e[e.Length - 1] > round - 32);
+            return k.Take(32).ToArray();
+        }
+
+        private static byte[] AesNoPad(byte[] key, byte[] data)
+        {
+            using (Aes aes = Aes.Create())
+            {
+                aes.Key = key;
+                return aes.EncryptCbc(data, new byte[16], PaddingMode.None);
+            }
+        }
+
+        private static byte[] Rc4(byte[] key, byte[] data)
+        {
+            byte[] s = Enumerable.Range(0, 256).Select(i => (byte)i).ToArray();
+            for (int i = 0, j = 0; i < 256; i++)
+            {
+                j = (j + s[i] + key[i % key.Length]) & 255;
+                (s[i], s[j]) = (s[j], s[i]);
+            }
+            byte[] result = new byte[data.Length];
+            for (int n = 0, i = 0, j = 0; n < data.Length; n++)
+            {
+                i = (i + 1) & 255;
+                j = (j + s[i]) & 255;
+                (s[i], s[j]) = (s[j], s[i]);
+                result[n] = (byte)(data[n] ^ s[(s[i] + s[j]) & 255]);
+            }
+            return result;
+        }
+
+        private static byte[] Md5(params byte[][] parts)
+        {
+            return MD5.HashData(Concat(parts));
+        }
+
+        private static byte[] Concat(params byte[][] parts)
+        {
+            return parts.SelectMany(p => p).ToArray();
+        }
+
+        private static PdfStream ToStream(byte[] data)
+        {
+            PdfBlockStream stream = new PdfBlockStream();
+            stream.Write(data, 0, data.Length);
+            stream.Position = 0;
+            return stream;
+        }
+
+        private static byte[] ReadAll(Stream stream)
+        {
+            MemoryStream memory = new MemoryStream();
+            stream.CopyTo(memory);
+            return memory.ToArray();
+        }
+
+        private sealed class Rc4Probe : PdfRc4SecurityHandler
+        {
+            public byte[] O => ownerKey;
+
+            public byte[] U => userKey;
+
+            public byte[] Rc4(byte[] key, byte[] data)
+            {
+                byte[] result = new byte[data.Length];
+                SetupRC4(key, 0, key.Length);
+                EncryptRC4(data, 0, data.Length, result);
+                return result;
+            }
+        }
+
+        private sealed class AesProbe : PdfAesSecurityHandler
+        {
+            public byte[] O => ownerKey;
+
+            public byte[] U => userKey;
+        }
+    }
+}
