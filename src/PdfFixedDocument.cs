@@ -1451,12 +1451,12 @@ namespace Mivoza.Pdf
 
             var standardSecurityHandler = securityHandler as PdfStandardSecurityHandler;
 
-            // A standard security handler is bound to this document's objects and initialised
-            // before writing begins.
+            // A standard security handler takes the document ID, from which its keys are derived,
+            // and is initialised before writing begins.
             if (standardSecurityHandler != null)
             {
-                standardSecurityHandler.Document = CosDocument;
-                standardSecurityHandler.Initialize(null);
+                standardSecurityHandler.FindAssistant = this.id;
+                standardSecurityHandler.InsertOutline(null);
             }
 
             // Documents loaded with features are written through WriteFromOffset starting at
@@ -1493,8 +1493,8 @@ namespace Mivoza.Pdf
 
             if (standardSecurityHandler != null)
             {
-                standardSecurityHandler.Document = CosDocument;
-                standardSecurityHandler.Initialize(null);
+                standardSecurityHandler.FindAssistant = this.id;
+                standardSecurityHandler.InsertOutline(null);
             }
 
             package = pdfFile.BeginWrite(stream, securityHandler, offsetStart);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Mivoza.Pdf.Actions;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
-using Mivoza.Pdf.Security;
 using Mivoza.Pdf.Pcl;
 
 namespace Mivoza.Pdf.Forms
