@@ -84,11 +84,11 @@ namespace Mivoza.Pdf.Core.Security
         /// </summary>
         /// <param name="isUser">True when the user password was accepted, false for the owner password.</param>
         /// <param name="u">The U entry.</param>
-        /// <param name="oe">The OE entry.</param>
-        /// <param name="o">The O entry.</param>
         /// <param name="ue">The UE entry.</param>
+        /// <param name="o">The O entry.</param>
+        /// <param name="oe">The OE entry.</param>
         /// <param name="perms">The Perms entry.</param>
-        internal void ChangeGroup(bool isUser, byte[] u, byte[] oe, byte[] o, byte[] ue, byte[] perms)
+        internal void ChangeGroup(bool isUser, byte[] u, byte[] ue, byte[] o, byte[] oe, byte[] perms)
         {
             if (isUser)
             {

@@ -144,13 +144,13 @@ namespace Mivoza.Pdf.Tests.Security
 
             PdfAesSecurityHandler user = new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = revision };
             Assert.True(user.EnableGroup(u, o));
-            user.ChangeGroup(true, u, oe, o, ue, perms);
+            user.ChangeGroup(true, u, ue, o, oe, perms);
             Assert.Equal(-3904, user.UncheckFile);
             Assert.Equal(Plain, user.SplitToolbox(cipher, 3, 0));
 
             PdfAesSecurityHandler ownerReader = new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = revision, OwnerPassword = "Öwner" };
             Assert.True(ownerReader.DetachStream(u, o));
-            ownerReader.ChangeGroup(false, u, oe, o, ue, perms);
+            ownerReader.ChangeGroup(false, u, ue, o, oe, perms);
             Assert.Equal(Plain, ownerReader.SplitToolbox(cipher, 3, 0));
 
             PdfAesSecurityHandler wrong = new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = revision, OwnerPassword = "Owner" };
