@@ -22,6 +22,16 @@ namespace Mivoza.Pdf.Graphics
         protected double intercharacterGapSize;
         protected string allowedSymbols;
         internal Dictionary<char, OptionsEditor> colorID;
+
+        /// <summary>
+        /// The ten digits, the symbols of the numeric barcodes.
+        /// </summary>
+        protected const string CCD1 = "0123456789";
+
+        /// <summary>
+        /// The digits and the capital letters, the symbols of the 4-state postal barcodes.
+        /// </summary>
+        protected const string CA2 = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ";
         
         public Pdf1DBarcode()
         {

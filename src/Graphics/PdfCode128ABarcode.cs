@@ -16,6 +16,11 @@ namespace Mivoza.Pdf.Graphics
         internal const char firstId = 'ü';
         internal const char previousLock = 'û';
 
+        /// <summary>
+        /// The name of this code set; the mixed encoder tracks the current set by it.
+        /// </summary>
+        internal const string CodeName = "A";
+
         public PdfCode128ABarcode() : base()
         {
             // Clearing this makes GetCheckSumSymbols find the check character by value with

@@ -12,6 +12,11 @@ namespace Mivoza.Pdf.Graphics
         internal const Char nodeToken = 'ú';
 
         /// <summary>
+        /// The name of this code set; the mixed encoder tracks the current set by it.
+        /// </summary>
+        internal const string CodeName = "B";
+
+        /// <summary>
         /// Initializes a new instance of the PdfCode128BBarcode class.
         /// </summary>
         public PdfCode128BBarcode()
@@ -46,13 +51,13 @@ namespace Mivoza.Pdf.Graphics
             // This list covers the 96 characters from space (32) to DEL (127) in code order. Each
             // character's position equals the value given to it in colorID below, so the order
             // must match that table.
-            this.allowedSymbols = new char[] {   ' ', '!', '"', '#', '$', '%', '&', '\'', '(', ')', '*', '+', 
+            this.allowedSymbols = new string(new char[] {   ' ', '!', '"', '#', '$', '%', '&', '\'', '(', ')', '*', '+', 
                                          ',', '-', '.', '/', '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', 
                                          ':', ';', '<', '=', '>', '?', '@', 'A', 'B', 'C', 'D', 'E', 'F', 'G',
                                          'H', 'I', 'J', 'K', 'L', 'M', 'N', 'O', 'P', 'Q', 'R', 'S', 'T', 'U',
                                          'V', 'W', 'X', 'Y', 'Z', '[', '\\', ']', '^', '_', '`', 'a', 'b', 'c',
                                          'd', 'e', 'f', 'g', 'h', 'i', 'j', 'k', 'l', 'm', 'n', 'o', 'p', 'q',
-                                         'r', 's', 't', 'u', 'v', 'w', 'x', 'y', 'z', '{', '|', '}', '~', '\u007F' };
+                                         'r', 's', 't', 'u', 'v', 'w', 'x', 'y', 'z', '{', '|', '}', '~', '\u007F' });
 
             // Each data entry pairs a character with a value equal to its position in
             // allowedSymbols, from 0 for space up to 95 for DEL. Each entry also has six bar and

@@ -21,6 +21,22 @@ namespace Mivoza.Pdf.Graphics
         /// </summary>
         private int logLength;
 
+        /// <summary>
+        /// Gets the symbol table as Code 128 symbols; a character with no symbol reads as null.
+        /// </summary>
+        internal Pdf1DBarcodeSymbolTable<Pdf1DBarcodeSymbol> encodings
+        {
+            get { return new Pdf1DBarcodeSymbolTable<Pdf1DBarcodeSymbol>(this.colorID); }
+        }
+
+        /// <summary>
+        /// Gets the characters this code set encodes; the mixed encoder picks the set by them.
+        /// </summary>
+        internal string disableChars
+        {
+            get { return this.allowedSymbols; }
+        }
+
         public PdfCode128Barcode()
         {
             // Quiet zones of 10 on each side and mixed mode are set only here. The data
@@ -128,9 +144,9 @@ namespace Mivoza.Pdf.Graphics
                     checkSum = (checkSum + symbol.CheckSumValue) % 103;
                     char checksumSymbolA = codeA.GetSymbolByValue(checkSum);
                     encodings[checksumSymbolA] = codeA.encodings[checksumSymbolA];
+                    // GetCheckSumSymbols finds the check key as the value plus logLength.
+                    logLength = checksumSymbolA - checkSum;
 
-                    // This path neither sets logLength nor goes through GetAvailableSymbol, unlike
-                    // the multi-character path.
                     return originalData;
                 }
                 else
@@ -146,6 +162,7 @@ namespace Mivoza.Pdf.Graphics
                     checkSum = (checkSum + symbol.CheckSumValue) % 103;
                     char checksumSymbolB = codeB.GetSymbolByValue(checkSum);
                     encodings[checksumSymbolB] = codeB.encodings[checksumSymbolB];
+                    logLength = checksumSymbolB - checkSum;
 
                     return originalData;
                 }

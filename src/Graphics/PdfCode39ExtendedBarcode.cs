@@ -46,9 +46,6 @@ namespace Mivoza.Pdf.Graphics
         protected override void Initialize()
         {
             base.Initialize();
-            // Replaces the base set with the seven punctuation symbols kept here. This runs after
-            // base.Initialize so that this assignment is the one that stays.
-            this.allowedSymbols = @"$%+-./ ";
             // Each key is an ASCII code from 0 to 127, and each value is the symbol sequence
             // printed for it. A one-element value means the basic symbology prints that character
             // directly. A two-element value starts with one of the shift symbols '$', '%', '/' or
@@ -197,6 +194,9 @@ namespace Mivoza.Pdf.Graphics
             this.wrapperHandle[(char)((byte)125)] = new char[] { '%', 'R' };
             this.wrapperHandle[(char)((byte)126)] = new char[] { '%', 'S' };
             this.wrapperHandle[(char)((byte)127)] = new char[] { '%', 'T' };
+            // Replaces the base set with every ASCII character the table translates. This runs
+            // after base.Initialize so that this assignment is the one that stays.
+            this.allowedSymbols = new string(this.wrapperHandle.Keys.ToArray());
         }
 
         /// <summary>

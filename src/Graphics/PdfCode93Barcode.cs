@@ -22,6 +22,14 @@ namespace Mivoza.Pdf.Graphics
         }
 
         /// <summary>
+        /// Gets the symbol table as Code 93 symbols; a character with no symbol reads as null.
+        /// </summary>
+        internal Pdf1DBarcodeSymbolTable<PdfSymbol> symbolMap
+        {
+            get { return new Pdf1DBarcodeSymbolTable<PdfSymbol>(this.colorID); }
+        }
+
+        /// <summary>
         /// Sets up the Code 93 symbol table: each entry holds the character, the value used in the
         /// check-sum arithmetic, and alternating bar and space widths in modules.
         /// </summary>
@@ -85,7 +93,7 @@ namespace Mivoza.Pdf.Graphics
             this.symbolMap['ÿ'] = new PdfSymbol('ÿ', 0, new byte[] { 1, 1, 1, 1, 4, 1, 1 });
             // These four map to values 43 to 46 and can only appear as check characters or as the
             // 'abcd' shift symbols of the allowed set.
-            this.symbolMap['û'] = new PdfSymbol('û', 43, new byte[] { 1, 2, 1, 2, 2, 0 });
+            this.symbolMap['û'] = new PdfSymbol('û', 43, new byte[] { 1, 2, 1, 2, 2, 1 });
             this.symbolMap['ü'] = new PdfSymbol('ü', 44, new byte[] { 3, 1, 2, 1, 1, 1 });
             this.symbolMap['ý'] = new PdfSymbol('ý', 45, new byte[] { 3, 1, 1, 1, 2, 1 });
             this.symbolMap['þ'] = new PdfSymbol('þ', 46, new byte[] { 1, 2, 2, 2, 1, 1 });

@@ -21,13 +21,11 @@ namespace Mivoza.Pdf.Graphics
 
         /// <summary>
         /// base.Initialize must run first; this override then replaces the allowed-symbol set the
-        /// base assigned.
+        /// base assigned with the characters of the translation table.
         /// </summary>
         protected override void Initialize()
         {
             base.Initialize();
-
-            allowedSymbols = "Ü";
 
             // Keys cover exactly '\x00' through '\x7F', one entry each. Digits, capital letters
             // and space map to themselves; every other character maps to a prefix symbol followed
@@ -167,6 +165,9 @@ namespace Mivoza.Pdf.Graphics
             wrapperHandle['}'] = new char[] { 'ü', 'R' };
             wrapperHandle['~'] = new char[] { 'ü', 'S' };
             wrapperHandle['\x7F'] = new char[] { 'ü', 'T' };
+
+            // Every character the table translates is allowed.
+            allowedSymbols = new string(new List<char>(wrapperHandle.Keys).ToArray());
         }
 
         /// <summary>

@@ -163,10 +163,10 @@ namespace Mivoza.Pdf.Graphics
 		private DataMatrixEncoding GetEncoding()
 		{
 			DataMatrixEncoding encoding = DataMatrixEncoding.ASCII;
-			// Default inspects the data. All digits gives Numeric, more than three bytes above 127
+			// Auto inspects the data. All digits gives Numeric, more than three bytes above 127
 			// gives Base256, and anything else gives ASCII. Empty data counts as all digits and
 			// gets Numeric.
-			if (this.dataEncoding == DataMatrixEncoding.Default)
+			if (this.dataEncoding == DataMatrixEncoding.Auto)
 			{
 				// Determine dataEncodingType
 				bool isNumerical = true;

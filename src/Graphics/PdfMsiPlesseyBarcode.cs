@@ -36,19 +36,19 @@ namespace Mivoza.Pdf.Graphics
             // forms one continuous run of bars and spaces.
             intercharacterGapSize = 0d;
 
-            encodingTable['0'] = new PdfWidthInfo((char)0x30, 0x0, new byte[] { 1, 2, 1, 2, 1, 2, 1, 2 });
-            encodingTable['1'] = new PdfWidthInfo((char)0x31, 0x1, new byte[] { 1, 2, 1, 2, 1, 2, 2, 1 });
-            encodingTable['2'] = new PdfWidthInfo((char)0x32, 0x2, new byte[] { 1, 2, 1, 2, 2, 1, 1, 2 });
-            encodingTable['3'] = new PdfWidthInfo((char)0x33, 0x3, new byte[] { 1, 2, 1, 2, 2, 1, 2, 1 });
-            encodingTable['4'] = new PdfWidthInfo((char)0x34, 0x4, new byte[] { 1, 2, 2, 1, 1, 2, 1, 2 });
-            encodingTable['5'] = new PdfWidthInfo((char)0x35, 0x5, new byte[] { 1, 2, 2, 1, 1, 2, 2, 1 });
-            encodingTable['6'] = new PdfWidthInfo((char)0x36, 0x6, new byte[] { 1, 2, 2, 1, 2, 1, 1, 2 });
-            encodingTable['7'] = new PdfWidthInfo((char)0x37, 0x7, new byte[] { 1, 2, 2, 1, 2, 1, 2, 1 });
-            encodingTable['8'] = new PdfWidthInfo((char)0x38, 0x8, new byte[] { 2, 1, 1, 2, 1, 2, 1, 2 });
-            encodingTable['9'] = new PdfWidthInfo((char)0x39, 0x9, new byte[] { 2, 1, 1, 2, 1, 2, 2, 1 });
+            colorID['0'] = new PdfWidthInfo((char)0x30, 0x0, new byte[] { 1, 2, 1, 2, 1, 2, 1, 2 });
+            colorID['1'] = new PdfWidthInfo((char)0x31, 0x1, new byte[] { 1, 2, 1, 2, 1, 2, 2, 1 });
+            colorID['2'] = new PdfWidthInfo((char)0x32, 0x2, new byte[] { 1, 2, 1, 2, 2, 1, 1, 2 });
+            colorID['3'] = new PdfWidthInfo((char)0x33, 0x3, new byte[] { 1, 2, 1, 2, 2, 1, 2, 1 });
+            colorID['4'] = new PdfWidthInfo((char)0x34, 0x4, new byte[] { 1, 2, 2, 1, 1, 2, 1, 2 });
+            colorID['5'] = new PdfWidthInfo((char)0x35, 0x5, new byte[] { 1, 2, 2, 1, 1, 2, 2, 1 });
+            colorID['6'] = new PdfWidthInfo((char)0x36, 0x6, new byte[] { 1, 2, 2, 1, 2, 1, 1, 2 });
+            colorID['7'] = new PdfWidthInfo((char)0x37, 0x7, new byte[] { 1, 2, 2, 1, 2, 1, 2, 1 });
+            colorID['8'] = new PdfWidthInfo((char)0x38, 0x8, new byte[] { 2, 1, 1, 2, 1, 2, 1, 2 });
+            colorID['9'] = new PdfWidthInfo((char)0x39, 0x9, new byte[] { 2, 1, 1, 2, 1, 2, 2, 1 });
 
-            encodingTable[(char)254] = new PdfWidthInfo((char)254, 0x0, new byte[] { 2, 1 });
-            encodingTable[(char)255] = new PdfWidthInfo((char)255, 0x0, new byte[] { 1, 2, 1 });
+            colorID[(char)254] = new PdfWidthInfo((char)254, 0x0, new byte[] { 2, 1 });
+            colorID[(char)255] = new PdfWidthInfo((char)255, 0x0, new byte[] { 1, 2, 1 });
         }
 
         protected internal override char[] GetCheckSumSymbols()

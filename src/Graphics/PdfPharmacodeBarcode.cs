@@ -81,13 +81,13 @@ namespace Mivoza.Pdf.Graphics
 
             // Only the first width is checked when drawing, so any value greater than 1 marks a
             // wide bar.
-            encodingTable['0'] = new PdfWidthInfo((char)0x30, 0x0, new byte[] { 3 });
-            encodingTable['1'] = new PdfWidthInfo((char)0x31, 0x1, new byte[] { 1 });
+            colorID['0'] = new PdfWidthInfo((char)0x30, 0x0, new byte[] { 3 });
+            colorID['1'] = new PdfWidthInfo((char)0x31, 0x1, new byte[] { 1 });
         }
 
-        internal override double DrawSymbol(char symbol, double x, double y, double height, double barWidth)
+        internal override double CloseStream(char symbol, double x, double y, double height, double barWidth)
         {
-            PdfWidthInfo info = (PdfWidthInfo)encodingTable[symbol];
+            PdfWidthInfo info = (PdfWidthInfo)colorID[symbol];
             double left = x;
             // The variable left keeps the caller's x, so the returned width excludes both the
             // offset and base.left.
@@ -95,12 +95,12 @@ namespace Mivoza.Pdf.Graphics
 
             if (info.Widths[0] > 1)
             {
-                this.graphics.DrawRectangle(x + barWidthReduction / 2f, y, barWidth * wideToNarrowRatio - barWidthReduction, height, barColor);
+                this.optionsSet.OrderPlugin(x + barWidthReduction / 2f, y, barWidth * wideToNarrowRatio - barWidthReduction, height, barColor);
                 x += barWidth * wideToNarrowRatio;
             }
             else
             {
-                this.graphics.DrawRectangle(x + barWidthReduction / 2f, y, barWidth - barWidthReduction, height, barColor);
+                this.optionsSet.OrderPlugin(x + barWidthReduction / 2f, y, barWidth - barWidthReduction, height, barColor);
                 x += barWidth;
             }
 

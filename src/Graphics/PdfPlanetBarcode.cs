@@ -39,17 +39,17 @@ namespace Mivoza.Pdf.Graphics
             requiredLength = new int[] { 12, 14 };
 
             // Each digit uses five bars, where 2 is a tall bar and 1 is a short bar.
-            encodingTable['0'] = new PdfPostalSymbolInfo((char)0x30, 0x0, new byte[] { 2, 2, 1, 1, 1 });
-            encodingTable['1'] = new PdfPostalSymbolInfo((char)0x31, 0x1, new byte[] { 1, 1, 1, 2, 2 });
-            encodingTable['2'] = new PdfPostalSymbolInfo((char)0x32, 0x2, new byte[] { 1, 1, 2, 1, 2 });
-            encodingTable['3'] = new PdfPostalSymbolInfo((char)0x33, 0x3, new byte[] { 1, 1, 2, 2, 1 });
-            encodingTable['4'] = new PdfPostalSymbolInfo((char)0x34, 0x4, new byte[] { 1, 2, 1, 1, 2 });
-            encodingTable['5'] = new PdfPostalSymbolInfo((char)0x35, 0x5, new byte[] { 1, 2, 1, 2, 1 });
-            encodingTable['6'] = new PdfPostalSymbolInfo((char)0x36, 0x6, new byte[] { 1, 2, 2, 1, 1 });
-            encodingTable['7'] = new PdfPostalSymbolInfo((char)0x37, 0x7, new byte[] { 2, 1, 1, 1, 2 });
-            encodingTable['8'] = new PdfPostalSymbolInfo((char)0x38, 0x8, new byte[] { 2, 1, 1, 2, 1 });
-            encodingTable['9'] = new PdfPostalSymbolInfo((char)0x39, 0x9, new byte[] { 2, 1, 2, 1, 1 });
-            encodingTable['*'] = new PdfPostalSymbolInfo((char)0x2A, 0x0, new byte[] { 2 });
+            colorID['0'] = new PdfPostalSymbolInfo((char)0x30, 0x0, new byte[] { 2, 2, 1, 1, 1 });
+            colorID['1'] = new PdfPostalSymbolInfo((char)0x31, 0x1, new byte[] { 1, 1, 1, 2, 2 });
+            colorID['2'] = new PdfPostalSymbolInfo((char)0x32, 0x2, new byte[] { 1, 1, 2, 1, 2 });
+            colorID['3'] = new PdfPostalSymbolInfo((char)0x33, 0x3, new byte[] { 1, 1, 2, 2, 1 });
+            colorID['4'] = new PdfPostalSymbolInfo((char)0x34, 0x4, new byte[] { 1, 2, 1, 1, 2 });
+            colorID['5'] = new PdfPostalSymbolInfo((char)0x35, 0x5, new byte[] { 1, 2, 1, 2, 1 });
+            colorID['6'] = new PdfPostalSymbolInfo((char)0x36, 0x6, new byte[] { 1, 2, 2, 1, 1 });
+            colorID['7'] = new PdfPostalSymbolInfo((char)0x37, 0x7, new byte[] { 2, 1, 1, 1, 2 });
+            colorID['8'] = new PdfPostalSymbolInfo((char)0x38, 0x8, new byte[] { 2, 1, 1, 2, 1 });
+            colorID['9'] = new PdfPostalSymbolInfo((char)0x39, 0x9, new byte[] { 2, 1, 2, 1, 1 });
+            colorID['*'] = new PdfPostalSymbolInfo((char)0x2A, 0x0, new byte[] { 2 });
         }
 
         protected internal override char[] GetCheckSumSymbols()

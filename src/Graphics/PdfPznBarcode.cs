@@ -20,6 +20,9 @@ namespace Mivoza.Pdf.Graphics
             this.allowedSymbols = "0123456789";
             this.requiredLength = new int[1] { 6 };
             this.showCheckSum = true;
+            // The '~' mark that GetBarcodeSymbols puts after the start symbol draws as the Code 39
+            // '-', the PZN prefix.
+            this.colorID['~'] = this.colorID['-'];
         }
 
         protected internal override char[] GetCheckSumSymbols()

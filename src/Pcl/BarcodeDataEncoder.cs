@@ -1,7 +1,7 @@
 namespace Mivoza.Pdf.Pcl
 {
     //the general class to do the preperation for the data
-    internal class BarcodeDataEncoder
+    internal class BarcodeDataEncoder : OutlineService
     {
         public BarcodeDataEncoder()
         {
@@ -10,6 +10,12 @@ namespace Mivoza.Pdf.Pcl
         internal virtual byte[] Encode(byte[] data)
         {
             return null;
+        }
+
+        //the encodation of the data, under the name the barcode calls
+        internal override byte[] UpdateResource(byte[] data)
+        {
+            return Encode(data);
         }
     }
 }

@@ -1,0 +1,121 @@
+namespace Mivoza.Pdf.Pcl
+{
+    /// <summary>
+    /// One Data Matrix symbol size: its rows and columns, its data regions, its data and error
+    /// correction capacity and its interleaved blocks.
+    /// </summary>
+    internal class ReferenceFactory : DataMatrixSymbolSize
+    {
+        /// <summary>
+        /// Initializes a new instance of the ReferenceFactory class.
+        /// </summary>
+        /// <param name="rows">The rows of the symbol.</param>
+        /// <param name="columns">The columns of the symbol.</param>
+        /// <param name="horizontalRegions">The data regions side by side.</param>
+        /// <param name="verticalRegions">The data regions one above the other.</param>
+        /// <param name="dataCapacity">The data codewords the symbol holds.</param>
+        /// <param name="errorCapacity">The error correction codewords of the symbol.</param>
+        /// <param name="blocks">The interleaved blocks.</param>
+        /// <param name="blockData">The data codewords of one block.</param>
+        internal ReferenceFactory(int rows, int columns, int horizontalRegions, int verticalRegions, int dataCapacity, int errorCapacity, int blocks, int blockData)
+            : base(rows, columns, horizontalRegions, verticalRegions, blocks, blockData, dataCapacity, errorCapacity)
+        {
+        }
+
+        /// <summary>
+        /// Gets the rows of the symbol.
+        /// </summary>
+        internal int SelectClient
+        {
+            get { return this.Rows; }
+        }
+
+        /// <summary>
+        /// Gets the columns of the symbol.
+        /// </summary>
+        internal int SplitSelection
+        {
+            get { return this.Columns; }
+        }
+
+        /// <summary>
+        /// Gets the data regions side by side.
+        /// </summary>
+        internal int AttachPath
+        {
+            get { return this.HorizontalRegions; }
+        }
+
+        /// <summary>
+        /// Gets the data regions one above the other.
+        /// </summary>
+        internal int ChangePciture
+        {
+            get { return this.VerticalRegions; }
+        }
+
+        /// <summary>
+        /// Gets the columns of one data region.
+        /// </summary>
+        internal int EditBuilder
+        {
+            get { return this.RegionWidth; }
+        }
+
+        /// <summary>
+        /// Gets the rows of one data region.
+        /// </summary>
+        internal int ListResource
+        {
+            get { return this.RegionHeight; }
+        }
+
+        /// <summary>
+        /// Gets the rows of the mapping matrix, the data regions without their finder lines.
+        /// </summary>
+        internal int UncheckDatabase
+        {
+            get { return this.MappingRows; }
+        }
+
+        /// <summary>
+        /// Gets the columns of the mapping matrix.
+        /// </summary>
+        internal int CloneCondition
+        {
+            get { return this.MappingColumns; }
+        }
+
+        /// <summary>
+        /// Gets the data codewords the symbol holds.
+        /// </summary>
+        internal int CloseResource
+        {
+            get { return this.DataCapacity; }
+        }
+
+        /// <summary>
+        /// Gets the error correction codewords of the symbol.
+        /// </summary>
+        internal int BuildDrive
+        {
+            get { return this.ErrorCapacity; }
+        }
+
+        /// <summary>
+        /// Gets the interleaved blocks.
+        /// </summary>
+        internal int SplitCommand
+        {
+            get { return this.IRows; }
+        }
+
+        /// <summary>
+        /// Gets the data codewords of one block.
+        /// </summary>
+        internal int UnregisterDisk
+        {
+            get { return this.IColumns; }
+        }
+    }
+}
