@@ -81,7 +81,7 @@ namespace Mivoza.Pdf.Graphics
 
             // Only the first width is checked when drawing, so any value greater than 1 marks a
             // wide bar.
-            colorID['0'] = new PdfWidthInfo((char)0x30, 0x0, new byte[] { 3 });
+            colorID['2'] = new PdfWidthInfo((char)0x32, 0x2, new byte[] { 3 });
             colorID['1'] = new PdfWidthInfo((char)0x31, 0x1, new byte[] { 1 });
         }
 
@@ -121,9 +121,7 @@ namespace Mivoza.Pdf.Graphics
             {
                 if (value % 2 == 0)
                 {
-                    // The '2' entry is not in the encoding table and only '1' is, while the '0'
-                    // entry holds the wide pattern. This mapping relies on the drawing step
-                    // resolving the digits.
+                    // '2' is the wide bar of the encoding table, '1' the narrow one.
                     bars.Insert(0, "2");
                     value = (value - 2) / 2;
                 }
