@@ -17,10 +17,12 @@ namespace Mivoza.Pdf.Tests.Barcodes
         }
 
         [Fact]
-        public void ShiftSymbolsHaveNineModules()
+        public void ExtendedCodeWritesAsciiThroughShiftSymbolsOfNineModules()
         {
-            PdfCode93Barcode barcode = BarcodeTestFactory.Create<PdfCode93Barcode>(null);
+            // Full ASCII: 'a' is (+)A and '!' is (/)A.
+            PdfCode93ExtendedBarcode barcode = BarcodeTestFactory.Create<PdfCode93ExtendedBarcode>("a!");
 
+            Assert.Equal("\u00feA\u00fdA", BarcodeTestFactory.Call(barcode, "GetDataToEncode", "a!"));
             foreach (char shift in "\u00fb\u00fc\u00fd\u00fe")
             {
                 Assert.Equal(9, barcode.ResolvePciture[shift].OrderPlugin(1));
