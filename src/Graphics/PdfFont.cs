@@ -66,7 +66,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 		}
 
-		internal PdfEncoding FontEncoding
+		internal PdfEncoding DisableAction
 		{
 			get
 			{
@@ -75,6 +75,17 @@ namespace Mivoza.Pdf.Graphics
 			set
 			{
 				encoding = value;
+			}
+		}
+
+		/// <summary>
+		/// Gets the name under which the font is entered in a resource dictionary.
+		/// </summary>
+		internal string ProcessDomain
+		{
+			get
+			{
+				return label;
 			}
 		}
 
@@ -89,7 +100,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 		}
 
-		internal PdfCosDictionary FontDictionary
+		internal PdfCosDictionary InsertOutline
 		{
 			get
 			{
@@ -142,7 +153,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 		}
 
-		internal virtual double CapHeight
+		internal virtual double CloseResource
 		{
 			get
 			{
@@ -210,7 +221,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 		}
 
-		internal virtual double FontHeight
+		internal virtual double BuildDrive
 		{
 			get
 			{
@@ -225,7 +236,7 @@ namespace Mivoza.Pdf.Graphics
 				throw new ArgumentNullException(XmlFileSite.SaveToolbox(146746));
 			}
 
-			byte[] buffer = EncodePdfString(text);
+			byte[] buffer = UnregisterDisk(text);
 			// The encoded string comes back with one delimiter byte at each end, and both are
 			// stripped here; an encoding shorter than two bytes would give a negative array
 			// length.
@@ -234,7 +245,7 @@ namespace Mivoza.Pdf.Graphics
 			return ret;
 		}
 
-		internal virtual bool IsSimple
+		internal virtual bool SplitCommand
 		{
 			get
 			{
@@ -242,12 +253,12 @@ namespace Mivoza.Pdf.Graphics
 			}
 		}
 
-		internal virtual byte[] EncodePdfString(string text)
+		internal virtual byte[] UnregisterDisk(string text)
 		{
 			throw new NotImplementedException();
 		}
 
-		internal virtual byte[] EncodeJustifiedText(string text, double width)
+		internal virtual byte[] EnableContext(string text, double width)
 		{
 			// Calculate Tw for justified text.
 			int spaceLength = 0;
@@ -260,14 +271,14 @@ namespace Mivoza.Pdf.Graphics
 					spaceLength++;
 				}
 			}
-			text = EscapeText(text);
+			text = ListPath(text);
 			double tw = 0.0;
 			if (spaceLength > 0)
 			{
 				// The slack is spread evenly across the spaces and scaled to text-space units per
 				// 1000 of the font size. For example, width 110, measured 100, 4 spaces and size
 				// 10 give tw = 1000 * 10 / 4 / 10 = 250.
-				tw = 1000.0 * (width - MeasureString(text)) / spaceLength / Size;
+				tw = 1000.0 * (width - DisconnectPackage(text)) / spaceLength / Size;
 				string twOp = string.Format(System.Globalization.CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(267658), tw);
 				// Each occurrence of the searched token is replaced by the formatted spacing
 				// operator, so the token must be one the escaping leaves unchanged.
@@ -278,7 +289,7 @@ namespace Mivoza.Pdf.Graphics
 			return PageService.ChangePciture.SelectClient(textArray);
 		}
 
-		internal virtual string EscapeText(string text)
+		internal virtual string ListPath(string text)
 		{
 			System.Text.StringBuilder builder = new System.Text.StringBuilder(text);
 			// Replacements run in a fixed order; an escape that introduces characters later rules
@@ -295,7 +306,7 @@ namespace Mivoza.Pdf.Graphics
 			return builder.ToString();
 		}
 
-		internal virtual void AddUsedCharacters(string text)
+		internal virtual void QuoteForm(string text)
 		{
 		}
 
@@ -367,7 +378,7 @@ namespace Mivoza.Pdf.Graphics
 					nextLineLoop = true;
 				}
 
-				double stWidth = MeasureString(textLine);
+				double stWidth = DisconnectPackage(textLine);
 
 				// A word that would overflow ends the line, but never the first word, so every
 				// line makes progress.
@@ -406,14 +417,14 @@ namespace Mivoza.Pdf.Graphics
 			return retLength + spLen;
 		}
 
-		internal virtual double MeasureString(string text)
+		internal virtual double DisconnectPackage(string text)
 		{
 			double width = 0.0;
 			if (text != null)
 			{
 				for (int i = 0; i < text.Length; i++)
 				{
-					width += GetGlyphWidth(text[i]);
+					width += SplitToolbox(text[i]);
 				}
 			}
 
@@ -429,12 +440,12 @@ namespace Mivoza.Pdf.Graphics
 			return (width * Size / 1000.0) + addWidth;
 		}
 
-		internal virtual double GetGlyphWidth(char ch)
+		internal virtual double SplitToolbox(char ch)
 		{
 			throw new NotImplementedException();
 		}
 
-		internal static PdfFont CreateFont(PdfCosDictionary dictionary)
+		internal static PdfFont UncheckFile(PdfCosDictionary dictionary)
 		{
 			PdfFont retFont = null;
 			string type = dictionary.ConnectPath(XmlFileSite.SaveToolbox(471), "");

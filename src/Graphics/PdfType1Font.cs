@@ -31,21 +31,21 @@ namespace Mivoza.Pdf.Graphics
                 metrics = reader.Read(metricsStream);
             }
 
-            InternalDictionary = CreateCosDictionary(metrics, embed ? fontStream : null);
+            InsertOutline = CreateCosDictionary(metrics, embed ? fontStream : null);
 
             LoadFontMetrics();
         }
 
         internal PdfType1Font(PdfCosDictionary dictionary)
         {
-            InternalDictionary = dictionary;
+            InsertOutline = dictionary;
 
             PdfCosArray widths = dictionary[PdfNames.Widths] as PdfCosArray;
             if (widths != null)
             {
-                double[] resultWidths = widths.GetNumbers();
-                int first = dictionary.GetNumber(TextConstants.FirstChar, 0);
-                int last = dictionary.GetNumber(TextConstants.LastChar, 255);
+                double[] resultWidths = widths.ListCommand();
+                int first = dictionary.CloneConnection(PdfNames.FirstChar, 0);
+                int last = dictionary.CloneConnection(PdfNames.LastChar, 255);
                 this.widths = new double[256];
                 int start = Math.Max(first, 0);
                 int end = Math.Min(Math.Min(last, this.widths.Length - 1), first + resultWidths.Length - 1);
@@ -105,7 +105,7 @@ namespace Mivoza.Pdf.Graphics
             PdfCosDictionaryContainer fontDescriptorDictionary = new PdfCosDictionaryContainer();
 
             fontDescriptorDictionary[PdfNames.Type] = PdfNames.FontDescriptor;
-            fontDescriptorDictionary[PdfNames.FontName] = new PdfCosName(TextConstants.SlashChar + PdfUtils2.FilterName(metrics.FontName));
+            fontDescriptorDictionary[PdfNames.FontName] = new PdfCosName(XmlFileSite.SaveToolbox(330) + DirectoryDictionary.ConnectAddin(metrics.FontName));
             fontDescriptorDictionary[PdfNames.CapHeight] = new PdfCosNumber(metrics.CapHeight);
             fontDescriptorDictionary[PdfNames.Ascent] = new PdfCosNumber(metrics.Ascent);
             fontDescriptorDictionary[PdfNames.Descent] = new PdfCosNumber(metrics.Descent);
@@ -121,7 +121,7 @@ namespace Mivoza.Pdf.Graphics
                 PdfBlockStream encryptedStream = PfbFileReader.Read(fontStream, out lengths);
                 PdfCosStream type1FontProgramStream = new PdfCosStream();
 
-                type1FontProgramStream.InternalStream = PdfStreamUtils.ClonePdfBlockStream(encryptedStream);
+                type1FontProgramStream.InternalStream = encryptedStream.Clone();
                 encryptedStream.Dispose();
                 encryptedStream = null;
                 type1FontProgramStream[PdfNames.Filter] = PdfNames.FlateDecode;
@@ -136,8 +136,8 @@ namespace Mivoza.Pdf.Graphics
 
             fontDictionary[PdfNames.Type] = PdfNames.Font;
             fontDictionary[PdfNames.Subtype] = PdfNames.Type1;
-            fontDictionary[PdfNames.BaseFont] = new PdfCosName(TextConstants.SlashChar + PdfUtils2.FilterName(metrics.FontName));
-            fontDictionary[PdfNames.Name] = new PdfCosName(TextConstants.SlashChar + PdfUtils2.FilterName(metrics.FontName));
+            fontDictionary[PdfNames.BaseFont] = new PdfCosName(XmlFileSite.SaveToolbox(330) + DirectoryDictionary.ConnectAddin(metrics.FontName));
+            fontDictionary[PdfNames.Name] = new PdfCosName(XmlFileSite.SaveToolbox(330) + DirectoryDictionary.ConnectAddin(metrics.FontName));
             fontDictionary[PdfNames.Encoding] = PdfNames.WinAnsiEncoding;
             fontDictionary[PdfNames.FirstChar] = new PdfCosNumber(0);
             fontDictionary[PdfNames.LastChar] = new PdfCosNumber(255);
@@ -150,10 +150,10 @@ namespace Mivoza.Pdf.Graphics
 
         private void LoadFontMetrics()
         {
-            PdfCosDictionary fontDescriptorDictionary = InternalDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
+            PdfCosDictionary fontDescriptorDictionary = InsertOutline[PdfNames.FontDescriptor] as PdfCosDictionary;
             if (fontDescriptorDictionary != null)
             {
-                string fontName = PdfUtils2.UnfilterName(fontDescriptorDictionary.GetName(TextConstants.FontName, TextConstants.SlashChar).Substring(1));
+                string fontName = DirectoryDictionary.SplitQueue(fontDescriptorDictionary.GetKeyValueAsString(PdfNames.FontName, XmlFileSite.SaveToolbox(330)).Substring(1));
                 PdfCosArray arr = fontDescriptorDictionary[PdfNames.FontBBox] as PdfCosArray;
 
                 if (arr == null)
@@ -162,15 +162,15 @@ namespace Mivoza.Pdf.Graphics
                     arr = new PdfCosArray(new double[4]);
                 }
 
-                double ascent = fontDescriptorDictionary.GetNumber(TextConstants.Ascent, 0.0);
-                double descent = fontDescriptorDictionary.GetNumber(TextConstants.Descent, 0.0);
-                double leading = fontDescriptorDictionary.GetNumber(TextConstants.Leading, 0.0);
-                double capHeight = fontDescriptorDictionary.GetNumber(TextConstants.CapHeight, 0.0);
-                double xheight = fontDescriptorDictionary.GetNumber(TextConstants.XHeight, 0.0);
-                double stemv = fontDescriptorDictionary.GetNumber(TextConstants.StemV, 0.0);
-                double stemh = fontDescriptorDictionary.GetNumber(TextConstants.StemH, 0.0);
-                double avgWidth = fontDescriptorDictionary.GetNumber(TextConstants.AvgWidth, 0.0);
-                double missingWidth = fontDescriptorDictionary.GetNumber(TextConstants.MissingWidth, 0.0);
+                double ascent = fontDescriptorDictionary.GetKeyValueAsNumber(PdfNames.Ascent, 0.0);
+                double descent = fontDescriptorDictionary.GetKeyValueAsNumber(PdfNames.Descent, 0.0);
+                double leading = fontDescriptorDictionary.GetKeyValueAsNumber(PdfNames.Leading, 0.0);
+                double capHeight = fontDescriptorDictionary.GetKeyValueAsNumber(PdfNames.CapHeight, 0.0);
+                double xheight = fontDescriptorDictionary.GetKeyValueAsNumber(PdfNames.XHeight, 0.0);
+                double stemv = fontDescriptorDictionary.GetKeyValueAsNumber(PdfNames.StemV, 0.0);
+                double stemh = fontDescriptorDictionary.GetKeyValueAsNumber(PdfNames.StemH, 0.0);
+                double avgWidth = fontDescriptorDictionary.GetKeyValueAsNumber(PdfNames.AvgWidth, 0.0);
+                double missingWidth = fontDescriptorDictionary.GetKeyValueAsNumber(PdfNames.MissingWidth, 0.0);
 
                 fontMetrics = new PdfFontMetrics(fontName,
                     ascent,
@@ -182,7 +182,7 @@ namespace Mivoza.Pdf.Graphics
                     stemh,
                     avgWidth,
                     missingWidth,
-                    arr.GetNumbers());
+                    arr.ListCommand());
             }
         }
 
@@ -190,16 +190,16 @@ namespace Mivoza.Pdf.Graphics
 
         #region Protected Properties
 
-        internal override double UnscaledHeight
+        internal override double CloseResource
         {
             get
             {
                 double capHeight = 750;
-                PdfCosDictionary fontDescriptorDictionary = InternalDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
-                capHeight = fontDescriptorDictionary.GetNumber(TextConstants.CapHeight, -1.0);
+                PdfCosDictionary fontDescriptorDictionary = InsertOutline[PdfNames.FontDescriptor] as PdfCosDictionary;
+                capHeight = fontDescriptorDictionary.GetKeyValueAsNumber(PdfNames.CapHeight, -1.0);
                 if (capHeight < 0)
                 {
-                    capHeight = fontDescriptorDictionary.GetNumber(TextConstants.Ascent, -1.0);
+                    capHeight = fontDescriptorDictionary.GetKeyValueAsNumber(PdfNames.Ascent, -1.0);
                     if (capHeight < 0)
                     {
                         capHeight = 750;
@@ -209,7 +209,7 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal override double ScaledGlyphWidth
+        internal override double BuildDrive
         {
             get
             {
@@ -217,21 +217,21 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal override bool IsOneByte
+        internal override bool SplitCommand
         {
             get { return true; }
         }
 
-        internal override byte[] ConvertString(string s)
+        internal override byte[] UnregisterDisk(string s)
         {
-            s = TextConstants.OpenPdfStringChar + UpdateString(s) + TextConstants.ClosePdfStringChar;
-            byte[] buffer = PdfObject.Encoding.Pdf2Bytes(s);
+            s = XmlFileSite.SaveToolbox(146731) + ListPath(s) + XmlFileSite.SaveToolbox(146734);
+            byte[] buffer = PageService.ChangePciture.SelectClient(s);
             return buffer;
         }
 
-        internal override double GetCharWidth(char c)
+        internal override double SplitToolbox(char c)
         {
-            byte[] codes = PdfObject.Encoding.Pdf2Bytes(c.ToString());
+            byte[] codes = PageService.ChangePciture.SelectClient(c.ToString());
             double width = 0;
             if (codes[0] < widths.Length)
             {

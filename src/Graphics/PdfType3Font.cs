@@ -15,7 +15,7 @@ namespace Mivoza.Pdf.Graphics
         /// <summary>
         /// Initializes a new instance of the <see cref="PdfType3Font"/> class.
         /// </summary>
-        public PdfType3Font() : this(TextConstants.DefaultType3FontName)
+        public PdfType3Font() : this("Type3Font")
         {
         }
 
@@ -27,21 +27,21 @@ namespace Mivoza.Pdf.Graphics
         {
             if (string.IsNullOrEmpty(name.Trim()))
             {
-                name = TextConstants.DefaultType3FontName;
+                name = "Type3Font";
             }
 
-            InternalDictionary = new PdfCosDictionaryContainer();
+            InsertOutline = new PdfCosDictionaryContainer();
 
-            InternalDictionary[PdfNames.Name] = new PdfCosName(TextConstants.SlashChar + name);
-            InternalDictionary[PdfNames.Type] = PdfNames.Font;
-            InternalDictionary[PdfNames.Subtype] = PdfNames.Type3;
-            InternalDictionary[PdfNames.FirstChar] = new PdfCosNumber(0);
-            InternalDictionary[PdfNames.LastChar] = new PdfCosNumber(255);
-            InternalDictionary[PdfNames.Widths] = new PdfCosArray(new double[256]);
+            InsertOutline[PdfNames.Name] = new PdfCosName(XmlFileSite.SaveToolbox(330) + name);
+            InsertOutline[PdfNames.Type] = PdfNames.Font;
+            InsertOutline[PdfNames.Subtype] = PdfNames.Type3;
+            InsertOutline[PdfNames.FirstChar] = new PdfCosNumber(0);
+            InsertOutline[PdfNames.LastChar] = new PdfCosNumber(255);
+            InsertOutline[PdfNames.Widths] = new PdfCosArray(new double[256]);
             FontBBox = new PdfStandardRectangle(0, 0, 0, 0);
             FontMatrix = new PdfMatrix(1, 0, 0, 1, 0, 0);
-            InternalDictionary[PdfNames.Encoding] = CreateEncoding();
-            InternalDictionary[PdfNames.CharProcs] = new PdfCosDictionaryContainer();
+            InsertOutline[PdfNames.Encoding] = CreateEncoding();
+            InsertOutline[PdfNames.CharProcs] = new PdfCosDictionaryContainer();
             glyphs = new PdfType3GlyphCollection(this);
         }
 
@@ -63,11 +63,11 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return (byte)InternalDictionary.GetNumber(PdfNames.FirstChar, 0);
+                return (byte)InsertOutline.CloneConnection(PdfNames.FirstChar, 0);
             }
             set
             {
-                InternalDictionary[PdfNames.FirstChar] = new PdfCosNumber(value);
+                InsertOutline[PdfNames.FirstChar] = new PdfCosNumber(value);
             }
         }
 
@@ -78,11 +78,11 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return (byte)InternalDictionary.GetNumber(PdfNames.LastChar, 255);
+                return (byte)InsertOutline.CloneConnection(PdfNames.LastChar, 255);
             }
             set
             {
-                InternalDictionary[PdfNames.LastChar] = new PdfCosNumber(value);
+                InsertOutline[PdfNames.LastChar] = new PdfCosNumber(value);
             }
         }
 
@@ -94,11 +94,11 @@ namespace Mivoza.Pdf.Graphics
             get
             {
                 double[] widths = null;
-                PdfCosArray widthsArray = InternalDictionary[PdfNames.Widths] as PdfCosArray;
+                PdfCosArray widthsArray = InsertOutline[PdfNames.Widths] as PdfCosArray;
 
                 if (widthsArray != null)
                 {
-                    widths = widthsArray.GetNumbers();
+                    widths = widthsArray.ListCommand();
                 }
 
                 return widths;
@@ -107,10 +107,10 @@ namespace Mivoza.Pdf.Graphics
             {
                 if (value == null)
                 {
-                    throw new ArgumentNullException(TextConstants.ArgumentWidthsIsNull);
+                    throw new ArgumentNullException(nameof(value));
                 }
 
-                InternalDictionary[PdfNames.Widths] = new PdfCosArray(value);
+                InsertOutline[PdfNames.Widths] = new PdfCosArray(value);
             }
         }
 
@@ -123,7 +123,7 @@ namespace Mivoza.Pdf.Graphics
             {
                 PdfStandardRectangle rectangle = null;
 
-                PdfCosArray array = InternalDictionary[PdfNames.FontBBox] as PdfCosArray;
+                PdfCosArray array = InsertOutline[PdfNames.FontBBox] as PdfCosArray;
 
                 if (array != null && array.Length >= 4)
                 {
@@ -136,10 +136,10 @@ namespace Mivoza.Pdf.Graphics
             {
                 if (value == null)
                 {
-                    throw new ArgumentNullException(TextConstants.ArgumentFontBBoxIsNull);
+                    throw new ArgumentNullException(nameof(value));
                 }
 
-                InternalDictionary[PdfNames.FontBBox] = value.Value;
+                InsertOutline[PdfNames.FontBBox] = value.Coordinates;
             }
         }
 
@@ -152,11 +152,11 @@ namespace Mivoza.Pdf.Graphics
             {
                 PdfMatrix matrix = null;
 
-                PdfCosArray array = InternalDictionary[PdfNames.FontMatrix] as PdfCosArray;
+                PdfCosArray array = InsertOutline[PdfNames.FontMatrix] as PdfCosArray;
 
                 if (array != null && array.Length >= 6)
                 {
-                    matrix = new PdfMatrix(array.GetNumbers());
+                    matrix = new PdfMatrix(array.ListCommand());
                 }
 
                 return matrix;
@@ -165,10 +165,10 @@ namespace Mivoza.Pdf.Graphics
             {
                 if (value == null)
                 {
-                    throw new ArgumentNullException(TextConstants.ArgumentFontMatrixIsNull);
+                    throw new ArgumentNullException(nameof(value));
                 }
                 
-                InternalDictionary[PdfNames.FontMatrix] = new PdfCosArray(new double[] { value.M11, value.M12, value.M21, value.M22, value.TX, value.TY });
+                InsertOutline[PdfNames.FontMatrix] = new PdfCosArray(new double[] { value.M11, value.M12, value.M21, value.M22, value.TX, value.TY });
             }
         }
 
@@ -185,8 +185,8 @@ namespace Mivoza.Pdf.Graphics
 
             for (int i = 0; i < 256; i++)
             {
-                string str = i.ToString(TextConstants.NumberFormatString);
-                differences.Add(new PdfCosName(TextConstants.SlashChar + str));
+                string str = i.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                differences.Add(new PdfCosName(XmlFileSite.SaveToolbox(330) + str));
             }
 
             encodingDictionary[PdfNames.Differences] = differences;
@@ -198,7 +198,7 @@ namespace Mivoza.Pdf.Graphics
 
         #region Protected Properties
 
-        internal override bool IsOneByte
+        internal override bool SplitCommand
         {
             get
             {
@@ -206,7 +206,7 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal override double UnscaledHeight
+        internal override double CloseResource
         {
             get
             {
@@ -214,19 +214,19 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal override double ScaledGlyphWidth
+        internal override double BuildDrive
         {
             get { return Size; }
         }
 
-        internal override byte[] ConvertString(string s)
+        internal override byte[] UnregisterDisk(string s)
         {
-            s = TextConstants.OpenPdfStringChar + UpdateString(s) + TextConstants.ClosePdfStringChar;
-            byte[] buffer = PdfObject.Encoding.Pdf2Bytes(s);
+            s = XmlFileSite.SaveToolbox(146731) + ListPath(s) + XmlFileSite.SaveToolbox(146734);
+            byte[] buffer = PageService.ChangePciture.SelectClient(s);
             return buffer;
         }
 
-        internal override double GetCharWidth(char c)
+        internal override double SplitToolbox(char c)
         {
             double width = 0;
             int index = (byte)c - FirstChar;
@@ -238,9 +238,7 @@ namespace Mivoza.Pdf.Graphics
                     width = ws[index];
                 }
             }
-            PdfPoint p = FontMatrix.GetScale();
-
-            return width * p.X * 1000;
+            return width * FontMatrix.M11 * 1000;
         }
 
         #endregion

@@ -20,7 +20,7 @@ namespace Mivoza.Pdf.Graphics
 			// The font dictionary must already hold a CharProcs dictionary; otherwise the field is
 			// null and every later insert or remove throws.
 			this.type3Font = type3Font;
-			this.glyphsDictionary = this.type3Font.Dictionary[PdfNames.CharProcs] as PdfCosDictionary;
+			this.glyphsDictionary = this.type3Font.InsertOutline[PdfNames.CharProcs] as PdfCosDictionary;
 		}
 
 		/// <summary>
@@ -34,7 +34,7 @@ namespace Mivoza.Pdf.Graphics
 
 			// The glyph code formatted as a number is the CharProcs key; code 65 gives the key
 			// "65".
-			var glyphName = string.Format(Stream_Methods.d, newItem.Code);
+			var glyphName = string.Format(System.Globalization.CultureInfo.InvariantCulture, "/{0}", newItem.Code);
 			glyphsDictionary[glyphName] = (PdfCosObject)newItem.ContentStreamContainer;
 		}
 
@@ -47,7 +47,7 @@ namespace Mivoza.Pdf.Graphics
 			// code.
 			base.SetItem(index, newItem);
 
-			var glyphName = string.Format(Stream_Methods.d, newItem.Code);
+			var glyphName = string.Format(System.Globalization.CultureInfo.InvariantCulture, "/{0}", newItem.Code);
 			glyphsDictionary[glyphName] = (PdfCosObject)newItem.ContentStreamContainer;
 		}
 
@@ -63,7 +63,7 @@ namespace Mivoza.Pdf.Graphics
 
 			base.RemoveItem(index);
 
-			var glyphName = string.Format(Stream_Methods.d, oldItem.Code);
+			var glyphName = string.Format(System.Globalization.CultureInfo.InvariantCulture, "/{0}", oldItem.Code);
 			// Removing one of two glyphs with the same code deletes the shared entry, leaving the
 			// other glyph with no dictionary entry.
 			glyphsDictionary.Remove(glyphName);

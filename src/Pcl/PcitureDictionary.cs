@@ -28,12 +28,12 @@ namespace Mivoza.Pdf.Pcl
             {
                 if (stream.ReadByte() != 128)
                 {
-                    throw new Exception(TextConstants.PfbSegmentText + i + TextConstants.PfbInvalidSegmentStart);
+                    throw new Exception("PFB segment " + i + ": invalid segment start");
                 }
 
                 if (stream.ReadByte() != pfbSegmentValue[i])
                 {
-                    throw new Exception(TextConstants.PfbSegmentText + i + TextConstants.PfbInvalidSegmentType);
+                    throw new Exception("PFB segment " + i + ": invalid segment type");
                 }
 
                 length = stream.ReadByte();
@@ -134,9 +134,9 @@ namespace Mivoza.Pdf.Pcl
             string fontName = ReadString(reader, (long)staBuf.driverInfo);
             if (fontName == "")
             {
-                int first = this.fileName.LastIndexOf(TextConstants.PathSeparator);
+                int first = this.fileName.LastIndexOfAny(new char[] { '/', '\\' });
                 first = (first == -1) ? 0 : first + 1;
-                int last = this.fileName.LastIndexOf(TextConstants.ExtensionSeparator);
+                int last = this.fileName.LastIndexOf('.');
                 last = (last == -1) ? this.fileName.Length : last;
                 fontName = this.fileName.Substring(first, last - first);
             }
@@ -250,7 +250,7 @@ namespace Mivoza.Pdf.Pcl
                 }
             }
 
-            string value = PdfObject.Encoding.Bytes2Pdf(byteNullTerminatedString, 0, length);
+            string value = PageService.ChangePciture.SplitSelection(byteNullTerminatedString, 0, length);
             return value;
         }
 

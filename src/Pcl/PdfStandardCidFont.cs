@@ -26,7 +26,7 @@ namespace Mivoza.Pdf.Pcl
 
 			Size = size;
 
-			FontDictionary = CreateFontDictionary();
+			InsertOutline = CreateFontDictionary();
 
 			LoadFontMetrics();
 		}
@@ -38,7 +38,7 @@ namespace Mivoza.Pdf.Pcl
 
 			Size = size;
 
-			FontDictionary = CreateFontDictionary();
+			InsertOutline = CreateFontDictionary();
 
 			LoadFontMetrics();
 		}
@@ -46,7 +46,7 @@ namespace Mivoza.Pdf.Pcl
 		internal PdfStandardCidFont(PdfCosDictionary dictionary)
 			: base()
 		{
-			FontDictionary = dictionary;
+			InsertOutline = dictionary;
 
 			LoadFontMetrics();
 		}
@@ -64,12 +64,12 @@ namespace Mivoza.Pdf.Pcl
 					fontFace = value;
 					// The dictionary is rebuilt only when the face actually changes; the metrics
 					// loaded at construction are not reloaded here.
-					FontDictionary = CreateFontDictionary();
+					InsertOutline = CreateFontDictionary();
 				}
 			}
 		}
 
-		internal override double GetGlyphWidth(char ch)
+		internal override double SplitToolbox(char ch)
 		{
 			return GetCidWidth(ch);
 		}
@@ -151,7 +151,7 @@ namespace Mivoza.Pdf.Pcl
 
 		void LoadFontMetrics()
 		{
-			PdfCosArray descendantFontsArr = FontDictionary[PdfNames.DescendantFonts] as PdfCosArray;
+			PdfCosArray descendantFontsArr = InsertOutline[PdfNames.DescendantFonts] as PdfCosArray;
 			PdfCosDictionary descendantFont = descendantFontsArr[0] as PdfCosDictionary;
 			PdfCosDictionary fontDescriptor = descendantFont[PdfNames.FontDescriptor] as PdfCosDictionary;
 
@@ -201,7 +201,7 @@ namespace Mivoza.Pdf.Pcl
 			fontMetrics = new PdfFontMetrics(name, defaultWidth, ascent, descent, leading, xHeight, stemV, stemH, avgWidth, maxWidth, fontBBox.ListCommand());
 		}
 
-		internal override double CapHeight
+		internal override double CloseResource
 		{
 			get
 			{
@@ -212,7 +212,7 @@ namespace Mivoza.Pdf.Pcl
 			}
 		}
 
-		internal override double FontHeight
+		internal override double BuildDrive
 		{
 			get
 			{
@@ -220,7 +220,7 @@ namespace Mivoza.Pdf.Pcl
 			}
 		}
 
-		internal override bool IsSimple
+		internal override bool SplitCommand
 		{
 			get
 			{
@@ -268,7 +268,7 @@ namespace Mivoza.Pdf.Pcl
 					break;
 				}
 
-				gWidth = GetGlyphWidth(text[i]) * Size / 1000.0;
+				gWidth = SplitToolbox(text[i]) * Size / 1000.0;
 				if (fittedW + gWidth > width)
 				{
 					// The glyph that overflows is not added, so i stays on it.
@@ -318,7 +318,7 @@ namespace Mivoza.Pdf.Pcl
 			return returnLength;
 		}
 
-		internal override byte[] EncodePdfString(string text)
+		internal override byte[] UnregisterDisk(string text)
 		{
 			StringBuilder textArray = new StringBuilder(XmlFileSite.SaveToolbox(35826));
 			int charCode;
@@ -336,7 +336,7 @@ namespace Mivoza.Pdf.Pcl
 			return returnData;
 		}
 
-		internal override byte[] EncodeJustifiedText(string text, double width)
+		internal override byte[] EnableContext(string text, double width)
 		{
 			byte[] returnData = null;
 
@@ -355,7 +355,7 @@ namespace Mivoza.Pdf.Pcl
 			if (spaceLength > 0)
 			{
 				// Here the raw text is measured, since the hex encoding needs no escaping.
-				cursSpaceLen = 1000.0 * (width - MeasureString(text)) / spaceLength / Size;
+				cursSpaceLen = 1000.0 * (width - DisconnectPackage(text)) / spaceLength / Size;
 				twOp = string.Format(System.Globalization.CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(267813), cursSpaceLen);
 			}
 
