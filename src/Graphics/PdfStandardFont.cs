@@ -777,7 +777,7 @@ namespace Mivoza.Pdf.Graphics
 				byte[] c = PageService.ChangePciture.SelectClient(symbol.ToString());
 				return MemoryScope.managerInstance[(int)fontFace][c[0]];
 			}
-			return internalFont.ListCommand(symbol);
+			return internalFont.SplitToolbox(symbol);
 		}
 
 		internal override double CloseResource

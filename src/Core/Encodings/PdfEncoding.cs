@@ -1,0 +1,126 @@
+namespace Mivoza.Pdf.Core.Encodings
+{
+	using System.Collections.Generic;
+	using Mivoza.Pdf.Pcl;
+
+	/// <summary>
+	/// Maps the character codes of a font to Unicode text and back. The base class holds a plain
+	/// code to text map, one byte a code; the encodings derived from it bring their own tables.
+	/// </summary>
+	public class PdfEncoding
+	{
+		private Dictionary<int, string> codeMap = new Dictionary<int, string>();
+		private string name;
+
+		/// <summary>
+		/// Gets or sets the encoding name, with the leading slash, that a font's Encoding entry
+		/// names.
+		/// </summary>
+		internal string EditBuilder
+		{
+			get
+			{
+				return this.name;
+			}
+			set
+			{
+				this.name = value;
+			}
+		}
+
+		/// <summary>
+		/// Returns the characters of a code, or null when the code has none.
+		/// </summary>
+		internal virtual char[] CloneDialog(int code)
+		{
+			string text;
+			return this.codeMap.TryGetValue(code, out text) ? text.ToCharArray() : null;
+		}
+
+		/// <summary>
+		/// Sets the text of a code, replacing what the code had.
+		/// </summary>
+		internal virtual void SplitQueue(int code, string text)
+		{
+			this.codeMap[code] = text;
+		}
+
+		/// <summary>
+		/// Encodes text, one byte a character; a character that no code maps to becomes '?'.
+		/// </summary>
+		internal virtual byte[] SelectClient(string text)
+		{
+			byte[] bytes = new byte[text.Length];
+			for (int i = 0; i < text.Length; i++)
+			{
+				bytes[i] = (byte)'?';
+				foreach (KeyValuePair<int, string> entry in this.codeMap)
+				{
+					if (entry.Key < 256 && entry.Value.Length == 1 && entry.Value[0] == text[i])
+					{
+						bytes[i] = (byte)entry.Key;
+						break;
+					}
+				}
+			}
+			return bytes;
+		}
+
+		/// <summary>
+		/// Decodes all of the bytes.
+		/// </summary>
+		internal string SplitSelection(byte[] data)
+		{
+			return this.SplitSelection(data, 0, data.Length);
+		}
+
+		/// <summary>
+		/// Decodes count bytes from offset, one byte a code; codes without text are left out.
+		/// </summary>
+		internal virtual string SplitSelection(byte[] data, int offset, int count)
+		{
+			System.Text.StringBuilder builder = new System.Text.StringBuilder(count);
+			for (int i = offset; i < offset + count; i++)
+			{
+				builder.Append(this.CloneDialog(data[i]));
+			}
+			return builder.ToString();
+		}
+
+		/// <summary>
+		/// Returns the shared encoding of a font's Encoding name; an unknown name gives
+		/// WinAnsiEncoding.
+		/// </summary>
+		internal static PdfEncoding ListResource(string encodingName)
+		{
+			switch (encodingName)
+			{
+				case "/MacRomanEncoding":
+					return ActivatorInvoker.ChangePciture;
+				case "/StandardEncoding":
+					return SymbolCollection.ChangePciture;
+				case "/Identity-H":
+				case "/Identity-V":
+					return new ConnectionContext();
+				default:
+					return PageService.ChangePciture;
+			}
+		}
+
+		/// <summary>
+		/// Tells whether the text holds a character that WinAnsiEncoding cannot write, so that it
+		/// must be written as UTF-16.
+		/// </summary>
+		internal static bool AttachPath(string text)
+		{
+			for (int i = 0; i < text.Length; i++)
+			{
+				if (!PageService.ChangePciture.HasCode(text[i]))
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+	}
+}
