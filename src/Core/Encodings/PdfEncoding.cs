@@ -67,6 +67,16 @@ namespace Mivoza.Pdf.Core.Encodings
 		}
 
 		/// <summary>
+		/// Encodes text into buffer and returns the number of bytes written.
+		/// </summary>
+		internal int SelectClient(string text, byte[] buffer)
+		{
+			byte[] bytes = this.SelectClient(text);
+			System.Array.Copy(bytes, buffer, bytes.Length);
+			return bytes.Length;
+		}
+
+		/// <summary>
 		/// Decodes all of the bytes.
 		/// </summary>
 		internal string SplitSelection(byte[] data)
