@@ -178,7 +178,7 @@ namespace Mivoza.Pdf
             // Matches the font dictionary by reference, so one font object gets exactly one F key.
             foreach (KeyValuePair<PdfCosName, PdfCosObject> font in properties.Entries)
             {
-                if (font.Value == value.CosDictionary)
+                if (font.Value == value.InsertOutline)
                 {
                     identifier = font.Key.Value;
                     break;
@@ -195,7 +195,7 @@ namespace Mivoza.Pdf
                     identifierindex++;
                     identifier = String.Format(CultureInfo.InvariantCulture, "F{0}", identifierindex);
                 }
-                properties[identifier] = value.CosDictionary;
+                properties[identifier] = value.InsertOutline;
             }
 
             return identifier;

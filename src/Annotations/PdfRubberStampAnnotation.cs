@@ -44,7 +44,7 @@ namespace Mivoza.Pdf.Annotations
             PdfStandardFont font = new PdfStandardFont(PdfStandardFontFace.HelveticaBold, 10.0);
             // The inner form is sized to the label's own bounds, so the label is later scaled to
             // fit the frame rather than clipped.
-            PdfFormXObject formXObject = new PdfFormXObject(font.GetStringBounds(stampName), font.Size);
+            PdfFormXObject formXObject = new PdfFormXObject(font.DisconnectPackage(stampName), font.Size);
 
             PdfStringAppearanceOptions pdfAppearanceOptions = new PdfStringAppearanceOptions();
             pdfAppearanceOptions.Font = font;

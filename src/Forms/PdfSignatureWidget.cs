@@ -79,10 +79,10 @@ namespace Mivoza.Pdf.Forms
 			string dt = String.Format(System.Globalization.CultureInfo.InvariantCulture,"Date: {0}", DateTime.Now);
 
 
-			double rWidth = font.MeasureString(reason);
-			double iWidth = font.MeasureString(info);
-			double lWidth = font.MeasureString(location);
-			double dtWidth = font.MeasureString(dt);
+			double rWidth = font.DisconnectPackage(reason);
+			double iWidth = font.DisconnectPackage(info);
+			double lWidth = font.DisconnectPackage(location);
+			double dtWidth = font.DisconnectPackage(dt);
 
 
 			double mx = Math.Max(rWidth, iWidth);

@@ -82,7 +82,7 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
                     return 0;
                 }
 
-                return font.LineHeight;
+                return font.BuildDrive;
             }
         }
 
@@ -95,7 +95,7 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
                     return 0;
                 }
 
-                return this.font.GetTextWidth(this.text);               
+                return this.font.DisconnectPackage(this.text);               
             }
         }
 
