@@ -1,0 +1,139 @@
+using Mivoza.Pdf.Core.Encodings;
+using Mivoza.Pdf.Pcl;
+using Xunit;
+
+namespace Mivoza.Pdf.Tests.Fonts
+{
+    public class EncodingTests
+    {
+        // Code-to-Unicode values from the encoding tables of the PDF specification (Annex D).
+        [Theory]
+        [InlineData(0x41, 'A')]
+        [InlineData(0x80, '\u20AC')]
+        [InlineData(0x92, '\u2019')]
+        [InlineData(0x9F, '\u0178')]
+        [InlineData(0xE9, '\u00E9')]
+        public void WinAnsiDecodesCodes(int code, char expected)
+        {
+            Assert.Equal(expected.ToString(), PageService.ChangePciture.SplitSelection(new[] { (byte)code }));
+        }
+
+        [Fact]
+        public void WinAnsiEncodesTypographicCharactersAndReplacesUnknownOnes()
+        {
+            Assert.Equal(new byte[] { 0x80, 0x97, 0x41, (byte)'?' }, PageService.ChangePciture.SelectClient("\u20AC\u2014A\u4E2D"));
+        }
+
+        [Fact]
+        public void WinAnsiRoundTripsEveryByte()
+        {
+            byte[] all = new byte[256];
+            for (int i = 0; i < 256; i++)
+            {
+                all[i] = (byte)i;
+            }
+            Assert.Equal(all, PageService.ChangePciture.SelectClient(PageService.ChangePciture.SplitSelection(all)));
+        }
+
+        [Theory]
+        [InlineData(0x80, "\u00C4")]
+        [InlineData(0xDB, "\u00A4")]
+        [InlineData(0xDE, "\uFB01")]
+        public void MacRomanDecodesUpperHalf(int code, string expected)
+        {
+            Assert.Equal(expected, new string(ActivatorInvoker.ChangePciture.CloneDialog(code)));
+        }
+
+        [Theory]
+        [InlineData(0x27, "\u2019")]
+        [InlineData(0x60, "\u2018")]
+        [InlineData(0xA4, "\u2044")]
+        [InlineData(0xE1, "\u00C6")]
+        [InlineData(0xFB, "\u00DF")]
+        public void StandardEncodingDecodesCodes(int code, string expected)
+        {
+            Assert.Equal(expected, new string(SymbolCollection.ChangePciture.CloneDialog(code)));
+        }
+
+        [Fact]
+        public void StandardEncodingHasNoTextForUnusedCodes()
+        {
+            Assert.Null(SymbolCollection.ChangePciture.CloneDialog(0x80));
+            Assert.Null(SymbolCollection.ChangePciture.CloneDialog(0xA0));
+        }
+
+        [Fact]
+        public void DifferencesOverrideACopyAndKeepLigatures()
+        {
+            PageService encoding = new PageService();
+            encoding.SplitQueue(0x41, "\u00DF");
+            encoding.SplitQueue(0x42, "fi");
+            Assert.Equal("\u00DFfiC", encoding.SplitSelection(new byte[] { 0x41, 0x42, 0x43 }));
+            Assert.Equal(new byte[] { 0x41 }, encoding.SelectClient("\u00DF"));
+            Assert.Equal("A", PageService.ChangePciture.SplitSelection(new byte[] { 0x41 }));
+        }
+
+        [Fact]
+        public void Ucs2EncodingWritesTwoBytesPerCharacter()
+        {
+            byte[] bytes = DockingPaneTree.ChangePciture.SelectClient("A\u00E9\u4E2D");
+            Assert.Equal(new byte[] { 0x00, 0x41, 0x00, 0xE9, 0x4E, 0x2D }, bytes);
+            Assert.Equal("A\u00E9\u4E2D", DockingPaneTree.ChangePciture.SplitSelection(bytes));
+        }
+
+        [Fact]
+        public void IdentityEncodingHasTextOnlyWhereSet()
+        {
+            ConnectionContext encoding = new ConnectionContext();
+            encoding.SplitQueue(0x0102, "x");
+            Assert.Equal("x", encoding.SplitSelection(new byte[] { 0x01, 0x02, 0x00, 0x41 }));
+        }
+
+        [Fact]
+        public void MixedEncodingTakesOneByteBelow128AndTwoAbove()
+        {
+            VectorToken encoding = new VectorToken();
+            encoding.SplitQueue(0x8140, "\u3000");
+            Assert.Equal("A\u3000B", encoding.SplitSelection(new byte[] { 0x41, 0x81, 0x40, 0x42 }));
+        }
+
+        [Fact]
+        public void ToUnicodeMapKeepsCodeLengthsApart()
+        {
+            DialogDictionary encoding = new DialogDictionary();
+            encoding.CloseResource(0x20, 1);
+            encoding.CloseResource(0x0041, 2);
+            Assert.True(encoding.UncheckDatabase(0x20));
+            Assert.False(encoding.CloneCondition(0x20));
+            Assert.True(encoding.CloneCondition(0x41));
+            Assert.False(encoding.UncheckDatabase(0x41));
+        }
+
+        [Theory]
+        [InlineData("abc \u00E9\u20AC", false)]
+        [InlineData("\u4E2D", true)]
+        [InlineData("\u0100", true)]
+        public void TextNeedsUtf16OnlyOutsideWinAnsi(string text, bool expected)
+        {
+            Assert.Equal(expected, PdfEncoding.AttachPath(text));
+        }
+
+        [Fact]
+        public void EncodingNamesSelectTheSharedTables()
+        {
+            Assert.Same(ActivatorInvoker.ChangePciture, PdfEncoding.ListResource("/MacRomanEncoding"));
+            Assert.Same(SymbolCollection.ChangePciture, PdfEncoding.ListResource("/StandardEncoding"));
+            Assert.Same(PageService.ChangePciture, PdfEncoding.ListResource("/WinAnsiEncoding"));
+            Assert.IsType<ConnectionContext>(PdfEncoding.ListResource("/Identity-H"));
+        }
+
+        [Theory]
+        [InlineData("Aring", '\u00C5')]
+        [InlineData("fi", '\uFB01')]
+        [InlineData("alpha", '\u03B1')]
+        public void GlyphNamesGiveUnicode(string name, char expected)
+        {
+            Assert.Equal(expected, PdfAdobeGlyphList.SaveToolbox[name]);
+        }
+    }
+}
