@@ -1751,7 +1751,7 @@ namespace Mivoza.Pdf.Graphics
 			
 			PdfSize size = new PdfSize(width, height);
 
-			if (image.ListResource == SolutionScope.optionsSet)
+			if (image.Orientation == ImageOrientation.Landscape)
 			{
                 string text2 = graphicsContainer.DeployFunction(image.SplitSelection);
 

@@ -162,15 +162,15 @@ namespace Mivoza.Pdf.Graphics
             // each pixel only as painted or not painted.
             if (sourceImage == null)
             {
-                throw new ArgumentNullException(Symbol.UcaRoman0);
+                throw new ArgumentNullException(nameof(sourceImage));
             }
             if (sourceImage.ColorSpace == null)
             {
-                throw new ArgumentNullException(Symbol.UcaRoman22);
+                throw new ArgumentNullException(nameof(sourceImage));
             }
             if (sourceImage.BitsPerComponent * sourceImage.ColorSpace.ColorComponentCount != 1)
             {
-                throw new ArgumentOutOfRangeException(Symbol.UcaRoman33, Symbol.UcaRoman58);
+                throw new ArgumentOutOfRangeException(nameof(sourceImage));
             }
             // The colour space and the ImageMask flag are set on the source image's own stream, so
             // the source image is changed and shares its stream with the mask.
@@ -212,17 +212,17 @@ namespace Mivoza.Pdf.Graphics
         {
             if (sourceImage == null)
             {
-                throw new ArgumentNullException(Symbol.UcaRoman0);
+                throw new ArgumentNullException(nameof(sourceImage));
             }
             if (sourceImage.ColorSpace == null)
             {
-                throw new ArgumentNullException(Symbol.UcaRoman22);
+                throw new ArgumentNullException(nameof(sourceImage));
             }
             // A soft mask needs exactly 8 bits and one component, giving one 0 to 255 opacity
             // value per pixel.
             if (sourceImage.BitsPerComponent != 8 || sourceImage.ColorSpace.ColorComponentCount != 1)
             {
-                throw new ArgumentOutOfRangeException(Symbol.UcaRoman59, Symbol.UcaRoman60);
+                throw new ArgumentOutOfRangeException(nameof(sourceImage));
             }
             sourceImage.ColorSpace = new PdfGrayColorSpace();
             // Unlike the stencil mask, no ImageMask flag is set, because this stream is used as a
@@ -279,7 +279,7 @@ namespace Mivoza.Pdf.Graphics
             {
                 if (value == null)
                 {
-                    throw new ArgumentNullException(Symbol.UcaRoman48);
+                    throw new ArgumentNullException(nameof(value));
                 }
                 m_image = value;
                 // The dictionary's Image entry is refreshed on every set, so the dictionary always
@@ -295,7 +295,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return m_alianObject.CloseAssembly(Symbol.UcaRoman27, false);
+                return m_alianObject.GetKeyValueAsBool(PdfNames.DefaultForPrinting, false);
             }
             set
             {
@@ -430,6 +430,22 @@ namespace Mivoza.Pdf.Graphics
         }
 
         /// <summary>
+        /// The orientation stored in the format value: a JPEG keeps its EXIF orientation there,
+        /// and DrawImage draws an image directly only when this is Landscape.
+        /// </summary>
+        internal ImageOrientation Orientation
+        {
+            get
+            {
+                return (ImageOrientation)m_format;
+            }
+            set
+            {
+                m_format = (ImageFormatNumber)value;
+            }
+        }
+
+        /// <summary>
         /// For uncompressed, unknown, JPEG and JPEG 2000 formats this returns the width; for any
         /// other format width and height are swapped, as for a rotated image.
         /// </summary>
@@ -488,7 +504,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return m_moduleObject.CloneConnection(Symbol.UcaRoman3, 0);
+                return m_moduleObject.CloneConnection(PdfNames.Width, 0);
             }
             // The base image ignores assignment; only the format subclasses store a width and
             // height.
@@ -505,7 +521,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return m_moduleObject.CloneConnection(Symbol.UcaRoman4, 0);
+                return m_moduleObject.CloneConnection(PdfNames.Height, 0);
             }
             set
             {
@@ -520,7 +536,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return m_moduleObject.CloseAssembly(Symbol.UcaRoman61, false);
+                return m_moduleObject.GetKeyValueAsBool(PdfNames.Interpolate, false);
             }
             set
             {
@@ -560,7 +576,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return SplitSelection.CloneConnection(Symbol.UcaRoman25, 0);
+                return SplitSelection.CloneConnection(PdfNames.BitsPerComponent, 0);
             }
             set
             {
@@ -568,7 +584,7 @@ namespace Mivoza.Pdf.Graphics
                 // samples.
                 if (value != 1 && value != 2 && value != 4 && value != 8 && value != 16)
                 {
-                    throw new ArgumentOutOfRangeException(Symbol.UcaRomanLarge2Diacriticals, Symbol.UcaRoman62);
+                    throw new ArgumentOutOfRangeException(nameof(value));
                 }
                 SplitSelection[PdfNames.BitsPerComponent] = new PdfCosNumber(value);
             }
@@ -742,8 +758,8 @@ namespace Mivoza.Pdf.Graphics
             // here; JPEG 2000 data can describe these itself.
             SplitSelection[PdfNames.Filter] = PdfNames.JPXDecode;
             // A new GUID gives each image a unique resource name.
-            string imageIdentifier = Guid.NewGuid().ToString(Symbol.UcaRoman1).ToUpper();
-            SplitSelection[PdfNames.Name] = new PdfCosName(Symbol.UcaRoman13 + imageIdentifier);
+            string imageIdentifier = Guid.NewGuid().ToString(XmlFileSite.SaveToolbox(33495)).ToUpper();
+            SplitSelection[PdfNames.Name] = new PdfCosName(imageIdentifier);
 
             #endregion
         }
@@ -759,13 +775,13 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return SplitSelection.CloneConnection(Symbol.UcaRoman3, 0);
+                return SplitSelection.CloneConnection(PdfNames.Width, 0);
             }
             set
             {
                 if (value <= 0)
                 {
-                    throw new ArgumentOutOfRangeException(Symbol.UcaRoman6, Symbol.UcaRoman16);
+                    throw new ArgumentOutOfRangeException(nameof(Width));
                 }
                 SplitSelection[PdfNames.Width] = new PdfCosNumber(value);
             }
@@ -778,13 +794,13 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return SplitSelection.CloneConnection(Symbol.UcaRoman4, 0);
+                return SplitSelection.CloneConnection(PdfNames.Height, 0);
             }
             set
             {
                 if (value <= 0)
                 {
-                    throw new ArgumentOutOfRangeException(Symbol.UcaRoman7, Symbol.UcaRoman17);
+                    throw new ArgumentOutOfRangeException(nameof(Height));
                 }
                 SplitSelection[PdfNames.Height] = new PdfCosNumber(value);
             }
@@ -895,13 +911,13 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return SplitSelection.CloneConnection(Symbol.UcaRoman3, 0);
+                return SplitSelection.CloneConnection(PdfNames.Width, 0);
             }
             set
             {
                 if (value <= 0)
                 {
-                    throw new ArgumentOutOfRangeException(Symbol.UcaRoman6, Symbol.UcaRoman16);
+                    throw new ArgumentOutOfRangeException(nameof(Width));
                 }
                 SplitSelection[PdfNames.Width] = new PdfCosNumber(value);
             }
@@ -914,13 +930,13 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return SplitSelection.CloneConnection(Symbol.UcaRoman4, 0);
+                return SplitSelection.CloneConnection(PdfNames.Height, 0);
             }
             set
             {
                 if (value <= 0)
                 {
-                    throw new ArgumentOutOfRangeException(Symbol.UcaRoman7, Symbol.UcaRoman17);
+                    throw new ArgumentOutOfRangeException(nameof(Height));
                 }
                 SplitSelection[PdfNames.Height] = new PdfCosNumber(value);
             }
@@ -952,8 +968,8 @@ namespace Mivoza.Pdf.Graphics
             ConnectionLayout pngDecoder = new ConnectionLayout();
             pngDecoder.CloneDialog(stream);
             this.SplitSelection = pngDecoder.SelectClient();
-            string imageIdentifier = Guid.NewGuid().ToString(Symbol.UcaRoman1).ToUpper();
-            SplitSelection[PdfNames.Name] = new PdfCosName(Symbol.UcaRoman13 + imageIdentifier);
+            string imageIdentifier = Guid.NewGuid().ToString(XmlFileSite.SaveToolbox(33495)).ToUpper();
+            SplitSelection[PdfNames.Name] = new PdfCosName(imageIdentifier);
             // The field is set directly instead of through the ColorSpace setter, so the colour
             // space entry made by the decoder is kept in the stream as it is.
             colorSpace = PdfColorSpace.CreateFromCosColorSpace(this.SplitSelection[PdfNames.ColorSpace]);
@@ -972,13 +988,13 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return SplitSelection.CloneConnection(Symbol.UcaRoman3, 0);
+                return SplitSelection.CloneConnection(PdfNames.Width, 0);
             }
             set
             {
                 if (value <= 0)
                 {
-                    throw new ArgumentOutOfRangeException(Symbol.UcaRoman6, Symbol.UcaRoman16);
+                    throw new ArgumentOutOfRangeException(nameof(Width));
                 }
                 SplitSelection[PdfNames.Width] = new PdfCosNumber(value);
             }
@@ -991,13 +1007,13 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return SplitSelection.CloneConnection(Symbol.UcaRoman4, 0);
+                return SplitSelection.CloneConnection(PdfNames.Height, 0);
             }
             set
             {
                 if (value <= 0)
                 {
-                    throw new ArgumentOutOfRangeException(Symbol.UcaRoman7, Symbol.UcaRoman17);
+                    throw new ArgumentOutOfRangeException(nameof(Height));
                 }
                 SplitSelection[PdfNames.Height] = new PdfCosNumber(value);
             }

@@ -125,8 +125,8 @@ namespace Mivoza.Pdf.Graphics
 						activeFrame = 0;
 					}
 					MethodSite frame = tiffDecoder.SaveToolbox[activeFrame];
-					int width = frame.ListResource;
-					int height = frame.EditBuilder;
+					int width = frame.Width;
+					int height = frame.Height;
 					// A zero product means one of the dimensions is zero, or the multiplication of
 					// width by height wrapped around in int arithmetic.
 					if (width * height == 0)
@@ -135,7 +135,7 @@ namespace Mivoza.Pdf.Graphics
 					}
 					// The whole image dictionary is replaced by the one for the selected frame, so
 					// any Width or Height set earlier is discarded.
-					SplitSelection = frame.AttachPath();
+					SplitSelection = frame.CreateImage();
 					// The color space is rebuilt from the new frame's dictionary so that it
 					// matches the frame.
 					colorSpace = PdfColorSpace.CreateFromCosColorSpace(SplitSelection[PdfNames.ColorSpace]);

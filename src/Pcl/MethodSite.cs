@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
-using Mivoza.Pdf.Core.Filters;
 using Mivoza.Pdf.Imaging.Tiff;
 
 namespace Mivoza.Pdf.Pcl
@@ -33,29 +32,29 @@ namespace Mivoza.Pdf.Pcl
 
 		#region Properties
 
-		internal Dictionary<ActivatorAttribute, PluginList> Fields
+		internal Dictionary<ActivatorAttribute, PluginList> SplitQueue
 		{
 			get { return m_fields; }
 		}
 
-		internal List<byte[]> Rows
+		internal List<byte[]> ShowDatabase
 		{
 			get { return m_rows; }
 		}
 
-		internal byte[] ColorMap
+		internal byte[] CloneDialog
 		{
 			get { return m_colorMapByteArray; }
 			set { m_colorMapByteArray = value; }
 		}
 
-		internal int[] BitsPerSample
+		internal int[] SelectClient
 		{
 			get { return m_bitsPerSample; }
 			set { m_bitsPerSample = value; }
 		}
 
-		internal int[] ExtraSamples
+		internal int[] SplitSelection
 		{
 			get { return m_extraSamples; }
 			set { m_extraSamples = value; }
@@ -70,7 +69,7 @@ namespace Mivoza.Pdf.Pcl
 				if (m_fields.ContainsKey(ActivatorAttribute.timerCount))
 				{
 					PluginList pluginList = m_fields[ActivatorAttribute.timerCount];
-					width = pluginList.Value;
+					width = pluginList.ShowDatabase;
 				}
 				return width;
 			}
@@ -84,7 +83,7 @@ namespace Mivoza.Pdf.Pcl
 				if (m_fields.ContainsKey(ActivatorAttribute.handlerSet))
 				{
 					PluginList pluginList = m_fields[ActivatorAttribute.handlerSet];
-					height = pluginList.Value;
+					height = pluginList.ShowDatabase;
 				}
 				return height;
 			}
@@ -106,20 +105,20 @@ namespace Mivoza.Pdf.Pcl
 				throw new TiffDecodeException(XmlFileSite.SaveToolbox(284080));
 			}
 			field = m_fields[ActivatorAttribute.currentLine];
-			photometric = (DriveEventArgs)field.Value;
+			photometric = (DriveEventArgs)field.ShowDatabase;
 
-			WindowLayout compression = WindowLayout.optionsSet;
+			WindowLayout compression = WindowLayout.OpenFormat;
 			if (m_fields.ContainsKey(ActivatorAttribute.previousManager))
 			{
 				field = m_fields[ActivatorAttribute.previousManager];
-				compression = (WindowLayout)field.Value;
+				compression = (WindowLayout)field.ShowDatabase;
 			}
 
 			int predictor = 1;
 			if (m_fields.ContainsKey(ActivatorAttribute.outputEnabled))
 			{
 				field = m_fields[ActivatorAttribute.outputEnabled];
-				predictor = field.Value;
+				predictor = field.ShowDatabase;
 			}
 
 			PdfCosStream layout = CreateImageStream(compression, predictor, photometric);
@@ -179,7 +178,7 @@ namespace Mivoza.Pdf.Pcl
 
 			switch (compression)
 			{
-				case WindowLayout.optionsSet:
+				case WindowLayout.OpenFormat:
 					{
 						for (int i = 0; i < m_rows.Count; i++)
 						{
@@ -198,8 +197,8 @@ namespace Mivoza.Pdf.Pcl
 						image[PdfNames.Filter] = PdfNames.FlateDecode;
 						break;
 					}
-				case WindowLayout.currentLine:
-				case WindowLayout.queryID:
+				case WindowLayout.CosStandard:
+				case WindowLayout.ListConnection:
 					{
 						for (int i = 0; i < m_rows.Count; i++)
 						{
@@ -215,7 +214,7 @@ namespace Mivoza.Pdf.Pcl
 						image[PdfNames.Filter] = PdfNames.FlateDecode;
 						break;
 					}
-				case WindowLayout.namesList:
+				case WindowLayout.DefaultCursor:
 					{
 						PdfCosDictionary filter = new PdfCosDictionary();
 						filter[PdfNames.Colors] = new PdfCosNumber(m_bitsPerSample.Length);
@@ -244,20 +243,21 @@ namespace Mivoza.Pdf.Pcl
 						image[PdfNames.Filter] = PdfNames.FlateDecode;
 						break;
 					}
-				case WindowLayout.managerInstance:
-				case WindowLayout.timerCount:
-				case WindowLayout.handlerSet:
+				case WindowLayout.NoCursorRelease:
+				case WindowLayout.LargeResource:
+				case WindowLayout.MouseButton:
 					{
 						PdfCosDictionary filter = new PdfCosDictionary();
 						filter[PdfNames.Columns] = new PdfCosNumber(Width);
-						// K is -1 for one type, 0 for another, 1 for the third, matching the CCITT
-						// filter parameter.
+						// K is 0 for modified Huffman runs (compression 2), 1 for T.4 coding
+						// (compression 3), whose lines may be two-dimensional, and -1 for T.6
+						// coding (compression 4), matching the CCITT filter parameter.
 						int k = -1;
-						if (compression == WindowLayout.timerCount)
+						if (compression == WindowLayout.LargeResource)
 						{
 							k = 0;
 						}
-						else if (compression == WindowLayout.managerInstance)
+						else if (compression == WindowLayout.NoCursorRelease)
 						{
 							k = 1;
 						}

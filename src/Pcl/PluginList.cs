@@ -25,13 +25,13 @@ namespace Mivoza.Pdf.Pcl
 
 		#region Properties
 
-		internal ActivatorAttribute Tag
+		internal ActivatorAttribute ConnectAddin
 		{
 			get { return m_tag; }
 			set { m_tag = value; }
 		}
 
-		internal NodeInvoker Type
+		internal NodeInvoker SplitQueue
 		{
 			get { return m_type; }
 			set { m_type = value; }
@@ -40,13 +40,13 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// For counts above one this may hold an offset rather than the value itself.
 		/// </summary>
-		internal int Value
+		internal int ShowDatabase
 		{
 			get { return m_value; }
 			set { m_value = value; }
 		}
 
-		internal int Count
+		internal int CloneDialog
 		{
 			get { return m_count; }
 			set { m_count = value; }
