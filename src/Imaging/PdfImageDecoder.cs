@@ -16,7 +16,7 @@ namespace Mivoza.Pdf.Imaging
         {
         }
 
-        internal static PdfVisualImage DecodeImage(PdfCosStream imageObject, bool forceJpegDecoding)
+        internal static PdfVisualImage UpdateResource(PdfCosStream imageObject, bool forceJpegDecoding)
         {
             return Decode(imageObject, forceJpegDecoding, false);
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
+using Mivoza.Pdf.Core.Filters;
 using Mivoza.Pdf.Imaging.Tiff;
 
 namespace Mivoza.Pdf.Pcl

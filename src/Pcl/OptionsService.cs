@@ -114,7 +114,7 @@ namespace Mivoza.Pdf.Pcl
 					{
 						// The image stream is clipped in place, then its name is written back
 						// together with the operator text.
-						this.ClipImage(this.graphicsState.Peek(), this.context as DialogSerializer, xObject);
+						this.ClipImage(this.graphicsState.Peek(), this.context as PdfContentLegacyConverter, xObject);
 						TreeNodeSerializer.OrderPlugin(this.outputStream, xObjectName.Value + XmlFileSite.SaveToolbox(1213));
 
 						return;
@@ -223,7 +223,7 @@ namespace Mivoza.Pdf.Pcl
 		{
 			PdfCosArray array = null;
 			byte[] bytes = text.BinaryValue;
-			DialogSerializer serializer = manager as DialogSerializer;
+			PdfContentLegacyConverter serializer = manager as PdfContentLegacyConverter;
 			// Only fonts that have a text engine are split. For other fonts the method returns
 			// null and the text is kept.
 			if (manager.SelectClient.ContainsKey(state.FontDictionary)) //don't substitute low permission fonts
@@ -262,9 +262,9 @@ namespace Mivoza.Pdf.Pcl
 					//scan for character positions inside clip path
 					for (int j = 0; j < glyphs.Count; j++)
 					{
-						for (int k = 0; k < serializer.ChangePciture.Count; k++)
+						for (int k = 0; k < serializer.RedactionAreas.Count; k++)
 						{
-							if (PaneAttribute.OrderPlugin(serializer.ChangePciture[k], glyphs[j].GlyphCorners))
+							if (PaneAttribute.OrderPlugin(serializer.RedactionAreas[k], glyphs[j].GlyphCorners))
 							{
 								if (result.Count == 0)
 								{
@@ -372,7 +372,7 @@ namespace Mivoza.Pdf.Pcl
 			return array;
 		}
 
-		private void ClipImage(PdfGraphicsState state, DialogSerializer serializer, PdfCosStream imageStream)
+		private void ClipImage(PdfGraphicsState state, PdfContentLegacyConverter serializer, PdfCosStream imageStream)
 		{
 			// The unit square, which is where every image is placed in its own space.
 			PdfPoint[] corners = new PdfPoint[]
@@ -389,11 +389,11 @@ namespace Mivoza.Pdf.Pcl
 			PdfVisualImage image = null;
 
 			// go through all the clip paths
-			for (int i = 0; i < serializer.ChangePciture.Count; i++)
+			for (int i = 0; i < serializer.RedactionAreas.Count; i++)
 			{
 				// The clip path's intersection with the image outline. Null or empty means this
 				// path does not touch the image.
-				PdfPoint[] points = serializer.ChangePciture[i].ConnectAddin(corners);
+				PdfPoint[] points = serializer.RedactionAreas[i].ConnectAddin(corners);
 				if (points != null && points.Length > 0)
 				{
 					//calculate the points on image

@@ -736,7 +736,7 @@ namespace Mivoza.Pdf.Transforms
 
             {
 
-                PdfVisualImage visualImage = PdfImageDecoder.DecodeImage(xobjectStream, true);
+                PdfVisualImage visualImage = PdfImageDecoder.UpdateResource(xobjectStream, true);
 
 
 

@@ -74,7 +74,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
                 if (image == null)
                 {
-                    image = PdfImageDecoder.DecodeImage(imageData, false);
+                    image = PdfImageDecoder.UpdateResource(imageData, false);
                 }
                 return image;
             }
