@@ -1,0 +1,50 @@
+using System.IO;
+using Mivoza.Pdf.Core.Filters;
+using Mivoza.Pdf.Pcl;
+using Xunit;
+
+namespace Mivoza.Pdf.Tests.Imaging
+{
+    public class CcittTests
+    {
+        private const int FaxWidth = 1728;
+
+        [Fact]
+        public void G4EncoderCodesWhiteRowsAsV0AndEndsWithEofb()
+        {
+            // 8 all-white rows: each is one V0 code "1"; EOFB is two EOLs, 000000000001 twice.
+            byte[] image = new byte[FaxWidth / 8 * 8];
+
+            byte[] coded = new CcittEncoder(FaxWidth, 8, new MemoryStream(image)).Encode().UncheckDatabase();
+
+            Assert.Equal(new byte[] { 0xFF, 0x00, 0x10, 0x01 }, coded);
+        }
+
+        [Fact]
+        public void G4EncoderUsesHorizontalModeForRunsFarFromReference()
+        {
+            // Two black pixels at the left: H 001, white 0 00110101, black 2 11, then V0 1 for
+            // the end of the line, then EOFB, padded with zeros.
+            byte[] row = new byte[FaxWidth / 8];
+            row[0] = 0xC0;
+
+            byte[] coded = new CcittEncoder(FaxWidth, 1, new MemoryStream(row)).Encode().UncheckDatabase();
+
+            Assert.Equal(new byte[] { 0x26, 0xBC, 0x00, 0x40, 0x04 }, coded);
+        }
+
+        [Fact]
+        public void OneDimensionalDecoderReadsMakeUpAndTerminatingCodes()
+        {
+            // Row 1: white 0, black 2, white 1726 (make-up 1664 + 62); row 2: white 1728 (make-up
+            // 1728 + 0). Without parameters K is 0, Columns 1728 and black comes out as 0.
+            byte[] coded = { 0x35, 0xD8, 0x33, 0x4D, 0x9A, 0x80 };
+
+            byte[] rows = new DirectoryQueue(null).DisconnectPane(new MemoryStream(coded)).UncheckDatabase();
+
+            Assert.Equal(2 * FaxWidth / 8, rows.Length);
+            Assert.Equal(0x3F, rows[0]);
+            Assert.All(rows[1..], b => Assert.Equal(0xFF, b));
+        }
+    }
+}

@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using System.Text;
+using Mivoza.Pdf.Core;
+using Mivoza.Pdf.Imaging.Tiff;
+using Mivoza.Pdf.Pcl;
+using Xunit;
+
+namespace Mivoza.Pdf.Tests.Imaging
+{
+    public class ImageFileTests
+    {
+        [Fact]
+        public void PngCrcOfIendChunkTypeMatchesEveryPngFile()
+        {
+            BuilderService crc = new BuilderService();
+            byte[] type = Encoding.ASCII.GetBytes("IEND");
+
+            crc.ListResource(type, 0, type.Length);
+
+            Assert.Equal(unchecked((int)0xAE426082), crc.CloneDialog);
+        }
+
+        [Theory]
+        [InlineData(8, 1)]
+        [InlineData(1, 4)]
+        public void TiffEncoderWritesOneStripAndGroup4ForBilevelGrey(int bits, int compression)
+        {
+            PdfBlockStream samples = new PdfBlockStream();
+            samples.Write(new byte[] { 1, 2, 3, 4 }, 0, 4);
+            samples.Position = 0;
+            TiffEncoder encoder = new TiffEncoder(2, 2, samples) { BitsPerComponent = bits, PhotometricInterpretation = 1 };
+            MemoryStream output = new MemoryStream();
+
+            encoder.Encode(output);
+            byte[] tiff = output.ToArray();
+
+            // Little-endian header, first directory at 8, 15 entries of 12 bytes from offset 10.
+            Assert.Equal(new byte[] { 0x49, 0x49, 42, 0, 8, 0, 0, 0, 15, 0 }, tiff[..10]);
+            Assert.Equal(259, BitConverter.ToInt16(tiff, 10 + 3 * 12));
+            Assert.Equal(compression, BitConverter.ToInt32(tiff, 10 + 3 * 12 + 8));
+            int stripOffset = BitConverter.ToInt32(tiff, 10 + 6 * 12 + 8);
+            Assert.Equal(new byte[] { 1, 2, 3, 4 }, tiff[stripOffset..(stripOffset + 4)]);
+        }
+
+        [Fact]
+        public void JpegHeaderGivesSizeComponentsAdobeMarkerAndExifOrientation()
+        {
+            byte[] jpeg =
+            {
+                0xFF, 0xD8,
+                // APP1 Exif, big-endian TIFF structure, one entry: orientation (0x0112) = 6.
+                0xFF, 0xE1, 0x00, 0x22, (byte)'E', (byte)'x', (byte)'i', (byte)'f', 0, 0,
+                (byte)'M', (byte)'M', 0, 42, 0, 0, 0, 8, 0, 1,
+                0x01, 0x12, 0, 3, 0, 0, 0, 1, 0, 6, 0, 0, 0, 0, 0, 0,
+                // APP14 Adobe, transform 2.
+                0xFF, 0xEE, 0x00, 0x0E, (byte)'A', (byte)'d', (byte)'o', (byte)'b', (byte)'e', 0, 100, 0, 0, 0, 0, 2,
+                // SOF0: 8 bits, height 3, width 5, 4 components.
+                0xFF, 0xC0, 0x00, 0x14, 8, 0, 3, 0, 5, 4, 1, 0x11, 0, 2, 0x11, 0, 3, 0x11, 0, 4, 0x11, 0,
+                0xFF, 0xD9
+            };
+            ControlStream reader = new ControlStream(new MemoryStream(jpeg));
+
+            reader.ExtractView();
+
+            Assert.Equal(5, reader.ReplaceLine);
+            Assert.Equal(3, reader.CloseStream);
+            Assert.Equal(4, reader.ChangeAction);
+            Assert.True(reader.AttachAssistant);
+            Assert.Equal(6, reader.ProcessSelection);
+        }
+    }
+}
