@@ -506,6 +506,14 @@ namespace Mivoza.Pdf.Pcl
 						imageStream.InternalStream = encoder.Encode();
 
 						imageStream[PdfNames.Filter] = PdfNames.CCITTFaxDecode;
+						// The encoder writes Group 4 data with 1 coded as black, so 1 bits come
+						// back as they are with BlackIs1; a mask was inverted when decoded and
+						// reads back inverted without it.
+						PdfCosDictionary parameters = new PdfCosDictionary();
+						parameters[PdfNames.K] = new PdfCosNumber(-1);
+						parameters[PdfNames.Columns] = new PdfCosNumber(image.Width);
+						parameters[PdfNames.BlackIs1] = new PdfCosBoolean(!image.IsImageMask);
+						imageStream[PdfNames.DecodeParms] = parameters;
 					}
 					else
 					{
