@@ -182,11 +182,16 @@ namespace Mivoza.Pdf.Content
             }
             data.Position = 0;
             int bits = this.IsImageMask ? 1 : this.BitsPerComponent;
+            // An indexed image over RGB keeps its indices and carries its colour table as the
+            // palette of the file.
+            PdfIndexedColorSpace indexed = colorSpace as PdfIndexedColorSpace;
+            byte[] palette = indexed != null && indexed.BaseColorSpace != null && indexed.BaseColorSpace.Type == PdfColorSpaceType.Rgb ? indexed.ColorTable : null;
             if (format == PdfVisualImageSaveFormat.Png)
             {
                 PngEncoder encoder = new PngEncoder(this.Width, this.Height, data);
                 encoder.BitsPerComponent = bits;
                 encoder.ColorSpaceType = colorSpace != null ? colorSpace.Type : PdfColorSpaceType.Gray;
+                encoder.CloneDialog = palette;
                 encoder.Encode(stream);
             }
             else if (format == PdfVisualImageSaveFormat.Tiff)
@@ -197,7 +202,12 @@ namespace Mivoza.Pdf.Content
                 encoder.DpiX = (int)(this.DpiX + 0.5);
                 encoder.DpiY = (int)(this.DpiY + 0.5);
                 PdfColorSpaceType type = colorSpace != null ? colorSpace.Type : PdfColorSpaceType.Gray;
-                if (type == PdfColorSpaceType.Cmyk)
+                if (palette != null)
+                {
+                    encoder.Palette = palette;
+                    encoder.PhotometricInterpretation = 3;
+                }
+                else if (type == PdfColorSpaceType.Cmyk)
                 {
                     encoder.PhotometricInterpretation = 5;
                 }
