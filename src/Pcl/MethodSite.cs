@@ -257,6 +257,8 @@ namespace Mivoza.Pdf.Pcl
 						if (compression == WindowLayout.LargeResource)
 						{
 							k = 0;
+							// Modified Huffman rows start on a byte boundary.
+							filter[new PdfCosName("EncodedByteAlign")] = new PdfCosBoolean(true);
 						}
 						else if (compression == WindowLayout.NoCursorRelease)
 						{
@@ -283,6 +285,7 @@ namespace Mivoza.Pdf.Pcl
 						// describe what CcittEncoder produced, not the source.
 						filter[PdfNames.K] = new PdfCosNumber(-1);
 						filter[PdfNames.BlackIs1] = new PdfCosBoolean(false);
+						filter[new PdfCosName("EncodedByteAlign")] = null;
 						image[PdfNames.DecodeParms] = filter;
 						break;
 					}
