@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
+using Mivoza.Pdf.Content;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Imaging.Tiff;
 using Mivoza.Pdf.Pcl;
@@ -41,6 +42,31 @@ namespace Mivoza.Pdf.Tests.Imaging
             Assert.Equal(compression, BitConverter.ToInt32(tiff, 10 + 3 * 12 + 8));
             int stripOffset = BitConverter.ToInt32(tiff, 10 + 6 * 12 + 8);
             Assert.Equal(new byte[] { 1, 2, 3, 4 }, tiff[stripOffset..(stripOffset + 4)]);
+        }
+
+        [Fact]
+        public void BilevelImageSavesAsGroup4TiffWithWhiteIsZero()
+        {
+            // One white row (1 bits in PDF grey) is one V0 code, then EOFB: 1, 000000000001 twice.
+            PdfBlockStream row = new PdfBlockStream();
+            row.Write(Filled(216, 0xFF), 0, 216);
+            PdfVisualImage image = new PdfVisualImage { Width = 1728, Height = 1, BitsPerComponent = 1, ImageStream = row };
+            MemoryStream output = new MemoryStream();
+
+            image.Save(output, PdfVisualImageSaveFormat.Tiff);
+            byte[] tiff = output.ToArray();
+
+            Assert.Equal(4, BitConverter.ToInt32(tiff, 10 + 3 * 12 + 8));
+            Assert.Equal(0, BitConverter.ToInt32(tiff, 10 + 4 * 12 + 8));
+            int stripOffset = BitConverter.ToInt32(tiff, 10 + 6 * 12 + 8);
+            Assert.Equal(new byte[] { 0x80, 0x08, 0x00, 0x80 }, tiff[stripOffset..]);
+        }
+
+        private static byte[] Filled(int count, byte value)
+        {
+            byte[] data = new byte[count];
+            Array.Fill(data, value);
+            return data;
         }
 
         [Fact]
