@@ -177,6 +177,14 @@ namespace Mivoza.Pdf.Pcl
 			}
 			PdfBlockStream content = new PdfBlockStream();
 
+			// Predictor 2 stores each sample as the difference from the one to its left; LZW and
+			// Deflate strips are undone with these parameters.
+			PdfCosDictionary differencing = new PdfCosDictionary();
+			differencing[PdfNames.Colors] = new PdfCosNumber(m_bitsPerSample.Length);
+			differencing[PdfNames.BitsPerComponent] = new PdfCosNumber(m_bitsPerSample[0]);
+			differencing[PdfNames.Columns] = image[PdfNames.Width];
+			differencing[PdfNames.Predictor] = new PdfCosNumber(2);
+
 			switch (compression)
 			{
 				case WindowLayout.OpenFormat:
@@ -204,6 +212,10 @@ namespace Mivoza.Pdf.Pcl
 						for (int i = 0; i < m_rows.Count; i++)
 						{
 							PdfBlockStream dest = ClientList.ShowDatabase(new MemoryStream(m_rows[i]));
+							if (predictor == 2)
+							{
+								dest = ClientList.SelectClient(dest, differencing);
+							}
 							if (m_extraSamples != null)
 							{
 								dest = ExtractAlpha(dest, photometric, alpha);
@@ -217,11 +229,6 @@ namespace Mivoza.Pdf.Pcl
 					}
 				case WindowLayout.DefaultCursor:
 					{
-						PdfCosDictionary filter = new PdfCosDictionary();
-						filter[PdfNames.Colors] = new PdfCosNumber(m_bitsPerSample.Length);
-						filter[PdfNames.BitsPerComponent] = new PdfCosNumber(m_bitsPerSample[0]);
-						filter[PdfNames.Columns] = image[PdfNames.Width];
-						filter[PdfNames.Predictor] = new PdfCosNumber(2);
 						// One decoder is reused; it is reset before each strip because every strip
 						// is coded on its own.
 						LineScope decoder = new LineScope(null);
@@ -231,7 +238,7 @@ namespace Mivoza.Pdf.Pcl
 							PdfBlockStream dest = decoder.DetachMenu(new MemoryStream(m_rows[i]));
 							if (predictor == 2)
 							{
-								dest = ClientList.SelectClient(dest, filter);
+								dest = ClientList.SelectClient(dest, differencing);
 							}
 							if (m_extraSamples != null)
 							{
