@@ -204,7 +204,7 @@ namespace Mivoza.Pdf.Portfolios
                     thumbnail = value;
 
                     if (thumbnail != null)
-                        container[PdfNames.Thumb] = thumbnail.Container;
+                        container[PdfNames.Thumb] = thumbnail.SplitSelection;
                     else
                         container[PdfNames.Thumb] = null;
                 }
