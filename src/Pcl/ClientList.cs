@@ -442,8 +442,9 @@ namespace Mivoza.Pdf.Pcl
                         Array.Copy(up, lastlines, size);
                         break;
                     default:
+                        // The end of the data, or an unknown filter type, adds no row.
                         cont = false;
-                        break;
+                        continue;
                 }
                 outStream.Write(up, 0, size);
                 if (readSize < size) cont = false;
