@@ -33,29 +33,29 @@ namespace Mivoza.Pdf.Pcl
 
 		#region Properties
 
-		internal Dictionary<ActivatorAttribute, PluginList> Fields
+		internal Dictionary<ActivatorAttribute, PluginList> SplitQueue
 		{
 			get { return m_fields; }
 		}
 
-		internal List<byte[]> Rows
+		internal List<byte[]> ShowDatabase
 		{
 			get { return m_rows; }
 		}
 
-		internal byte[] ColorMap
+		internal byte[] CloneDialog
 		{
 			get { return m_colorMapByteArray; }
 			set { m_colorMapByteArray = value; }
 		}
 
-		internal int[] BitsPerSample
+		internal int[] SelectClient
 		{
 			get { return m_bitsPerSample; }
 			set { m_bitsPerSample = value; }
 		}
 
-		internal int[] ExtraSamples
+		internal int[] SplitSelection
 		{
 			get { return m_extraSamples; }
 			set { m_extraSamples = value; }
@@ -70,7 +70,7 @@ namespace Mivoza.Pdf.Pcl
 				if (m_fields.ContainsKey(ActivatorAttribute.timerCount))
 				{
 					PluginList pluginList = m_fields[ActivatorAttribute.timerCount];
-					width = pluginList.Value;
+					width = pluginList.ShowDatabase;
 				}
 				return width;
 			}
@@ -84,7 +84,7 @@ namespace Mivoza.Pdf.Pcl
 				if (m_fields.ContainsKey(ActivatorAttribute.handlerSet))
 				{
 					PluginList pluginList = m_fields[ActivatorAttribute.handlerSet];
-					height = pluginList.Value;
+					height = pluginList.ShowDatabase;
 				}
 				return height;
 			}
@@ -106,20 +106,20 @@ namespace Mivoza.Pdf.Pcl
 				throw new TiffDecodeException(XmlFileSite.SaveToolbox(284080));
 			}
 			field = m_fields[ActivatorAttribute.currentLine];
-			photometric = (DriveEventArgs)field.Value;
+			photometric = (DriveEventArgs)field.ShowDatabase;
 
-			WindowLayout compression = WindowLayout.optionsSet;
+			WindowLayout compression = WindowLayout.OpenFormat;
 			if (m_fields.ContainsKey(ActivatorAttribute.previousManager))
 			{
 				field = m_fields[ActivatorAttribute.previousManager];
-				compression = (WindowLayout)field.Value;
+				compression = (WindowLayout)field.ShowDatabase;
 			}
 
 			int predictor = 1;
 			if (m_fields.ContainsKey(ActivatorAttribute.outputEnabled))
 			{
 				field = m_fields[ActivatorAttribute.outputEnabled];
-				predictor = field.Value;
+				predictor = field.ShowDatabase;
 			}
 
 			PdfCosStream layout = CreateImageStream(compression, predictor, photometric);
@@ -177,9 +177,17 @@ namespace Mivoza.Pdf.Pcl
 			}
 			PdfBlockStream content = new PdfBlockStream();
 
+			// Predictor 2 stores each sample as the difference from the one to its left; LZW and
+			// Deflate strips are undone with these parameters.
+			PdfCosDictionary differencing = new PdfCosDictionary();
+			differencing[PdfNames.Colors] = new PdfCosNumber(m_bitsPerSample.Length);
+			differencing[PdfNames.BitsPerComponent] = new PdfCosNumber(m_bitsPerSample[0]);
+			differencing[PdfNames.Columns] = image[PdfNames.Width];
+			differencing[PdfNames.Predictor] = new PdfCosNumber(2);
+
 			switch (compression)
 			{
-				case WindowLayout.optionsSet:
+				case WindowLayout.OpenFormat:
 					{
 						for (int i = 0; i < m_rows.Count; i++)
 						{
@@ -198,12 +206,16 @@ namespace Mivoza.Pdf.Pcl
 						image[PdfNames.Filter] = PdfNames.FlateDecode;
 						break;
 					}
-				case WindowLayout.currentLine:
-				case WindowLayout.queryID:
+				case WindowLayout.CosStandard:
+				case WindowLayout.ListConnection:
 					{
 						for (int i = 0; i < m_rows.Count; i++)
 						{
 							PdfBlockStream dest = ClientList.ShowDatabase(new MemoryStream(m_rows[i]));
+							if (predictor == 2)
+							{
+								dest = ClientList.SelectClient(dest, differencing);
+							}
 							if (m_extraSamples != null)
 							{
 								dest = ExtractAlpha(dest, photometric, alpha);
@@ -215,13 +227,8 @@ namespace Mivoza.Pdf.Pcl
 						image[PdfNames.Filter] = PdfNames.FlateDecode;
 						break;
 					}
-				case WindowLayout.namesList:
+				case WindowLayout.DefaultCursor:
 					{
-						PdfCosDictionary filter = new PdfCosDictionary();
-						filter[PdfNames.Colors] = new PdfCosNumber(m_bitsPerSample.Length);
-						filter[PdfNames.BitsPerComponent] = new PdfCosNumber(m_bitsPerSample[0]);
-						filter[PdfNames.Columns] = image[PdfNames.Width];
-						filter[PdfNames.Predictor] = new PdfCosNumber(2);
 						// One decoder is reused; it is reset before each strip because every strip
 						// is coded on its own.
 						LineScope decoder = new LineScope(null);
@@ -231,7 +238,7 @@ namespace Mivoza.Pdf.Pcl
 							PdfBlockStream dest = decoder.DetachMenu(new MemoryStream(m_rows[i]));
 							if (predictor == 2)
 							{
-								dest = ClientList.SelectClient(dest, filter);
+								dest = ClientList.SelectClient(dest, differencing);
 							}
 							if (m_extraSamples != null)
 							{
@@ -244,20 +251,23 @@ namespace Mivoza.Pdf.Pcl
 						image[PdfNames.Filter] = PdfNames.FlateDecode;
 						break;
 					}
-				case WindowLayout.managerInstance:
-				case WindowLayout.timerCount:
-				case WindowLayout.handlerSet:
+				case WindowLayout.NoCursorRelease:
+				case WindowLayout.LargeResource:
+				case WindowLayout.MouseButton:
 					{
 						PdfCosDictionary filter = new PdfCosDictionary();
 						filter[PdfNames.Columns] = new PdfCosNumber(Width);
-						// K is -1 for one type, 0 for another, 1 for the third, matching the CCITT
-						// filter parameter.
+						// K is 0 for modified Huffman runs (compression 2), 1 for T.4 coding
+						// (compression 3), whose lines may be two-dimensional, and -1 for T.6
+						// coding (compression 4), matching the CCITT filter parameter.
 						int k = -1;
-						if (compression == WindowLayout.timerCount)
+						if (compression == WindowLayout.LargeResource)
 						{
 							k = 0;
+							// Modified Huffman rows start on a byte boundary.
+							filter[new PdfCosName("EncodedByteAlign")] = new PdfCosBoolean(true);
 						}
-						else if (compression == WindowLayout.managerInstance)
+						else if (compression == WindowLayout.NoCursorRelease)
 						{
 							k = 1;
 						}
@@ -282,6 +292,7 @@ namespace Mivoza.Pdf.Pcl
 						// describe what CcittEncoder produced, not the source.
 						filter[PdfNames.K] = new PdfCosNumber(-1);
 						filter[PdfNames.BlackIs1] = new PdfCosBoolean(false);
+						filter[new PdfCosName("EncodedByteAlign")] = null;
 						image[PdfNames.DecodeParms] = filter;
 						break;
 					}
