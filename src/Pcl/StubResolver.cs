@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using Mivoza.Pdf.Core.Exceptions;
-using Mivoza.Pdf.Core.PdfFunctions;
 using Mivoza.Pdf.Imaging.Tiff;
 
 namespace Mivoza.Pdf.Pcl

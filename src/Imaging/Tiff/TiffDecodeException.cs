@@ -6,7 +6,6 @@ using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Graphics;
 using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Core.Exceptions;
-using Mivoza.Pdf.Core.PdfFunctions;
 
 namespace Mivoza.Pdf.Imaging.Tiff
 {

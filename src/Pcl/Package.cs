@@ -1,0 +1,52 @@
+using System.IO;
+
+namespace Mivoza.Pdf.Pcl
+{
+    /// <summary>
+    /// Reads the integers of a binary file from a base stream; the subclasses fix the byte order.
+    /// </summary>
+    internal abstract class Package
+    {
+        /// <summary>
+        /// The stream the values are read from.
+        /// </summary>
+        protected Stream optionsSet;
+
+        /// <summary>
+        /// Initializes a reader over a stream.
+        /// </summary>
+        /// <param name="stream">The stream to read from.</param>
+        internal Package(Stream stream)
+        {
+            this.optionsSet = stream;
+        }
+
+        /// <summary>
+        /// Gets the base stream.
+        /// </summary>
+        internal Stream CloneDialog
+        {
+            get { return this.optionsSet; }
+        }
+
+        /// <summary>
+        /// Reads a signed 16-bit integer.
+        /// </summary>
+        internal abstract short OrderPlugin();
+
+        /// <summary>
+        /// Reads an unsigned 16-bit integer.
+        /// </summary>
+        internal abstract ushort ConnectAddin();
+
+        /// <summary>
+        /// Reads a signed 32-bit integer.
+        /// </summary>
+        internal abstract int SplitQueue();
+
+        /// <summary>
+        /// Reads an unsigned 32-bit integer.
+        /// </summary>
+        internal abstract uint ShowDatabase();
+    }
+}

@@ -1,0 +1,123 @@
+using System;
+using System.Security.Cryptography;
+
+namespace Mivoza.Pdf.Pcl
+{
+    /// <summary>
+    /// A buffered AES block transform in CBC mode with PKCS#7 padding. Input is fed in pieces;
+    /// whole blocks are transformed as they fill, the last block is held back until the final
+    /// flush, which pads (encryption) or strips the padding (decryption).
+    /// </summary>
+    internal class PageDictionary
+    {
+        private const int BlockSize = 16;
+
+        private ICryptoTransform transform;
+
+        private bool forEncryption;
+
+        private byte[] pending = new byte[BlockSize];
+
+        private int pendingCount;
+
+        /// <summary>
+        /// Sets the transform up for one direction with the initialization vector and key.
+        /// </summary>
+        internal void SplitQueue(bool forEncryption, byte[] iv, byte[] key)
+        {
+            using (Aes aes = Aes.Create())
+            {
+                aes.Mode = CipherMode.CBC;
+                aes.Padding = PaddingMode.None;
+                this.transform = forEncryption ? aes.CreateEncryptor(key, iv) : aes.CreateDecryptor(key, iv);
+            }
+            this.forEncryption = forEncryption;
+            this.pendingCount = 0;
+        }
+
+        /// <summary>
+        /// Returns how many bytes the next call with length input bytes writes: every whole block
+        /// except the last one, which is held back.
+        /// </summary>
+        internal int CloneDialog(int length)
+        {
+            int total = length + pendingCount;
+            int leftOver = total % BlockSize;
+            return leftOver == 0 ? Math.Max(0, total - BlockSize) : total - leftOver;
+        }
+
+        /// <summary>
+        /// Returns how many bytes the final flush writes after length more input bytes.
+        /// </summary>
+        internal int ShowDatabase(int length)
+        {
+            int total = length + pendingCount;
+            int leftOver = total % BlockSize;
+            if (leftOver == 0)
+            {
+                return forEncryption ? total + BlockSize : total;
+            }
+            return total - leftOver + BlockSize;
+        }
+
+        /// <summary>
+        /// Transforms count bytes of input into output and returns the number of bytes written.
+        /// </summary>
+        internal int SplitSelection(byte[] input, int offset, int count, byte[] output, int outputOffset)
+        {
+            int written = 0;
+            for (int i = 0; i < count; i++)
+            {
+                // A full held block is transformed only when more input follows it.
+                if (pendingCount == BlockSize)
+                {
+                    written += transform.TransformBlock(pending, 0, BlockSize, output, outputOffset + written);
+                    pendingCount = 0;
+                }
+                pending[pendingCount++] = input[offset + i];
+            }
+            return written;
+        }
+
+        /// <summary>
+        /// Transforms the held block: pads it when encrypting, removes the padding when
+        /// decrypting. Returns the number of bytes written.
+        /// </summary>
+        internal int ListResource(byte[] output, int outputOffset)
+        {
+            int written = 0;
+            if (forEncryption)
+            {
+                if (pendingCount == BlockSize)
+                {
+                    written += transform.TransformBlock(pending, 0, BlockSize, output, outputOffset);
+                    pendingCount = 0;
+                }
+                byte pad = (byte)(BlockSize - pendingCount);
+                for (int i = pendingCount; i < BlockSize; i++)
+                {
+                    pending[i] = pad;
+                }
+                written += transform.TransformBlock(pending, 0, BlockSize, output, outputOffset + written);
+            }
+            else
+            {
+                if (pendingCount != BlockSize)
+                {
+                    throw new CryptographicException("last block incomplete in decryption");
+                }
+                byte[] block = new byte[BlockSize];
+                transform.TransformBlock(pending, 0, BlockSize, block, 0);
+                int pad = block[BlockSize - 1];
+                if (pad < 1 || pad > BlockSize)
+                {
+                    throw new CryptographicException("pad block corrupted");
+                }
+                written = BlockSize - pad;
+                Array.Copy(block, 0, output, outputOffset, written);
+            }
+            pendingCount = 0;
+            return written;
+        }
+    }
+}
