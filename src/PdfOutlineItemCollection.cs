@@ -73,7 +73,7 @@ namespace Mivoza.Pdf
             if (parentItem == null)
             {
 
-                outlines = document.EnableGroup.ListResource[Core.PdfNames.Outlines] as Mivoza.Pdf.Core.Cos.PdfCosDictionary;
+                outlines = document.NativeFile.ListResource[Core.PdfNames.Outlines] as Mivoza.Pdf.Core.Cos.PdfCosDictionary;
 
                 // Link top level items to the document outlines dictionary if present.
                 if (outlines != null)
@@ -95,7 +95,7 @@ namespace Mivoza.Pdf
             }
             else
             {
-                parentDict = document.EnableGroup.ListResource[Core.PdfNames.Outlines] as Mivoza.Pdf.Core.Cos.PdfCosDictionary;
+                parentDict = document.NativeFile.ListResource[Core.PdfNames.Outlines] as Mivoza.Pdf.Core.Cos.PdfCosDictionary;
             }
 
             // Count keeps its sign: a positive count grows by one; otherwise it moves one further
@@ -187,7 +187,7 @@ namespace Mivoza.Pdf
             else
             {
 
-                parentDict = document.EnableGroup.ListResource[Core.PdfNames.Outlines] as Mivoza.Pdf.Core.Cos.PdfCosDictionary;
+                parentDict = document.NativeFile.ListResource[Core.PdfNames.Outlines] as Mivoza.Pdf.Core.Cos.PdfCosDictionary;
             }
 
 
@@ -245,7 +245,7 @@ namespace Mivoza.Pdf
             else
             {
 
-                parentDict = document.EnableGroup.ListResource[Core.PdfNames.Outlines] as Mivoza.Pdf.Core.Cos.PdfCosDictionary;
+                parentDict = document.NativeFile.ListResource[Core.PdfNames.Outlines] as Mivoza.Pdf.Core.Cos.PdfCosDictionary;
             }
 
             parentDict[Core.PdfNames.First] = null;
@@ -303,7 +303,7 @@ namespace Mivoza.Pdf
                 else
                 {
 
-                    parentDict = document.EnableGroup.ListResource[Core.PdfNames.Outlines] as Mivoza.Pdf.Core.Cos.PdfCosDictionary;
+                    parentDict = document.NativeFile.ListResource[Core.PdfNames.Outlines] as Mivoza.Pdf.Core.Cos.PdfCosDictionary;
                 }
 
                 parentDict[Core.PdfNames.First] = objItem.SplitQueue;
@@ -337,7 +337,7 @@ namespace Mivoza.Pdf
                 else
                 {
 
-                    parentDict = document.EnableGroup.ListResource[Core.PdfNames.Outlines] as Mivoza.Pdf.Core.Cos.PdfCosDictionary;
+                    parentDict = document.NativeFile.ListResource[Core.PdfNames.Outlines] as Mivoza.Pdf.Core.Cos.PdfCosDictionary;
                 }
 
                 parentDict[Core.PdfNames.Last] = objItem.SplitQueue;

@@ -525,12 +525,12 @@ namespace Mivoza.Pdf
             }
         }
 
-        internal override void PublishPane()
+        internal override void PrepareContent()
         {
             PaneAttribute.QuoteForm(m_Graphics.ShowDatabase.InternalStream);
         }
 
-        internal override void UncheckFile()
+        internal override void CompleteContent()
         {
             PaneAttribute.ListPath(m_Graphics.ShowDatabase.InternalStream);
 
@@ -1031,7 +1031,7 @@ namespace Mivoza.Pdf
                 throw new InvalidOperationException("Page is not related to any fixed document.");
             }
 
-            if (m_Document.DeployDomain == null)
+            if (m_Document.Package == null)
             {
                 throw new InvalidOperationException("The document related to the page does not have an underlying data stream.");
             }
@@ -1039,16 +1039,16 @@ namespace Mivoza.Pdf
             // The page and every object it depends on are collected and written in two passes. The
             // first pass assigns offsets starting at the current write position, then the writer
             // is resized to the last offset before the objects are written.
-            var savedObjects = m_Document.EnableGroup.ListResource.ChangeAction(contentStreamContainer);
+            var savedObjects = m_Document.NativeFile.ListResource.ChangeAction(contentStreamContainer);
 
-            var updateOffset = m_Document.DeployDomain.ListResource;
+            var updateOffset = m_Document.Package.ListResource;
 
             foreach (var key in savedObjects)
             {
-                updateOffset = key.Key.DisableAction(m_Document.DeployDomain, updateOffset);
+                updateOffset = key.Key.DisableAction(m_Document.Package, updateOffset);
             }
 
-            m_Document.DeployDomain.AttachPath(updateOffset - 1);
+            m_Document.Package.AttachPath(updateOffset - 1);
 
             {
                 PdfCosName typeCos = null;
@@ -1064,10 +1064,10 @@ namespace Mivoza.Pdf
                         continue;
                     }
 
-                    key.Key.QuoteForm(m_Document.DeployDomain, key.Key.ObjectNumber);
+                    key.Key.QuoteForm(m_Document.Package, key.Key.ObjectNumber);
                 }
 
-                m_Document.DeployDomain.ListResource = updateOffset;
+                m_Document.Package.ListResource = updateOffset;
 
                 // After writing, the page drops its graphics, annotations and fields. The
                 // dictionary is cleared and only Parent, Resources and Type are put back, so the
@@ -1107,7 +1107,7 @@ namespace Mivoza.Pdf
                 throw new InvalidOperationException("Page is not related to any fixed document.");
             }
 
-            if (m_Document.DeployDomain == null)
+            if (m_Document.Package == null)
             {
                 throw new InvalidOperationException("The document related to the page does not have an underlying data stream.");
             }
@@ -1132,7 +1132,7 @@ namespace Mivoza.Pdf
                         {
                             // Each XObject is collected together with the objects it depends on. A
                             // shared dependency can be collected more than once.
-                            var xObjectDependencies = m_Document.EnableGroup.ListResource.ChangeAction(xObjectCos);
+                            var xObjectDependencies = m_Document.NativeFile.ListResource.ChangeAction(xObjectCos);
 
                             foreach (var dependency in xObjectDependencies)
                             {
@@ -1144,23 +1144,23 @@ namespace Mivoza.Pdf
             }
 
             {
-                var updateOffset = m_Document.DeployDomain.ListResource;
+                var updateOffset = m_Document.Package.ListResource;
 
                 {
                     for (var index = 0; index < objectsToSave.Count; index++)
                     {
-                        updateOffset = objectsToSave[index].DisableAction(m_Document.DeployDomain, updateOffset);
+                        updateOffset = objectsToSave[index].DisableAction(m_Document.Package, updateOffset);
                     }
 
-                    m_Document.DeployDomain.AttachPath(updateOffset - 1);
+                    m_Document.Package.AttachPath(updateOffset - 1);
 
                     {
                         for (var index = 0; index < objectsToSave.Count; index++)
                         {
-                            objectsToSave[index].QuoteForm(m_Document.DeployDomain, objectsToSave[index].ObjectNumber);
+                            objectsToSave[index].QuoteForm(m_Document.Package, objectsToSave[index].ObjectNumber);
                         }
 
-                        m_Document.DeployDomain.ListResource = updateOffset;
+                        m_Document.Package.ListResource = updateOffset;
 
                         {
                             for (var index = 0; index < objectsToSave.Count; index++)
@@ -1196,12 +1196,12 @@ namespace Mivoza.Pdf
                 throw new InvalidOperationException("Page is not related to any fixed document.");
             }
 
-            if (m_Document.DeployDomain == null)
+            if (m_Document.Package == null)
             {
                 throw new InvalidOperationException("The document related to the page does not have an underlying data stream.");
             }
 
-            var updateOffset = m_Document.DeployDomain.ListResource;
+            var updateOffset = m_Document.Package.ListResource;
 
             var contentsCosArray = this.contentStreamContainer[PdfNames.Contents] as PdfCosArray;
 
@@ -1213,11 +1213,11 @@ namespace Mivoza.Pdf
                 // graphics stream qualifies depends on that entry being present.
                 if (contentStream != null && contentStream[PdfNames.Filter] != null)
                 {
-                    updateOffset = contentStream.DisableAction(m_Document.DeployDomain, updateOffset);
+                    updateOffset = contentStream.DisableAction(m_Document.Package, updateOffset);
                 }
             }
 
-            m_Document.DeployDomain.AttachPath(updateOffset - 1);
+            m_Document.Package.AttachPath(updateOffset - 1);
 
             for (var index = 0; index < contentsCosArray.Length; index++)
             {
@@ -1225,14 +1225,14 @@ namespace Mivoza.Pdf
 
                 if (contentStream != null && contentStream[PdfNames.Filter] != null)
                 {
-                    contentStream.QuoteForm(m_Document.DeployDomain, contentStream.ObjectNumber);
+                    contentStream.QuoteForm(m_Document.Package, contentStream.ObjectNumber);
 
                     // Releasing the stream data makes the graphics unusable after this call.
                     contentStream.InternalStream = null;
                 }
             }
 
-            m_Document.DeployDomain.ListResource = updateOffset;
+            m_Document.Package.ListResource = updateOffset;
         }
 
         /// <summary>

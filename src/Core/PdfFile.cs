@@ -31,6 +31,8 @@ public class PdfFile
 
   ConnectionDesigner xrefInfo;
 
+  string headerVersion;
+
   public PdfFile(Stream stream) : this(stream, null)
   {
   }
@@ -42,6 +44,7 @@ public class PdfFile
     root = xrefInfo.CloneConnection;
     info = xrefInfo.CloseAssembly;
     securityHandler = xrefInfo.EnableGroup;
+    headerVersion = xrefInfo.HeaderVersion;
     sharedRandomer = new Random();
   }
 
@@ -55,6 +58,8 @@ public class PdfFile
     root[PdfNames.Type] = PdfNames.Catalog;
     root[PdfNames.Version] = new PdfCosName(XmlFileSite.SaveToolbox(157250));
     root[PdfNames.Pages] = pages;
+    // A new file's header carries the catalog version it starts with, as WriteHeader writes it.
+    headerVersion = root.ConnectPath(XmlFileSite.SaveToolbox(157233), XmlFileSite.SaveToolbox(157250)).Substring(1);
     sharedRandomer = new Random();
   }
 
@@ -74,6 +79,7 @@ public class PdfFile
     root = xrefInfo.CloneConnection;
     info = xrefInfo.CloseAssembly;
     securityHandler = xrefInfo.EnableGroup;
+    headerVersion = xrefInfo.HeaderVersion;
     sharedRandomer = new Random();
   }
 
@@ -309,13 +315,13 @@ public class PdfFile
     PdfPage newPage = new PdfPage(pageDictionary as PdfCosDictionaryContainer, true, true, true);
     // Annotations must be loaded before links are rewritten. UpdateTemplate then runs on the
     // rewritten destinations.
-    newPage.CloseProcess();
+    newPage.LoadAnnotations();
 
     ConvertLinkDestinations(newPage);
 
-    newPage.UpdateTemplate();
+    newPage.ConvertWidgetsToFields();
 
-    newPage.CloneLine(xrefInfo.ConnectPath);
+    newPage.LoadOptionalContentGroups(xrefInfo.ConnectPath);
 
     return newPage;
   }
@@ -553,6 +559,17 @@ public class PdfFile
     set
     {
       xrefInfo = value;
+    }
+  }
+
+  /// <summary>
+  /// Gets the PDF version of the file header, as "1.4".
+  /// </summary>
+  internal String HeaderVersion
+  {
+    get
+    {
+      return headerVersion;
     }
   }
 

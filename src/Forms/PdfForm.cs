@@ -365,7 +365,7 @@ namespace Mivoza.Pdf.Forms
 			m_AcroFormDictionary = new PdfCosDictionaryContainer();
 			m_AcroFormDictionary[PdfNames.Fields] = new PdfCosArray();
 			
-			m_Document.EnableGroup.ListResource[PdfNames.AcroForm] = m_AcroFormDictionary;
+			m_Document.NativeFile.ListResource[PdfNames.AcroForm] = m_AcroFormDictionary;
 		}
 		
 		/// <summary>

@@ -38,6 +38,8 @@ namespace Mivoza.Pdf.Pcl {
         private List<long> pageObjectNumbers;
         
         private int pageCount;
+
+        private string headerVersion;
         
         internal ConnectionDesigner(Stream stream) {
             this.reader = new ContextResolver(stream);
@@ -609,7 +611,7 @@ namespace Mivoza.Pdf.Pcl {
             this.xrefEntries = copiedEntries;
             PdfCosDictionary page = this.Reduce(pageIndex);
             long objectNumber = (page as PdfCosDictionaryContainer).GenerateXmlFile;
-            page = ViewTable.UpdateResource(page);
+            page = new PdfCosDictionaryContainer(page);
             (page as PdfCosDictionaryContainer).GenerateXmlFile = objectNumber;
             this.ResolveReferences(page, true);
             this.InheritAttribute(page, PdfNames.MediaBox);
@@ -730,6 +732,15 @@ namespace Mivoza.Pdf.Pcl {
             }
         }
         
+        /// <summary>
+        /// Gets the version written in the file header, or null when no header was found.
+        /// </summary>
+        internal string HeaderVersion {
+            get {
+                return this.headerVersion;
+            }
+        }
+        
         internal int HideIcon {
             get {
                 return this.pageCount;
@@ -792,6 +803,10 @@ namespace Mivoza.Pdf.Pcl {
                     70,
                     45};
             int position = DirectoryDictionary.UpdateResource(this.buffer, 0, header);
+            if ((0 <= position) && (position + 8 <= this.buffer.Length)) {
+                // The three characters after the %PDF- marker give the header version, as "1.7".
+                this.headerVersion = System.Text.Encoding.ASCII.GetString(this.buffer, position + 5, 3);
+            }
             return (0 <= position);
         }
         

@@ -113,7 +113,7 @@ namespace Mivoza.Pdf.Transforms
 
 				context.ContentStreamContainer[PdfNames.Contents] = newContents;
 
-                (context as PdfPage).CloseSymbol();
+                (context as PdfPage).CreatePageGraphics();
             }
 			else
 			{
