@@ -938,7 +938,7 @@ namespace Mivoza.Pdf
 
                     if (documentInformation != null)
                     {
-                        pdfFile.EditBuilder = documentInformation.CosDictionary;
+                        pdfFile.EditBuilder = documentInformation.CosDictionaryContainer;
                     }
                     else
                     {
@@ -989,29 +989,29 @@ namespace Mivoza.Pdf
 
                 // An absent PageMode reads as UseNone, and an unrecognised name also gives
                 // UseNone.
-                string pageMode = pdfFile.ListResource.GetStringValue(PdfNames.PageMode, PdfNames.UseNone);
+                string pageMode = pdfFile.ListResource.GetKeyValueAsString(PdfNames.PageMode, PdfNames.UseNone.Value);
 
-                if (pageMode == PdfNames.UseNone)
+                if (pageMode == PdfNames.UseNone.Value)
                 {
                     displayMode = PdfDisplayMode.UseNone;
                 }
-                else if (pageMode == PdfNames.UseOutlines)
+                else if (pageMode == PdfNames.UseOutlines.Value)
                 {
                     displayMode = PdfDisplayMode.UseOutlines;
                 }
-                else if (pageMode == PdfNames.UseThumbs)
+                else if (pageMode == PdfNames.UseThumbs.Value)
                 {
                     displayMode = PdfDisplayMode.UseThumbs;
                 }
-                else if (pageMode == PdfNames.FullScreen)
+                else if (pageMode == PdfNames.FullScreen.Value)
                 {
                     displayMode = PdfDisplayMode.FullScreen;
                 }
-                else if (pageMode == PdfNames.UseOC)
+                else if (pageMode == PdfNames.UseOC.Value)
                 {
                     displayMode = PdfDisplayMode.UseOC;
                 }
-                else if (pageMode == PdfNames.UseAttachments)
+                else if (pageMode == PdfNames.UseAttachments.Value)
                 {
                     displayMode = PdfDisplayMode.UseAttachments;
                 }
@@ -1038,29 +1038,29 @@ namespace Mivoza.Pdf
             {
                 PdfPageLayout pageLayout = PdfPageLayout.SinglePage;
 
-                string pageLayoutNameString = pdfFile.ListResource.GetStringValue(PdfNames.PageLayout, PdfNames.SinglePage);
+                string pageLayoutNameString = pdfFile.ListResource.GetKeyValueAsString(PdfNames.PageLayout, PdfNames.SinglePage.Value);
 
-                if (pageLayoutNameString == PdfNames.SinglePage)
+                if (pageLayoutNameString == PdfNames.SinglePage.Value)
                 {
                     pageLayout = PdfPageLayout.SinglePage;
                 }
-                else if (pageLayoutNameString == PdfNames.OneColumn)
+                else if (pageLayoutNameString == PdfNames.OneColumn.Value)
                 {
                     pageLayout = PdfPageLayout.OneColumn;
                 }
-                else if (pageLayoutNameString == PdfNames.TwoColumnLeft)
+                else if (pageLayoutNameString == PdfNames.TwoColumnLeft.Value)
                 {
                     pageLayout = PdfPageLayout.TwoColumnLeft;
                 }
-                else if (pageLayoutNameString == PdfNames.TwoColumnRight)
+                else if (pageLayoutNameString == PdfNames.TwoColumnRight.Value)
                 {
                     pageLayout = PdfPageLayout.TwoColumnRight;
                 }
-                else if (pageLayoutNameString == PdfNames.TwoPageLeft)
+                else if (pageLayoutNameString == PdfNames.TwoPageLeft.Value)
                 {
                     pageLayout = PdfPageLayout.TwoPageLeft;
                 }
-                else if (pageLayoutNameString == PdfNames.TwoPageRight)
+                else if (pageLayoutNameString == PdfNames.TwoPageRight.Value)
                 {
                     pageLayout = PdfPageLayout.TwoPageRight;
                 }

@@ -447,21 +447,21 @@ namespace Mivoza.Pdf.Core
 			{
 				line[lineLength++] = (byte)current;
 
-				if (current == __ChrSet.CarriageReturn)
+				if (current == 13)
 				{
 					// A CR followed by LF keeps both bytes; a lone CR still ends the line.
 					current = Peek();
 
-					if (current == __ChrSet.Linefeed)
+					if (current == 10)
 					{
 						current = ReadByte();
 						line[lineLength++] = (byte)current;
 					}
 
-					current = __ChrSet.Linefeed;
+					current = 10;
 				}
 
-				if (current == __ChrSet.Linefeed)
+				if (current == 10)
 				{
 					break;
 				}
