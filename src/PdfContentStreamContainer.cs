@@ -76,7 +76,7 @@ namespace Mivoza.Pdf
             string identifier = "";
 
             // Matches by reference, so adding the same object again reuses its existing key.
-            foreach (KeyValuePair<PdfCosName, PdfCosObject> grid in properties.Entries)
+            foreach (KeyValuePair<PdfCosName, PdfCosObject> grid in properties.DisposeMemory)
             {
                 if (grid.Value == value)
                 {
@@ -129,7 +129,7 @@ namespace Mivoza.Pdf
 
             string identifier = "";
 
-            foreach (KeyValuePair<PdfCosName, PdfCosObject> colorspace in properties.Entries)
+            foreach (KeyValuePair<PdfCosName, PdfCosObject> colorspace in properties.DisposeMemory)
             {
                 // Matches the color space's stream by reference to reuse its existing key.
                 if (colorspace.Value == value.ContentStream)
@@ -176,7 +176,7 @@ namespace Mivoza.Pdf
             string identifier = "";
 
             // Matches the font dictionary by reference, so one font object gets exactly one F key.
-            foreach (KeyValuePair<PdfCosName, PdfCosObject> font in properties.Entries)
+            foreach (KeyValuePair<PdfCosName, PdfCosObject> font in properties.DisposeMemory)
             {
                 if (font.Value == value.CosDictionary)
                 {
@@ -220,7 +220,7 @@ namespace Mivoza.Pdf
             string identifier = "";
 
             // Matches the graphics state dictionary by reference to reuse its existing key.
-            foreach (KeyValuePair<PdfCosName, PdfCosObject> gstate in properties.Entries)
+            foreach (KeyValuePair<PdfCosName, PdfCosObject> gstate in properties.DisposeMemory)
             {
                 if (gstate.Value == value.CosDictionary)
                 {
@@ -266,7 +266,7 @@ namespace Mivoza.Pdf
             string identifier = "";
 
             // Matches the pattern dictionary by reference to reuse its existing key.
-            foreach (KeyValuePair<PdfCosName, PdfCosObject> pattern in properties.Entries)
+            foreach (KeyValuePair<PdfCosName, PdfCosObject> pattern in properties.DisposeMemory)
             {
                 if (pattern.Value == value.CosDictionary)
                 {
@@ -310,7 +310,7 @@ namespace Mivoza.Pdf
             string identifier = "";
 
             // Matches the shading dictionary by reference to reuse its existing key.
-            foreach (KeyValuePair<PdfCosName, PdfCosObject> shading in properties.Entries)
+            foreach (KeyValuePair<PdfCosName, PdfCosObject> shading in properties.DisposeMemory)
             {
                 if (shading.Value == value.CosDictionary)
                 {

@@ -133,7 +133,7 @@ namespace Mivoza.Pdf.Annotations
                 PdfCosArray ia = _context[PdfNames.C2W] as PdfCosArray;
                 if (ia != null)
                 {
-                    result = ia.ToNumbers();
+                    result = ia.ListCommand();
                 }
                 return result;
             }

@@ -350,7 +350,7 @@ namespace Mivoza.Pdf.Annotations
 				PdfCosArray colorArray = AnnotationDictionary[PdfNames.C] as PdfCosArray;
 				if (colorArray != null)
 				{
-					double[] colorValues = colorArray.ToDoubleArray();
+					double[] colorValues = colorArray.ListCommand();
 					switch (colorValues.Length)
 					{
 						case 1:
@@ -407,7 +407,7 @@ namespace Mivoza.Pdf.Annotations
 				PdfCosArray colorArray = AnnotationDictionary[PdfNames.Color] as PdfCosArray;
 				if (colorArray != null)
 				{
-					double[] colorValues = colorArray.ToDoubleArray();
+					double[] colorValues = colorArray.ListCommand();
 					switch (colorValues.Length)
 					{
 						case 1:

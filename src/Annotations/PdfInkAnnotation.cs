@@ -191,7 +191,7 @@ namespace Mivoza.Pdf.Annotations
 
 				if (colorArray != null)
 				{
-					double[] colorComponents = colorArray.ToDoubleArray();
+					double[] colorComponents = colorArray.ListCommand();
 
 					switch (colorComponents.Length)
 					{
@@ -416,7 +416,7 @@ namespace Mivoza.Pdf.Annotations
 
 						if (path != null && path.Length > 0)
 						{
-							double[] commands = path.ToDoubleArray();
+							double[] commands = path.ListCommand();
 
 							if (commands.Length > 1)
 							{

@@ -188,7 +188,7 @@ namespace Mivoza.Pdf.Annotations
 
 				if (cArray != null)
 				{
-					var cArrayD = cArray.ToDoubleArray();
+					var cArrayD = cArray.ListCommand();
 
 					// Only one, three or four components map to a colour. Any other count makes
 					// the getter return null.

@@ -231,7 +231,7 @@ namespace Mivoza.Pdf.Annotations
                 PdfCosArray pdfColorArray = this.CosDictionary[PdfNames.C] as PdfCosArray;
                 if (pdfColorArray != null)
                 {
-                    double[] components = pdfColorArray.ToArray();
+                    double[] components = pdfColorArray.ListCommand();
                     // The number of entries picks the color space: 1 gray, 3 RGB, 4 CMYK; any
                     // other count gives null.
                     switch (components.Length)

@@ -157,7 +157,7 @@ namespace Mivoza.Pdf.Annotations
 
                 if (array != null)
                 {
-                    double[] arrayValues = array.GetValues();
+                    double[] arrayValues = array.ListCommand();
 
                     // Arrays of any other length, such as 0, 2 or 5 entries, make the getter
                     // return null.
@@ -225,7 +225,7 @@ namespace Mivoza.Pdf.Annotations
 
                 if (array != null)
                 {
-                    double[] arrayValues = array.GetValues();
+                    double[] arrayValues = array.ListCommand();
 
                     switch (arrayValues.Length)
                     {
@@ -484,7 +484,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 PdfBlockStream decodedStream = this.stream.DecodedStream as PdfBlockStream;
                 // The getter returns the decoded bytes, not the compressed form.
-                return decodedStream.GetRawBuffer();
+                return decodedStream.UncheckDatabase();
             }
             set
             {

@@ -73,7 +73,7 @@ namespace Mivoza.Pdf.Annotations
 
                 if (array != null)
                 {
-                    double[] arrayValues = array.GetValues();
+                    double[] arrayValues = array.ListCommand();
 
                     switch (arrayValues.Length)
                     {
@@ -140,7 +140,7 @@ namespace Mivoza.Pdf.Annotations
 
                 if (array != null)
                 {
-                    double[] arrayValues = array.GetValues();
+                    double[] arrayValues = array.ListCommand();
 
                     switch (arrayValues.Length)
                     {

@@ -3,6 +3,7 @@ using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Graphics.Operators;
 using Mivoza.Pdf.Graphics.Text;
 using Mivoza.Pdf.Pcl;
+using Mivoza.Pdf.Core.Security;
 
 namespace Mivoza.Pdf.Graphics
 {
@@ -119,10 +120,10 @@ namespace Mivoza.Pdf.Graphics
 			// A fresh object table and a writer with no object number are used only to serialize
 			// the tag and the property list inline into the content stream. No indirect object is
 			// created here, so a dictionary is written as a direct dictionary after the tag.
-			PdfCosStreamWriter writer = new PdfCosStreamWriter(0, _graphics.ContentStream.InternalStream, new PdfCosObjectTable(), false);
+			MenuItemConverter writer = new MenuItemConverter(0, _graphics.ContentStream.InternalStream, new RegistryTable(), false);
 
-			tag.Write(writer, 0);
-			properties.Write(writer, 0);
+			tag.QuoteForm(writer, 0);
+			properties.QuoteForm(writer, 0);
 
 			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.BeginMarkedContentWithPropertyList);
 		}
@@ -277,10 +278,10 @@ namespace Mivoza.Pdf.Graphics
 
 			// The writer serializes the tag and properties inline, the same way as in
 			// BeginMarkedContentWithPropertyList.
-			PdfCosStreamWriter writer = new PdfCosStreamWriter(0, _graphics.ContentStream.InternalStream, new PdfCosObjectTable(), false);
+			MenuItemConverter writer = new MenuItemConverter(0, _graphics.ContentStream.InternalStream, new RegistryTable(), false);
 
-			tag.Write(writer, 0);
-			properties.Write(writer, 0);
+			tag.QuoteForm(writer, 0);
+			properties.QuoteForm(writer, 0);
 
 			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.DefineMarkedContentPointWithPropertyList);
 		}
@@ -712,9 +713,9 @@ namespace Mivoza.Pdf.Graphics
 			if (text == null)
 				throw new ArgumentNullException("text");
 
-			PdfCosStreamWriter writer = new PdfCosStreamWriter(0, _graphics.ContentStream.InternalStream, new PdfCosObjectTable(), false);
+			MenuItemConverter writer = new MenuItemConverter(0, _graphics.ContentStream.InternalStream, new RegistryTable(), false);
 
-			text.Write(writer, 0);
+			text.QuoteForm(writer, 0);
 
 			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.ShowText);
 		}
@@ -729,9 +730,9 @@ namespace Mivoza.Pdf.Graphics
 			if (textArray == null)
 				throw new ArgumentNullException("textArray");
 
-			PdfCosStreamWriter writer = new PdfCosStreamWriter(0, _graphics.ContentStream.InternalStream, new PdfCosObjectTable(), false);
+			MenuItemConverter writer = new MenuItemConverter(0, _graphics.ContentStream.InternalStream, new RegistryTable(), false);
 
-			textArray.Write(writer, 0);
+			textArray.QuoteForm(writer, 0);
 
 			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.ShowTextArray);
 		}

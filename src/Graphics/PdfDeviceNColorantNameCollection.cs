@@ -18,7 +18,7 @@ namespace Mivoza.Pdf.Graphics {
 			int arrayIndex = 0;
 
 			for (int i = 0; i < array.Length; i++) {
-				PdfCosName name = array.Pick(i) as PdfCosName;
+				PdfCosName name = array.PublishPane(i) as PdfCosName;
 
 				if (name != null) {
 					// Drops the leading "/" and decodes name escapes. InsertItem below adds the

@@ -302,7 +302,7 @@ namespace Mivoza.Pdf.Graphics
         // matrix.
         if (array != null && array.Length == 6)
         {
-          matrix = new PdfMatrix(array.GetElementsAsNumber());
+          matrix = new PdfMatrix(array.ListCommand());
         }
         return matrix;
       }

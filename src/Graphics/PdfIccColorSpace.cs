@@ -138,7 +138,7 @@ namespace Mivoza.Pdf.Graphics {
 				PdfCosArray costRange = costStream[PdfNames.Range] as PdfCosArray;
 
 				if (costRange != null) {
-					range = costRange.ToDoubleArray();
+					range = costRange.ListCommand();
 				}
 
 				return range;

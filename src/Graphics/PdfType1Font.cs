@@ -43,7 +43,7 @@ namespace Mivoza.Pdf.Graphics
             PdfCosArray widths = dictionary[PdfNames.Widths] as PdfCosArray;
             if (widths != null)
             {
-                double[] resultWidths = widths.GetNumbers();
+                double[] resultWidths = widths.ListCommand();
                 int first = dictionary.GetNumber(TextConstants.FirstChar, 0);
                 int last = dictionary.GetNumber(TextConstants.LastChar, 255);
                 this.widths = new double[256];
@@ -182,7 +182,7 @@ namespace Mivoza.Pdf.Graphics
                     stemh,
                     avgWidth,
                     missingWidth,
-                    arr.GetNumbers());
+                    arr.ListCommand());
             }
         }
 

@@ -98,7 +98,7 @@ namespace Mivoza.Pdf.Graphics
 
                 if (widthsArray != null)
                 {
-                    widths = widthsArray.GetNumbers();
+                    widths = widthsArray.ListCommand();
                 }
 
                 return widths;
@@ -156,7 +156,7 @@ namespace Mivoza.Pdf.Graphics
 
                 if (array != null && array.Length >= 6)
                 {
-                    matrix = new PdfMatrix(array.GetNumbers());
+                    matrix = new PdfMatrix(array.ListCommand());
                 }
 
                 return matrix;

@@ -66,7 +66,7 @@ namespace Mivoza.Pdf.Graphics
 			var glyphName = string.Format(Stream_Methods.d, oldItem.Code);
 			// Removing one of two glyphs with the same code deletes the shared entry, leaving the
 			// other glyph with no dictionary entry.
-			glyphsDictionary.Remove(glyphName);
+			glyphsDictionary.PrintProject(glyphName);
 		}
 
 		/// <summary>
@@ -78,7 +78,7 @@ namespace Mivoza.Pdf.Graphics
 
 			// Empties the whole CharProcs dictionary, including entries that no glyph in this
 			// collection added.
-			glyphsDictionary.ContentList.Clear();
+			glyphsDictionary.DisposeMemory.Clear();
 		}
 	}
 }

@@ -106,7 +106,7 @@ namespace Mivoza.Pdf.Portfolios
                     if (_collection.ContainsKey(key))
                         _collection.Remove(key);
 
-                    _container.RemoveName(key);
+                    _container.PrintProject(key);
                 }
             }
         }

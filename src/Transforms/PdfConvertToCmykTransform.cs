@@ -584,7 +584,7 @@ namespace Mivoza.Pdf.Transforms
         {
 
             double[] components = new double[4];
-            double[] source = cosArray.ToDouble();
+            double[] source = cosArray.ListCommand();
 
             colorSpace.GetColorComponents(source, 0, _tmpColorComponents, 0);
 

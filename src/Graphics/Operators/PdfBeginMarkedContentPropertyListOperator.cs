@@ -4,6 +4,7 @@ using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Pcl;
 using System;
+using Mivoza.Pdf.Core.Security;
 
 namespace Mivoza.Pdf.Graphics.Operators
 {
@@ -93,7 +94,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         {
             if ((object)tag != null)
             {
-                PdfContentWriter.WriteString(stream, tag.Value);
+                TreeNodeSerializer.OrderPlugin(stream, tag.Value);
 
                 stream.WriteByte((byte)32);
             }
@@ -101,9 +102,9 @@ namespace Mivoza.Pdf.Graphics.Operators
             {
                 // A fresh object table keeps the properties inline in the content stream instead
                 // of adding them to the document's object table.
-                PdfCosSerializer serializer = new PdfCosSerializer(0, stream, new PdfCosObjectTable(), false);
+                MenuItemConverter serializer = new MenuItemConverter(0, stream, new RegistryTable(), false);
 
-                properties.Serialize(serializer, 0);
+                properties.QuoteForm(serializer, 0);
 
                 stream.WriteByte((byte)32);
             }

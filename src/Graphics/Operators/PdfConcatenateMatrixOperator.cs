@@ -143,7 +143,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// </summary>
         internal override void Serialize(Stream stream)
         {
-            PdfContentWriter.WriteDoubleArray(stream, new double[] { m11, m12, m21, m22, dx, dy });
+            TreeNodeSerializer.ShowDatabase(stream, new double[] { m11, m12, m21, m22, dx, dy });
 
             base.Serialize(stream);
         }

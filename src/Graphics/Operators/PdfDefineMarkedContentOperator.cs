@@ -64,7 +64,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         {
             if ((object)tag != null)
             {
-                PdfContentWriter.WriteString(stream, tag.Value);
+                TreeNodeSerializer.OrderPlugin(stream, tag.Value);
 
                 stream.WriteByte((byte)32);
             }

@@ -105,7 +105,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         {
             if ((object)formXObjectID != null)
             {
-                PdfContentWriter.WriteString(stream, formXObjectID.Value);
+                TreeNodeSerializer.OrderPlugin(stream, formXObjectID.Value);
 
                 stream.WriteByte((byte)32);
 

@@ -88,7 +88,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         {
             if ((object)imageID != null)
             {
-                PdfContentWriter.WriteString(stream, imageID.Value);
+                TreeNodeSerializer.OrderPlugin(stream, imageID.Value);
 
                 stream.WriteByte((byte)32);
 

@@ -76,7 +76,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// </summary>
         internal override void Serialize(Stream stream)
         {
-            PdfContentWriter.WriteDoubleArray(stream, new[] { this.tx, this.ty });
+            TreeNodeSerializer.ShowDatabase(stream, new[] { this.tx, this.ty });
 
             base.Serialize(stream);
         } 

@@ -75,7 +75,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// </summary>
         internal override void Serialize(Stream stream)
         {
-            PdfContentWriter.WriteDoubleArray(stream, new[] { this.x, this.y });
+            TreeNodeSerializer.ShowDatabase(stream, new[] { this.x, this.y });
 
             base.Serialize(stream);
         } 

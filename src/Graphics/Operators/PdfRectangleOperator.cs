@@ -114,7 +114,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// </summary>
         internal override void Serialize(Stream stream)
         {
-            PdfContentWriter.WriteDoubleArray(stream, new[] { this.x, this.y, this.width, this.height });
+            TreeNodeSerializer.ShowDatabase(stream, new[] { this.x, this.y, this.width, this.height });
 
             base.Serialize(stream);
         } 

@@ -57,7 +57,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// </summary>
         internal override void Serialize(Stream stream)
         {
-            PdfContentWriter.WriteDoubleArray(stream, new[] { this.characterSpacing });
+            TreeNodeSerializer.ShowDatabase(stream, new[] { this.characterSpacing });
 
             base.Serialize(stream);
         } 

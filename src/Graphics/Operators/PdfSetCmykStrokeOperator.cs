@@ -116,7 +116,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// </summary>
         internal override void Serialize(Stream stream)
         {
-            PdfContentWriter.WriteDoubleArray(stream, new[] { this.c, this.m, this.y, this.k });
+            TreeNodeSerializer.ShowDatabase(stream, new[] { this.c, this.m, this.y, this.k });
 
             base.Serialize(stream);
         } 

@@ -73,11 +73,11 @@ namespace Mivoza.Pdf.Graphics.Operators
         {
             if (colorComponents != null)
             {
-                PdfContentWriter.WriteDoubleArray(stream, colorComponents);
+                TreeNodeSerializer.ShowDatabase(stream, colorComponents);
             }
             if ((object)patternID != null)
             {
-                PdfContentWriter.WriteString(stream, patternID.Value);
+                TreeNodeSerializer.OrderPlugin(stream, patternID.Value);
 
                 stream.WriteByte((byte)32);
             }

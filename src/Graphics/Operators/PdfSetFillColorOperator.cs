@@ -61,7 +61,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// </summary>
         internal override void Serialize(Stream stream)
         {
-            PdfContentWriter.WriteDoubleArray(stream, colorComponents);
+            TreeNodeSerializer.ShowDatabase(stream, colorComponents);
 
             base.Serialize(stream);
         }

@@ -90,7 +90,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         {
             if ((object)colorSpaceID != null)
             {
-                PdfContentWriter.WriteString(stream, colorSpaceID.Value);
+                TreeNodeSerializer.OrderPlugin(stream, colorSpaceID.Value);
 
                 stream.WriteByte((byte)32);
 
