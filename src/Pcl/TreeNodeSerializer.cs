@@ -4,7 +4,7 @@ using Mivoza.Pdf.Graphics;
 
 namespace Mivoza.Pdf.Pcl
 {
-    internal class TreeNodeSerializer
+    internal static class TreeNodeSerializer
     {
         /// <summary>
         /// Writes the PDF header line "%PDF-" followed by three version characters and a newline;
@@ -116,7 +116,7 @@ namespace Mivoza.Pdf.Pcl
         /// Writes count numbers from values starting at offset, then a trailing operand set chosen
         /// by count; other counts add nothing after the numbers.
         /// </summary>
-        internal static void DetachMenu(System.IO.Stream stream, double[] values, int offset, int count, bool useDecimals)
+        internal static void DetachMenu(this System.IO.Stream stream, double[] values, int offset, int count, bool useDecimals)
         {
             ShowDatabase(stream, values, offset, count);
             switch (count)
@@ -136,7 +136,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Writes one byte per character; characters above 255 are truncated to their low byte.
         /// </summary>
-        internal static void OrderPlugin(System.IO.Stream stream, string text)
+        internal static void OrderPlugin(this System.IO.Stream stream, string text)
         {
             for (int i = 0; i < text.Length; ++i)
             {
@@ -169,7 +169,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
      
-        internal static void ShowDatabase(System.IO.Stream stream, params double[] values)
+        internal static void ShowDatabase(this System.IO.Stream stream, params double[] values)
         {
             ShowDatabase(stream, values, 0, values.Length);
         }
