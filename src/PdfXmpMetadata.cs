@@ -86,6 +86,8 @@ namespace Mivoza.Pdf
             // Metadata is kept unfiltered, so it stays readable by tools that do not decode it.
             this.metadataStream[PdfNames.Filter] = null;
             this.metadataStream.Stream = Encoding.UTF8.GetBytes(xmp.ToString());
+            // Replacing the data is a change, so an incremental save writes the stream again.
+            this.metadataStream.InsertOutline = true;
         }
 
         private static void AppendProperty(StringBuilder xmp, string name, string value)
