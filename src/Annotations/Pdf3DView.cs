@@ -93,7 +93,7 @@ namespace Mivoza.Pdf.Annotations
         {
             // Reads the entry as a name, yet the setter stores a string object. Null comes back
             // when the entry is missing.
-            get { return _context.GetNameOrDefault(PdfNames.XN, null); }
+            get { return _context.GetKeyValueAsString(PdfNames.XN, null); }
             set
             {
                 // Null and empty are both rejected. To clear the name, the entry has to be removed
@@ -110,7 +110,7 @@ namespace Mivoza.Pdf.Annotations
         {
             // Reads the entry as a name although the setter writes a string object, as with
             // ExternalName.
-            get { return _context.GetNameOrDefault(PdfNames.IN, null); }
+            get { return _context.GetKeyValueAsString(PdfNames.IN, null); }
             set
             {
                 if (String.IsNullOrEmpty(value) == true)
@@ -164,7 +164,7 @@ namespace Mivoza.Pdf.Annotations
 
         public string U3DPath
         {
-            get { return _context.GetNameOrDefault(PdfNames.U3DPath, null); }
+            get { return _context.GetKeyValueAsString(PdfNames.U3DPath, null); }
             set
             {
                 // Null or empty clears the path. That also drops MS, even if MS was set by the
@@ -187,7 +187,7 @@ namespace Mivoza.Pdf.Annotations
         public double CenterOfOrbit
         {
             // An absent entry reads as 0.
-            get { return _context.GetNumberOrDefault(PdfNames.CO, 0); }
+            get { return _context.GetKeyValueAsNumber(PdfNames.CO, 0); }
             set { _context[PdfNames.CO] = new PdfCosNumber(value); }
         }
 
@@ -279,7 +279,7 @@ namespace Mivoza.Pdf.Annotations
         {
             // An absent entry reads as false. Any assignment writes the entry explicitly,
             // including false.
-            get { return _context.GetBoolOrDefault(PdfNames.NR, false); }
+            get { return _context.GetKeyValueAsBool(PdfNames.NR, false); }
             set { _context[PdfNames.NR] = new PdfCosBoolean(value); }
         }
         #endregion

@@ -255,7 +255,7 @@ namespace Mivoza.Pdf.Annotations
 
 				if (bs != null)
 				{
-					borderWidth = bs.GetNumber(XmlFileSite.SaveToolbox(1827), 1);
+					borderWidth = bs.ShowProject(XmlFileSite.SaveToolbox(1827), 1);
 				}
 
 				return borderWidth;

@@ -149,7 +149,7 @@ namespace Mivoza.Pdf.Annotations
 			get
 			{
 				PdfLinkAnnotationHighlightStyle highlightStyle = PdfLinkAnnotationHighlightStyle.None;
-				var cosName = cosDictionary.GetString(PdfNames.H, "");
+				var cosName = cosDictionary.GetKeyValueAsString(PdfNames.H, "");
 
 				// Invert = N, Outline = O, Push = P
 				switch (cosName)
@@ -247,7 +247,7 @@ namespace Mivoza.Pdf.Annotations
 				if (dashArray != null)
 				{
 					// Without a BS dictionary or a W entry, the width reads as 1.
-					w = dashArray.GetDouble(PdfNames.W, 1);
+					w = dashArray.GetKeyValueAsNumber(PdfNames.W, 1);
 				}
 
 				return w;

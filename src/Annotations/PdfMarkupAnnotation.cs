@@ -45,7 +45,7 @@ namespace Mivoza.Pdf.Annotations
       {
         // A missing entry reads as fully opaque (1); stored values outside 0 to 1 are clamped on
         // read as well.
-        double value = AnnotationDictionary.GetNumber(XmlFileSite.SaveToolbox(2916), 1);
+        double value = AnnotationDictionary.ShowProject(XmlFileSite.SaveToolbox(2916), 1);
         if (value > 1)
         {
           value = 1;
@@ -89,7 +89,7 @@ namespace Mivoza.Pdf.Annotations
     {
       get
       {
-        return AnnotationDictionary.GetString(XmlFileSite.SaveToolbox(198), "");
+        return AnnotationDictionary.ConnectPath(XmlFileSite.SaveToolbox(198), "");
       }
       set
       {
@@ -110,7 +110,7 @@ namespace Mivoza.Pdf.Annotations
     {
       get
       {
-        return AnnotationDictionary.GetString(XmlFileSite.SaveToolbox(2923), "");
+        return AnnotationDictionary.ConnectPath(XmlFileSite.SaveToolbox(2923), "");
       }
       set
       {

@@ -166,7 +166,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 // Read from NM with a default of "/", so a missing entry gives an empty name once
                 // the leading slash is removed.
-                string path = this.CosDictionary.GetString("NM", "/").Substring(1);
+                string path = this.CosDictionary.ConnectPath("NM", "/").Substring(1);
                 return PdfNameEscaping.DecodeName(path);
             }
             set

@@ -108,7 +108,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 // The name is read with its leading slash. A missing Name falls back to "/", and
                 // Substring(1) then gives an empty string.
-                string result = this.cosDictionary.GetPathAsNameString(PdfNames.Name, "/");
+                string result = this.cosDictionary.GetKeyValueAsString(PdfNames.Name, "/");
                 return PdfNameEncoder.DecodeName(result.Substring(1));
             }
             set
@@ -335,7 +335,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // A missing R entry reads as 0.
-                return this.stream.GetValue(PdfNames.R, 0);
+                return this.stream.GetKeyValueAsNumber(PdfNames.R, 0);
             }
 
             set
@@ -362,7 +362,7 @@ namespace Mivoza.Pdf.Annotations
         {
             get
             {
-                return this.stream.GetValueAsInt32(PdfNames.C, 0);
+                return this.stream.CloneConnection(PdfNames.C, 0);
             }
 
             set
@@ -390,7 +390,7 @@ namespace Mivoza.Pdf.Annotations
         {
             get
             {
-                return this.stream.GetValueAsInt32(PdfNames.B, 0);
+                return this.stream.CloneConnection(PdfNames.B, 0);
             }
 
             set
@@ -421,7 +421,7 @@ namespace Mivoza.Pdf.Annotations
 
                 // A missing E entry reads as "" and is treated as Raw, as is any name not listed
                 // below.
-                string soundDataEncoding = this.stream.GetPathAsNameString(PdfNames.E, "");
+                string soundDataEncoding = this.stream.GetKeyValueAsString(PdfNames.E, "");
 
                 switch (soundDataEncoding)
                 {

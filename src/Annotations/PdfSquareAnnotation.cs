@@ -203,7 +203,7 @@ namespace Mivoza.Pdf.Annotations
 
                 if (cosDictionary != null)
                 {
-                    result = cosDictionary.GetValue(PdfNames.W, 1);
+                    result = cosDictionary.GetKeyValueAsNumber(PdfNames.W, 1);
                 }
 
                 return result;

@@ -172,12 +172,12 @@ namespace Mivoza.Pdf.Forms
 					for (int i = 0; i < nodes.Count; ++i)
 					{
 						bool found = false;
-						string fullName = nodes[i].GetPathOrDefault(XmlFileSite.SaveToolbox(198), "");
+						string fullName = nodes[i].ConnectPath(XmlFileSite.SaveToolbox(198), "");
 						
 						for (int j = 0; j < fields.Length; ++j)
 						{
 							PdfCosDictionary currentParent = fields[j] as PdfCosDictionary;
-							string currentFullName = currentParent.GetPathOrDefault(XmlFileSite.SaveToolbox(198), "");
+							string currentFullName = currentParent.ConnectPath(XmlFileSite.SaveToolbox(198), "");
 							
 							if (currentFullName == fullName)
 							{
@@ -698,8 +698,8 @@ namespace Mivoza.Pdf.Forms
 		
 		private void GenXFDFField(System.Xml.XmlWriter xfdf, PdfCosDictionary cosField)
 		{
-			string partialName = cosField.GetPathOrDefault(XmlFileSite.SaveToolbox(198), "");
-			string value = cosField.GetPathOrDefault(XmlFileSite.SaveToolbox(168), "");
+			string partialName = cosField.ConnectPath(XmlFileSite.SaveToolbox(198), "");
+			string value = cosField.ConnectPath(XmlFileSite.SaveToolbox(168), "");
 			PdfCosArray fields = cosField[PdfNames.Kids] as PdfCosArray;
 			
 			// Unnamed nodes are still written when they have kids, so their subtree is not lost.
@@ -769,8 +769,8 @@ namespace Mivoza.Pdf.Forms
 
 		void GenXmlField (System.Xml.XmlWriter xml, PdfCosDictionary cosField)
 		{
-			string partialName = cosField.GetPathOrDefault(XmlFileSite.SaveToolbox(198), "");
-			string value = cosField.GetPathOrDefault(XmlFileSite.SaveToolbox(168), "");
+			string partialName = cosField.ConnectPath(XmlFileSite.SaveToolbox(198), "");
+			string value = cosField.ConnectPath(XmlFileSite.SaveToolbox(168), "");
 			PdfCosArray fields = cosField[PdfNames.Kids] as PdfCosArray;
 			
 			if (partialName != "")

@@ -117,7 +117,7 @@ namespace Mivoza.Pdf.Forms
 
 				// A missing /H entry yields None here; any other letter besides I, O or P also
 				// maps to None.
-				string mode = COSDictionary.GetString(PdfNames.H, "");
+				string mode = COSDictionary.GetKeyValueAsString(PdfNames.H, "");
 				switch (mode)
 				{
 					case "I":
@@ -152,7 +152,7 @@ namespace Mivoza.Pdf.Forms
 				PdfCosDictionary MKDictionary = COSDictionary[PdfNames.MK] as PdfCosDictionary;
 				if (MKDictionary != null)
 				{
-					caption = MKDictionary.GetString(PdfNames.CA, "");
+					caption = MKDictionary.GetKeyValueAsString(PdfNames.CA, "");
 				}
 
 				return caption;
@@ -258,7 +258,7 @@ namespace Mivoza.Pdf.Forms
 				{
 					// A missing /TP entry reads as 0, and NoIcon is also the result when /MK is
 					// absent.
-					iconLayout = (PdfPushButtonIconLayout)MKDictionary.GetInt(PdfNames.TP, 0);
+					iconLayout = (PdfPushButtonIconLayout)MKDictionary.CloneConnection(PdfNames.TP, 0);
 				}
 
 				return iconLayout;
@@ -290,7 +290,7 @@ namespace Mivoza.Pdf.Forms
 			get
 			{
 				// Without a /Q entry the alignment reads as 1.
-				return (PdfStringHorizontalAlign)COSDictionary.GetInt(PdfNames.Q, 1);
+				return (PdfStringHorizontalAlign)COSDictionary.CloneConnection(PdfNames.Q, 1);
 			}
 			set
 			{

@@ -77,7 +77,7 @@ namespace Mivoza.Pdf.Pcl
             {
                 PdfPortfolioDisplayMode mode = PdfPortfolioDisplayMode.Details;
                 // Unknown values fall back to Details, the same as an absent entry.
-                string viewMode = container.GetNameAsString(PdfNames.View, "D");
+                string viewMode = container.GetKeyValueAsString(PdfNames.View, "D");
                 switch (viewMode)
                 {
                     case "D":

@@ -76,7 +76,7 @@ namespace Mivoza.Pdf.Portfolios
             {
                 // Returns -1 when the folder has no ID yet, which GetMaxFolderID treats as lower
                 // than any assigned ID.
-                return container.GetNameAsInteger(PdfNames.ID, -1);
+                return container.CloneConnection(PdfNames.ID, -1);
             }
             set
             {
@@ -88,7 +88,7 @@ namespace Mivoza.Pdf.Portfolios
         {
             get
             {
-                return container.GetNameAsString(PdfNames.Name, "");
+                return container.GetKeyValueAsString(PdfNames.Name, "");
             }
             set
             {
@@ -103,7 +103,7 @@ namespace Mivoza.Pdf.Portfolios
         {
             get
             {
-                return container.GetNameAsString(PdfNames.Desc, "");
+                return container.GetKeyValueAsString(PdfNames.Desc, "");
             }
             set
             {
@@ -119,7 +119,7 @@ namespace Mivoza.Pdf.Portfolios
             get
             {
                 DateTime defaultDate = DateTime.MinValue;
-                string val = container.GetNameAsString(PdfNames.CreationDate, "");
+                string val = container.GetKeyValueAsString(PdfNames.CreationDate, "");
                 // An absent date yields DateTime.MinValue instead of a parse attempt on an empty
                 // string.
                 if (val != "")
@@ -138,7 +138,7 @@ namespace Mivoza.Pdf.Portfolios
             get
             {
                 DateTime defaultDate = DateTime.MinValue;
-                string val = container.GetNameAsString(PdfNames.ModDate, "");
+                string val = container.GetKeyValueAsString(PdfNames.ModDate, "");
                 if (val != "")
                     defaultDate = PdfCosUtils.ParsePdfDate(val);                    
 

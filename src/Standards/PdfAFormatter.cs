@@ -115,7 +115,7 @@ namespace Mivoza.Pdf.Standards
             if (openAction != null)
             {
                 // A missing S reads as an empty name, which is not a restricted type.
-                var subType = openAction.GetName("S", "");
+                var subType = openAction.ConnectPath("S", "");
                 if (ContainsRestrictedAction(subType))
                 {
                     // PDF/A-1: 6.8.2: Launch and sound actions - Documents shall not include launch actions [PDF32000-1, 12.6.4.5] or sound actions [PDF32000-1, 12.6.4.9]
@@ -141,7 +141,7 @@ namespace Mivoza.Pdf.Standards
             if (acroForm != null)
             {
                 // A missing key reads as false, so only an explicit true value is reported.
-                var needAppearances = acroForm.GetBoolean(PdfNames.NeedAppearances, false);
+                var needAppearances = acroForm.GetKeyValueAsBool(PdfNames.NeedAppearances, false);
                 if (needAppearances)
                 {
                     // PDF/A-1: 6.5.3: Form fields - The document’s interactive form dictionary, if present, shall not include the NeedAppearances key.
@@ -161,7 +161,7 @@ namespace Mivoza.Pdf.Standards
                     var intent = intents[i] as PdfCosDictionary;
                     if (intent != null)
                     {
-                        var type = intent.GetName(PdfNames.S, "");
+                        var type = intent.GetKeyValueAsString(PdfNames.S, "");
                         // Only intents of type GTS_PDFA1 count. A profile under any other intent
                         // type leaves both flags false.
                         if (type == "GTS_PDFA1")
@@ -172,7 +172,7 @@ namespace Mivoza.Pdf.Standards
                                 // N is the profile's number of colour components: 3 marks an RGB
                                 // output profile and 4 marks a CMYK one. A missing N reads as 0
                                 // and sets neither flag.
-                                var colorComponents = profile.GetInteger(PdfNames.N, 0);
+                                var colorComponents = profile.CloneConnection(PdfNames.N, 0);
                                 if (colorComponents == 3)
                                 {
                                     _hasOutputRGBProfile = true;
@@ -303,7 +303,7 @@ namespace Mivoza.Pdf.Standards
         {
             // Entries are indexed by their position in the Annots array, and that index is shown
             // in messages as ANNOTATION or WIDGET.
-            var annotations = page.GetArray(PdfNames.Annots, null);
+            var annotations = page[PdfNames.Annots] as PdfCosArray;
             if (annotations != null)
             {
                 for (var i = 0; i < annotations.Length; i++)
@@ -311,7 +311,7 @@ namespace Mivoza.Pdf.Standards
                     var annotation = annotations[i] as PdfCosDictionary;
                     // Every annotation gets the general checks, and widgets then also get the
                     // form-field checks, so a single widget can report errors from both methods.
-                    var subtype = annotation.GetName(PdfNames.Subtype, "");
+                    var subtype = annotation.GetKeyValueAsString(PdfNames.Subtype, "");
                     CheckAnnotationProperties(annotation, pageIndex, i);
                     if (subtype == PdfNames.Widget)
                     {
@@ -328,7 +328,7 @@ namespace Mivoza.Pdf.Standards
         /// </summary>
         private void CheckAnnotationProperties(PdfCosDictionary annotation, int pageIndex, int annotationIndex)
         {
-            var type = annotation.GetName(PdfNames.Subtype, "");
+            var type = annotation.GetKeyValueAsString(PdfNames.Subtype, "");
             var hasValidSubtype =
                 type == PdfNames.Widget ||
                 type == PdfNames.Link ||
@@ -361,7 +361,7 @@ namespace Mivoza.Pdf.Standards
             var action = annotation[PdfNames.A] as PdfCosDictionary;
             if (action != null)
             {
-                var subType = action.GetName("S", "");
+                var subType = action.ConnectPath("S", "");
                 if (ContainsRestrictedAction(subType))
                 {
                     _options.Add(new PdfAException(PdfAError.PageAnnotationActionTypeIsNotAllowed, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] contains action of restricted type: " + subType + "."));
@@ -369,7 +369,7 @@ namespace Mivoza.Pdf.Standards
             }
 
             // A missing CA reads as 1, which means fully opaque. Any value below 1 is reported.
-            var cm = annotation.GetNumber(PdfNames.CA, 1d);
+            var cm = annotation.GetKeyValueAsNumber(PdfNames.CA, 1d);
             if (cm < 1d)
             {
                 _options.Add(new PdfAException(PdfAError.AnnotationCAPropertyIsNotAllowed, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] CA property is restricted."));
@@ -380,7 +380,7 @@ namespace Mivoza.Pdf.Standards
             // needs 8 and 16, so it needs F = 28.
             if (annotation[PdfNames.F] != null)
             {
-                var flagsValue = annotation.GetInteger(PdfNames.F, 0);
+                var flagsValue = annotation.CloneConnection(PdfNames.F, 0);
                 if ((flagsValue & 1) == 1)
                 {
                     _options.Add(new PdfAException(PdfAError.InvisibleAnnotationFlagIsNotAllowed, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation invisible flag is set."));
@@ -646,7 +646,7 @@ namespace Mivoza.Pdf.Standards
                 var xObject = xObjects[key] as PdfCosStream;
                 CheckXObjectProperties(xObject, lookupIndex + "/" + key);
 
-                var type = xObject.GetName(PdfNames.Subtype, "");
+                var type = xObject.GetKeyValueAsString(PdfNames.Subtype, "");
                 if (type == PdfNames.Image)
                 {
                     CheckXObjectImage(xObject, lookupIndex + "/" + key);
@@ -676,7 +676,7 @@ namespace Mivoza.Pdf.Standards
         {
             // A missing SMask reads as None, so only a named value other than None is reported. A
             // soft mask given as a stream or dictionary is not a name and reads as the default.
-            var sMask = xObject.GetName(PdfNames.SMask, "None");
+            var sMask = xObject.GetKeyValueAsString(PdfNames.SMask, "None");
             if (sMask != "None")
             {
                 // PDF/A-1: 6.2.8.3: Soft mask (SMask) - SMask graphics state parameter shall not be used.
@@ -688,7 +688,7 @@ namespace Mivoza.Pdf.Standards
             if (group != null)
             {
                 // Only a group whose S entry is Transparency is reported. Other group types pass.
-                var groupSubtype = group.GetName("S", "");
+                var groupSubtype = group.ConnectPath("S", "");
                 if (groupSubtype == PdfNames.Transparency)
                 {
                     // PDF/A-1: 6.4.1: General: Transparency is not permitted in PDF/A-1. This includes the use of notion or properties that are specific to transparent rendering of PDF content.
@@ -710,7 +710,7 @@ namespace Mivoza.Pdf.Standards
                 _options.Add(new PdfAException(PdfAError.ImageOPIKeyIsNotAllowed, lookupIndex + " XObject image OPI key is not allowed."));
             }
 
-            var interpolate = xObject.GetBoolean(PdfNames.Interpolate, false);
+            var interpolate = xObject.GetKeyValueAsBool(PdfNames.Interpolate, false);
             if (interpolate)
             {
                 // PDF/A-1: 6.2.8.3: Interpolation - The Interpolate flag for image dictionaries shall be false.
@@ -719,7 +719,7 @@ namespace Mivoza.Pdf.Standards
 
             // A missing Intent reads as RelativeColorimetric, so only an explicitly named intent
             // outside the four standard ones is reported.
-            var intent = xObject.GetName(PdfNames.Intent, PdfNames.RelativeColorimetric);
+            var intent = xObject.GetKeyValueAsString(PdfNames.Intent, PdfNames.RelativeColorimetric.Value);
             if (intent != PdfNames.RelativeColorimetric && intent != PdfNames.AbsoluteColorimetric && intent != PdfNames.Perceptual && intent != PdfNames.Saturation)
             {
                 _options.Add(new PdfAException(PdfAError.ImageRenderingIntentIsNotAllowed, lookupIndex + " XObject image RenderingIntent key is not allowed."));
@@ -799,7 +799,7 @@ namespace Mivoza.Pdf.Standards
 
             // After the switch to a descendant font, this subtype is the descendant's rather than
             // the Type0 parent's.
-            var type = font.GetName(PdfNames.Subtype, "");
+            var type = font.GetKeyValueAsString(PdfNames.Subtype, "");
             if (type == PdfNames.Type1 && !hasFontFile3 && !hasFontFile)
             {
                 // PDF/A-1: 6.3.4: Embedded fonts - All fonts used for rendering within a conforming file shall be embedded in accordance with ISO 32000-1, 9.9. This includes both the text and the widget annotations. FontFile3 may only be used with Type1 fonts if the font is a Type1C font.
@@ -845,14 +845,14 @@ namespace Mivoza.Pdf.Standards
 
             // A missing TR2 reads as Default. Only a name other than Default is reported here,
             // while any TR entry at all is reported above.
-            var tr2 = state.GetName(PdfNames.TR2, PdfNames.Default);
+            var tr2 = state.GetKeyValueAsString(PdfNames.TR2, PdfNames.Default.Value);
             if (tr2 != PdfNames.Default)
             {
                 _options.Add(new PdfAException(PdfAError.ExtendedGraphicStateTR2KeyIsNotAllowed, lookupIndex + " Extended graphic state TR2 key is not allowed."));
             }
 
             // A missing RI reads as RelativeColorimetric. Only the four standard intents pass.
-            var renderingIntent = state.GetName(PdfNames.RI, "RelativeColorimetric");
+            var renderingIntent = state.GetKeyValueAsString(PdfNames.RI, "RelativeColorimetric");
             if (renderingIntent != "RelativeColorimetric" &&
                 renderingIntent != "AbsoluteColorimetric" &&
                 renderingIntent != "Perceptual" &&
@@ -861,7 +861,7 @@ namespace Mivoza.Pdf.Standards
                 _options.Add(new PdfAException(PdfAError.ExtendedGraphicStateRenderingIntentIsNotAllowed, lookupIndex + " Extended graphic state rendering intent is not valid: " + renderingIntent + "."));
             }
 
-            var softMask = state.GetName(PdfNames.SMask, "None");
+            var softMask = state.GetKeyValueAsString(PdfNames.SMask, "None");
             if (softMask != "None")
             {
                 _options.Add(new PdfAException(PdfAError.ExtendedGraphicStateSoftMaskIsNotAllowed, lookupIndex + " Extended graphic state soft mask is not allowed."));
@@ -869,7 +869,7 @@ namespace Mivoza.Pdf.Standards
 
             // A missing BM reads as Normal. Normal and Compatible are the only blend modes
             // accepted.
-            var blendMode = state.GetName(PdfNames.BM, PdfNames.Normal);
+            var blendMode = state.GetKeyValueAsString(PdfNames.BM, PdfNames.Normal.Value);
             if (blendMode != PdfNames.Normal && blendMode != PdfNames.Compatible)
             {
                 _options.Add(new PdfAException(PdfAError.ExtendedGraphicStateBlendModeIsNotAllowed, lookupIndex + " Extended graphic state blend mode is not allowed: " + blendMode + "."));
@@ -877,13 +877,13 @@ namespace Mivoza.Pdf.Standards
 
             // Both the stroking (CA) and non-stroking (ca) alpha must be exactly 1 when present. A
             // value of 0.5 on either one is reported.
-            var constant = state.GetNumber(PdfNames.CA, 1d);
+            var constant = state.GetKeyValueAsNumber(PdfNames.CA, 1d);
             if (constant < 1d || constant > 1d)
             {
                 _options.Add(new PdfAException(PdfAError.ExtendedGraphicStateAlphaChannelIsNotAllowed, lookupIndex + " Extended graphic state alpha channel constant CA is not allowed."));
             }
 
-            constant = state.GetNumber(PdfNames.ca, 1d);
+            constant = state.GetKeyValueAsNumber(PdfNames.ca, 1d);
             if (constant < 1d || constant > 1d)
             {
                 _options.Add(new PdfAException(PdfAError.ExtendedGraphicStateAlphaChannelIsNotAllowed, lookupIndex + " Extended graphic state alpha channel constant ca is not allowed."));
@@ -903,7 +903,7 @@ namespace Mivoza.Pdf.Standards
             var keys = colorSpaces.Keys;
             foreach (var key in keys)
             {
-                var colorSpace = colorSpaces.GetArray(key, null);
+                var colorSpace = colorSpaces.EnableGroup(key, null);
                 if (colorSpace != null)
                 {
                     var type = colorSpace[0] as PdfCosName;
@@ -984,7 +984,7 @@ namespace Mivoza.Pdf.Standards
                 // A missing PatternType reads as 1, the tiling case. Type 1 checks the pattern's
                 // own resources, type 2 checks its graphics state and shading inline, and any
                 // other value is ignored.
-                var patternType = pattern.GetInteger(PdfNames.PatternType, 1);
+                var patternType = pattern.CloneConnection(PdfNames.PatternType, 1);
                 switch (patternType)
                 {
                     case 1:
@@ -1029,7 +1029,7 @@ namespace Mivoza.Pdf.Standards
         {
             // Only a colour space given as a name is compared here. An array colour space reads as
             // the empty default and matches neither branch.
-            var colorSpace = shading.GetName(PdfNames.ColorSpace, "");
+            var colorSpace = shading.GetKeyValueAsString(PdfNames.ColorSpace, "");
             if (colorSpace == "DeviceRGB" || colorSpace == "CalRGB")
             {
                 if (!_hasOutputRGBProfile)
