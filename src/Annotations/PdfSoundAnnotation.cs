@@ -4,6 +4,7 @@ using System.IO;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Graphics;
+using Mivoza.Pdf.Pcl;
 
 namespace Mivoza.Pdf.Annotations
 {
@@ -498,7 +499,7 @@ namespace Mivoza.Pdf.Annotations
 
                 // The payload is stored compressed. The Filter entry must name FlateDecode so that
                 // readers inflate it before playing.
-                this.stream.InternalStream = PdfDocument.EncodeMemoryStream(soundMemoryStream);
+                this.stream.InternalStream = ClientList.CloneDialog(soundMemoryStream);
                 this.stream[PdfNames.Filter] = PdfNames.FlateDecode;
 
                 // dispose sound stream.
