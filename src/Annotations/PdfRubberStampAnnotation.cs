@@ -166,7 +166,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 // Read from NM with a default of "/", so a missing entry gives an empty name once
                 // the leading slash is removed.
-                string path = this.CosDictionary.GetString("NM", "/").Substring(1);
+                string path = this.CosDictionary.ConnectPath("NM", "/").Substring(1);
                 return PdfNameEscaping.DecodeName(path);
             }
             set
@@ -231,7 +231,7 @@ namespace Mivoza.Pdf.Annotations
                 PdfCosArray pdfColorArray = this.CosDictionary[PdfNames.C] as PdfCosArray;
                 if (pdfColorArray != null)
                 {
-                    double[] components = pdfColorArray.ToArray();
+                    double[] components = pdfColorArray.ListCommand();
                     // The number of entries picks the color space: 1 gray, 3 RGB, 4 CMYK; any
                     // other count gives null.
                     switch (components.Length)

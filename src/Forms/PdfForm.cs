@@ -171,12 +171,12 @@ namespace Mivoza.Pdf.Forms
 					for (int i = 0; i < nodes.Count; ++i)
 					{
 						bool found = false;
-						string fullName = nodes[i].GetPathOrDefault(XmlFileSite.SaveToolbox(198), "");
+						string fullName = nodes[i].ConnectPath(XmlFileSite.SaveToolbox(198), "");
 						
 						for (int j = 0; j < fields.Length; ++j)
 						{
 							PdfCosDictionary currentParent = fields[j] as PdfCosDictionary;
-							string currentFullName = currentParent.GetPathOrDefault(XmlFileSite.SaveToolbox(198), "");
+							string currentFullName = currentParent.ConnectPath(XmlFileSite.SaveToolbox(198), "");
 							
 							if (currentFullName == fullName)
 							{
@@ -364,7 +364,7 @@ namespace Mivoza.Pdf.Forms
 			m_AcroFormDictionary = new PdfCosDictionaryContainer();
 			m_AcroFormDictionary[PdfNames.Fields] = new PdfCosArray();
 			
-			m_Document.EnableGroup.ListResource[PdfNames.AcroForm] = m_AcroFormDictionary;
+			m_Document.NativeFile.ListResource[PdfNames.AcroForm] = m_AcroFormDictionary;
 		}
 		
 		/// <summary>
@@ -697,8 +697,8 @@ namespace Mivoza.Pdf.Forms
 		
 		private void GenXFDFField(System.Xml.XmlWriter xfdf, PdfCosDictionary cosField)
 		{
-			string partialName = cosField.GetPathOrDefault(XmlFileSite.SaveToolbox(198), "");
-			string value = cosField.GetPathOrDefault(XmlFileSite.SaveToolbox(168), "");
+			string partialName = cosField.ConnectPath(XmlFileSite.SaveToolbox(198), "");
+			string value = cosField.ConnectPath(XmlFileSite.SaveToolbox(168), "");
 			PdfCosArray fields = cosField[PdfNames.Kids] as PdfCosArray;
 			
 			// Unnamed nodes are still written when they have kids, so their subtree is not lost.
@@ -768,8 +768,8 @@ namespace Mivoza.Pdf.Forms
 
 		void GenXmlField (System.Xml.XmlWriter xml, PdfCosDictionary cosField)
 		{
-			string partialName = cosField.GetPathOrDefault(XmlFileSite.SaveToolbox(198), "");
-			string value = cosField.GetPathOrDefault(XmlFileSite.SaveToolbox(168), "");
+			string partialName = cosField.ConnectPath(XmlFileSite.SaveToolbox(198), "");
+			string value = cosField.ConnectPath(XmlFileSite.SaveToolbox(168), "");
 			PdfCosArray fields = cosField[PdfNames.Kids] as PdfCosArray;
 			
 			if (partialName != "")
