@@ -435,7 +435,7 @@ namespace Mivoza.Pdf.Content
 
                     // Called after every glyph of the fragment has been converted, so it sees
                     // page-space glyph corners.
-                    textFragment.EditBuilder();
+                    textFragment.UpdateFragmentCorners();
                 }
             }
 
@@ -530,7 +530,7 @@ namespace Mivoza.Pdf.Content
             var pageTransformer = new PdfPageTransformer( this.page );
             pageTransformer.ApplyTransform( octx );
 
-            return octx.EnableContext;
+            return octx.Operators;
         }
 
         /// <summary>
@@ -648,7 +648,7 @@ namespace Mivoza.Pdf.Content
                     // at glyph 0 of the next fragment.
                     if ( charIndex >= textFragments[fragmentIndex].Glyphs.Count )
                     {
-                        var newTextFragment = textFragments[fragmentIndex].ListResource( startCharIndex, charIndex - startCharIndex );
+                        var newTextFragment = textFragments[fragmentIndex].CreateSubFragment( startCharIndex, charIndex - startCharIndex );
                         fragmentList.Add( newTextFragment );
                         fragmentIndex++;
                         startCharIndex = 0;
@@ -659,7 +659,7 @@ namespace Mivoza.Pdf.Content
                 // Emits the matched part of the last fragment when the match ends inside it.
                 if ( startCharIndex != charIndex )
                 {
-                    var newTextFragment = textFragments[fragmentIndex].ListResource( startCharIndex, charIndex - startCharIndex );
+                    var newTextFragment = textFragments[fragmentIndex].CreateSubFragment( startCharIndex, charIndex - startCharIndex );
                     fragmentList.Add( newTextFragment );
                 }
 

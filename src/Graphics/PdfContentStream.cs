@@ -52,7 +52,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void AddOperator(PdfContentStreamOperator op)
 		{
-			op.WriteTo(_graphics.ContentStream.InternalStream);
+			op.AttachQueue(_graphics.ContentStream.InternalStream);
 		}
 
 

@@ -17,7 +17,7 @@ namespace Mivoza.Pdf.Pcl
         internal AssistantManager(PdfCosDictionary resources)
         {
             this.resources = resources;
-            this.fontEncodings = new Dictionary<PdfCosDictionary, MenuItemHelper>();
+            this.fontEncodings = new Dictionary<PdfCosDictionary, PdfTextDecoder>();
             this.fontMetrics = new Dictionary<PdfCosDictionary, PdfFontMetrics>();
         }
 
@@ -42,14 +42,14 @@ namespace Mivoza.Pdf.Pcl
         /// Keyed by the font dictionary object itself, so two equal fonts held in different
         /// dictionaries get separate entries.
         /// </summary>
-        internal Dictionary<PdfCosDictionary, MenuItemHelper> SelectClient
+        internal Dictionary<PdfCosDictionary, PdfTextDecoder> SelectClient
         {
             get
             {
                 return fontEncodings;
             }
         }
-        private Dictionary<PdfCosDictionary, MenuItemHelper> fontEncodings;
+        private Dictionary<PdfCosDictionary, PdfTextDecoder> fontEncodings;
 
         internal Dictionary<PdfCosDictionary, PdfFontMetrics> SplitSelection
         {

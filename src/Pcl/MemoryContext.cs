@@ -30,7 +30,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// 
 		/// </summary>
-		internal override void CloneDialog()
+		internal override void TransformContent()
 		{
 			// A new output stream and a new operator list are created before Setup, so each call
 			// starts with empty output.
@@ -40,7 +40,7 @@ namespace Mivoza.Pdf.Pcl
 			PdfCosArray contents = this.context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
 			if (contents != null)
 			{
-				ActionEventArgs contentParser = new ActionEventArgs(this);
+				PdfContentStreamOperatorHandler contentParser = new PdfContentStreamOperatorHandler(this);
 				contentParser.Context = this.context;
 				// Content streams are parsed in array order through one parser, and
 				// HandleEndParsing runs once after the last stream. Items that are not streams are

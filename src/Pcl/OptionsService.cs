@@ -228,8 +228,8 @@ namespace Mivoza.Pdf.Pcl
 			// null and the text is kept.
 			if (manager.SelectClient.ContainsKey(state.FontDictionary)) //don't substitute low permission fonts
 			{
-				MenuItemHelper textEngine = manager.SelectClient[state.FontDictionary];
-				List<PdfTextGlyph> glyphs = textEngine.SaveToolbox(bytes);
+				PdfTextDecoder textEngine = manager.SelectClient[state.FontDictionary];
+				List<PdfTextGlyph> glyphs = textEngine.DecodeGlyphs(bytes);
 
 				for (int j = 0; j < glyphs.Count; j++)
 				{
@@ -251,9 +251,9 @@ namespace Mivoza.Pdf.Pcl
 					// Walks backwards so that removing a glyph does not skip the one after it.
 					for (int j = fragment.Glyphs.Count - 1; j >= 0; j--)
 					{
-						if (fragment.Glyphs[j].ConnectAddin == 0 && fragment.Glyphs[j].Text == XmlFileSite.SaveToolbox(13304))
+						if (fragment.Glyphs[j].CharCode == 0 && fragment.Glyphs[j].Text == XmlFileSite.SaveToolbox(13304))
 						{
-							fragment.Glyphs.SaveToolbox(j);
+							fragment.Glyphs.RemoveGlyph(j);
 						}
 					}
 
@@ -307,13 +307,13 @@ namespace Mivoza.Pdf.Pcl
 							for (int k = lastPartIndex; k < partIndex; k++)
 							{
 								// A glyph code is written most-significant byte first over
-								// SplitQueue bytes. For example, a 2-byte code 0x1234 gives 0x12
+								// CharCodeLength bytes. For example, a 2-byte code 0x1234 gives 0x12
 								// then 0x34.
-								int shift = (glyphs[k].SplitQueue - 1) * 8;
+								int shift = (glyphs[k].CharCodeLength - 1) * 8;
 
-								for (int l = 0; l < glyphs[k].SplitQueue; l++)
+								for (int l = 0; l < glyphs[k].CharCodeLength; l++)
 								{
-									newString.Add((byte)((glyphs[k].ConnectAddin >> shift) & 0xFF));
+									newString.Add((byte)((glyphs[k].CharCode >> shift) & 0xFF));
 									shift -= 8;
 								}
 							}
@@ -349,11 +349,11 @@ namespace Mivoza.Pdf.Pcl
 						// Glyphs after the last clipped run are kept as a final string.
 						for (int j = lastPartIndex; j < glyphs.Count; j++)
 						{
-							int shift = (glyphs[j].SplitQueue - 1) * 8;
+							int shift = (glyphs[j].CharCodeLength - 1) * 8;
 
-							for (int k = 0; k < glyphs[j].SplitQueue; k++)
+							for (int k = 0; k < glyphs[j].CharCodeLength; k++)
 							{
-								newString.Add((byte)((glyphs[j].ConnectAddin >> shift) & 0xFF));
+								newString.Add((byte)((glyphs[j].CharCode >> shift) & 0xFF));
 								shift -= 8;
 							}
 						}

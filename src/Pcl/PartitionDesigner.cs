@@ -283,18 +283,12 @@ namespace Mivoza.Pdf.Pcl
 				{
 					if (bpcLength == 8)
 					{
-						switch (colorspace_)
-						{
-							case PdfNames.DeviceRGB:
-								imageDataLength = (long)compLength * heightLength * 3;
-								break;
-							case PdfNames.DeviceCMYK:
-								imageDataLength = (long)compLength * heightLength * 4;
-								break;
-							case PdfNames.DeviceGray:
-								imageDataLength = (long)compLength * heightLength;
-								break;
-						}
+						if (colorspace_ == PdfNames.DeviceRGB)
+							imageDataLength = (long)compLength * heightLength * 3;
+						else if (colorspace_ == PdfNames.DeviceCMYK)
+							imageDataLength = (long)compLength * heightLength * 4;
+						else if (colorspace_ == PdfNames.DeviceGray)
+							imageDataLength = (long)compLength * heightLength;
 					}
 					else if (bpcLength == 1)
 					{

@@ -17,7 +17,7 @@ namespace Mivoza.Pdf.Pcl
     {
         private PdfPageTransform pageTransform;
 
-        private MenuItemHelper currentFontHelper;
+        private PdfTextDecoder currentFontHelper;
 
         /// <summary>
         /// Initializes a new instance of the PdfContentStreamOperatorHandler class.
@@ -494,7 +494,7 @@ namespace Mivoza.Pdf.Pcl
                     PdfSetTextFontAndSizeOperator setFontOperator = new PdfSetTextFontAndSizeOperator(nameOfFont, doubleOperands[1], font);
 
                     setFontOperator.Context = context as PdfContentStreamContainer;
-                    currentFontHelper = font != null ? new MenuItemHelper(font.InsertOutline, null) : null;
+                    currentFontHelper = font != null ? new PdfTextDecoder(font.InsertOutline, null) : null;
                     newOperator = setFontOperator;
                     break;
                 }

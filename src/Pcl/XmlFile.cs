@@ -246,7 +246,7 @@ namespace Mivoza.Pdf.Pcl
                     // shared manager, so pages and forms using the same font reuse them.
                     if (!control.SelectClient.ContainsKey(gs.FontDictionary))
                     {
-                        control.SelectClient[gs.FontDictionary] = new MenuItemHelper(gs.FontDictionary, control.ListResource);
+                        control.SelectClient[gs.FontDictionary] = new PdfTextDecoder(gs.FontDictionary, control.ListResource);
                     }
 
                     if (!control.SplitSelection.ContainsKey(gs.FontDictionary))
@@ -288,8 +288,8 @@ namespace Mivoza.Pdf.Pcl
             {
                 // The spacing values are set before the line move and the text, so they already
                 // apply to this string.
-                gs.WordSpacing = doubleOperands[0];
-                gs.CharacterSpacing = doubleOperands[1];
+                gs.WordSpacing = doubleOperands[1];
+                gs.CharacterSpacing = doubleOperands[2];
                 HandleMoveStartNextTextLine(gs);
                 PdfCosString text = objectOperands[0] as PdfCosString;
                 CloseStream(gs, context as AssistantManager, text);
@@ -306,7 +306,7 @@ namespace Mivoza.Pdf.Pcl
                 if (gs.FontDictionary != null && control.SelectClient.ContainsKey(gs.FontDictionary))
                 {
                     List<PdfTextGlyph> glyphs = new List<PdfTextGlyph>();
-                    MenuItemHelper fontEncoding = control.SelectClient[gs.FontDictionary];
+                    PdfTextDecoder fontEncoding = control.SelectClient[gs.FontDictionary];
                     // Running sum of the array's numeric adjustments; each glyph from a later
                     // string has its first corner X set to the sum reached so far, and
                     // AddCondition subtracts that value from its advance.
@@ -318,7 +318,7 @@ namespace Mivoza.Pdf.Pcl
 
                         if (text != null)
                         {
-                            List<PdfTextGlyph> renderedString = fontEncoding.SaveToolbox(text.BinaryValue);
+                            List<PdfTextGlyph> renderedString = fontEncoding.DecodeGlyphs(text.BinaryValue);
 
                             for (int j = 0; j < renderedString.Count; j++)
                             {
@@ -339,12 +339,12 @@ namespace Mivoza.Pdf.Pcl
 
                     // TransformedFontSize scales the font size by the Y of the point returned from
                     // the text matrix.
-                    PdfPoint textOrigin = gs.Tm.ListResource();
+                    PdfPoint textOrigin = gs.Tm.SplitSelection();
                     PdfTextFragment fragment = new PdfTextFragment();
                     fragment.FontSize = gs.FontSize;
                     fragment.TransformedFontSize = gs.FontSize * textOrigin.Y;
                     fragment.PostScriptFontName = gs.DisposeMemory();
-                    fragment.SplitSelection = gs.FontDictionary;
+                    fragment.FontDictionary = gs.FontDictionary;
                     fragment.Glyphs = new PdfTextGlyphCollection(glyphs);
                     childUserData.Add(fragment);
                     ChangeAction(fragment, gs);
@@ -371,14 +371,14 @@ namespace Mivoza.Pdf.Pcl
 
             if (state.FontDictionary != null && manager.SelectClient.ContainsKey(state.FontDictionary))
             {
-                MenuItemHelper fontEncoding = manager.SelectClient[state.FontDictionary];
-                List<PdfTextGlyph> glyphs = fontEncoding.SaveToolbox(text);
-                PdfPoint textOrigin = state.Tm.ListResource();
+                PdfTextDecoder fontEncoding = manager.SelectClient[state.FontDictionary];
+                List<PdfTextGlyph> glyphs = fontEncoding.DecodeGlyphs(text);
+                PdfPoint textOrigin = state.Tm.SplitSelection();
                 PdfTextFragment fragment = new PdfTextFragment();
                 fragment.FontSize = state.FontSize;
                 fragment.TransformedFontSize = state.FontSize * textOrigin.Y;
                 fragment.PostScriptFontName = state.DisposeMemory();
-                fragment.SplitSelection = state.FontDictionary;
+                fragment.FontDictionary = state.FontDictionary;
                 fragment.Glyphs = new PdfTextGlyphCollection(glyphs);
                 childUserData.Add(fragment);
                 ChangeAction(fragment, state);
@@ -423,28 +423,28 @@ namespace Mivoza.Pdf.Pcl
                 corners = glyphs[i].GlyphCorners;
                 // Character spacing is stored in text space, so it is turned into glyph units: 0.5
                 // at size 10 adds 50.
-                w = fontMetrics.ChangePciture(glyphs[i].ConnectAddin) + state.CharacterSpacing * 1000 / state.FontSize;
+                w = fontMetrics.ChangePciture(glyphs[i].CharCode) + state.CharacterSpacing * 1000 / state.FontSize;
 
                 // Word spacing applies only to a single-byte code 32 whose text is that space
                 // string.
-                if (glyphs[i].ConnectAddin == 32 && glyphs[i].Text == XmlFileSite.SaveToolbox(13304))
+                if (glyphs[i].CharCode == 32 && glyphs[i].Text == XmlFileSite.SaveToolbox(13304))
                 {
                     w += state.WordSpacing * 1000 / state.FontSize;
                 }
 
                 // Each pair holds the glyph start minus its array adjustment, then its advance;
                 // the gap test below reads these pairs.
-                displacement[2 * i] = x - corners[0].optionsSet;
+                displacement[2 * i] = x - corners[0].X;
                 displacement[2 * i + 1] = w;
 
-                corners[0].optionsSet = (x - corners[0].optionsSet) * k * state.HorizontalScaling;
-                corners[0].managerInstance = 0;
-                corners[1].optionsSet = corners[0].optionsSet + w * k * state.HorizontalScaling;
-                corners[1].managerInstance = 0;
-                corners[2].optionsSet = corners[1].optionsSet;
-                corners[2].managerInstance = h * k;
-                corners[3].optionsSet = corners[0].optionsSet;
-                corners[3].managerInstance = h * k;
+                corners[0].X = (x - corners[0].X) * k * state.HorizontalScaling;
+                corners[0].Y = 0;
+                corners[1].X = corners[0].X + w * k * state.HorizontalScaling;
+                corners[1].Y = 0;
+                corners[2].X = corners[1].X;
+                corners[2].Y = h * k;
+                corners[3].X = corners[0].X;
+                corners[3].Y = h * k;
 
                 x += w;
 
@@ -498,10 +498,10 @@ namespace Mivoza.Pdf.Pcl
         {
             PdfTextGlyph icon = new PdfTextGlyph();
             icon.Text = XmlFileSite.SaveToolbox(13304);
-            icon.ConnectAddin = 0;
-            icon.SplitQueue = 1;
+            icon.CharCode = 0;
+            icon.CharCodeLength = 1;
             icon.GlyphCorners = new PdfPoint[] { new PdfPoint(), new PdfPoint(), new PdfPoint(), new PdfPoint() };
-            glyphs.UpdateResource(index, icon);
+            glyphs.InsertGlyph(index, icon);
         }
     }
 }

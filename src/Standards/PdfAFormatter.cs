@@ -255,7 +255,7 @@ namespace Mivoza.Pdf.Standards
             var hasRgb = false;
             var hasCmyk = false;
 
-            var tokenProcessor = new PdfCosTokenProcessor();
+            var tokenProcessor = new Pcl.PaneSerializer();
             tokenProcessor.Context = page;
             for (var i = 0; i < content.Length; i++)
             {
@@ -272,8 +272,8 @@ namespace Mivoza.Pdf.Standards
 
                 // The flags are read after every stream and combined with OR. Once RGB or CMYK is
                 // seen in any content stream of the page, the flag stays set for the whole page.
-                hasRgb = hasRgb || tokenProcessor.HasRgb;
-                hasCmyk = hasCmyk || tokenProcessor.HasCmyk;
+                hasRgb = hasRgb || tokenProcessor.CloneLine;
+                hasCmyk = hasCmyk || tokenProcessor.CloseSymbol;
             }
 
             // Called once after all streams of the page, because a page may split its content

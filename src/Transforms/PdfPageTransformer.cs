@@ -33,7 +33,7 @@ namespace Mivoza.Pdf.Transforms
 			// The context must be set before the transform runs, because the transform reads the
 			// page's resources from it.
 			pageTransform.Context = this.baseContext;
-			pageTransform.CloneDialog();
+			pageTransform.TransformContent();
 		}
 	}
 }

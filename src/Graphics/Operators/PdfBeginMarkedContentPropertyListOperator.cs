@@ -89,7 +89,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// Output order is tag, properties, operator keyword, each operand followed by a space. A
         /// missing operand is skipped and not replaced by anything.
         /// </summary>
-        internal override void Serialize(Stream stream)
+        internal override void AttachQueue(Stream stream)
         {
             if ((object)tag != null)
             {
@@ -107,7 +107,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
                 stream.WriteByte((byte)32);
             }
-            base.Serialize(stream);
+            base.AttachQueue(stream);
         }
         #endregion
     }

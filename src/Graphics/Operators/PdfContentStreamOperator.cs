@@ -119,8 +119,8 @@ namespace Mivoza.Pdf.Graphics.Operators
 			opCodes[PdfContentStreamOperatorType.SetClipNonZero] = "W";
 			opCodes[PdfContentStreamOperatorType.SetClipEvenOdd] = "W*";
 			opCodes[PdfContentStreamOperatorType.YCurveTo] = "y";
-			opCodes[PdfContentStreamOperatorType.ShowText3] = "\"";
-			opCodes[PdfContentStreamOperatorType.ShowText4] = "'";
+			opCodes[PdfContentStreamOperatorType.ShowText3] = "'";
+			opCodes[PdfContentStreamOperatorType.ShowText4] = "\"";
 		}
 		
 		/// <summary>

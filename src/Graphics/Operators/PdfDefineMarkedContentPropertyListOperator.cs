@@ -88,7 +88,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// The tag is written first and the property operand second, each followed by a space,
         /// before the keyword. Null parts are skipped.
         /// </summary>
-        internal override void Serialize(Stream stream)
+        internal override void AttachQueue(Stream stream)
         {
             if ((object)tag != null)
             {
@@ -106,7 +106,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
                 stream.WriteByte((byte)32);
             }
-            base.Serialize(stream);
+            base.AttachQueue(stream);
         }
         #endregion
     }

@@ -73,11 +73,11 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// <summary>
         /// Writes x, y, then the keyword. The line runs from the current point to this point.
         /// </summary>
-        internal override void Serialize(Stream stream)
+        internal override void AttachQueue(Stream stream)
         {
             PdfContentWriter.WriteDoubleArray(stream, new[] { this.x, this.y });
 
-            base.Serialize(stream);
+            base.AttachQueue(stream);
         } 
         #endregion
     }

@@ -74,11 +74,11 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// Writes tx, ty, then the keyword. The values are offsets from the start of the current
         /// line, not absolute positions.
         /// </summary>
-        internal override void Serialize(Stream stream)
+        internal override void AttachQueue(Stream stream)
         {
             PdfContentWriter.WriteDoubleArray(stream, new[] { this.tx, this.ty });
 
-            base.Serialize(stream);
+            base.AttachQueue(stream);
         } 
         #endregion
     }

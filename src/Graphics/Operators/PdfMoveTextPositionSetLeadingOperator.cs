@@ -74,11 +74,11 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// Same operands as Td. This operator also sets the leading from ty, so a change to TY
         /// changes the spacing of later lines.
         /// </summary>
-        internal override void Serialize(Stream stream)
+        internal override void AttachQueue(Stream stream)
         {
             PdfContentWriter.WriteDoubleArray(stream, new[] { this.tx, this.ty });
 
-            base.Serialize(stream);
+            base.AttachQueue(stream);
         } 
         #endregion
     }

@@ -114,11 +114,11 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// <summary>
         /// Writes c m y k, then the stroking keyword.
         /// </summary>
-        internal override void Serialize(Stream stream)
+        internal override void AttachQueue(Stream stream)
         {
             PdfContentWriter.WriteDoubleArray(stream, new[] { this.c, this.m, this.y, this.k });
 
-            base.Serialize(stream);
+            base.AttachQueue(stream);
         } 
         #endregion
     }

@@ -59,11 +59,11 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// <summary>
         /// No null check is made here, so a null array from the constructor reaches the writer.
         /// </summary>
-        internal override void Serialize(Stream stream)
+        internal override void AttachQueue(Stream stream)
         {
             PdfContentWriter.WriteDoubleArray(stream, colorComponents);
 
-            base.Serialize(stream);
+            base.AttachQueue(stream);
         }
         #endregion
     }
