@@ -722,7 +722,7 @@ namespace Mivoza.Pdf.Pcl {
 
 			// Only the odd-even fill operator selects even-odd filling. Both nonzero variants map
 			// to nonzero.
-			item.FillMode = managerInstance == PdfContentStreamOperatorType.FillOddEven ? PdfFillMode.EvenOdd : PdfFillMode.NonZero;
+			item.FillMode = managerInstance == PdfContentStreamOperatorType.FillOddEven ? PdfFillMode.EvenOdd : PdfFillMode.NonZeroWinding;
 
 			if (optionsSet.FillColorSpace.Type == PdfColorSpaceType.Pattern) {
 				item.Brush = new PdfPatternBrush(optionsSet.FillColorSpace.CloneCondition(optionsSet.FillColor) as PdfPatternColor);
@@ -753,7 +753,7 @@ namespace Mivoza.Pdf.Pcl {
 			// Close-and-fill-stroke operators reach here after a close-subpath segment has been
 			// appended. The fill rule follows the even-odd flag in the same way as for plain
 			// fills.
-			item.FillMode = managerInstance == PdfContentStreamOperatorType.FillEvenOddStroke ? PdfFillMode.EvenOdd : PdfFillMode.NonZero;
+			item.FillMode = managerInstance == PdfContentStreamOperatorType.FillEvenOddStroke || managerInstance == PdfContentStreamOperatorType.CloseFillEvenOddStroke ? PdfFillMode.EvenOdd : PdfFillMode.NonZeroWinding;
 
 			this.AttachQueue(optionsSet, item);
 
@@ -783,7 +783,7 @@ namespace Mivoza.Pdf.Pcl {
 
 			item.PathItems = new PdfPathItemCollection(definition);
 
-			item.FillMode = managerInstance == PdfContentStreamOperatorType.SetClipEvenOdd ? PdfFillMode.EvenOdd : PdfFillMode.NonZero;
+			item.FillMode = managerInstance == PdfContentStreamOperatorType.SetClipEvenOdd ? PdfFillMode.EvenOdd : PdfFillMode.NonZeroWinding;
 			item.IsClippingPath = true;
 			item.CTM = new PdfMatrix(optionsSet.CTM);
 			item.GraphicsState = new PdfVisualObjectGraphicsState();

@@ -353,6 +353,9 @@ namespace Mivoza.Pdf.Pcl
                     {
                         PdfFontMetrics fontMetric = control.SplitSelection[gs.FontDictionary];
                         AddCondition(fragment, gs, fontMetric);
+                        // The array's adjustments move the line matrix as well; a positive value
+                        // moves left.
+                        gs.Tlm.Translate(-glyphDisplacement * gs.FontSize / 1000 * gs.HorizontalScaling, 0);
                     }
                 }
 
@@ -453,7 +456,7 @@ namespace Mivoza.Pdf.Pcl
 
             // The line matrix is advanced by the total width, so the next string starts where this
             // one ended.
-            state.Tlm.Translate(x * k, 0);
+            state.Tlm.Translate(x * k * state.HorizontalScaling, 0);
 
             StringBuilder buffer = new StringBuilder();
             List<int> indices = new List<int>();
