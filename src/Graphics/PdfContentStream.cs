@@ -52,7 +52,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void AddOperator(PdfContentStreamOperator op)
 		{
-			op.AttachQueue(_graphics.ContentStream.InternalStream);
+			op.WriteTo(_graphics.ContentStream.InternalStream);
 		}
 
 
