@@ -121,6 +121,12 @@ namespace Mivoza.Pdf.Pcl
                 {
                     this.DispatchOperator(PdfContentStreamOperator.SelectControl(this.workBuffer, length));
                 }
+                else if (token == DatabaseQueue.keywordsID)
+                {
+                    // A byte that starts no token is left unread by the reader and passed over
+                    // here.
+                    this.optionsSet.OrderPlugin.ReadByte();
+                }
                 else
                 {
                     PdfCosObject operand = this.ReadOperand(token, length);
