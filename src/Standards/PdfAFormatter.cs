@@ -4,7 +4,6 @@ using System.IO;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Core.Exceptions;
-using Mivoza.Pdf.Core.Text;
 
 namespace Mivoza.Pdf.Standards
 {
