@@ -1133,11 +1133,11 @@ namespace Mivoza.Pdf
         {
             // The form's existing DR resources are the starting point; each field's own DR is
             // merged in.
-            var resources = form != null ? form.FormDictionary[PdfNames.DR] as PdfCosDictionary : null;
+            var resources = form != null ? form.AcroFormDictionary[PdfNames.DR] as PdfCosDictionary : null;
 
             if (Form != null)
             {
-                var array = form.FormDictionary[PdfNames.Fields] as PdfCosArray;
+                var array = form.AcroFormDictionary[PdfNames.Fields] as PdfCosArray;
 
                 if (array != null)
                 {
@@ -1167,7 +1167,7 @@ namespace Mivoza.Pdf
                 }
                 // DR is written back even when no field had resources, so a null result removes
                 // DR.
-                form.FormDictionary[PdfNames.DR] = resources;
+                form.AcroFormDictionary[PdfNames.DR] = resources;
             }
         }
 
@@ -1807,7 +1807,7 @@ namespace Mivoza.Pdf
         private void InitForm(PdfCosDictionary catalog)
         {
             form = new PdfForm(this, catalog);
-            form.LoadFields();
+            form.InitializeFormObjects();
         }
 
         void InitAdditionalActions()

@@ -19,11 +19,11 @@ namespace Mivoza.Pdf.Forms
          if (form != null)
          {
             // An empty /CO array is created up front when the form has none.
-            PdfCosArray cos = form.SelectClient[PdfNames.CO] as PdfCosArray;
+            PdfCosArray cos = form.AcroFormDictionary[PdfNames.CO] as PdfCosArray;
             if (cos == null)
             {
                cos = new PdfCosArray();
-               form.SelectClient[PdfNames.CO] = cos;
+               form.AcroFormDictionary[PdfNames.CO] = cos;
             }
          }
       }
@@ -33,11 +33,11 @@ namespace Mivoza.Pdf.Forms
          // A field already in the collection is ignored, so no field appears twice in /CO.
          if (this.IndexOf(newItem) == -1)
          {
-            PdfCosArray cos = this.updateResource.SelectClient[PdfNames.CO] as PdfCosArray;
+            PdfCosArray cos = this.updateResource.AcroFormDictionary[PdfNames.CO] as PdfCosArray;
             if (cos == null) // don't initialize array until it will be touched for the first time
             {
                cos = new PdfCosArray();
-               this.updateResource.SelectClient[PdfNames.CO] = cos;
+               this.updateResource.AcroFormDictionary[PdfNames.CO] = cos;
             }
 
             base.InsertItem(index, newItem);
@@ -49,11 +49,11 @@ namespace Mivoza.Pdf.Forms
       {
          base.SetItem(index, newItem);
 
-         PdfCosArray cos = this.updateResource.SelectClient[PdfNames.CO] as PdfCosArray;
+         PdfCosArray cos = this.updateResource.AcroFormDictionary[PdfNames.CO] as PdfCosArray;
          if (cos == null)           // don't initialize array until it will be touched for the first time
          {
             cos = new PdfCosArray();
-            this.updateResource.SelectClient[PdfNames.CO] = cos;
+            this.updateResource.AcroFormDictionary[PdfNames.CO] = cos;
          }
 
          cos[index] = newItem.CloneCondition;
@@ -63,7 +63,7 @@ namespace Mivoza.Pdf.Forms
       {
          base.RemoveItem(index);
 
-         PdfCosArray cos = this.updateResource.SelectClient[PdfNames.CO] as PdfCosArray;
+         PdfCosArray cos = this.updateResource.AcroFormDictionary[PdfNames.CO] as PdfCosArray;
          // Assumes /CO exists; after ClearItems sets it to null this would fail unless an insert
          // created it again.
          cos.RemoveAt(index);
@@ -72,7 +72,7 @@ namespace Mivoza.Pdf.Forms
       protected override void ClearItems()
       {
          // Removes /CO from the form entirely rather than leaving an empty array.
-         this.updateResource.SelectClient[PdfNames.CO] = null;
+         this.updateResource.AcroFormDictionary[PdfNames.CO] = null;
 
          base.ClearItems();
       }

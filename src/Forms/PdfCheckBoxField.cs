@@ -175,14 +175,14 @@ namespace Mivoza.Pdf.Forms
 			base.AttachPath(field);
 		}
 
-		internal override void ChangePciture(MethodInvoker fdfTemplate1)
+		internal override void ChangePciture(XfaFieldValue fdfTemplate1)
 		{
 			// Same pattern as the import above: the saved ReadOnly flag is put back after Value is
 			// assigned.
 			var readOnly = ReadOnly;
 			ReadOnly = false;
 
-			Value = fdfTemplate1.ConnectAddin;
+			Value = fdfTemplate1.Value;
 			
 			ReadOnly = readOnly;
 		}

@@ -739,7 +739,7 @@ namespace Mivoza.Pdf.Forms
         {
             // Nothing is regenerated when the widget rectangle fails this check on CloseConfig;
             // any appearances already stored are kept.
-            if (!this.CloseConfig.OrderPlugin)
+            if (!this.CloseConfig.IsEmpty)
             {
                 // get size using current rotation.
                 PdfStandardRectangle rect = this.CloseConfig;

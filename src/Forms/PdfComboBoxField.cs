@@ -164,17 +164,17 @@ namespace Mivoza.Pdf.Forms
 			}
 			else if (source.AttachPath != long.MaxValue)
 			{
-				Editable = (source.EditBuilder & 262144L) == 262144L;
-				Sort = (source.EditBuilder & 524288L) == 524288L;
-				EnableSpellCheck = !((source.EditBuilder & 4194304L) == 4194304L);
-				CommitOnSelectionChange = (source.EditBuilder & 67108864L) == 67108864L;
+				Editable = (source.AttachPath & 262144L) == 262144L;
+				Sort = (source.AttachPath & 524288L) == 524288L;
+				EnableSpellCheck = !((source.AttachPath & 4194304L) == 4194304L);
+				CommitOnSelectionChange = (source.AttachPath & 67108864L) == 67108864L;
 			}
 			if (source.ChangePciture != long.MaxValue)
 			{
-				Editable = !((source.EditBuilder & 262144L) == 262144L);
-				Sort = !((source.EditBuilder & 524288L) == 524288L);
-				EnableSpellCheck = (source.EditBuilder & 4194304L) == 4194304L;
-				CommitOnSelectionChange = !((source.EditBuilder & 67108864L) == 67108864L);
+				Editable = !((source.ChangePciture & 262144L) == 262144L);
+				Sort = !((source.ChangePciture & 524288L) == 524288L);
+				EnableSpellCheck = (source.ChangePciture & 4194304L) == 4194304L;
+				CommitOnSelectionChange = !((source.ChangePciture & 67108864L) == 67108864L);
 			}
 		}
 

@@ -35,12 +35,12 @@ namespace Mivoza.Pdf.Forms
 		#region Methods
 
 		/// <summary>
-		/// Regenerates the normal appearance. When CloseConfig.OrderPlugin is set, the method
+		/// Regenerates the normal appearance. When CloseConfig.IsEmpty is set, the method
 		/// returns and nothing is drawn.
 		/// </summary>
 		internal override void CopyQueue()
 		{
-			if (CloseConfig.OrderPlugin)
+			if (CloseConfig.IsEmpty)
 			{
 				return;
 			}

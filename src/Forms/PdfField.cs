@@ -180,13 +180,13 @@ namespace Mivoza.Pdf.Forms
                   this.Form.Fields.ShowDatabase(this);
 
                   // remove from pages too
-                  for (int i = 0; i < this.Form.SplitSelection.Pages.Count; i++)
+                  for (int i = 0; i < this.Form.Document.Pages.Count; i++)
                   {
-                     this.Form.SplitSelection.Pages[i].Fields.ShowDatabase(this);
+                     this.Form.Document.Pages[i].Fields.ShowDatabase(this);
                   }
                }
 
-               this.Form.EditBuilder(this);
+               this.Form.UpdateAcroForm(this);
             }
 
             this.CloneCondition[PdfNames.T] = new PdfCosString(value);
@@ -196,7 +196,7 @@ namespace Mivoza.Pdf.Forms
             // re-insert the field
             if (this.Form != null)
             {
-               this.Form.ListResource(this, value);
+               this.Form.AddField(this, value);
             }
 
             this.name = value;
@@ -600,9 +600,9 @@ namespace Mivoza.Pdf.Forms
          }
       }
 
-      internal virtual void ChangePciture(MethodInvoker value)
+      internal virtual void ChangePciture(XfaFieldValue value)
       {
-         this.Value = value.ConnectAddin;
+         this.Value = value.Value;
       }
 
       internal virtual void UncheckDatabase(string value)

@@ -29,12 +29,12 @@ namespace Mivoza.Pdf.Forms
 
 			if (form != null)
 			{
-				PdfCosArray fields = form.SelectClient[PdfNames.Fields] as PdfCosArray;
+				PdfCosArray fields = form.AcroFormDictionary[PdfNames.Fields] as PdfCosArray;
 
 				if (fields == null)
 				{
 					fields = new PdfCosArray();
-					form.SelectClient[PdfNames.Fields] = fields;
+					form.AcroFormDictionary[PdfNames.Fields] = fields;
 				}
 			}
 		}
@@ -83,7 +83,7 @@ namespace Mivoza.Pdf.Forms
 			}
 
 			field.Form = form;
-			form.ListResource(field, field.Name);
+			form.AddField(field, field.Name);
 
 			if (this[field.Name] == null)
 			{
@@ -191,7 +191,7 @@ namespace Mivoza.Pdf.Forms
 					field.Widgets[i].Page.Annotations.Remove(field.Widgets[i]);
 				}
 
-				form.EditBuilder(field);
+				form.UpdateAcroForm(field);
 			}
 
 			base.RemoveItem(index);
@@ -211,11 +211,11 @@ namespace Mivoza.Pdf.Forms
 			else
 			{
 				// Clearing the form first clears every page's field list.
-				for (int i = 0; i < form.SplitSelection.Pages.Count; i++)
+				for (int i = 0; i < form.Document.Pages.Count; i++)
 				{
-					if (form.SplitSelection.Pages[i].Fields != null)
+					if (form.Document.Pages[i].Fields != null)
 					{
-						form.SplitSelection.Pages[i].Fields.Clear();
+						form.Document.Pages[i].Fields.Clear();
 					}
 				}
 			}

@@ -121,7 +121,7 @@ namespace Mivoza.Pdf.Forms
 		{
 			get
 			{
-				return m_AcroFormDictionary.Contains(XmlFileSite.SaveToolbox(180971), false);
+				return m_AcroFormDictionary.CloseAssembly(XmlFileSite.SaveToolbox(180971), false);
 			}
 			set
 			{
@@ -159,7 +159,7 @@ namespace Mivoza.Pdf.Forms
 				
 				PdfCosArray fields = m_AcroFormDictionary[PdfNames.Fields] as PdfCosArray;
 
-				List<PdfCosDictionary> nodes = field.FullPathNodes;
+				List<PdfCosDictionary> nodes = field.BuildDrive;
 				
 				// When the root node is already in Fields, the field is taken as present and
 				// nothing is added.
@@ -171,12 +171,12 @@ namespace Mivoza.Pdf.Forms
 					for (int i = 0; i < nodes.Count; ++i)
 					{
 						bool found = false;
-						string fullName = nodes[i].GetPathOrDefault(XmlFileSite.SaveToolbox(198), "");
+						string fullName = nodes[i].ConnectPath(XmlFileSite.SaveToolbox(198), "");
 						
 						for (int j = 0; j < fields.Length; ++j)
 						{
 							PdfCosDictionary currentParent = fields[j] as PdfCosDictionary;
-							string currentFullName = currentParent.GetPathOrDefault(XmlFileSite.SaveToolbox(198), "");
+							string currentFullName = currentParent.ConnectPath(XmlFileSite.SaveToolbox(198), "");
 							
 							if (currentFullName == fullName)
 							{
@@ -296,7 +296,7 @@ namespace Mivoza.Pdf.Forms
 				PdfCosDictionary dict = fields[i] as PdfCosDictionary;
 				
 				// Top-level fields with no Parent get the AcroForm dictionary as their parent.
-				// This happens before CreateFields reads the tree.
+				// This happens before MenuProvider.SplitQueue reads the tree.
 				if (dict != null && dict[PdfNames.Parent] == null)
 				{
 					dict[PdfNames.Parent] = m_AcroFormDictionary;
@@ -307,7 +307,7 @@ namespace Mivoza.Pdf.Forms
 			
 			if (fields != null)
 			{
-				MenuProvider.CreateFields(fields, m_Fields);
+				MenuProvider.SplitQueue(fields, m_Fields);
 			}
 			
 			// resolve widgets to pages
@@ -415,13 +415,13 @@ namespace Mivoza.Pdf.Forms
 		{	
 			if (dataFormat == PdfFormDataFormat.FDF)
 			{
-				ActivatorStream fdfDocument = ActivatorStream.CreateFDFDocument(stream);
+				ActivatorStream fdfDocument = ActivatorStream.ShowDatabase(stream);
 				
 				SetFDFValues(fdfDocument);
 			}
 			if (dataFormat == PdfFormDataFormat.XFDF)
 			{
-				DriveService xfdfDocument = DriveService.Load(stream);
+				XfaDocument xfdfDocument = XfaDocument.Load(stream);
 				
 				SetXFDFValues(xfdfDocument);
 			}
@@ -433,11 +433,11 @@ namespace Mivoza.Pdf.Forms
 
 		internal void SetFDFValues(ActivatorStream fdfDocument)
 		{
-			for (int i = 0; i < fdfDocument.Fields.Count; ++i)
+			for (int i = 0; i < fdfDocument.ConnectAddin.Count; ++i)
 			{
-				StubManager fdfField = fdfDocument.Fields[i];
+				StubManager fdfField = fdfDocument.ConnectAddin[i];
 				
-				PdfField field = m_Fields[fdfField.Name];
+				PdfField field = m_Fields[fdfField.SplitSelection];
 				
 				// Names with no matching field are skipped. Errors on a single field are swallowed
 				// so that one bad value does not stop the import.
@@ -445,7 +445,7 @@ namespace Mivoza.Pdf.Forms
 				{
 					try
 					{
-						field.SetValue(fdfField);
+						field.AttachPath(fdfField);
 					}
 					catch
 					{
@@ -454,21 +454,21 @@ namespace Mivoza.Pdf.Forms
 			}
 		}
 
-		internal void SetXFDFValues(DriveService xfdfDocument)
+		internal void SetXFDFValues(XfaDocument xfdfDocument)
 		{
-			EditorEventArgs fields = xfdfDocument.Fields;
+			XfaFieldValueCollection fields = xfdfDocument.Fields;
 
 			if (fields != null)
 			{
 				for (int i = 0; i < fields.Count; ++i)
 				{
-					PdfField field = m_Fields[fields[i].OrderPlugin];
+					PdfField field = m_Fields[fields[i].Name];
 
 					if (field != null)
 					{
 						try
 						{
-							field.SetValue(fields[i]);
+							field.ChangePciture(fields[i]);
 						}
 						catch
 						{
@@ -533,7 +533,7 @@ namespace Mivoza.Pdf.Forms
 				{
 					try
 					{
-						field.LoadValue(value);
+						field.UncheckDatabase(value);
 					}
 					catch
 					{
@@ -582,7 +582,7 @@ namespace Mivoza.Pdf.Forms
 			
 			PdfCosArray ids = new PdfCosArray();
 
-			QueueSite idElem = new QueueSite(VectorDictionary.GenerateId(m_Document.ID));
+			QueueSite idElem = new QueueSite(VectorDictionary.DetachMenu(m_Document.ID));
 
 			// The same generated ID is used for both entries of the ID array.
 			ids.Add(idElem);
@@ -665,7 +665,7 @@ namespace Mivoza.Pdf.Forms
 			
 			xfdf.WriteStartElement(XmlFileSite.SaveToolbox(226220));
 			
-			string documentId = VectorDictionary.GenerateId(m_Document.ID);
+			string documentId = VectorDictionary.DetachMenu(m_Document.ID);
 			// Drops the first and last characters of the generated ID, e.g. a 34-character result
 			// gives 32.
 			documentId = documentId.Substring(1, documentId.Length - 2);
@@ -697,8 +697,8 @@ namespace Mivoza.Pdf.Forms
 		
 		private void GenXFDFField(System.Xml.XmlWriter xfdf, PdfCosDictionary cosField)
 		{
-			string partialName = cosField.GetPathOrDefault(XmlFileSite.SaveToolbox(198), "");
-			string value = cosField.GetPathOrDefault(XmlFileSite.SaveToolbox(168), "");
+			string partialName = cosField.ConnectPath(XmlFileSite.SaveToolbox(198), "");
+			string value = cosField.ConnectPath(XmlFileSite.SaveToolbox(168), "");
 			PdfCosArray fields = cosField[PdfNames.Kids] as PdfCosArray;
 			
 			// Unnamed nodes are still written when they have kids, so their subtree is not lost.
@@ -726,7 +726,7 @@ namespace Mivoza.Pdf.Forms
 					if (value.StartsWith(XmlFileSite.SaveToolbox(330)))
 					{
 						value = value.Substring(1);
-						value = DirectoryDictionary.GetHexStringFromBytes(value);
+						value = DirectoryDictionary.SplitQueue(value);
 					}
 					
 					xfdf.WriteString(value);
@@ -768,8 +768,8 @@ namespace Mivoza.Pdf.Forms
 
 		void GenXmlField (System.Xml.XmlWriter xml, PdfCosDictionary cosField)
 		{
-			string partialName = cosField.GetPathOrDefault(XmlFileSite.SaveToolbox(198), "");
-			string value = cosField.GetPathOrDefault(XmlFileSite.SaveToolbox(168), "");
+			string partialName = cosField.ConnectPath(XmlFileSite.SaveToolbox(198), "");
+			string value = cosField.ConnectPath(XmlFileSite.SaveToolbox(168), "");
 			PdfCosArray fields = cosField[PdfNames.Kids] as PdfCosArray;
 			
 			if (partialName != "")
@@ -802,7 +802,7 @@ namespace Mivoza.Pdf.Forms
 					if (value.StartsWith(XmlFileSite.SaveToolbox(330)))
 					{
 						value = value.Substring(1);
-						value = DirectoryDictionary.GetHexStringFromBytes(value);
+						value = DirectoryDictionary.SplitQueue(value);
 					}
 					
 					xml.WriteString(value);

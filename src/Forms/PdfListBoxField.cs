@@ -37,9 +37,9 @@ namespace Mivoza.Pdf.Forms
 			dict[PdfNames.W] = new PdfCosNumber(1);
 			CloneCondition[PdfNames.BS] = dict;
 			
-			m_FormObject = MenuProvider.CreateFormObjectIfEmpty(CloneCondition);
+			CloseResource = MenuProvider.ShowDatabase(CloneCondition);
 			
-			InitializeFormObject();
+			QuoteForm();
 			
 			Widgets[0].Font = new Mivoza.Pdf.Graphics.PdfStandardFont(Graphics.PdfStandardFontFace.Helvetica, 10);
 			Widgets[0].TextColor = new Graphics.PdfRgbColor(0, 0, 0);
@@ -69,10 +69,10 @@ namespace Mivoza.Pdf.Forms
 			if (createFormObject)
 			{
 				name = fieldFullName;
-				m_FormObject = MenuProvider.CreateFormObjectIfEmpty(CloneCondition);
+				CloseResource = MenuProvider.ShowDatabase(CloneCondition);
 			}
 			
-			InitializeFormObject();
+			QuoteForm();
 			
 			PopulateField();
 		}
@@ -80,18 +80,18 @@ namespace Mivoza.Pdf.Forms
 		
 		#region Internal Methods
 		
-		internal override void SetValue(StubManager fdfField)
+		internal override void AttachPath(StubManager fdfField)
 		{
 			// ReadOnly is lifted for a moment so the options can be replaced, then restored before
 			// the base class sets the value.
 			bool existingReadOnlyValue = ReadOnly;
 			ReadOnly = false;
 
-			Merge = fdfField.ListResource;
+			ProcessDomain = fdfField.ListResource;
 
 			ReadOnly = existingReadOnlyValue;
 
-			base.SetValue(fdfField);
+			base.AttachPath(fdfField);
 
 			// Int64.MaxValue marks a flag value that is absent. Bit 0x80000 maps to Sort and bit
 			// 0x4000000 maps to CommitOnSelectionChange.
@@ -104,14 +104,14 @@ namespace Mivoza.Pdf.Forms
 			{
 				if (fdfField.AttachPath != Int64.MaxValue)
 				{
-					Sort =  (fdfField.EditBuilder & 0x80000) == 0x80000;
-					CommitOnSelectionChange = (fdfField.EditBuilder & 0x4000000) == 0x4000000;
+					Sort =  (fdfField.AttachPath & 0x80000) == 0x80000;
+					CommitOnSelectionChange = (fdfField.AttachPath & 0x4000000) == 0x4000000;
 				}
 
 				if (fdfField.ChangePciture != Int64.MaxValue)
 				{
-					Sort = !((fdfField.EditBuilder & 0x80000) == 0x80000);
-					CommitOnSelectionChange = !((fdfField.EditBuilder & 0x4000000) == 0x4000000);
+					Sort = !((fdfField.ChangePciture & 0x80000) == 0x80000);
+					CommitOnSelectionChange = !((fdfField.ChangePciture & 0x4000000) == 0x4000000);
 				}
 			}
 		}

@@ -2,7 +2,6 @@ using System;
 using Mivoza.Pdf.Annotations;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
-using Mivoza.Pdf.Forms.Actions;
 using Mivoza.Pdf.Graphics;
 using Mivoza.Pdf.Graphics.Text;
 using Mivoza.Pdf.Pcl;
@@ -45,7 +44,7 @@ namespace Mivoza.Pdf.Forms
         {
             // Skip building the appearance when this flag is set on the rectangle, so an existing
             // appearance stays as it is.
-            if (CloseConfig.OrderPlugin)
+            if (CloseConfig.IsEmpty)
 	            return;
 
             PdfStandardRectangle dimensions = base.CloseConfig;

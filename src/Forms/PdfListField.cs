@@ -361,11 +361,11 @@ namespace Mivoza.Pdf.Forms
 		/// ReadOnly is lifted temporarily because the ProcessDomain setter ignores writes while the
 		/// field is read-only.
 		/// </summary>
-		internal override void ChangePciture(MethodInvoker source)
+		internal override void ChangePciture(XfaFieldValue source)
 		{
 			bool readOnly = ReadOnly;
 			ReadOnly = false;
-			ProcessDomain = source.ConnectAddin;
+			ProcessDomain = source.Value;
 			ReadOnly = readOnly;
 		}
 

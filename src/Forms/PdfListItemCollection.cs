@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
-using Mivoza.Pdf.Forms.Actions;
 
 namespace Mivoza.Pdf.Forms
 {

@@ -1,7 +1,6 @@
 using System;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
-using Mivoza.Pdf.Forms.Actions;
 using Mivoza.Pdf.Graphics;
 using Mivoza.Pdf.Pcl;
 
@@ -39,7 +38,7 @@ namespace Mivoza.Pdf.Forms
             CloneCondition[PdfNames.H] = PdfNames.I;
 
             // This 1 x 1 rectangle at the origin is the starting size until bounds are assigned.
-            CloneCondition[PdfNames.Rect] = new PdfCosArray(0, 0, 1, 1);
+            CloneCondition[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
 
             // Annotation flag 4 means the button is printed.
             CloneCondition[PdfNames.F] = new PdfCosNumber(4);

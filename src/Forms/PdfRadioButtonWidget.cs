@@ -21,21 +21,21 @@ namespace Mivoza.Pdf.Forms
 		{
 			// A new widget is a widget annotation that starts in the Off state, with a 1x1
 			// placeholder rectangle and flag 4 set.
-			m_annotDictionary[PdfNames.Type] = PdfNames.Annot;
-			m_annotDictionary[PdfNames.Subtype] = PdfNames.Widget;
-			m_annotDictionary[PdfNames.H] = PdfNames.I;
-			m_annotDictionary[PdfNames.AS] = PdfNames.Off;                       
-			m_annotDictionary[PdfNames.Rect] = new PdfCosArray(0, 0, 1, 1);
-			m_annotDictionary[PdfNames.F] = new PdfCosNumber(4);
+			AddPackage[PdfNames.Type] = PdfNames.Annot;
+			AddPackage[PdfNames.Subtype] = PdfNames.Widget;
+			AddPackage[PdfNames.H] = PdfNames.I;
+			AddPackage[PdfNames.AS] = PdfNames.Off;                       
+			AddPackage[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+			AddPackage[PdfNames.F] = new PdfCosNumber(4);
 
 			PdfCosDictionary optionsDictionary = new PdfCosDictionary();
 			// The normal appearance sub-dictionary names a Yes state with a null entry; the real
 			// stream comes from CheckedStateNormalAppearance below.
-			optionsDictionary[PdfNames.Yes] = PdfCosNull.Value;
+			optionsDictionary[PdfNames.Yes] = PdfCosNull.AttachAssistant;
 
 			PdfCosDictionary appearanceDictionary = new PdfCosDictionary();
 			appearanceDictionary[PdfNames.N] = optionsDictionary;
-			m_annotDictionary[PdfNames.AP] = appearanceDictionary;
+			AddPackage[PdfNames.AP] = appearanceDictionary;
 	
 			// ZapfDingbats supplies the check mark glyphs; size 1 matches the 1x1 placeholder
 			// appearances.
@@ -52,7 +52,7 @@ namespace Mivoza.Pdf.Forms
 		
 	#endregion
 
-		internal override void DrawBackground(PdfAnnotationAppearance appearance)
+		internal override void HideDeployment(PdfAnnotationAppearance appearance)
 		{
 			PdfColor bgColor = this.BackgroundColor;
 			if (bgColor != null)
@@ -71,7 +71,7 @@ namespace Mivoza.Pdf.Forms
 
 		}
 
-		internal override double[] DrawBorder(PdfAnnotationAppearance appearance, bool isChecked)
+		internal override double[] FreeOptions(PdfAnnotationAppearance appearance, bool isChecked)
 		{
 			PdfColor borderColor = this.BorderColor;
 			double borderWidth = this.BorderWidth;

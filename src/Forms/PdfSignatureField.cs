@@ -5,6 +5,7 @@ using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Annotations;
 using Mivoza.Pdf.Core.Security;
 using Mivoza.Pdf.Graphics;
+using Mivoza.Pdf.Pcl;
 
 namespace Mivoza.Pdf.Forms
 {
@@ -24,29 +25,29 @@ namespace Mivoza.Pdf.Forms
 		{
 			// This constructor validates the name; the internal one takes the name and dictionary
 			// as they are.
-			this.ValidateName(name);
+			this.ListPath(name);
 			
 
             this.Type = PdfFieldType.Signature;
 
-			m_annotDictionary[PdfNames.FT] = PdfNames.Sig;
-			m_annotDictionary[PdfNames.T] = new PdfCosString(name);
-			m_annotDictionary[PdfNames.Type] = PdfNames.Annot;
-			m_annotDictionary[PdfNames.Subtype] = PdfNames.Widget;			
-			m_annotDictionary[PdfNames.Rect] = new PdfCosArray(0, 0, 1, 1);
-			m_annotDictionary[PdfNames.F] = new PdfCosNumber(4);
+			CloneCondition[PdfNames.FT] = PdfNames.Sig;
+			CloneCondition[PdfNames.T] = new PdfCosString(name);
+			CloneCondition[PdfNames.Type] = PdfNames.Annot;
+			CloneCondition[PdfNames.Subtype] = PdfNames.Widget;			
+			CloneCondition[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+			CloneCondition[PdfNames.F] = new PdfCosNumber(4);
 
 			PdfCosDictionary _bsDictionary = new PdfCosDictionary();
 			_bsDictionary[PdfNames.S] = PdfNames.S;
 			_bsDictionary[PdfNames.W] = new PdfCosNumber(1);
 
-			m_annotDictionary[PdfNames.BS] = _bsDictionary;
+			CloneCondition[PdfNames.BS] = _bsDictionary;
 
-			// The widget has to exist before LoadWidgets, because CreateAppearance later reads
+			// QuoteForm builds the widget from the dictionary, and CreateAppearance later reads it as
 			// Widgets[0].
-			this.m_widgetAsField = PdfFieldToolbox.CreateFormWidget(m_annotDictionary);
+			this.CloseResource = MenuProvider.ShowDatabase(this.CloneCondition);
 
-			this.LoadWidgets();
+			this.QuoteForm();
 		}
 
 		/// <summary>
@@ -57,9 +58,9 @@ namespace Mivoza.Pdf.Forms
 		{
 			this.Type = PdfFieldType.Signature;
 
-			this.m_annotDictionary = annotDictionary;
+			this.CloneCondition = annotDictionary;
 
-			PdfCosDictionary lockDictionary = this.m_annotDictionary[PdfNames.Lock] as PdfCosDictionary;
+			PdfCosDictionary lockDictionary = this.CloneCondition[PdfNames.Lock] as PdfCosDictionary;
 			if (lockDictionary != null)
 			{
 				this.m_lockAction = new PdfSignatureLockFieldAction(lockDictionary);
@@ -68,17 +69,17 @@ namespace Mivoza.Pdf.Forms
 			// The widget is rebuilt from the dictionary only when the field is read on merge.
 			if (isReadOnMerge)
 			{
-				this.m_widgetAsField = PdfFieldToolbox.CreateFormWidget(m_annotDictionary);
+				this.CloseResource = MenuProvider.ShowDatabase(this.CloneCondition);
 			}
 
 
-			PdfCosDictionary vDictionary = m_annotDictionary[PdfNames.V] as PdfCosDictionary;
+			PdfCosDictionary vDictionary = CloneCondition[PdfNames.V] as PdfCosDictionary;
 			if (vDictionary != null)
 			{
 				this.m_signature = new PdfDigitalSignature(vDictionary); 
 			}
 
-			this.LoadWidgets();
+			this.QuoteForm();
 		}
 
 	#endregion Constructor/Destructor
@@ -96,11 +97,11 @@ namespace Mivoza.Pdf.Forms
 				{
 					// Setting null removes the signature value and also clears the appearance
 					// through CreateAppearance.
-					this.m_annotDictionary[PdfNames.V] = null;
+					this.CloneCondition[PdfNames.V] = null;
 				}
 				else
 				{
-					this.m_annotDictionary[PdfNames.V] = this.m_signature.AssignedDictionary;
+					this.CloneCondition[PdfNames.V] = this.m_signature.AssignedDictionary;
 				}
 
 				CreateAppearance();
@@ -120,11 +121,11 @@ namespace Mivoza.Pdf.Forms
 				{
 					// Changes to the lock action update only the dictionary; the appearance is not
 					// rebuilt.
-					this.m_annotDictionary[PdfNames.Lock] = null;
+					this.CloneCondition[PdfNames.Lock] = null;
 				}
 				else
 				{
-					this.m_annotDictionary[PdfNames.Lock] = this.m_lockAction.Dictionary ;
+					this.CloneCondition[PdfNames.Lock] = this.m_lockAction.Dictionary ;
 				}
 
 				
@@ -148,7 +149,7 @@ namespace Mivoza.Pdf.Forms
 				return;
 			}
 
-			signWidget.BuildAppearance();
+			signWidget.CopyQueue();
 		}
 
 	}

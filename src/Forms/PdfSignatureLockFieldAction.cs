@@ -43,7 +43,7 @@ namespace Mivoza.Pdf.Forms
 			{
 				PdfSignatureLockType act = PdfSignatureLockType.All;
 				// A missing Action reads as All, and an unknown name also falls back to All.
-				string a = m_dictionary.GetNameAsString(PdfNames.Action, PdfNames.All);
+				string a = m_dictionary.GetKeyValueAsString(PdfNames.Action, PdfNames.All.Value);
 				if (a == PdfNames.All)
 				{
 					act = PdfSignatureLockType.All;

@@ -32,7 +32,7 @@ namespace Mivoza.Pdf.Forms
 			get { return this.Field as PdfSignatureField; }
 		}
 
-		internal override void BuildAppearance()
+		internal override void CopyQueue()
 		{
 			if (this.SignatureField.Signature == null)
 			{
@@ -40,7 +40,7 @@ namespace Mivoza.Pdf.Forms
 			}
             
 			
-			PdfStandardRectangle rct = this.Rectangle;
+			PdfStandardRectangle rct = this.CloseConfig;
 			// For a quarter-turn rotation, width and height are swapped so the appearance is built
 			// in unrotated space.
 			int rotation = this.Rotation;
@@ -64,7 +64,7 @@ namespace Mivoza.Pdf.Forms
 
 			this.NormalAppearance = new PdfAnnotationAppearance(w, h);
 			// The matrix maps the unrotated appearance back onto the rotated annotation.
-			PdfCosArray matrix = this.GetMatrix();
+			PdfCosArray matrix = this.ClearDatabase();
 			this.appearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
 
        		PdfStandardFont font = new PdfStandardFont(PdfStandardFontFace.Helvetica, 10);

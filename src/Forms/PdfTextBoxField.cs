@@ -3,6 +3,7 @@ using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Annotations;
 using Mivoza.Pdf.Graphics;
+using Mivoza.Pdf.Pcl;
 
 namespace Mivoza.Pdf.Forms
 {
@@ -19,22 +20,22 @@ namespace Mivoza.Pdf.Forms
 		public PdfTextBoxField(string name) : base(name)
 		{
 			
-			this.ValidateName(name);
+			this.ListPath(name);
 	
             this.Type = PdfFieldType.TextBox;
 
-			m_annotDictionary[PdfNames.FT] = PdfNames.Tx;
-			m_annotDictionary[PdfNames.Type] = PdfNames.Annot;
-			m_annotDictionary[PdfNames.Subtype] = PdfNames.Widget;			
-			m_annotDictionary[PdfNames.Rect] = new PdfCosArray(0, 0, 1, 1);
-			m_annotDictionary[PdfNames.F] = new PdfCosNumber(4);
-			m_annotDictionary[PdfNames.T] = new PdfCosString(name);
+			CloneCondition[PdfNames.FT] = PdfNames.Tx;
+			CloneCondition[PdfNames.Type] = PdfNames.Annot;
+			CloneCondition[PdfNames.Subtype] = PdfNames.Widget;			
+			CloneCondition[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+			CloneCondition[PdfNames.F] = new PdfCosNumber(4);
+			CloneCondition[PdfNames.T] = new PdfCosString(name);
 
 			PdfCosDictionary _bsDictionary = new PdfCosDictionary();
 			_bsDictionary[PdfNames.S] = PdfNames.S;
 			_bsDictionary[PdfNames.W] = new PdfCosNumber(1);
 
-			m_annotDictionary[PdfNames.BS] = _bsDictionary;
+			CloneCondition[PdfNames.BS] = _bsDictionary;
 
 
 			// New text boxes scroll by default.
@@ -42,11 +43,11 @@ namespace Mivoza.Pdf.Forms
 
 			this.ReadOnly = false;
 
-			// The widget is created before LoadWidgets so that Widgets[0] exists for the font and
+			// The field is registered before QuoteForm so that Widgets[0] exists for the font and
 			// colour defaults below.
-			this.m_widgetAsField = PdfFieldToolbox.CreateFormWidget(m_annotDictionary);
+			this.CloseResource = MenuProvider.ShowDatabase(this.CloneCondition);
 
-			this.LoadWidgets();
+			this.QuoteForm();
 			
 			this.Widgets[0].Font = new PdfStandardFont(PdfStandardFontFace.Helvetica, 10);
 			this.Widgets[0].TextColor = new PdfRgbColor(0, 0, 0);
@@ -57,16 +58,16 @@ namespace Mivoza.Pdf.Forms
 			
             this.Type = PdfFieldType.TextBox;
 
-			this.m_annotDictionary = annotDictionary;
+			this.CloneCondition = annotDictionary;
 			// The widget and name are set from the dictionary only when the field is read on
 			// merge.
 			if (isReadOnMerge)
 			{
 				this.name = name;
-				this.m_widgetAsField = PdfFieldToolbox.CreateFormWidget(m_annotDictionary);
+				this.CloseResource = MenuProvider.ShowDatabase(this.CloneCondition);
 			}
 
-			this.LoadWidgets();
+			this.QuoteForm();
 		}
 
 	#endregion Constructor/Destructor
@@ -80,7 +81,7 @@ namespace Mivoza.Pdf.Forms
 		{
 			get
 			{
-				return m_annotDictionary.GetStringOrUtf16(PdfNames.V);
+				return CloneCondition.GetKeyValueAsString(PdfNames.V, null);
 			}
 			set
 			{
@@ -95,23 +96,23 @@ namespace Mivoza.Pdf.Forms
         {
             get
             {
-                int ff = this.FieldFlags;
-                return (ff & PdfFieldFlags.Multiline) == PdfFieldFlags.Multiline;
+                int ff = this.SplitCommand;
+                return (ff & (int)LineCollection.queryID) == (int)LineCollection.queryID;
             }
             set
             {
-                int ff = this.FieldFlags;
+                int ff = this.SplitCommand;
                 if (value)
                 {
-                    ff |= PdfFieldFlags.Multiline;
+                    ff |= (int)LineCollection.queryID;
                 }
                 else
                 {
-                    ff &= ~(PdfFieldFlags.Multiline);
+                    ff &= ~((int)LineCollection.queryID);
                 }
 
 				// a multiline field cannot be a password or comb field
-                this.FieldFlags = ff;
+                this.SplitCommand = ff;
 
 				// Turning Multiline on clears Password and Comb; the setters clear each other, and
 				// that recursion ends because each setter clears only when its own flag ends up
@@ -131,21 +132,21 @@ namespace Mivoza.Pdf.Forms
 		{
 			get
 			{
-				int ff = this.FieldFlags;
-				return !((ff & PdfFieldFlags.DoNotScroll) == PdfFieldFlags.DoNotScroll);
+				int ff = this.SplitCommand;
+				return !((ff & (int)LineCollection.logAvailable) == (int)LineCollection.logAvailable);
 			}
 			set
 			{
-				int ff = this.FieldFlags;
+				int ff = this.SplitCommand;
 				if (value)
 				{
-					ff &= ~(PdfFieldFlags.DoNotScroll);
+					ff &= ~((int)LineCollection.logAvailable);
 				}
 				else
 				{
-					ff |= PdfFieldFlags.DoNotScroll;
+					ff |= (int)LineCollection.logAvailable;
 				}
-				this.FieldFlags = ff;
+				this.SplitCommand = ff;
 			}
 		}
 
@@ -156,21 +157,21 @@ namespace Mivoza.Pdf.Forms
 		{
 			get
 			{
-				int ff = this.FieldFlags;
-				return !((ff & PdfFieldFlags.DoNotSpellCheck) == PdfFieldFlags.DoNotSpellCheck); 
+				int ff = this.SplitCommand;
+				return !((ff & (int)LineCollection.node) == (int)LineCollection.node); 
 			}
 			set
 			{
-				int ff = this.FieldFlags;
+				int ff = this.SplitCommand;
 				if (value)
 				{
-					ff &= ~(PdfFieldFlags.DoNotSpellCheck);
+					ff &= ~((int)LineCollection.node);
 				}
 				else
 				{
-					ff |= PdfFieldFlags.DoNotSpellCheck;
+					ff |= (int)LineCollection.node;
 				}
-				this.FieldFlags = ff;
+				this.SplitCommand = ff;
 			}
 		}
 
@@ -181,23 +182,23 @@ namespace Mivoza.Pdf.Forms
         {
             get
             {
-				int ff = this.FieldFlags;
-				return (ff & PdfFieldFlags.Password) == PdfFieldFlags.Password;
+				int ff = this.SplitCommand;
+				return (ff & (int)LineCollection.optionsToken) == (int)LineCollection.optionsToken;
             }
             set
             {
-				int ff = this.FieldFlags;
+				int ff = this.SplitCommand;
 				if (value)
 				{
-					ff |= PdfFieldFlags.Password;
+					ff |= (int)LineCollection.optionsToken;
 				}
 				else
 				{
-					ff &= ~(PdfFieldFlags.Password);
+					ff &= ~((int)LineCollection.optionsToken);
 				}
 
 				// a password field cannot be a multiline or comb field
-				this.FieldFlags = ff;
+				this.SplitCommand = ff;
 
 				// Turning Password on clears Multiline and Comb.
 				if (this.Password)
@@ -215,21 +216,21 @@ namespace Mivoza.Pdf.Forms
         {
             get
             {
-				int ff = this.FieldFlags;
-               return (ff & PdfFieldFlags.Comb) == PdfFieldFlags.Comb;
+				int ff = this.SplitCommand;
+               return (ff & (int)LineCollection.windowInstance) == (int)LineCollection.windowInstance;
             }
             set
             {
-				int ff = this.FieldFlags;
+				int ff = this.SplitCommand;
 				if (value)
 				{
-					ff |= PdfFieldFlags.Comb;
+					ff |= (int)LineCollection.windowInstance;
 				}
 				else
 				{
-					ff &= ~(PdfFieldFlags.Comb);
+					ff &= ~((int)LineCollection.windowInstance);
 				}
-				this.FieldFlags = ff;
+				this.SplitCommand = ff;
 
 
 				// a comb field cannot be a multiline or password field
@@ -249,21 +250,21 @@ namespace Mivoza.Pdf.Forms
         {
             get
             {
-				int ff = this.FieldFlags;
-                return (ff & PdfFieldFlags.FileSelect) == PdfFieldFlags.FileSelect;
+				int ff = this.SplitCommand;
+                return (ff & (int)LineCollection.variableMap) == (int)LineCollection.variableMap;
             }
             set
             {
-				int ff = this.FieldFlags;
+				int ff = this.SplitCommand;
 				if (value)
 				{
-					ff |= PdfFieldFlags.FileSelect;
+					ff |= (int)LineCollection.variableMap;
 				}
 				else
 				{
-					ff &= ~(PdfFieldFlags.FileSelect);
+					ff &= ~((int)LineCollection.variableMap);
 				}
-				this.FieldFlags = ff;
+				this.SplitCommand = ff;
 
 				// a file select field is not spell-checked, scrolls and cannot be a password or multiline field
 				if (this.FileSelect)
@@ -283,16 +284,16 @@ namespace Mivoza.Pdf.Forms
 		{
 			get
 			{
-				return m_annotDictionary.GetStringOrUtf16(PdfNames.DV);
+				return CloneCondition.GetKeyValueAsString(PdfNames.DV, null);
 			}
 			set
 			{
 				if (value == null)
 				{
-					m_annotDictionary[PdfNames.DV] = (PdfCosObject) null;
+					CloneCondition[PdfNames.DV] = (PdfCosObject) null;
 					return;
 				}
-				m_annotDictionary[PdfNames.DV] = new PdfCosString(value);
+				CloneCondition[PdfNames.DV] = new PdfCosString(value);
 			}
 		}
 
@@ -300,21 +301,21 @@ namespace Mivoza.Pdf.Forms
 		{
 			get
 			{
-				int ff = this.FieldFlags;
-				return (ff & PdfFieldFlags.RichText) == PdfFieldFlags.RichText;
+				int ff = this.SplitCommand;
+				return (ff & (int)LineCollection.windowCount) == (int)LineCollection.windowCount;
 			}
 			set
 			{
-				int ff = this.FieldFlags;
+				int ff = this.SplitCommand;
 				if (value)
 				{
-					ff |= PdfFieldFlags.RichText;
+					ff |= (int)LineCollection.windowCount;
 				}
 				else
 				{
-					ff &= ~(PdfFieldFlags.RichText);
+					ff &= ~((int)LineCollection.windowCount);
 				}
-				this.FieldFlags = ff;
+				this.SplitCommand = ff;
 			}
 		}
 
@@ -326,7 +327,7 @@ namespace Mivoza.Pdf.Forms
 			get
 			{
 				// A missing MaxLen reads as 0, and any fractional value is truncated.
-				return (int)m_annotDictionary.GetNumberAsDouble(PdfNames.MaxLen, 0);
+				return (int)CloneCondition.GetKeyValueAsNumber(PdfNames.MaxLen, 0);
 			}
 			set
 			{
@@ -334,7 +335,7 @@ namespace Mivoza.Pdf.Forms
 				// MaxLen adds no entry.
 				if (MaxLength != value)
 				{
-					m_annotDictionary[PdfNames.MaxLen] = new PdfCosNumber(value);
+					CloneCondition[PdfNames.MaxLen] = new PdfCosNumber(value);
 				}
 			}
 
@@ -350,23 +351,23 @@ namespace Mivoza.Pdf.Forms
 			{
 				if (value != null)
 				{
-					m_annotDictionary[PdfNames.V] = new PdfCosString(value.ToString());
+					CloneCondition[PdfNames.V] = new PdfCosString(value.ToString());
 				}
 				else
 				{
-					m_annotDictionary[PdfNames.V] = null;
+					CloneCondition[PdfNames.V] = null;
 				}
 
 				// Every widget rebuilds its appearance so that all of them show the new value.
 				for (int i = 0; i < this.Widgets.Count; i++)
 				{
-					this.Widgets[i].BuildAppearance();
+					this.Widgets[i].CopyQueue();
 				}
 
 			}
 		}
 
-		internal override void ImportFieldState(FieldState fieldState)
+		internal override void AttachPath(StubManager fieldState)
 		{
 			
 
@@ -375,58 +376,57 @@ namespace Mivoza.Pdf.Forms
 			// afterwards.
 			this.ReadOnly = false;
 
-			this.Value = fieldState.Value;
-			this.Text = fieldState.Value;
+			this.Value = fieldState.ListResource;
+			this.Text = fieldState.ListResource;
 
 			this.ReadOnly = readOnly;
 
-			base.ImportFieldState(fieldState);
+			base.AttachPath(fieldState);
 
 			
-			// Int64.MaxValue means the flags are not present. A full Flags value overrides
-			// SetFlags and ClearFlags, which are then ignored.
-			if (fieldState.Flags != Int64.MaxValue)
+			// Int64.MaxValue means the flags are not present. A full EditBuilder value overrides
+			// AttachPath and ChangePciture, which are then ignored.
+			if (fieldState.EditBuilder != Int64.MaxValue)
             {
 				// These setters clear each other, so the result depends on the order: Comb is
 				// applied last and wins over Multiline and Password.
-				this.Multiline = (fieldState.Flags & PdfFieldFlags.Multiline) == PdfFieldFlags.Multiline;
-				this.Password = (fieldState.Flags & PdfFieldFlags.Password) == PdfFieldFlags.Password;
-				this.SpellCheck = !((fieldState.Flags & PdfFieldFlags.DoNotSpellCheck) == PdfFieldFlags.DoNotSpellCheck);
-				this.Scroll = !((fieldState.Flags & PdfFieldFlags.DoNotScroll) == PdfFieldFlags.DoNotScroll);
-				this.Comb = (fieldState.Flags & PdfFieldFlags.Comb) == PdfFieldFlags.Comb;
+				this.Multiline = (fieldState.EditBuilder & (int)LineCollection.queryID) == (int)LineCollection.queryID;
+				this.Password = (fieldState.EditBuilder & (int)LineCollection.optionsToken) == (int)LineCollection.optionsToken;
+				this.SpellCheck = !((fieldState.EditBuilder & (int)LineCollection.node) == (int)LineCollection.node);
+				this.Scroll = !((fieldState.EditBuilder & (int)LineCollection.logAvailable) == (int)LineCollection.logAvailable);
+				this.Comb = (fieldState.EditBuilder & (int)LineCollection.windowInstance) == (int)LineCollection.windowInstance;
 				return;
 			}
 
-			if (fieldState.SetFlags != Int64.MaxValue)
+			if (fieldState.AttachPath != Int64.MaxValue)
 			{
-				this.Multiline = (fieldState.SetFlags & PdfFieldFlags.Multiline) == PdfFieldFlags.Multiline;
-				this.Password = (fieldState.SetFlags & PdfFieldFlags.Password) == PdfFieldFlags.Password;
-				this.SpellCheck = !((fieldState.SetFlags & PdfFieldFlags.DoNotSpellCheck) == PdfFieldFlags.DoNotSpellCheck);
-				this.Scroll = !((fieldState.SetFlags & PdfFieldFlags.DoNotScroll) == PdfFieldFlags.DoNotScroll);
-				this.Comb = (fieldState.SetFlags & PdfFieldFlags.Comb) == PdfFieldFlags.Comb; 
+				this.Multiline = (fieldState.AttachPath & (int)LineCollection.queryID) == (int)LineCollection.queryID;
+				this.Password = (fieldState.AttachPath & (int)LineCollection.optionsToken) == (int)LineCollection.optionsToken;
+				this.SpellCheck = !((fieldState.AttachPath & (int)LineCollection.node) == (int)LineCollection.node);
+				this.Scroll = !((fieldState.AttachPath & (int)LineCollection.logAvailable) == (int)LineCollection.logAvailable);
+				this.Comb = (fieldState.AttachPath & (int)LineCollection.windowInstance) == (int)LineCollection.windowInstance; 
 			}
 
-			// This branch tests fieldState.Flags and not ClearFlags.
-			if (fieldState.ClearFlags != Int64.MaxValue)
+			if (fieldState.ChangePciture != Int64.MaxValue)
 			{
-				this.Multiline = !((fieldState.Flags & PdfFieldFlags.Multiline) == PdfFieldFlags.Multiline);
-				this.Password = !((fieldState.Flags & PdfFieldFlags.Password) == PdfFieldFlags.Password);
-				this.SpellCheck = (fieldState.Flags & PdfFieldFlags.DoNotSpellCheck) == PdfFieldFlags.DoNotSpellCheck;
-				this.Scroll = (fieldState.Flags & PdfFieldFlags.DoNotScroll) == PdfFieldFlags.DoNotScroll;
-				this.Comb = !((fieldState.Flags & PdfFieldFlags.Comb) == PdfFieldFlags.Comb);
+				this.Multiline = !((fieldState.ChangePciture & (int)LineCollection.queryID) == (int)LineCollection.queryID);
+				this.Password = !((fieldState.ChangePciture & (int)LineCollection.optionsToken) == (int)LineCollection.optionsToken);
+				this.SpellCheck = (fieldState.ChangePciture & (int)LineCollection.node) == (int)LineCollection.node;
+				this.Scroll = (fieldState.ChangePciture & (int)LineCollection.logAvailable) == (int)LineCollection.logAvailable;
+				this.Comb = !((fieldState.ChangePciture & (int)LineCollection.windowInstance) == (int)LineCollection.windowInstance);
 			}
 		}
 
-		internal override void ImportFieldValue(FieldValueState fieldState)
+		internal override void ChangePciture(XfaFieldValue fieldState)
 		{
 
 			bool readOnly = this.ReadOnly;
-			// Same as ImportFieldState: the value is written with ReadOnly off, then ReadOnly is
+			// Same as AttachPath: the value is written with ReadOnly off, then ReadOnly is
 			// restored.
 			this.ReadOnly = false;
 
-			this.Value = fieldState.ControlValue;
-            this.Text = fieldState.ControlValue;
+			this.Value = fieldState.Value;
+            this.Text = fieldState.Value;
 
 			this.ReadOnly = readOnly;
 		}

@@ -61,7 +61,7 @@ namespace Mivoza.Pdf.Forms
 		/// </summary>
 		internal override void CopyQueue()
 		{
-			if (CloseConfig.OrderPlugin)
+			if (CloseConfig.IsEmpty)
 			{
 				return;
 			}
@@ -153,7 +153,7 @@ namespace Mivoza.Pdf.Forms
 			AddPackage[PdfNames.DA] = new PdfCosString(da);
 
 			string text = TextBoxField.Text ?? "";
-			Dictionary<string, object> composition = Field.Form != null ? Field.Form.CloneDialog : null;
+			Dictionary<string, object> composition = Field.Form != null ? Field.Form.Resources : null;
 
 			// The substitute font may differ from Font when the text needs glyphs Font lacks, and
 			// it is the one used for layout and drawing below.
@@ -236,7 +236,7 @@ namespace Mivoza.Pdf.Forms
 			TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, normalAP);
 			TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(3233));
 
-			bool isXfaForm = Field.Form != null ? Field.Form.SelectClient[PdfNames.XFA] != null : false;
+			bool isXfaForm = Field.Form != null ? Field.Form.AcroFormDictionary[PdfNames.XFA] != null : false;
 
 			List<string> lineStrings = null;
 
