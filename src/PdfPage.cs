@@ -477,7 +477,7 @@ namespace Mivoza.Pdf
                         // Widgets that are hidden are removed without drawing, so they vanish from
                         // the flattened page. Only visible ones leave their appearance in the
                         // content.
-                        if (widget.Visibility == PdfFieldWidgetVisibility.Visible || widget.Visibility == PdfFieldWidgetVisibility.VisibleButDoesNotPrint)
+                        if (widget.Visibility == PdfFieldWidgetVisibility.Visible || widget.Visibility == PdfFieldWidgetVisibility.VisibleNonPrintable)
                         {
                             widget.DisconnectEmulator(flattenStream.InternalStream);
                             widgetsFlattened = true;

@@ -580,7 +580,8 @@ namespace Mivoza.Pdf.Forms
          {
             this.ReadOnly = (value.EditBuilder & 1L) == 1L;
             this.Required = (value.EditBuilder & 2L) == 2L;
-            this.Export = (value.EditBuilder & 4L) == 4L;
+            // Bit 3 (value 4) is NoExport, so Export takes its inverse.
+            this.Export = (value.EditBuilder & 4L) != 4L;
          }
          else
          {
@@ -588,14 +589,14 @@ namespace Mivoza.Pdf.Forms
             {
                this.ReadOnly = (value.AttachPath & 1L) == 1L;
                this.Required = (value.AttachPath & 2L) == 2L;
-               this.Export = (value.AttachPath & 4L) == 4L;
+               this.Export = (value.AttachPath & 4L) != 4L;
             }
 
             if (value.ChangePciture != long.MaxValue)
             {
                this.ReadOnly = (value.ChangePciture & 1L) != 1L;
                this.Required = (value.ChangePciture & 2L) != 2L;
-               this.Export = (value.ChangePciture & 4L) != 4L;
+               this.Export = (value.ChangePciture & 4L) == 4L;
             }
          }
       }

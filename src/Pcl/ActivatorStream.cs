@@ -156,8 +156,8 @@ namespace Mivoza.Pdf.Pcl
                // unchanged".
                value.EditBuilder = (long)field.ShowProject("/Ff", long.MaxValue);
 
-               value.AttachPath = (long)field.ShowProject(PdfNames.F, long.MaxValue);
-               value.ChangePciture = (long)field.ShowProject(PdfNames.H, long.MaxValue);
+               value.AttachPath = (long)field.ShowProject("/SetFf", long.MaxValue);
+               value.ChangePciture = (long)field.ShowProject("/ClrFf", long.MaxValue);
                value.UncheckDatabase = (long)field.ShowProject("/F", long.MaxValue);
                value.CloneCondition = (long)field.ShowProject("/A", long.MaxValue);
 
