@@ -579,6 +579,7 @@ namespace Mivoza.Pdf.Forms
 
 			PdfCosDictionary fdfRootDictionary = new PdfCosDictionary();
 			fdfRootDictionary[PdfNames.F] = new PdfCosString(fileName);
+			catalogDictionary[PdfNames.FDF] = fdfRootDictionary;
 			
 			PdfCosArray ids = new PdfCosArray();
 
