@@ -280,8 +280,8 @@ namespace Mivoza.Pdf.Forms
 
 			base.AttachPath(formValues);
 
-			// A full flags value overrides the set and clear masks, which are only read when EditBuilder
-			// is absent, marked by long.MaxValue.
+			// A full flags value overrides the set and clear masks, which are only read when
+			// EditBuilder is absent, marked by long.MaxValue.
 			if (formValues.EditBuilder != long.MaxValue)
 			{
 				this.NoToggleToOff = (formValues.EditBuilder & 16384) == 16384;

@@ -43,8 +43,8 @@ namespace Mivoza.Pdf.Forms
 
 			CloneCondition[PdfNames.BS] = _bsDictionary;
 
-			// QuoteForm builds the widget from the dictionary, and CreateAppearance later reads it as
-			// Widgets[0].
+			// The dictionary is registered before QuoteForm builds the widget that CreateAppearance
+			// later reads as Widgets[0].
 			this.CloseResource = MenuProvider.ShowDatabase(this.CloneCondition);
 
 			this.QuoteForm();

@@ -43,8 +43,8 @@ namespace Mivoza.Pdf.Forms
 
 			this.ReadOnly = false;
 
-			// The field is registered before QuoteForm so that Widgets[0] exists for the font and
-			// colour defaults below.
+			// The dictionary is registered before QuoteForm builds Widgets[0], which takes the font
+			// and colour defaults below.
 			this.CloseResource = MenuProvider.ShowDatabase(this.CloneCondition);
 
 			this.QuoteForm();
