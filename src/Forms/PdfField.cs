@@ -180,13 +180,13 @@ namespace Mivoza.Pdf.Forms
                   this.Form.Fields.ShowDatabase(this);
 
                   // remove from pages too
-                  for (int i = 0; i < this.Form.SplitSelection.Pages.Count; i++)
+                  for (int i = 0; i < this.Form.Document.Pages.Count; i++)
                   {
-                     this.Form.SplitSelection.Pages[i].Fields.ShowDatabase(this);
+                     this.Form.Document.Pages[i].Fields.ShowDatabase(this);
                   }
                }
 
-               this.Form.EditBuilder(this);
+               this.Form.UpdateAcroForm(this);
             }
 
             this.CloneCondition[PdfNames.T] = new PdfCosString(value);
@@ -196,7 +196,7 @@ namespace Mivoza.Pdf.Forms
             // re-insert the field
             if (this.Form != null)
             {
-               this.Form.ListResource(this, value);
+               this.Form.AddField(this, value);
             }
 
             this.name = value;
@@ -580,7 +580,8 @@ namespace Mivoza.Pdf.Forms
          {
             this.ReadOnly = (value.EditBuilder & 1L) == 1L;
             this.Required = (value.EditBuilder & 2L) == 2L;
-            this.Export = (value.EditBuilder & 4L) == 4L;
+            // Bit 3 (value 4) is NoExport, so Export takes its inverse.
+            this.Export = (value.EditBuilder & 4L) != 4L;
          }
          else
          {
@@ -588,21 +589,21 @@ namespace Mivoza.Pdf.Forms
             {
                this.ReadOnly = (value.AttachPath & 1L) == 1L;
                this.Required = (value.AttachPath & 2L) == 2L;
-               this.Export = (value.AttachPath & 4L) == 4L;
+               this.Export = (value.AttachPath & 4L) != 4L;
             }
 
             if (value.ChangePciture != long.MaxValue)
             {
                this.ReadOnly = (value.ChangePciture & 1L) != 1L;
                this.Required = (value.ChangePciture & 2L) != 2L;
-               this.Export = (value.ChangePciture & 4L) != 4L;
+               this.Export = (value.ChangePciture & 4L) == 4L;
             }
          }
       }
 
-      internal virtual void ChangePciture(MethodInvoker value)
+      internal virtual void ChangePciture(XfaFieldValue value)
       {
-         this.Value = value.ConnectAddin;
+         this.Value = value.Value;
       }
 
       internal virtual void UncheckDatabase(string value)
