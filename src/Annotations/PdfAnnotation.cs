@@ -820,7 +820,7 @@ namespace Mivoza.Pdf.Annotations
 			{
 				result = new PdfFreeTextAnnotation(cosDictionary);
 			}
-			else if (subtype == "Widget")
+			else if (subtype == "Screen")
 			{
 				result = new PdfScreenAnnotation(cosDictionary);
 			}

@@ -11,7 +11,7 @@ namespace Mivoza.Pdf.Annotations
     /// </summary>
     public class PdfRichMediaAnnotation : PdfAnnotation
     {
-        ResourceDesigner mediaSettings;
+        RichMediaSettingsResource mediaSettings;
         PdfRichMediaContent mediaContent;
         PdfFormXObject placeholder;
 
@@ -28,8 +28,8 @@ namespace Mivoza.Pdf.Annotations
             // through mediaContent show up in it.
             AddPackage[PdfNames.RichMediaContent] = mediaContent.OrderPlugin;
 
-            mediaSettings = new ResourceDesigner();
-            AddPackage[PdfNames.RichMediaSettings] = mediaSettings.SaveToolbox;
+            mediaSettings = new RichMediaSettingsResource();
+            AddPackage[PdfNames.RichMediaSettings] = mediaSettings.CosDictionary;
 
         }
 
@@ -43,7 +43,7 @@ namespace Mivoza.Pdf.Annotations
             PdfCosDictionary richMediaSettings = AddPackage[PdfNames.RichMediaSettings] as PdfCosDictionary;
             if (richMediaSettings != null)
             {
-                mediaSettings = new ResourceDesigner(richMediaSettings);
+                mediaSettings = new RichMediaSettingsResource(richMediaSettings);
             }
 
             PdfCosDictionary richMediaContent = AddPackage[PdfNames.RichMediaContent] as PdfCosDictionary;
@@ -92,9 +92,9 @@ namespace Mivoza.Pdf.Annotations
                 byte[] flashPayload = null;
                 // Each link in the chain is checked, so a missing asset or stream reads as null
                 // rather than throwing.
-                if ((mediaContent != null) && (mediaContent.Assets != null) && (mediaContent.Assets.Count > 0) && (mediaContent.Assets[0].DetachMenu.SplitQueue != null))
+                if ((mediaContent != null) && (mediaContent.Assets != null) && (mediaContent.Assets.Count > 0) && (mediaContent.Assets[0].DetachMenu.EmbeddedFiles != null))
                 {
-                    flashPayload = mediaContent.Assets[0].DetachMenu.SplitQueue.OrderPlugin.DetachMenu;
+                    flashPayload = mediaContent.Assets[0].DetachMenu.EmbeddedFiles.EmbeddedFile.Data;
                 }
                 return flashPayload;
             }
@@ -150,7 +150,7 @@ namespace Mivoza.Pdf.Annotations
                 PdfRichMediaActivationCondition condition = PdfRichMediaActivationCondition.ExplicitActivation;
                 if (mediaSettings != null)
                 {
-                    condition = mediaSettings.DetachMenu;
+                    condition = mediaSettings.ActivationCondition;
                 }
 
                 return condition;
@@ -163,11 +163,11 @@ namespace Mivoza.Pdf.Annotations
                 {
                     if (mediaSettings == null)
                     {
-                        mediaSettings = new ResourceDesigner();
-                        AddPackage[PdfNames.RichMediaSettings] = mediaSettings.SaveToolbox;
+                        mediaSettings = new RichMediaSettingsResource();
+                        AddPackage[PdfNames.RichMediaSettings] = mediaSettings.CosDictionary;
                     }
 
-                    mediaSettings.DetachMenu = value;
+                    mediaSettings.ActivationCondition = value;
                 }
             }
         }
@@ -182,7 +182,7 @@ namespace Mivoza.Pdf.Annotations
                 PdfRichMediaDeactivationCondition condition = PdfRichMediaDeactivationCondition.ExplicitDeactivation;
                 if (mediaSettings != null)
                 {
-                    condition = mediaSettings.OrderPlugin;
+                    condition = mediaSettings.DeactivationCondition;
                 }
 
                 return condition;
@@ -193,11 +193,11 @@ namespace Mivoza.Pdf.Annotations
                 {
                     if (mediaSettings == null)
                     {
-                        mediaSettings = new ResourceDesigner();
-                        AddPackage[PdfNames.RichMediaSettings] = mediaSettings.SaveToolbox;
+                        mediaSettings = new RichMediaSettingsResource();
+                        AddPackage[PdfNames.RichMediaSettings] = mediaSettings.CosDictionary;
                     }
 
-                    mediaSettings.OrderPlugin = value;
+                    mediaSettings.DeactivationCondition = value;
                 }
             }
         }
@@ -302,9 +302,9 @@ namespace Mivoza.Pdf.Annotations
             {
                 string name = "";
                 // An empty string, not null, is returned when there is no payload stream.
-                if ((mediaContent != null) && (mediaContent.Assets != null) && (mediaContent.Assets.Count > 0) && (mediaContent.Assets[0].DetachMenu != null) && (mediaContent.Assets[0].DetachMenu.SplitQueue!=null))
+                if ((mediaContent != null) && (mediaContent.Assets != null) && (mediaContent.Assets.Count > 0) && (mediaContent.Assets[0].DetachMenu != null) && (mediaContent.Assets[0].DetachMenu.EmbeddedFiles!=null))
                 {
-                    name = mediaContent.Assets[0].DetachMenu.OrderPlugin;
+                    name = mediaContent.Assets[0].DetachMenu.FileName;
                 }
 
                 return name;
@@ -318,7 +318,7 @@ namespace Mivoza.Pdf.Annotations
 
                 // Renames both the file specification and the asset so they stay in step; this
                 // needs FlashPayload to have been set first.
-                mediaContent.Assets[0].DetachMenu.OrderPlugin = value;
+                mediaContent.Assets[0].DetachMenu.FileName = value;
                 mediaContent.Assets[0].AssetName = value;
             }
         }

@@ -12,17 +12,17 @@ namespace Mivoza.Pdf.Annotations
 	/// </summary>
 	public class PdfRichMediaAsset
 	{
-		private ProcessScope fileSpecification;
+		private PdfCosFileSpecification fileSpecification;
 
 		private string assetName;
 
 		public PdfRichMediaAsset()
 		{
-			fileSpecification = new ProcessScope();
+			fileSpecification = new PdfCosFileSpecification();
 			// The file specification and its embedded file are created here so AssetData can be
 			// read or set at once.
-			fileSpecification.SplitQueue = new XmlFileEditor();
-			fileSpecification.SplitQueue.OrderPlugin = new ViewDictionary();
+			fileSpecification.EmbeddedFiles = new PdfCosEmbeddedFileDictionary();
+			fileSpecification.EmbeddedFiles.EmbeddedFile = new PdfCosEmbeddedFile();
 		}
 
 		public PdfRichMediaAsset(string assetName, byte[] assetData) : this()
@@ -38,10 +38,10 @@ namespace Mivoza.Pdf.Annotations
 		internal PdfRichMediaAsset(string assetName, PdfCosDictionary assetDictionary)
 		{
 			this.assetName = assetName;
-			this.fileSpecification = new ProcessScope(assetDictionary);
+			this.fileSpecification = new PdfCosFileSpecification(assetDictionary);
 		}
 
-		internal ProcessScope DetachMenu
+		internal PdfCosFileSpecification DetachMenu
 		{
 			get { return fileSpecification; }
 			set { fileSpecification = value; }
@@ -55,7 +55,7 @@ namespace Mivoza.Pdf.Annotations
 
 		public byte[] AssetData
 		{
-			get { return fileSpecification.SplitQueue.OrderPlugin.DetachMenu; }
+			get { return fileSpecification.EmbeddedFiles.EmbeddedFile.Data; }
 			set 
 			{ 
 				if (value == null)
@@ -64,7 +64,7 @@ namespace Mivoza.Pdf.Annotations
 					throw new ArgumentNullException();
 				}
 
-				fileSpecification.SplitQueue.OrderPlugin.DetachMenu = value; 
+				fileSpecification.EmbeddedFiles.EmbeddedFile.Data = value; 
 			}
 		}
 	}
@@ -124,10 +124,10 @@ namespace Mivoza.Pdf.Annotations
 			var names = assetsDictionary[PdfNames.Names] as PdfCosArray;
 			// A file specification already in Names is ignored silently, so the same asset is
 			// never listed twice.
-			if (names.IndexOf(newItem.DetachMenu.DetachMenu) == -1)
+			if (names.IndexOf(newItem.DetachMenu.CosDictionary) == -1)
 			{
 				names.Insert(2 * index, new PdfCosString(newItem.AssetName));
-				names.Insert((2 * index) + 1, newItem.DetachMenu.DetachMenu);
+				names.Insert((2 * index) + 1, newItem.DetachMenu.CosDictionary);
 				base.InsertItem(index, newItem);
 			}
 		}
@@ -135,10 +135,10 @@ namespace Mivoza.Pdf.Annotations
 		protected override void SetItem(int index, PdfRichMediaAsset newItem)
 		{
 			var names = assetsDictionary[PdfNames.Names] as PdfCosArray;
-			if (names.IndexOf(newItem.DetachMenu.DetachMenu) == -1)
+			if (names.IndexOf(newItem.DetachMenu.CosDictionary) == -1)
 			{
 				names[2 * index] = new PdfCosString(newItem.AssetName);
-				names[(2 * index) + 1] = newItem.DetachMenu.DetachMenu;
+				names[(2 * index) + 1] = newItem.DetachMenu.CosDictionary;
 				base.SetItem(index, newItem);
 			}
 		}

@@ -1,8 +1,8 @@
 using System;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
-using Mivoza.Pdf.Core.Navigation;
 using Mivoza.Pdf.Graphics;
+using Mivoza.Pdf.Pcl;
 
 namespace Mivoza.Pdf.Annotations
 {
@@ -11,7 +11,7 @@ namespace Mivoza.Pdf.Annotations
     /// </summary>
     public class PdfScreenAnnotation : PdfAnnotation
     {
-        private PdfRenditionAction renditionActionCache;
+        private WindowToken renditionActionCache;
         private PdfFormXObject placeholderCache;
 
         /// <summary>
@@ -22,14 +22,14 @@ namespace Mivoza.Pdf.Annotations
         {
             this.CosDictionary[PdfNames.Subtype] = PdfNames.Screen;
             annotationType = PdfAnnotationType.Screen;
-            renditionActionCache = new PdfRenditionAction();
-            renditionActionCache.ContainingAnnotation = this;
-            renditionActionCache.MediaRendition = new PdfMediaRenditionDictionary();
-            renditionActionCache.MediaRendition.MediaClipData = new PdfMediaClipDataDictionary();
-            renditionActionCache.MediaRendition.MediaClipData.FileSpecification = new PdfFileSpecificationDictionary();
-            renditionActionCache.MediaRendition.MediaClipData.FileSpecification.EmbeddedFiles = new PdfEmbeddedFilesDictionary();
-            renditionActionCache.MediaRendition.MediaClipData.FileSpecification.EmbeddedFiles.File = new PdfEmbeddedFileStream();
-            this.CosDictionary[PdfNames.A] = renditionActionCache.DictionaryContainer;
+            renditionActionCache = new WindowToken();
+            renditionActionCache.EditBuilder = this;
+            renditionActionCache.ListResource = new MethodSerializer();
+            renditionActionCache.ListResource.ConnectAddin = new Toolbox();
+            renditionActionCache.ListResource.ConnectAddin.Data = new PdfCosFileSpecification();
+            renditionActionCache.ListResource.ConnectAddin.Data.EmbeddedFiles = new PdfCosEmbeddedFileDictionary();
+            renditionActionCache.ListResource.ConnectAddin.Data.EmbeddedFiles.EmbeddedFile = new PdfCosEmbeddedFile();
+            this.CosDictionary[PdfNames.A] = renditionActionCache.CloneDialog;
         }
 
         /// <summary>
@@ -42,8 +42,8 @@ namespace Mivoza.Pdf.Annotations
             PdfCosDictionary dictionary = optionsSet[PdfNames.A] as PdfCosDictionary;
             if (dictionary != null)
             {
-                renditionActionCache = new PdfRenditionAction(dictionary);
-                renditionActionCache.ContainingAnnotation = this;
+                renditionActionCache = new WindowToken(dictionary);
+                renditionActionCache.EditBuilder = this;
             }
 
             PdfCosDictionary mk = optionsSet[PdfNames.MK] as PdfCosDictionary;
@@ -58,7 +58,7 @@ namespace Mivoza.Pdf.Annotations
                 }
             }
 
-            // An appearance already present in the file is kept, so UpdateAppearance only adjusts
+            // An appearance already present in the file is kept, so CopyQueue only adjusts
             // its matrix instead of redrawing it.
             if (this.appearance != null)
             {
@@ -99,7 +99,7 @@ namespace Mivoza.Pdf.Annotations
                 byte[] payload = null;
                 if (this.renditionActionCache != null)
                 {
-                    payload = this.renditionActionCache.MediaRendition.MediaClipData.FileSpecification.EmbeddedFiles.File.Data;
+                    payload = this.renditionActionCache.ListResource.ConnectAddin.Data.EmbeddedFiles.EmbeddedFile.Data;
                 }
 
                 return payload;
@@ -112,7 +112,7 @@ namespace Mivoza.Pdf.Annotations
 
                 if (this.renditionActionCache != null)
                 {
-                    this.renditionActionCache.MediaRendition.MediaClipData.FileSpecification.EmbeddedFiles.File.Data = value;
+                    this.renditionActionCache.ListResource.ConnectAddin.Data.EmbeddedFiles.EmbeddedFile.Data = value;
                 }
             }
         }
@@ -127,7 +127,7 @@ namespace Mivoza.Pdf.Annotations
                 string mimeType = null;
                 if (this.renditionActionCache != null)
                 {
-                    mimeType = this.renditionActionCache.MediaRendition.MediaClipData.FileSpecification.EmbeddedFiles.File.MimeType;
+                    mimeType = this.renditionActionCache.ListResource.ConnectAddin.Data.EmbeddedFiles.EmbeddedFile.MimeType;
                 }
 
                 return mimeType;
@@ -140,8 +140,8 @@ namespace Mivoza.Pdf.Annotations
                 if (this.renditionActionCache != null)
                 {
                     // The clip content type and the embedded file MIME type are kept equal.
-                    this.renditionActionCache.MediaRendition.MediaClipData.ContentType = value;
-                    this.renditionActionCache.MediaRendition.MediaClipData.FileSpecification.EmbeddedFiles.File.MimeType = value;                       
+                    this.renditionActionCache.ListResource.ConnectAddin.ConnectAddin = value;
+                    this.renditionActionCache.ListResource.ConnectAddin.Data.EmbeddedFiles.EmbeddedFile.MimeType = value;                       
                 }
             }
         }
@@ -192,7 +192,7 @@ namespace Mivoza.Pdf.Annotations
                     // Setting a placeholder, or clearing it, returns the annotation to a generated
                     // appearance and discards a loaded one.
                     this.isStandardAppearance = true;
-                    this.UpdateAppearance();
+                    this.CopyQueue();
                     
                 }
             }
@@ -209,7 +209,7 @@ namespace Mivoza.Pdf.Annotations
                 bool showUserInterface = false;
                 if (this.renditionActionCache != null)
                 {
-                    showUserInterface = this.renditionActionCache.MediaRendition.ShowControls;
+                    showUserInterface = this.renditionActionCache.ListResource.SplitQueue;
                 }
 
                 return showUserInterface;
@@ -218,7 +218,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 if (this.renditionActionCache != null)
                 {
-                    this.renditionActionCache.MediaRendition.ShowControls = value;
+                    this.renditionActionCache.ListResource.SplitQueue = value;
                 }
             }
         }
@@ -236,7 +236,7 @@ namespace Mivoza.Pdf.Annotations
                 double duration = -1.0;
                 if (this.renditionActionCache != null)
                 {
-                    duration = this.renditionActionCache.MediaRendition.Duration;
+                    duration = this.renditionActionCache.ListResource.ShowDatabase;
                 }
 
                 return duration;
@@ -245,12 +245,12 @@ namespace Mivoza.Pdf.Annotations
             {
                 if (this.renditionActionCache != null)
                 {
-                    this.renditionActionCache.MediaRendition.Duration = value;
+                    this.renditionActionCache.ListResource.ShowDatabase = value;
                 }                
             }
         }
 
-        internal override void UpdateAppearance()
+        internal override void CopyQueue()
         {
             // In a generated appearance the placeholder is scaled to the annotation size; without
             // one, the normal appearance is removed.
@@ -263,10 +263,10 @@ namespace Mivoza.Pdf.Annotations
 
                     // The bounding rectangle is used first and the visual rectangle second; with
                     // neither, the appearance is 0 by 0.
-                    if (this.BoundingRectangle != null)
+                    if (this.CloseConfig != null)
                     {
-                        width = this.BoundingRectangle.Width;
-                        height = this.BoundingRectangle.Height;
+                        width = this.CloseConfig.Width;
+                        height = this.CloseConfig.Height;
                     }
                     else if (this.VisualRectangle != null)
                     {
@@ -287,7 +287,7 @@ namespace Mivoza.Pdf.Annotations
             }
 
             // A loaded appearance is kept as it is, and only its Matrix is recomputed.
-            PdfCosArray matrix = this.CreateAppearanceMatrix();
+            PdfCosArray matrix = this.ClearDatabase();
             this.appearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
         }
 
@@ -302,7 +302,7 @@ namespace Mivoza.Pdf.Annotations
                 string movieFileName = "";
                 if (this.renditionActionCache != null)
                 {
-                    movieFileName = this.renditionActionCache.MediaRendition.MediaClipData.FileSpecification.FileName;
+                    movieFileName = this.renditionActionCache.ListResource.ConnectAddin.Data.FileName;
                 }
 
                 return movieFileName;
@@ -318,9 +318,9 @@ namespace Mivoza.Pdf.Annotations
 
                     // The same name is written to the file specification, the rendition and the
                     // clip so that all three agree.
-                    this.renditionActionCache.MediaRendition.MediaClipData.FileSpecification.FileName = fullFileName;
-                    this.renditionActionCache.MediaRendition.Name = fullFileName;
-                    this.renditionActionCache.MediaRendition.MediaClipData.Name = fullFileName;                            
+                    this.renditionActionCache.ListResource.ConnectAddin.Data.FileName = fullFileName;
+                    this.renditionActionCache.ListResource.OrderPlugin = fullFileName;
+                    this.renditionActionCache.ListResource.ConnectAddin.Name = fullFileName;                            
                 }
             }
         }       

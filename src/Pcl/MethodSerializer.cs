@@ -24,6 +24,11 @@ namespace Mivoza.Pdf.Pcl
 		internal MethodSerializer(PdfCosDictionaryContainer optionsSet)
 		{
 			this.optionsSet = optionsSet;
+			PdfCosDictionaryContainer clip = optionsSet[PdfNames.C] as PdfCosDictionaryContainer;
+			if (clip != null)
+			{
+				managerInstance = new Toolbox(clip);
+			}
 		}
 
 		internal PdfCosDictionaryContainer DetachMenu

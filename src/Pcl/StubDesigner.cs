@@ -14,9 +14,9 @@ namespace Mivoza.Pdf.Pcl
 	{
 		private PdfCosDictionary instanceDictionary;
 
-		private MemoryDesigner parameters;
+		private RichMediaParamsResource parameters;
 
-		private ProcessScope asset;
+		private PdfCosFileSpecification asset;
 
 		internal StubDesigner()
 		{
@@ -25,7 +25,7 @@ namespace Mivoza.Pdf.Pcl
 			instanceDictionary[PdfNames.Subtype] = PdfNames.Flash;
 			// Parameters are set through the property so that the Params entry is written to the
 			// dictionary.
-			ConnectAddin = new MemoryDesigner();
+			ConnectAddin = new RichMediaParamsResource();
 		}
 
 		internal StubDesigner(PdfCosDictionary instanceDictionary)
@@ -34,12 +34,12 @@ namespace Mivoza.Pdf.Pcl
 			var paramsDictionary = instanceDictionary[PdfNames.Params] as PdfCosDictionary;
 			if (paramsDictionary != null)
 			{
-				parameters = new MemoryDesigner(paramsDictionary);
+				parameters = new RichMediaParamsResource(paramsDictionary);
 			}
 			var assetDictionary = instanceDictionary[PdfNames.Asset] as PdfCosDictionary;
 			if (assetDictionary != null)
 			{
-				asset = new ProcessScope(assetDictionary);
+				asset = new PdfCosFileSpecification(assetDictionary);
 			}
 		}
 
@@ -49,7 +49,7 @@ namespace Mivoza.Pdf.Pcl
 			set { instanceDictionary = value; }
 		}
 
-		internal MemoryDesigner ConnectAddin
+		internal RichMediaParamsResource ConnectAddin
 		{
 			get
 			{
@@ -60,7 +60,7 @@ namespace Mivoza.Pdf.Pcl
 				this.parameters = value; 
 				if (parameters != null)
 				{
-					instanceDictionary[PdfNames.Params] = parameters.SaveToolbox;
+					instanceDictionary[PdfNames.Params] = parameters.CosDictionary;
 				}
 				else
 				{
@@ -70,7 +70,7 @@ namespace Mivoza.Pdf.Pcl
 			}
 		}
 
-		internal ProcessScope SplitQueue
+		internal PdfCosFileSpecification SplitQueue
 		{
 			get 
 			{ 
@@ -81,7 +81,7 @@ namespace Mivoza.Pdf.Pcl
 				this.asset = value;
 				if (asset != null)
 				{
-					instanceDictionary[PdfNames.Asset] = asset.DetachMenu;
+					instanceDictionary[PdfNames.Asset] = asset.CosDictionary;
 				}
 				else
 				{

@@ -8,7 +8,7 @@ namespace Mivoza.Pdf.Pcl
 		#region Fields
 
 		PdfCosDictionaryContainer m_dictionary;
-		ProcessScope m_data;
+		PdfCosFileSpecification m_data;
 		#endregion
 
 		#region Constructors
@@ -23,6 +23,20 @@ namespace Mivoza.Pdf.Pcl
 			permissions[PdfNames.TF] = new PdfCosString("swop");
 			m_dictionary[PdfNames.P] = permissions;
 		}
+
+		/// <summary>
+		/// Wraps a loaded media clip data dictionary; its D entry, when a dictionary, is read as
+		/// the clip's file specification.
+		/// </summary>
+		internal Toolbox(PdfCosDictionaryContainer dictionary)
+		{
+			m_dictionary = dictionary;
+			PdfCosDictionary fileSpecification = dictionary[PdfNames.D] as PdfCosDictionary;
+			if (fileSpecification != null)
+			{
+				m_data = new PdfCosFileSpecification(fileSpecification);
+			}
+		}
 		#endregion
 
 		#region Properties
@@ -36,17 +50,17 @@ namespace Mivoza.Pdf.Pcl
 		internal string Name
 		{
 			// Returns an empty string when the entry is not present.
-			get { return m_dictionary.ConnectPath("n", ""); }
+			get { return m_dictionary.ConnectPath("N", ""); }
 			set { m_dictionary[PdfNames.N] = new PdfCosString(value); }
 		}
 
 		public string ConnectAddin
 		{
-			get { return m_dictionary.ConnectPath("ct", ""); }
+			get { return m_dictionary.ConnectPath("CT", ""); }
 			set { m_dictionary[PdfNames.CT] = new PdfCosString(value); }
 		}
 
-		internal ProcessScope Data
+		internal PdfCosFileSpecification Data
 		{
 			get { return m_data; }
 			// Setting null also clears the data entry from the dictionary, keeping the two in
@@ -55,7 +69,7 @@ namespace Mivoza.Pdf.Pcl
 			{
 				m_data = value;
 				if (m_data != null)
-					m_dictionary[PdfNames.D] = m_data.DetachMenu;
+					m_dictionary[PdfNames.D] = m_data.CosDictionary;
 				else m_dictionary[PdfNames.D] = null;
 			}
 		}
