@@ -47,7 +47,7 @@ namespace Mivoza.Pdf
                 // flattening step below only adds pairs that have a dictionary value.
                 Mivoza.Pdf.Core.Cos.PdfCosDictionary scriptDict = this.namesArray[i + 1] as Mivoza.Pdf.Core.Cos.PdfCosDictionary;
                 Mivoza.Pdf.PdfJavaScriptBlock pdfJavaScriptBlock = new PdfJavaScriptBlock(scriptDict);
-                pdfJavaScriptBlock.OrderPlugin = this.namesArray[i] as Mivoza.Pdf.Core.Cos.PdfCosString;
+                pdfJavaScriptBlock.Key = this.namesArray[i] as Mivoza.Pdf.Core.Cos.PdfCosString;
                 // Calls base.InsertItem because the override would insert the pair into namesArray
                 // a second time.
                 base.InsertItem(i / 2, pdfJavaScriptBlock);
@@ -168,12 +168,12 @@ namespace Mivoza.Pdf
                 else
                 {
 
-                    namesArray.Insert(index * 2, newItem.OrderPlugin);
+                    namesArray.Insert(index * 2, newItem.Key);
                 }
 
                 // The value goes in after the name, at index*2+1, so the pair stays in name, value
                 // order.
-                namesArray.Insert(index * 2 + 1, newItem.DetachMenu);
+                namesArray.Insert(index * 2 + 1, newItem.CosDictionary);
 
             }
 
@@ -185,8 +185,8 @@ namespace Mivoza.Pdf
             base.SetItem(index, newItem);
 
             // SetItem does not check for duplicates, unlike InsertItem.
-            namesArray[index * 2] = newItem.OrderPlugin;
-            namesArray[index * 2 + 1] = newItem.DetachMenu;
+            namesArray[index * 2] = newItem.Key;
+            namesArray[index * 2 + 1] = newItem.CosDictionary;
 
 
         }

@@ -48,7 +48,7 @@ namespace Mivoza.Pdf
 
             if (dictionary[Core.PdfNames.A] != null)
             {
-                action = Actions.PdfAction.SelectClient(dictionary[Core.PdfNames.A] as Mivoza.Pdf.Core.Cos.PdfCosDictionary);
+                action = Actions.PdfAction.CreateFromDictionary(dictionary[Core.PdfNames.A] as Mivoza.Pdf.Core.Cos.PdfCosDictionary);
             }
 
             if (dictionary[Core.PdfNames.Dest] != null)
@@ -81,7 +81,7 @@ namespace Mivoza.Pdf
                     {
 
                         destination = new Destinations.PdfNamedDestination();
-                        (destination as Destinations.PdfNamedDestination).CloneDialog = tmp2;
+                        (destination as Destinations.PdfNamedDestination).NameString = tmp2;
 
                     }
                     else
@@ -92,7 +92,7 @@ namespace Mivoza.Pdf
                         {
 
                             destination = new Destinations.PdfNamedDestination();
-                            (destination as Destinations.PdfNamedDestination).CloneDialog = new Core.Cos.PdfCosString(tmp3.Value);
+                            (destination as Destinations.PdfNamedDestination).NameString = new Core.Cos.PdfCosString(tmp3.Value);
                         }
                     }
                 }
@@ -367,11 +367,11 @@ namespace Mivoza.Pdf
 
                         if (pdfNamedDestination != null)
                         {
-                            dictionary[Core.PdfNames.Dest] = pdfNamedDestination.CloneDialog;
+                            dictionary[Core.PdfNames.Dest] = pdfNamedDestination.NameString;
                         }
                         else
                         {
-                            dictionary[Core.PdfNames.Dest] = destination.SplitQueue;
+                            dictionary[Core.PdfNames.Dest] = destination.DestinationArray;
                         }
 
 

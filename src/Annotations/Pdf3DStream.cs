@@ -112,7 +112,7 @@ namespace Mivoza.Pdf.Annotations
                 {
                     // Stores the JS entry of the action's dictionary, not the action itself; if JS
                     // is not a dictionary, null is stored.
-                    PdfCosDictionary js = managerInstance.DetachMenu[PdfNames.JS] as PdfCosDictionary;
+                    PdfCosDictionary js = managerInstance.CosDictionary[PdfNames.JS] as PdfCosDictionary;
                     optionsSet[PdfNames.OnInstantiate] = js;
                 }
                 else

@@ -133,7 +133,7 @@ namespace Mivoza.Pdf.Annotations
                 PdfCosArray ia = _context[PdfNames.C2W] as PdfCosArray;
                 if (ia != null)
                 {
-                    result = ia.ToNumbers();
+                    result = ia.ListCommand();
                 }
                 return result;
             }
@@ -187,7 +187,7 @@ namespace Mivoza.Pdf.Annotations
         public double CenterOfOrbit
         {
             // An absent entry reads as 0.
-            get { return _context.GetNumberOrDefault(PdfNames.CO, 0); }
+            get { return _context.GetKeyValueAsNumber(PdfNames.CO, 0); }
             set { _context[PdfNames.CO] = new PdfCosNumber(value); }
         }
 
@@ -279,7 +279,7 @@ namespace Mivoza.Pdf.Annotations
         {
             // An absent entry reads as false. Any assignment writes the entry explicitly,
             // including false.
-            get { return _context.GetBoolOrDefault(PdfNames.NR, false); }
+            get { return _context.GetKeyValueAsBool(PdfNames.NR, false); }
             set { _context[PdfNames.NR] = new PdfCosBoolean(value); }
         }
         #endregion

@@ -21,7 +21,7 @@ namespace Mivoza.Pdf.Annotations
 		/// The type of the annotation.
 		/// </summary>
 		protected PdfAnnotationType annotationType;
-		private PdfCosDictionary cosDictionary;
+		protected PdfCosDictionary cosDictionary;
 		private PdfAction mouseEnter;
 		private PdfAction mouseLeave;
 		private PdfAction mouseDown;
@@ -331,7 +331,7 @@ namespace Mivoza.Pdf.Annotations
 								this.cosDictionary[PdfNames.Rotate] = new PdfCosNumber(value);
 								if (this.appearance != null)
 								{
-									this.appearance.ListCommand = value;
+									this.appearance.Rotation = value;
 								}
 							}
 
@@ -639,7 +639,7 @@ namespace Mivoza.Pdf.Annotations
 					value.URY = y;
 				}
 
-				this.cosDictionary[PdfNames.Rect] = value.SaveToolbox;
+				this.cosDictionary[PdfNames.Rect] = value.Coordinates;
 			}
 		}
 
@@ -932,7 +932,7 @@ namespace Mivoza.Pdf.Annotations
 			PdfCosDictionary aCosDictionary = this.cosDictionary[PdfNames.A] as PdfCosDictionary;
 			if (aCosDictionary != null)
 			{
-				this.mouseUp = PdfAction.SelectClient(aCosDictionary);
+				this.mouseUp = PdfAction.CreateFromDictionary(aCosDictionary);
 			}
 		}
 
@@ -947,7 +947,7 @@ namespace Mivoza.Pdf.Annotations
 			PdfCosDictionary actionCosDictionary = aaDictionary[actionKey] as PdfCosDictionary;
 			if (actionCosDictionary != null)
 			{
-				action = PdfAction.SelectClient(actionCosDictionary);
+				action = PdfAction.CreateFromDictionary(actionCosDictionary);
 			}
 		}
 

@@ -42,7 +42,7 @@ namespace Mivoza.Pdf.Annotations
         // The matrix also moves the box's lower-left corner to the origin; e.g. a 0 0 100 50 box
         // at 90 gives 0 1 -1 0 50 0.
         double[] bbox = (ContentStreamContainer[PdfNames.BBox] as
-        PdfCosArray).GetElementsAsNumber();
+        PdfCosArray).ListCommand();
         double[] matrix = null;
         // Only multiples of 90 between -270 and 270 are handled; any other value leaves matrix
         // null.

@@ -37,10 +37,10 @@ namespace Mivoza.Pdf.Annotations
 
         // The dictionary is inserted at the same index only if the Annots array lacks it, keeping
         // both lists in the same order.
-        if (annots.IndexOf(newItem.AnnotationDictionary) == -1)
+        if (annots.IndexOf(newItem.AddPackage) == -1)
         {
-          annots.Insert(index, newItem.AnnotationDictionary);
-          newItem.AnnotationDictionary[PdfNames.P] = page.ContentStreamContainer;
+          annots.Insert(index, newItem.AddPackage);
+          newItem.AddPackage[PdfNames.P] = page.ContentStreamContainer;
         }
       }
     }
@@ -62,8 +62,8 @@ namespace Mivoza.Pdf.Annotations
         page.ContentStreamContainer[PdfNames.Annots] = annots;
       }
 
-      annots[index] = newItem.AnnotationDictionary;
-      newItem.AnnotationDictionary[PdfNames.P] = page.ContentStreamContainer;
+      annots[index] = newItem.AddPackage;
+      newItem.AddPackage[PdfNames.P] = page.ContentStreamContainer;
     }
 
 
@@ -86,7 +86,7 @@ namespace Mivoza.Pdf.Annotations
       // entirely.
       for (int i = (Count - 1); i >= 0; i--)
       {
-        this[i].AnnotationDictionary[PdfNames.P] = null;
+        this[i].AddPackage[PdfNames.P] = null;
       }
 
       page.ContentStreamContainer[PdfNames.Annots] = null;

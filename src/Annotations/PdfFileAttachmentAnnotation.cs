@@ -38,15 +38,15 @@ namespace Mivoza.Pdf.Annotations
 
 			// The subtype marks this dictionary as a file attachment; the icon defaults to PushPin
 			// and the file specification is linked by FS.
-			AnnotationDictionary[PdfNames.Subtype] = PdfNames.FileAttachment;
-			AnnotationDictionary[PdfNames.Name] = PdfNames.PushPin;
-			AnnotationDictionary[PdfNames.FS] = _embeddedFile.CosDictionary;
+			AddPackage[PdfNames.Subtype] = PdfNames.FileAttachment;
+			AddPackage[PdfNames.Name] = PdfNames.PushPin;
+			AddPackage[PdfNames.FS] = _embeddedFile.CosDictionary;
 			// The default rectangle is 20 by 20, matching the appearance stream's BBox so the icon
 			// is drawn unscaled.
-			AnnotationDictionary[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 20d, 20d });
+			AddPackage[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 20d, 20d });
 			// C starts as white RGB, so InteriorColor returns a white fill rather than null for a
 			// new annotation.
-			AnnotationDictionary[PdfNames.C] = new PdfCosArray(new double[] { 1d, 1d, 1d });
+			AddPackage[PdfNames.C] = new PdfCosArray(new double[] { 1d, 1d, 1d });
 
 			// The icon keeps its size and orientation when the page is zoomed or rotated, and it
 			// is printed.
@@ -56,7 +56,7 @@ namespace Mivoza.Pdf.Annotations
 
 			annotationType = PdfAnnotationType.FileAttachment;
 			// This runs after C and Name are set, because the appearance reads both of them.
-			CreateAppearance();
+			CopyQueue();
 		}
 
 		/// <summary>
@@ -79,7 +79,7 @@ namespace Mivoza.Pdf.Annotations
 		/// Rebuilds the normal appearance from the current opacity, colours and icon name,
 		/// replacing any AP entry, including a custom one.
 		/// </summary>
-		internal override void CreateAppearance()
+		internal override void CopyQueue()
 		{
 			#region Create appearance stream.
 
@@ -132,7 +132,7 @@ namespace Mivoza.Pdf.Annotations
 
 			// OutlineColor always returns a colour (black when unset), so this call has a value to
 			// use.
-			int index = OutlineColor.WriteComponents(doubleBuffer, 0);
+			int index = OutlineColor.BuildDrive(doubleBuffer, 0);
 
 			//stroke command
 			PdfCosWriter.WriteToContentStream(stream.InternalStream, doubleBuffer, 0, index, true);
@@ -140,7 +140,7 @@ namespace Mivoza.Pdf.Annotations
 			//fill command
 			if (InteriorColor != null)
 			{
-				index = InteriorColor.WriteComponents(doubleBuffer, 0);
+				index = InteriorColor.BuildDrive(doubleBuffer, 0);
 				PdfCosWriter.WriteToContentStream(stream.InternalStream, doubleBuffer, 0, index, false);
 			}
 
@@ -153,7 +153,7 @@ namespace Mivoza.Pdf.Annotations
 						// The paperclip is drawn with the outline colour used both as a fill and
 						// then as a stroke, before the interior colour is set again for the last
 						// part.
-						index = OutlineColor.WriteComponents(doubleBuffer, 0);
+						index = OutlineColor.BuildDrive(doubleBuffer, 0);
 						PdfCosWriter.WriteToContentStream(stream.InternalStream, paperclipCommandsStart);
 						PdfCosWriter.WriteToContentStream(stream.InternalStream, doubleBuffer, 0, index, false);
 						PdfCosWriter.WriteToContentStream(stream.InternalStream, paperclipCommandsMiddle);
@@ -161,7 +161,7 @@ namespace Mivoza.Pdf.Annotations
 						
 						if (InteriorColor != null)
 						{
-							index = InteriorColor.WriteComponents(doubleBuffer, 0);
+							index = InteriorColor.BuildDrive(doubleBuffer, 0);
 							PdfCosWriter.WriteToContentStream(stream.InternalStream, doubleBuffer, 0, index, false);
 						}
 
@@ -182,7 +182,7 @@ namespace Mivoza.Pdf.Annotations
 					{
 						// The tag uses the outline colour as its fill for the part that follows
 						// the start commands.
-						index = OutlineColor.WriteComponents(doubleBuffer, 0);
+						index = OutlineColor.BuildDrive(doubleBuffer, 0);
 						PdfCosWriter.WriteToContentStream(stream.InternalStream, tagCommandsStart);
 						PdfCosWriter.WriteToContentStream(stream.InternalStream, doubleBuffer, 0, index, false);
 						PdfCosWriter.WriteToContentStream(stream.InternalStream, tagCommandsEnd);
@@ -198,7 +198,7 @@ namespace Mivoza.Pdf.Annotations
 			//create appearance dictionary
 			PdfCosDictionary APDictionary = new PdfCosDictionary();
 			APDictionary[PdfNames.N] = stream;
-			AnnotationDictionary[PdfNames.AP] = APDictionary;
+			AddPackage[PdfNames.AP] = APDictionary;
 
 			#endregion
 		}
@@ -212,7 +212,7 @@ namespace Mivoza.Pdf.Annotations
 		{
 			get
 			{
-				string path = AnnotationDictionary.GetNameString(PdfNames.Name, PdfNames.Prefix);
+				string path = AddPackage.GetNameString(PdfNames.Name, PdfNames.Prefix);
 				// The first character is removed because it is the name prefix; the rest is then
 				// decoded.
 				path = path.Substring(1); //remove prefix
@@ -231,12 +231,12 @@ namespace Mivoza.Pdf.Annotations
 					// stored, and the current appearance stays in place.
 					if (PdfFileAttachmentAnnotationName.IsStandardName(value))
 					{
-						AnnotationDictionary[PdfNames.Name] = new PdfCosName(PdfNames.Prefix + value);
-						CreateAppearance(); //new appearance stream
+						AddPackage[PdfNames.Name] = new PdfCosName(PdfNames.Prefix + value);
+						CopyQueue(); //new appearance stream
 					}
 					else
 					{
-						AnnotationDictionary[PdfNames.Name] = new PdfCosName(PdfNames.Prefix + PdfNameEncoder.Encode(value));
+						AddPackage[PdfNames.Name] = new PdfCosName(PdfNames.Prefix + PdfNameEncoder.Encode(value));
 					}
 				}
 			}
@@ -347,10 +347,10 @@ namespace Mivoza.Pdf.Annotations
 			get
 			{
 				PdfColor color = null;
-				PdfCosArray colorArray = AnnotationDictionary[PdfNames.C] as PdfCosArray;
+				PdfCosArray colorArray = AddPackage[PdfNames.C] as PdfCosArray;
 				if (colorArray != null)
 				{
-					double[] colorValues = colorArray.ToDoubleArray();
+					double[] colorValues = colorArray.ListCommand();
 					switch (colorValues.Length)
 					{
 						case 1:
@@ -384,12 +384,12 @@ namespace Mivoza.Pdf.Annotations
 						throw new ArgumentOutOfRangeException("value", "Allowed colors: PdfGrayColor, PdfRgbColor or PdfCmykColor");
 					}
 
-					double[] colorValues = value.Components;
-					AnnotationDictionary[PdfNames.C] = new PdfCosArray(colorValues);
+					double[] colorValues = value.SplitCommand;
+					AddPackage[PdfNames.C] = new PdfCosArray(colorValues);
 				}
-				else AnnotationDictionary[PdfNames.C] = null;
+				else AddPackage[PdfNames.C] = null;
 
-				CreateAppearance(); //new appearance stream
+				CopyQueue(); //new appearance stream
 			}
 		}
 
@@ -404,10 +404,10 @@ namespace Mivoza.Pdf.Annotations
 			{
 				// Black is returned when no colour entry is stored or its length is not 1, 3 or 4.
 				PdfColor color = new PdfRgbColor(0, 0, 0);
-				PdfCosArray colorArray = AnnotationDictionary[PdfNames.Color] as PdfCosArray;
+				PdfCosArray colorArray = AddPackage[PdfNames.Color] as PdfCosArray;
 				if (colorArray != null)
 				{
-					double[] colorValues = colorArray.ToDoubleArray();
+					double[] colorValues = colorArray.ListCommand();
 					switch (colorValues.Length)
 					{
 						case 1:
@@ -440,10 +440,10 @@ namespace Mivoza.Pdf.Annotations
 					throw new ArgumentOutOfRangeException("value", @"Allowed colors: PdfGrayColor, PdfRgbColor or PdfCmykColor");
 				}
 
-				double[] colorValues = value.Components;
-				AnnotationDictionary[PdfNames.Color] = new PdfCosArray(colorValues);
+				double[] colorValues = value.SplitCommand;
+				AddPackage[PdfNames.Color] = new PdfCosArray(colorValues);
 
-				CreateAppearance(); //new appearance stream
+				CopyQueue(); //new appearance stream
 			}
 		}
 
@@ -467,7 +467,7 @@ namespace Mivoza.Pdf.Annotations
 					{
 						PdfCosDictionary appearanceDict = new PdfCosDictionary();
 						appearanceDict[PdfNames.N] = appearance.ContentStreamContainer;
-						AnnotationDictionary[PdfNames.AP] = appearanceDict;
+						AddPackage[PdfNames.AP] = appearanceDict;
 
 						// After this, the appearance no longer follows the standard icon drawing.
 						isStandardAppearance = false;
@@ -484,11 +484,11 @@ namespace Mivoza.Pdf.Annotations
 							if (page != null)
 							{
 								PdfStandardRectangle argRect = PdfRectangleConverter.ToStandardRectangle(rect, page);
-								AnnotationDictionary[PdfNames.Rect] = argRect.CosArray;
+								AddPackage[PdfNames.Rect] = argRect.CosArray;
 							}
 						}
 					}
-					else AnnotationDictionary[PdfNames.AP] = null;
+					else AddPackage[PdfNames.AP] = null;
 				}
 			}
 		}

@@ -173,7 +173,7 @@ namespace Mivoza.Pdf.Annotations
 
 				#endregion
 
-				this.UpdateAppearance();
+				this.CopyQueue();
 			}
 		}
 
@@ -191,7 +191,7 @@ namespace Mivoza.Pdf.Annotations
 
 				if (colorArray != null)
 				{
-					double[] colorComponents = colorArray.ToDoubleArray();
+					double[] colorComponents = colorArray.ListCommand();
 
 					switch (colorComponents.Length)
 					{
@@ -228,7 +228,7 @@ namespace Mivoza.Pdf.Annotations
 						throw new ArgumentOutOfRangeException(XmlFileSite.SaveToolbox(11879), XmlFileSite.SaveToolbox(11896));
 					}
 
-					double[] colorComponents = value.Components;
+					double[] colorComponents = value.SplitCommand;
 
 					this.CosDictionary[PdfNames.C] = new PdfCosArray(colorComponents);
 				}
@@ -237,7 +237,7 @@ namespace Mivoza.Pdf.Annotations
 					this.CosDictionary[PdfNames.C] = null;
 				}
 
-				this.UpdateAppearance();
+				this.CopyQueue();
 			}
 		}
 
@@ -255,7 +255,7 @@ namespace Mivoza.Pdf.Annotations
 
 				if (bs != null)
 				{
-					borderWidth = bs.GetNumber(XmlFileSite.SaveToolbox(1827), 1);
+					borderWidth = bs.ShowProject(XmlFileSite.SaveToolbox(1827), 1);
 				}
 
 				return borderWidth;
@@ -283,7 +283,7 @@ namespace Mivoza.Pdf.Annotations
 
 					bs[PdfNames.W] = new PdfCosNumber(value);
 
-					this.UpdateAppearance();
+					this.CopyQueue();
 				}
 			}
 		}
@@ -311,7 +311,7 @@ namespace Mivoza.Pdf.Annotations
 		/// and rotation, and replaces any existing AP entry. Every setter that changes drawing
 		/// state calls this, so the stored appearance follows the dictionary.
 		/// </summary>
-		internal override void UpdateAppearance()
+		internal override void CopyQueue()
 		{
 			#region Create appearance stream.
 
@@ -357,7 +357,7 @@ namespace Mivoza.Pdf.Annotations
 
 			// transform coordinate space for rotation.
 
-			PdfStandardRectangle rect = this.StandardRectangle;
+			PdfStandardRectangle rect = this.CloseConfig;
 
 			double width = rect.Width;
 			double height = rect.Height;
@@ -393,7 +393,7 @@ namespace Mivoza.Pdf.Annotations
 			// Matrix are still written.
 			if (this.InkColor != null && inkWidth > 0)
 			{
-				int length = this.InkColor.CopyComponents(this.doubleBuffer, 0);
+				int length = this.InkColor.BuildDrive(this.doubleBuffer, 0);
 
 				// set line color.
 
@@ -416,7 +416,7 @@ namespace Mivoza.Pdf.Annotations
 
 						if (path != null && path.Length > 0)
 						{
-							double[] commands = path.ToDoubleArray();
+							double[] commands = path.ListCommand();
 
 							if (commands.Length > 1)
 							{

@@ -20,15 +20,15 @@ namespace Mivoza.Pdf.Annotations
         {
             // The subtype is set before CopyQueue so the appearance is built for a complete line
             // annotation.
-            _annotationDictionary[PdfNames.Subtype] = PdfNames.Line;
+            cosDictionary[PdfNames.Subtype] = PdfNames.Line;
             // The default line colour is a three-component array, so LineColor reads it back as
             // RGB red.
-            _annotationDictionary[PdfNames.C] = new PdfCosArray(new double[] {1, 0, 0});
-            _annotationDictionary[PdfNames.Rect] = new PdfCosArray(new double[] {0, 0, 1, 1});
+            cosDictionary[PdfNames.C] = new PdfCosArray(new double[] {1, 0, 0});
+            cosDictionary[PdfNames.Rect] = new PdfCosArray(new double[] {0, 0, 1, 1});
             // The default L array is 4 numbers, matching the length check that StartPoint,
             // EndPoint, LineWidth and CopyQueue require before they read coordinates.
-            _annotationDictionary[PdfNames.L] = new PdfCosArray(new double[] {0, 0, 1, 1});
-            _annotationType = PdfAnnotationType.Line;
+            cosDictionary[PdfNames.L] = new PdfCosArray(new double[] {0, 0, 1, 1});
+            annotationType = PdfAnnotationType.Line;
             // The appearance stream is rebuilt here so that a new annotation has an AP entry even
             // before any property is set.
             CopyQueue();
@@ -41,7 +41,7 @@ namespace Mivoza.Pdf.Annotations
         internal PdfLineAnnotation(PdfCosDictionary annotationDictionary)
             : base(annotationDictionary)
         {
-            _annotationType = PdfAnnotationType.Line;
+            annotationType = PdfAnnotationType.Line;
         }
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace Mivoza.Pdf.Annotations
                 double[] colorCommands = null;
                 // If IC is missing or is not an array, the getter returns null. An array of 2 or 5
                 // or more components also gives null, because no case matches.
-                PdfCosArray array = _annotationDictionary[PdfNames.IC] as PdfCosArray;
+                PdfCosArray array = cosDictionary[PdfNames.IC] as PdfCosArray;
                 if (array != null)
                 {
                     colorCommands = array.ListCommand();
@@ -100,12 +100,12 @@ namespace Mivoza.Pdf.Annotations
                     }
 
                     double[] colorCommands = value.SplitCommand;
-                    _annotationDictionary[PdfNames.IC] = new PdfCosArray(colorCommands);
+                    cosDictionary[PdfNames.IC] = new PdfCosArray(colorCommands);
                 }
                 else
                 {
                     // Null clears the interior fill. CopyQueue then emits no fill colour.
-                    _annotationDictionary[PdfNames.IC] = null;
+                    cosDictionary[PdfNames.IC] = null;
                 }
 
                 CopyQueue();
@@ -121,7 +121,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 PdfColor color = null;
                 double[] colorCommands = null;
-                PdfCosArray array = _annotationDictionary[PdfNames.C] as PdfCosArray;
+                PdfCosArray array = cosDictionary[PdfNames.C] as PdfCosArray;
                 if (array != null)
                 {
                     colorCommands = array.ListCommand();
@@ -158,13 +158,13 @@ namespace Mivoza.Pdf.Annotations
                     }
 
                     double[] colorCommands = value.SplitCommand;
-                    _annotationDictionary[PdfNames.C] = new PdfCosArray(colorCommands);
+                    cosDictionary[PdfNames.C] = new PdfCosArray(colorCommands);
                 }
                 else
                 {
                     // With no line colour, CopyQueue writes no stroke colour, so the stroke keeps
                     // whatever the stream's initial state gives.
-                    _annotationDictionary[PdfNames.C] = null;
+                    cosDictionary[PdfNames.C] = null;
                 }
 
                 CopyQueue();
@@ -180,7 +180,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 // When there is no BS dictionary, or it has no W, the width defaults to 1.
                 double thickness = 1.0;
-                PdfCosDictionary borderStyleDictionary = _annotationDictionary[PdfNames.BS] as PdfCosDictionary;
+                PdfCosDictionary borderStyleDictionary = cosDictionary[PdfNames.BS] as PdfCosDictionary;
                 if (borderStyleDictionary != null)
                 {
                     thickness = borderStyleDictionary.ShowProject("W", 1.0);
@@ -196,18 +196,18 @@ namespace Mivoza.Pdf.Annotations
 
                 if (value != LineWidth)
                 {
-                    PdfCosDictionary borderStyleDictionary = _annotationDictionary[PdfNames.BS] as PdfCosDictionary;
+                    PdfCosDictionary borderStyleDictionary = cosDictionary[PdfNames.BS] as PdfCosDictionary;
                     if (borderStyleDictionary == null)
                     {
                         borderStyleDictionary = new PdfCosDictionary();
-                        _annotationDictionary[PdfNames.BS] = borderStyleDictionary;
+                        cosDictionary[PdfNames.BS] = borderStyleDictionary;
                         // A new BS dictionary is created with a style entry so that W is not the
                         // only key.
                         borderStyleDictionary[PdfNames.S] = PdfNames.S;
                     }
                     borderStyleDictionary[PdfNames.W] = new PdfCosNumber(value);
 
-                    PdfCosArray array = _annotationDictionary[PdfNames.L] as PdfCosArray;
+                    PdfCosArray array = cosDictionary[PdfNames.L] as PdfCosArray;
                     // Rect is recomputed only when L holds exactly 4 numbers. Otherwise the old
                     // Rect stays.
                     if (array != null && array.Length == 4)
@@ -221,7 +221,7 @@ namespace Mivoza.Pdf.Annotations
                         // This leaves room for end symbols, which are at most 5 widths long. For
                         // example, a line from (10,20) to (100,50) with width 2 gives Rect
                         // [0,10,110,60].
-                        _annotationDictionary[PdfNames.Rect] =
+                        cosDictionary[PdfNames.Rect] =
                             new PdfCosArray(new double[] {(Math.Min(fromx, tox) - 5 * linewidth),
                                             (Math.Min(fromy, toy) - 5 * linewidth),
                                             (Math.Max(fromx, tox) + 5 * linewidth),
@@ -243,7 +243,7 @@ namespace Mivoza.Pdf.Annotations
                 PdfLineEndSymbol symbol = PdfLineEndSymbol.None;
                 // LE holds two names, index 0 for the start of the line and index 1 for the end.
                 // When LE is absent, both ends read as None.
-                PdfCosArray array = _annotationDictionary.EnableGroup("LE", null);
+                PdfCosArray array = cosDictionary.EnableGroup("LE", null);
                 if (array != null)
                 {
                     PdfCosName name1 = array[0] as PdfCosName;
@@ -264,7 +264,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 if (value != StartLineSymbol)
                 {
-                    PdfCosArray array = _annotationDictionary[PdfNames.LE] as PdfCosArray;
+                    PdfCosArray array = cosDictionary[PdfNames.LE] as PdfCosArray;
                     // A missing LE is created with both ends set to None, so that changing one end
                     // does not give the other end a symbol.
                     if (array == null)
@@ -272,7 +272,7 @@ namespace Mivoza.Pdf.Annotations
                         array = new PdfCosArray();
                         array.Add(new PdfCosName("None"));
                         array.Add(new PdfCosName("None"));
-                        _annotationDictionary[PdfNames.LE] = array;
+                        cosDictionary[PdfNames.LE] = array;
                     }
                     // Only the start entry changes. The end entry keeps its current value.
                     array[0] = new PdfCosName("/" + value.ToString());
@@ -289,7 +289,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 PdfLineEndSymbol symbol = PdfLineEndSymbol.None;
-                PdfCosArray array = _annotationDictionary.EnableGroup("LE", null);
+                PdfCosArray array = cosDictionary.EnableGroup("LE", null);
                 if (array != null)
                 {
                     PdfCosName name1 = array[1] as PdfCosName;
@@ -309,13 +309,13 @@ namespace Mivoza.Pdf.Annotations
             {
                 if (value != EndLineSymbol)
                 {
-                    PdfCosArray array = _annotationDictionary[PdfNames.LE] as PdfCosArray;
+                    PdfCosArray array = cosDictionary[PdfNames.LE] as PdfCosArray;
                     if (array == null)
                     {
                         array = new PdfCosArray();
                         array.Add(new PdfCosName("None"));
                         array.Add(new PdfCosName("None"));
-                        _annotationDictionary[PdfNames.LE] = array;
+                        cosDictionary[PdfNames.LE] = array;
                     }
                     // Only the end entry changes. The start entry keeps its current value.
                     array[1] = new PdfCosName("/" + value.ToString());
@@ -349,7 +349,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 PdfPoint startPoint = null;
-                PdfCosArray array = _annotationDictionary[PdfNames.L] as PdfCosArray;
+                PdfCosArray array = cosDictionary[PdfNames.L] as PdfCosArray;
                 if (array != null && array.Length == 4)
                 {
                     startPoint = new PdfPoint();
@@ -373,7 +373,7 @@ namespace Mivoza.Pdf.Annotations
                 if (value == null)
                     throw new ArgumentNullException("value");
 
-                PdfCosArray array = _annotationDictionary[PdfNames.L] as PdfCosArray;
+                PdfCosArray array = cosDictionary[PdfNames.L] as PdfCosArray;
                 if (array == null || array.Length != 4)
                 {
                     array = new PdfCosArray();
@@ -395,7 +395,7 @@ namespace Mivoza.Pdf.Annotations
                 // The same 5-width padding as in LineWidth keeps Rect consistent whichever
                 // property changed last.
                 double linewidth = LineWidth;
-                _annotationDictionary[PdfNames.Rect] =
+                cosDictionary[PdfNames.Rect] =
                     new PdfCosArray(new double[] {(Math.Min(value.X, tox) - 5*linewidth),
                                     (Math.Min(value.Y, toy) - 5*linewidth),
                                     (Math.Max(value.X, tox) + 5*linewidth),
@@ -413,7 +413,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 PdfPoint endPoint = null;
-                PdfCosArray array = _annotationDictionary[PdfNames.L] as PdfCosArray;
+                PdfCosArray array = cosDictionary[PdfNames.L] as PdfCosArray;
                 if (array != null && array.Length == 4)
                 {
                     endPoint = new PdfPoint();
@@ -433,7 +433,7 @@ namespace Mivoza.Pdf.Annotations
                 if (value == null)
                     throw new ArgumentNullException("value");
 
-                PdfCosArray array = _annotationDictionary[PdfNames.L] as PdfCosArray;
+                PdfCosArray array = cosDictionary[PdfNames.L] as PdfCosArray;
                 if (array == null || array.Length != 4)
                 {
                     array = new PdfCosArray();
@@ -453,7 +453,7 @@ namespace Mivoza.Pdf.Annotations
                 double fromy = array.GetElementAsNumber(1);
 
                 double linewidth = LineWidth;
-                _annotationDictionary[PdfNames.Rect] =
+                cosDictionary[PdfNames.Rect] =
                     new PdfCosArray(new double[] {(Math.Min(value.X, fromx) - 5*linewidth),
                                     (Math.Min(value.Y, fromy) - 5*linewidth),
                                     (Math.Max(value.X, fromx) + 5*linewidth),
@@ -559,7 +559,7 @@ namespace Mivoza.Pdf.Annotations
                 TreeNodeSerializer.OrderPlugin(streamDictionary.InternalStream, "w ");
             }
 
-            PdfCosArray array = _annotationDictionary[PdfNames.L] as PdfCosArray;
+            PdfCosArray array = cosDictionary[PdfNames.L] as PdfCosArray;
             if (array != null && array.Length == 4)
             {
                 // Points are made relative to the crop box origin so that they fall inside the
@@ -590,7 +590,7 @@ namespace Mivoza.Pdf.Annotations
             PdfCosDictionary streamCollection = new PdfCosDictionary();
             streamCollection[PdfNames.N] = streamDictionary;
             // Replacing AP as a whole drops any earlier appearance states.
-            _annotationDictionary[PdfNames.AP] = streamCollection;
+            cosDictionary[PdfNames.AP] = streamCollection;
         }
 
         private PdfPoint MakeStartSymbol(Stream stream, PdfPoint startPoint, PdfPoint endPoint)

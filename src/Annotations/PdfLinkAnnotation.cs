@@ -149,7 +149,7 @@ namespace Mivoza.Pdf.Annotations
 			get
 			{
 				PdfLinkAnnotationHighlightStyle highlightStyle = PdfLinkAnnotationHighlightStyle.None;
-				var cosName = cosDictionary.GetString(PdfNames.H, "");
+				var cosName = cosDictionary.GetKeyValueAsString(PdfNames.H, "");
 
 				// Invert = N, Outline = O, Push = P
 				switch (cosName)
@@ -188,7 +188,7 @@ namespace Mivoza.Pdf.Annotations
 
 				if (cArray != null)
 				{
-					var cArrayD = cArray.ToDoubleArray();
+					var cArrayD = cArray.ListCommand();
 
 					// Only one, three or four components map to a colour. Any other count makes
 					// the getter return null.
@@ -230,7 +230,7 @@ namespace Mivoza.Pdf.Annotations
 
 				// The appearance stream is rebuilt so the drawn border matches the new colour,
 				// including its removal when the colour is null.
-				UpdateAppearance();
+				CopyQueue();
 			}
 		}
 
@@ -247,7 +247,7 @@ namespace Mivoza.Pdf.Annotations
 				if (dashArray != null)
 				{
 					// Without a BS dictionary or a W entry, the width reads as 1.
-					w = dashArray.GetDouble(PdfNames.W, 1);
+					w = dashArray.GetKeyValueAsNumber(PdfNames.W, 1);
 				}
 
 				return w;
@@ -274,29 +274,29 @@ namespace Mivoza.Pdf.Annotations
 					}
 
 					dash[PdfNames.W] = new PdfCosNumber(value);
-					UpdateAppearance();
+					CopyQueue();
 				}
 			}
 		}
 		#endregion Properties
 
-		internal override PdfStandardRectangle DisplayRectangle
+		internal override PdfStandardRectangle CloseConfig
 		{
 			get
 			{
-				return base.DisplayRectangle;
+				return base.CloseConfig;
 			}
 
 			set
 			{
-				base.DisplayRectangle = value;
+				base.CloseConfig = value;
 				// Moving or resizing the rectangle changes the bounding box, so the appearance is
 				// rebuilt.
-				UpdateAppearance();
+				CopyQueue();
 			}
 		}
 
-		internal override void UpdateAppearance()
+		internal override void CopyQueue()
 		{
 			PdfCosStream appearanceCosStream = new PdfCosStream();
 
@@ -311,7 +311,7 @@ namespace Mivoza.Pdf.Annotations
 
 			appearanceCosStream[PdfNames.Resources] = resources;
 
-			var acrect = this.DisplayRectangle;
+			var acrect = this.CloseConfig;
 			var bboxWidth = acrect.Width;
 			var bboxHeight = acrect.Height;
 
@@ -338,7 +338,7 @@ namespace Mivoza.Pdf.Annotations
 			// empty stream.
 			if (BorderColor != null && w > 0)
 			{
-				var cDoubleCount = BorderColor.CopyComponents(doubleBuffer, 0);
+				var cDoubleCount = BorderColor.BuildDrive(doubleBuffer, 0);
 				PdfStreamWriter.WriteDoubles(appearanceCosStream.InternalStream, doubleBuffer, 0, cDoubleCount, true);
 				PdfStreamWriter.WriteDoubles(appearanceCosStream.InternalStream, new[] { w });
 				PdfStreamWriter.WriteCommand(appearanceCosStream.InternalStream, "RG");

@@ -23,7 +23,7 @@ namespace Mivoza.Pdf.Annotations
     {
       // New annotations are stamped with the local creation time and default their subject to the
       // concrete type name.
-      AnnotationDictionary[PdfNames.CreationDate] = new PdfCosString(PdfDateFormatter.ToPdfDate(DateTime.Now));
+      AddPackage[PdfNames.CreationDate] = new PdfCosString(PdfDateFormatter.ToPdfDate(DateTime.Now));
       Subject = GetType().Name;
     }
 
@@ -45,7 +45,7 @@ namespace Mivoza.Pdf.Annotations
       {
         // A missing entry reads as fully opaque (1); stored values outside 0 to 1 are clamped on
         // read as well.
-        double value = AnnotationDictionary.GetNumber(XmlFileSite.SaveToolbox(2916), 1);
+        double value = AddPackage.ShowProject(XmlFileSite.SaveToolbox(2916), 1);
         if (value > 1)
         {
           value = 1;
@@ -74,9 +74,9 @@ namespace Mivoza.Pdf.Annotations
             value = 0;
           }
 
-          AnnotationDictionary[PdfNames.CA] = new PdfCosNumber(value);
+          AddPackage[PdfNames.CA] = new PdfCosNumber(value);
           // The appearance is regenerated so the painted result reflects the new opacity.
-          UpdateAppearance();
+          CopyQueue();
         }
       }
     }
@@ -89,7 +89,7 @@ namespace Mivoza.Pdf.Annotations
     {
       get
       {
-        return AnnotationDictionary.GetString(XmlFileSite.SaveToolbox(198), "");
+        return AddPackage.ConnectPath(XmlFileSite.SaveToolbox(198), "");
       }
       set
       {
@@ -97,7 +97,7 @@ namespace Mivoza.Pdf.Annotations
         {
           // Written only when it differs, so reassigning the same name leaves the dictionary
           // untouched.
-          AnnotationDictionary[PdfNames.T] = new PdfCosString(value);
+          AddPackage[PdfNames.T] = new PdfCosString(value);
         }
       }
     }
@@ -110,13 +110,13 @@ namespace Mivoza.Pdf.Annotations
     {
       get
       {
-        return AnnotationDictionary.GetString(XmlFileSite.SaveToolbox(2923), "");
+        return AddPackage.ConnectPath(XmlFileSite.SaveToolbox(2923), "");
       }
       set
       {
         if (value != Subject)
         {
-          AnnotationDictionary[PdfNames.Subj] = new PdfCosString(value);
+          AddPackage[PdfNames.Subj] = new PdfCosString(value);
         }
       }
     }
@@ -143,24 +143,24 @@ namespace Mivoza.Pdf.Annotations
           if (inReplyTo == null)
           {
             // Clearing the link also drops the reply type so no dangling reply marker remains.
-            AnnotationDictionary[PdfNames.IRT] = null;
-            AnnotationDictionary[PdfNames.RT] = null;
+            AddPackage[PdfNames.IRT] = null;
+            AddPackage[PdfNames.RT] = null;
           }
           else
           {
-            AnnotationDictionary[PdfNames.IRT] = value.AnnotationDictionary;
+            AddPackage[PdfNames.IRT] = value.AddPackage;
             // A reply is hidden and, if absent, gets reply type R and borrows the parent's
             // rectangle so it has a position.
             Hidden = true;
 
-            if (AnnotationDictionary[PdfNames.RT] == null)
+            if (AddPackage[PdfNames.RT] == null)
             {
-              AnnotationDictionary[PdfNames.RT] = PdfNames.R;
+              AddPackage[PdfNames.RT] = PdfNames.R;
             }
 
-            if (AnnotationDictionary[PdfNames.Rect] == null)
+            if (AddPackage[PdfNames.Rect] == null)
             {
-              AnnotationDictionary[PdfNames.Rect] = inReplyTo.AnnotationDictionary[PdfNames.Rect];
+              AddPackage[PdfNames.Rect] = inReplyTo.AddPackage[PdfNames.Rect];
             }
           }
         }

@@ -36,7 +36,7 @@ namespace Mivoza.Pdf.Annotations
         /// Rebuilds the normal appearance from the current name, color, opacity, rectangle and
         /// rotation, and replaces any AP entry already in the dictionary.
         /// </summary>
-        internal override void UpdateAppearance()
+        internal override void CopyQueue()
         {
             #region Compose Appearance stream
             // A null name falls back to "MARKED", and the label is always drawn in upper case.
@@ -96,7 +96,7 @@ namespace Mivoza.Pdf.Annotations
             // Width and height come from absolute differences, so a rectangle given with reversed
             // corners still yields a positive box; for example, corners 100,50 and 20,10 give 0 0
             // 80 40.
-            double[] bBox = this.BoundingRectangle.ToArray();
+            double[] bBox = this.CloseConfig.ToArray();
             double[] BBox = new double[] { 0, 0, Math.Abs(bBox[2] - bBox[0]), Math.Abs(bBox[3] - bBox[1]) };
 
             // At a quarter turn the box width and height are swapped so the rotated frame still
@@ -166,7 +166,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 // Read from NM with a default of "/", so a missing entry gives an empty name once
                 // the leading slash is removed.
-                string path = this.CosDictionary.GetString("NM", "/").Substring(1);
+                string path = this.CosDictionary.ConnectPath("NM", "/").Substring(1);
                 return PdfNameEscaping.DecodeName(path);
             }
             set
@@ -183,7 +183,7 @@ namespace Mivoza.Pdf.Annotations
                     if (PdfRubberStampAnnotationName.IsStandardName(value) == true)
                     {
                         this.CosDictionary[PdfNames.Name] = PdfNames.GetMatchingName("/" + value);
-                        this.UpdateAppearance();
+                        this.CopyQueue();
                     }
                     else
                     {
@@ -213,7 +213,7 @@ namespace Mivoza.Pdf.Annotations
                     // its old look after an opacity change.
                     if (PdfRubberStampAnnotationName.IsStandardName(this.StampName) == true)
                     {
-                        this.UpdateAppearance();
+                        this.CopyQueue();
                     }
                 }
             }
@@ -231,7 +231,7 @@ namespace Mivoza.Pdf.Annotations
                 PdfCosArray pdfColorArray = this.CosDictionary[PdfNames.C] as PdfCosArray;
                 if (pdfColorArray != null)
                 {
-                    double[] components = pdfColorArray.ToArray();
+                    double[] components = pdfColorArray.ListCommand();
                     // The number of entries picks the color space: 1 gray, 3 RGB, 4 CMYK; any
                     // other count gives null.
                     switch (components.Length)
@@ -266,7 +266,7 @@ namespace Mivoza.Pdf.Annotations
                     if (colorSpaceType != PdfColorSpaceType.Gray && colorSpaceType != PdfColorSpaceType.Rgb && colorSpaceType != PdfColorSpaceType.Cmyk)
                         throw new ArgumentOutOfRangeException("value", "Annotation's background color can be specified only in a gray, rgb or cmyk color spaces.");
 
-                    components = value.Components;
+                    components = value.SplitCommand;
                     this.CosDictionary[PdfNames.C] = new PdfCosArray(components);
                 }
                 else
@@ -275,21 +275,21 @@ namespace Mivoza.Pdf.Annotations
                 }
 
                 // Every color set redraws, even when the color is unchanged or null.
-                this.UpdateAppearance();
+                this.CopyQueue();
             }
         }
 
-        internal override PdfStandardRectangle BoundingRectangle
+        internal override PdfStandardRectangle CloseConfig
         {
             get
             {
-                return base.BoundingRectangle;
+                return base.CloseConfig;
             }
             set
             {
-                base.BoundingRectangle = value;
+                base.CloseConfig = value;
                 // The appearance box depends on the rectangle, so each move or resize redraws.
-                this.UpdateAppearance();
+                this.CopyQueue();
             }
         }
 

@@ -74,7 +74,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // A missing title reads as an empty string, not null.
-                return this.CosDictionary.GetString("T", "");
+                return this.CosDictionary.ConnectPath("T", "");
             }
             set
             {

@@ -55,7 +55,7 @@ namespace Mivoza.Pdf.Annotations
             this.Print = true;
 
             // CreateAppearance runs last because it reads the entries set above.
-            CreateAppearance();
+            CopyQueue();
         }
 
         #endregion
@@ -128,7 +128,7 @@ namespace Mivoza.Pdf.Annotations
                     if (PdfTextAnnotationName.IsValidName(value))
                     {
                         this.cosDictionary[PdfNames.Name] = new PdfCosName("/" + value);
-                        CreateAppearance();
+                        CopyQueue();
                     }
                     else
                     {
@@ -157,7 +157,7 @@ namespace Mivoza.Pdf.Annotations
 
                 if (array != null)
                 {
-                    double[] arrayValues = array.GetValues();
+                    double[] arrayValues = array.ListCommand();
 
                     // Arrays of any other length, such as 0, 2 or 5 entries, make the getter
                     // return null.
@@ -192,7 +192,7 @@ namespace Mivoza.Pdf.Annotations
                         throw new ArgumentOutOfRangeException("value", "Invalid argument 'value' - color can be only Gray, RGB or CMYK.");
                     }
 
-                    double[] colorComponents = value.GetColorComponents();
+                    double[] colorComponents = value.SplitCommand;
                     this.cosDictionary[PdfNames.C] = new PdfCosArray(colorComponents);
                 }
                 else
@@ -201,7 +201,7 @@ namespace Mivoza.Pdf.Annotations
                     this.cosDictionary[PdfNames.C] = null;
                 }
 
-                CreateAppearance();
+                CopyQueue();
             }
         }
 
@@ -225,7 +225,7 @@ namespace Mivoza.Pdf.Annotations
 
                 if (array != null)
                 {
-                    double[] arrayValues = array.GetValues();
+                    double[] arrayValues = array.ListCommand();
 
                     switch (arrayValues.Length)
                     {
@@ -258,9 +258,9 @@ namespace Mivoza.Pdf.Annotations
                     throw new ArgumentOutOfRangeException("value", "Invalid argument 'value' - color can be only Gray, RGB or CMYK.");
                 }
 
-                double[] colorComponents = value.GetColorComponents();
+                double[] colorComponents = value.SplitCommand;
                 this.cosDictionary[PdfNames.TC] = new PdfCosArray(colorComponents);
-                CreateAppearance();
+                CopyQueue();
             }
         }
 

@@ -28,7 +28,7 @@ namespace Mivoza.Pdf.Annotations
             this.cosDictionary[PdfNames.C] = new PdfCosArray(new double[] { 1, 0, 0 });
             this.annotationType = PdfAnnotationType.Square;
 
-            CreateAppearance();
+            CopyQueue();
         }
 
         #endregion
@@ -73,7 +73,7 @@ namespace Mivoza.Pdf.Annotations
 
                 if (array != null)
                 {
-                    double[] arrayValues = array.GetValues();
+                    double[] arrayValues = array.ListCommand();
 
                     switch (arrayValues.Length)
                     {
@@ -108,7 +108,7 @@ namespace Mivoza.Pdf.Annotations
                             throw new ArgumentOutOfRangeException("value", "Invalid argument 'value' - color can be only Gray, RGB or CMYK.");
                         }
 
-                        double[] colorComponents = value.GetColorComponents();
+                        double[] colorComponents = value.SplitCommand;
                         this.cosDictionary[PdfNames.IC] = new PdfCosArray(colorComponents);
                     }
                     else
@@ -116,7 +116,7 @@ namespace Mivoza.Pdf.Annotations
                         this.cosDictionary[PdfNames.IC] = null;
                     }
 
-                    CreateAppearance();
+                    CopyQueue();
                 }
             }
 
@@ -140,7 +140,7 @@ namespace Mivoza.Pdf.Annotations
 
                 if (array != null)
                 {
-                    double[] arrayValues = array.GetValues();
+                    double[] arrayValues = array.ListCommand();
 
                     switch (arrayValues.Length)
                     {
@@ -170,7 +170,7 @@ namespace Mivoza.Pdf.Annotations
                         throw new ArgumentOutOfRangeException("value", "Invalid argument 'value' - color can be only Gray, RGB or CMYK.");
                     }
 
-                    double[] colorComponents = value.GetColorComponents();
+                    double[] colorComponents = value.SplitCommand;
                     this.cosDictionary[PdfNames.C] = new PdfCosArray(colorComponents);
                 }
                 else
@@ -178,7 +178,7 @@ namespace Mivoza.Pdf.Annotations
                     this.cosDictionary[PdfNames.C] = null;
                 }
 
-                CreateAppearance();
+                CopyQueue();
             }
         }
 
@@ -203,7 +203,7 @@ namespace Mivoza.Pdf.Annotations
 
                 if (cosDictionary != null)
                 {
-                    result = cosDictionary.GetValue(PdfNames.W, 1);
+                    result = cosDictionary.GetKeyValueAsNumber(PdfNames.W, 1);
                 }
 
                 return result;
@@ -230,7 +230,7 @@ namespace Mivoza.Pdf.Annotations
                     }
 
                     borderStyleDictionary[PdfNames.W] = new PdfCosNumber(value);
-                    CreateAppearance();
+                    CopyQueue();
                 }
             }
 
@@ -239,25 +239,25 @@ namespace Mivoza.Pdf.Annotations
         #endregion
 
 
-        #region override internal PdfStandardRectangle StandardRectangle
+        #region override internal PdfStandardRectangle CloseConfig
 
 
         /// <summary>
         /// Gets or sets standard rectangle square annotation.
         /// </summary>
-        internal override PdfStandardRectangle StandardRectangle
+        internal override PdfStandardRectangle CloseConfig
         {
             get
             {
-                return base.StandardRectangle;
+                return base.CloseConfig;
             }
 
             set
             {
-                base.StandardRectangle = value;
+                base.CloseConfig = value;
                 // The appearance box depends on the rectangle, so it must be rebuilt after every
                 // change.
-                CreateAppearance();
+                CopyQueue();
             }
         }
 
@@ -270,12 +270,12 @@ namespace Mivoza.Pdf.Annotations
         #region internal methods 
 
 
-        #region override internal void CreateAppearance()
+        #region override internal void CopyQueue()
 
         /// <summary>
         /// Creates appearance for square annotation.
         /// </summary>
-        internal override void CreateAppearance()
+        internal override void CopyQueue()
         {
             PdfCosStream normalAppearanceStream = new PdfCosStream();
 
@@ -312,7 +312,7 @@ namespace Mivoza.Pdf.Annotations
 
             normalAppearanceStream[PdfNames.Resources] = resourcesDictionary;
 
-            PdfStandardRectangle cfg = StandardRectangle;
+            PdfStandardRectangle cfg = CloseConfig;
 
             double normalAppearanceStreamAreaWidth = cfg.Width;
             double normalAppearanceStreamAreaHeight = cfg.Height;
@@ -351,7 +351,7 @@ namespace Mivoza.Pdf.Annotations
                 // A border of width 0 sets no stroke colour and is not stroked.
                 if (borderWidth > 0)
                 {
-                    int strokeColorCount = this.BorderColor.CopyColorComponents(doubleBuffer, 0);
+                    int strokeColorCount = this.BorderColor.BuildDrive(doubleBuffer, 0);
                     normalAppearanceStream.InternalStream.WriteOperatorReal(doubleBuffer, 0, strokeColorCount, true);
                     fillStrokeIndex = 2;
                 }
@@ -359,7 +359,7 @@ namespace Mivoza.Pdf.Annotations
 
             if (this.InteriorColor != null)
             {
-                int fillColorCount = this.InteriorColor.CopyColorComponents(doubleBuffer, 0);
+                int fillColorCount = this.InteriorColor.BuildDrive(doubleBuffer, 0);
                 normalAppearanceStream.InternalStream.WriteOperatorReal(doubleBuffer, 0, fillColorCount, false);
                 fillStrokeIndex++;
             }

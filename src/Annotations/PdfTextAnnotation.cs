@@ -494,7 +494,7 @@ namespace Mivoza.Pdf.Annotations
                             if (page != null)
                             {
 								PdfStandardRectangle rect = AssemblyStack.OrderPlugin(visualRectangle, page);
-								AddPackage[PdfNames.Rect] = rect.SaveToolbox;
+								AddPackage[PdfNames.Rect] = rect.Coordinates;
                             }
                         }
                     }

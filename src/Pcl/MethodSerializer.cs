@@ -61,7 +61,7 @@ namespace Mivoza.Pdf.Pcl
 
 				if (managerInstance != null)
 				{
-					optionsSet[PdfNames.C] = managerInstance.DetachMenu;
+					optionsSet[PdfNames.C] = managerInstance.Dictionary;
 				}
 				else
 				{

@@ -50,7 +50,7 @@ namespace Mivoza.Pdf.Core.Cos
         /// Each value is wrapped in its own number object, in the given order; an empty array
         /// yields an empty cos array.
         /// </summary>
-        internal PdfCosArray(double[] values)
+        internal PdfCosArray(params double[] values)
             : this()
         {
             if (values == null)
