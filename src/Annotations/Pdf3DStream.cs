@@ -152,7 +152,7 @@ namespace Mivoza.Pdf.Annotations
                 if (handlerSet != null)
                 {
                     // The view's dictionary is stored under DV.
-                    optionsSet[PdfNames.DV] = handlerSet.CloneDialog;
+                    optionsSet[PdfNames.DV] = handlerSet.CosDictionary;
                 }
                 else
                 {

@@ -91,16 +91,15 @@ namespace Mivoza.Pdf.Annotations
         #region Public Properties
         public string ExternalName
         {
-            // Reads the entry as a name, yet the setter stores a string object. Null comes back
-            // when the entry is missing.
-            get { return _context.GetNameOrDefault(PdfNames.XN, null); }
+            // Null comes back when the entry is missing.
+            get { return _context.GetKeyValueAsString(PdfNames.XN, null); }
             set
             {
                 // Null and empty are both rejected. To clear the name, the entry has to be removed
                 // in the dictionary directly.
                 if (String.IsNullOrEmpty(value) == true)
                 {
-                    throw new ArgumentNullException("value", Localization.View3DExternalNameCannotBeNullOrEmpty);
+                    throw new ArgumentNullException("value", "The external name cannot be null or empty.");
                 }
                 _context[PdfNames.XN] = new PdfCosString(value);
             }
@@ -108,14 +107,12 @@ namespace Mivoza.Pdf.Annotations
 
         public string InternalName
         {
-            // Reads the entry as a name although the setter writes a string object, as with
-            // ExternalName.
-            get { return _context.GetNameOrDefault(PdfNames.IN, null); }
+            get { return _context.GetKeyValueAsString(PdfNames.IN, null); }
             set
             {
                 if (String.IsNullOrEmpty(value) == true)
                 {
-                    throw new ArgumentNullException("value", Localization.View3DInternalNameCannotBeNullOrEmpty);
+                    throw new ArgumentNullException("value", "The internal name cannot be null or empty.");
                 }
                 _context[PdfNames.IN] = new PdfCosString(value);
             }
@@ -144,7 +141,7 @@ namespace Mivoza.Pdf.Annotations
                     // Exactly 12 values are accepted; for example, a 16-element 4x4 matrix throws.
                     if (value.Length != 12)
                     {
-                        throw new ArgumentOutOfRangeException("C2W", Localization.View3DC2WMValuesCount);
+                        throw new ArgumentOutOfRangeException("C2W", "The camera to world matrix must hold 12 values.");
                     }
 
                     PdfCosArray ia = new PdfCosArray(value);
@@ -164,7 +161,7 @@ namespace Mivoza.Pdf.Annotations
 
         public string U3DPath
         {
-            get { return _context.GetNameOrDefault(PdfNames.U3DPath, null); }
+            get { return _context.GetKeyValueAsString(PdfNames.U3DPath, null); }
             set
             {
                 // Null or empty clears the path. That also drops MS, even if MS was set by the
@@ -201,7 +198,7 @@ namespace Mivoza.Pdf.Annotations
                 _projection = value;
                 if (_projection != null)
                 {
-                    _context[PdfNames.P] = _projection.CosDictionary;
+                    _context[PdfNames.P] = _projection.SaveToolbox;
                 }
                 else
                 {
@@ -218,7 +215,7 @@ namespace Mivoza.Pdf.Annotations
                 _background = value;
                 if (_background != null)
                 {
-                    _context[PdfNames.BG] = _background.CosDictionary;
+                    _context[PdfNames.BG] = _background.SaveToolbox;
                 }
                 else
                 {
@@ -235,7 +232,7 @@ namespace Mivoza.Pdf.Annotations
                 _renderingmode = value;
                 if (_renderingmode != null)
                 {
-                    _context[PdfNames.RM] = _renderingmode.CosDictionary;
+                    _context[PdfNames.RM] = _renderingmode.SaveToolbox;
                 }
                 else
                 {
@@ -252,7 +249,7 @@ namespace Mivoza.Pdf.Annotations
                 _lightingscheme = value;
                 if (_lightingscheme != null)
                 {
-                    _context[PdfNames.LS] = _lightingscheme.CosDictionary;
+                    _context[PdfNames.LS] = _lightingscheme.SaveToolbox;
                 }
                 else
                 {

@@ -64,7 +64,7 @@ namespace Mivoza.Pdf.Annotations
 
 								if (this.Page != null)
 								{
-									points[p][i] = PdfGraphicsProvider.PdfToVisualPoint(new PdfPoint(x, y), this.Page);
+									points[p][i] = AssemblyStack.UpdateResource(new PdfPoint(x, y), this.Page);
 								}
 								else
 								{
@@ -125,7 +125,7 @@ namespace Mivoza.Pdf.Annotations
 								// Points are given in visual coordinates and converted to PDF page
 								// space for storage, so the setter needs Page. The getter applies
 								// the reverse mapping when a page is present.
-								PdfPoint point = PdfGraphicsProvider.VisualToPdfPoint(value[p][i], this.Page);
+								PdfPoint point = AssemblyStack.SaveToolbox(value[p][i], this.Page);
 
 								path.Add(new PdfCosNumber(point.X));
 								path.Add(new PdfCosNumber(point.Y));
@@ -351,7 +351,7 @@ namespace Mivoza.Pdf.Annotations
 			appearanceStream[PdfNames.Resources] = resources;
 
 			appearanceStream.InternalStream = new PdfBlockStream();
-			PdfContentWriter.WriteOperator(appearanceStream.InternalStream, af);
+			TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, af);
 
 			#endregion
 
@@ -376,14 +376,14 @@ namespace Mivoza.Pdf.Annotations
 				double scaleHeight = rect.Width / width;
 				double scaleWidth = rect.Height / height;
 
-				PdfContentWriter.WriteNumbers(appearanceStream.InternalStream, new double[] { scaleWidth, 0, 0, scaleHeight });
-				PdfContentWriter.WriteOperator(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(12178));
+				TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, new double[] { scaleWidth, 0, 0, scaleHeight });
+				TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(12178));
 			}
 
 			double[] bbox = new double[] { 0, 0, width, height };
 
 			appearanceStream[PdfNames.BBox] = new PdfCosArray(bbox);
-			double[] matrix = PdfAppearanceHelper.GetAppearanceStreamMatrix(bbox, rotation);
+			double[] matrix = PaneAttribute.DetachMenu(bbox, rotation);
 
 			appearanceStream[PdfNames.Matrix] = new PdfCosArray(matrix);
 
@@ -397,12 +397,12 @@ namespace Mivoza.Pdf.Annotations
 
 				// set line color.
 
-				PdfContentWriter.WriteNumbers(appearanceStream.InternalStream, this.doubleBuffer, 0, length, true);
+				TreeNodeSerializer.DetachMenu(appearanceStream.InternalStream, this.doubleBuffer, 0, length, true);
 
 				// set the line width.
 
-				PdfContentWriter.WriteNumbers(appearanceStream.InternalStream, new double[] { inkWidth });
-				PdfContentWriter.WriteOperator(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(3218));
+				TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, new double[] { inkWidth });
+				TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(3218));
 
 				// draw paths.
 
@@ -429,8 +429,8 @@ namespace Mivoza.Pdf.Annotations
 
 								// move to starting point of the path.
 
-								PdfContentWriter.WriteNumbers(appearanceStream.InternalStream, new double[] { x, y });
-								PdfContentWriter.WriteOperator(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(3223));
+								TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, new double[] { x, y });
+								TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(3223));
 							}
 
 							// Points after the first are emitted as line segments, stepping two
@@ -441,15 +441,15 @@ namespace Mivoza.Pdf.Annotations
 								double x = commands[pt] - rect.LLX;
 								double y = commands[pt + 1] - rect.LLY;
 
-								PdfContentWriter.WriteNumbers(appearanceStream.InternalStream, new double[] { x, y });
-								PdfContentWriter.WriteOperator(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(12193));
+								TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, new double[] { x, y });
+								TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(12193));
 							}
 
 							// The path is stroked only when it holds at least two points. A
 							// single-point path gets a move-to with nothing stroked.
 							if (commands.Length > 3)
 							{
-								PdfContentWriter.WriteOperator(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(12198));
+								TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(12198));
 							}
 						}
 					}
@@ -458,7 +458,7 @@ namespace Mivoza.Pdf.Annotations
 
 			// Compression replaces the stream only after all operators are written, and Filter is
 			// set to match.
-			appearanceStream.InternalStream = PdfStreamCompression.CreateFlateStream(appearanceStream.InternalStream);
+			appearanceStream.InternalStream = ClientList.CloneDialog(appearanceStream.InternalStream);
 			appearanceStream[PdfNames.Filter] = PdfNames.FlateDecode;
 
 			// define the annotation apperance stream.

@@ -2,7 +2,6 @@ using System;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Graphics;
-using Mivoza.Pdf.Navigation;
 using Mivoza.Pdf.Pcl;
 
 namespace Mivoza.Pdf.Annotations
@@ -145,7 +144,7 @@ namespace Mivoza.Pdf.Annotations
                     // tell apart by component count (1, 3 or 4) are accepted.
                     if (value.ColorSpace.Type != PdfColorSpaceType.Gray && value.ColorSpace.Type != PdfColorSpaceType.Rgb && value.ColorSpace.Type != PdfColorSpaceType.Cmyk)
                     {
-                        throw new ArgumentOutOfRangeException(LocalizedResources.CannotSetArgumentMethod, LocalizedResources.CmykRgbGrayAllowed);
+                        throw new ArgumentOutOfRangeException("value", "Only Gray, RGB or CMYK colors are allowed.");
                     }
 
                     double[] comp = value.SplitCommand;
@@ -174,7 +173,7 @@ namespace Mivoza.Pdf.Annotations
                 PdfCosDictionary bs = AddPackage[PdfNames.BS] as PdfCosDictionary;
                 if (bs != null)
                 {
-                    width = bs.ShowProject(PdfNames.W, 1);
+                    width = bs.GetKeyValueAsNumber(PdfNames.W, 1);
                 }
                 return width;
             }
@@ -183,7 +182,7 @@ namespace Mivoza.Pdf.Annotations
                 // Zero is allowed and means no border is stroked or sized.
                 if (value < 0)
                 {
-                    throw new ArgumentOutOfRangeException(LocalizedResources.BorderWidthCannotBeNegative);
+                    throw new ArgumentOutOfRangeException("value", "Border width cannot be negative.");
                 }
                 if (value != BorderWidth)
                 {
@@ -381,14 +380,14 @@ namespace Mivoza.Pdf.Annotations
             {//draw line appearence from overlay appearance
                 PdfCosDictionary form1 = new PdfCosDictionary();
                 resourceDictionary[PdfNames.XObject] = form1;
-                form1[LocalizedResources.RefMine] = overlayAppearance.ContentStreamContainer;
+                form1["Fm1"] = overlayAppearance.ContentStreamContainer;
 
                 // Scales the overlay to fill the box, e.g. a 50 by 20 form in a 100 by 40 box
                 // gives 2 0 0 2 0 0; a zero-sized form gives infinite factors.
                 double[] matrix1 = new double[6] { width / overlayAppearance.Width, 0, 0, height / overlayAppearance.Height, 0, 0 };
 
                 TreeNodeSerializer.ShowDatabase(normalAp.InternalStream, matrix1);
-                TreeNodeSerializer.OrderPlugin(normalAp.InternalStream, "cm\n");
+                TreeNodeSerializer.OrderPlugin(normalAp.InternalStream, "cm\n/Fm1 Do\n");
             }
             else
             {

@@ -102,7 +102,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 if (value == null)
                 {
-                    throw new ArgumentNullException(LocalizedResources.PropertyNotSet, LocalizedResources.RichMediaFlashPayloadNull);
+                    throw new ArgumentNullException("value", "Flash payload cannot be null.");
                 }
                 if (mediaContent == null)
                 {
@@ -111,7 +111,7 @@ namespace Mivoza.Pdf.Annotations
                 }
 
                 // Only the first asset is used; any further assets are left as they are.
-                PdfRichMediaAsset asset = new PdfRichMediaAsset(LocalizedResources.DefaultFlashId, value);
+                PdfRichMediaAsset asset = new PdfRichMediaAsset("Flash", value);
 
                 if ((mediaContent.Assets == null) || (mediaContent.Assets.Count == 0))
                 {
@@ -120,7 +120,7 @@ namespace Mivoza.Pdf.Annotations
                 }
                 else
                 {
-                    mediaContent.Assets[0] = new PdfRichMediaAsset(LocalizedResources.DefaultFlashId, value);
+                    mediaContent.Assets[0] = new PdfRichMediaAsset("Flash", value);
                 }
 
                 if (mediaContent.ConnectAddin == null)
@@ -313,7 +313,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 if (string.IsNullOrEmpty(value))
                 {
-                    throw new ArgumentNullException(LocalizedResources.PropertyNotSet, LocalizedResources.FlashFileNameNotSet);
+                    throw new ArgumentNullException("value", "Flash file name must be set.");
                 }
 
                 // Renames both the file specification and the asset so they stay in step; this

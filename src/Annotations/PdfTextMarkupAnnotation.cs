@@ -195,7 +195,7 @@ namespace Mivoza.Pdf.Annotations
 			appearanceStream.InternalStream = new PdfBlockStream();
 			// The graphics-state operators are written before any color or path so they govern
 			// everything drawn after.
-			appearanceStream.InternalStream.OrderPlugin(appearanceData);
+			TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, appearanceData);
 			PdfColor textMarkupColor = TextMarkupColor;
 			if (textMarkupColor != null)
 			{
@@ -205,48 +205,48 @@ namespace Mivoza.Pdf.Annotations
 				switch (TextMarkupType)
 				{
 					case PdfTextMarkupAnnotationType.Highlight:
-						appearanceStream.InternalStream.DetachMenu(doubleBuffer, 0, colorComponentCount, false);
-						appearanceStream.InternalStream.OrderPlugin(XmlFileSite.SaveToolbox(32141));
-						appearanceStream.InternalStream.ShowDatabase(w, h);
-						appearanceStream.InternalStream.OrderPlugin(XmlFileSite.SaveToolbox(32150));
+						TreeNodeSerializer.DetachMenu(appearanceStream.InternalStream, doubleBuffer, 0, colorComponentCount, false);
+						TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32141));
+						TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, w, h);
+						TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32150));
 						break;
 					case PdfTextMarkupAnnotationType.Underline:
-						appearanceStream.InternalStream.OrderPlugin(XmlFileSite.SaveToolbox(32159));
-						appearanceStream.InternalStream.DetachMenu(doubleBuffer, 0, colorComponentCount, true);
-						appearanceStream.InternalStream.OrderPlugin(XmlFileSite.SaveToolbox(32168));
-						appearanceStream.InternalStream.ShowDatabase(w);
-						appearanceStream.InternalStream.OrderPlugin(XmlFileSite.SaveToolbox(32185));
+						TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32159));
+						TreeNodeSerializer.DetachMenu(appearanceStream.InternalStream, doubleBuffer, 0, colorComponentCount, true);
+						TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32168));
+						TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, w);
+						TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32185));
 						break;
 					case PdfTextMarkupAnnotationType.StrikeOut:
-						appearanceStream.InternalStream.DetachMenu(doubleBuffer, 0, colorComponentCount, true);
-						appearanceStream.InternalStream.OrderPlugin(XmlFileSite.SaveToolbox(32200));
+						TreeNodeSerializer.DetachMenu(appearanceStream.InternalStream, doubleBuffer, 0, colorComponentCount, true);
+						TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32200));
 						// The strike-out line is drawn at half the height, e.g. y = 10 when h =
 						// 20.
-						appearanceStream.InternalStream.ShowDatabase(h / 2);
-						appearanceStream.InternalStream.OrderPlugin(XmlFileSite.SaveToolbox(12754));
-						appearanceStream.InternalStream.ShowDatabase(w, h / 2);
-						appearanceStream.InternalStream.OrderPlugin(XmlFileSite.SaveToolbox(32205));
+						TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, h / 2);
+						TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(12754));
+						TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, w, h / 2);
+						TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32205));
 						break;
 					case PdfTextMarkupAnnotationType.Squiggly:
-						appearanceStream.InternalStream.DetachMenu(doubleBuffer, 0, colorComponentCount, true);
-						appearanceStream.InternalStream.OrderPlugin(XmlFileSite.SaveToolbox(32214));
+						TreeNodeSerializer.DetachMenu(appearanceStream.InternalStream, doubleBuffer, 0, colorComponentCount, true);
+						TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32214));
 						bool isUp = true;
 						double delta = 2;
 						// Zigzag points alternate between heights 2 and 0 every 2 units, e.g. w =
 						// 7 gives points at x = 2, 4, 6.
 						for (double x = delta; x < w; x += delta)
 						{
-							appearanceStream.InternalStream.ShowDatabase(x, isUp ? delta : 0);
-							appearanceStream.InternalStream.OrderPlugin(XmlFileSite.SaveToolbox(12749));
+							TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, x, isUp ? delta : 0);
+							TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(12749));
 							isUp = !isUp;
 						}
-						appearanceStream.InternalStream.OrderPlugin(XmlFileSite.SaveToolbox(3212));
+						TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(3212));
 						break;
 				}
 			}
 			// The finished stream is replaced by its returned copy, and the Filter entry is set to
 			// match before the appearance is stored.
-			appearanceStream.InternalStream = appearanceStream.InternalStream.CloneDialog();
+			appearanceStream.InternalStream = ClientList.CloneDialog(appearanceStream.InternalStream);
 			appearanceStream[PdfNames.Filter] = PdfNames.FlateDecode;
 
 			PdfCosDictionary container = new PdfCosDictionary();

@@ -2,7 +2,6 @@ using System;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Graphics;
-using Mivoza.Pdf.Graphics.Annotations;
 
 namespace Mivoza.Pdf.Pcl
 {

@@ -113,8 +113,8 @@ namespace Mivoza.Pdf.Pcl
         }
 
         /// <summary>
-        /// Writes count numbers from values starting at offset, then a trailing operand set chosen
-        /// by count; other counts add nothing after the numbers.
+        /// Writes count colour components from values starting at offset, then the colour operator
+        /// for that count: G, RG or K to stroke, g, rg or k to fill; other counts add no operator.
         /// </summary>
         internal static void DetachMenu(System.IO.Stream stream, double[] values, int offset, int count, bool useDecimals)
         {
@@ -122,13 +122,13 @@ namespace Mivoza.Pdf.Pcl
             switch (count)
             {
                 case 1:
-                    OrderPlugin(stream, useDecimals ? "1.\nTD\n" : "1 TD\n");
+                    OrderPlugin(stream, useDecimals ? "G\n" : "g\n");
                     break;
                 case 4:
-                    OrderPlugin(stream, useDecimals ? "0.\nTD\n" : "0 TD\n");
+                    OrderPlugin(stream, useDecimals ? "K\n" : "k\n");
                     break;
                 case 3:
-                    OrderPlugin(stream, useDecimals ? "0.\n1.\nTD\n" : "0 1 TD\n");
+                    OrderPlugin(stream, useDecimals ? "RG\n" : "rg\n");
                     break;
             }
         }

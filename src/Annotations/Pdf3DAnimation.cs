@@ -1,0 +1,87 @@
+using Mivoza.Pdf.Core;
+using Mivoza.Pdf.Core.Cos;
+
+namespace Mivoza.Pdf.Annotations
+{
+    /// <summary>
+    /// Represents the animation style dictionary of 3D content: how the keyframe animation of
+    /// the artwork is driven.
+    /// </summary>
+    public class Pdf3DAnimation
+    {
+        private static readonly PdfCosName[] styles = { PdfNames.None, PdfNames.Linear, PdfNames.Oscillating };
+
+        private PdfCosDictionary optionsSet;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="Pdf3DAnimation"/> class with no animation
+        /// style.
+        /// </summary>
+        public Pdf3DAnimation()
+        {
+            optionsSet = new PdfCosDictionaryContainer();
+            optionsSet[PdfNames.Type] = PdfNames._3DAnimationStyle;
+            optionsSet[PdfNames.Subtype] = PdfNames.None;
+        }
+
+        /// <summary>
+        /// Wraps an existing animation style dictionary as is.
+        /// </summary>
+        internal Pdf3DAnimation(PdfCosDictionary optionsSet)
+        {
+            this.optionsSet = optionsSet;
+        }
+
+        internal PdfCosDictionary SaveToolbox
+        {
+            get
+            {
+                return optionsSet;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the animation style (Subtype entry, none when absent or unknown).
+        /// </summary>
+        public Pdf3DAnimationStyle Style
+        {
+            get
+            {
+                PdfCosName name = optionsSet[PdfNames.Subtype] as PdfCosName;
+                for (int i = 0; name != null && i < styles.Length; i++)
+                {
+                    if (name.Equals(styles[i]))
+                    {
+                        return (Pdf3DAnimationStyle)i;
+                    }
+                }
+
+                return Pdf3DAnimationStyle.None;
+            }
+            set
+            {
+                optionsSet[PdfNames.Subtype] = styles[(int)value];
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets how many times the animation is played (PC entry, 0 when absent); a
+        /// negative count plays it without end.
+        /// </summary>
+        public int PlayCount
+        {
+            get { return optionsSet.CloneConnection(PdfNames.PC, 0); }
+            set { optionsSet[PdfNames.PC] = new PdfCosNumber(value); }
+        }
+
+        /// <summary>
+        /// Gets or sets the factor applied to the animation's playing speed (TM entry, 1 when
+        /// absent).
+        /// </summary>
+        public double TimeMultiplier
+        {
+            get { return optionsSet.GetKeyValueAsNumber(PdfNames.TM, 1); }
+            set { optionsSet[PdfNames.TM] = new PdfCosNumber(value); }
+        }
+    }
+}
