@@ -13,7 +13,7 @@ namespace Mivoza.Pdf.Annotations
 	{
 		#region Private fields...
 
-		private PdfFileSpecificationDictionary _embeddedFile;
+		private PdfCosFileSpecification _embeddedFile;
 
 		private static string paperclipCommandsStart = XmlFileSite.SaveToolbox(3653);
 		private static string paperclipCommandsMiddle = XmlFileSite.SaveToolbox(3855);
@@ -30,10 +30,10 @@ namespace Mivoza.Pdf.Annotations
 		/// </summary>
 		public PdfFileAttachmentAnnotation()
 		{
-			PdfEmbeddedFileStream fileStream = new PdfEmbeddedFileStream();
-			PdfEmbeddedFileDictionary embeddedFileDictionary = new PdfEmbeddedFileDictionary();
-			embeddedFileDictionary.FileStream = fileStream;
-			_embeddedFile = new PdfFileSpecificationDictionary();
+			PdfCosEmbeddedFile fileStream = new PdfCosEmbeddedFile();
+			PdfCosEmbeddedFileDictionary embeddedFileDictionary = new PdfCosEmbeddedFileDictionary();
+			embeddedFileDictionary.EmbeddedFile = fileStream;
+			_embeddedFile = new PdfCosFileSpecification();
 			_embeddedFile.EmbeddedFiles = embeddedFileDictionary;
 
 			// The subtype marks this dictionary as a file attachment; the icon defaults to PushPin
@@ -71,7 +71,7 @@ namespace Mivoza.Pdf.Annotations
 			PdfCosDictionary fs = optionsSet[PdfNames.FS] as PdfCosDictionary;
 			if (fs != null)
 			{
-				_embeddedFile = new PdfFileSpecificationDictionary(fs);
+				_embeddedFile = new PdfCosFileSpecification(fs);
 			}
 		}
 
@@ -128,20 +128,20 @@ namespace Mivoza.Pdf.Annotations
 
 			// The gs operator is written first so that the opacity applies to every drawing
 			// command after it.
-			PdfCosWriter.WriteToContentStream(stream.InternalStream, appearanceCommand);
+			TreeNodeSerializer.OrderPlugin(stream.InternalStream, appearanceCommand);
 
 			// OutlineColor always returns a colour (black when unset), so this call has a value to
 			// use.
 			int index = OutlineColor.BuildDrive(doubleBuffer, 0);
 
 			//stroke command
-			PdfCosWriter.WriteToContentStream(stream.InternalStream, doubleBuffer, 0, index, true);
+			TreeNodeSerializer.DetachMenu(stream.InternalStream, doubleBuffer, 0, index, true);
 
 			//fill command
 			if (InteriorColor != null)
 			{
 				index = InteriorColor.BuildDrive(doubleBuffer, 0);
-				PdfCosWriter.WriteToContentStream(stream.InternalStream, doubleBuffer, 0, index, false);
+				TreeNodeSerializer.DetachMenu(stream.InternalStream, doubleBuffer, 0, index, false);
 			}
 
 			// An icon name that is not one of the four standard names gets only the colour set-up,
@@ -154,28 +154,28 @@ namespace Mivoza.Pdf.Annotations
 						// then as a stroke, before the interior colour is set again for the last
 						// part.
 						index = OutlineColor.BuildDrive(doubleBuffer, 0);
-						PdfCosWriter.WriteToContentStream(stream.InternalStream, paperclipCommandsStart);
-						PdfCosWriter.WriteToContentStream(stream.InternalStream, doubleBuffer, 0, index, false);
-						PdfCosWriter.WriteToContentStream(stream.InternalStream, paperclipCommandsMiddle);
-						PdfCosWriter.WriteToContentStream(stream.InternalStream, doubleBuffer, 0, index, true);
+						TreeNodeSerializer.OrderPlugin(stream.InternalStream, paperclipCommandsStart);
+						TreeNodeSerializer.DetachMenu(stream.InternalStream, doubleBuffer, 0, index, false);
+						TreeNodeSerializer.OrderPlugin(stream.InternalStream, paperclipCommandsMiddle);
+						TreeNodeSerializer.DetachMenu(stream.InternalStream, doubleBuffer, 0, index, true);
 						
 						if (InteriorColor != null)
 						{
 							index = InteriorColor.BuildDrive(doubleBuffer, 0);
-							PdfCosWriter.WriteToContentStream(stream.InternalStream, doubleBuffer, 0, index, false);
+							TreeNodeSerializer.DetachMenu(stream.InternalStream, doubleBuffer, 0, index, false);
 						}
 
-						PdfCosWriter.WriteToContentStream(stream.InternalStream, paperclipCommandsEnd);
+						TreeNodeSerializer.OrderPlugin(stream.InternalStream, paperclipCommandsEnd);
 						break;
 					}
 				case PdfFileAttachmentAnnotationName.Graph:
 					{
-						PdfCosWriter.WriteToContentStream(stream.InternalStream, graphCommands);
+						TreeNodeSerializer.OrderPlugin(stream.InternalStream, graphCommands);
 						break;
 					}
 				case PdfFileAttachmentAnnotationName.PushPin:
 					{
-						PdfCosWriter.WriteToContentStream(stream.InternalStream, pushPinCommands);
+						TreeNodeSerializer.OrderPlugin(stream.InternalStream, pushPinCommands);
 						break;
 					}
 				case PdfFileAttachmentAnnotationName.Tag:
@@ -183,16 +183,16 @@ namespace Mivoza.Pdf.Annotations
 						// The tag uses the outline colour as its fill for the part that follows
 						// the start commands.
 						index = OutlineColor.BuildDrive(doubleBuffer, 0);
-						PdfCosWriter.WriteToContentStream(stream.InternalStream, tagCommandsStart);
-						PdfCosWriter.WriteToContentStream(stream.InternalStream, doubleBuffer, 0, index, false);
-						PdfCosWriter.WriteToContentStream(stream.InternalStream, tagCommandsEnd);
+						TreeNodeSerializer.OrderPlugin(stream.InternalStream, tagCommandsStart);
+						TreeNodeSerializer.DetachMenu(stream.InternalStream, doubleBuffer, 0, index, false);
+						TreeNodeSerializer.OrderPlugin(stream.InternalStream, tagCommandsEnd);
 						break;
 					}
 			}
 
 			// The content is compressed after it has all been written, and Filter is set to match
 			// so readers can decode it.
-			stream.InternalStream = PdfFlateEncoder.Encode(stream.InternalStream);
+			stream.InternalStream = ClientList.CloneDialog(stream.InternalStream);
 			stream[PdfNames.Filter] = PdfNames.FlateDecode;
 
 			//create appearance dictionary
@@ -212,11 +212,11 @@ namespace Mivoza.Pdf.Annotations
 		{
 			get
 			{
-				string path = AddPackage.GetNameString(PdfNames.Name, PdfNames.Prefix);
+				string path = AddPackage.GetKeyValueAsString(PdfNames.Name, "/");
 				// The first character is removed because it is the name prefix; the rest is then
 				// decoded.
 				path = path.Substring(1); //remove prefix
-				return PdfNameEncoder.Decode(path);
+				return DirectoryDictionary.SplitQueue(path);
 			}
 			set
 			{
@@ -231,12 +231,12 @@ namespace Mivoza.Pdf.Annotations
 					// stored, and the current appearance stays in place.
 					if (PdfFileAttachmentAnnotationName.IsStandardName(value))
 					{
-						AddPackage[PdfNames.Name] = new PdfCosName(PdfNames.Prefix + value);
+						AddPackage[PdfNames.Name] = new PdfCosName("/" + value);
 						CopyQueue(); //new appearance stream
 					}
 					else
 					{
-						AddPackage[PdfNames.Name] = new PdfCosName(PdfNames.Prefix + PdfNameEncoder.Encode(value));
+						AddPackage[PdfNames.Name] = new PdfCosName("/" + DirectoryDictionary.ConnectAddin(value));
 					}
 				}
 			}
@@ -254,9 +254,9 @@ namespace Mivoza.Pdf.Annotations
 				{
 					if (_embeddedFile.EmbeddedFiles != null)
 					{
-						if (_embeddedFile.EmbeddedFiles.FileStream != null)
+						if (_embeddedFile.EmbeddedFiles.EmbeddedFile != null)
 						{
-							result = _embeddedFile.EmbeddedFiles.FileStream.Data;
+							result = _embeddedFile.EmbeddedFiles.EmbeddedFile.Data;
 						}
 					}
 				}
@@ -268,24 +268,24 @@ namespace Mivoza.Pdf.Annotations
 				// loaded without FS can still be given a payload.
 				if (_embeddedFile == null)
 				{
-					_embeddedFile = new PdfFileSpecificationDictionary();
+					_embeddedFile = new PdfCosFileSpecification();
 				}
 
 				if (_embeddedFile.EmbeddedFiles == null)
 				{
-					_embeddedFile.EmbeddedFiles = new PdfEmbeddedFileDictionary();
+					_embeddedFile.EmbeddedFiles = new PdfCosEmbeddedFileDictionary();
 				}
 
-				if (_embeddedFile.EmbeddedFiles.FileStream == null)
+				if (_embeddedFile.EmbeddedFiles.EmbeddedFile == null)
 				{
-					_embeddedFile.EmbeddedFiles.FileStream = new PdfEmbeddedFileStream();
+					_embeddedFile.EmbeddedFiles.EmbeddedFile = new PdfCosEmbeddedFile();
 				}
 
-				_embeddedFile.EmbeddedFiles.FileStream.Data = value;
+				_embeddedFile.EmbeddedFiles.EmbeddedFile.Data = value;
 				// Both dates are set on every assignment, so replacing the data also resets the
 				// creation date.
-				_embeddedFile.EmbeddedFiles.FileStream.CreationDate = DateTime.Now;
-				_embeddedFile.EmbeddedFiles.FileStream.ModificationDate = DateTime.Now;
+				_embeddedFile.EmbeddedFiles.EmbeddedFile.CreationDate = DateTime.Now;
+				_embeddedFile.EmbeddedFiles.EmbeddedFile.ModifyDate = DateTime.Now;
 			}
 		}
 
@@ -483,8 +483,8 @@ namespace Mivoza.Pdf.Annotations
 							// conversion to page coordinates needs that page.
 							if (page != null)
 							{
-								PdfStandardRectangle argRect = PdfRectangleConverter.ToStandardRectangle(rect, page);
-								AddPackage[PdfNames.Rect] = argRect.CosArray;
+								PdfStandardRectangle argRect = AssemblyStack.OrderPlugin(rect, page);
+								AddPackage[PdfNames.Rect] = argRect.Coordinates;
 							}
 						}
 					}

@@ -391,7 +391,7 @@ namespace Mivoza.Pdf.Annotations
         /// </summary>
         internal override void CopyQueue()
         {
-            if (CloseConfig.OrderPlugin)
+            if (CloseConfig.IsEmpty)
             {
                 return;
             }

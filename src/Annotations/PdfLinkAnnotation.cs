@@ -40,7 +40,7 @@ namespace Mivoza.Pdf.Annotations
 
 			if (actionCosDictionary != null)
 			{
-				action = PdfAction.FromCosDictionary(actionCosDictionary);
+				action = PdfAction.CreateFromDictionary(actionCosDictionary);
 			}
 
 			var destArray = this.cosDictionary[PdfNames.Dest] as PdfCosArray;
@@ -68,7 +68,7 @@ namespace Mivoza.Pdf.Annotations
 				{
 					destination = new PdfNamedDestination
 					{
-						PdfCosString = destStringName
+						NameString = destStringName
 					};
 				}
 			}
@@ -98,7 +98,7 @@ namespace Mivoza.Pdf.Annotations
 					{
 						// A and Dest are kept exclusive: setting a non-null action removes Dest
 						// and drops the cached destination.
-						cosDictionary[PdfNames.A] = action.PdfCosObject;
+						cosDictionary[PdfNames.A] = action.CloneDialog;
 						cosDictionary[PdfNames.Dest] = null;
 						destination = null;
 					}
@@ -133,7 +133,7 @@ namespace Mivoza.Pdf.Annotations
 					{
 						// Setting a non-null destination removes A and drops the cached action, so
 						// only one target is stored.
-						cosDictionary[PdfNames.Dest] = destination.PdfCosObject;
+						cosDictionary[PdfNames.Dest] = destination is PdfNamedDestination ? (PdfCosObject)((PdfNamedDestination)destination).NameString : destination.DestinationArray;
 						cosDictionary[PdfNames.A] = null;
 						action = null;
 					}
@@ -149,18 +149,18 @@ namespace Mivoza.Pdf.Annotations
 			get
 			{
 				PdfLinkAnnotationHighlightStyle highlightStyle = PdfLinkAnnotationHighlightStyle.None;
-				var cosName = cosDictionary.GetKeyValueAsString(PdfNames.H, "");
+				var cosName = cosDictionary.GetKeyValueAsString(PdfNames.H, "").TrimStart('/');
 
-				// Invert = N, Outline = O, Push = P
+				// None = N, Invert = I, Outline = O, Push = P
 				switch (cosName)
 				{
-					case PdfConstants.N:
+					case "I":
 						highlightStyle = PdfLinkAnnotationHighlightStyle.Invert;
 						break;
-					case PdfConstants.O:
+					case "O":
 						highlightStyle = PdfLinkAnnotationHighlightStyle.Outline;
 						break;
-					case PdfConstants.P:
+					case "P":
 						highlightStyle = PdfLinkAnnotationHighlightStyle.Push;
 						break;
 				}
@@ -220,7 +220,7 @@ namespace Mivoza.Pdf.Annotations
 						throw new ArgumentOutOfRangeException("value", "Argument must be valid PdfColor instance with Gray, Rgb or Cmyk color space.");
 					}
 
-					var cArrayD = value.ArrayColorComponentsToObject;
+					var cArrayD = value.SplitCommand;
 					cosDictionary[PdfNames.C] = new PdfCosArray(cArrayD);
 				}
 				else
@@ -328,7 +328,7 @@ namespace Mivoza.Pdf.Annotations
 			var bbox = new[] { 0, 0, bboxWidth, bboxHeight };
 			appearanceCosStream[PdfNames.BBox] = new PdfCosArray(bbox);
 
-			var matrix = PdfMatrix.GetRotationMatrix(bbox, r);
+			var matrix = PaneAttribute.DetachMenu(bbox, r);
 			appearanceCosStream[PdfNames.Matrix] = new PdfCosArray(matrix);
 			appearanceCosStream.InternalStream = new PdfBlockStream();
 
@@ -339,19 +339,19 @@ namespace Mivoza.Pdf.Annotations
 			if (BorderColor != null && w > 0)
 			{
 				var cDoubleCount = BorderColor.BuildDrive(doubleBuffer, 0);
-				PdfStreamWriter.WriteDoubles(appearanceCosStream.InternalStream, doubleBuffer, 0, cDoubleCount, true);
-				PdfStreamWriter.WriteDoubles(appearanceCosStream.InternalStream, new[] { w });
-				PdfStreamWriter.WriteCommand(appearanceCosStream.InternalStream, "RG");
+				TreeNodeSerializer.DetachMenu(appearanceCosStream.InternalStream, doubleBuffer, 0, cDoubleCount, true);
+				TreeNodeSerializer.ShowDatabase(appearanceCosStream.InternalStream, new[] { w });
+				TreeNodeSerializer.OrderPlugin(appearanceCosStream.InternalStream, "w\n");
 
 				// The rectangle is inset by half the width so the border falls inside the box. For
 				// example, w = 2 on a 100x20 box gives 1 1 98 18.
-				PdfStreamWriter.WriteDoubles(appearanceCosStream.InternalStream, new[] { w / 2, w / 2, bboxWidth - w, bboxHeight - w });
-				PdfStreamWriter.WriteCommand(appearanceCosStream.InternalStream, "re");
+				TreeNodeSerializer.ShowDatabase(appearanceCosStream.InternalStream, new[] { w / 2, w / 2, bboxWidth - w, bboxHeight - w });
+				TreeNodeSerializer.OrderPlugin(appearanceCosStream.InternalStream, "re\nS\n");
 			}
 
 			// The Filter entry must be set together with the encoding, or readers would treat the
 			// compressed bytes as raw content.
-			appearanceCosStream.InternalStream = StreamTransform.Encode(appearanceCosStream.InternalStream);
+			appearanceCosStream.InternalStream = ClientList.CloneDialog(appearanceCosStream.InternalStream);
 			appearanceCosStream[PdfNames.Filter] = PdfNames.FlateDecode;
 
 			var cosDic = new PdfCosDictionary();

@@ -2,6 +2,7 @@ using System;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Graphics;
+using Mivoza.Pdf.Pcl;
 
 namespace Mivoza.Pdf.Annotations
 {
@@ -44,7 +45,7 @@ namespace Mivoza.Pdf.Annotations
             PdfStandardFont font = new PdfStandardFont(PdfStandardFontFace.HelveticaBold, 10.0);
             // The inner form is sized to the label's own bounds, so the label is later scaled to
             // fit the frame rather than clipped.
-            PdfFormXObject formXObject = new PdfFormXObject(font.GetStringBounds(stampName), font.Size);
+            PdfFormXObject formXObject = new PdfFormXObject(font.MeasureString(stampName), font.Size);
 
             PdfStringAppearanceOptions pdfAppearanceOptions = new PdfStringAppearanceOptions();
             pdfAppearanceOptions.Font = font;
@@ -84,14 +85,14 @@ namespace Mivoza.Pdf.Annotations
                 qsStateDictionary[PdfNames.CA] = new PdfCosNumber(this.Opacity);
                 qsStateDictionary[PdfNames.ca] = new PdfCosNumber(this.Opacity);
                 PdfCosDictionary extendedGraphicsStateResourceDictionary = new PdfCosDictionary();
-                extendedGraphicsStateResourceDictionary[qsResourceName] = qsStateDictionary;
+                extendedGraphicsStateResourceDictionary["GS0"] = qsStateDictionary;
                 resourcesDictionary[PdfNames.ExtGState] = extendedGraphicsStateResourceDictionary;
-                transparencyResources = activeGraphicsState;
+                transparencyResources = "/GS0 gs\n";
             }
 
             appearanceStreamContainer[PdfNames.Resources] = resourcesDictionary;
             appearanceStreamContainer.InternalStream = new PdfBlockStream();
-            PdfCoreModification.CreateStreamContentFromString(appearanceStreamContainer.InternalStream, transparencyResources);
+            TreeNodeSerializer.OrderPlugin(appearanceStreamContainer.InternalStream, transparencyResources);
 
             // Width and height come from absolute differences, so a rectangle given with reversed
             // corners still yields a positive box; for example, corners 100,50 and 20,10 give 0 0
@@ -110,7 +111,7 @@ namespace Mivoza.Pdf.Annotations
 
             appearanceStreamContainer[PdfNames.BBox] = new PdfCosArray(BBox);
 
-            double[] matrix = PdfContentWriter.CalculateMatrixElementsForTransformation(BBox, this.Rotation);
+            double[] matrix = PaneAttribute.DetachMenu(BBox, this.Rotation);
             appearanceStreamContainer[PdfNames.Matrix] = new PdfCosArray(matrix);
 
             // With no color, neither the frame nor the label is drawn and the stream is left
@@ -119,35 +120,35 @@ namespace Mivoza.Pdf.Annotations
             {
                 int bufferLength;
 
-                bufferLength = this.Color.GetComponents(doubleBuffer, 0);
+                bufferLength = this.Color.BuildDrive(doubleBuffer, 0);
 
-                PdfContentWriter.SetFillColorSpace(appearanceStreamContainer.InternalStream, this.Color.ColorSpace.ResourceName);
+                TreeNodeSerializer.DetachMenu(appearanceStreamContainer.InternalStream, doubleBuffer, 0, bufferLength, false);
 
-                PdfContentWriter.SetFillColor(appearanceStreamContainer.InternalStream, this.Color.ColorSpace, doubleBuffer, 0, bufferLength);
+                TreeNodeSerializer.DetachMenu(appearanceStreamContainer.InternalStream, doubleBuffer, 0, bufferLength, true);
 
-                PdfContentWriter.SetStrokeColorSpace(appearanceStreamContainer.InternalStream, this.Color.ColorSpace.ResourceName);
-
-                PdfContentWriter.SetStrokeColor(appearanceStreamContainer.InternalStream, this.Color.ColorSpace, doubleBuffer, 0, bufferLength);
-
-                PdfContentWriter.SetLineWidth(appearanceStreamContainer.InternalStream, 1.0);
+                TreeNodeSerializer.ShowDatabase(appearanceStreamContainer.InternalStream, 1.0);
+                TreeNodeSerializer.OrderPlugin(appearanceStreamContainer.InternalStream, "w\n");
 
                 // The frame sits one unit inside the box on each side so the 1-unit stroke is not
                 // cut off at the edges.
-                PdfContentWriter.AppendRoundedRectangle(appearanceStreamContainer.InternalStream, 1.0, 1.0, BBox[2] - 2, BBox[3] - 2, 5.0, 5.0, 0.0);
+                PaneAttribute.DisposeSelection(appearanceStreamContainer.InternalStream, 1.0, 1.0, BBox[2] - 2, BBox[3] - 2, 5.0, 5.0, 0.0);
 
-                PdfContentWriter.StrokePath(appearanceStreamContainer.InternalStream);
+                TreeNodeSerializer.OrderPlugin(appearanceStreamContainer.InternalStream, "S\n");
 
                 // Flips the y axis and shifts it up 10 units before the label is placed.
-                PdfContentWriter.ConcatMatrix(appearanceStreamContainer.InternalStream, 1.0, 0, 0, -1.0, 0, 10);
+                TreeNodeSerializer.ShowDatabase(appearanceStreamContainer.InternalStream, 1.0, 0, 0, -1.0, 0, 10);
+                TreeNodeSerializer.OrderPlugin(appearanceStreamContainer.InternalStream, "cm\n");
 
                 // The label form is placed 4 units in and scaled to the box width less 8 and to
                 // the full box height; for example, an 80-wide box with a 40-wide label gives a
                 // scale of 1.8.
-                PdfContentWriter.DrawXObject(appearanceStreamContainer.InternalStream, "FormXObject", 4, 0, formXObject.Width, formXObject.Height, 0.0, (BBox[2] - 8) / formXObject.Width, (BBox[3]) / formXObject.Height, 1, 1);
+                TreeNodeSerializer.OrderPlugin(appearanceStreamContainer.InternalStream, "q\n");
+                TreeNodeSerializer.ShowDatabase(appearanceStreamContainer.InternalStream, (BBox[2] - 8) / formXObject.Width, 0, 0, (BBox[3]) / formXObject.Height, 4, 0);
+                TreeNodeSerializer.OrderPlugin(appearanceStreamContainer.InternalStream, "cm\n/FormXObject Do\nQ\n");
 
                 // Filter must be set together with the compressed data, or readers would take the
                 // compressed bytes as raw content.
-                appearanceStreamContainer.InternalStream = PdfStreamCompression.CompressStream(appearanceStreamContainer.InternalStream);
+                appearanceStreamContainer.InternalStream = ClientList.CloneDialog(appearanceStreamContainer.InternalStream);
                 appearanceStreamContainer[PdfNames.Filter] = PdfNames.FlateDecode;
             }
 
@@ -164,10 +165,10 @@ namespace Mivoza.Pdf.Annotations
         {
             get
             {
-                // Read from NM with a default of "/", so a missing entry gives an empty name once
+                // Read from Name with a default of "/", so a missing entry gives an empty name once
                 // the leading slash is removed.
-                string path = this.CosDictionary.ConnectPath("NM", "/").Substring(1);
-                return PdfNameEscaping.DecodeName(path);
+                string path = this.CosDictionary.ConnectPath("Name", "/").Substring(1);
+                return DirectoryDictionary.SplitQueue(path);
             }
             set
             {
@@ -175,7 +176,6 @@ namespace Mivoza.Pdf.Annotations
                 if (value == null || value == "")
                     throw new ArgumentNullException("value");
 
-                // Compares against what the getter reads from NM, while the setter writes to Name.
                 if (value != this.StampName)
                 {
                     // Only standard names trigger a redraw; a custom name is written escaped and
@@ -187,7 +187,7 @@ namespace Mivoza.Pdf.Annotations
                     }
                     else
                     {
-                        this.CosDictionary[PdfNames.Name] = PdfNames.GetMatchingName("/" + PdfNameEscaping.EncodeName(value));
+                        this.CosDictionary[PdfNames.Name] = PdfNames.GetMatchingName("/" + DirectoryDictionary.ConnectAddin(value));
                     }
                 }
             }

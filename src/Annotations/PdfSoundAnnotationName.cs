@@ -52,7 +52,7 @@ namespace Mivoza.Pdf.Annotations
         /// <returns>True if the name is a standard name.</returns>
         internal static bool IsValidName(string name)
         {
-            return (name == "") || (name == "");
+            return (name == Speaker) || (name == Microphone);
         }
 
         #endregion
