@@ -190,15 +190,15 @@ namespace Mivoza.Pdf
 
                 // File attachments are renamed with the same suffix rule as the scripts, so their
                 // names stay distinct once merged.
-                if (FileAttachments[fileAttachments[ix].NameString.Value] != null)
+                if (FileAttachments[fileAttachments[ix].Key.Value] != null)
                 {
-                    fileAttachments[ix].NameString.Value = fileAttachments[ix].NameString.Value + "_" + count.ToString();                    
+                    fileAttachments[ix].Key.Value = fileAttachments[ix].Key.Value + "_" + count.ToString();                    
 
-                    while (FileAttachments[fileAttachments[ix].NameString.Value] != null)
+                    while (FileAttachments[fileAttachments[ix].Key.Value] != null)
                     {
                         count++;
 
-                        fileAttachments[ix].NameString.Value = fileAttachments[ix].NameString.Value + "_" + count.ToString();
+                        fileAttachments[ix].Key.Value = fileAttachments[ix].Key.Value + "_" + count.ToString();
                     }
                 }
 
@@ -337,9 +337,9 @@ namespace Mivoza.Pdf
                                     // it was.
                                     var destiArray = new PdfCosArray();
 
-                                    for (var ix = 0; ix < pageNumberDestionation.CosArray.Length; ix++)
+                                    for (var ix = 0; ix < pageNumberDestionation.DestinationArray.Length; ix++)
                                     {
-                                        destiArray.Add(pageNumberDestionation.CosArray[ix]);
+                                        destiArray.Add(pageNumberDestionation.DestinationArray[ix]);
                                     }
 
                                     var destination = new PdfPageDirectDestination(destiArray);
@@ -370,9 +370,9 @@ namespace Mivoza.Pdf
 
                                 var destiArray = new PdfCosArray();
 
-                                for (var ix = 0; ix < pageNumberDestionation.CosArray.Length; ix++)
+                                for (var ix = 0; ix < pageNumberDestionation.DestinationArray.Length; ix++)
                                 {
-                                    destiArray.Add(pageNumberDestionation.CosArray[ix]);
+                                    destiArray.Add(pageNumberDestionation.DestinationArray[ix]);
                                 }
 
                                 var destination = new PdfPageDirectDestination(destiArray);
@@ -413,9 +413,9 @@ namespace Mivoza.Pdf
 
                         var destiArray = new PdfCosArray();
 
-                        for (var jx = 0; jx < pageNumberDestionation.CosArray.Length; jx++)
+                        for (var jx = 0; jx < pageNumberDestionation.DestinationArray.Length; jx++)
                         {
-                            destiArray.Add(pageNumberDestionation.CosArray[jx]);
+                            destiArray.Add(pageNumberDestionation.DestinationArray[jx]);
                         }
 
                         var destination = new PdfPageDirectDestination(destiArray);
@@ -446,9 +446,9 @@ namespace Mivoza.Pdf
 
                             var destiArray = new PdfCosArray();
 
-                            for (var jx = 0; jx < pageNumberDestionation.CosArray.Length; jx++)
+                            for (var jx = 0; jx < pageNumberDestionation.DestinationArray.Length; jx++)
                             {
-                                destiArray.Add(pageNumberDestionation.CosArray[jx]);
+                                destiArray.Add(pageNumberDestionation.DestinationArray[jx]);
                             }
 
                             var destination = new PdfPageDirectDestination(destiArray);
@@ -744,7 +744,7 @@ namespace Mivoza.Pdf
 
                 if (outputIntents != null)
                 {
-                    pdfFile.Catalog[PdfNames.OutputIntents] = outputIntents.CosArray;
+                    pdfFile.Catalog[PdfNames.OutputIntents] = outputIntents.SaveToolbox;
                 }
                 else
                 {
@@ -827,7 +827,7 @@ namespace Mivoza.Pdf
 
                 if (openAction != null)
                 {
-                    DocumentFile.Catalog[PdfNames.OpenAction] = openAction.CosDictionary;
+                    DocumentFile.Catalog[PdfNames.OpenAction] = openAction.CloneDialog;
                 }
                 else
                 {
@@ -1093,7 +1093,7 @@ namespace Mivoza.Pdf
                     DocumentFile.Catalog[PdfNames.AA] = pdfValue;
                 }
 
-                pdfValue[actionEvent] = action.CosDictionary;
+                pdfValue[actionEvent] = action.CloneDialog;
             }
             else
             {
@@ -1194,11 +1194,11 @@ namespace Mivoza.Pdf
                     pdfValue[PdfNames.JavaScript] = javaScriptDictionary;
                 }
 
-                // PrepareForSave must run before NamesArray is read, so the array reflects the
+                // ConnectAddin must run before SaveToolbox is read, so the array reflects the
                 // current collection.
-                javaScripts.PrepareForSave();
+                javaScripts.ConnectAddin();
 
-                javaScriptDictionary[PdfNames.Names] = javaScripts.NamesArray;
+                javaScriptDictionary[PdfNames.Names] = javaScripts.SaveToolbox;
             }
         }
 
@@ -1225,7 +1225,7 @@ namespace Mivoza.Pdf
                     pdfValue[PdfNames.Dests] = destsNames;
                 }
 
-                namedDestinations.PrepareForSave();
+                namedDestinations.SortByName();
 
                 destsNames[PdfNames.Names] = namedDestinations.NamesArray;
                 // Kids is cleared because the whole tree is now in the flat Names array; a Kids
@@ -1257,9 +1257,9 @@ namespace Mivoza.Pdf
                     pdfValue[PdfNames.EmbeddedFiles] = embeddedFilesNames;
                 }
 
-                fileAttachemnts.PrepareForSave();
+                fileAttachemnts.SortByKey();
 
-                embeddedFilesNames[PdfNames.Names] = fileAttachemnts.NamesArray;
+                embeddedFilesNames[PdfNames.Names] = fileAttachemnts.CosArray;
             }
         }
 
@@ -1651,7 +1651,7 @@ namespace Mivoza.Pdf
                         // the first array element. A page index outside the collection is ignored.
                         if (goAction != null && goAction.Destination != null && goAction.Destination.Type != PdfDestinationType.NamedDestination)
                         {
-                            var pageDictionary = goAction.Destination.CosArray[0] as PdfCosDictionary;
+                            var pageDictionary = goAction.Destination.DestinationArray[0] as PdfCosDictionary;
 
                             if (pageDictionary != null)
                             {
@@ -1676,7 +1676,7 @@ namespace Mivoza.Pdf
 
                             if (destination != null)
                             {
-                                var pageDictionary = destination.CosArray[0] as PdfCosDictionary;
+                                var pageDictionary = destination.DestinationArray[0] as PdfCosDictionary;
 
                                 if (pageDictionary != null)
                                 {
@@ -1704,7 +1704,7 @@ namespace Mivoza.Pdf
         {
             outlineCollection = new PdfOutlineItemCollection(null);
 
-            outlineCollection.Document = this;
+            outlineCollection.OrderPlugin = this;
 
             var outlines = DocumentFile.Catalog[PdfNames.Outlines] as PdfCosDictionary;
 
@@ -1745,14 +1745,14 @@ namespace Mivoza.Pdf
 
                 // Adding a child marks the parent dictionary dirty; this undoes that for items
                 // only being loaded.
-                if (outlines.ParentItem != null)
-                    outlines.ParentItem.CosDictionary.IsDirty = false;
+                if (outlines.DetachMenu != null)
+                    outlines.DetachMenu.CosDictionary.IsDirty = false;
 
                 var destination = item.Destination as PdfPageDirectDestination;
 
                 if (destination != null)
                 {
-                    var destinationPageDictionary = destination.CosArray[0] as PdfCosDictionary;
+                    var destinationPageDictionary = destination.DestinationArray[0] as PdfCosDictionary;
 
                     if (destinationPageDictionary != null)
                     {
@@ -1778,7 +1778,7 @@ namespace Mivoza.Pdf
 
                         if (destination != null)
                         {
-                            var destinationPageDictionary = destination.CosArray[0] as PdfCosDictionary;
+                            var destinationPageDictionary = destination.DestinationArray[0] as PdfCosDictionary;
 
                             if (destinationPageDictionary != null)
                             {
@@ -1894,7 +1894,7 @@ namespace Mivoza.Pdf
 
                 if (destination != null)
                 {
-                    var page = destination.CosArray[0] as PdfCosDictionaryContainer;
+                    var page = destination.DestinationArray[0] as PdfCosDictionaryContainer;
 
                     if (page != null)
                     {

@@ -333,14 +333,14 @@ public class PdfFile
         PdfPageDirectDestination originalDestination = linkAnnotation.Destination as PdfPageDirectDestination;
         if (originalDestination != null)
         {
-          DockingPaneProvider originalPage = originalDestination.SplitQueue[0] as DockingPaneProvider;
+          DockingPaneProvider originalPage = originalDestination.DestinationArray[0] as DockingPaneProvider;
           if (originalPage != null)
           {
             Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ProcessSelection);
             if (pageNumber >= 0)
             {
-              originalDestination.SplitQueue[0] = new PdfCosNumber(pageNumber);
-              PdfPageNumberDestination newPage = new PdfPageNumberDestination(originalDestination.SplitQueue);
+              originalDestination.DestinationArray[0] = new PdfCosNumber(pageNumber);
+              PdfPageNumberDestination newPage = new PdfPageNumberDestination(originalDestination.DestinationArray);
 
               linkAnnotation.Destination = newPage;
               originalDestination = null;
@@ -355,14 +355,14 @@ public class PdfFile
             originalDestination = goToAction.Destination as PdfPageDirectDestination;
             if (originalDestination != null)
             {
-              DockingPaneProvider originalPage = originalDestination.SplitQueue[0] as DockingPaneProvider;
+              DockingPaneProvider originalPage = originalDestination.DestinationArray[0] as DockingPaneProvider;
               if (originalPage != null)
               {
                 Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ProcessSelection);
                 if (pageNumber >= 0)
                 {
-                  originalDestination.SplitQueue[0] = new PdfCosNumber(pageNumber);
-                  PdfPageNumberDestination newPage = new PdfPageNumberDestination(originalDestination.SplitQueue);
+                  originalDestination.DestinationArray[0] = new PdfCosNumber(pageNumber);
+                  PdfPageNumberDestination newPage = new PdfPageNumberDestination(originalDestination.DestinationArray);
 
                   goToAction.Destination = newPage;
                   originalDestination = null;
@@ -398,14 +398,14 @@ public class PdfFile
       PdfPageDirectDestination dest = destinations[i].Destination as PdfPageDirectDestination;
       if (dest != null)
       {
-        DockingPaneProvider originalPage = dest.SplitQueue[0] as DockingPaneProvider;
+        DockingPaneProvider originalPage = dest.DestinationArray[0] as DockingPaneProvider;
         if (originalPage != null)
         {
           Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ProcessSelection);
           if (pageNumber >= 0)
           {
-            dest.SplitQueue[0] = new PdfCosNumber(pageNumber);
-            PdfPageNumberDestination newPage = new PdfPageNumberDestination(dest.SplitQueue);
+            dest.DestinationArray[0] = new PdfCosNumber(pageNumber);
+            PdfPageNumberDestination newPage = new PdfPageNumberDestination(dest.DestinationArray);
 
             destinations[i].Destination = newPage;
             dest = null;
@@ -459,14 +459,14 @@ public class PdfFile
       PdfPageDirectDestination originalDestination = newOutlineItem.Destination as PdfPageDirectDestination;
       if (originalDestination != null)
       {
-        DockingPaneProvider originalPage = originalDestination.SplitQueue[0] as DockingPaneProvider;
+        DockingPaneProvider originalPage = originalDestination.DestinationArray[0] as DockingPaneProvider;
         if (originalPage != null)
         {
           Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ProcessSelection);
           if (pageNumber >= 0)
           {
-            originalDestination.SplitQueue[0] = new PdfCosNumber(pageNumber);
-            PdfPageNumberDestination newPage = new PdfPageNumberDestination(originalDestination.SplitQueue);
+            originalDestination.DestinationArray[0] = new PdfCosNumber(pageNumber);
+            PdfPageNumberDestination newPage = new PdfPageNumberDestination(originalDestination.DestinationArray);
 
             newOutlineItem.Destination = newPage;
             originalDestination = null;
@@ -481,14 +481,14 @@ public class PdfFile
           originalDestination = goToAction.Destination as PdfPageDirectDestination;
           if (originalDestination != null)
           {
-            DockingPaneProvider originalPage = originalDestination.SplitQueue[0] as DockingPaneProvider;
+            DockingPaneProvider originalPage = originalDestination.DestinationArray[0] as DockingPaneProvider;
             if (originalPage != null)
             {
               Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ProcessSelection);
               if (pageNumber >= 0)
               {
-                originalDestination.SplitQueue[0] = new PdfCosNumber(pageNumber);
-                PdfPageNumberDestination newPage = new PdfPageNumberDestination(originalDestination.SplitQueue);
+                originalDestination.DestinationArray[0] = new PdfCosNumber(pageNumber);
+                PdfPageNumberDestination newPage = new PdfPageNumberDestination(originalDestination.DestinationArray);
 
                 goToAction.Destination = newPage;
                 originalDestination = null;
