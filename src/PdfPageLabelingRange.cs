@@ -155,8 +155,8 @@ namespace Mivoza.Pdf
 			}
 			set
 			{
-				// Any value without a case, such as None, leaves this empty and writes an empty
-				// name.
+				// Any value without a case, such as None, leaves this empty and removes the entry,
+				// so the labels of the range have no numeric part.
 				string
 					tagName = "";
 
@@ -203,7 +203,7 @@ namespace Mivoza.Pdf
 						}
 				}
 
-				cosDictionary[PdfNames.S] = new PdfCosName(tagName);
+				cosDictionary[PdfNames.S] = tagName != "" ? new PdfCosName(tagName) : null;
 			}
 		}
 

@@ -1033,34 +1033,33 @@ namespace Mivoza.Pdf.Annotations
 
 				// The q/Q pair keeps the clip and the cm transforms from affecting page content
 				// drawn after this point. The clip rectangle keeps drawing within /Rect.
-				TreeNodeSerializer.OrderPlugin(stream, "q");
+				TreeNodeSerializer.OrderPlugin(stream, "q\n");
 
 				// clipping
 				TreeNodeSerializer.ShowDatabase(stream, new double[] { annotRect.LLX, annotRect.LLY, annotWidth, annotHeight });
-				TreeNodeSerializer.OrderPlugin(stream, "W");
-				TreeNodeSerializer.OrderPlugin(stream, "n");
+				TreeNodeSerializer.OrderPlugin(stream, "re W n\n");
 
 				// transformations
-				TreeNodeSerializer.ShowDatabase(stream, new double[] { annotRect.LLX, annotRect.LLY });
-				TreeNodeSerializer.OrderPlugin(stream, "cm");
+				TreeNodeSerializer.ShowDatabase(stream, new double[] { 1, 0, 0, 1, annotRect.LLX, annotRect.LLY });
+				TreeNodeSerializer.OrderPlugin(stream, "cm\n");
 
 				if (this.Page.Rotation == 90 || this.Page.Rotation == -90 || this.Page.Rotation == 270 || this.Page.Rotation == -270)
 				{
-					TreeNodeSerializer.ShowDatabase(stream, new double[] { 1 / sy, 0, 0, 1 / sx });
+					TreeNodeSerializer.ShowDatabase(stream, new double[] { 1 / sy, 0, 0, 1 / sx, 0, 0 });
 				}
 				else
 				{
-					TreeNodeSerializer.ShowDatabase(stream, new double[] { 1 / sx, 0, 0, 1 / sy });
+					TreeNodeSerializer.ShowDatabase(stream, new double[] { 1 / sx, 0, 0, 1 / sy, 0, 0 });
 				}
 
-				TreeNodeSerializer.OrderPlugin(stream, "cm");
+				TreeNodeSerializer.OrderPlugin(stream, "cm\n");
 
 				// A new GUID-based name is used for each call, so several flattened annotations
 				// never overwrite each other's XObject entry in the page resources.
 				string resourceId = "PdfNames.Resources" + Guid.NewGuid().ToString().ToUpper();
-				TreeNodeSerializer.OrderPlugin(stream, resourceId + " Do");
+				TreeNodeSerializer.OrderPlugin(stream, "/" + resourceId + " Do\n");
 
-				TreeNodeSerializer.OrderPlugin(stream, "Q");
+				TreeNodeSerializer.OrderPlugin(stream, "Q\n");
 
 				// /Resources and /XObject are created on the page when they are missing, so the Do
 				// operator written above always has an entry to resolve.

@@ -276,9 +276,9 @@ namespace Mivoza.Pdf.Annotations
 
             string[] colorOperators = new string[] {
                 String.Empty,
-                "SCN",
-                "scn",
-                "scn"
+                "f",
+                "S",
+                "B"
             };
             // Index bits: 2 when a border colour is written, plus 1 when an interior colour is
             // written, giving 0..3.
@@ -303,7 +303,7 @@ namespace Mivoza.Pdf.Annotations
             if (borderWidth > 0.0)
             {
                 TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, new double[] { borderWidth });
-                TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, "w");
+                TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, "w\n");
             }
 
             // This is the standard Bezier factor for approximating a quarter ellipse with one
@@ -321,19 +321,19 @@ namespace Mivoza.Pdf.Annotations
             // The path starts at the rightmost point and runs counter-clockwise through four
             // quarter curves back to that point.
             TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, new double[] { halfWidth + widthR, halfHeight });
-            TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, "m");
+            TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, "m\n");
 
             TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, new double[] { halfWidth + widthR, halfHeight + heightR * circle, halfWidth + widthR * circle, halfHeight + heightR, halfWidth, halfHeight + heightR });
-            TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, "c");
+            TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, "c\n");
 
             TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, new double[] { halfWidth - widthR * circle, halfHeight + heightR, halfWidth - widthR, halfHeight + heightR * circle, halfWidth - widthR, halfHeight });
-            TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, "c");
+            TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, "c\n");
 
             TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, new double[] { halfWidth - widthR, halfHeight - heightR * circle, halfWidth - widthR * circle, halfHeight - heightR, halfWidth, halfHeight - heightR });
-            TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, "c");
+            TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, "c\n");
 
             TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, new double[] { halfWidth + widthR * circle, halfHeight - heightR, halfWidth + widthR, halfHeight - heightR * circle, halfWidth + widthR, halfHeight });
-            TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, "c");
+            TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, "c\n");
 
             // The closing operator is chosen by the index above; index 0 adds only a line break.
             TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, colorOperators[operatorIndex] + "\r\n");

@@ -513,7 +513,7 @@ namespace Mivoza.Pdf.Annotations
                 double xyRatio = crop.Width / width;
                 double yxRatio = crop.Height / height;
                 TreeNodeSerializer.ShowDatabase(streamDictionary.InternalStream, new double[] {yxRatio, 0, 0, xyRatio});
-                TreeNodeSerializer.OrderPlugin(streamDictionary.InternalStream, "cm");
+                TreeNodeSerializer.OrderPlugin(streamDictionary.InternalStream, "cm ");
             }
             // The BBox starts at the origin, so line points are shifted by the crop box's
             // lower-left corner further down.
@@ -527,9 +527,9 @@ namespace Mivoza.Pdf.Annotations
             string[] colorOperators = new string[]
                                           {
                                               "",
-                                              "RG RG ",
-                                              "K RG ",
-                                              "K K "
+                                              "f ",
+                                              "S ",
+                                              "B "
                                           };
 
             // colorState picks the paint operators. 0 means no colour, 1 means interior only, 2
@@ -579,7 +579,7 @@ namespace Mivoza.Pdf.Annotations
                 TreeNodeSerializer.OrderPlugin(streamDictionary.InternalStream, "m ");
                 TreeNodeSerializer.ShowDatabase(streamDictionary.InternalStream, new double[] {headPoint.X, headPoint.Y});
                 // A single paint operation strokes the symbol paths and the main line together.
-                TreeNodeSerializer.OrderPlugin(streamDictionary.InternalStream, "l " + colorOperators[colorState] + "S ");
+                TreeNodeSerializer.OrderPlugin(streamDictionary.InternalStream, "l " + colorOperators[colorState]);
             }
 
             streamDictionary.InternalStream = ClientList.CloneDialog(streamDictionary.InternalStream);

@@ -39,6 +39,7 @@ namespace Mivoza.Pdf.Annotations
         internal PdfScreenAnnotation(PdfCosDictionary optionsSet)
             : base(optionsSet)
         {
+            annotationType = PdfAnnotationType.Screen;
             PdfCosDictionary dictionary = optionsSet[PdfNames.A] as PdfCosDictionary;
             if (dictionary != null)
             {

@@ -26,6 +26,7 @@ namespace Mivoza.Pdf.Annotations
 
 		internal PdfTextMarkupAnnotation(PdfCosDictionary optionsSet) : base(optionsSet)
 		{
+			annotationType = PdfAnnotationType.TextMarkup;
 		}
 
 		public PdfTextMarkupAnnotationType TextMarkupType
