@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Mivoza.Pdf.Actions;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
-using Mivoza.Pdf.Security;
 using Mivoza.Pdf.Pcl;
 
 namespace Mivoza.Pdf.Forms
@@ -172,12 +171,12 @@ namespace Mivoza.Pdf.Forms
 					for (int i = 0; i < nodes.Count; ++i)
 					{
 						bool found = false;
-						string fullName = nodes[i].GetPathOrDefault(XmlFileSite.SaveToolbox(198), "");
+						string fullName = nodes[i].ConnectPath(XmlFileSite.SaveToolbox(198), "");
 						
 						for (int j = 0; j < fields.Length; ++j)
 						{
 							PdfCosDictionary currentParent = fields[j] as PdfCosDictionary;
-							string currentFullName = currentParent.GetPathOrDefault(XmlFileSite.SaveToolbox(198), "");
+							string currentFullName = currentParent.ConnectPath(XmlFileSite.SaveToolbox(198), "");
 							
 							if (currentFullName == fullName)
 							{
@@ -365,7 +364,7 @@ namespace Mivoza.Pdf.Forms
 			m_AcroFormDictionary = new PdfCosDictionaryContainer();
 			m_AcroFormDictionary[PdfNames.Fields] = new PdfCosArray();
 			
-			m_Document.EnableGroup.ListResource[PdfNames.AcroForm] = m_AcroFormDictionary;
+			m_Document.NativeFile.ListResource[PdfNames.AcroForm] = m_AcroFormDictionary;
 		}
 		
 		/// <summary>
@@ -482,50 +481,50 @@ namespace Mivoza.Pdf.Forms
 		private void LoadXmlData (System.IO.Stream stream)
 		{
 			TreeNodeResolver xmlDocument = new TreeNodeResolver();
-			xmlDocument.Load(stream);
+			xmlDocument.CloneDialog(stream);
 			
 			// The root element must have the expected name, otherwise an ArgumentException is
 			// thrown before any field is touched.
-			if (xmlDocument.AvailableNodes.EditBuilder.SaveToolbox != XmlFileSite.SaveToolbox(225968))
+			if (xmlDocument.ConnectAddin.Name.SaveToolbox != XmlFileSite.SaveToolbox(225968))
 			{
 				throw new ArgumentException(XmlFileSite.SaveToolbox(225981));
 			}
 			
-			LoadXmlNodes(xmlDocument.AvailableNodes.SplitCommand);
+			LoadXmlNodes(xmlDocument.ConnectAddin.Children);
 		}
 
 		/// <summary>
 		/// Builds each node's full field name by walking up to the root and joining the segments
 		/// with a separator. A non-empty attribute on a node takes the place of its element name.
 		/// </summary>
-		void LoadXmlNodes (List<NodeProvider> xmlNodes)
+		void LoadXmlNodes (List<XmlTreeNode> xmlNodes)
 		{
 			Deployment xmlFullNameAttr = new Deployment(XmlFileSite.SaveToolbox(226056));
 						
 			for (int i = 0; i < xmlNodes.Count; ++i)
 			{
-				string value = xmlNodes[i].ChangePciture;
+				string value = xmlNodes[i].Text;
 				
-				NodeProvider currNode = xmlNodes[i].BuildDrive;
+				XmlTreeNode currNode = xmlNodes[i].Parent;
 				string fullName = "";
 				
-				while (currNode.EditBuilder.SaveToolbox != XmlFileSite.SaveToolbox(225968))
+				while (currNode.Name.SaveToolbox != XmlFileSite.SaveToolbox(225968))
 				{
 					if (fullName.Length > 0)
 					{
 						fullName = XmlFileSite.SaveToolbox(145939) + fullName;
 					}
 					
-					if (currNode.CloneCondition[xmlFullNameAttr] != null && currNode.CloneCondition[xmlFullNameAttr] != "")
+					if (currNode.Attributes[xmlFullNameAttr] != null && currNode.Attributes[xmlFullNameAttr] != "")
 					{
-						fullName = currNode.CloneCondition[xmlFullNameAttr] + fullName;
+						fullName = currNode.Attributes[xmlFullNameAttr] + fullName;
 					}
 					else
 					{
-						fullName = currNode.EditBuilder.SaveToolbox + fullName;
+						fullName = currNode.Name.SaveToolbox + fullName;
 					}
 					
-					currNode = currNode.BuildDrive;
+					currNode = currNode.Parent;
 				}
 				
 				PdfField field = m_Fields[fullName];
@@ -542,9 +541,9 @@ namespace Mivoza.Pdf.Forms
 				}
 				
 				// Recurses into child nodes so that values nested at any depth are applied.
-				if (xmlNodes[i].SplitCommand != null)
+				if (xmlNodes[i].Children != null)
 				{
-					LoadXmlNodes(xmlNodes[i].SplitCommand);
+					LoadXmlNodes(xmlNodes[i].Children);
 				}
 			}
 		}
@@ -698,8 +697,8 @@ namespace Mivoza.Pdf.Forms
 		
 		private void GenXFDFField(System.Xml.XmlWriter xfdf, PdfCosDictionary cosField)
 		{
-			string partialName = cosField.GetPathOrDefault(XmlFileSite.SaveToolbox(198), "");
-			string value = cosField.GetPathOrDefault(XmlFileSite.SaveToolbox(168), "");
+			string partialName = cosField.ConnectPath(XmlFileSite.SaveToolbox(198), "");
+			string value = cosField.ConnectPath(XmlFileSite.SaveToolbox(168), "");
 			PdfCosArray fields = cosField[PdfNames.Kids] as PdfCosArray;
 			
 			// Unnamed nodes are still written when they have kids, so their subtree is not lost.
@@ -769,8 +768,8 @@ namespace Mivoza.Pdf.Forms
 
 		void GenXmlField (System.Xml.XmlWriter xml, PdfCosDictionary cosField)
 		{
-			string partialName = cosField.GetPathOrDefault(XmlFileSite.SaveToolbox(198), "");
-			string value = cosField.GetPathOrDefault(XmlFileSite.SaveToolbox(168), "");
+			string partialName = cosField.ConnectPath(XmlFileSite.SaveToolbox(198), "");
+			string value = cosField.ConnectPath(XmlFileSite.SaveToolbox(168), "");
 			PdfCosArray fields = cosField[PdfNames.Kids] as PdfCosArray;
 			
 			if (partialName != "")

@@ -114,7 +114,7 @@ namespace Mivoza.Pdf.Pcl
 					{
 						// The image stream is clipped in place, then its name is written back
 						// together with the operator text.
-						this.ClipImage(this.graphicsState.Peek(), this.context as DialogSerializer, xObject);
+						this.ClipImage(this.graphicsState.Peek(), this.context as PdfContentLegacyConverter, xObject);
 						TreeNodeSerializer.OrderPlugin(this.outputStream, xObjectName.Value + XmlFileSite.SaveToolbox(1213));
 
 						return;
@@ -223,13 +223,13 @@ namespace Mivoza.Pdf.Pcl
 		{
 			PdfCosArray array = null;
 			byte[] bytes = text.BinaryValue;
-			DialogSerializer serializer = manager as DialogSerializer;
+			PdfContentLegacyConverter serializer = manager as PdfContentLegacyConverter;
 			// Only fonts that have a text engine are split. For other fonts the method returns
 			// null and the text is kept.
 			if (manager.SelectClient.ContainsKey(state.FontDictionary)) //don't substitute low permission fonts
 			{
-				MenuItemHelper textEngine = manager.SelectClient[state.FontDictionary];
-				List<PdfTextGlyph> glyphs = textEngine.SaveToolbox(bytes);
+				PdfTextDecoder textEngine = manager.SelectClient[state.FontDictionary];
+				List<PdfTextGlyph> glyphs = textEngine.DecodeGlyphs(bytes);
 
 				for (int j = 0; j < glyphs.Count; j++)
 				{
@@ -251,9 +251,9 @@ namespace Mivoza.Pdf.Pcl
 					// Walks backwards so that removing a glyph does not skip the one after it.
 					for (int j = fragment.Glyphs.Count - 1; j >= 0; j--)
 					{
-						if (fragment.Glyphs[j].ConnectAddin == 0 && fragment.Glyphs[j].Text == XmlFileSite.SaveToolbox(13304))
+						if (fragment.Glyphs[j].CharCode == 0 && fragment.Glyphs[j].Text == XmlFileSite.SaveToolbox(13304))
 						{
-							fragment.Glyphs.SaveToolbox(j);
+							fragment.Glyphs.RemoveGlyph(j);
 						}
 					}
 
@@ -262,9 +262,9 @@ namespace Mivoza.Pdf.Pcl
 					//scan for character positions inside clip path
 					for (int j = 0; j < glyphs.Count; j++)
 					{
-						for (int k = 0; k < serializer.ChangePciture.Count; k++)
+						for (int k = 0; k < serializer.RedactionAreas.Count; k++)
 						{
-							if (PaneAttribute.OrderPlugin(serializer.ChangePciture[k], glyphs[j].GlyphCorners))
+							if (PaneAttribute.OrderPlugin(serializer.RedactionAreas[k], glyphs[j].GlyphCorners))
 							{
 								if (result.Count == 0)
 								{
@@ -307,13 +307,13 @@ namespace Mivoza.Pdf.Pcl
 							for (int k = lastPartIndex; k < partIndex; k++)
 							{
 								// A glyph code is written most-significant byte first over
-								// SplitQueue bytes. For example, a 2-byte code 0x1234 gives 0x12
+								// CharCodeLength bytes. For example, a 2-byte code 0x1234 gives 0x12
 								// then 0x34.
-								int shift = (glyphs[k].SplitQueue - 1) * 8;
+								int shift = (glyphs[k].CharCodeLength - 1) * 8;
 
-								for (int l = 0; l < glyphs[k].SplitQueue; l++)
+								for (int l = 0; l < glyphs[k].CharCodeLength; l++)
 								{
-									newString.Add((byte)((glyphs[k].ConnectAddin >> shift) & 0xFF));
+									newString.Add((byte)((glyphs[k].CharCode >> shift) & 0xFF));
 									shift -= 8;
 								}
 							}
@@ -349,11 +349,11 @@ namespace Mivoza.Pdf.Pcl
 						// Glyphs after the last clipped run are kept as a final string.
 						for (int j = lastPartIndex; j < glyphs.Count; j++)
 						{
-							int shift = (glyphs[j].SplitQueue - 1) * 8;
+							int shift = (glyphs[j].CharCodeLength - 1) * 8;
 
-							for (int k = 0; k < glyphs[j].SplitQueue; k++)
+							for (int k = 0; k < glyphs[j].CharCodeLength; k++)
 							{
-								newString.Add((byte)((glyphs[j].ConnectAddin >> shift) & 0xFF));
+								newString.Add((byte)((glyphs[j].CharCode >> shift) & 0xFF));
 								shift -= 8;
 							}
 						}
@@ -372,7 +372,7 @@ namespace Mivoza.Pdf.Pcl
 			return array;
 		}
 
-		private void ClipImage(PdfGraphicsState state, DialogSerializer serializer, PdfCosStream imageStream)
+		private void ClipImage(PdfGraphicsState state, PdfContentLegacyConverter serializer, PdfCosStream imageStream)
 		{
 			// The unit square, which is where every image is placed in its own space.
 			PdfPoint[] corners = new PdfPoint[]
@@ -389,11 +389,11 @@ namespace Mivoza.Pdf.Pcl
 			PdfVisualImage image = null;
 
 			// go through all the clip paths
-			for (int i = 0; i < serializer.ChangePciture.Count; i++)
+			for (int i = 0; i < serializer.RedactionAreas.Count; i++)
 			{
 				// The clip path's intersection with the image outline. Null or empty means this
 				// path does not touch the image.
-				PdfPoint[] points = serializer.ChangePciture[i].ConnectAddin(corners);
+				PdfPoint[] points = serializer.RedactionAreas[i].ConnectAddin(corners);
 				if (points != null && points.Length > 0)
 				{
 					//calculate the points on image
@@ -506,6 +506,14 @@ namespace Mivoza.Pdf.Pcl
 						imageStream.InternalStream = encoder.Encode();
 
 						imageStream[PdfNames.Filter] = PdfNames.CCITTFaxDecode;
+						// The encoder writes Group 4 data with 1 coded as black, so 1 bits come
+						// back as they are with BlackIs1; a mask was inverted when decoded and
+						// reads back inverted without it.
+						PdfCosDictionary parameters = new PdfCosDictionary();
+						parameters[PdfNames.K] = new PdfCosNumber(-1);
+						parameters[PdfNames.Columns] = new PdfCosNumber(image.Width);
+						parameters[PdfNames.BlackIs1] = new PdfCosBoolean(!image.IsImageMask);
+						imageStream[PdfNames.DecodeParms] = parameters;
 					}
 					else
 					{

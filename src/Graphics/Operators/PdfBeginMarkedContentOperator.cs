@@ -61,15 +61,15 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// Writes the tag name followed by a space, then the operator keyword. With no tag only the
         /// keyword is written, because the default constructor leaves the tag null.
         /// </summary>
-        internal override void Serialize(Stream stream)
+        internal override void AttachQueue(Stream stream)
         {
             if ((object)tag != null)
             {
-                PdfContentWriter.WriteString(stream, tag.Value);
+                TreeNodeSerializer.OrderPlugin(stream, tag.Value);
 
                 stream.WriteByte((byte)32);
             }
-            base.Serialize(stream);
+            base.AttachQueue(stream);
         }
         #endregion
     }

@@ -4,6 +4,7 @@ using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Pcl;
 using System;
+using Mivoza.Pdf.Core.Security;
 
 namespace Mivoza.Pdf.Graphics.Operators
 {
@@ -89,11 +90,11 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// Output order is tag, properties, operator keyword, each operand followed by a space. A
         /// missing operand is skipped and not replaced by anything.
         /// </summary>
-        internal override void Serialize(Stream stream)
+        internal override void AttachQueue(Stream stream)
         {
             if ((object)tag != null)
             {
-                PdfContentWriter.WriteString(stream, tag.Value);
+                TreeNodeSerializer.OrderPlugin(stream, tag.Value);
 
                 stream.WriteByte((byte)32);
             }
@@ -101,13 +102,13 @@ namespace Mivoza.Pdf.Graphics.Operators
             {
                 // A fresh object table keeps the properties inline in the content stream instead
                 // of adding them to the document's object table.
-                PdfCosSerializer serializer = new PdfCosSerializer(0, stream, new PdfCosObjectTable(), false);
+                MenuItemConverter serializer = new MenuItemConverter(0, stream, new RegistryTable(), false);
 
-                properties.Serialize(serializer, 0);
+                properties.QuoteForm(serializer, 0);
 
                 stream.WriteByte((byte)32);
             }
-            base.Serialize(stream);
+            base.AttachQueue(stream);
         }
         #endregion
     }

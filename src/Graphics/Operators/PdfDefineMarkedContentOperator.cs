@@ -60,16 +60,16 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// Same layout as BMC, but for a single marked-content point: the tag plus a space, then
         /// the keyword. The tag is omitted when it is null.
         /// </summary>
-        internal override void Serialize(Stream stream)
+        internal override void AttachQueue(Stream stream)
         {
             if ((object)tag != null)
             {
-                PdfContentWriter.WriteString(stream, tag.Value);
+                TreeNodeSerializer.OrderPlugin(stream, tag.Value);
 
                 stream.WriteByte((byte)32);
             }
 
-            base.Serialize(stream);
+            base.AttachQueue(stream);
         }
         #endregion
     }

@@ -101,15 +101,15 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// <summary>
         /// Writes nothing unless an ID is set, so the keyword never appears without its operand.
         /// </summary>
-        internal override void Serialize(Stream stream)
+        internal override void AttachQueue(Stream stream)
         {
             if ((object)formXObjectID != null)
             {
-                PdfContentWriter.WriteString(stream, formXObjectID.Value);
+                TreeNodeSerializer.OrderPlugin(stream, formXObjectID.Value);
 
                 stream.WriteByte((byte)32);
 
-                base.Serialize(stream);
+                base.AttachQueue(stream);
             }
         }
         #endregion

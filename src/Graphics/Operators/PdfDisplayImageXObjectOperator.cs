@@ -74,7 +74,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
                 if (image == null)
                 {
-                    image = PdfImageDecoder.DecodeImage(imageData, false);
+                    image = PdfImageDecoder.UpdateResource(imageData, false);
                 }
                 return image;
             }
@@ -84,15 +84,15 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// <summary>
         /// Like the form version, the name and keyword are written only when an ID is set.
         /// </summary>
-        internal override void Serialize(Stream stream)
+        internal override void AttachQueue(Stream stream)
         {
             if ((object)imageID != null)
             {
-                PdfContentWriter.WriteString(stream, imageID.Value);
+                TreeNodeSerializer.OrderPlugin(stream, imageID.Value);
 
                 stream.WriteByte((byte)32);
 
-                base.Serialize(stream);
+                base.AttachQueue(stream);
             }
         }
         #endregion

@@ -69,20 +69,20 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// Components come first, then the pattern name, then the keyword. Either part may be
         /// absent, and neither count nor content is checked against the current color space.
         /// </summary>
-        internal override void Serialize(Stream stream)
+        internal override void AttachQueue(Stream stream)
         {
             if (colorComponents != null)
             {
-                PdfContentWriter.WriteDoubleArray(stream, colorComponents);
+                TreeNodeSerializer.ShowDatabase(stream, colorComponents);
             }
             if ((object)patternID != null)
             {
-                PdfContentWriter.WriteString(stream, patternID.Value);
+                TreeNodeSerializer.OrderPlugin(stream, patternID.Value);
 
                 stream.WriteByte((byte)32);
             }
 
-            base.Serialize(stream);
+            base.AttachQueue(stream);
         }
         #endregion
     }

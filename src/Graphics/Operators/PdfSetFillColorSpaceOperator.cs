@@ -86,15 +86,15 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// registered in Resources/ColorSpace under the same ID, creating both dictionaries if they
         /// are missing.
         /// </summary>
-        internal override void Serialize(Stream stream)
+        internal override void AttachQueue(Stream stream)
         {
             if ((object)colorSpaceID != null)
             {
-                PdfContentWriter.WriteString(stream, colorSpaceID.Value);
+                TreeNodeSerializer.OrderPlugin(stream, colorSpaceID.Value);
 
                 stream.WriteByte((byte)32);
 
-                base.Serialize(stream);
+                base.AttachQueue(stream);
 
                 // The flag is never reset here, so each serialize after a change writes the entry
                 // again. The value is the same each time.
