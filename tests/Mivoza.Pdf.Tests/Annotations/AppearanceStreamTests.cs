@@ -1,0 +1,54 @@
+using System.IO;
+using System.Text;
+using Mivoza.Pdf.Pcl;
+using Xunit;
+
+namespace Mivoza.Pdf.Tests.Annotations
+{
+    public class AppearanceStreamTests
+    {
+        // Colour operators of the PDF content stream: G/g gray, RG/rg RGB, K/k CMYK, upper case
+        // to stroke and lower case to fill.
+        [Theory]
+        [InlineData(new double[] { 0.5 }, true, "0.5 G\n")]
+        [InlineData(new double[] { 0.5 }, false, "0.5 g\n")]
+        [InlineData(new double[] { 1, 0, 0.25 }, true, "1 0 0.25 RG\n")]
+        [InlineData(new double[] { 1, 0, 0.25 }, false, "1 0 0.25 rg\n")]
+        [InlineData(new double[] { 0, 1, 0, 0.5 }, true, "0 1 0 0.5 K\n")]
+        [InlineData(new double[] { 0, 1, 0, 0.5 }, false, "0 1 0 0.5 k\n")]
+        public void ColourComponentsEndWithTheColourOperatorOfTheirCount(double[] components, bool stroke, string expected)
+        {
+            MemoryStream stream = new MemoryStream();
+
+            TreeNodeSerializer.DetachMenu(stream, components, 0, components.Length, stroke);
+
+            Assert.Equal(expected, Encoding.ASCII.GetString(stream.ToArray()));
+        }
+
+        // The form matrix turns a box of width w and height h, drawn unrotated at the origin,
+        // onto the rotated annotation rectangle: 90 maps (x, y) to (h - y, x), 180 to (w - x, h - y)
+        // and 270 to (y, w - x).
+        [Theory]
+        [InlineData(0, new double[] { 1, 0, 0, 1, 0, 0 })]
+        [InlineData(90, new double[] { 0, 1, -1, 0, 50, 0 })]
+        [InlineData(180, new double[] { -1, 0, 0, -1, 100, 50 })]
+        [InlineData(270, new double[] { 0, -1, 1, 0, 0, 100 })]
+        public void AppearanceMatrixTurnsTheBoxByTheRotation(int rotation, double[] expected)
+        {
+            double[] matrix = PaneAttribute.DetachMenu(new double[] { 0, 0, 100, 50 }, rotation);
+
+            Assert.Equal(expected, matrix);
+        }
+
+        // A name is written with its "/" prefix and with delimiters, blanks, '#' and bytes above
+        // 127 escaped as #XX (PDF 32000-1, 7.3.5).
+        [Theory]
+        [InlineData("/Approved", "/Approved")]
+        [InlineData("/For Comment", "/For#20Comment")]
+        [InlineData("/A#B(1)", "/A#23B#281#29")]
+        public void NamesAreWrittenWithTheSlashPrefixAndEscapes(string name, string expected)
+        {
+            Assert.Equal(expected, DirectoryDictionary.ConnectAddin(name, true));
+        }
+    }
+}
