@@ -268,6 +268,78 @@ namespace Mivoza.Pdf.Annotations
         #endregion
 
 
+        #region internal override void CopyQueue()
+
+        /// <summary>
+        /// Rebuilds the 20 by 20 normal appearance: the speaker or microphone icon, stroked in the
+        /// outline colour and filled in the interior colour when there is one. A custom appearance
+        /// set through NormalAppearance is kept.
+        /// </summary>
+        internal override void CopyQueue()
+        {
+            if (!this.isStandardAppearance)
+            {
+                return;
+            }
+
+            PdfCosStream stream = new PdfCosStream();
+            stream[PdfNames.Type] = PdfNames.XObject;
+            stream[PdfNames.Subtype] = PdfNames.Form;
+            stream[PdfNames.FormType] = new PdfCosNumber(1);
+            stream[PdfNames.BBox] = new PdfCosArray(0, 0, 20, 20);
+
+            PdfCosArray procSet = new PdfCosArray();
+            procSet.Add(PdfNames.PDF);
+            PdfCosDictionary resources = new PdfCosDictionary();
+            resources[PdfNames.ProcSet] = procSet;
+            stream[PdfNames.Resources] = resources;
+            stream.InternalStream = new PdfBlockStream();
+
+            // Opacity below 1 adds a graphics state that fades outline and fill together.
+            if (this.Opacity < 1 && this.Opacity >= 0)
+            {
+                PdfCosDictionaryContainer state = new PdfCosDictionaryContainer();
+                state[PdfNames.Type] = PdfNames.ExtGState;
+                state[PdfNames.CA] = new PdfCosNumber(this.Opacity);
+                state[PdfNames.ca] = new PdfCosNumber(this.Opacity);
+                PdfCosDictionary extGState = new PdfCosDictionary();
+                extGState["GS0"] = state;
+                resources[PdfNames.ExtGState] = extGState;
+                TreeNodeSerializer.OrderPlugin(stream.InternalStream, "/GS0 gs\n");
+            }
+
+            int count = this.OutlineColor.BuildDrive(this.doubleBuffer, 0);
+            TreeNodeSerializer.DetachMenu(stream.InternalStream, this.doubleBuffer, 0, count, true);
+            string paint = "S\n";
+            if (this.InteriorColor != null)
+            {
+                count = this.InteriorColor.BuildDrive(this.doubleBuffer, 0);
+                TreeNodeSerializer.DetachMenu(stream.InternalStream, this.doubleBuffer, 0, count, false);
+                paint = "B\n";
+            }
+
+            if (this.IconName == PdfSoundAnnotationName.Microphone)
+            {
+                // Capsule, then its cradle and stand.
+                TreeNodeSerializer.OrderPlugin(stream.InternalStream, "8 9 4 8 re\n" + paint + "6 11 m\n6 6 14 6 14 11 c\n10 6 m\n10 3 l\n7 3 m\n13 3 l\nS\n");
+            }
+            else
+            {
+                // Speaker body and cone, then one sound wave.
+                TreeNodeSerializer.OrderPlugin(stream.InternalStream, "3 7 4 6 re\n7 7 m\n12 3 l\n12 17 l\n7 13 l\nh\n" + paint + "14 7 m\n16 9 16 11 14 13 c\nS\n");
+            }
+
+            stream.InternalStream = ClientList.CloneDialog(stream.InternalStream);
+            stream[PdfNames.Filter] = PdfNames.FlateDecode;
+
+            PdfCosDictionary appearanceDictionary = new PdfCosDictionary();
+            appearanceDictionary[PdfNames.N] = stream;
+            this.cosDictionary[PdfNames.AP] = appearanceDictionary;
+        }
+
+        #endregion
+
+
         #region override public PdfAnnotationAppearance NormalAppearance
 
 
