@@ -210,10 +210,8 @@ namespace Mivoza.Pdf.Annotations
             }
             set
             {
-                // Writes the enum name with a "3D" prefix, e.g. Wireframe becomes "3DWireframe",
-                // while the getter matches names without that prefix, so a value set here reads
-                // back as Solid.
-                optionsSet[PdfNames.Subtype] = PdfNames.GetMatchingName("3D" + value.ToString());
+                // Writes the enum name, e.g. Wireframe, which the getter reads back.
+                optionsSet[PdfNames.Subtype] = PdfNames.GetMatchingName(value.ToString());
             }
         }
 
