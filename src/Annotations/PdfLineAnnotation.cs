@@ -512,7 +512,7 @@ namespace Mivoza.Pdf.Annotations
                 height = crop.Width;
                 double xyRatio = crop.Width / width;
                 double yxRatio = crop.Height / height;
-                TreeNodeSerializer.ShowDatabase(streamDictionary.InternalStream, new double[] {yxRatio, 0, 0, xyRatio});
+                TreeNodeSerializer.ShowDatabase(streamDictionary.InternalStream, new double[] {yxRatio, 0, 0, xyRatio, 0, 0});
                 TreeNodeSerializer.OrderPlugin(streamDictionary.InternalStream, "cm ");
             }
             // The BBox starts at the origin, so line points are shifted by the crop box's

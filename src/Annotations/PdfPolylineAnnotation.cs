@@ -321,20 +321,21 @@ namespace Mivoza.Pdf.Annotations
             drive.InternalStream = new PdfBlockStream();
             PdfCosName filterCosName = PdfNames.FlateDecode;
             TreeNodeSerializer.OrderPlugin(drive.InternalStream, modifyLIne);
+            TreeNodeSerializer.OrderPlugin(drive.InternalStream, " q ");
             PdfStandardRectangle vr = this.CloseConfig;
             double w = vr.Width;
             double h = vr.Height;
             int rotation = this.Rotation;
-            // For quarter turns the box width and height are swapped and a scale is applied, then
-            // a q is emitted; the Q written after the path closes it.
+            // For quarter turns the box width and height are swapped and a scale is applied inside
+            // the q that the Q written after the path closes.
             if (rotation == 90 || rotation == -90 || rotation == 270 || rotation == -270)
             {
                 w = vr.Height;
                 h = vr.Width;
                 double s1 = vr.Width / w;
                 double s2 = vr.Height / h;
-                TreeNodeSerializer.ShowDatabase(drive.InternalStream, new double[] { s2, 0, 0, s1 });
-                TreeNodeSerializer.OrderPlugin(drive.InternalStream, " q ");
+                TreeNodeSerializer.ShowDatabase(drive.InternalStream, new double[] { s2, 0, 0, s1, 0, 0 });
+                TreeNodeSerializer.OrderPlugin(drive.InternalStream, " cm ");
             }
             double[] boundsSet = { 0, 0, w, h };
             drive[PdfNames.BBox] = new PdfCosArray(boundsSet);
@@ -343,7 +344,7 @@ namespace Mivoza.Pdf.Annotations
             double borderStrokeWidth = this.LineWidth;
             // The index is 2 for stroke plus 1 for fill: 0 = nothing, 1 = fill, 2 = stroke, 3 =
             // fill and stroke.
-            string[] strokeModifiers = { "", " B ", " S ", " s " };
+            string[] strokeModifiers = { "", " f ", " S ", " B " };
             int strokeFlag = 0;
             // A width of 0 disables stroking even when a line colour is set.
             if (this.LineColor != null && borderStrokeWidth > 0)
@@ -384,9 +385,7 @@ namespace Mivoza.Pdf.Annotations
                     TreeNodeSerializer.ShowDatabase(drive.InternalStream, new double[] { x, y });
                     TreeNodeSerializer.OrderPlugin(drive.InternalStream, " l ");
                 }
-                // Paint and Q are emitted only when there are at least two points (4 numbers).
-                // With fewer points no Q is written, so the q emitted for rotation stays
-                // unbalanced.
+                // The path is painted only when there are at least two points (4 numbers).
                 if (verticies.Length > 3)
                 {
                     if (this.annotationType == PdfAnnotationType.Polygon)
@@ -394,10 +393,11 @@ namespace Mivoza.Pdf.Annotations
                         // Only polygons close their path; polylines stay open.
                         TreeNodeSerializer.OrderPlugin(drive.InternalStream, " h ");
                     }
-                    TreeNodeSerializer.OrderPlugin(drive.InternalStream, strokeModifiers[strokeFlag] + " Q");
+                    TreeNodeSerializer.OrderPlugin(drive.InternalStream, strokeModifiers[strokeFlag]);
                 }
 
             }
+            TreeNodeSerializer.OrderPlugin(drive.InternalStream, " Q");
             // The content is compressed, and the Filter entry is set to FlateDecode to match.
             drive.InternalStream = ClientList.CloneDialog(drive.InternalStream);
             drive[PdfNames.Filter] = filterCosName;
