@@ -137,8 +137,12 @@ namespace Mivoza.Pdf
                     stream = ClientList.CloneDialog(stream);
                     pdfCosStream[Mivoza.Pdf.Core.PdfNames.Filter] = Mivoza.Pdf.Core.PdfNames.FlateDecode;
                 }
-                // Short code keeps any Filter entry left from an earlier longer value, since only
-                // the compressed path sets it.
+                else
+                {
+                    // Short code is stored as is, so a Filter left from an earlier longer value
+                    // is removed.
+                    pdfCosStream[Mivoza.Pdf.Core.PdfNames.Filter] = null;
+                }
                 pdfCosStream.InternalStream = stream;
             }
         }
