@@ -41,11 +41,6 @@ namespace Mivoza.Pdf
         {
             this.key = new PdfCosString();
             this.fileSpecification = new PdfCosFileSpecification(fileSpecificationDictionary);
-            // These setters write into the loaded specification's embedded file, creating it when
-            // absent, so loading an attachment replaces its stored dates with the current time.
-            DateTime now = DateTime.Now;
-            CreationDate = now;
-            ModifyDate = now;
         }
 
         /// <summary>
