@@ -34,7 +34,7 @@ namespace Mivoza.Pdf.Annotations
             // The Subtype makes readers treat this dictionary as a sound annotation, and Name
             // selects the icon that is drawn.
             this.cosDictionary[PdfNames.Subtype] = PdfNames.Sound;
-            this.cosDictionary[PdfNames.Name] = PdfNames.Note;
+            this.cosDictionary[PdfNames.Name] = new PdfCosName("/" + PdfSoundAnnotationName.Speaker);
 
             // The default Rect is a 20 by 20 unit square with its corner at the origin.
             this.cosDictionary[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 20, 20 });
