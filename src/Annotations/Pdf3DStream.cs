@@ -112,7 +112,7 @@ namespace Mivoza.Pdf.Annotations
                 {
                     // Stores the JS entry of the action's dictionary, not the action itself; if JS
                     // is not a dictionary, null is stored.
-                    PdfCosDictionary js = managerInstance.DetachMenu[PdfNames.JS] as PdfCosDictionary;
+                    PdfCosDictionary js = managerInstance.CosDictionary[PdfNames.JS] as PdfCosDictionary;
                     optionsSet[PdfNames.OnInstantiate] = js;
                 }
                 else
@@ -152,7 +152,7 @@ namespace Mivoza.Pdf.Annotations
                 if (handlerSet != null)
                 {
                     // The view's dictionary is stored under DV.
-                    optionsSet[PdfNames.DV] = handlerSet.CloneDialog;
+                    optionsSet[PdfNames.DV] = handlerSet.CosDictionary;
                 }
                 else
                 {

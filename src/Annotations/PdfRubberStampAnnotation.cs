@@ -2,6 +2,7 @@ using System;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Graphics;
+using Mivoza.Pdf.Pcl;
 
 namespace Mivoza.Pdf.Annotations
 {
@@ -36,7 +37,7 @@ namespace Mivoza.Pdf.Annotations
         /// Rebuilds the normal appearance from the current name, color, opacity, rectangle and
         /// rotation, and replaces any AP entry already in the dictionary.
         /// </summary>
-        internal override void UpdateAppearance()
+        internal override void CopyQueue()
         {
             #region Compose Appearance stream
             // A null name falls back to "MARKED", and the label is always drawn in upper case.
@@ -84,19 +85,19 @@ namespace Mivoza.Pdf.Annotations
                 qsStateDictionary[PdfNames.CA] = new PdfCosNumber(this.Opacity);
                 qsStateDictionary[PdfNames.ca] = new PdfCosNumber(this.Opacity);
                 PdfCosDictionary extendedGraphicsStateResourceDictionary = new PdfCosDictionary();
-                extendedGraphicsStateResourceDictionary[qsResourceName] = qsStateDictionary;
+                extendedGraphicsStateResourceDictionary["GS0"] = qsStateDictionary;
                 resourcesDictionary[PdfNames.ExtGState] = extendedGraphicsStateResourceDictionary;
-                transparencyResources = activeGraphicsState;
+                transparencyResources = "/GS0 gs\n";
             }
 
             appearanceStreamContainer[PdfNames.Resources] = resourcesDictionary;
             appearanceStreamContainer.InternalStream = new PdfBlockStream();
-            PdfCoreModification.CreateStreamContentFromString(appearanceStreamContainer.InternalStream, transparencyResources);
+            TreeNodeSerializer.OrderPlugin(appearanceStreamContainer.InternalStream, transparencyResources);
 
             // Width and height come from absolute differences, so a rectangle given with reversed
             // corners still yields a positive box; for example, corners 100,50 and 20,10 give 0 0
             // 80 40.
-            double[] bBox = this.BoundingRectangle.ToArray();
+            double[] bBox = this.CloseConfig.ToArray();
             double[] BBox = new double[] { 0, 0, Math.Abs(bBox[2] - bBox[0]), Math.Abs(bBox[3] - bBox[1]) };
 
             // At a quarter turn the box width and height are swapped so the rotated frame still
@@ -110,7 +111,7 @@ namespace Mivoza.Pdf.Annotations
 
             appearanceStreamContainer[PdfNames.BBox] = new PdfCosArray(BBox);
 
-            double[] matrix = PdfContentWriter.CalculateMatrixElementsForTransformation(BBox, this.Rotation);
+            double[] matrix = PaneAttribute.DetachMenu(BBox, this.Rotation);
             appearanceStreamContainer[PdfNames.Matrix] = new PdfCosArray(matrix);
 
             // With no color, neither the frame nor the label is drawn and the stream is left
@@ -119,35 +120,35 @@ namespace Mivoza.Pdf.Annotations
             {
                 int bufferLength;
 
-                bufferLength = this.Color.GetComponents(doubleBuffer, 0);
+                bufferLength = this.Color.BuildDrive(doubleBuffer, 0);
 
-                PdfContentWriter.SetFillColorSpace(appearanceStreamContainer.InternalStream, this.Color.ColorSpace.ResourceName);
+                TreeNodeSerializer.DetachMenu(appearanceStreamContainer.InternalStream, doubleBuffer, 0, bufferLength, false);
 
-                PdfContentWriter.SetFillColor(appearanceStreamContainer.InternalStream, this.Color.ColorSpace, doubleBuffer, 0, bufferLength);
+                TreeNodeSerializer.DetachMenu(appearanceStreamContainer.InternalStream, doubleBuffer, 0, bufferLength, true);
 
-                PdfContentWriter.SetStrokeColorSpace(appearanceStreamContainer.InternalStream, this.Color.ColorSpace.ResourceName);
-
-                PdfContentWriter.SetStrokeColor(appearanceStreamContainer.InternalStream, this.Color.ColorSpace, doubleBuffer, 0, bufferLength);
-
-                PdfContentWriter.SetLineWidth(appearanceStreamContainer.InternalStream, 1.0);
+                TreeNodeSerializer.ShowDatabase(appearanceStreamContainer.InternalStream, 1.0);
+                TreeNodeSerializer.OrderPlugin(appearanceStreamContainer.InternalStream, "w\n");
 
                 // The frame sits one unit inside the box on each side so the 1-unit stroke is not
                 // cut off at the edges.
-                PdfContentWriter.AppendRoundedRectangle(appearanceStreamContainer.InternalStream, 1.0, 1.0, BBox[2] - 2, BBox[3] - 2, 5.0, 5.0, 0.0);
+                PaneAttribute.DisposeSelection(appearanceStreamContainer.InternalStream, 1.0, 1.0, BBox[2] - 2, BBox[3] - 2, 5.0, 5.0, 0.0);
 
-                PdfContentWriter.StrokePath(appearanceStreamContainer.InternalStream);
+                TreeNodeSerializer.OrderPlugin(appearanceStreamContainer.InternalStream, "S\n");
 
                 // Flips the y axis and shifts it up 10 units before the label is placed.
-                PdfContentWriter.ConcatMatrix(appearanceStreamContainer.InternalStream, 1.0, 0, 0, -1.0, 0, 10);
+                TreeNodeSerializer.ShowDatabase(appearanceStreamContainer.InternalStream, 1.0, 0, 0, -1.0, 0, 10);
+                TreeNodeSerializer.OrderPlugin(appearanceStreamContainer.InternalStream, "cm\n");
 
                 // The label form is placed 4 units in and scaled to the box width less 8 and to
                 // the full box height; for example, an 80-wide box with a 40-wide label gives a
                 // scale of 1.8.
-                PdfContentWriter.DrawXObject(appearanceStreamContainer.InternalStream, "FormXObject", 4, 0, formXObject.Width, formXObject.Height, 0.0, (BBox[2] - 8) / formXObject.Width, (BBox[3]) / formXObject.Height, 1, 1);
+                TreeNodeSerializer.OrderPlugin(appearanceStreamContainer.InternalStream, "q\n");
+                TreeNodeSerializer.ShowDatabase(appearanceStreamContainer.InternalStream, (BBox[2] - 8) / formXObject.Width, 0, 0, (BBox[3]) / formXObject.Height, 4, 0);
+                TreeNodeSerializer.OrderPlugin(appearanceStreamContainer.InternalStream, "cm\n/FormXObject Do\nQ\n");
 
                 // Filter must be set together with the compressed data, or readers would take the
                 // compressed bytes as raw content.
-                appearanceStreamContainer.InternalStream = PdfStreamCompression.CompressStream(appearanceStreamContainer.InternalStream);
+                appearanceStreamContainer.InternalStream = ClientList.CloneDialog(appearanceStreamContainer.InternalStream);
                 appearanceStreamContainer[PdfNames.Filter] = PdfNames.FlateDecode;
             }
 
@@ -164,10 +165,10 @@ namespace Mivoza.Pdf.Annotations
         {
             get
             {
-                // Read from NM with a default of "/", so a missing entry gives an empty name once
+                // Read from Name with a default of "/", so a missing entry gives an empty name once
                 // the leading slash is removed.
-                string path = this.CosDictionary.ConnectPath("NM", "/").Substring(1);
-                return PdfNameEscaping.DecodeName(path);
+                string path = this.CosDictionary.ConnectPath("Name", "/").Substring(1);
+                return DirectoryDictionary.SplitQueue(path);
             }
             set
             {
@@ -175,7 +176,6 @@ namespace Mivoza.Pdf.Annotations
                 if (value == null || value == "")
                     throw new ArgumentNullException("value");
 
-                // Compares against what the getter reads from NM, while the setter writes to Name.
                 if (value != this.StampName)
                 {
                     // Only standard names trigger a redraw; a custom name is written escaped and
@@ -183,11 +183,11 @@ namespace Mivoza.Pdf.Annotations
                     if (PdfRubberStampAnnotationName.IsStandardName(value) == true)
                     {
                         this.CosDictionary[PdfNames.Name] = PdfNames.GetMatchingName("/" + value);
-                        this.UpdateAppearance();
+                        this.CopyQueue();
                     }
                     else
                     {
-                        this.CosDictionary[PdfNames.Name] = PdfNames.GetMatchingName("/" + PdfNameEscaping.EncodeName(value));
+                        this.CosDictionary[PdfNames.Name] = PdfNames.GetMatchingName("/" + DirectoryDictionary.ConnectAddin(value));
                     }
                 }
             }
@@ -213,7 +213,7 @@ namespace Mivoza.Pdf.Annotations
                     // its old look after an opacity change.
                     if (PdfRubberStampAnnotationName.IsStandardName(this.StampName) == true)
                     {
-                        this.UpdateAppearance();
+                        this.CopyQueue();
                     }
                 }
             }
@@ -266,7 +266,7 @@ namespace Mivoza.Pdf.Annotations
                     if (colorSpaceType != PdfColorSpaceType.Gray && colorSpaceType != PdfColorSpaceType.Rgb && colorSpaceType != PdfColorSpaceType.Cmyk)
                         throw new ArgumentOutOfRangeException("value", "Annotation's background color can be specified only in a gray, rgb or cmyk color spaces.");
 
-                    components = value.Components;
+                    components = value.SplitCommand;
                     this.CosDictionary[PdfNames.C] = new PdfCosArray(components);
                 }
                 else
@@ -275,21 +275,21 @@ namespace Mivoza.Pdf.Annotations
                 }
 
                 // Every color set redraws, even when the color is unchanged or null.
-                this.UpdateAppearance();
+                this.CopyQueue();
             }
         }
 
-        internal override PdfStandardRectangle BoundingRectangle
+        internal override PdfStandardRectangle CloseConfig
         {
             get
             {
-                return base.BoundingRectangle;
+                return base.CloseConfig;
             }
             set
             {
-                base.BoundingRectangle = value;
+                base.CloseConfig = value;
                 // The appearance box depends on the rectangle, so each move or resize redraws.
-                this.UpdateAppearance();
+                this.CopyQueue();
             }
         }
 

@@ -34,7 +34,7 @@ namespace Mivoza.Pdf.Annotations
             // The Subtype makes readers treat this dictionary as a sound annotation, and Name
             // selects the icon that is drawn.
             this.cosDictionary[PdfNames.Subtype] = PdfNames.Sound;
-            this.cosDictionary[PdfNames.Name] = PdfNames.Note;
+            this.cosDictionary[PdfNames.Name] = new PdfCosName("/" + PdfSoundAnnotationName.Speaker);
 
             // The default Rect is a 20 by 20 unit square with its corner at the origin.
             this.cosDictionary[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 20, 20 });
@@ -56,7 +56,7 @@ namespace Mivoza.Pdf.Annotations
             this.Print = true;
 
             // CreateAppearance runs last because it reads the entries set above.
-            CreateAppearance();
+            CopyQueue();
         }
 
         #endregion
@@ -110,7 +110,7 @@ namespace Mivoza.Pdf.Annotations
                 // The name is read with its leading slash. A missing Name falls back to "/", and
                 // Substring(1) then gives an empty string.
                 string result = this.cosDictionary.GetKeyValueAsString(PdfNames.Name, "/");
-                return PdfNameEncoder.DecodeName(result.Substring(1));
+                return DirectoryDictionary.SplitQueue(result.Substring(1));
             }
             set
             {
@@ -126,14 +126,14 @@ namespace Mivoza.Pdf.Annotations
                     // A name accepted by IsValidName is stored as written and rebuilds the
                     // appearance. Any other name is stored in encoded form, and the existing
                     // appearance is kept.
-                    if (PdfTextAnnotationName.IsValidName(value))
+                    if (PdfSoundAnnotationName.IsValidName(value))
                     {
                         this.cosDictionary[PdfNames.Name] = new PdfCosName("/" + value);
-                        CreateAppearance();
+                        CopyQueue();
                     }
                     else
                     {
-                        this.cosDictionary[PdfNames.Name] = new PdfCosName("/" + PdfNameEncoder.EncodeName(value));
+                        this.cosDictionary[PdfNames.Name] = new PdfCosName("/" + DirectoryDictionary.ConnectAddin(value));
                     }
                 }
             }
@@ -193,7 +193,7 @@ namespace Mivoza.Pdf.Annotations
                         throw new ArgumentOutOfRangeException("value", "Invalid argument 'value' - color can be only Gray, RGB or CMYK.");
                     }
 
-                    double[] colorComponents = value.GetColorComponents();
+                    double[] colorComponents = value.SplitCommand;
                     this.cosDictionary[PdfNames.C] = new PdfCosArray(colorComponents);
                 }
                 else
@@ -202,7 +202,7 @@ namespace Mivoza.Pdf.Annotations
                     this.cosDictionary[PdfNames.C] = null;
                 }
 
-                CreateAppearance();
+                CopyQueue();
             }
         }
 
@@ -259,10 +259,82 @@ namespace Mivoza.Pdf.Annotations
                     throw new ArgumentOutOfRangeException("value", "Invalid argument 'value' - color can be only Gray, RGB or CMYK.");
                 }
 
-                double[] colorComponents = value.GetColorComponents();
+                double[] colorComponents = value.SplitCommand;
                 this.cosDictionary[PdfNames.TC] = new PdfCosArray(colorComponents);
-                CreateAppearance();
+                CopyQueue();
             }
+        }
+
+        #endregion
+
+
+        #region internal override void CopyQueue()
+
+        /// <summary>
+        /// Rebuilds the 20 by 20 normal appearance: the speaker or microphone icon, stroked in the
+        /// outline colour and filled in the interior colour when there is one. A custom appearance
+        /// set through NormalAppearance is kept.
+        /// </summary>
+        internal override void CopyQueue()
+        {
+            if (!this.isStandardAppearance)
+            {
+                return;
+            }
+
+            PdfCosStream stream = new PdfCosStream();
+            stream[PdfNames.Type] = PdfNames.XObject;
+            stream[PdfNames.Subtype] = PdfNames.Form;
+            stream[PdfNames.FormType] = new PdfCosNumber(1);
+            stream[PdfNames.BBox] = new PdfCosArray(0, 0, 20, 20);
+
+            PdfCosArray procSet = new PdfCosArray();
+            procSet.Add(PdfNames.PDF);
+            PdfCosDictionary resources = new PdfCosDictionary();
+            resources[PdfNames.ProcSet] = procSet;
+            stream[PdfNames.Resources] = resources;
+            stream.InternalStream = new PdfBlockStream();
+
+            // Opacity below 1 adds a graphics state that fades outline and fill together.
+            if (this.Opacity < 1 && this.Opacity >= 0)
+            {
+                PdfCosDictionaryContainer state = new PdfCosDictionaryContainer();
+                state[PdfNames.Type] = PdfNames.ExtGState;
+                state[PdfNames.CA] = new PdfCosNumber(this.Opacity);
+                state[PdfNames.ca] = new PdfCosNumber(this.Opacity);
+                PdfCosDictionary extGState = new PdfCosDictionary();
+                extGState["GS0"] = state;
+                resources[PdfNames.ExtGState] = extGState;
+                TreeNodeSerializer.OrderPlugin(stream.InternalStream, "/GS0 gs\n");
+            }
+
+            int count = this.OutlineColor.BuildDrive(this.doubleBuffer, 0);
+            TreeNodeSerializer.DetachMenu(stream.InternalStream, this.doubleBuffer, 0, count, true);
+            string paint = "S\n";
+            if (this.InteriorColor != null)
+            {
+                count = this.InteriorColor.BuildDrive(this.doubleBuffer, 0);
+                TreeNodeSerializer.DetachMenu(stream.InternalStream, this.doubleBuffer, 0, count, false);
+                paint = "B\n";
+            }
+
+            if (this.IconName == PdfSoundAnnotationName.Microphone)
+            {
+                // Capsule, then its cradle and stand.
+                TreeNodeSerializer.OrderPlugin(stream.InternalStream, "8 9 4 8 re\n" + paint + "6 11 m\n6 6 14 6 14 11 c\n10 6 m\n10 3 l\n7 3 m\n13 3 l\nS\n");
+            }
+            else
+            {
+                // Speaker body and cone, then one sound wave.
+                TreeNodeSerializer.OrderPlugin(stream.InternalStream, "3 7 4 6 re\n7 7 m\n12 3 l\n12 17 l\n7 13 l\nh\n" + paint + "14 7 m\n16 9 16 11 14 13 c\nS\n");
+            }
+
+            stream.InternalStream = ClientList.CloneDialog(stream.InternalStream);
+            stream[PdfNames.Filter] = PdfNames.FlateDecode;
+
+            PdfCosDictionary appearanceDictionary = new PdfCosDictionary();
+            appearanceDictionary[PdfNames.N] = stream;
+            this.cosDictionary[PdfNames.AP] = appearanceDictionary;
         }
 
         #endregion
@@ -309,8 +381,8 @@ namespace Mivoza.Pdf.Annotations
 
                             if (base.page != null)
                             {
-                                PdfStandardRectangle bounds = ((IPdfRectangle)rect).GetBoundingRectangle(base.page);
-                                this.cosDictionary[PdfNames.Rect] = bounds.ToCosArray();
+                                PdfStandardRectangle bounds = AssemblyStack.OrderPlugin(rect, base.page);
+                                this.cosDictionary[PdfNames.Rect] = bounds.Coordinates;
                             }
                         }
                     }

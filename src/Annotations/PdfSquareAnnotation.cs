@@ -29,7 +29,7 @@ namespace Mivoza.Pdf.Annotations
             this.cosDictionary[PdfNames.C] = new PdfCosArray(new double[] { 1, 0, 0 });
             this.annotationType = PdfAnnotationType.Square;
 
-            CreateAppearance();
+            CopyQueue();
         }
 
         #endregion
@@ -109,7 +109,7 @@ namespace Mivoza.Pdf.Annotations
                             throw new ArgumentOutOfRangeException("value", "Invalid argument 'value' - color can be only Gray, RGB or CMYK.");
                         }
 
-                        double[] colorComponents = value.GetColorComponents();
+                        double[] colorComponents = value.SplitCommand;
                         this.cosDictionary[PdfNames.IC] = new PdfCosArray(colorComponents);
                     }
                     else
@@ -117,7 +117,7 @@ namespace Mivoza.Pdf.Annotations
                         this.cosDictionary[PdfNames.IC] = null;
                     }
 
-                    CreateAppearance();
+                    CopyQueue();
                 }
             }
 
@@ -171,7 +171,7 @@ namespace Mivoza.Pdf.Annotations
                         throw new ArgumentOutOfRangeException("value", "Invalid argument 'value' - color can be only Gray, RGB or CMYK.");
                     }
 
-                    double[] colorComponents = value.GetColorComponents();
+                    double[] colorComponents = value.SplitCommand;
                     this.cosDictionary[PdfNames.C] = new PdfCosArray(colorComponents);
                 }
                 else
@@ -179,7 +179,7 @@ namespace Mivoza.Pdf.Annotations
                     this.cosDictionary[PdfNames.C] = null;
                 }
 
-                CreateAppearance();
+                CopyQueue();
             }
         }
 
@@ -231,7 +231,7 @@ namespace Mivoza.Pdf.Annotations
                     }
 
                     borderStyleDictionary[PdfNames.W] = new PdfCosNumber(value);
-                    CreateAppearance();
+                    CopyQueue();
                 }
             }
 
@@ -240,25 +240,25 @@ namespace Mivoza.Pdf.Annotations
         #endregion
 
 
-        #region override internal PdfStandardRectangle StandardRectangle
+        #region override internal PdfStandardRectangle CloseConfig
 
 
         /// <summary>
         /// Gets or sets standard rectangle square annotation.
         /// </summary>
-        internal override PdfStandardRectangle StandardRectangle
+        internal override PdfStandardRectangle CloseConfig
         {
             get
             {
-                return base.StandardRectangle;
+                return base.CloseConfig;
             }
 
             set
             {
-                base.StandardRectangle = value;
+                base.CloseConfig = value;
                 // The appearance box depends on the rectangle, so it must be rebuilt after every
                 // change.
-                CreateAppearance();
+                CopyQueue();
             }
         }
 
@@ -271,12 +271,12 @@ namespace Mivoza.Pdf.Annotations
         #region internal methods 
 
 
-        #region override internal void CreateAppearance()
+        #region override internal void CopyQueue()
 
         /// <summary>
         /// Creates appearance for square annotation.
         /// </summary>
-        internal override void CreateAppearance()
+        internal override void CopyQueue()
         {
             PdfCosStream normalAppearanceStream = new PdfCosStream();
 
@@ -313,7 +313,7 @@ namespace Mivoza.Pdf.Annotations
 
             normalAppearanceStream[PdfNames.Resources] = resourcesDictionary;
 
-            PdfStandardRectangle cfg = StandardRectangle;
+            PdfStandardRectangle cfg = CloseConfig;
 
             double normalAppearanceStreamAreaWidth = cfg.Width;
             double normalAppearanceStreamAreaHeight = cfg.Height;
@@ -338,7 +338,7 @@ namespace Mivoza.Pdf.Annotations
             normalAppearanceStream[PdfNames.Matrix] = new PdfCosArray(matrix);
 
             normalAppearanceStream.InternalStream = new PdfBlockStream();
-            normalAppearanceStream.InternalStream.OrderPlugin(graphicsOperator);
+            TreeNodeSerializer.OrderPlugin(normalAppearanceStream.InternalStream, graphicsOperator);
 
             double borderWidth = this.BorderWidth;
 
@@ -352,35 +352,35 @@ namespace Mivoza.Pdf.Annotations
                 // A border of width 0 sets no stroke colour and is not stroked.
                 if (borderWidth > 0)
                 {
-                    int strokeColorCount = this.BorderColor.CopyColorComponents(doubleBuffer, 0);
-                    normalAppearanceStream.InternalStream.DetachMenu(doubleBuffer, 0, strokeColorCount, true);
+                    int strokeColorCount = this.BorderColor.BuildDrive(doubleBuffer, 0);
+                    TreeNodeSerializer.DetachMenu(normalAppearanceStream.InternalStream, doubleBuffer, 0, strokeColorCount, true);
                     fillStrokeIndex = 2;
                 }
             }
 
             if (this.InteriorColor != null)
             {
-                int fillColorCount = this.InteriorColor.CopyColorComponents(doubleBuffer, 0);
-                normalAppearanceStream.InternalStream.DetachMenu(doubleBuffer, 0, fillColorCount, false);
+                int fillColorCount = this.InteriorColor.BuildDrive(doubleBuffer, 0);
+                TreeNodeSerializer.DetachMenu(normalAppearanceStream.InternalStream, doubleBuffer, 0, fillColorCount, false);
                 fillStrokeIndex++;
             }
 
             if (borderWidth > 0)
             {
-                normalAppearanceStream.InternalStream.ShowDatabase(borderWidth);
-                normalAppearanceStream.InternalStream.OrderPlugin("w\n");
+                TreeNodeSerializer.ShowDatabase(normalAppearanceStream.InternalStream, borderWidth);
+                TreeNodeSerializer.OrderPlugin(normalAppearanceStream.InternalStream, "w\n");
             }
 
             // The rectangle is inset by half the line width so the stroke stays inside the box.
             // For example, width 2 in a 20 by 10 box gives the rectangle 1, 1, 18, 8.
-            normalAppearanceStream.InternalStream.ShowDatabase(
+            TreeNodeSerializer.ShowDatabase(normalAppearanceStream.InternalStream, 
                 borderWidth / 2,
                 borderWidth / 2,
                 normalAppearanceStreamAreaWidth - borderWidth,
                 normalAppearanceStreamAreaHeight - borderWidth);
 
-            normalAppearanceStream.InternalStream.OrderPlugin("re\n");
-            normalAppearanceStream.InternalStream.OrderPlugin(fillStrokeOperator[fillStrokeIndex] + "\n");
+            TreeNodeSerializer.OrderPlugin(normalAppearanceStream.InternalStream, "re\n");
+            TreeNodeSerializer.OrderPlugin(normalAppearanceStream.InternalStream, fillStrokeOperator[fillStrokeIndex] + "\n");
             // compress normal appearance streams
             normalAppearanceStream.InternalStream = ClientList.CloneDialog(normalAppearanceStream.InternalStream);
             // Filter is set after compression so that it describes the bytes actually stored.

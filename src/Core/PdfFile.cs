@@ -339,14 +339,14 @@ public class PdfFile
         PdfPageDirectDestination originalDestination = linkAnnotation.Destination as PdfPageDirectDestination;
         if (originalDestination != null)
         {
-          DockingPaneProvider originalPage = originalDestination.SplitQueue[0] as DockingPaneProvider;
+          DockingPaneProvider originalPage = originalDestination.DestinationArray[0] as DockingPaneProvider;
           if (originalPage != null)
           {
             Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ProcessSelection);
             if (pageNumber >= 0)
             {
-              originalDestination.SplitQueue[0] = new PdfCosNumber(pageNumber);
-              PdfPageNumberDestination newPage = new PdfPageNumberDestination(originalDestination.SplitQueue);
+              originalDestination.DestinationArray[0] = new PdfCosNumber(pageNumber);
+              PdfPageNumberDestination newPage = new PdfPageNumberDestination(originalDestination.DestinationArray);
 
               linkAnnotation.Destination = newPage;
               originalDestination = null;
@@ -361,14 +361,14 @@ public class PdfFile
             originalDestination = goToAction.Destination as PdfPageDirectDestination;
             if (originalDestination != null)
             {
-              DockingPaneProvider originalPage = originalDestination.SplitQueue[0] as DockingPaneProvider;
+              DockingPaneProvider originalPage = originalDestination.DestinationArray[0] as DockingPaneProvider;
               if (originalPage != null)
               {
                 Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ProcessSelection);
                 if (pageNumber >= 0)
                 {
-                  originalDestination.SplitQueue[0] = new PdfCosNumber(pageNumber);
-                  PdfPageNumberDestination newPage = new PdfPageNumberDestination(originalDestination.SplitQueue);
+                  originalDestination.DestinationArray[0] = new PdfCosNumber(pageNumber);
+                  PdfPageNumberDestination newPage = new PdfPageNumberDestination(originalDestination.DestinationArray);
 
                   goToAction.Destination = newPage;
                   originalDestination = null;
@@ -404,14 +404,14 @@ public class PdfFile
       PdfPageDirectDestination dest = destinations[i].Destination as PdfPageDirectDestination;
       if (dest != null)
       {
-        DockingPaneProvider originalPage = dest.SplitQueue[0] as DockingPaneProvider;
+        DockingPaneProvider originalPage = dest.DestinationArray[0] as DockingPaneProvider;
         if (originalPage != null)
         {
           Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ProcessSelection);
           if (pageNumber >= 0)
           {
-            dest.SplitQueue[0] = new PdfCosNumber(pageNumber);
-            PdfPageNumberDestination newPage = new PdfPageNumberDestination(dest.SplitQueue);
+            dest.DestinationArray[0] = new PdfCosNumber(pageNumber);
+            PdfPageNumberDestination newPage = new PdfPageNumberDestination(dest.DestinationArray);
 
             destinations[i].Destination = newPage;
             dest = null;
@@ -465,14 +465,14 @@ public class PdfFile
       PdfPageDirectDestination originalDestination = newOutlineItem.Destination as PdfPageDirectDestination;
       if (originalDestination != null)
       {
-        DockingPaneProvider originalPage = originalDestination.SplitQueue[0] as DockingPaneProvider;
+        DockingPaneProvider originalPage = originalDestination.DestinationArray[0] as DockingPaneProvider;
         if (originalPage != null)
         {
           Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ProcessSelection);
           if (pageNumber >= 0)
           {
-            originalDestination.SplitQueue[0] = new PdfCosNumber(pageNumber);
-            PdfPageNumberDestination newPage = new PdfPageNumberDestination(originalDestination.SplitQueue);
+            originalDestination.DestinationArray[0] = new PdfCosNumber(pageNumber);
+            PdfPageNumberDestination newPage = new PdfPageNumberDestination(originalDestination.DestinationArray);
 
             newOutlineItem.Destination = newPage;
             originalDestination = null;
@@ -487,14 +487,14 @@ public class PdfFile
           originalDestination = goToAction.Destination as PdfPageDirectDestination;
           if (originalDestination != null)
           {
-            DockingPaneProvider originalPage = originalDestination.SplitQueue[0] as DockingPaneProvider;
+            DockingPaneProvider originalPage = originalDestination.DestinationArray[0] as DockingPaneProvider;
             if (originalPage != null)
             {
               Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ProcessSelection);
               if (pageNumber >= 0)
               {
-                originalDestination.SplitQueue[0] = new PdfCosNumber(pageNumber);
-                PdfPageNumberDestination newPage = new PdfPageNumberDestination(originalDestination.SplitQueue);
+                originalDestination.DestinationArray[0] = new PdfCosNumber(pageNumber);
+                PdfPageNumberDestination newPage = new PdfPageNumberDestination(originalDestination.DestinationArray);
 
                 goToAction.Destination = newPage;
                 originalDestination = null;

@@ -24,6 +24,11 @@ namespace Mivoza.Pdf.Pcl
 		internal MethodSerializer(PdfCosDictionaryContainer optionsSet)
 		{
 			this.optionsSet = optionsSet;
+			PdfCosDictionaryContainer clip = optionsSet[PdfNames.C] as PdfCosDictionaryContainer;
+			if (clip != null)
+			{
+				managerInstance = new Toolbox(clip);
+			}
 		}
 
 		internal PdfCosDictionaryContainer DetachMenu
@@ -56,7 +61,7 @@ namespace Mivoza.Pdf.Pcl
 
 				if (managerInstance != null)
 				{
-					optionsSet[PdfNames.C] = managerInstance.DetachMenu;
+					optionsSet[PdfNames.C] = managerInstance.Dictionary;
 				}
 				else
 				{
