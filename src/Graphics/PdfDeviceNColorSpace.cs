@@ -143,9 +143,9 @@ namespace Mivoza.Pdf.Graphics {
 		/// <summary>
 		/// Reports the alternate's type, because conversions go through the alternate.
 		/// </summary>
-		internal override PdfColorSpaceType ThisColorSpaceType {
+		internal override PdfColorSpaceType AttachPath {
 			get {
-				return alternate.ThisColorSpaceType;
+				return alternate.AttachPath;
 			}
 		}
 
@@ -158,13 +158,13 @@ namespace Mivoza.Pdf.Graphics {
 			alternate.ConvertToRgb(newColor, 0, rgb, rgbOffset);
 		}
 
-		internal override void ConvertToGray(double[] components, int componentsOffset, double[] gray, int grayOffset) {
+		internal override void UncheckDatabase(double[] components, int componentsOffset, double[] gray, int grayOffset) {
 			double[] newComponents = function.Calculate(components);
 
-			alternate.ConvertToGray(newComponents, 0, gray, grayOffset);
+			alternate.UncheckDatabase(newComponents, 0, gray, grayOffset);
 		}
 
-		internal override PdfColor CreateColor(double[] buffer) {
+		internal override PdfColor CloneCondition(double[] buffer) {
 			PdfDeviceNColor color = new PdfDeviceNColor(this);
 
 			// Copies only as many values as there are colorants. Extra values in buffer are

@@ -19,7 +19,7 @@ namespace Mivoza.Pdf.Graphics {
 			return base.GetHashCode();
 		}
 
-		internal override string ClrFunctionName {
+		internal string ClrFunctionName {
 			get { return "SCGray"; }
 		}
 
@@ -27,7 +27,7 @@ namespace Mivoza.Pdf.Graphics {
 			get { return 1; }
 		}
 
-		internal override PdfColorSpaceType ThisColorSpaceType {
+		internal override PdfColorSpaceType AttachPath {
 			get {
 				return PdfColorSpaceType.Gray;
 			}
@@ -39,11 +39,11 @@ namespace Mivoza.Pdf.Graphics {
 			rgb[rgbOffset] = rgb[rgbOffset + 1] = rgb[rgbOffset + 2] = (byte)((color[colorOffset] * byte.MaxValue) + 0.5);
 		}
 
-		internal override void ConvertToGray(double[] components, int componentsOffset, double[] gray, int grayOffset) {
+		internal override void UncheckDatabase(double[] components, int componentsOffset, double[] gray, int grayOffset) {
 			gray[grayOffset] = components[componentsOffset];
 		}
 
-		internal override PdfColor CreateColor(double[] buffer) {
+		internal override PdfColor CloneCondition(double[] buffer) {
 			// A null or empty buffer yields gray 0.
 			if (buffer == null || buffer.Length == 0)
 				buffer = new double[1];

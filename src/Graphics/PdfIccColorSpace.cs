@@ -164,9 +164,9 @@ namespace Mivoza.Pdf.Graphics {
 			}
 		}
 
-		internal override PdfColorSpaceType ThisColorSpaceType {
+		internal override PdfColorSpaceType AttachPath {
 			get {
-				return alternateColorSpace.ThisColorSpaceType;
+				return alternateColorSpace.AttachPath;
 			}
 		}
 
@@ -175,14 +175,14 @@ namespace Mivoza.Pdf.Graphics {
 			alternateColorSpace.ConvertToRgb(color, colorOffset, rgb, rgbOffset);
 		}
 
-		internal override void ConvertToGray(double[] components, int componentsOffset, double[] gray, int grayOffset) {
-			alternateColorSpace.ConvertToGray(components, componentsOffset, gray, grayOffset);
+		internal override void UncheckDatabase(double[] components, int componentsOffset, double[] gray, int grayOffset) {
+			alternateColorSpace.UncheckDatabase(components, componentsOffset, gray, grayOffset);
 		}
 
 		/// <summary>
 		/// Reads the first N values of buffer.
 		/// </summary>
-		internal override PdfColor CreateColor(double[] buffer) {
+		internal override PdfColor CloneCondition(double[] buffer) {
 			PdfIccColor color = new PdfIccColor(this);
 
 			color.ColorComponents = new double[ColorComponents];

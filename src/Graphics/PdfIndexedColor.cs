@@ -49,7 +49,7 @@ namespace Mivoza.Pdf.Graphics {
 			return color;
 		}
 
-		internal override int ExtractColor(double[] buffer, int offset) {
+		internal override int BuildDrive(double[] buffer, int offset) {
 			// Writes the palette index itself as a single component, not the palette color.
 			buffer[offset] = index;
 

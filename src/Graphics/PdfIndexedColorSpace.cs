@@ -65,7 +65,7 @@ namespace Mivoza.Pdf.Graphics
             this.ColorSpace.Add(PdfNames.Indexed);
 
             m_BaseColorSpace = new PdfRgbColorSpace();
-            this.ColorSpace.Add(m_BaseColorSpace.CosColorSpace);
+            this.ColorSpace.Add(m_BaseColorSpace.CosObject);
             // Hival 0 means one color, so the three-byte table below holds exactly one RGB entry.
             this.ColorSpace.Add(new PdfCosNumber(0));
 
@@ -81,7 +81,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return CosColorSpace as PdfCosArray;
+                return CosObject as PdfCosArray;
             }
         }
 
@@ -104,7 +104,7 @@ namespace Mivoza.Pdf.Graphics
 
                 // Slot 1 is replaced along with the field so that the written array matches the
                 // in-memory base.
-                this.ColorSpace[1] = m_BaseColorSpace.CosColorSpace;
+                this.ColorSpace[1] = m_BaseColorSpace.CosObject;
             }
         }
 
@@ -202,11 +202,11 @@ namespace Mivoza.Pdf.Graphics
             get { return 1; }
         }
 
-        internal override PdfColorSpaceType AlternateColorSpaceType
+        internal override PdfColorSpaceType AttachPath
         {
             get
             {
-                return m_BaseColorSpace.AlternateColorSpaceType;
+                return m_BaseColorSpace.AttachPath;
             }
         }
 
@@ -275,7 +275,7 @@ namespace Mivoza.Pdf.Graphics
             }
 
             // Builds a table of 0 to 1 doubles in the base's alternate space for
-            // ConvertToAlternateColorSpace.
+            // UncheckDatabase.
             if (m_ColorValueTableCache == null)
             {
                 switch (m_BaseColorSpace.Type)
@@ -328,7 +328,7 @@ namespace Mivoza.Pdf.Graphics
                                     colorValues[j] = (double)colorTable[i * colorComponentsPerColor + j] / 255.0;
                                 }
 
-                                m_BaseColorSpace.ConvertToAlternateColorSpace(colorValues, 0,
+                                m_BaseColorSpace.UncheckDatabase(colorValues, 0,
                                                                                   m_ColorValueTableCache,
                                                                                   i * colorComponentsPerAlternateColor);
                             }
@@ -363,7 +363,7 @@ namespace Mivoza.Pdf.Graphics
                                     colorValues[j] = (double)colorTable[i * colorComponentsPerColor + j] / 255.0;
                                 }
 
-                                m_BaseColorSpace.ConvertToAlternateColorSpace(colorValues, 0,
+                                m_BaseColorSpace.UncheckDatabase(colorValues, 0,
                                                                                   m_ColorValueTableCache,
                                                                                   i * colorComponentsPerColor);
                             }
@@ -396,7 +396,7 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal override void ConvertToAlternateColorSpace(double[] colorValues, int colorValueIndex, double[] destination, int index)
+        internal override void UncheckDatabase(double[] colorValues, int colorValueIndex, double[] destination, int index)
         {
             var colorTableIndex = (int)colorValues[colorValueIndex];
             var colorComponents = m_BaseColorSpace.ColorComponentCount;
@@ -415,7 +415,7 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal override PdfColor CreateColor(double[] dataSource)
+        internal override PdfColor CloneCondition(double[] dataSource)
         {
             PdfIndexedColor result = new PdfIndexedColor(this);
             result.ColorIndex = (int)dataSource[0];

@@ -126,7 +126,7 @@ namespace Mivoza.Pdf.Graphics
         /// The caller must provide at least offset + 3 slots; the return value is the number of
         /// slots written.
         /// </summary>
-        internal override int GetColorComponents(double[] colors, int offset)
+        internal override int BuildDrive(double[] colors, int offset)
         {
             // Scales each byte to 0..1, e.g. 128 becomes 128 / 255 = 0.50196 and 255 becomes 1.0.
             colors[offset] = _r / 255.0d; 
@@ -226,7 +226,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                // All components are zero, the same result CreateColor in the RGB color space
+                // All components are zero, the same result CloneCondition in the RGB color space
                 // gives for a null or wrongly sized array.
                 return new PdfRgbColor(0, 0, 0);
             }
@@ -1405,7 +1405,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                // Hex form 0xFF0000; GetColorComponents writes 1, 0, 0 for it.
+                // Hex form 0xFF0000; BuildDrive writes 1, 0, 0 for it.
                 return new PdfRgbColor(255, 0, 0);
             }
         }
@@ -1661,7 +1661,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                // GetColorComponents writes 1.0 for each of the three components of this color.
+                // BuildDrive writes 1.0 for each of the three components of this color.
                 return new PdfRgbColor(255, 255, 255);
             }
         }

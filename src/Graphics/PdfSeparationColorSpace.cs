@@ -57,7 +57,7 @@ namespace Mivoza.Pdf.Graphics
             Array.Add(PdfNames.Separation);
             Array.Add(PdfNames.All);
             alternateColorSpace = new PdfCmykColorSpace();
-            Array.Add(alternateColorSpace.CosColorSpace);
+            Array.Add(alternateColorSpace.CosObject);
             tintTransform = new PdfPostScriptFunction();
             tintTransform.Domain = new double[] { 0, 1 };
             // The domain is one 0..1 input; the range lists four 0..1 pairs, one for each CMYK
@@ -77,7 +77,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return CosColorSpace as PdfCosArray;
+                return CosObject as PdfCosArray;
             }
         }
 
@@ -148,7 +148,7 @@ namespace Mivoza.Pdf.Graphics
                 alternateColorSpace = value;
                 // Updates the array entry at index 2 together with the field, so the two do not
                 // drift apart.
-                Array[2] = alternateColorSpace.CosColorSpace;
+                Array[2] = alternateColorSpace.CosObject;
             }
         }
 
@@ -165,12 +165,12 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal override PdfColorSpaceType BaseColorSpaceType
+        internal override PdfColorSpaceType AttachPath
         {
             get
             {
                 // Reports the alternate space's base type, since colors are rendered through it.
-                return alternateColorSpace.BaseColorSpaceType;
+                return alternateColorSpace.AttachPath;
             }
         }
 
@@ -215,15 +215,15 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal override void ConvertToDeviceColor(double[] color, int colorOffset, double[] result, int resultOffset)
+        internal override void UncheckDatabase(double[] color, int colorOffset, double[] result, int resultOffset)
         {
             // The name suggests CMYK, but the output goes through whichever alternate space is
             // set.
             double[] cmykColors = tintTransform.Calculate(color);
-            alternateColorSpace.ConvertToDeviceColor(cmykColors, 0, result, resultOffset);
+            alternateColorSpace.UncheckDatabase(cmykColors, 0, result, resultOffset);
         }
 
-        internal override PdfColor CreateColor(double[] color)
+        internal override PdfColor CloneCondition(double[] color)
         {
             PdfSeparationColor copy = new PdfSeparationColor(this);
             // Only the first element of the array is used, as the tint.
