@@ -90,11 +90,11 @@ namespace Mivoza.Pdf
                 // Picks the lowest free key with the prefix. For example, with Fm0 and Fm1 taken,
                 // the result is Fm2.
                 int identifierindex = 0;
-                identifier = String.Format(CultureInfo.InvariantCulture, "Fm{0}", identifierindex);
+                identifier = String.Format(CultureInfo.InvariantCulture, "/Fm{0}", identifierindex);
                 while (properties[identifier] != null)
                 {
                     identifierindex++;
-                    identifier = String.Format(CultureInfo.InvariantCulture, "Fm{0}", identifierindex);
+                    identifier = String.Format(CultureInfo.InvariantCulture, "/Fm{0}", identifierindex);
                 }
                 properties[identifier] = value;
             }
@@ -110,7 +110,7 @@ namespace Mivoza.Pdf
                 value.Type == PdfColorSpaceType.Cmyk ||
                 value.Type == PdfColorSpaceType.Gray)
             {
-                return value.DeviceName;
+                return (value.CosObject as PdfCosName).Value;
             }
 
             PdfCosDictionary resources = contentStreamContainer[PdfNames.Resources] as PdfCosDictionary;
@@ -132,7 +132,7 @@ namespace Mivoza.Pdf
             foreach (KeyValuePair<PdfCosName, PdfCosObject> colorspace in properties.Entries)
             {
                 // Matches the color space's stream by reference to reuse its existing key.
-                if (colorspace.Value == value.ContentStream)
+                if (colorspace.Value == value.CosObject)
                 {
                     identifier = colorspace.Key.Value;
                     break;
@@ -143,13 +143,13 @@ namespace Mivoza.Pdf
             {
                 // Cs keys follow the lowest-free-index rule used for XObjects.
                 int identifierindex = 0;
-                identifier = String.Format(CultureInfo.InvariantCulture, "Cs{0}", identifierindex);
+                identifier = String.Format(CultureInfo.InvariantCulture, "/Cs{0}", identifierindex);
                 while (properties[identifier] != null)
                 {
                     identifierindex++;
-                    identifier = String.Format(CultureInfo.InvariantCulture, "Cs{0}", identifierindex);
+                    identifier = String.Format(CultureInfo.InvariantCulture, "/Cs{0}", identifierindex);
                 }
-                properties[identifier] = value.ContentStream;
+                properties[identifier] = value.CosObject;
             }
 
             return identifier;
@@ -189,11 +189,11 @@ namespace Mivoza.Pdf
             {
                 int identifierindex = 0;
                 // Font keys are F0, F1, and so on. The first unused index is taken.
-                identifier = String.Format(CultureInfo.InvariantCulture, "F{0}", identifierindex);
+                identifier = String.Format(CultureInfo.InvariantCulture, "/F{0}", identifierindex);
                 while (properties[identifier] != null)
                 {
                     identifierindex++;
-                    identifier = String.Format(CultureInfo.InvariantCulture, "F{0}", identifierindex);
+                    identifier = String.Format(CultureInfo.InvariantCulture, "/F{0}", identifierindex);
                 }
                 properties[identifier] = value.CosDictionary;
             }
@@ -233,11 +233,11 @@ namespace Mivoza.Pdf
             {
                 int identifierindex = 0;
                 // Graphics state keys are Gs0, Gs1, and so on. The first unused index is taken.
-                identifier = String.Format(CultureInfo.InvariantCulture, "Gs{0}", identifierindex);
+                identifier = String.Format(CultureInfo.InvariantCulture, "/Gs{0}", identifierindex);
                 while (properties[identifier] != null)
                 {
                     identifierindex++;
-                    identifier = String.Format(CultureInfo.InvariantCulture, "Gs{0}", identifierindex);
+                    identifier = String.Format(CultureInfo.InvariantCulture, "/Gs{0}", identifierindex);
                 }
                 properties[identifier] = value.CosDictionary;
             }
@@ -279,11 +279,11 @@ namespace Mivoza.Pdf
             {
                 int identifierindex = 0;
                 // Pattern keys use the Pa prefix with the first unused index.
-                identifier = String.Format(CultureInfo.InvariantCulture, "Pa{0}", identifierindex);
+                identifier = String.Format(CultureInfo.InvariantCulture, "/Pa{0}", identifierindex);
                 while (properties[identifier] != null)
                 {
                     identifierindex++;
-                    identifier = String.Format(CultureInfo.InvariantCulture, "Pa{0}", identifierindex);
+                    identifier = String.Format(CultureInfo.InvariantCulture, "/Pa{0}", identifierindex);
                 }
                 properties[identifier] = value.CosDictionary;
             }
@@ -323,11 +323,11 @@ namespace Mivoza.Pdf
             {
                 int identifierindex = 0;
                 // Shading keys use the Sh prefix with the first unused index.
-                identifier = String.Format(CultureInfo.InvariantCulture, "Sh{0}", identifierindex);
+                identifier = String.Format(CultureInfo.InvariantCulture, "/Sh{0}", identifierindex);
                 while (properties[identifier] != null)
                 {
                     identifierindex++;
-                    identifier = String.Format(CultureInfo.InvariantCulture, "Sh{0}", identifierindex);
+                    identifier = String.Format(CultureInfo.InvariantCulture, "/Sh{0}", identifierindex);
                 }
                 properties[identifier] = value.CosDictionary;
             }

@@ -525,12 +525,12 @@ namespace Mivoza.Pdf
             }
         }
 
-        internal override void PublishPane()
+        internal override void PrepareContent()
         {
             PaneAttribute.QuoteForm(m_Graphics.ShowDatabase.InternalStream);
         }
 
-        internal override void UncheckFile()
+        internal override void CompleteContent()
         {
             PaneAttribute.ListPath(m_Graphics.ShowDatabase.InternalStream);
 

@@ -366,9 +366,9 @@ namespace Mivoza.Pdf.Graphics
                         paintColor = uPen.UncoloredPatternPaintColor.SplitCommand;
 
                         // register color space
-                        string uColorSpaceID = container.LoadAction(uPen.UncoloredPatternPaintColor.ColorSpace);
+                        string uColorSpaceID = container.AddColorSpaceResource(uPen.UncoloredPatternPaintColor.ColorSpace);
 
-                        colorSpaceID = container.LoadAction(pen.Color.ColorSpace);
+                        colorSpaceID = container.AddColorSpaceResource(pen.Color.ColorSpace);
 
                         PdfPatternColorSpace ups = pen.Color.ColorSpace as PdfPatternColorSpace;
                         ups.ProcessDomain[1] = new Core.Cos.PdfCosName(uColorSpaceID);
@@ -377,12 +377,12 @@ namespace Mivoza.Pdf.Graphics
                         colorSpaceID = Pcl.XmlFileSite.SaveToolbox(32670);
 
                     //register pattern object
-                    patternID = container.DetachStream(newPattern);
+                    patternID = container.AddPatternResource(newPattern);
                 }
                 else
                 {
 
-                    colorSpaceID = container.LoadAction(pen.Color.ColorSpace);
+                    colorSpaceID = container.AddColorSpaceResource(pen.Color.ColorSpace);
                 }
 
                 // The colour-space operator is written only when the space itself changes. The
@@ -470,9 +470,9 @@ namespace Mivoza.Pdf.Graphics
                     paintColor = uBrush.UncoloredPatternPaintColor.SplitCommand;
 
                     // register color space
-                    string uClorSpaceID = container.LoadAction(uBrush.UncoloredPatternPaintColor.ColorSpace);
+                    string uClorSpaceID = container.AddColorSpaceResource(uBrush.UncoloredPatternPaintColor.ColorSpace);
 
-                    colorSpaceID = container.LoadAction(brush.Color.ColorSpace);
+                    colorSpaceID = container.AddColorSpaceResource(brush.Color.ColorSpace);
 
                     PdfPatternColorSpace ups = brush.Color.ColorSpace as PdfPatternColorSpace;
                     ups.ProcessDomain[1] = new Core.Cos.PdfCosName(uClorSpaceID);
@@ -481,11 +481,11 @@ namespace Mivoza.Pdf.Graphics
                     colorSpaceID = Pcl.XmlFileSite.SaveToolbox(32670);
 
                 //register pattern object
-                patternID = container.DetachStream(newPattern);
+                patternID = container.AddPatternResource(newPattern);
             }
             else
             {
-                colorSpaceID = container.LoadAction(brush.Color.ColorSpace);
+                colorSpaceID = container.AddColorSpaceResource(brush.Color.ColorSpace);
             }
 
             // Nothing is written when the brush colour matches the current fill colour.

@@ -33,7 +33,7 @@ namespace Mivoza.Pdf.Graphics
 
 		public void WriteByte(byte b)
 		{
-			_graphics.ContentStream.InternalStream.WriteByte(b);
+			_graphics.ShowDatabase.InternalStream.WriteByte(b);
 		}
 
 
@@ -52,13 +52,13 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void AddOperator(PdfContentStreamOperator op)
 		{
-			op.WriteTo(_graphics.ContentStream.InternalStream);
+			op.AttachQueue(_graphics.ShowDatabase.InternalStream);
 		}
 
 
 		public void Clear()
 		{
-			_graphics.ClearContent();
+			_graphics.ConnectAddin();
 		}
 
 
@@ -67,7 +67,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void ResetPdfCoordinateSystem()
 		{
-			_graphics.Owner.ResetPdfCoordinateSystem();
+			_graphics.SplitQueue.PrepareContent();
 		}
 
 
@@ -76,13 +76,13 @@ namespace Mivoza.Pdf.Graphics
         /// </summary>
         public void RestoreVisualCoordinateSystem()
 		{
-            _graphics.Owner.RestoreVisualCoordinateSystem();
+            _graphics.SplitQueue.CompleteContent();
 		}
 
 
 		public void WriteBytes(byte[] buffer, int offset, int count)
 		{
-			_graphics.ContentStream.InternalStream.Write(buffer, offset, count);
+			_graphics.ShowDatabase.InternalStream.Write(buffer, offset, count);
 		}
 
 
@@ -92,13 +92,13 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void CloseFillNonZeroStroke(PdfFillMode fillMode)
 		{
-			_graphics.ContentStream.InternalStream.WriteString(fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.CloseFillNonZeroPathAndStroke : PdfGraphicsCommandName.CloseFillEvenOddPathAndStroke);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.CloseFillNonZeroPathAndStroke : PdfGraphicsCommandName.CloseFillEvenOddPathAndStroke);
 		}
 
 
 		public void FillNonZeroStroke(PdfFillMode fillMode)
 		{
-			_graphics.ContentStream.InternalStream.WriteString(fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.FillNonZeroPathAndStroke : PdfGraphicsCommandName.FillEvenOddPathAndStroke);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.FillNonZeroPathAndStroke : PdfGraphicsCommandName.FillEvenOddPathAndStroke);
 		}
 
 
@@ -119,18 +119,18 @@ namespace Mivoza.Pdf.Graphics
 			// A fresh object table and a writer with no object number are used only to serialize
 			// the tag and the property list inline into the content stream. No indirect object is
 			// created here, so a dictionary is written as a direct dictionary after the tag.
-			PdfCosStreamWriter writer = new PdfCosStreamWriter(0, _graphics.ContentStream.InternalStream, new PdfCosObjectTable(), false);
+			MenuItemConverter writer = new MenuItemConverter(0, _graphics.ShowDatabase.InternalStream, new RegistryTable(), false);
 
-			tag.Write(writer, 0);
-			properties.Write(writer, 0);
+			tag.QuoteForm(writer, 0);
+			properties.QuoteForm(writer, 0);
 
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.BeginMarkedContentWithPropertyList);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.BeginMarkedContentWithPropertyList);
 		}
 
 
 		public void BeginInlineImage()
 		{
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.BeginInlineImage);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.BeginInlineImage);
 		}
 
 
@@ -144,20 +144,20 @@ namespace Mivoza.Pdf.Graphics
 				throw new ArgumentNullException("tag");
 
 			string name = tag.Value;
-			name = PdfName.EscapeString(name, true);
-			_graphics.ContentStream.InternalStream.WriteString(name + PdfGraphicsCommandName.BeginMarkedContent);
+			name = DirectoryDictionary.ConnectAddin(name, true);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, name + PdfGraphicsCommandName.BeginMarkedContent);
 		}
 
 
 		public void BeginText()
 		{
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.BeginText);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.BeginText);
 		}
 
 
 		public void BeginCompatibilitySection()
 		{
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.BeginCompatibilitySection);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.BeginCompatibilitySection);
 		}
 
 
@@ -167,7 +167,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void CCurveTo(double x1, double y1, double x2, double y2, double x3, double y3)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[6]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[6]
 			                                                    {
 				                                                    x1,
 				                                                    y1,
@@ -176,13 +176,13 @@ namespace Mivoza.Pdf.Graphics
 				                                                    x3,
 				                                                    y3
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.CurveTo);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.CurveTo);
 		}
 
 
 		public void ConcatenateMatrix(double a, double b, double c, double d, double e, double f)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[6]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[6]
 			                                                    {
 				                                                    a,
 				                                                    b,
@@ -191,7 +191,7 @@ namespace Mivoza.Pdf.Graphics
 				                                                    e,
 				                                                    f
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.ConcatenateMatrix);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.ConcatenateMatrix);
 		}
 
 
@@ -202,8 +202,8 @@ namespace Mivoza.Pdf.Graphics
 
 			// The colour space is added to the page resources, and the returned resource name is
 			// the operand, not the colour space object itself.
-			string name = _graphics.Owner.AddColorSpace(colorSpace);
-			_graphics.ContentStream.InternalStream.WriteString(name + PdfGraphicsCommandName.SetFillColorSpace);
+			string name = _graphics.SplitQueue.AddColorSpaceResource(colorSpace);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, name + PdfGraphicsCommandName.SetFillColorSpace);
 		}
 
 
@@ -212,8 +212,8 @@ namespace Mivoza.Pdf.Graphics
 			if (colorSpace == null)
 				throw new ArgumentNullException("colorSpace");
 
-			string name = _graphics.Owner.AddColorSpace(colorSpace);
-			_graphics.ContentStream.InternalStream.WriteString(name + PdfGraphicsCommandName.SetStrokeColorSpace);
+			string name = _graphics.SplitQueue.AddColorSpaceResource(colorSpace);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, name + PdfGraphicsCommandName.SetStrokeColorSpace);
 		}
 
 
@@ -224,19 +224,19 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void SetLineDashPattern(double dashPhase, double[] dashPattern)
 		{
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.BeginLineDashPattern);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.BeginLineDashPattern);
 
 			// Elements are written only when present, so null and an empty array produce the same
 			// output.
 			if (dashPattern != null && dashPattern.Length > 0)
-				_graphics.ContentStream.InternalStream.WriteDoubles(dashPattern);
+				TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, dashPattern);
 
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.EndLineDashPattern);
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[1]
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.EndLineDashPattern);
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
 			                                                    {
 				                                                    dashPhase
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetLineDashPattern);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetLineDashPattern);
 		}
 
 
@@ -246,8 +246,8 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void ShowImage(PdfImage image)
 		{
-			string name = _graphics.Owner.AddXObject(image.CosDictionary);
-			_graphics.ContentStream.InternalStream.WriteString(name + PdfGraphicsCommandName.ShowImage);
+			string name = _graphics.SplitQueue.AddXObjectResource(image.CosDictionary);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, name + PdfGraphicsCommandName.ShowImage);
 		}
 
 
@@ -257,8 +257,8 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void ShowFormXObject(PdfFormXObject xObject)
 		{
-			string name = _graphics.Owner.AddXObject(xObject.CosDictionary);
-			_graphics.ContentStream.InternalStream.WriteString(name + PdfGraphicsCommandName.ShowImage);
+			string name = _graphics.SplitQueue.AddXObjectResource(xObject.CosDictionary);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, name + PdfGraphicsCommandName.ShowImage);
 		}
 
 
@@ -277,36 +277,36 @@ namespace Mivoza.Pdf.Graphics
 
 			// The writer serializes the tag and properties inline, the same way as in
 			// BeginMarkedContentWithPropertyList.
-			PdfCosStreamWriter writer = new PdfCosStreamWriter(0, _graphics.ContentStream.InternalStream, new PdfCosObjectTable(), false);
+			MenuItemConverter writer = new MenuItemConverter(0, _graphics.ShowDatabase.InternalStream, new RegistryTable(), false);
 
-			tag.Write(writer, 0);
-			properties.Write(writer, 0);
+			tag.QuoteForm(writer, 0);
+			properties.QuoteForm(writer, 0);
 
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.DefineMarkedContentPointWithPropertyList);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.DefineMarkedContentPointWithPropertyList);
 		}
 
 
 		public void EndInlineImage()
 		{
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.EndInlineImage);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.EndInlineImage);
 		}
 
 
 		public void EndMarkedContent()
 		{
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.EndMarkedContent);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.EndMarkedContent);
 		}
 
 
 		public void EndText()
 		{
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.EndText);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.EndText);
 		}
 
 
 		public void EndCompatibilitySection()
 		{
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.EndCompatibilitySection);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.EndCompatibilitySection);
 		}
 
 
@@ -315,7 +315,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void FillPath(PdfFillMode fillMode)
 		{
-			_graphics.ContentStream.InternalStream.WriteString(fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.FillNonZeroPath : PdfGraphicsCommandName.FillEvenOddPath);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.FillNonZeroPath : PdfGraphicsCommandName.FillEvenOddPath);
 		}
 
 
@@ -324,11 +324,11 @@ namespace Mivoza.Pdf.Graphics
 			// Gray levels are clamped to the range 0 to 1, so -0.5 is written as 0 and 1.7 as 1.
 			g = g < 0 ? 0 : (g > 1 ? 1 : g);
 
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
 			                                                    {
 				                                                    g
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetGrayFillColor);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetGrayFillColor);
 		}
 
 
@@ -337,11 +337,11 @@ namespace Mivoza.Pdf.Graphics
 			// Same clamp as the fill gray, applied to the stroke gray.
 			g = g < 0 ? 0 : (g > 1 ? 1 : g);
 
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
 			                                                    {
 				                                                    g
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetGrayStrokeColor);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetGrayStrokeColor);
 		}
 
 
@@ -349,14 +349,14 @@ namespace Mivoza.Pdf.Graphics
 		{
 			// The graphics state is added to the ExtGState resources, and the name the owner gives
 			// it is written before the gs operator.
-			string graphicsStateName = _graphics.Owner.AddExtendedGraphicState(gs);
-			_graphics.ContentStream.InternalStream.WriteString(graphicsStateName + PdfGraphicsCommandName.SetExtendedGraphicsState);
+			string graphicsStateName = _graphics.SplitQueue.AddGraphicsStateResource(gs);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, graphicsStateName + PdfGraphicsCommandName.SetExtendedGraphicsState);
 		}
 
 
 		public void CloseSubpath()
 		{
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.CloseSubpath);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.CloseSubpath);
 		}
 
 
@@ -365,17 +365,17 @@ namespace Mivoza.Pdf.Graphics
 			// Flatness is clamped to the range 0 to 100, so 150 is written as 100 and -3 as 0.
 			flatness = flatness < 0 ? 0 : (flatness > 100 ? 100 : flatness);
 
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
 			                                                    {
 				                                                    flatness
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetFlatnessTolerance);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetFlatnessTolerance);
 		}
 
 
 		public void BeginInlineImageData()
 		{
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.BeginInlineImageData);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.BeginInlineImageData);
 		}
 
 
@@ -385,11 +385,11 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void SetLineJoin(PdfLineJoin lineJoin)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
 			                                                    {
 				                                                    (int) lineJoin
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetLineJoin);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetLineJoin);
 		}
 
 
@@ -398,69 +398,69 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void SetLineCap(PdfLineCap lineCap)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
 			                                                    {
 				                                                    (int) lineCap
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetLineCap);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetLineCap);
 		}
 
 
 		public void SetCmykFillColor(double c, double m, double y, double k)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[4]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[4]
 			                                                    {
 				                                                    c,
 				                                                    m,
 				                                                    y,
 				                                                    k
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetCmykFillColor);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetCmykFillColor);
 		}
 
 
 		public void SetCmykStrokeColor(double c, double m, double y, double k)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[4]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[4]
 			                                                    {
 				                                                    c,
 				                                                    m,
 				                                                    y,
 				                                                    k
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetCmykStrokeColor);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetCmykStrokeColor);
 		}
 
 
 		public void LineTo(double x, double y)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[2]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[2]
 			                                                    {
 				                                                    x,
 				                                                    y
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.LineTo);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.LineTo);
 		}
 
 
 		public void MoveTo(double x, double y)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[2]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[2]
 			                                                    {
 				                                                    x,
 				                                                    y
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.MoveTo);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.MoveTo);
 		}
 
 
 		public void SetMiterLimit(double miterLimit)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
 			                                                    {
 				                                                    miterLimit
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetMiterLimit);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetMiterLimit);
 		}
 
 
@@ -473,26 +473,26 @@ namespace Mivoza.Pdf.Graphics
 				throw new ArgumentNullException("tag");
 
 			string name = tag.Value;
-			name = PdfName.EscapeString(name, true);
-			_graphics.ContentStream.InternalStream.WriteString(name + PdfGraphicsCommandName.DefineMarkedContentPoint);
+			name = DirectoryDictionary.ConnectAddin(name, true);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, name + PdfGraphicsCommandName.DefineMarkedContentPoint);
 		}
 
 
 		public void EndPath()
 		{
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.EndPath);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.EndPath);
 		}
 
 
 		public void SaveGraphicsState()
 		{
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SaveGraphicsState);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SaveGraphicsState);
 		}
 
 
 		public void RestoreGraphicsState()
 		{
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.RestoreGraphicsState);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.RestoreGraphicsState);
 		}
 
 
@@ -501,64 +501,64 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void Rectangle(double x, double y, double width, double height)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[4]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[4]
 			                                                    {
 				                                                    x,
 				                                                    y,
 				                                                    width,
 				                                                    height
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.Rectangle);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.Rectangle);
 		}
 
 
 		public void SetRgbFillColor(double r, double g, double b)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[3]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[3]
 			                                                    {
 				                                                    r,
 				                                                    g,
 				                                                    b
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetRgbFillColor);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetRgbFillColor);
 		}
 
 
 		public void SetRgbStrokeColor(double r, double g, double b)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[3]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[3]
 			                                                    {
 				                                                    r,
 				                                                    g,
 				                                                    b
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetRgbStrokeColor);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetRgbStrokeColor);
 		}
 
 
 		public void CloseAndStrokePath()
 		{
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.CloseAndStrokePath);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.CloseAndStrokePath);
 		}
 
 
 		public void StrokePath()
 		{
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.StrokePath);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.StrokePath);
 		}
 
 
 		public void SetFillColor(double[] color)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(color);
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetFillColor);
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, color);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetFillColor);
 		}
 
 
 		public void SetStrokeColor(double[] color)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(color);
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetStrokeColor);
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, color);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetStrokeColor);
 		}
 
 
@@ -583,18 +583,18 @@ namespace Mivoza.Pdf.Graphics
 		public void SetFillColorN(double[] color, PdfPattern pattern)
 		{
 			if (color != null)
-				_graphics.ContentStream.InternalStream.WriteDoubles(color);
+				TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, color);
 
 			if (pattern != null)
 			{
 				// AddPattern registers the pattern in the page resources and returns the name the
 				// page gives it. The trailing space keeps that name apart from the operator that
 				// follows.
-				string name = _graphics.Owner.AddPattern(pattern);
-				_graphics.ContentStream.InternalStream.WriteString(name + PdfConstants.Space);
+				string name = _graphics.SplitQueue.AddPatternResource(pattern);
+				TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, name + " ");
 			}
 
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetFillColorUsingColorSpace);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetFillColorUsingColorSpace);
 		}
 
 
@@ -616,17 +616,17 @@ namespace Mivoza.Pdf.Graphics
 		public void SetStrokeColorN(double[] color, PdfPattern pattern)
 		{
 			if (color != null)
-				_graphics.ContentStream.InternalStream.WriteDoubles(color);
+				TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, color);
 
 			if (pattern != null)
 			{
 				// The pattern name is written after any numeric components, matching the operand
 				// order the operator expects.
-				string name = _graphics.Owner.AddPattern(pattern);
-				_graphics.ContentStream.InternalStream.WriteString(name + PdfConstants.Space);
+				string name = _graphics.SplitQueue.AddPatternResource(pattern);
+				TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, name + " ");
 			}
 
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetStrokeColorUsingColorSpace);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetStrokeColorUsingColorSpace);
 		}
 
 
@@ -639,35 +639,35 @@ namespace Mivoza.Pdf.Graphics
 			if (sh == null)
 				throw new ArgumentNullException("shading");
 
-			string name = _graphics.Owner.AddShading(sh);
-			_graphics.ContentStream.InternalStream.WriteString(name + PdfGraphicsCommandName.ShowShading);
+			string name = _graphics.SplitQueue.AddShadingResource(sh);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, name + PdfGraphicsCommandName.ShowShading);
 		}
 
 
 		public void MoveToStartOfNextTextLine()
 		{
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.MoveToStartOfNextTextLine);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.MoveToStartOfNextTextLine);
 		}
 
 
 		public void SetCharacterSpacing(double characterSpacing)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
 			                                                    {
 				                                                    characterSpacing
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetCharacterSpacing);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetCharacterSpacing);
 		}
 
 
 		public void MoveTextPosition(double tx, double ty)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[2]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[2]
 			                                                    {
 				                                                    tx,
 				                                                    ty
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.MoveTextPosition);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.MoveTextPosition);
 		}
 
 
@@ -676,12 +676,12 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void MoveTextPositionAndSetLeading(double tx, double ty)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[2]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[2]
 			                                                    {
 				                                                    tx,
 				                                                    ty
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.MoveTextPositionAndSetLeading);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.MoveTextPositionAndSetLeading);
 		}
 
 
@@ -692,14 +692,14 @@ namespace Mivoza.Pdf.Graphics
 
 			// The font is referenced by its resource name. The size is written after the name
 			// because the name is the first operand of Tf.
-			string name = _graphics.Owner.AddFont(font);
-			_graphics.ContentStream.InternalStream.WriteString(name + PdfConstants.Space);
+			string name = _graphics.SplitQueue.AddFontResource(font);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, name + " ");
 
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
 			                                                    {
 				                                                    size
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetTextFontAndSize);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetTextFontAndSize);
 		}
 
 
@@ -712,11 +712,11 @@ namespace Mivoza.Pdf.Graphics
 			if (text == null)
 				throw new ArgumentNullException("text");
 
-			PdfCosStreamWriter writer = new PdfCosStreamWriter(0, _graphics.ContentStream.InternalStream, new PdfCosObjectTable(), false);
+			MenuItemConverter writer = new MenuItemConverter(0, _graphics.ShowDatabase.InternalStream, new RegistryTable(), false);
 
-			text.Write(writer, 0);
+			text.QuoteForm(writer, 0);
 
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.ShowText);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.ShowText);
 		}
 
 
@@ -729,27 +729,27 @@ namespace Mivoza.Pdf.Graphics
 			if (textArray == null)
 				throw new ArgumentNullException("textArray");
 
-			PdfCosStreamWriter writer = new PdfCosStreamWriter(0, _graphics.ContentStream.InternalStream, new PdfCosObjectTable(), false);
+			MenuItemConverter writer = new MenuItemConverter(0, _graphics.ShowDatabase.InternalStream, new RegistryTable(), false);
 
-			textArray.Write(writer, 0);
+			textArray.QuoteForm(writer, 0);
 
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.ShowTextArray);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.ShowTextArray);
 		}
 
 
 		public void SetTextLeading(double textLeading)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
 			                                                    {
 				                                                    textLeading
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetTextLeading);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetTextLeading);
 		}
 
 
 		public void SetTextMatrix(double a, double b, double c, double d, double e, double f)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[6]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[6]
 			                                                    {
 				                                                    a,
 				                                                    b,
@@ -758,7 +758,7 @@ namespace Mivoza.Pdf.Graphics
 				                                                    e,
 				                                                    f
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetTextMatrix);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetTextMatrix);
 		}
 
 
@@ -768,41 +768,41 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void SetTextRendering(PdfTextRenderingMode textRenderingMode)
 		{
-			_graphics.ContentStream.InternalStream.WriteIntegers(new long[1]
+			_graphics.ShowDatabase.InternalStream.WriteIntegers(new long[1]
 			                                                     {
 				                                                     (int) textRenderingMode
 			                                                     });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetTextRenderingMode);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetTextRenderingMode);
 		}
 
 
 		public void SetTextRise(double textRise)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
 			                                                    {
 				                                                    textRise
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetTextRise);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetTextRise);
 		}
 
 
 		public void SetWordSpacing(double wordSpacing)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
 			                                                    {
 				                                                    wordSpacing
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetWordSpacing);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetWordSpacing);
 		}
 
 
 		public void SetTextHorizontalScaling(double horizontalScaling)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
 			                                                    {
 				                                                    horizontalScaling
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetTextHorizontalScaling);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetTextHorizontalScaling);
 		}
 
 
@@ -812,24 +812,24 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void VCurveTo(double x2, double y2, double x3, double y3)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[4]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[4]
 			                                                    {
 				                                                    x2,
 				                                                    y2,
 				                                                    x3,
 				                                                    y3
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.VCurveTo);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.VCurveTo);
 		}
 
 
 		public void SetLineWidth(double lineWidth)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
 			                                                    {
 				                                                    lineWidth
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.SetLineWidth);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetLineWidth);
 		}
 
 
@@ -839,7 +839,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void SetClipPath(PdfFillMode fillMode)
 		{
-			_graphics.ContentStream.InternalStream.WriteString(fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.SetNonZeroClipPath : PdfGraphicsCommandName.SetEvenOddClipPath);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.SetNonZeroClipPath : PdfGraphicsCommandName.SetEvenOddClipPath);
 		}
 
 
@@ -849,14 +849,14 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void YCurveTo(double x1, double y1, double x3, double y3)
 		{
-			_graphics.ContentStream.InternalStream.WriteDoubles(new double[4]
+			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[4]
 			                                                    {
 				                                                    x1,
 				                                                    y1,
 				                                                    x3,
 				                                                    y3
 			                                                    });
-			_graphics.ContentStream.InternalStream.WriteString(PdfGraphicsCommandName.YCurveTo);
+			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.YCurveTo);
 		}
 	}
 }

@@ -22,7 +22,7 @@ namespace Mivoza.Pdf.Graphics {
 
 			collection = new PdfDeviceNColorantNameCollection(array);
 
-			PdfCosObject costAlternate = costArray.Pick(2);
+			PdfCosObject costAlternate = costArray.PublishPane(2);
 
 			alternate = CreateFromCosColorSpace(costAlternate);
 

@@ -18,12 +18,12 @@ namespace Mivoza.Pdf.Graphics {
 			int arrayIndex = 0;
 
 			for (int i = 0; i < array.Length; i++) {
-				PdfCosName name = array.Pick(i) as PdfCosName;
+				PdfCosName name = array.PublishPane(i) as PdfCosName;
 
 				if (name != null) {
 					// Drops the leading "/" and decodes name escapes. InsertItem below adds the
 					// "/" back and re-encodes.
-					string newValue = PdfNameUtil.Decode(name.Value.Substring(1));
+					string newValue = DirectoryDictionary.SplitQueue(name.Value.Substring(1));
 
 					// Calls the base method directly so that loading does not insert the names
 					// into the PDF array a second time.
@@ -37,13 +37,13 @@ namespace Mivoza.Pdf.Graphics {
 		protected override void InsertItem(int index, string newItem) {
 			base.InsertItem(index, newItem);
 
-			array.Insert(index, new PdfCosName("/" + PdfNameUtil.Encode(newItem)));
+			array.Insert(index, new PdfCosName("/" + DirectoryDictionary.ConnectAddin(newItem)));
 		}
 
 		protected override void SetItem(int index, string newItem) {
 			base.SetItem(index, newItem);
 
-			array[index] = new PdfCosName("/" + PdfNameUtil.Encode(newItem));
+			array[index] = new PdfCosName("/" + DirectoryDictionary.ConnectAddin(newItem));
 		}
 
 		protected override void RemoveItem(int index) {

@@ -1753,7 +1753,7 @@ namespace Mivoza.Pdf.Graphics
 
 			if (image.ListResource == SolutionScope.optionsSet)
 			{
-                string text2 = graphicsContainer.DeployFunction(image.SplitSelection);
+                string text2 = graphicsContainer.AddXObjectResource(image.SplitSelection);
 
 				// Aspect ratio of the source image, width over height. All three branches below
 				// rely on it to derive the missing or limiting side. For example, a 200 by 100
@@ -1968,7 +1968,7 @@ namespace Mivoza.Pdf.Graphics
             // placing it.
             PdfCosStream cosstream = stencilMask.DetachMenu() as PdfCosStream;
 
-            string text2 = graphicsContainer.DeployFunction(cosstream);
+            string text2 = graphicsContainer.AddXObjectResource(cosstream);
 
             // The mask's pixel size is read from its stream dictionary, with 0 used when an entry
             // is absent. The aspect ratio below depends on both entries being present.
@@ -2189,7 +2189,7 @@ namespace Mivoza.Pdf.Graphics
 
 			// The font is registered with the container before any text is written, so the name
 			// used in the stream is known.
-			string text = graphicsContainer.TestConnection(font);
+			string text = graphicsContainer.AddFontResource(font);
 
 			PdfTrueTypeFont truefont = font as PdfTrueTypeFont;
 
@@ -2306,7 +2306,7 @@ namespace Mivoza.Pdf.Graphics
 				CloneDialog.HideIcon((Stream)contentStream.InternalStream, stringAppearanceOptions.Brush, graphicsContainer);
 			}
 
-			string text = graphicsContainer.TestConnection(stringAppearanceOptions.Font);
+			string text = graphicsContainer.AddFontResource(stringAppearanceOptions.Font);
 
 			// TrueType subset handling matches DrawStringEx.
 			PdfTrueTypeFont trueTypeFont = stringAppearanceOptions.Font as PdfTrueTypeFont;
@@ -2810,7 +2810,7 @@ namespace Mivoza.Pdf.Graphics
                     PaneAttribute.BuildPciture((Stream)contentStream.InternalStream, num3);
 
                     // Each block registers its own font, so fonts can change within a line.
-                    string text = graphicsContainer.TestConnection(pdfFormattedTextBlock.Font);
+                    string text = graphicsContainer.AddFontResource(pdfFormattedTextBlock.Font);
 
                     PdfTrueTypeFont pdfTrueTypeFont = pdfFormattedTextBlock.Font as PdfTrueTypeFont;
 
@@ -3126,7 +3126,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 
 			// The shading is registered with the container to get its resource name.
-			string text = graphicsContainer.ShowProject(shading);
+			string text = graphicsContainer.AddShadingResource(shading);
 
             PaneAttribute.ShowProject((Stream)contentStream.InternalStream, text);
 		}
@@ -3235,7 +3235,7 @@ namespace Mivoza.Pdf.Graphics
 		{
 			// The graphics state is registered as a resource, and its name is written to the
 			// stream.
-			string text = graphicsContainer.EnableGroup(extendedGraphicState);
+			string text = graphicsContainer.AddGraphicsStateResource(extendedGraphicState);
 
             PaneAttribute.EnableContext((Stream)contentStream.InternalStream, text);
 		}
@@ -3507,7 +3507,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 
             // The form's container is registered to get its resource name.
-            string text2 = graphicsContainer.DeployFunction(formXObject.ContentStreamContainer);
+            string text2 = graphicsContainer.AddXObjectResource(formXObject.ContentStreamContainer);
 
 			// The flip factors follow the same rule as in DrawImage.
 			int num2 = ((flipDirection & PdfFlipDirection.VerticalFlip) == PdfFlipDirection.VerticalFlip) ? -1 : 1;

@@ -17,7 +17,7 @@ namespace Mivoza.Pdf.Graphics
         internal PdfIndexedColorSpace(PdfCosArray cosColorSpace)
             : base(cosColorSpace)
         {
-            PdfCosObject baseColorSpace = cosColorSpace.GetItem(1);
+            PdfCosObject baseColorSpace = cosColorSpace.PublishPane(1);
 
             m_BaseColorSpace = CreateFromCosColorSpace(baseColorSpace);
 
@@ -43,7 +43,7 @@ namespace Mivoza.Pdf.Graphics
 
             // Slot 3 is the lookup table, and the ColorTable getter requires it to be a stream, so
             // a string here is rewrapped as an unfiltered stream holding the same bytes.
-            PdfCosString hiVal = cosColorSpace.GetItem(3) as PdfCosString;
+            PdfCosString hiVal = cosColorSpace.PublishPane(3) as PdfCosString;
             if (hiVal != null)
             {
                 // Convert to PdfCosStream, while file was opened colorTable was incorrectly preprocessed as a string.
@@ -116,7 +116,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return this.ColorSpace.GetInt32(2) + 1;
+                return this.ColorSpace.UncheckFile(2) + 1;
             }
             set
             {
@@ -139,7 +139,7 @@ namespace Mivoza.Pdf.Graphics
 
                 // The table is read decoded, so filtered tables come back as raw component bytes.
                 var codec = stream.DecodedStream as PdfBlockStream;
-                return codec.ToArray();
+                return codec.UncheckDatabase();
             }
             set
             {

@@ -64,7 +64,7 @@ namespace Mivoza.Pdf.Graphics
 
                 if (whitePointArray != null)
                 {
-                    whitePoint = whitePointArray.ToArray();
+                    whitePoint = whitePointArray.ListCommand();
                 }
 
                 return whitePoint;
@@ -97,7 +97,7 @@ namespace Mivoza.Pdf.Graphics
 
                 if (blackPointArray != null)
                 {
-                    blackPoint = blackPointArray.ToArray();
+                    blackPoint = blackPointArray.ListCommand();
                 }
 
                 return blackPoint;
@@ -136,7 +136,7 @@ namespace Mivoza.Pdf.Graphics
 
                 if (rangeArray != null)
                 {
-                    range = rangeArray.ToArray();
+                    range = rangeArray.ListCommand();
                 }
 
                 return range;

@@ -127,16 +127,16 @@ namespace Mivoza.Pdf.Graphics
                     {
                         cropBoxCorners = new double[] { cropBoxLLX, cropBoxLLY, cropBoxURX, cropBoxURY };
 
-                        contentsStream["Width"] = new PdfCosNumber( Math.Abs( cropBoxURX - cropBoxLLX ) );
-                        contentsStream["Height"] = new PdfCosNumber( Math.Abs( cropBoxURY - cropBoxLLY ) );
+                        contentsStream[PdfNames.Width] = new PdfCosNumber( Math.Abs( cropBoxURX - cropBoxLLX ) );
+                        contentsStream[PdfNames.Height] = new PdfCosNumber( Math.Abs( cropBoxURY - cropBoxLLY ) );
 
                         formXObjectMatrix = new double[] { 1, 0, 0, 1, -cropBoxLLX, -cropBoxLLY };
                         break;
                     }
                 case 90:
                     {
-                        contentsStream["Width"] = new PdfCosNumber( Math.Abs( cropBoxURY - cropBoxLLY ) );
-                        contentsStream["Height"] = new PdfCosNumber( Math.Abs( cropBoxURX - cropBoxLLX ) );
+                        contentsStream[PdfNames.Width] = new PdfCosNumber( Math.Abs( cropBoxURY - cropBoxLLY ) );
+                        contentsStream[PdfNames.Height] = new PdfCosNumber( Math.Abs( cropBoxURX - cropBoxLLX ) );
 
                         // Maps (x, y) to (y - LLY, URX - x). Example: crop box [0 0 612 792] gives
                         // Width 792, Height 612 and matrix [0 -1 1 0 0 612], so (612, 792) maps to
@@ -146,8 +146,8 @@ namespace Mivoza.Pdf.Graphics
                     }
                 case 180:
                     {
-                        contentsStream["Width"] = new PdfCosNumber( Math.Abs( cropBoxURX - cropBoxLLX ) );
-                        contentsStream["Height"] = new PdfCosNumber( Math.Abs( cropBoxURY - cropBoxLLY ) );
+                        contentsStream[PdfNames.Width] = new PdfCosNumber( Math.Abs( cropBoxURX - cropBoxLLX ) );
+                        contentsStream[PdfNames.Height] = new PdfCosNumber( Math.Abs( cropBoxURY - cropBoxLLY ) );
 
                         // Rotates by half a turn about the crop box. Example: crop box [0 0 612
                         // 792] maps (0, 0) to (612, 792).
@@ -157,8 +157,8 @@ namespace Mivoza.Pdf.Graphics
                 case 270:
                 case -90:
                     {
-                        contentsStream["Width"] = new PdfCosNumber( Math.Abs( cropBoxURY - cropBoxLLY ) );
-                        contentsStream["Height"] = new PdfCosNumber( Math.Abs( cropBoxURX - cropBoxLLX ) );
+                        contentsStream[PdfNames.Width] = new PdfCosNumber( Math.Abs( cropBoxURY - cropBoxLLY ) );
+                        contentsStream[PdfNames.Height] = new PdfCosNumber( Math.Abs( cropBoxURX - cropBoxLLX ) );
 
                         // Maps (x, y) to (URY - y, x - LLX), which is the mirror image of the 90
                         // degree case.

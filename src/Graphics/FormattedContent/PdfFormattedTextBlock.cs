@@ -239,8 +239,8 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
 
             // Carriage returns are removed, and hyphen-minus is swapped for soft hyphen before
             // splitting.
-            string tempText = this.text.Replace(PdfConstants.CarriageReturn, "");
-            tempText = tempText.Replace(PdfConstants.HyphenMinus, PdfConstants.SoftHyphen);
+            string tempText = this.text.Replace("\r", "");
+            tempText = tempText.Replace("-", "\u00AD");
 
             PdfFormattedTextBlock root = this.Substring(0, this.Text.Length);
             root.Text = tempText;
