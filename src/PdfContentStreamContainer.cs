@@ -178,7 +178,7 @@ namespace Mivoza.Pdf
             // Matches the font dictionary by reference, so one font object gets exactly one F key.
             foreach (KeyValuePair<PdfCosName, PdfCosObject> font in properties.Entries)
             {
-                if (font.Value == value.CosDictionary)
+                if (font.Value == value.FontDictionary)
                 {
                     identifier = font.Key.Value;
                     break;
@@ -195,7 +195,7 @@ namespace Mivoza.Pdf
                     identifierindex++;
                     identifier = String.Format(CultureInfo.InvariantCulture, "/F{0}", identifierindex);
                 }
-                properties[identifier] = value.CosDictionary;
+                properties[identifier] = value.FontDictionary;
             }
 
             return identifier;
@@ -268,7 +268,7 @@ namespace Mivoza.Pdf
             // Matches the pattern dictionary by reference to reuse its existing key.
             foreach (KeyValuePair<PdfCosName, PdfCosObject> pattern in properties.Entries)
             {
-                if (pattern.Value == value.CosDictionary)
+                if (pattern.Value == value.DetachMenu)
                 {
                     identifier = pattern.Key.Value;
                     break;
@@ -285,7 +285,7 @@ namespace Mivoza.Pdf
                     identifierindex++;
                     identifier = String.Format(CultureInfo.InvariantCulture, "/Pa{0}", identifierindex);
                 }
-                properties[identifier] = value.CosDictionary;
+                properties[identifier] = value.DetachMenu;
             }
 
             return identifier;
@@ -312,7 +312,7 @@ namespace Mivoza.Pdf
             // Matches the shading dictionary by reference to reuse its existing key.
             foreach (KeyValuePair<PdfCosName, PdfCosObject> shading in properties.Entries)
             {
-                if (shading.Value == value.CosDictionary)
+                if (shading.Value == value.ShadingDictionary)
                 {
                     identifier = shading.Key.Value;
                     break;
@@ -329,7 +329,7 @@ namespace Mivoza.Pdf
                     identifierindex++;
                     identifier = String.Format(CultureInfo.InvariantCulture, "/Sh{0}", identifierindex);
                 }
-                properties[identifier] = value.CosDictionary;
+                properties[identifier] = value.ShadingDictionary;
             }
 
             return identifier;

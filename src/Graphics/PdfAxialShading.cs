@@ -104,7 +104,7 @@ namespace Mivoza.Pdf.Graphics
                 }
 
                 function = value;
-                ShadingDictionary[PdfNames.Function] = function.SplitQueue;
+                ShadingDictionary[PdfNames.Function] = function.CosDictionary;
             }
         }
 

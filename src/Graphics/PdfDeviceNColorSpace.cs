@@ -71,7 +71,7 @@ namespace Mivoza.Pdf.Graphics {
 
 			(function as PdfPostScriptFunction).PostScript = Encoding.UTF8.GetBytes("{dup dup dup}");
 
-			costArray.Add(function.CosObject);
+			costArray.Add(function.CosDictionary);
 
 			type = PdfColorSpaceType.DeviceN;
 
@@ -95,7 +95,7 @@ namespace Mivoza.Pdf.Graphics {
 				function = value;
 
 				// Index 3 is the tint transform slot, so the array layout must be complete.
-				costArray[3] = function.CosObject;
+				costArray[3] = function.CosDictionary;
 			}
 		}
 

@@ -25,7 +25,7 @@ namespace Mivoza.Pdf.Graphics
 			: base()
 		{
 			//ShadingType is always equal to 1
-			this.SplitQueue[PdfNames.ShadingType] = new PdfCosNumber(1);
+			this.ShadingDictionary[PdfNames.ShadingType] = new PdfCosNumber(1);
 		}
 
 		///<summary>
@@ -61,7 +61,7 @@ namespace Mivoza.Pdf.Graphics
 
 				// Stores the function's own dictionary, so later edits to that function object
 				// show up in this shading.
-				this.SplitQueue[PdfNames.Function] = this.function.SplitQueue;
+				this.ShadingDictionary[PdfNames.Function] = this.function.CosDictionary;
 			}
 		}
 
@@ -74,7 +74,7 @@ namespace Mivoza.Pdf.Graphics
 			{
 				double[] domain = null;
 
-				PdfCosArray domainArray = this.SplitQueue[PdfNames.Domain] as PdfCosArray;
+				PdfCosArray domainArray = this.ShadingDictionary[PdfNames.Domain] as PdfCosArray;
 
 				if (domainArray != null)
 				{
@@ -119,13 +119,13 @@ namespace Mivoza.Pdf.Graphics
 					if (value[3] > 1)
 						value[3] = 1;
 
-					this.SplitQueue[PdfNames.Domain] = new PdfCosArray(value);
+					this.ShadingDictionary[PdfNames.Domain] = new PdfCosArray(value);
 				}
 
 				else
 				{
 					// Assigning null clears the entry.
-					this.SplitQueue[PdfNames.Domain] = null;
+					this.ShadingDictionary[PdfNames.Domain] = null;
 				}
 			}
 		}
@@ -139,7 +139,7 @@ namespace Mivoza.Pdf.Graphics
 			{
 				double[] matrix = null;
 
-				PdfCosArray matrixArray = this.SplitQueue[PdfNames.Matrix] as PdfCosArray;
+				PdfCosArray matrixArray = this.ShadingDictionary[PdfNames.Matrix] as PdfCosArray;
 
 				if (matrixArray != null)
 				{
@@ -157,12 +157,12 @@ namespace Mivoza.Pdf.Graphics
 					if (value.Length != 6)
 						throw new ArgumentOutOfRangeException("value", "Length of array describing matrix must be equal 6.");
 
-					this.SplitQueue[PdfNames.Matrix] = new PdfCosArray(value);
+					this.ShadingDictionary[PdfNames.Matrix] = new PdfCosArray(value);
 				}
 
 				else
 				{
-					this.SplitQueue[PdfNames.Matrix] = null;
+					this.ShadingDictionary[PdfNames.Matrix] = null;
 				}
 			}
 		}

@@ -277,7 +277,7 @@ namespace Mivoza.Pdf.Graphics
 				patternShading = value;
 				if (patternShading != null)
 				{
-					patternDictionary[PdfNames.Shading] = patternShading.SplitQueue;
+					patternDictionary[PdfNames.Shading] = patternShading.ShadingDictionary;
 				}
 				else
 				{

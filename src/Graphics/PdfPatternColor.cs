@@ -4,8 +4,6 @@ using System.Runtime.CompilerServices;
 using Mivoza.Pdf.Content;
 using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf;
-using Mivoza.Pdf.Content.Operators;
-using Mivoza.Pdf.Drawing;
 
 namespace Mivoza.Pdf.Graphics
 {

@@ -26,7 +26,7 @@ namespace Mivoza.Pdf.Graphics
 			: base()
 		{			
 			//ShadingType is always equal 3
-			this.SplitQueue[PdfNames.ShadingType] = new PdfCosNumber(3);
+			this.ShadingDictionary[PdfNames.ShadingType] = new PdfCosNumber(3);
 
 			//initialize with default values
 			PdfExponentialFunction exponentialFunction = new PdfExponentialFunction();
@@ -43,7 +43,7 @@ namespace Mivoza.Pdf.Graphics
 			this.EndColor = new PdfRgbColor(1, 1, 1);
 
 			//inicialize Coords array to 6 zeros
-			this.SplitQueue[PdfNames.Coords] = new PdfCosArray(new double[6]);
+			this.ShadingDictionary[PdfNames.Coords] = new PdfCosArray(new double[6]);
 		}
 
 		///<summary>
@@ -96,7 +96,7 @@ namespace Mivoza.Pdf.Graphics
 
 				this.function = value;
 
-				this.SplitQueue[PdfNames.Function] = this.function.SplitQueue;
+				this.ShadingDictionary[PdfNames.Function] = this.function.CosDictionary;
 			}
 		}
 
@@ -110,7 +110,7 @@ namespace Mivoza.Pdf.Graphics
 				PdfPoint item0 = null;
 
 				// Coords holds six numbers: x0 y0 r0 x1 y1 r1. Index 0 and 1 are the start centre.
-				PdfCosArray array0 = this.SplitQueue[PdfNames.Coords] as PdfCosArray;
+				PdfCosArray array0 = this.ShadingDictionary[PdfNames.Coords] as PdfCosArray;
 
 				if (array0 != null)
 				{
@@ -129,7 +129,7 @@ namespace Mivoza.Pdf.Graphics
 
 				// The setter assumes Coords exists; the public constructor always creates it with
 				// six zeros, but a loaded dictionary without it makes the indexer fail on null.
-				PdfCosArray array0 = this.SplitQueue[PdfNames.Coords] as PdfCosArray;
+				PdfCosArray array0 = this.ShadingDictionary[PdfNames.Coords] as PdfCosArray;
 
 				array0[0] = new PdfCosNumber(value.X);
 
@@ -146,7 +146,7 @@ namespace Mivoza.Pdf.Graphics
 			{
 				double item0 = 0;
 
-				PdfCosArray array0 = this.SplitQueue[PdfNames.Coords] as PdfCosArray;
+				PdfCosArray array0 = this.ShadingDictionary[PdfNames.Coords] as PdfCosArray;
 
 				if (array0 != null)
 				{
@@ -165,7 +165,7 @@ namespace Mivoza.Pdf.Graphics
 				if (value < 0)
 					value = 0;
 
-				PdfCosArray array0 = this.SplitQueue[PdfNames.Coords] as PdfCosArray;
+				PdfCosArray array0 = this.ShadingDictionary[PdfNames.Coords] as PdfCosArray;
 
 				array0[2] = new PdfCosNumber(value);
 
@@ -181,7 +181,7 @@ namespace Mivoza.Pdf.Graphics
 			{
 				PdfPoint item0 = null;
 
-				PdfCosArray array0 = this.SplitQueue[PdfNames.Coords] as PdfCosArray;
+				PdfCosArray array0 = this.ShadingDictionary[PdfNames.Coords] as PdfCosArray;
 
 				if (array0 != null)
 				{
@@ -199,7 +199,7 @@ namespace Mivoza.Pdf.Graphics
 				if (value == null)
 					throw new ArgumentNullException("value");
 
-				PdfCosArray array0 = this.SplitQueue[PdfNames.Coords] as PdfCosArray;
+				PdfCosArray array0 = this.ShadingDictionary[PdfNames.Coords] as PdfCosArray;
 
 				array0[3] = new PdfCosNumber(value.X);
 
@@ -216,7 +216,7 @@ namespace Mivoza.Pdf.Graphics
 			{
 				double item0 = 0;
 
-				PdfCosArray array0 = this.SplitQueue[PdfNames.Coords] as PdfCosArray;
+				PdfCosArray array0 = this.ShadingDictionary[PdfNames.Coords] as PdfCosArray;
 
 				if (array0 != null)
 				{
@@ -235,7 +235,7 @@ namespace Mivoza.Pdf.Graphics
 				if (value < 0)
 					value = 0;
 
-				PdfCosArray array0 = this.SplitQueue[PdfNames.Coords] as PdfCosArray;
+				PdfCosArray array0 = this.ShadingDictionary[PdfNames.Coords] as PdfCosArray;
 
 				array0[5] = new PdfCosNumber(value);
 			}
@@ -252,7 +252,7 @@ namespace Mivoza.Pdf.Graphics
 			{
 				double[] domain = null;
 
-				PdfCosArray domainArray = this.SplitQueue[PdfNames.Domain] as PdfCosArray;
+				PdfCosArray domainArray = this.ShadingDictionary[PdfNames.Domain] as PdfCosArray;
 
 				if (domainArray != null)
 				{
@@ -284,12 +284,12 @@ namespace Mivoza.Pdf.Graphics
 					if (value[1] > 1)
 						value[1] = 1;
 
-					this.SplitQueue[PdfNames.Domain] = new PdfCosArray(value);
+					this.ShadingDictionary[PdfNames.Domain] = new PdfCosArray(value);
 				}
 
 				else
 				{
-					this.SplitQueue[PdfNames.Domain] = null;
+					this.ShadingDictionary[PdfNames.Domain] = null;
 				}
 			}
 		}
@@ -358,7 +358,7 @@ namespace Mivoza.Pdf.Graphics
 			{
 				bool extendStart = false;
 
-				PdfCosArray extendArray = this.SplitQueue[PdfNames.Extend] as PdfCosArray;
+				PdfCosArray extendArray = this.ShadingDictionary[PdfNames.Extend] as PdfCosArray;
 
 				if (extendArray != null)
 				{
@@ -378,7 +378,7 @@ namespace Mivoza.Pdf.Graphics
 
 			set
 			{
-				PdfCosArray extendArray = this.SplitQueue[PdfNames.Extend] as PdfCosArray;
+				PdfCosArray extendArray = this.ShadingDictionary[PdfNames.Extend] as PdfCosArray;
 
 				// A missing Extend array is created as [false false], so setting one flag leaves
 				// the other false.
@@ -390,7 +390,7 @@ namespace Mivoza.Pdf.Graphics
 
 					extendArray.Add(new PdfCosBoolean(false));
 
-					this.SplitQueue[PdfNames.Extend] = extendArray;
+					this.ShadingDictionary[PdfNames.Extend] = extendArray;
 				}
 
 				// A one-element array is padded to two so index 1 exists; an empty array is not
@@ -414,7 +414,7 @@ namespace Mivoza.Pdf.Graphics
 			{
 				bool extendEnd = false;
 
-				PdfCosArray extendArray = this.SplitQueue[PdfNames.Extend] as PdfCosArray;
+				PdfCosArray extendArray = this.ShadingDictionary[PdfNames.Extend] as PdfCosArray;
 
 				if (extendArray != null)
 				{
@@ -434,7 +434,7 @@ namespace Mivoza.Pdf.Graphics
 
 			set
 			{
-				PdfCosArray extendArray = this.SplitQueue[PdfNames.Extend] as PdfCosArray;
+				PdfCosArray extendArray = this.ShadingDictionary[PdfNames.Extend] as PdfCosArray;
 
 				if (extendArray == null)
 				{
@@ -444,7 +444,7 @@ namespace Mivoza.Pdf.Graphics
 
 					extendArray.Add(new PdfCosBoolean(false));
 
-					this.SplitQueue[PdfNames.Extend] = extendArray;
+					this.ShadingDictionary[PdfNames.Extend] = extendArray;
 				}
 
 				// Same padding as ExtendStart, so index 1 can be written.

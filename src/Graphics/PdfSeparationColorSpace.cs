@@ -7,7 +7,7 @@ using Mivoza.Pdf;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.PdfFunctions;
-using Mivoza.Pdf.SystemWrappers;
+using Mivoza.Pdf.Pcl;
 
 namespace Mivoza.Pdf.Graphics
 {
@@ -63,8 +63,8 @@ namespace Mivoza.Pdf.Graphics
             // The domain is one 0..1 input; the range lists four 0..1 pairs, one for each CMYK
             // output of the default alternate space.
             tintTransform.Range = new double[] { 0, 1, 0, 1, 0, 1, 0, 1 };
-            (tintTransform as PdfPostScriptFunction).PostScript = "{}";
-            Array.Add(tintTransform.CosFunction);
+            (tintTransform as PdfPostScriptFunction).PostScript = new byte[] { (byte)'{', (byte)'}' };
+            Array.Add(tintTransform.CosDictionary);
 
             type = PdfColorSpaceType.Separation;
             strokeOperator = "CS";
@@ -100,7 +100,7 @@ namespace Mivoza.Pdf.Graphics
                 tintTransform = value;
                 // Writes into the underlying array as well, so the written color space matches the
                 // object.
-                Array[3] = tintTransform.CosFunction;
+                Array[3] = tintTransform.CosDictionary;
             }
         }
 
@@ -114,7 +114,7 @@ namespace Mivoza.Pdf.Graphics
                 // Substring(1) strips the leading '/' of the name object.
                 string name = Array.GetElementAsString(1).Substring(1);
 
-                return PdfEncoding.DecodePdfString(name);
+                return DirectoryDictionary.SplitQueue(name);
             }
             set
             {
@@ -125,7 +125,7 @@ namespace Mivoza.Pdf.Graphics
 
                 // The '/' prefix makes the stored value a PDF name, matching what the getter
                 // strips.
-                Array[1] = new PdfCosName("/" + PdfEncoding.EncodeAsPdfString(value));
+                Array[1] = new PdfCosName("/" + DirectoryDictionary.ConnectAddin(value));
             }
         }
 

@@ -182,5 +182,20 @@ namespace Mivoza.Pdf.PdfFunctions
 		/// <returns>Value of function.</returns>
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public abstract double[] Calculate(double[] input);
+
+		/// <summary>
+		/// Maps x linearly from the interval xmin..xmax onto ymin..ymax, the interpolation that the
+		/// sampled and stitching functions apply to their Domain, Encode and Decode pairs.
+		/// </summary>
+		/// <param name="x">The value to map.</param>
+		/// <param name="xmin">Start of the source interval.</param>
+		/// <param name="xmax">End of the source interval.</param>
+		/// <param name="ymin">Start of the target interval.</param>
+		/// <param name="ymax">End of the target interval.</param>
+		/// <returns>The mapped value.</returns>
+		internal static double Interpolate(double x, double xmin, double xmax, double ymin, double ymax)
+		{
+			return ymin + ((x - xmin) * (ymax - ymin) / (xmax - xmin));
+		}
 	}
 }

@@ -27,7 +27,7 @@ namespace Mivoza.Pdf.PdfFunctions
         public PdfPostScriptFunction()
             : base(new PdfCosStream())
         {
-            base.SplitQueue[PdfNames.FunctionType] = new PdfCosNumber(4.0);
+            base.CosDictionary[PdfNames.FunctionType] = new PdfCosNumber(4.0);
         }
 
         /// <summary>
@@ -39,7 +39,7 @@ namespace Mivoza.Pdf.PdfFunctions
         {
             this.PostScript = postScript;
 
-            base.SplitQueue[PdfNames.FunctionType] = new PdfCosNumber(4.0);
+            base.CosDictionary[PdfNames.FunctionType] = new PdfCosNumber(4.0);
         }
 
         #endregion
@@ -55,7 +55,7 @@ namespace Mivoza.Pdf.PdfFunctions
         {
             get
             {
-                return ((PdfCosStream)base.SplitQueue).Stream;
+                return ((PdfCosStream)base.CosDictionary).Stream;
             }
             set
             {
@@ -63,7 +63,7 @@ namespace Mivoza.Pdf.PdfFunctions
                 {
                     throw new ArgumentNullException(XmlFileSite.SaveToolbox(226644), XmlFileSite.SaveToolbox(226657));
                 }
-                ((PdfCosStream)base.SplitQueue).Stream = value;
+                ((PdfCosStream)base.CosDictionary).Stream = value;
             }
         }
 
@@ -82,7 +82,7 @@ namespace Mivoza.Pdf.PdfFunctions
 
             byte[] buffer = new byte[64];
 
-            AspectStack reader = new AspectStack(((PdfCosStream)base.SplitQueue).DecodedStream);
+            AspectStack reader = new AspectStack(((PdfCosStream)base.CosDictionary).DecodedStream);
 
             ParseProcedure(reader, buffer);
         }
@@ -101,8 +101,8 @@ namespace Mivoza.Pdf.PdfFunctions
 
             int index;
 
-            int inputLength = ShowDatabase;
-            int outputLength = ConnectAddin;
+            int inputLength = InputCount;
+            int outputLength = OutputCount;
 
             double[] result = new double[outputLength];
 

@@ -27,7 +27,7 @@ namespace Mivoza.Pdf.PdfFunctions
         /// </summary>
         public PdfSampleFunction()
         {
-            m_cosDictionary[PdfNames.FunctionType] = new PdfCosNumber(0);
+            CosDictionary[PdfNames.FunctionType] = new PdfCosNumber(0);
         }
 
         /// <summary>
@@ -49,13 +49,13 @@ namespace Mivoza.Pdf.PdfFunctions
         /// </summary>
         public byte[] Samples
         {
-            get { return (m_cosDictionary as PdfCosStream).Stream; }
+            get { return (CosDictionary as PdfCosStream).Stream; }
             set
             {
                 if (value == null)
                     throw new ArgumentNullException(XmlFileSite.SaveToolbox(227027));
 
-                (m_cosDictionary as PdfCosStream).Stream = value;
+                (CosDictionary as PdfCosStream).Stream = value;
             }
         }
 
@@ -67,7 +67,7 @@ namespace Mivoza.Pdf.PdfFunctions
             get
             {
                 int[] value = null;
-                PdfCosArray pdfArray = m_cosDictionary[PdfNames.Size] as PdfCosArray;
+                PdfCosArray pdfArray = CosDictionary[PdfNames.Size] as PdfCosArray;
                 if (pdfArray != null)
                     value = pdfArray.FindAssistant();
 
@@ -78,7 +78,7 @@ namespace Mivoza.Pdf.PdfFunctions
                 if (value == null)
                     throw new ArgumentNullException(XmlFileSite.SaveToolbox(227042));
 
-                m_cosDictionary[PdfNames.Size] = new PdfCosArray(value);
+                CosDictionary[PdfNames.Size] = new PdfCosArray(value);
             }
         }
 
@@ -90,7 +90,7 @@ namespace Mivoza.Pdf.PdfFunctions
             get
             {
                 double[] value = null;
-                PdfCosArray pdfArray = m_cosDictionary[PdfNames.Encode] as PdfCosArray;
+                PdfCosArray pdfArray = CosDictionary[PdfNames.Encode] as PdfCosArray;
                 if (pdfArray != null)
                     value = pdfArray.ListCommand();
 
@@ -99,9 +99,9 @@ namespace Mivoza.Pdf.PdfFunctions
             set
             {
                 if (value != null)
-                    m_cosDictionary[PdfNames.Encode] = new PdfCosArray(value);
+                    CosDictionary[PdfNames.Encode] = new PdfCosArray(value);
                 else
-                    m_cosDictionary[PdfNames.Encode] = null;
+                    CosDictionary[PdfNames.Encode] = null;
             }
         }
 
@@ -113,7 +113,7 @@ namespace Mivoza.Pdf.PdfFunctions
             get
             {
                 double[] value = null;
-                PdfCosArray pdfArray = m_cosDictionary[PdfNames.Decode] as PdfCosArray;
+                PdfCosArray pdfArray = CosDictionary[PdfNames.Decode] as PdfCosArray;
                 if (pdfArray != null)
                     value = pdfArray.ListCommand();
 
@@ -122,9 +122,9 @@ namespace Mivoza.Pdf.PdfFunctions
             set
             {
                 if (value != null)
-                    m_cosDictionary[PdfNames.Decode] = new PdfCosArray(value);
+                    CosDictionary[PdfNames.Decode] = new PdfCosArray(value);
                 else
-                    m_cosDictionary[PdfNames.Decode] = null;
+                    CosDictionary[PdfNames.Decode] = null;
             }
         }
 
@@ -135,11 +135,11 @@ namespace Mivoza.Pdf.PdfFunctions
         {
             get
             {
-                return m_cosDictionary.CloneConnection(XmlFileSite.SaveToolbox(176974), 0);
+                return CosDictionary.CloneConnection(XmlFileSite.SaveToolbox(176974), 0);
             }
             set
             {
-                m_cosDictionary[PdfNames.BitsPerSample] = new PdfCosNumber(value);
+                CosDictionary[PdfNames.BitsPerSample] = new PdfCosNumber(value);
             }
         }
 
@@ -150,11 +150,11 @@ namespace Mivoza.Pdf.PdfFunctions
         {
             get
             {
-                return (PdfFunctionInterpolationMode)m_cosDictionary.CloneConnection(XmlFileSite.SaveToolbox(181309), 1);
+                return (PdfFunctionInterpolationMode)CosDictionary.CloneConnection(XmlFileSite.SaveToolbox(181309), 1);
             }
             set
             {
-                m_cosDictionary[PdfNames.Order] = new PdfCosNumber((int)value);
+                CosDictionary[PdfNames.Order] = new PdfCosNumber((int)value);
             }
         }
 
@@ -170,8 +170,8 @@ namespace Mivoza.Pdf.PdfFunctions
                 ParseSampleValues();
 
             int[] size = Size;
-            int m = ParseDimension;
-            int n = ParseNum;
+            int m = InputCount;
+            int n = OutputCount;
 
             int dimensions = Math.Max(m, 1);
             int[] index0 = new int[dimensions];
@@ -302,8 +302,8 @@ namespace Mivoza.Pdf.PdfFunctions
         private void ParseSampleValues()
         {
             int i = 0;
-            int total = ParseNum;
-            int n = ParseDimension;
+            int total = OutputCount;
+            int n = InputCount;
             int[] size = Size;
             if (total < 0 || n < 0 || size == null || size.Length < n)
                 throw new FormatException();
@@ -320,7 +320,7 @@ namespace Mivoza.Pdf.PdfFunctions
             }
             total = (int)count;
 
-            Stream imageStream = (m_cosDictionary as PdfCosStream).DecodedStream;
+            Stream imageStream = (CosDictionary as PdfCosStream).DecodedStream;
             if (imageStream.CanSeek && (long)total * Math.Max(BitsPerSample, 1) > (imageStream.Length - imageStream.Position) * 8)
                 throw new FormatException();
 

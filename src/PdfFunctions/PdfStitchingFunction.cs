@@ -22,11 +22,11 @@ namespace Mivoza.Pdf.PdfFunctions
         internal PdfStitchingFunction(PdfCosDictionary cosDictionary)
             : base(cosDictionary)
         {
-            PdfCosArray functionsArray = m_cosDictionary[PdfNames.Functions] as PdfCosArray;
+            PdfCosArray functionsArray = CosDictionary[PdfNames.Functions] as PdfCosArray;
             if (functionsArray == null)
             {
                 functionsArray = new PdfCosArray();
-                m_cosDictionary[PdfNames.Functions] = functionsArray;
+                CosDictionary[PdfNames.Functions] = functionsArray;
             }
 
             functions = new PdfFunctionCollection(functionsArray);
@@ -38,9 +38,9 @@ namespace Mivoza.Pdf.PdfFunctions
         public PdfStitchingFunction()
         {
             PdfCosArray functionsArray = new PdfCosArray();
-            m_cosDictionary[PdfNames.Functions] = functionsArray;
+            CosDictionary[PdfNames.Functions] = functionsArray;
             functions = new PdfFunctionCollection(functionsArray);
-            m_cosDictionary[PdfNames.FunctionType] = new PdfCosNumber(3);
+            CosDictionary[PdfNames.FunctionType] = new PdfCosNumber(3);
         }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace Mivoza.Pdf.PdfFunctions
             get
             {
                 double[] value = null;
-                PdfCosArray pdfArray = m_cosDictionary[PdfNames.Bounds] as PdfCosArray;
+                PdfCosArray pdfArray = CosDictionary[PdfNames.Bounds] as PdfCosArray;
                 if (pdfArray != null)
                     value = pdfArray.ListCommand();
 
@@ -70,7 +70,7 @@ namespace Mivoza.Pdf.PdfFunctions
                 if (value == null)
                     throw new ArgumentNullException(XmlFileSite.SaveToolbox(227051));
 
-                m_cosDictionary[PdfNames.Bounds] = new PdfCosArray(value);
+                CosDictionary[PdfNames.Bounds] = new PdfCosArray(value);
             }
         }
 
@@ -82,7 +82,7 @@ namespace Mivoza.Pdf.PdfFunctions
             get
             {
                 double[] value = null;
-                PdfCosArray pdfArray = m_cosDictionary[PdfNames.Encode] as PdfCosArray;
+                PdfCosArray pdfArray = CosDictionary[PdfNames.Encode] as PdfCosArray;
                 if (pdfArray != null)
                     value = pdfArray.ListCommand();
 
@@ -93,7 +93,7 @@ namespace Mivoza.Pdf.PdfFunctions
                 if (value == null)
                     throw new ArgumentNullException(XmlFileSite.SaveToolbox(227064));
 
-                m_cosDictionary[PdfNames.Encode] = new PdfCosArray(value);
+                CosDictionary[PdfNames.Encode] = new PdfCosArray(value);
             }
         }
 

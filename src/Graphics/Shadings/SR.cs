@@ -1,0 +1,59 @@
+using Mivoza.Pdf.Pcl;
+
+namespace Mivoza.Pdf.Graphics.Shadings
+{
+    /// <summary>
+    /// The messages and keys that PdfGraphics uses when it checks its arguments and reads font
+    /// metrics.
+    /// </summary>
+    internal static class SR
+    {
+        /// <summary>
+        /// The font dictionary key under which a subset font keeps the object that collects the
+        /// characters it uses.
+        /// </summary>
+        internal static readonly string SubsetCharacters = XmlFileSite.SaveToolbox(270704);
+
+        /// <summary>
+        /// The font metric that gives the underline position.
+        /// </summary>
+        internal const string UnderlinePosition = "UnderlinePosition";
+
+        /// <summary>
+        /// The font metric that gives the underline thickness.
+        /// </summary>
+        internal const string UnderlineThickness = "UnderlineThickness";
+
+        /// <summary>
+        /// Carriage return, which ends a line of a string.
+        /// </summary>
+        internal const string LineBreak = "\r";
+
+        /// <summary>
+        /// Line feed, which ends a line of a string.
+        /// </summary>
+        internal const string NewLine = "\n";
+
+        internal const string PathIsNull = "The path cannot be null.";
+
+        internal const string ImageIsNull = "The image cannot be null.";
+
+        internal const string ImageWidthAndHeightEqual0 = "The width and the height cannot both be 0.";
+
+        internal const string StencilMaskIsNull = "The stencil mask cannot be null.";
+
+        internal const string IgnorableMissingArgumentPdfBrush = "The brush cannot be null.";
+
+        internal const string VisualRectangleIsNull = "The rectangle cannot be null.";
+
+        internal const string ShadingIsNull = "The shading cannot be null.";
+
+        internal const string UnableToRestoreState = "There is no saved graphics state to restore.";
+
+        internal const string IgnorableIsNull = "formXObject";
+
+        internal const string FormXObjectIsNull = "The form XObject cannot be null.";
+
+        internal const string InvalidZeroValue = "The value cannot be 0.";
+    }
+}
