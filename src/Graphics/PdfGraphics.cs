@@ -2608,9 +2608,9 @@ namespace Mivoza.Pdf.Graphics
         {
             // Content is laid out for the given width. A non-positive total from the layout means
             // nothing is drawn and no state is pushed.
-            Solution blockManager = formattedContent.ShowDatabase(width);
+            PdfFormattedRowCollection blockManager = formattedContent.Prepare(width);
 
-            double num = blockManager.UpdateResource;
+            double num = blockManager.ActualHeight;
 
             if (num <= 0.0)
             {
@@ -2619,7 +2619,7 @@ namespace Mivoza.Pdf.Graphics
 
             // The first line's leading space shifts the whole block. The same amount is added to
             // the link rectangles further down.
-            double spaceBefore = blockManager[0].SplitSelection;
+            double spaceBefore = blockManager[0].ActualHeight;
             PdfCosObject cosObject = graphicsContainer.ContentStreamContainer[PdfNames.Resources];
             PdfCosDictionary dict = cosObject as PdfCosDictionary;
 
@@ -2656,13 +2656,13 @@ namespace Mivoza.Pdf.Graphics
 
             // This returns how many laid-out lines fit in the height. The same count bounds every
             // pass below, so all passes cover the same lines.
-            int pagenum = formattedContent.CloneDialog(height);
+            int pagenum = formattedContent.GetFittingRows(height);
 
             // Backgrounds are drawn before text so that the text paints over them. Decorations
             // come last so they lie on top.
             DrawBlockBackgrounds(blockManager, pagenum);
 
-            DrawBlockText(blockManager, pagenum, formattedContent.OrderPlugin);
+            DrawBlockText(blockManager, pagenum, formattedContent.TextBoxWidth);
             DrawBlockDecorations(blockManager, pagenum);
 
             PaneAttribute.QuoteForm((Stream)contentStream.InternalStream);
@@ -2673,7 +2673,7 @@ namespace Mivoza.Pdf.Graphics
 
             // Links are added after the state is restored and are positioned from x and y plus the
             // leading space. Rotation is not passed to this step.
-            AddBlockLinks(blockManager, x, y + spaceBefore, pagenum, formattedContent.OrderPlugin);
+            AddBlockLinks(blockManager, x, y + spaceBefore, pagenum, formattedContent.TextBoxWidth);
         }
 
         /// <summary>
@@ -2681,7 +2681,7 @@ namespace Mivoza.Pdf.Graphics
         /// background. The advance rules here must match those in DrawBlockText,
         /// DrawBlockDecorations and AddBlockLinks, or the passes drift apart.
         /// </summary>
-        private void DrawBlockBackgrounds(Solution lines, int lineCount)
+        private void DrawBlockBackgrounds(PdfFormattedRowCollection lines, int lineCount)
         {
             PdfFormattedTextBlock pdfFormattedTextBlock = null;
             PdfFormattedBlockCollection blocks = null;
@@ -2691,13 +2691,13 @@ namespace Mivoza.Pdf.Graphics
 
             for (int i = 0; i < lineCount; i++)
             {
-                blocks = lines[i].CloneDialog;
-                num = lines[i].CloneCondition;
+                blocks = lines[i].Blocks;
+                num = lines[i].Metrics;
 
                 // Paragraph spacing before is added only on lines where this flag is set.
-                if (lines[i].AttachPath)
+                if (lines[i].IsOrigin)
                 {
-                    num2 += lines[i].UncheckDatabase.SpacingBefore;
+                    num2 += lines[i].Original.SpacingBefore;
                 }
 
                 for (num3 = 0; num3 < blocks.Count; num3++)
@@ -2706,14 +2706,14 @@ namespace Mivoza.Pdf.Graphics
 
                     // Justified lines use the stretched block width, except on lines flagged by
                     // either of the two excluded properties.
-                    double blockWidth = (lines[i].UncheckDatabase.HorizontalAlign == PdfStringHorizontalAlign.Justified && !lines[i].ChangePciture && !lines[i].EditBuilder) ? pdfFormattedTextBlock.ListResource : pdfFormattedTextBlock.SplitSelection;
+                    double blockWidth = (lines[i].Original.HorizontalAlign == PdfStringHorizontalAlign.Justified && !lines[i].IsLast && !lines[i].CanWrap) ? pdfFormattedTextBlock.Width : pdfFormattedTextBlock.NominalWidth;
 
                     if (pdfFormattedTextBlock.BackgroundColor != null && pdfFormattedTextBlock.BackgroundColor.Color != null)
                     {
                         CloneDialog.HideIcon((Stream)contentStream.InternalStream, pdfFormattedTextBlock.BackgroundColor, graphicsContainer);
                         // The rectangle is drawn with negative height, so it extends from the
                         // current line position by one line height in the negative direction.
-                        PaneAttribute.ExtractProcess((Stream)contentStream.InternalStream, num, num2, blockWidth, -lines[i].SelectClient, 0);
+                        PaneAttribute.ExtractProcess((Stream)contentStream.InternalStream, num, num2, blockWidth, -lines[i].ActualHeight, 0);
                         PaneAttribute.DeployFunction((Stream)contentStream.InternalStream);
                     }
 
@@ -2724,31 +2724,31 @@ namespace Mivoza.Pdf.Graphics
 
                 // Lines with this flag always advance by their own height, ignoring the
                 // paragraph's spacing mode. Only those lines add the spacing after.
-                if (lines[i].ChangePciture)
+                if (lines[i].IsLast)
                 {
-                    num2 += lines[i].SelectClient;
+                    num2 += lines[i].ActualHeight;
                 }
                 else
                 {
-                    switch (lines[i].UncheckDatabase.LineSpacingMode)
+                    switch (lines[i].Original.LineSpacingMode)
                     {
                         case PdfFormattedParagraphLineSpacing.Single:
-                            num2 += lines[i].SelectClient;
+                            num2 += lines[i].ActualHeight;
                             break;
                         case PdfFormattedParagraphLineSpacing.Exact:
-                            num2 += lines[i].UncheckDatabase.LineSpacing;
+                            num2 += lines[i].Original.LineSpacing;
                             break;
                         // Multiple spacing treats LineSpacing as a factor. For example, a line
                         // height of 12 with LineSpacing 1.5 advances by 18.
                         case PdfFormattedParagraphLineSpacing.Multiple:
-                            num2 += lines[i].SelectClient * lines[i].UncheckDatabase.LineSpacing;
+                            num2 += lines[i].ActualHeight * lines[i].Original.LineSpacing;
                             break;
                     }
                 }
 
-                if (lines[i].ChangePciture)
+                if (lines[i].IsLast)
                 {
-                    num2 += lines[i].UncheckDatabase.SpacingAfter;
+                    num2 += lines[i].Original.SpacingAfter;
                 }
             }
         }
@@ -2758,7 +2758,7 @@ namespace Mivoza.Pdf.Graphics
         /// line-end move must undo the accumulated horizontal position num so that the next line
         /// starts from the left edge.
         /// </summary>
-        private void DrawBlockText(Solution lines, int lineCount, double maxWidth)
+        private void DrawBlockText(PdfFormattedRowCollection lines, int lineCount, double maxWidth)
         {
             PdfFormattedTextBlock pdfFormattedTextBlock = null;
             PdfFormattedBlockCollection blocks = null;
@@ -2772,16 +2772,16 @@ namespace Mivoza.Pdf.Graphics
 
             for (int i = 0; i < lineCount; i++)
             {
-                if (lines[i].AttachPath)
+                if (lines[i].IsOrigin)
                 {
                     // Spacing before moves down inside the text object. This matches the additions
                     // to num2 in the other passes.
-                    PaneAttribute.Reduce((Stream)contentStream.InternalStream, 0, -lines[i].UncheckDatabase.SpacingBefore);
+                    PaneAttribute.Reduce((Stream)contentStream.InternalStream, 0, -lines[i].Original.SpacingBefore);
                 }
 
                 // Each line's blocks start at that line's own horizontal offset.
-                blocks = lines[i].CloneDialog;
-                num = lines[i].CloneCondition;
+                blocks = lines[i].Blocks;
+                num = lines[i].Metrics;
 
                 // A zero start offset is skipped, so no empty move is written.
                 if (num != 0)
@@ -2835,19 +2835,19 @@ namespace Mivoza.Pdf.Graphics
 
                     // Justified lines write stretched text at the stretched width. All other lines
                     // write plain text at the natural width.
-                    if (lines[i].UncheckDatabase.HorizontalAlign == PdfStringHorizontalAlign.Justified && !lines[i].ChangePciture && !lines[i].EditBuilder)
+                    if (lines[i].Original.HorizontalAlign == PdfStringHorizontalAlign.Justified && !lines[i].IsLast && !lines[i].CanWrap)
                     {
-                        blockWidth = pdfFormattedTextBlock.ListResource;
+                        blockWidth = pdfFormattedTextBlock.Width;
                         buffer = pdfFormattedTextBlock.Font.EnableContext(pdfFormattedTextBlock.Text, blockWidth);
                     }
                     else
                     {
-                        blockWidth = pdfFormattedTextBlock.SplitSelection;
+                        blockWidth = pdfFormattedTextBlock.NominalWidth;
                         buffer = pdfFormattedTextBlock.Font.UnregisterDisk(pdfFormattedTextBlock.Text);
                     }
                     
                     // Only fill blocks stretch across to maxWidth.
-                    ToolboxSite toolboxSite = pdfFormattedTextBlock as ToolboxSite;
+                    PdfFormattedFillTextBlock toolboxSite = pdfFormattedTextBlock as PdfFormattedFillTextBlock;
                     
                     if (toolboxSite != null)
                     {
@@ -2855,9 +2855,9 @@ namespace Mivoza.Pdf.Graphics
                         // space left after the current position and this block's own width.
                         double dist = maxWidth - num - blockWidth;
                         
-                        if (toolboxSite.CloseResource != 0)
+                        if (toolboxSite.FillCharacter != 0)
                         {
-                            double width = pdfFormattedTextBlock.Font.DisconnectPackage(toolboxSite.CloseResource.ToString());
+                            double width = pdfFormattedTextBlock.Font.DisconnectPackage(toolboxSite.FillCharacter.ToString());
                             // The fill character is repeated as many whole times as fit in the
                             // gap. For example, a gap of 120 with a character width of 7 gives 17
                             // copies and a lead-in of 120 - 119 = 1.
@@ -2868,7 +2868,7 @@ namespace Mivoza.Pdf.Graphics
                                 // The leftover fraction goes first, so the repeated characters end
                                 // exactly at the start of the block.
                                 PaneAttribute.Reduce((Stream)contentStream.InternalStream, dist - ((double)num4 * width), 0);
-                                string value = "".PadLeft(num4, toolboxSite.CloseResource);
+                                string value = "".PadLeft(num4, toolboxSite.FillCharacter);
                                 byte[] buffersep = toolboxSite.Font.UnregisterDisk(value);
                                 PaneAttribute.DetachFunction((Stream)contentStream.InternalStream, buffersep);
                                 // After the fill string is written, only its own width is left for
@@ -2891,32 +2891,32 @@ namespace Mivoza.Pdf.Graphics
                     num += blockWidth;
                 }
 
-                if (lines[i].ChangePciture)
+                if (lines[i].IsLast)
                 {
                     // Moving by -num returns to the line's left edge while stepping down one line.
                     // The vertical amounts must equal those used by the other passes.
-                    PaneAttribute.Reduce((Stream)contentStream.InternalStream, -num, -lines[i].SelectClient);
+                    PaneAttribute.Reduce((Stream)contentStream.InternalStream, -num, -lines[i].ActualHeight);
                 }
                 else
                 {
-                    switch (lines[i].UncheckDatabase.LineSpacingMode)
+                    switch (lines[i].Original.LineSpacingMode)
                     {
                         case PdfFormattedParagraphLineSpacing.Single:
-                            PaneAttribute.Reduce((Stream)contentStream.InternalStream, -num, -lines[i].SelectClient);
+                            PaneAttribute.Reduce((Stream)contentStream.InternalStream, -num, -lines[i].ActualHeight);
                             break;
                         case PdfFormattedParagraphLineSpacing.Exact:
-                            PaneAttribute.Reduce((Stream)contentStream.InternalStream, -num, -lines[i].UncheckDatabase.LineSpacing);
+                            PaneAttribute.Reduce((Stream)contentStream.InternalStream, -num, -lines[i].Original.LineSpacing);
                             break;
                         case PdfFormattedParagraphLineSpacing.Multiple:
-                            PaneAttribute.Reduce((Stream)contentStream.InternalStream, -num, -lines[i].SelectClient * lines[i].UncheckDatabase.LineSpacing);
+                            PaneAttribute.Reduce((Stream)contentStream.InternalStream, -num, -lines[i].ActualHeight * lines[i].Original.LineSpacing);
                             break;
                     }
                 }
 
                 // Spacing after applies only on lines with this flag, matching the other passes.
-                if (lines[i].ChangePciture)
+                if (lines[i].IsLast)
                 {
-                    PaneAttribute.Reduce((Stream)contentStream.InternalStream, 0, -lines[i].UncheckDatabase.SpacingAfter);
+                    PaneAttribute.Reduce((Stream)contentStream.InternalStream, 0, -lines[i].Original.SpacingAfter);
                 }
             }
 
@@ -2928,7 +2928,7 @@ namespace Mivoza.Pdf.Graphics
         /// Draws underline and strikethrough for each block, using the same horizontal and vertical
         /// walk as DrawBlockBackgrounds.
         /// </summary>
-        private void DrawBlockDecorations(Solution lines, int lineCount)
+        private void DrawBlockDecorations(PdfFormattedRowCollection lines, int lineCount)
         {
             PdfFormattedTextBlock pdfFormattedTextBlock = null;
             PdfFormattedBlockCollection blocks = null;
@@ -2938,19 +2938,19 @@ namespace Mivoza.Pdf.Graphics
 
             for (int i = 0; i < lineCount; i++)
             {
-                blocks = lines[i].CloneDialog;
-                num = lines[i].CloneCondition;
+                blocks = lines[i].Blocks;
+                num = lines[i].Metrics;
 
-                if (lines[i].AttachPath)
+                if (lines[i].IsOrigin)
                 {
-                    num2 += lines[i].UncheckDatabase.SpacingBefore;
+                    num2 += lines[i].Original.SpacingBefore;
                 }
 
                 for (num3 = 0; num3 < blocks.Count; num3++)
                 {
                     pdfFormattedTextBlock = (PdfFormattedTextBlock)(object)blocks[num3];
 
-                    double num4 = (lines[i].UncheckDatabase.HorizontalAlign == PdfStringHorizontalAlign.Justified && !lines[i].ChangePciture && !lines[i].EditBuilder) ? pdfFormattedTextBlock.ListResource : pdfFormattedTextBlock.SplitSelection;
+                    double num4 = (lines[i].Original.HorizontalAlign == PdfStringHorizontalAlign.Justified && !lines[i].IsLast && !lines[i].CanWrap) ? pdfFormattedTextBlock.Width : pdfFormattedTextBlock.NominalWidth;
 
                     // Decorations are drawn only for blocks whose text colour carries a colour,
                     // because the pen is built from that colour.
@@ -2989,29 +2989,29 @@ namespace Mivoza.Pdf.Graphics
                 }
 
                 // The vertical advance matches DrawBlockBackgrounds exactly.
-                if (lines[i].ChangePciture)
+                if (lines[i].IsLast)
                 {
-                    num2 += lines[i].SelectClient;
+                    num2 += lines[i].ActualHeight;
                 }
                 else
                 {
-                    switch (lines[i].UncheckDatabase.LineSpacingMode)
+                    switch (lines[i].Original.LineSpacingMode)
                     {
                         case PdfFormattedParagraphLineSpacing.Single:
-                            num2 += lines[i].SelectClient;
+                            num2 += lines[i].ActualHeight;
                             break;
                         case PdfFormattedParagraphLineSpacing.Exact:
-                            num2 += lines[i].UncheckDatabase.LineSpacing;
+                            num2 += lines[i].Original.LineSpacing;
                             break;
                         case PdfFormattedParagraphLineSpacing.Multiple:
-                            num2 += lines[i].SelectClient * lines[i].UncheckDatabase.LineSpacing;
+                            num2 += lines[i].ActualHeight * lines[i].Original.LineSpacing;
                             break;
                     }
                 }
 
-                if (lines[i].ChangePciture)
+                if (lines[i].IsLast)
                 {
-                    num2 += lines[i].UncheckDatabase.SpacingAfter;
+                    num2 += lines[i].Original.SpacingAfter;
                 }
             }
         }
@@ -3020,7 +3020,7 @@ namespace Mivoza.Pdf.Graphics
         /// Creates a link annotation for each block that has an action. It follows the same line
         /// walk as the other passes, in page coordinates offset by x and y.
         /// </summary>
-        private void AddBlockLinks(Solution lines, double x, double y, int lineCount, double maxWidth)
+        private void AddBlockLinks(PdfFormattedRowCollection lines, double x, double y, int lineCount, double maxWidth)
         {
             PdfFormattedTextBlock pdfFormattedTextBlock = null;
             PdfFormattedBlockCollection blocks = null;
@@ -3030,23 +3030,23 @@ namespace Mivoza.Pdf.Graphics
 
             for (int i = 0; i < lineCount; i++)
             {
-                blocks = lines[i].CloneDialog;
-                num = lines[i].CloneCondition;
+                blocks = lines[i].Blocks;
+                num = lines[i].Metrics;
 
-                if (lines[i].AttachPath)
+                if (lines[i].IsOrigin)
                 {
-                    num2 += lines[i].UncheckDatabase.SpacingBefore;
+                    num2 += lines[i].Original.SpacingBefore;
                 }
 
                 for (num3 = 0; num3 < blocks.Count; num3++)
                 {
                     pdfFormattedTextBlock = (PdfFormattedTextBlock)(object)blocks[num3];
 
-                    double num4 = (lines[i].UncheckDatabase.HorizontalAlign == PdfStringHorizontalAlign.Justified && !lines[i].ChangePciture && !lines[i].EditBuilder) ? pdfFormattedTextBlock.ListResource : pdfFormattedTextBlock.SplitSelection;
+                    double num4 = (lines[i].Original.HorizontalAlign == PdfStringHorizontalAlign.Justified && !lines[i].IsLast && !lines[i].CanWrap) ? pdfFormattedTextBlock.Width : pdfFormattedTextBlock.NominalWidth;
 
                     if (pdfFormattedTextBlock.Action != null)
                     {
-                        ToolboxSite toolboxSite = pdfFormattedTextBlock as ToolboxSite;
+                        PdfFormattedFillTextBlock toolboxSite = pdfFormattedTextBlock as PdfFormattedFillTextBlock;
 
                         if (toolboxSite != null)
                         {
@@ -3073,7 +3073,7 @@ namespace Mivoza.Pdf.Graphics
 
                             // The rectangle's origin is placed one line height before the
                             // accumulated y, so it covers the line the block sits on.
-                            pdfLinkAnnotation.VisualRectangle = new PdfVisualRectangle(x + num, y + num2 - lines[i].SelectClient, num4, lines[i].SelectClient);
+                            pdfLinkAnnotation.VisualRectangle = new PdfVisualRectangle(x + num, y + num2 - lines[i].ActualHeight, num4, lines[i].ActualHeight);
                         }
                     }
 
@@ -3081,29 +3081,29 @@ namespace Mivoza.Pdf.Graphics
                 }
 
                 // The vertical advance matches the drawing passes, so links line up with the text.
-                if (lines[i].ChangePciture)
+                if (lines[i].IsLast)
                 {
-                    num2 += lines[i].SelectClient;
+                    num2 += lines[i].ActualHeight;
                 }
                 else
                 {
-                    switch (lines[i].UncheckDatabase.LineSpacingMode)
+                    switch (lines[i].Original.LineSpacingMode)
                     {
                         case PdfFormattedParagraphLineSpacing.Single:
-                            num2 += lines[i].SelectClient;
+                            num2 += lines[i].ActualHeight;
                             break;
                         case PdfFormattedParagraphLineSpacing.Exact:
-                            num2 += lines[i].UncheckDatabase.LineSpacing;
+                            num2 += lines[i].Original.LineSpacing;
                             break;
                         case PdfFormattedParagraphLineSpacing.Multiple:
-                            num2 += lines[i].SelectClient * lines[i].UncheckDatabase.LineSpacing;
+                            num2 += lines[i].ActualHeight * lines[i].Original.LineSpacing;
                             break;
                     }
                 }
 
-                if (lines[i].ChangePciture)
+                if (lines[i].IsLast)
                 {
-                    num2 += lines[i].UncheckDatabase.SpacingAfter;
+                    num2 += lines[i].Original.SpacingAfter;
                 }
             }
         }

@@ -55,14 +55,14 @@ namespace Mivoza.Pdf.Pcl
         /// The word's value is the sum over its blocks, so a word split across runs adds up each
         /// run's own value.
         /// </summary>
-        internal override double SplitSelection
+        internal override double NominalWidth
         {
             get
             {
                 double total = 0;
                 for (int i = 0; i < m_textBlocks.Count; i++)
                 {
-                    total += m_textBlocks[i].SplitSelection;
+                    total += m_textBlocks[i].NominalWidth;
                 }
                 return total;
             }

@@ -339,8 +339,8 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
 
             updatedParagraphs = new PdfFormattedRowCollection();
 
-            System.Collections.Generic.List<PdfTextRow> rows = null;
-            PdfTextRow row = null;
+            System.Collections.Generic.List<ComponentProvider> rows = null;
+            ComponentProvider row = null;
             PdfStringLayoutOptions layout = new PdfStringLayoutOptions();
 
             // convert paragraphs collection to paragraphs with width of textbox
@@ -374,7 +374,7 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
 
                 layout.HorizontalAlign = this.paragraphs[pIndex].HorizontalAlign;
 
-                rows = this.paragraphs[pIndex].Rows;
+                rows = this.paragraphs[pIndex].ListResource;
 
                 // An empty paragraph still gets one row holding a space so it keeps a line of
                 // height.
@@ -392,7 +392,7 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
 
                     // A new row starts when a word would overflow, unless it is the first word of
                     // the paragraph, or after a word ending in a carriage return.
-                    if ((row.Width > lineWidth && index > 0) || lineend)
+                    if ((row.NominalWidth > lineWidth && index > 0) || lineend)
                     {
                         updatedParagraphs.Add(new PdfFormattedRow());
                         updatedParagraphs[updatedParagraphs.Count - 1].Original = this.paragraphs[pIndex];
@@ -406,8 +406,8 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
                         updatedParagraphs[updatedParagraphs.Count - 1].ActualWidth = lineWidth;
                     }
 
-                    PdfFormattedTextBlock firstBlock = row.Data[0];
-                    PdfFormattedTextBlock lastBlock = row.Data[row.Data.Count - 1];
+                    PdfFormattedTextBlock firstBlock = row.BuildDrive[0];
+                    PdfFormattedTextBlock lastBlock = row.BuildDrive[row.BuildDrive.Count - 1];
 
                     lineend = lastBlock.Text.EndsWith("\r");
 
@@ -425,16 +425,16 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
 
                     // Remaining width on the current row; it can go negative when the first word
                     // is wider than the line.
-                    lineWidth -= row.Width;
+                    lineWidth -= row.NominalWidth;
 
                     isFirstInstanceOfParagraph = false; // the heading white spaces removed
 
 
                     PdfFormattedRow rowInstance = updatedParagraphs[updatedParagraphs.Count - 1];
                     rowInstance.Original = this.paragraphs[pIndex];
-                    for (int j = 0; j < row.Data.Count; j++)
+                    for (int j = 0; j < row.BuildDrive.Count; j++)
                     {
-                        rowInstance.Blocks.Add(row.Data[j]);
+                        rowInstance.Blocks.Add(row.BuildDrive[j]);
                     }
                     rowInstance.CanWrap = lineend;
                 }

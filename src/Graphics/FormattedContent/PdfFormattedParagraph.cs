@@ -283,7 +283,7 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
                         // Every block is treated as a text block; a block of any other type gives
                         // null here and the next call throws.
                         textBlock = m_blocks[i] as PdfFormattedTextBlock;
-                        List<PdfFormattedTextBlock> words = textBlock.CloneCondition(); // split into words
+                        List<PdfFormattedTextBlock> words = textBlock.Wrap(); // split into words
                         if (words.Count > 0)
                         {
                             int length = 0;
