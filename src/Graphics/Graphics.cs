@@ -778,9 +778,7 @@ namespace Mivoza.Pdf.Graphics
 
         public PdfPoint TransformPoint(PdfPoint point)
         {
-            // optionsSet and managerInstance are the same fields EditBuilder uses as the point's x
-            // and y.
-            return TransformPoint(point.optionsSet, point.managerInstance);
+            return TransformPoint(point.x, point.y);
         }
 
         public PdfPoint TransformVector(double x, double y)
@@ -964,11 +962,11 @@ namespace Mivoza.Pdf.Graphics
         {
             // Transforms in place as a row vector: x' = m11*x + m21*y + tx and y' = m12*x + m22*y
             // + ty. Both results are computed before either coordinate is written.
-            double x = _m11 * point.optionsSet + _m21 * point.managerInstance + _tx;
-            double y = _m12 * point.optionsSet + _m22 * point.managerInstance + _ty;
+            double x = _m11 * point.x + _m21 * point.y + _tx;
+            double y = _m12 * point.x + _m22 * point.y + _ty;
 
-            point.optionsSet = x;
-            point.managerInstance = y;
+            point.x = x;
+            point.y = y;
         }
     }
 

@@ -3366,7 +3366,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </exception>
 		public void DrawFormXObject(PdfFormXObject formXObject, double x, double y, double width, double height)
 		{
-			DrawFormXObject(formXObject, x, y, width, height, 0);
+			DrawFormXObject(formXObject, x, y, width, height, 0.0);
 		}
 		
 		/// <summary>

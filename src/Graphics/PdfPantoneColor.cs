@@ -8,6 +8,16 @@ namespace Mivoza.Pdf.Graphics
     /// </summary>
     public partial class PdfPantoneColor : PdfSeparationColor
     {
+        /// <summary>
+        /// Initializes a new instance of the PdfPantoneColor class on the separation colour space
+        /// of one shade.
+        /// </summary>
+        /// <param name="colorSpace">The separation colour space of the shade.</param>
+        internal PdfPantoneColor(PdfSeparationColorSpace colorSpace)
+            : base(colorSpace)
+        {
+        }
+
         #region PANTONE 124-154
 
         /// <summary>
