@@ -1027,7 +1027,7 @@ namespace Mivoza.Pdf.Graphics
         /// </summary>
         internal override void ConnectAddin()
         {
-            (graphicsContainer as PdfPage).BatchBuildEditor = false;
+            (graphicsContainer as PdfPage).IsMarked = false;
 
             (graphicsContainer as PdfPage).SetGraphicsPosition(PdfPageGraphicsPosition.UnderExistingPageContent);
 

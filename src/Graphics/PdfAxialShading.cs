@@ -305,7 +305,7 @@ namespace Mivoza.Pdf.Graphics
 
                 // Entries are counted only when the array holds two values; otherwise the answer
                 // is false.
-                PdfCosArray extend = ShadingDictionary.EnableGroup(PdfNames.Extend, null);
+                PdfCosArray extend = ShadingDictionary[PdfNames.Extend] as PdfCosArray;
                 if (extend != null)
                 {
                     if (extend.Length >= 2)

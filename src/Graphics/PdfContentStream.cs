@@ -768,7 +768,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void SetTextRendering(PdfTextRenderingMode textRenderingMode)
 		{
-			_graphics.ShowDatabase.InternalStream.WriteIntegers(new long[1]
+			TreeNodeSerializer.CloneDialog(_graphics.ShowDatabase.InternalStream, new long[1]
 			                                                     {
 				                                                     (int) textRenderingMode
 			                                                     });

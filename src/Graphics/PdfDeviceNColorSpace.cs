@@ -50,7 +50,7 @@ namespace Mivoza.Pdf.Graphics {
 			: base(new PdfCosArray()) {
 			// Builds the same four-entry layout the parsing constructor reads, with a CMYK
 			// alternate.
-			costArray.Add(new PdfCosName(PdfNames.DeviceN));
+			costArray.Add(PdfNames.DeviceN);
 
 			PdfCosArray array = new PdfCosArray();
 

@@ -47,7 +47,7 @@ namespace Mivoza.Pdf.Graphics {
 
 		public PdfIccColorSpace()
 			: base(new PdfCosArray()) {
-			costArray.Add(new PdfCosName(PdfNames.ICCBased));
+			costArray.Add(PdfNames.ICCBased);
 
 			PdfCosStream defaultICCProfile = new PdfCosStream();
 
