@@ -263,7 +263,7 @@ namespace Mivoza.Pdf
 
                     // Only element 1, the profile stream, is stored. The ICCBased name in element
                     // 0 is not stored.
-                    dictionary[Core.PdfNames.DestOutputProfile] = colorSpace.QuoteForm[1];
+                    dictionary[Core.PdfNames.DestOutputProfile] = colorSpace.costArray[1];
                 }
             }
         }

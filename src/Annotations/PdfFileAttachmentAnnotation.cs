@@ -132,7 +132,7 @@ namespace Mivoza.Pdf.Annotations
 
 			// OutlineColor always returns a colour (black when unset), so this call has a value to
 			// use.
-			int index = OutlineColor.WriteComponents(doubleBuffer, 0);
+			int index = OutlineColor.BuildDrive(doubleBuffer, 0);
 
 			//stroke command
 			PdfCosWriter.WriteToContentStream(stream.InternalStream, doubleBuffer, 0, index, true);
@@ -140,7 +140,7 @@ namespace Mivoza.Pdf.Annotations
 			//fill command
 			if (InteriorColor != null)
 			{
-				index = InteriorColor.WriteComponents(doubleBuffer, 0);
+				index = InteriorColor.BuildDrive(doubleBuffer, 0);
 				PdfCosWriter.WriteToContentStream(stream.InternalStream, doubleBuffer, 0, index, false);
 			}
 
@@ -153,7 +153,7 @@ namespace Mivoza.Pdf.Annotations
 						// The paperclip is drawn with the outline colour used both as a fill and
 						// then as a stroke, before the interior colour is set again for the last
 						// part.
-						index = OutlineColor.WriteComponents(doubleBuffer, 0);
+						index = OutlineColor.BuildDrive(doubleBuffer, 0);
 						PdfCosWriter.WriteToContentStream(stream.InternalStream, paperclipCommandsStart);
 						PdfCosWriter.WriteToContentStream(stream.InternalStream, doubleBuffer, 0, index, false);
 						PdfCosWriter.WriteToContentStream(stream.InternalStream, paperclipCommandsMiddle);
@@ -161,7 +161,7 @@ namespace Mivoza.Pdf.Annotations
 						
 						if (InteriorColor != null)
 						{
-							index = InteriorColor.WriteComponents(doubleBuffer, 0);
+							index = InteriorColor.BuildDrive(doubleBuffer, 0);
 							PdfCosWriter.WriteToContentStream(stream.InternalStream, doubleBuffer, 0, index, false);
 						}
 
@@ -182,7 +182,7 @@ namespace Mivoza.Pdf.Annotations
 					{
 						// The tag uses the outline colour as its fill for the part that follows
 						// the start commands.
-						index = OutlineColor.WriteComponents(doubleBuffer, 0);
+						index = OutlineColor.BuildDrive(doubleBuffer, 0);
 						PdfCosWriter.WriteToContentStream(stream.InternalStream, tagCommandsStart);
 						PdfCosWriter.WriteToContentStream(stream.InternalStream, doubleBuffer, 0, index, false);
 						PdfCosWriter.WriteToContentStream(stream.InternalStream, tagCommandsEnd);
@@ -384,7 +384,7 @@ namespace Mivoza.Pdf.Annotations
 						throw new ArgumentOutOfRangeException("value", "Allowed colors: PdfGrayColor, PdfRgbColor or PdfCmykColor");
 					}
 
-					double[] colorValues = value.Components;
+					double[] colorValues = value.SplitCommand;
 					AnnotationDictionary[PdfNames.C] = new PdfCosArray(colorValues);
 				}
 				else AnnotationDictionary[PdfNames.C] = null;
@@ -440,7 +440,7 @@ namespace Mivoza.Pdf.Annotations
 					throw new ArgumentOutOfRangeException("value", @"Allowed colors: PdfGrayColor, PdfRgbColor or PdfCmykColor");
 				}
 
-				double[] colorValues = value.Components;
+				double[] colorValues = value.SplitCommand;
 				AnnotationDictionary[PdfNames.Color] = new PdfCosArray(colorValues);
 
 				CreateAppearance(); //new appearance stream

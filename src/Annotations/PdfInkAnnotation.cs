@@ -228,7 +228,7 @@ namespace Mivoza.Pdf.Annotations
 						throw new ArgumentOutOfRangeException(XmlFileSite.SaveToolbox(11879), XmlFileSite.SaveToolbox(11896));
 					}
 
-					double[] colorComponents = value.Components;
+					double[] colorComponents = value.SplitCommand;
 
 					this.CosDictionary[PdfNames.C] = new PdfCosArray(colorComponents);
 				}
@@ -393,7 +393,7 @@ namespace Mivoza.Pdf.Annotations
 			// Matrix are still written.
 			if (this.InkColor != null && inkWidth > 0)
 			{
-				int length = this.InkColor.CopyComponents(this.doubleBuffer, 0);
+				int length = this.InkColor.BuildDrive(this.doubleBuffer, 0);
 
 				// set line color.
 

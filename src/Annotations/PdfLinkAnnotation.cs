@@ -220,7 +220,7 @@ namespace Mivoza.Pdf.Annotations
 						throw new ArgumentOutOfRangeException("value", "Argument must be valid PdfColor instance with Gray, Rgb or Cmyk color space.");
 					}
 
-					var cArrayD = value.ArrayColorComponentsToObject;
+					var cArrayD = value.SplitCommand;
 					cosDictionary[PdfNames.C] = new PdfCosArray(cArrayD);
 				}
 				else
@@ -328,7 +328,7 @@ namespace Mivoza.Pdf.Annotations
 			var bbox = new[] { 0, 0, bboxWidth, bboxHeight };
 			appearanceCosStream[PdfNames.BBox] = new PdfCosArray(bbox);
 
-			var matrix = PdfMatrix.GetRotationMatrix(bbox, r);
+			var matrix = PaneAttribute.DetachMenu(bbox, r);
 			appearanceCosStream[PdfNames.Matrix] = new PdfCosArray(matrix);
 			appearanceCosStream.InternalStream = new PdfBlockStream();
 
@@ -338,7 +338,7 @@ namespace Mivoza.Pdf.Annotations
 			// empty stream.
 			if (BorderColor != null && w > 0)
 			{
-				var cDoubleCount = BorderColor.CopyComponents(doubleBuffer, 0);
+				var cDoubleCount = BorderColor.BuildDrive(doubleBuffer, 0);
 				PdfStreamWriter.WriteDoubles(appearanceCosStream.InternalStream, doubleBuffer, 0, cDoubleCount, true);
 				PdfStreamWriter.WriteDoubles(appearanceCosStream.InternalStream, new[] { w });
 				PdfStreamWriter.WriteCommand(appearanceCosStream.InternalStream, "RG");

@@ -119,13 +119,13 @@ namespace Mivoza.Pdf.Annotations
             {
                 int bufferLength;
 
-                bufferLength = this.Color.GetComponents(doubleBuffer, 0);
+                bufferLength = this.Color.BuildDrive(doubleBuffer, 0);
 
-                PdfContentWriter.SetFillColorSpace(appearanceStreamContainer.InternalStream, this.Color.ColorSpace.ResourceName);
+                PdfContentWriter.SetFillColorSpace(appearanceStreamContainer.InternalStream, this.Color.ColorSpace.EditBuilder);
 
                 PdfContentWriter.SetFillColor(appearanceStreamContainer.InternalStream, this.Color.ColorSpace, doubleBuffer, 0, bufferLength);
 
-                PdfContentWriter.SetStrokeColorSpace(appearanceStreamContainer.InternalStream, this.Color.ColorSpace.ResourceName);
+                PdfContentWriter.SetStrokeColorSpace(appearanceStreamContainer.InternalStream, this.Color.ColorSpace.EditBuilder);
 
                 PdfContentWriter.SetStrokeColor(appearanceStreamContainer.InternalStream, this.Color.ColorSpace, doubleBuffer, 0, bufferLength);
 
@@ -266,7 +266,7 @@ namespace Mivoza.Pdf.Annotations
                     if (colorSpaceType != PdfColorSpaceType.Gray && colorSpaceType != PdfColorSpaceType.Rgb && colorSpaceType != PdfColorSpaceType.Cmyk)
                         throw new ArgumentOutOfRangeException("value", "Annotation's background color can be specified only in a gray, rgb or cmyk color spaces.");
 
-                    components = value.Components;
+                    components = value.SplitCommand;
                     this.CosDictionary[PdfNames.C] = new PdfCosArray(components);
                 }
                 else

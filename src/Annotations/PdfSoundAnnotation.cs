@@ -192,7 +192,7 @@ namespace Mivoza.Pdf.Annotations
                         throw new ArgumentOutOfRangeException("value", "Invalid argument 'value' - color can be only Gray, RGB or CMYK.");
                     }
 
-                    double[] colorComponents = value.GetColorComponents();
+                    double[] colorComponents = value.SplitCommand;
                     this.cosDictionary[PdfNames.C] = new PdfCosArray(colorComponents);
                 }
                 else
@@ -258,7 +258,7 @@ namespace Mivoza.Pdf.Annotations
                     throw new ArgumentOutOfRangeException("value", "Invalid argument 'value' - color can be only Gray, RGB or CMYK.");
                 }
 
-                double[] colorComponents = value.GetColorComponents();
+                double[] colorComponents = value.SplitCommand;
                 this.cosDictionary[PdfNames.TC] = new PdfCosArray(colorComponents);
                 CreateAppearance();
             }

@@ -108,7 +108,7 @@ namespace Mivoza.Pdf.Annotations
                             throw new ArgumentOutOfRangeException("value", "Invalid argument 'value' - color can be only Gray, RGB or CMYK.");
                         }
 
-                        double[] colorComponents = value.GetColorComponents();
+                        double[] colorComponents = value.SplitCommand;
                         this.cosDictionary[PdfNames.IC] = new PdfCosArray(colorComponents);
                     }
                     else
@@ -170,7 +170,7 @@ namespace Mivoza.Pdf.Annotations
                         throw new ArgumentOutOfRangeException("value", "Invalid argument 'value' - color can be only Gray, RGB or CMYK.");
                     }
 
-                    double[] colorComponents = value.GetColorComponents();
+                    double[] colorComponents = value.SplitCommand;
                     this.cosDictionary[PdfNames.C] = new PdfCosArray(colorComponents);
                 }
                 else
@@ -351,7 +351,7 @@ namespace Mivoza.Pdf.Annotations
                 // A border of width 0 sets no stroke colour and is not stroked.
                 if (borderWidth > 0)
                 {
-                    int strokeColorCount = this.BorderColor.CopyColorComponents(doubleBuffer, 0);
+                    int strokeColorCount = this.BorderColor.BuildDrive(doubleBuffer, 0);
                     normalAppearanceStream.InternalStream.WriteOperatorReal(doubleBuffer, 0, strokeColorCount, true);
                     fillStrokeIndex = 2;
                 }
@@ -359,7 +359,7 @@ namespace Mivoza.Pdf.Annotations
 
             if (this.InteriorColor != null)
             {
-                int fillColorCount = this.InteriorColor.CopyColorComponents(doubleBuffer, 0);
+                int fillColorCount = this.InteriorColor.BuildDrive(doubleBuffer, 0);
                 normalAppearanceStream.InternalStream.WriteOperatorReal(doubleBuffer, 0, fillColorCount, false);
                 fillStrokeIndex++;
             }

@@ -1099,7 +1099,7 @@ namespace Mivoza.Pdf.Graphics
 
             properties[ocg.SplitQueue] = ocg.ConnectAddin;
 
-            page.Document.OptionalContentProperties.CloneDialog.Add(ocg);
+            page.Document.OptionalContentProperties.OptionalContentGroups.Add(ocg);
 
             // The group is added to the page list only once. The flag is raised during the Add and
             // cleared right after it.

@@ -238,7 +238,7 @@ namespace Mivoza.Pdf.Graphics
                     width = ws[index];
                 }
             }
-            PdfPoint p = FontMatrix.GetScale();
+            PdfPoint p = FontMatrix.ListResource();
 
             return width * p.X * 1000;
         }

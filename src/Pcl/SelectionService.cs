@@ -482,8 +482,8 @@ namespace Mivoza.Pdf.Pcl
                 var exponential = new PdfExponentialFunction();
                 exponential.Exponent = 1;
                 exponential.Domain = new double[2] { 0, 1 };
-                exponential.C0 = colors[0].Values;
-                exponential.C1 = colors[1].Values;
+                exponential.C0 = colors[0].SplitCommand;
+                exponential.C1 = colors[1].SplitCommand;
                 function = exponential;
             }
             else
@@ -499,8 +499,8 @@ namespace Mivoza.Pdf.Pcl
                     var exponential = new PdfExponentialFunction();
                     exponential.Exponent = 1;
                     exponential.Domain = new double[2] { 0, 1 };
-                    exponential.C0 = colors[i].Values;
-                    exponential.C1 = colors[i + 1].Values;
+                    exponential.C0 = colors[i].SplitCommand;
+                    exponential.C1 = colors[i + 1].SplitCommand;
                     stitching.Functions.Add(exponential);
 
                     encode.Add(0);

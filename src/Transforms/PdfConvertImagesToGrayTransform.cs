@@ -163,7 +163,7 @@ namespace Mivoza.Pdf.Transforms
         private PdfCosStream ConvertIndexedImage(PdfVisualImage image)
         {
             (image.ColorSpace as PdfIndexedColorSpace).Init();
-            byte[] initialColors = (image.ColorSpace as PdfIndexedColorSpace).SplitToolbox;
+            byte[] initialColors = (image.ColorSpace as PdfIndexedColorSpace).ColorTableCache;
             // The palette holds three bytes per entry, and integer division ignores any leftover
             // bytes. For example, 768 bytes give 256 gray entries.
             byte[] grayColors = new byte[initialColors.Length / 3];

@@ -37,7 +37,7 @@ namespace Mivoza.Pdf.Transforms
 
             _configurationCache = new Dictionary<PdfContentStreamContainer, Dictionary<PdfCosName, PdfColorSpace>>();
 
-            // Shared scratch array for components produced by GetColorComponents. Its eight slots
+            // Shared scratch array for components produced by UncheckDatabase. Its eight slots
             // leave room for spaces with more than four components.
             _tmpColorComponents = new double[8];
 
@@ -187,11 +187,11 @@ namespace Mivoza.Pdf.Transforms
 
                 // Components are read in the space recorded by the last stroke colour space
                 // operator and converted to four CMYK values.
-                _outputGraphicsState[_outputGraphicsState.Count - 1].GetColorComponents(setStrokeColorOperator.ColorComponents, 0, _tmpColorComponents, 0);
+                _outputGraphicsState[_outputGraphicsState.Count - 1].UncheckDatabase(setStrokeColorOperator.ColorComponents, 0, _tmpColorComponents, 0);
 
                 if (_outputGraphicsState[_outputGraphicsState.Count - 1].Type == PdfColorSpaceType.Rgb)
                 {
-                    PdfColorUtility.ConvertCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out components[0], out components[1], out components[2], out components[3]);
+                    PdfColorUtility.ConvertRgbToCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out components[0], out components[1], out components[2], out components[3]);
                 }
                 else if (_outputGraphicsState[_outputGraphicsState.Count - 1].Type == PdfColorSpaceType.Cmyk)
                 {
@@ -217,11 +217,11 @@ namespace Mivoza.Pdf.Transforms
 
                 PdfSetFillColorOperator setFillColorOperator = input as PdfSetFillColorOperator;
 
-                _inputGraphicsState[_inputGraphicsState.Count - 1].GetColorComponents(setFillColorOperator.ColorComponents, 0, _tmpColorComponents, 0);
+                _inputGraphicsState[_inputGraphicsState.Count - 1].UncheckDatabase(setFillColorOperator.ColorComponents, 0, _tmpColorComponents, 0);
 
                 if (_inputGraphicsState[_inputGraphicsState.Count - 1].Type == PdfColorSpaceType.Rgb)
                 {
-                    PdfColorUtility.ConvertCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out components[0], out components[1], out components[2], out components[3]);
+                    PdfColorUtility.ConvertRgbToCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out components[0], out components[1], out components[2], out components[3]);
                 }
                 else if (_inputGraphicsState[_inputGraphicsState.Count - 1].Type == PdfColorSpaceType.Cmyk)
                 {
@@ -248,11 +248,11 @@ namespace Mivoza.Pdf.Transforms
                 // The N form can carry more components than the plain form. Once converted to four
                 // CMYK values, it is written as a plain stroke colour operator, because the
                 // selected space is now DeviceCMYK.
-                _outputGraphicsState[_outputGraphicsState.Count - 1].GetColorComponents(setStrokeColorNOperator.ColorComponents, 0, _tmpColorComponents, 0);
+                _outputGraphicsState[_outputGraphicsState.Count - 1].UncheckDatabase(setStrokeColorNOperator.ColorComponents, 0, _tmpColorComponents, 0);
 
                 if (_outputGraphicsState[_outputGraphicsState.Count - 1].Type == PdfColorSpaceType.Rgb)
                 {
-                    PdfColorUtility.ConvertCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out components[0], out components[1], out components[2], out components[3]);
+                    PdfColorUtility.ConvertRgbToCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out components[0], out components[1], out components[2], out components[3]);
                 }
                 else if (_outputGraphicsState[_outputGraphicsState.Count - 1].Type == PdfColorSpaceType.Cmyk)
                 {
@@ -278,11 +278,11 @@ namespace Mivoza.Pdf.Transforms
                 // fill colour operator.
                 PdfSetFillColorNOperator setFillColorNOperator = input as PdfSetFillColorNOperator;
 
-                _inputGraphicsState[_inputGraphicsState.Count - 1].GetColorComponents(setFillColorNOperator.ColorComponents, 0, _tmpColorComponents, 0);
+                _inputGraphicsState[_inputGraphicsState.Count - 1].UncheckDatabase(setFillColorNOperator.ColorComponents, 0, _tmpColorComponents, 0);
 
                 if (_inputGraphicsState[_inputGraphicsState.Count - 1].Type == PdfColorSpaceType.Rgb)
                 {
-                    PdfColorUtility.ConvertCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out components[0], out components[1], out components[2], out components[3]);
+                    PdfColorUtility.ConvertRgbToCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out components[0], out components[1], out components[2], out components[3]);
                 }
                 else if (_inputGraphicsState[_inputGraphicsState.Count - 1].Type == PdfColorSpaceType.Cmyk)
                 {
@@ -324,7 +324,7 @@ namespace Mivoza.Pdf.Transforms
                 double[] rgbComponents = new[] { setRgbStrokeOperator.R, setRgbStrokeOperator.G, setRgbStrokeOperator.B };
                 double[] cmykComponents = new double[4];
 
-                PdfColorUtility.ConvertCmyk(rgbComponents[0], rgbComponents[1], rgbComponents[2], out cmykComponents[0], out cmykComponents[1], out cmykComponents[2], out cmykComponents[3]);
+                PdfColorUtility.ConvertRgbToCmyk(rgbComponents[0], rgbComponents[1], rgbComponents[2], out cmykComponents[0], out cmykComponents[1], out cmykComponents[2], out cmykComponents[3]);
 
                 input = new PdfSetCmykStrokeOperator(cmykComponents[0], cmykComponents[1], cmykComponents[2], cmykComponents[3]);
 
@@ -336,7 +336,7 @@ namespace Mivoza.Pdf.Transforms
                 double[] rgbComponents = new[] { setRgbFillOperator.R, setRgbFillOperator.G, setRgbFillOperator.B };
                 double[] cmykComponents = new double[4];
 
-                PdfColorUtility.ConvertCmyk(rgbComponents[0], rgbComponents[1], rgbComponents[2], out cmykComponents[0], out cmykComponents[1], out cmykComponents[2], out cmykComponents[3]);
+                PdfColorUtility.ConvertRgbToCmyk(rgbComponents[0], rgbComponents[1], rgbComponents[2], out cmykComponents[0], out cmykComponents[1], out cmykComponents[2], out cmykComponents[3]);
 
 
                 input = new PdfSetCmykFillOperator(cmykComponents[0], cmykComponents[1], cmykComponents[2], cmykComponents[3]);
@@ -432,7 +432,7 @@ namespace Mivoza.Pdf.Transforms
 
                     indexedColorSpace.Init();
 
-                    double[] indexTable = indexedColorSpace.Table;
+                    double[] indexTable = indexedColorSpace.ColorValueTableCache;
 
                     // Each palette entry is read as three components, so the entry count is the
                     // table length divided by three.
@@ -446,7 +446,7 @@ namespace Mivoza.Pdf.Transforms
                     for (int i = 0; i < count; i++)
                     {
 
-                        PdfColorUtility.ConvertCmyk(indexTable[3 * i], indexTable[3 * i + 1], indexTable[3 * i + 2], out colorComponents[0], out colorComponents[1], out colorComponents[2], out colorComponents[3]);
+                        PdfColorUtility.ConvertRgbToCmyk(indexTable[3 * i], indexTable[3 * i + 1], indexTable[3 * i + 2], out colorComponents[0], out colorComponents[1], out colorComponents[2], out colorComponents[3]);
 
                         // Each value is scaled to 0..255 and rounded by adding 0.5 before
                         // truncation. For example, 0.5 gives 128.
@@ -526,11 +526,11 @@ namespace Mivoza.Pdf.Transforms
                         colorComponents[i] = buffer[i] / 255.0;
                     }
 
-                    image.ColorSpace.GetColorComponents(colorComponents, 0, _tmpColorComponents, 0);
+                    image.ColorSpace.UncheckDatabase(colorComponents, 0, _tmpColorComponents, 0);
 
                     if (image.ColorSpace.Type == PdfColorSpaceType.Rgb)
                     {
-                        PdfColorUtility.ConvertCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out resultComponents[0], out resultComponents[1], out resultComponents[2], out resultComponents[3]);
+                        PdfColorUtility.ConvertRgbToCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out resultComponents[0], out resultComponents[1], out resultComponents[2], out resultComponents[3]);
                     }
                     else if (image.ColorSpace.Type == PdfColorSpaceType.Cmyk)
                     {
@@ -586,11 +586,11 @@ namespace Mivoza.Pdf.Transforms
             double[] components = new double[4];
             double[] source = cosArray.ToDouble();
 
-            colorSpace.GetColorComponents(source, 0, _tmpColorComponents, 0);
+            colorSpace.UncheckDatabase(source, 0, _tmpColorComponents, 0);
 
             if (colorSpace.Type == PdfColorSpaceType.Rgb)
             {
-                PdfColorUtility.ConvertCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out components[0], out components[1], out components[2], out components[3]);
+                PdfColorUtility.ConvertRgbToCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out components[0], out components[1], out components[2], out components[3]);
             }
             else if (colorSpace.Type == PdfColorSpaceType.Cmyk)
             {

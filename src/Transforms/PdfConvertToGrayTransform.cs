@@ -266,7 +266,7 @@ namespace Mivoza.Pdf.Transforms
 
                 PdfColorSpace colorSpace = m_strokeColorSpaceStack[m_strokeColorSpaceStack.Count - 1];
 
-                colorSpace.GetColorComponents(setStrokeColorOperator.ColorComponents, 0, m_colorComponents, 0);
+                colorSpace.UncheckDatabase(setStrokeColorOperator.ColorComponents, 0, m_colorComponents, 0);
 
 
 
@@ -274,7 +274,7 @@ namespace Mivoza.Pdf.Transforms
 
 
 
-                if (colorSpace.DeviceType == PdfColorSpaceType.Rgb)
+                if (colorSpace.AttachPath == PdfColorSpaceType.Rgb)
 
                 {
 
@@ -282,7 +282,7 @@ namespace Mivoza.Pdf.Transforms
 
                 }
 
-                else if (colorSpace.DeviceType == PdfColorSpaceType.Cmyk)
+                else if (colorSpace.AttachPath == PdfColorSpaceType.Cmyk)
 
                 {
 
@@ -300,7 +300,7 @@ namespace Mivoza.Pdf.Transforms
 
                 }
 
-                else if (colorSpace.DeviceType == PdfColorSpaceType.Gray)
+                else if (colorSpace.AttachPath == PdfColorSpaceType.Gray)
 
                 {
 
@@ -324,7 +324,7 @@ namespace Mivoza.Pdf.Transforms
 
                 PdfColorSpace colorSpace = m_fillColorSpaceStack[m_fillColorSpaceStack.Count - 1];
 
-                colorSpace.GetColorComponents(setFillColorOperator.ColorComponents, 0, m_colorComponents, 0);
+                colorSpace.UncheckDatabase(setFillColorOperator.ColorComponents, 0, m_colorComponents, 0);
 
 
 
@@ -332,7 +332,7 @@ namespace Mivoza.Pdf.Transforms
 
 
 
-                if (colorSpace.DeviceType == PdfColorSpaceType.Rgb)
+                if (colorSpace.AttachPath == PdfColorSpaceType.Rgb)
 
                 {
 
@@ -340,7 +340,7 @@ namespace Mivoza.Pdf.Transforms
 
                 }
 
-                else if (colorSpace.DeviceType == PdfColorSpaceType.Cmyk)
+                else if (colorSpace.AttachPath == PdfColorSpaceType.Cmyk)
 
                 {
 
@@ -358,7 +358,7 @@ namespace Mivoza.Pdf.Transforms
 
                 }
 
-                else if (colorSpace.DeviceType == PdfColorSpaceType.Gray)
+                else if (colorSpace.AttachPath == PdfColorSpaceType.Gray)
 
                 {
 
@@ -382,7 +382,7 @@ namespace Mivoza.Pdf.Transforms
 
                 PdfColorSpace colorSpace = m_strokeColorSpaceStack[m_strokeColorSpaceStack.Count - 1];
 
-                colorSpace.GetColorComponents(setStrokeColorNOperator.ColorComponents, 0, m_colorComponents, 0);
+                colorSpace.UncheckDatabase(setStrokeColorNOperator.ColorComponents, 0, m_colorComponents, 0);
 
 
 
@@ -390,7 +390,7 @@ namespace Mivoza.Pdf.Transforms
 
 
 
-                if (colorSpace.DeviceType == PdfColorSpaceType.Rgb)
+                if (colorSpace.AttachPath == PdfColorSpaceType.Rgb)
 
                 {
 
@@ -398,7 +398,7 @@ namespace Mivoza.Pdf.Transforms
 
                 }
 
-                else if (colorSpace.DeviceType == PdfColorSpaceType.Cmyk)
+                else if (colorSpace.AttachPath == PdfColorSpaceType.Cmyk)
 
                 {
 
@@ -416,7 +416,7 @@ namespace Mivoza.Pdf.Transforms
 
                 }
 
-                else if (colorSpace.DeviceType == PdfColorSpaceType.Gray)
+                else if (colorSpace.AttachPath == PdfColorSpaceType.Gray)
 
                 {
 
@@ -440,7 +440,7 @@ namespace Mivoza.Pdf.Transforms
 
                 PdfColorSpace colorSpace = m_fillColorSpaceStack[m_fillColorSpaceStack.Count - 1];
 
-                colorSpace.GetColorComponents(setFillColorNOperator.ColorComponents, 0, m_colorComponents, 0);
+                colorSpace.UncheckDatabase(setFillColorNOperator.ColorComponents, 0, m_colorComponents, 0);
 
 
 
@@ -448,7 +448,7 @@ namespace Mivoza.Pdf.Transforms
 
 
 
-                if (colorSpace.DeviceType == PdfColorSpaceType.Rgb)
+                if (colorSpace.AttachPath == PdfColorSpaceType.Rgb)
 
                 {
 
@@ -456,7 +456,7 @@ namespace Mivoza.Pdf.Transforms
 
                 }
 
-                else if (colorSpace.DeviceType == PdfColorSpaceType.Cmyk)
+                else if (colorSpace.AttachPath == PdfColorSpaceType.Cmyk)
 
                 {
 
@@ -474,7 +474,7 @@ namespace Mivoza.Pdf.Transforms
 
                 }
 
-                else if (colorSpace.DeviceType == PdfColorSpaceType.Gray)
+                else if (colorSpace.AttachPath == PdfColorSpaceType.Gray)
 
                 {
 
@@ -694,7 +694,7 @@ namespace Mivoza.Pdf.Transforms
 
 
 
-                if (indexColorSpace.BaseColorSpace.DeviceType != PdfColorSpaceType.Gray)
+                if (indexColorSpace.BaseColorSpace.AttachPath != PdfColorSpaceType.Gray)
 
                 {
 
@@ -702,7 +702,7 @@ namespace Mivoza.Pdf.Transforms
 
 
 
-                    byte[] filterTable = indexColorSpace.RgbColorTable;
+                    byte[] filterTable = indexColorSpace.ColorTableCache;
 
 
 
@@ -834,11 +834,11 @@ namespace Mivoza.Pdf.Transforms
 
 
 
-                            paramVisualImage.ColorSpace.GetColorComponents(colorComponents, 0, m_colorComponents, 0);
+                            paramVisualImage.ColorSpace.UncheckDatabase(colorComponents, 0, m_colorComponents, 0);
 
 
 
-                            if (paramVisualImage.ColorSpace.DeviceType == PdfColorSpaceType.Rgb)
+                            if (paramVisualImage.ColorSpace.AttachPath == PdfColorSpaceType.Rgb)
 
                             {
 
@@ -846,7 +846,7 @@ namespace Mivoza.Pdf.Transforms
 
                             }
 
-                            else if (paramVisualImage.ColorSpace.DeviceType == PdfColorSpaceType.Cmyk)
+                            else if (paramVisualImage.ColorSpace.AttachPath == PdfColorSpaceType.Cmyk)
 
                             {
 
@@ -856,7 +856,7 @@ namespace Mivoza.Pdf.Transforms
 
                             }
 
-                            else if (paramVisualImage.ColorSpace.DeviceType == PdfColorSpaceType.Gray)
+                            else if (paramVisualImage.ColorSpace.AttachPath == PdfColorSpaceType.Gray)
 
                             {
 

@@ -126,28 +126,28 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
 		#endregion
 		#region Properties
 
-		internal PdfCosDictionary ShowDatabase
+		internal PdfCosDictionary CosDictionary
 		{
 			get { return propertiesDictionary; }
 			set { propertiesDictionary = value; }
 		}
 
-		internal TemplateCollection CloneDialog
+		internal TemplateCollection OptionalContentGroups
 		{
 			get { return groups; }
 		}
 
-		internal TemplateCollection SelectClient
+		internal TemplateCollection OnGroups
 		{
 			get { return onGroups; }
 		}
 
-		internal TemplateCollection SplitSelection
+		internal TemplateCollection OffGroups
 		{
 			get { return offGroups; }
 		}
 
-		internal TemplateCollection ListResource
+		internal TemplateCollection LockedGroups
 		{
 			get { return lockedGroups; }
 		}
