@@ -41,11 +41,18 @@ namespace Mivoza.Pdf
         #endregion
 
         #region Virtual Methods
+        /// <summary>
+        /// Writes what takes the content back from the visual coordinate system (origin at the
+        /// top left, y growing downward) to the PDF one; the page and the form override it.
+        /// </summary>
         internal virtual void PrepareContent()
         {
 
         }
 
+        /// <summary>
+        /// Writes what sets the visual coordinate system again after PrepareContent.
+        /// </summary>
         internal virtual void CompleteContent()
         {
 

@@ -1,0 +1,60 @@
+using Mivoza.Pdf.Graphics;
+using Xunit;
+
+namespace Mivoza.Pdf.Tests.Graphics
+{
+    public class ColorConversionTests
+    {
+        [Theory]
+        [InlineData(0, 0, 0, 0, 0, 0, 1)]
+        [InlineData(0.5, 0.5, 0.5, 0, 0, 0, 0.5)]
+        [InlineData(1, 0.5, 0, 0, 0.5, 1, 0)]
+        [InlineData(0.2, 0.4, 0.8, 0.75, 0.5, 0, 0.2)]
+        public void RgbToCmykTakesBlackFromTheBrightestComponent(double r, double g, double b, double c, double m, double y, double k)
+        {
+            double cc, mm, yy, kk;
+
+            PdfColorUtility.ConvertRgbToCmyk(r, g, b, out cc, out mm, out yy, out kk);
+
+            Assert.Equal(new[] { c, m, y, k }, new[] { cc, mm, yy, kk }, new ToleranceComparer());
+        }
+
+        [Theory]
+        [InlineData(0, 0, 0, 0, 1, 1, 1)]
+        [InlineData(1, 0, 0, 0, 0, 0.6784, 0.9373)]
+        [InlineData(0, 0, 0, 1, 0.1373, 0.1216, 0.1255)]
+        public void CmykToRgbGivesTheColourOfEachInkCorner(double c, double m, double y, double k, double r, double g, double b)
+        {
+            double rr = 0, gg = 0, bb = 0;
+
+            PdfColorUtility.ConvertCmykToRgb(new[] { 9, c, m, y, k }, 1, ref rr, ref gg, ref bb);
+
+            Assert.Equal(new[] { r, g, b }, new[] { rr, gg, bb }, new ToleranceComparer());
+        }
+
+        [Fact]
+        public void CmykToRgbWeighsTheCornersByInkAmounts()
+        {
+            // Half cyan: the white corner and the cyan corner each weigh 0.5, so
+            // r = 0.5, g = 0.5 + 0.5 * 0.6784, b = 0.5 + 0.5 * 0.9373.
+            double rr = 0, gg = 0, bb = 0;
+
+            PdfColorUtility.ConvertCmykToRgb(new[] { 0.5, 0, 0, 0 }, 0, ref rr, ref gg, ref bb);
+
+            Assert.Equal(new[] { 0.5, 0.8392, 0.96865 }, new[] { rr, gg, bb }, new ToleranceComparer());
+        }
+
+        private class ToleranceComparer : System.Collections.Generic.IEqualityComparer<double>
+        {
+            public bool Equals(double a, double b)
+            {
+                return System.Math.Abs(a - b) < 1e-9;
+            }
+
+            public int GetHashCode(double value)
+            {
+                return 0;
+            }
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using System.IO;
+using Mivoza.Pdf.PdfFunctions;
+using Xunit;
+
+namespace Mivoza.Pdf.Tests.Graphics
+{
+    public class FunctionTests
+    {
+        [Fact]
+        public void SamplesAreReadMostSignificantBitFirstAcrossByteBoundaries()
+        {
+            // 1011 0100 1111 0000: 1 | 01 | 1010 | 0 1111 0000 and three missing bits read as 0.
+            BitStreamReader reader = new BitStreamReader(new MemoryStream(new byte[] { 0xB4, 0xF0 }));
+
+            Assert.Equal(1u, reader.ReadBits(1));
+            Assert.Equal(1u, reader.ReadBits(2));
+            Assert.Equal(10u, reader.ReadBits(4));
+            Assert.Equal(0x780u, reader.ReadBits(12));
+        }
+
+        [Fact]
+        public void TwelveBitSamplesSplitTheMiddleByte()
+        {
+            BitStreamReader reader = new BitStreamReader(new MemoryStream(new byte[] { 0xAB, 0xCD, 0xEF }));
+
+            Assert.Equal(0xABCu, reader.ReadBits(12));
+            Assert.Equal(0xDEFu, reader.ReadBits(12));
+        }
+
+        [Fact]
+        public void WholeBytesAreLeftInTheStreamUntilTheirBitsAreNeeded()
+        {
+            // The sampled function reads 8-bit and wider samples from the stream itself.
+            MemoryStream stream = new MemoryStream(new byte[] { 0x80, 0x7F });
+            BitStreamReader reader = new BitStreamReader(stream);
+
+            reader.ReadBits(4);
+
+            Assert.Equal(1, stream.Position);
+        }
+
+        [Theory]
+        [InlineData(0.5, 0, 1, 10, 20, 15)]
+        [InlineData(2, 1, 3, 0, 255, 127.5)]
+        [InlineData(0.25, 0, 1, 1, 0, 0.75)]
+        public void InterpolateMapsOneIntervalLinearlyOntoAnother(double x, double xmin, double xmax, double ymin, double ymax, double expected)
+        {
+            Assert.Equal(expected, PdfFunction.Interpolate(x, xmin, xmax, ymin, ymax), 12);
+        }
+    }
+}
