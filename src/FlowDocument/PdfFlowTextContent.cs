@@ -221,7 +221,7 @@ namespace Mivoza.Pdf.FlowDocument
                 double fitContentHeight = 0;
 				// This returns how many lines fit in the inner height; zero lines means that
 				// nothing can be placed here.
-				int fitLines = formattedContent.CloneDialog(availableInnerHeight, out fitContentHeight);
+				int fitLines = formattedContent.GetFittingRows(availableInnerHeight, out fitContentHeight);
 
 				if (fitLines > 0)
 				{

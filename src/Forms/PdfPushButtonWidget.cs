@@ -394,8 +394,8 @@ namespace Mivoza.Pdf.Forms
 			// borders holds left, bottom, right and top widths.
 			double[] borders = GetBorderWidths(destination, false);
 
-			destination.Graphics.ContentStream.InternalStream.DrawRectangle(borders[0], borders[1], appearanceWidth - borders[0] - borders[2], appearanceHeight - borders[1] - borders[3], 0d);
-			destination.Graphics.ContentStream.InternalStream.ClipPath();
+			destination.Graphics.ShowDatabase.InternalStream.DrawRectangle(borders[0], borders[1], appearanceWidth - borders[0] - borders[2], appearanceHeight - borders[1] - borders[3], 0d);
+			destination.Graphics.ShowDatabase.InternalStream.ClipPath();
 
 			string caption = this.Caption;
 			// Without a font or caption only the border and clip are written, and the graphics are
@@ -445,7 +445,7 @@ namespace Mivoza.Pdf.Forms
 
 			resources[PdfNames.ProcSet] = procSet;
 
-			ContentStreamWriter.WriteText(destination.Graphics.ContentStream.InternalStream, "q");
+			ContentStreamWriter.WriteText(destination.Graphics.ShowDatabase.InternalStream, "q");
 
 			string content = GetFontCommand(font, this.TextColor);
 			// A font size of 0 means auto size; 10 is used and the command rebuilt so the stream
@@ -455,7 +455,7 @@ namespace Mivoza.Pdf.Forms
 				font.Size = 10;
 				content = GetFontCommand(font, TextColor);
 			}
-			ContentStreamWriter.WriteText(destination.Graphics.ContentStream.InternalStream, content + " BT ET");
+			ContentStreamWriter.WriteText(destination.Graphics.ShowDatabase.InternalStream, content + " BT ET");
 
 			// draw text
 
@@ -559,13 +559,13 @@ namespace Mivoza.Pdf.Forms
 			// the icon.
 			if (IconLayout != PdfPushButtonIconLayout.IconOnly)
 			{
-				ContentStreamWriter.WriteNumbers((Stream)destination.Graphics.ContentStream.InternalStream, new double[] { x, y });
-				ContentStreamWriter.WriteText(destination.Graphics.ContentStream.InternalStream, "(");
+				ContentStreamWriter.WriteNumbers((Stream)destination.Graphics.ShowDatabase.InternalStream, new double[] { x, y });
+				ContentStreamWriter.WriteText(destination.Graphics.ShowDatabase.InternalStream, "(");
 				byte[] data = font.EncodeString(caption);
-				destination.Graphics.ContentStream.InternalStream.Write(data, 0, data.Length);
-				ContentStreamWriter.WriteText(destination.Graphics.ContentStream.InternalStream, ") Tj");
+				destination.Graphics.ShowDatabase.InternalStream.Write(data, 0, data.Length);
+				ContentStreamWriter.WriteText(destination.Graphics.ShowDatabase.InternalStream, ") Tj");
 				// This Q closes the q written before the font command.
-				ContentStreamWriter.WriteText(destination.Graphics.ContentStream.InternalStream, "Q");
+				ContentStreamWriter.WriteText(destination.Graphics.ShowDatabase.InternalStream, "Q");
 			}
 			destination.Graphics.CompressAndClose();
 		}

@@ -24,7 +24,7 @@ namespace Mivoza.Pdf.Graphics
             string contentStreamName = Guid.NewGuid().ToString( "N" ).ToUpper();
 
             this.ContentStreamContainer[PdfNames.Subtype] = PdfNames.Form;
-            this.ContentStreamContainer[PdfNames.Name] = new PdfCosName( "PC " + contentStreamName );
+            this.ContentStreamContainer[PdfNames.Name] = new PdfCosName( "/PC " + contentStreamName );
 
             this.InitializeContentStream( parameters );
         }

@@ -68,31 +68,31 @@ namespace Mivoza.Pdf.Graphics
 			// appends after the d0 or d1 header written below.
 			this.graphics = new PdfGraphics(this);
 
-			this.graphics.cosStream = contentStreamContainer as PdfCosStream;
+			this.graphics.ShowDatabase = contentStreamContainer as PdfCosStream;
 
 			// A fresh block stream replaces the stream's content, so the glyph operator is the
 			// first thing in it.
-			this.graphics.cosStream.InternalStream = new PdfBlockStream();
+			this.graphics.ShowDatabase.InternalStream = new PdfBlockStream();
 
 			// d0 gives only the advance width and lets the glyph set its own colours; d1 adds a
 			// bounding box and requires the glyph to draw without colour operators.
 			if (coloredGlyph)
 			{
-				PdfContentWriter.WriteNumbers(this.graphics.cosStream.InternalStream, new double[] { size.Width });
-				PdfContentWriter.WriteOperator(this.graphics.cosStream.InternalStream, DocumentOperation.d0);
+				PdfContentWriter.WriteNumbers(this.graphics.ShowDatabase.InternalStream, new double[] { size.Width });
+				PdfContentWriter.WriteOperator(this.graphics.ShowDatabase.InternalStream, DocumentOperation.d0);
 			}
 			else
 			{
 				// Operands for d1 are width, vertical advance (always 0 here), then the box
 				// corners: a 10-wide glyph with an empty box writes "10 0 0 0 0 0 d1" when the
 				// rectangle's corners are zero.
-				PdfContentWriter.WriteNumbers(this.graphics.cosStream.InternalStream, new double[] { size.Width, 0, bbox.LLX, bbox.LLY, bbox.URX, bbox.URY });
-				PdfContentWriter.WriteOperator(this.graphics.cosStream.InternalStream, DocumentOperation.d1);
+				PdfContentWriter.WriteNumbers(this.graphics.ShowDatabase.InternalStream, new double[] { size.Width, 0, bbox.LLX, bbox.LLY, bbox.URX, bbox.URY });
+				PdfContentWriter.WriteOperator(this.graphics.ShowDatabase.InternalStream, DocumentOperation.d1);
 			}
 
 			// Clips all later drawing to the box from the origin to width by height, so strokes
 			// outside the glyph size are not shown.
-			PdfPathWriter.WriteClipRectangle(this.graphics.cosStream.InternalStream, 0, 0, size.Width, size.Height, 0);
+			PdfPathWriter.WriteClipRectangle(this.graphics.ShowDatabase.InternalStream, 0, 0, size.Width, size.Height, 0);
 		}
 
 		internal byte Code

@@ -20,7 +20,7 @@ namespace Mivoza.Pdf.Pcl
             if (_cb == null)
                 _cb = page.MediaBox;
 
-            PdfPoint _p = new PdfPoint(point.optionsSet, point.managerInstance);
+            PdfPoint _p = new PdfPoint(point.x, point.y);
             UpdateResource(_p, _cb.LLX, _cb.LLY, _cb.URX, _cb.URY, page.Rotation);
 
             return _p;
@@ -37,32 +37,32 @@ namespace Mivoza.Pdf.Pcl
             switch (rotation)
             {
                 case 0:
-                    _x = point.optionsSet - left;
+                    _x = point.x - left;
                     // Y is flipped so that it grows downward from the top edge.
-                    _y = top - point.managerInstance;
+                    _y = top - point.y;
                     break;
 
                 case 90:
                 case -270:
-                    _x = point.managerInstance - bottom;
-                    _y = point.optionsSet - left;
+                    _x = point.y - bottom;
+                    _y = point.x - left;
                     break;
 
                 case 180:
                 case -180:
-                    _x = right - point.optionsSet;
-                    _y = point.managerInstance - bottom;
+                    _x = right - point.x;
+                    _y = point.y - bottom;
                     break;
 
                 case 270:
                 case -90:
-                    _x = top - point.managerInstance;
-                    _y = right - point.optionsSet;
+                    _x = top - point.y;
+                    _y = right - point.x;
                     break;
             }
 
-            point.optionsSet = _x;
-            point.managerInstance = _y;
+            point.x = _x;
+            point.y = _y;
         }
 
         /// <summary>

@@ -518,7 +518,7 @@ namespace Mivoza.Pdf.Pcl {
 					var shadingDictionary = FindShadingInResources(connectionContent.CloneDialog, shadingName) as PdfCosDictionaryContainer;
 
 					if (shadingDictionary != null) {
-						var shading = PdfShading.ShowDatabase(shadingDictionary);
+						var shading = PdfShading.CreateFromDictionary(shadingDictionary);
 
 						PdfVisualObject shadingObject = new PdfShadingVisualObject();
 

@@ -434,17 +434,17 @@ namespace Mivoza.Pdf.Pcl
 
                 // Each pair holds the glyph start minus its array adjustment, then its advance;
                 // the gap test below reads these pairs.
-                displacement[2 * i] = x - corners[0].optionsSet;
+                displacement[2 * i] = x - corners[0].x;
                 displacement[2 * i + 1] = w;
 
-                corners[0].optionsSet = (x - corners[0].optionsSet) * k * state.HorizontalScaling;
-                corners[0].managerInstance = 0;
-                corners[1].optionsSet = corners[0].optionsSet + w * k * state.HorizontalScaling;
-                corners[1].managerInstance = 0;
-                corners[2].optionsSet = corners[1].optionsSet;
-                corners[2].managerInstance = h * k;
-                corners[3].optionsSet = corners[0].optionsSet;
-                corners[3].managerInstance = h * k;
+                corners[0].x = (x - corners[0].x) * k * state.HorizontalScaling;
+                corners[0].y = 0;
+                corners[1].x = corners[0].x + w * k * state.HorizontalScaling;
+                corners[1].y = 0;
+                corners[2].x = corners[1].x;
+                corners[2].y = h * k;
+                corners[3].x = corners[0].x;
+                corners[3].y = h * k;
 
                 x += w;
 

@@ -485,7 +485,7 @@ namespace Mivoza.Pdf.Graphics.Operators
       {
         if (this.shading == null && this.shadingContainer != null)
         {
-          this.shading = PdfShading.ShowDatabase(this.shadingContainer);
+          this.shading = PdfShading.CreateFromDictionary(this.shadingContainer);
         }
 
         return this.shading;
