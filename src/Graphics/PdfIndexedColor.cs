@@ -18,8 +18,7 @@ namespace Mivoza.Pdf.Graphics {
 			set {
 				PdfIndexedColorSpace indexedColorSpace = ColorSpace as PdfIndexedColorSpace;
 
-				// Checks the current index, not the new value, against the palette size.
-				if (index < 0 || index >= indexedColorSpace.ColorCount)
+				if (value < 0 || value >= indexedColorSpace.ColorCount)
 					throw new ArgumentOutOfRangeException("value", "Color index is out of range.");
 
 				index = value;
