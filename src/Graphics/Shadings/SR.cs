@@ -34,26 +34,59 @@ namespace Mivoza.Pdf.Graphics.Shadings
         /// </summary>
         internal const string NewLine = "\n";
 
+        /// <summary>
+        /// Message of the exception thrown when the check fails.
+        /// </summary>
         internal const string PathIsNull = "The path cannot be null.";
 
+        /// <summary>
+        /// Message of the exception thrown when the check fails.
+        /// </summary>
         internal const string ImageIsNull = "The image cannot be null.";
 
+        /// <summary>
+        /// Message of the exception thrown when the check fails.
+        /// </summary>
         internal const string ImageWidthAndHeightEqual0 = "The width and the height cannot both be 0.";
 
+        /// <summary>
+        /// Message of the exception thrown when the check fails.
+        /// </summary>
         internal const string StencilMaskIsNull = "The stencil mask cannot be null.";
 
+        /// <summary>
+        /// Message of the exception thrown when the check fails.
+        /// </summary>
         internal const string IgnorableMissingArgumentPdfBrush = "The brush cannot be null.";
 
+        /// <summary>
+        /// Message of the exception thrown when the check fails.
+        /// </summary>
         internal const string VisualRectangleIsNull = "The rectangle cannot be null.";
 
+        /// <summary>
+        /// Message of the exception thrown when the check fails.
+        /// </summary>
         internal const string ShadingIsNull = "The shading cannot be null.";
 
+        /// <summary>
+        /// Message of the exception thrown when the check fails.
+        /// </summary>
         internal const string UnableToRestoreState = "There is no saved graphics state to restore.";
 
+        /// <summary>
+        /// Message of the exception thrown when the check fails.
+        /// </summary>
         internal const string IgnorableIsNull = "formXObject";
 
+        /// <summary>
+        /// Message of the exception thrown when the check fails.
+        /// </summary>
         internal const string FormXObjectIsNull = "The form XObject cannot be null.";
 
+        /// <summary>
+        /// Message of the exception thrown when the check fails.
+        /// </summary>
         internal const string InvalidZeroValue = "The value cannot be 0.";
     }
 }
