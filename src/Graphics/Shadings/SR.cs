@@ -75,7 +75,7 @@ namespace Mivoza.Pdf.Graphics.Shadings
         internal const string UnableToRestoreState = "There is no saved graphics state to restore.";
 
         /// <summary>
-        /// Message of the exception thrown when the check fails.
+        /// Name of the form XObject parameter.
         /// </summary>
         internal const string IgnorableIsNull = "formXObject";
 
