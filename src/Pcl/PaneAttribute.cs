@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Mivoza.Pdf.Core.Cos;
-using Mivoza.Pdf.Core.Contentstream;
 using Mivoza.Pdf.Graphics;
 
 #endregion
