@@ -41,11 +41,18 @@ namespace Mivoza.Pdf
         #endregion
 
         #region Virtual Methods
+        /// <summary>
+        /// Writes what takes the content back from the visual coordinate system (origin at the
+        /// top left, y growing downward) to the PDF one; the page and the form override it.
+        /// </summary>
         internal virtual void PrepareContent()
         {
 
         }
 
+        /// <summary>
+        /// Writes what sets the visual coordinate system again after PrepareContent.
+        /// </summary>
         internal virtual void CompleteContent()
         {
 
@@ -90,11 +97,11 @@ namespace Mivoza.Pdf
                 // Picks the lowest free key with the prefix. For example, with Fm0 and Fm1 taken,
                 // the result is Fm2.
                 int identifierindex = 0;
-                identifier = String.Format(CultureInfo.InvariantCulture, "Fm{0}", identifierindex);
+                identifier = String.Format(CultureInfo.InvariantCulture, "/Fm{0}", identifierindex);
                 while (properties[identifier] != null)
                 {
                     identifierindex++;
-                    identifier = String.Format(CultureInfo.InvariantCulture, "Fm{0}", identifierindex);
+                    identifier = String.Format(CultureInfo.InvariantCulture, "/Fm{0}", identifierindex);
                 }
                 properties[identifier] = value;
             }
@@ -110,7 +117,7 @@ namespace Mivoza.Pdf
                 value.Type == PdfColorSpaceType.Cmyk ||
                 value.Type == PdfColorSpaceType.Gray)
             {
-                return value.DeviceName;
+                return (value.CosObject as PdfCosName).Value;
             }
 
             PdfCosDictionary resources = contentStreamContainer[PdfNames.Resources] as PdfCosDictionary;
@@ -132,7 +139,7 @@ namespace Mivoza.Pdf
             foreach (KeyValuePair<PdfCosName, PdfCosObject> colorspace in properties.DisposeMemory)
             {
                 // Matches the color space's stream by reference to reuse its existing key.
-                if (colorspace.Value == value.ContentStream)
+                if (colorspace.Value == value.CosObject)
                 {
                     identifier = colorspace.Key.Value;
                     break;
@@ -143,13 +150,13 @@ namespace Mivoza.Pdf
             {
                 // Cs keys follow the lowest-free-index rule used for XObjects.
                 int identifierindex = 0;
-                identifier = String.Format(CultureInfo.InvariantCulture, "Cs{0}", identifierindex);
+                identifier = String.Format(CultureInfo.InvariantCulture, "/Cs{0}", identifierindex);
                 while (properties[identifier] != null)
                 {
                     identifierindex++;
-                    identifier = String.Format(CultureInfo.InvariantCulture, "Cs{0}", identifierindex);
+                    identifier = String.Format(CultureInfo.InvariantCulture, "/Cs{0}", identifierindex);
                 }
-                properties[identifier] = value.ContentStream;
+                properties[identifier] = value.CosObject;
             }
 
             return identifier;
@@ -189,11 +196,11 @@ namespace Mivoza.Pdf
             {
                 int identifierindex = 0;
                 // Font keys are F0, F1, and so on. The first unused index is taken.
-                identifier = String.Format(CultureInfo.InvariantCulture, "F{0}", identifierindex);
+                identifier = String.Format(CultureInfo.InvariantCulture, "/F{0}", identifierindex);
                 while (properties[identifier] != null)
                 {
                     identifierindex++;
-                    identifier = String.Format(CultureInfo.InvariantCulture, "F{0}", identifierindex);
+                    identifier = String.Format(CultureInfo.InvariantCulture, "/F{0}", identifierindex);
                 }
                 properties[identifier] = value.InsertOutline;
             }
@@ -233,11 +240,11 @@ namespace Mivoza.Pdf
             {
                 int identifierindex = 0;
                 // Graphics state keys are Gs0, Gs1, and so on. The first unused index is taken.
-                identifier = String.Format(CultureInfo.InvariantCulture, "Gs{0}", identifierindex);
+                identifier = String.Format(CultureInfo.InvariantCulture, "/Gs{0}", identifierindex);
                 while (properties[identifier] != null)
                 {
                     identifierindex++;
-                    identifier = String.Format(CultureInfo.InvariantCulture, "Gs{0}", identifierindex);
+                    identifier = String.Format(CultureInfo.InvariantCulture, "/Gs{0}", identifierindex);
                 }
                 properties[identifier] = value.CosDictionary;
             }
@@ -268,7 +275,7 @@ namespace Mivoza.Pdf
             // Matches the pattern dictionary by reference to reuse its existing key.
             foreach (KeyValuePair<PdfCosName, PdfCosObject> pattern in properties.DisposeMemory)
             {
-                if (pattern.Value == value.CosDictionary)
+                if (pattern.Value == value.DetachMenu)
                 {
                     identifier = pattern.Key.Value;
                     break;
@@ -279,13 +286,13 @@ namespace Mivoza.Pdf
             {
                 int identifierindex = 0;
                 // Pattern keys use the Pa prefix with the first unused index.
-                identifier = String.Format(CultureInfo.InvariantCulture, "Pa{0}", identifierindex);
+                identifier = String.Format(CultureInfo.InvariantCulture, "/Pa{0}", identifierindex);
                 while (properties[identifier] != null)
                 {
                     identifierindex++;
-                    identifier = String.Format(CultureInfo.InvariantCulture, "Pa{0}", identifierindex);
+                    identifier = String.Format(CultureInfo.InvariantCulture, "/Pa{0}", identifierindex);
                 }
-                properties[identifier] = value.CosDictionary;
+                properties[identifier] = value.DetachMenu;
             }
 
             return identifier;
@@ -312,7 +319,7 @@ namespace Mivoza.Pdf
             // Matches the shading dictionary by reference to reuse its existing key.
             foreach (KeyValuePair<PdfCosName, PdfCosObject> shading in properties.DisposeMemory)
             {
-                if (shading.Value == value.CosDictionary)
+                if (shading.Value == value.ShadingDictionary)
                 {
                     identifier = shading.Key.Value;
                     break;
@@ -323,13 +330,13 @@ namespace Mivoza.Pdf
             {
                 int identifierindex = 0;
                 // Shading keys use the Sh prefix with the first unused index.
-                identifier = String.Format(CultureInfo.InvariantCulture, "Sh{0}", identifierindex);
+                identifier = String.Format(CultureInfo.InvariantCulture, "/Sh{0}", identifierindex);
                 while (properties[identifier] != null)
                 {
                     identifierindex++;
-                    identifier = String.Format(CultureInfo.InvariantCulture, "Sh{0}", identifierindex);
+                    identifier = String.Format(CultureInfo.InvariantCulture, "/Sh{0}", identifierindex);
                 }
-                properties[identifier] = value.CosDictionary;
+                properties[identifier] = value.ShadingDictionary;
             }
 
             return identifier;

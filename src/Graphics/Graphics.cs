@@ -366,9 +366,9 @@ namespace Mivoza.Pdf.Graphics
                         paintColor = uPen.UncoloredPatternPaintColor.SplitCommand;
 
                         // register color space
-                        string uColorSpaceID = container.LoadAction(uPen.UncoloredPatternPaintColor.ColorSpace);
+                        string uColorSpaceID = container.AddColorSpaceResource(uPen.UncoloredPatternPaintColor.ColorSpace);
 
-                        colorSpaceID = container.LoadAction(pen.Color.ColorSpace);
+                        colorSpaceID = container.AddColorSpaceResource(pen.Color.ColorSpace);
 
                         PdfPatternColorSpace ups = pen.Color.ColorSpace as PdfPatternColorSpace;
                         ups.ProcessDomain[1] = new Core.Cos.PdfCosName(uColorSpaceID);
@@ -377,12 +377,12 @@ namespace Mivoza.Pdf.Graphics
                         colorSpaceID = Pcl.XmlFileSite.SaveToolbox(32670);
 
                     //register pattern object
-                    patternID = container.DetachStream(newPattern);
+                    patternID = container.AddPatternResource(newPattern);
                 }
                 else
                 {
 
-                    colorSpaceID = container.LoadAction(pen.Color.ColorSpace);
+                    colorSpaceID = container.AddColorSpaceResource(pen.Color.ColorSpace);
                 }
 
                 // The colour-space operator is written only when the space itself changes. The
@@ -470,9 +470,9 @@ namespace Mivoza.Pdf.Graphics
                     paintColor = uBrush.UncoloredPatternPaintColor.SplitCommand;
 
                     // register color space
-                    string uClorSpaceID = container.LoadAction(uBrush.UncoloredPatternPaintColor.ColorSpace);
+                    string uClorSpaceID = container.AddColorSpaceResource(uBrush.UncoloredPatternPaintColor.ColorSpace);
 
-                    colorSpaceID = container.LoadAction(brush.Color.ColorSpace);
+                    colorSpaceID = container.AddColorSpaceResource(brush.Color.ColorSpace);
 
                     PdfPatternColorSpace ups = brush.Color.ColorSpace as PdfPatternColorSpace;
                     ups.ProcessDomain[1] = new Core.Cos.PdfCosName(uClorSpaceID);
@@ -481,11 +481,11 @@ namespace Mivoza.Pdf.Graphics
                     colorSpaceID = Pcl.XmlFileSite.SaveToolbox(32670);
 
                 //register pattern object
-                patternID = container.DetachStream(newPattern);
+                patternID = container.AddPatternResource(newPattern);
             }
             else
             {
-                colorSpaceID = container.LoadAction(brush.Color.ColorSpace);
+                colorSpaceID = container.AddColorSpaceResource(brush.Color.ColorSpace);
             }
 
             // Nothing is written when the brush colour matches the current fill colour.
@@ -778,9 +778,7 @@ namespace Mivoza.Pdf.Graphics
 
         public PdfPoint TransformPoint(PdfPoint point)
         {
-            // optionsSet and managerInstance are the same fields EditBuilder uses as the point's x
-            // and y.
-            return TransformPoint(point.optionsSet, point.managerInstance);
+            return TransformPoint(point.x, point.y);
         }
 
         public PdfPoint TransformVector(double x, double y)
@@ -964,11 +962,11 @@ namespace Mivoza.Pdf.Graphics
         {
             // Transforms in place as a row vector: x' = m11*x + m21*y + tx and y' = m12*x + m22*y
             // + ty. Both results are computed before either coordinate is written.
-            double x = _m11 * point.optionsSet + _m21 * point.managerInstance + _tx;
-            double y = _m12 * point.optionsSet + _m22 * point.managerInstance + _ty;
+            double x = _m11 * point.x + _m21 * point.y + _tx;
+            double y = _m12 * point.x + _m22 * point.y + _ty;
 
-            point.optionsSet = x;
-            point.managerInstance = y;
+            point.x = x;
+            point.y = y;
         }
     }
 
@@ -1101,7 +1099,7 @@ namespace Mivoza.Pdf.Graphics
 
             properties[ocg.SplitQueue] = ocg.ConnectAddin;
 
-            page.Document.OptionalContentProperties.CloneDialog.Add(ocg);
+            page.Document.OptionalContentProperties.OptionalContentGroups.Add(ocg);
 
             // The group is added to the page list only once. The flag is raised during the Add and
             // cleared right after it.

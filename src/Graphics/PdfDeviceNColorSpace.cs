@@ -50,7 +50,7 @@ namespace Mivoza.Pdf.Graphics {
 			: base(new PdfCosArray()) {
 			// Builds the same four-entry layout the parsing constructor reads, with a CMYK
 			// alternate.
-			costArray.Add(new PdfCosName(PdfNames.DeviceN));
+			costArray.Add(PdfNames.DeviceN);
 
 			PdfCosArray array = new PdfCosArray();
 
@@ -71,7 +71,7 @@ namespace Mivoza.Pdf.Graphics {
 
 			(function as PdfPostScriptFunction).PostScript = Encoding.UTF8.GetBytes("{dup dup dup}");
 
-			costArray.Add(function.CosObject);
+			costArray.Add(function.CosDictionary);
 
 			type = PdfColorSpaceType.DeviceN;
 
@@ -95,7 +95,7 @@ namespace Mivoza.Pdf.Graphics {
 				function = value;
 
 				// Index 3 is the tint transform slot, so the array layout must be complete.
-				costArray[3] = function.CosObject;
+				costArray[3] = function.CosDictionary;
 			}
 		}
 
@@ -143,9 +143,9 @@ namespace Mivoza.Pdf.Graphics {
 		/// <summary>
 		/// Reports the alternate's type, because conversions go through the alternate.
 		/// </summary>
-		internal override PdfColorSpaceType ThisColorSpaceType {
+		internal override PdfColorSpaceType AttachPath {
 			get {
-				return alternate.ThisColorSpaceType;
+				return alternate.AttachPath;
 			}
 		}
 
@@ -158,13 +158,13 @@ namespace Mivoza.Pdf.Graphics {
 			alternate.ConvertToRgb(newColor, 0, rgb, rgbOffset);
 		}
 
-		internal override void ConvertToGray(double[] components, int componentsOffset, double[] gray, int grayOffset) {
+		internal override void UncheckDatabase(double[] components, int componentsOffset, double[] gray, int grayOffset) {
 			double[] newComponents = function.Calculate(components);
 
-			alternate.ConvertToGray(newComponents, 0, gray, grayOffset);
+			alternate.UncheckDatabase(newComponents, 0, gray, grayOffset);
 		}
 
-		internal override PdfColor CreateColor(double[] buffer) {
+		internal override PdfColor CloneCondition(double[] buffer) {
 			PdfDeviceNColor color = new PdfDeviceNColor(this);
 
 			// Copies only as many values as there are colorants. Extra values in buffer are

@@ -18,8 +18,7 @@ namespace Mivoza.Pdf.Graphics {
 			set {
 				PdfIndexedColorSpace indexedColorSpace = ColorSpace as PdfIndexedColorSpace;
 
-				// Checks the current index, not the new value, against the palette size.
-				if (index < 0 || index >= indexedColorSpace.ColorCount)
+				if (value < 0 || value >= indexedColorSpace.ColorCount)
 					throw new ArgumentOutOfRangeException("value", "Color index is out of range.");
 
 				index = value;
@@ -49,7 +48,7 @@ namespace Mivoza.Pdf.Graphics {
 			return color;
 		}
 
-		internal override int ExtractColor(double[] buffer, int offset) {
+		internal override int BuildDrive(double[] buffer, int offset) {
 			// Writes the palette index itself as a single component, not the palette color.
 			buffer[offset] = index;
 
