@@ -648,7 +648,7 @@ namespace Mivoza.Pdf
                 if (m_MediaBox != value)
                 {
                     m_MediaBox = value;
-                    ContentStreamContainer[PdfNames.MediaBox] = m_MediaBox.SaveToolbox;
+                    ContentStreamContainer[PdfNames.MediaBox] = m_MediaBox.Coordinates;
                 }
 
                 // Graphics follow the MediaBox only while no CropBox is set, because the CropBox
@@ -690,7 +690,7 @@ namespace Mivoza.Pdf
                     if (m_CropBox != value)
                     {
                         m_CropBox = value;
-                        ContentStreamContainer[PdfNames.CropBox] = m_CropBox.SaveToolbox;
+                        ContentStreamContainer[PdfNames.CropBox] = m_CropBox.Coordinates;
                     }
                 }
 
@@ -728,7 +728,7 @@ namespace Mivoza.Pdf
                 if (m_ArtBox != value)
                 {
                     m_ArtBox = value;
-                    ContentStreamContainer[PdfNames.ArtBox] = m_ArtBox.SaveToolbox;
+                    ContentStreamContainer[PdfNames.ArtBox] = m_ArtBox.Coordinates;
                 }
             }
         }
@@ -755,7 +755,7 @@ namespace Mivoza.Pdf
                 if (m_TrimBox != value)
                 {
                     m_TrimBox = value;
-                    ContentStreamContainer[PdfNames.TrimBox] = m_TrimBox.SaveToolbox;
+                    ContentStreamContainer[PdfNames.TrimBox] = m_TrimBox.Coordinates;
                 }
             }
         }
@@ -781,7 +781,7 @@ namespace Mivoza.Pdf
                 if (m_BleedBox != value)
                 {
                     m_BleedBox = value;
-                    ContentStreamContainer[PdfNames.BleedBox] = m_BleedBox.SaveToolbox;
+                    ContentStreamContainer[PdfNames.BleedBox] = m_BleedBox.Coordinates;
                 }
             }
         }

@@ -393,7 +393,7 @@ namespace Mivoza.Pdf.Pcl
 			{
 				// The clip path's intersection with the image outline. Null or empty means this
 				// path does not touch the image.
-				PdfPoint[] points = serializer.RedactionAreas[i].ConnectAddin(corners);
+				PdfPoint[] points = serializer.RedactionAreas[i].MapPoints(corners);
 				if (points != null && points.Length > 0)
 				{
 					//calculate the points on image

@@ -108,7 +108,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static bool OrderPlugin(PdfStandardRectangle rc, PdfPoint[] polygon)
         {
-            PdfPoint[] clipRect = rc.ConnectAddin(polygon);
+            PdfPoint[] clipRect = rc.MapPoints(polygon);
             return clipRect.Length > 0;
         }
 

@@ -39,7 +39,7 @@ namespace Mivoza.Pdf.Spatial
 			if (bounds != null)
 			{
 				m_Bounds = new PdfStandardRectangle();
-				m_Bounds.SaveToolbox = bounds;
+				m_Bounds.Coordinates = bounds;
 			}
 
 			PdfCosDictionary measure = optionsSet[PdfNames.Measure] as PdfCosDictionary;
@@ -91,7 +91,7 @@ namespace Mivoza.Pdf.Spatial
 				}
 
 				m_Bounds = value;
-				m_CosViewport[PdfNames.BBox] = m_Bounds.SaveToolbox;
+				m_CosViewport[PdfNames.BBox] = m_Bounds.Coordinates;
 			}
 		}
 

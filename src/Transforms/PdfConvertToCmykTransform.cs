@@ -570,7 +570,7 @@ namespace Mivoza.Pdf.Transforms
             // with width and height taken from the source.
             result[PdfNames.ColorSpace] = PdfNames.DeviceCMYK;
             result[PdfNames.BitsPerComponent] = new PdfCosNumber(8);
-            result.InternalStream = PdfUtils.CloneStream(imageStream);
+            result.InternalStream = ClientList.CloneDialog(imageStream);
 
             return result;
 

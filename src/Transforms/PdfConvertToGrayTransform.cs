@@ -900,7 +900,7 @@ namespace Mivoza.Pdf.Transforms
 
 
 
-            xobjectStream.InternalStream = PdfStreamUtility.CloneStream(bs);
+            xobjectStream.InternalStream = ClientList.CloneDialog(bs);
 
 
 

@@ -301,7 +301,7 @@ namespace Mivoza.Pdf.Transforms
 				if (indexedColorSpace.BaseColorSpace.Type != PdfColorSpaceType.Gray && indexedColorSpace.BaseColorSpace.Type != PdfColorSpaceType.Rgb)
 				{
 					indexedColorSpace.Init();
-					byte[] converted = indexedColorSpace.SplitToolbox;
+					byte[] converted = indexedColorSpace.ColorTableCache;
 					indexedColorSpace.BaseColorSpace = new PdfRgbColorSpace();
 					indexedColorSpace.ColorTable = converted;
 				}

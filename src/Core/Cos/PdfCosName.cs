@@ -73,6 +73,16 @@ namespace Mivoza.Pdf.Core.Cos
         #region Methods
 
         /// <summary>
+        /// Converts a name to its value, so a name can be compared with or passed as the text it
+        /// holds; a null name gives null.
+        /// </summary>
+        /// <param name="name">The name to convert.</param>
+        public static implicit operator string(PdfCosName name)
+        {
+            return (object)name == null ? null : name.nameValue;
+        }
+
+        /// <summary>
         /// Returns string representation of the PdfCosName object.
         /// </summary>
         /// <returns> String representation of the PdfCosName object.</returns>

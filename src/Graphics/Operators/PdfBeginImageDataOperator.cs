@@ -85,7 +85,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         {
             if ((object)imageDictionary != null)
             {
-                stream.Write(PdfConstants.WhiteSpace2Bytes, 0, PdfConstants.WhiteSpace2Bytes.Length);
+                stream.WriteByte((byte)10);
 
                 // A throwaway serializer with a fresh object table, so nested values are written
                 // inline and never registered as indirect objects of the document.
@@ -106,7 +106,7 @@ namespace Mivoza.Pdf.Graphics.Operators
                     {
                         TreeNodeSerializer.CloneDialog(stream, new long[] { container.ObjectNumber });
 
-                        stream.Write(PdfConstants.RSeparatorBytes, 0, PdfConstants.RSeparatorBytes.Length);
+                        TreeNodeSerializer.OrderPlugin(stream, " 0 R");
                     }
                     else
                     {
@@ -119,7 +119,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
                 stream.WriteByte((byte)10);
 
-                stream.Write(PdfConstants.DataOperatorBytes, 0, PdfConstants.DataOperatorBytes.Length);
+                TreeNodeSerializer.OrderPlugin(stream, "ID ");
 
                 // The data length is not checked against the dictionary here. A null ImageData
                 // with a non-null dictionary throws at this point.
