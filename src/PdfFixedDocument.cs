@@ -280,7 +280,7 @@ namespace Mivoza.Pdf
                             {
                                 // The comparison is by reference to the same object, not by name,
                                 // so two groups that share a name are still told apart.
-                                if (optionalContentProperties.OptionalContentGroups[jx].BaseObject == innerPdfCosOCG)
+                                if (optionalContentProperties.OptionalContentGroups[jx].ConnectAddin == innerPdfCosOCG)
                                 {
                                     currentTreeNode = new PdfOptionalContentDisplayTreeNode(optionalContentProperties.OptionalContentGroups[jx]);
                                     node.Nodes.Add(currentTreeNode);
@@ -629,14 +629,14 @@ namespace Mivoza.Pdf
                             // When there is no ADBE entry, the extension's own dictionary is
                             // placed there, so later changes to that object show up in the
                             // catalog.
-                            pdfValue[PdfNames.ADBE] = versionExtension.CosDictionary;
+                            pdfValue[PdfNames.ADBE] = versionExtension.SaveToolbox;
                         }
                         else
                         {
                             // When an ADBE entry exists, only the level and base version are
                             // copied into it, and any other keys in it are kept.
-                            versionExtensionDictionary[PdfNames.ExtensionLevel] = versionExtension.CosDictionary[PdfNames.ExtensionLevel];
-                            versionExtensionDictionary[PdfNames.BaseVersion] = versionExtension.CosDictionary[PdfNames.BaseVersion];
+                            versionExtensionDictionary[PdfNames.ExtensionLevel] = versionExtension.SaveToolbox[PdfNames.ExtensionLevel];
+                            versionExtensionDictionary[PdfNames.BaseVersion] = versionExtension.SaveToolbox[PdfNames.BaseVersion];
                         }
                     }
                     else
@@ -1353,17 +1353,17 @@ namespace Mivoza.Pdf
                     // Off; they become the View, Print and Export usage application entries.
                     if (optionalContentProperties.OptionalContentGroups[ix].VisibilityState != PdfOptionalContentGroupVisibilityState.VisibleWhenOn)
                     {
-                        ON.Add(optionalContentProperties.OptionalContentGroups[ix].BaseObject);
+                        ON.Add(optionalContentProperties.OptionalContentGroups[ix].ConnectAddin);
                     }
 
                     if (optionalContentProperties.OptionalContentGroups[ix].PrintState != PdfOptionalContentGroupPrintState.PrintWhenVisible)
                     {
-                        OFF.Add(optionalContentProperties.OptionalContentGroups[ix].BaseObject);
+                        OFF.Add(optionalContentProperties.OptionalContentGroups[ix].ConnectAddin);
                     }
 
                     if (optionalContentProperties.OptionalContentGroups[ix].ExportState != PdfOptionalContentGroupExportState.ExportWhenVisible)
                     {
-                        LOCKED.Add(optionalContentProperties.OptionalContentGroups[ix].BaseObject);
+                        LOCKED.Add(optionalContentProperties.OptionalContentGroups[ix].ConnectAddin);
                     }
                 }
 
@@ -1371,7 +1371,7 @@ namespace Mivoza.Pdf
 
                 // Order is rebuilt from the display tree each time, so edits to the tree appear in
                 // the saved file.
-                defaultConfiguration[PdfNames.Order] = optionalContentProperties.DisplayTree.Nodes.ToCosArray();
+                defaultConfiguration[PdfNames.Order] = optionalContentProperties.DisplayTree.Nodes.UpdateResource();
 
                 PdfCosArray usageApplicationArray = null;
 
@@ -1949,7 +1949,7 @@ namespace Mivoza.Pdf
                         {
                             // IsLoading is set while groups already in the file are added to the
                             // page, and cleared once they all are.
-                            pages[ix].OptionalContentGroups.IsLoading = true;
+                            pages[ix].OptionalContentGroups.SaveToolbox = true;
 
                             string[] keys = properties.Keys;
 
@@ -1965,7 +1965,7 @@ namespace Mivoza.Pdf
                                     // groups; other optional content dictionaries are skipped.
                                     if (type == "/OCG")
                                     {
-                                        var optionalContentGroup = optionalContentProperties.OptionalContentGroups.FindByDictionary(ocg);
+                                        var optionalContentGroup = optionalContentProperties.OptionalContentGroups.DetachMenu(ocg);
 
                                         if (optionalContentGroup != null)
                                         {
@@ -1975,7 +1975,7 @@ namespace Mivoza.Pdf
                                 }
                             }
 
-                            pages[ix].OptionalContentGroups.IsLoading = false;
+                            pages[ix].OptionalContentGroups.SaveToolbox = false;
                         }
                     }
                 }

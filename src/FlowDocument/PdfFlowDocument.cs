@@ -9,6 +9,7 @@ using System.Threading;
 using Mivoza.Pdf.Graphics;
 using Mivoza.Pdf.Graphics.FormattedContent;
 using Mivoza.Pdf.Pcl;
+using Mivoza.Pdf.Graphics.Colors;
 
 namespace Mivoza.Pdf.FlowDocument
 {
@@ -747,7 +748,7 @@ namespace Mivoza.Pdf.FlowDocument
                         // Page numbers are 1-based and taken from the heading's first page at this
                         // point. Inserting the contents page earlier does not renumber entries
                         // already built.
-                        PdfFormattedFillTextBlock pageNumberPdfTextBlock = new PdfFormattedFillTextBlock(string.Format(PdfDocumentResources.GetResource("TocPageNumber"), m_fixedDocument.Pages.IndexOf(m_headingList[i].ChangeGroup) + 1), tocSettings.ContentsTextFont);
+                        PdfFormattedFillTextBlock pageNumberPdfTextBlock = new PdfFormattedFillTextBlock(string.Format(PdfResources.GetString("TocPageNumber"), m_fixedDocument.Pages.IndexOf(m_headingList[i].ChangeGroup) + 1), tocSettings.ContentsTextFont);
                         pageNumberPdfTextBlock.TextColor = tocSettings.ContentsTextColor;
                         pageNumberPdfTextBlock.FillCharacter = tocSettings.ContentsEntryFiller;
                         pageNumberPdfTextBlock.Action = action;
@@ -817,7 +818,7 @@ namespace Mivoza.Pdf.FlowDocument
 
                 m_headingList.Add(headingFlowContent);
                 // Uses the 1-based count so each heading gets a unique destination name.
-                headingFlowContent.CloseAssembly = PdfDocumentResources.GetResource("TocHeainingEntryDestination") + m_headingList.Count.ToString();
+                headingFlowContent.CloseAssembly = PdfResources.GetString("TocHeainingEntryDestination") + m_headingList.Count.ToString();
 
                 if (headingFlowContent.AutoNumber)
                 {

@@ -6,6 +6,7 @@ using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Graphics;
 using Mivoza.Pdf.Pcl;
+using Mivoza.Pdf.Graphics.Colors;
 
 namespace Mivoza.Pdf.Forms
 {
@@ -325,7 +326,7 @@ namespace Mivoza.Pdf.Forms
             {
                 if ((this.exportValue == null) || (this.exportValue.Length == 0))
                 {
-                    throw new ArgumentException(ExceptionMessages.CheckControlWidget);
+                    throw new ArgumentException(PdfResources.GetString("CheckControlWidget"));
                 }
 
                 // With no Opt index the on-state key in the normal appearance is named after the

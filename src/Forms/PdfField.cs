@@ -6,6 +6,7 @@ namespace Mivoza.Pdf.Forms
    using Core;
    using Core.Cos;
    using Mivoza.Pdf.Pcl;
+   using Mivoza.Pdf.Graphics.Colors;
 
    public class PdfField
    {
@@ -415,7 +416,7 @@ namespace Mivoza.Pdf.Forms
       {
          if (string.IsNullOrEmpty(name))
          {
-            throw new ArgumentNullException("name", FormResources.FieldNameEmpty);
+            throw new ArgumentNullException("name", PdfResources.GetString("FieldNameEmpty"));
          }
 
          string[] components = name.Split('.');

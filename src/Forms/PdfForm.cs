@@ -340,7 +340,7 @@ namespace Mivoza.Pdf.Forms
 					
 					if (widgetPageIndex >= 0)
 					{
-						m_Document.Pages[widgetPageIndex].Fields.AddField(field);
+						m_Document.Pages[widgetPageIndex].Fields.CloneDialog(field);
 						field.Widgets[j].Page = m_Document.Pages[widgetPageIndex];
 					}
 				}

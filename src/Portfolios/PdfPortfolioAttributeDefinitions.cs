@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Pcl;
+using Mivoza.Pdf.Graphics.Colors;
 
 namespace Mivoza.Pdf.Portfolios
 {
@@ -72,7 +73,7 @@ namespace Mivoza.Pdf.Portfolios
             get
             {
                 if (key == null || key.Length == 0)
-                    throw new ArgumentNullException(App.GetString("PdfPortfolioAttributeDefinitions.Exception.0"), App.GetString("PdfPortfolioAttributeDefinitions.Exception.1"));
+                    throw new ArgumentNullException(PdfResources.GetString("PdfPortfolioAttributeDefinitions.Exception.0"), PdfResources.GetString("PdfPortfolioAttributeDefinitions.Exception.1"));
 
                 // Keys are stored in encoded form with a slash prefix, so callers pass plain names
                 // and lookups still match what was read from the file.
@@ -86,11 +87,11 @@ namespace Mivoza.Pdf.Portfolios
             set
             {
                 if (key == null || key.Length == 0)
-                    throw new ArgumentNullException(App.GetString("PdfPortfolioAttributeDefinitions.Exception.0"), App.GetString("PdfPortfolioAttributeDefinitions.Exception.1"));
+                    throw new ArgumentNullException(PdfResources.GetString("PdfPortfolioAttributeDefinitions.Exception.0"), PdfResources.GetString("PdfPortfolioAttributeDefinitions.Exception.1"));
 
                 // The name "@" is refused as an attribute key.
                 if (key == "@") 
-                    throw new ArgumentException(App.GetString("PdfPortfolioAttributeDefinitions.Exception.0"), App.GetString("PdfPortfolioAttributeDefinitions.Exception.2"));
+                    throw new ArgumentException(PdfResources.GetString("PdfPortfolioAttributeDefinitions.Exception.0"), PdfResources.GetString("PdfPortfolioAttributeDefinitions.Exception.2"));
  
                 key = "/" + DirectoryDictionary.ConnectAddin(key);
                 

@@ -5,6 +5,7 @@ using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Graphics;
 using Mivoza.Pdf.Pcl;
+using Mivoza.Pdf.Graphics.Colors;
 
 namespace Mivoza.Pdf.Portfolios
 {
@@ -93,7 +94,7 @@ namespace Mivoza.Pdf.Portfolios
             set
             {
                 if (string.IsNullOrEmpty(value))
-                    throw new ArgumentNullException(App.GetString("Common.Exception.9"));
+                    throw new ArgumentNullException(PdfResources.GetString("Common.Exception.9"));
 
                 container[PdfNames.Name] = new PdfCosString(value);
             }

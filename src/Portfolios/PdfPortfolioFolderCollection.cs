@@ -6,6 +6,7 @@ using System.Collections.ObjectModel;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Pcl;
+using Mivoza.Pdf.Graphics.Colors;
 
 namespace Mivoza.Pdf.Portfolios
 {
@@ -96,7 +97,7 @@ namespace Mivoza.Pdf.Portfolios
         protected override void InsertItem(int index, PdfPortfolioFolder newItem)
         {
             if (newItem == null)
-                throw new ArgumentNullException(App.GetString("PdfPortfolioItemCollection.Exception.0"));
+                throw new ArgumentNullException(PdfResources.GetString("PdfPortfolioItemCollection.Exception.0"));
 
             base.InsertItem(index, newItem);
             newItem.Parent = this.parent;           
@@ -108,7 +109,7 @@ namespace Mivoza.Pdf.Portfolios
         protected override void SetItem(int index, PdfPortfolioFolder newItem)
         {
             if (newItem == null)
-                throw new ArgumentNullException(App.GetString("PdfPortfolioItemCollection.Exception.0"));
+                throw new ArgumentNullException(PdfResources.GetString("PdfPortfolioItemCollection.Exception.0"));
 
             PdfPortfolioFolder oldItem = base.Items[index];
 

@@ -4,6 +4,7 @@ using System;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Pcl;
+using Mivoza.Pdf.Graphics.Colors;
 
 namespace Mivoza.Pdf.Portfolios
 {
@@ -99,7 +100,7 @@ namespace Mivoza.Pdf.Portfolios
                 // Null data is refused; the missing attachment, file specification and embedded
                 // file are created on demand.
                 if (value == null)
-                    throw new ArgumentNullException(App.GetString("PdfPortfoloFile.Exception.0"));
+                    throw new ArgumentNullException(PdfResources.GetString("PdfPortfoloFile.Exception.0"));
 
                 // create containers first
                 if (attachment == null)

@@ -3,8 +3,9 @@ using System.Collections.Generic;
 namespace Mivoza.Pdf.Graphics.Colors
 {
     /// <summary>
-    /// The exception messages of the pens, brushes, pattern colours and shadings, looked up by
-    /// their key.
+    /// The library's messages and texts looked up by their key: the exception messages of the
+    /// pens, brushes, pattern colours, shadings, form fields and portfolios, and the texts of a
+    /// flow document's table of contents.
     /// </summary>
     internal static class PdfResources
     {
@@ -20,7 +21,17 @@ namespace Mivoza.Pdf.Graphics.Colors
             { "Exception_InvalidOperationAxialShadingEndColorNoteSupportedWithNotExponentialFunction", "The end color can be set only when the shading function is an exponential function." },
             { "Exception_InvalidOperationCannotCreatePdfPenFromPatternPen", "A pen cannot be created from a pattern pen." },
             { "Exception_InvalidOperationPaintPatternOnyIsAllowedForUncoloredHighLevelPatternObject", "The paint color cannot be a pattern color; it paints an uncolored pattern." },
-            { "Exception_PatternColorIsInvalidForBrush", "A pattern color cannot be used here; use a pattern pen or brush." }
+            { "Exception_PatternColorIsInvalidForBrush", "A pattern color cannot be used here; use a pattern pen or brush." },
+            { "CheckControlWidget", "The export value of a check widget cannot be changed while it is empty." },
+            { "FieldNameEmpty", "The field name cannot be null or empty." },
+            { "Common.Exception.9", "value" },
+            { "PdfPortfoloFile.Exception.0", "value" },
+            { "PdfPortfolioItemCollection.Exception.0", "newItem" },
+            { "PdfPortfolioAttributeDefinitions.Exception.0", "key" },
+            { "PdfPortfolioAttributeDefinitions.Exception.1", "The attribute key cannot be null or empty." },
+            { "PdfPortfolioAttributeDefinitions.Exception.2", "The attribute key @ is reserved." },
+            { "TocPageNumber", "{0}" },
+            { "TocHeainingEntryDestination", "TocHeadingEntry" }
         };
 
         /// <summary>
