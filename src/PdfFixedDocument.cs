@@ -10,6 +10,7 @@ using Mivoza.Pdf.Destinations;
 using Mivoza.Pdf.Forms;
 using Mivoza.Pdf.Graphics.OptionalContent;
 using Mivoza.Pdf.Pcl;
+using Mivoza.Pdf.Portfolios;
 
 namespace Mivoza.Pdf
 {
@@ -28,6 +29,7 @@ namespace Mivoza.Pdf
         private PdfNamedDestinationCollection namedDestinations;
         private PdfJavaScriptBlockCollection javaScripts;
         private PdfDocumentFileAttachmentCollection fileAttachemnts;
+        private PdfPortfolio portfolio;
         private PdfOutputIntentCollection outputIntents;
         private PdfPageLabelingRangeCollection pageLabelingRanges;
         private PdfOptionalContentProperties optionalContentProperties;
@@ -728,6 +730,23 @@ namespace Mivoza.Pdf
         }
 
         /// <summary>
+        /// Gets or sets the document's portfolio: its folders, files and their attributes. Null
+        /// when the document is not a portfolio. When set, its files are saved as the document's
+        /// embedded files.
+        /// </summary>
+        public PdfPortfolio Portfolio
+        {
+            get
+            {
+                return portfolio;
+            }
+            set
+            {
+                portfolio = value;
+            }
+        }
+
+        /// <summary>
         /// Document output intents. It tells the document intented color model and color profile for rendering.
         /// </summary>
         public PdfOutputIntentCollection OutputIntents
@@ -1260,6 +1279,11 @@ namespace Mivoza.Pdf
                 fileAttachemnts.SortByKey();
 
                 embeddedFilesNames[PdfNames.Names] = fileAttachemnts.CosArray;
+            }
+
+            if (portfolio != null)
+            {
+                portfolio.Update(pdfFile.ListResource);
             }
         }
 
@@ -1915,6 +1939,11 @@ namespace Mivoza.Pdf
         private void InitFileAttachments()
         {
             fileAttachemnts = new PdfDocumentFileAttachmentCollection(pdfFile.ListResource);
+
+            if (pdfFile.ListResource[PdfNames.Collection] != null)
+            {
+                portfolio = new PdfPortfolio(pdfFile.ListResource);
+            }
         }
 
         private void InitOutputIntents()
