@@ -124,8 +124,8 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 			// The width and height read here may be percentages. Percentages are resolved below
 			// against the viewBox size.
-			double width = SelectionService.ListResource(root, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276286)), 0, out widthIsPercent);
-			double height = SelectionService.ListResource(root, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276297)), 0, out heightIsPercent);
+			double width = SelectionService.GetLengthAttribute(root, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276286)), 0, out widthIsPercent);
+			double height = SelectionService.GetLengthAttribute(root, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276297)), 0, out heightIsPercent);
 
 			string viewBox = "";
 			root.Attributes.TryGetValue(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279542)), out viewBox);
@@ -213,9 +213,9 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 			if (element.Name.SaveToolbox == XmlFileSite.SaveToolbox(279583))
 			{
-				// This element is replaced by the node that UpdateResource returns. A null result
+				// This element is replaced by the node that FindDefinition returns. A null result
 				// skips it.
-				element = SelectionService.UpdateResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279590)));
+				element = SelectionService.FindDefinition(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279590)));
 			}
 
 			if (element != null)
@@ -367,14 +367,14 @@ namespace Mivoza.Pdf.Graphics.Svg
 			// apply only to the group's subtree.
 			graphics.SaveGraphicsState();
 
-			PdfMatrix transform = SelectionService.UncheckDatabase(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279676)));
+			PdfMatrix transform = SelectionService.ParseTransform(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279676)));
 
 			if (transform != null)
 			{
 				graphics.MultiplyTransform(transform.M11, transform.M12, transform.M21, transform.M22, transform.TX, transform.TY);
 			}
 
-			XmlTreeNode clipPath = SelectionService.SaveToolbox(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279695)));
+			XmlTreeNode clipPath = SelectionService.FindResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279695)));
 
 			if (clipPath != null)
 			{
@@ -391,7 +391,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 		{
 			graphics.SaveGraphicsState();
 
-			XmlTreeNode clipPath = SelectionService.SaveToolbox(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279695)));
+			XmlTreeNode clipPath = SelectionService.FindResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279695)));
 
 			if (clipPath != null)
 			{
@@ -401,8 +401,8 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void DrawSvg(PdfGraphics graphics, XmlTreeNode element)
 		{
-			double width = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276286)), 0);
-			double height = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276297)), 0);
+			double width = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276286)), 0);
+			double height = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276297)), 0);
 
 			PdfPath viewport = new PdfPath();
 			viewport.AddRectangle(0, 0, width, height);
@@ -595,12 +595,12 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void DrawRectangle(PdfGraphics graphics, XmlTreeNode element)
 		{
-			double x = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), 0);
-			double y = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), 0);
-			double width = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276286)), 0);
-			double height = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276297)), 0);
-			double radiusX = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279935)), 0);
-			double radiusY = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279940)), 0);
+			double x = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), 0);
+			double y = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), 0);
+			double width = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276286)), 0);
+			double height = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276297)), 0);
+			double radiusX = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279935)), 0);
+			double radiusY = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279940)), 0);
 
 			PdfPen pen = null;
 			PdfBrush brush = null;
@@ -608,7 +608,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			// The bounding box passed here lets paint such as gradients resolve against the
 			// shape's bounds. It is computed before the size check, so even an empty shape is
 			// looked up.
-			SelectionService.SelectClient(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(x, y, width, height), out pen, out brush);
+			SelectionService.GetPenAndBrush(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(x, y, width, height), out pen, out brush);
 
 			if (width > 0 && height > 0)
 			{
@@ -656,14 +656,14 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void DrawCircle(PdfGraphics graphics, XmlTreeNode element)
 		{
-			double centerX = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279967)), 0);
-			double centerY = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279972)), 0);
-			double radius = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(111032)), 0);
+			double centerX = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279967)), 0);
+			double centerY = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279972)), 0);
+			double radius = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(111032)), 0);
 
 			PdfPen pen = null;
 			PdfBrush brush = null;
 
-			SelectionService.SelectClient(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(centerX - radius, centerY - radius, 2 * radius, 2 * radius), out pen, out brush);
+			SelectionService.GetPenAndBrush(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(centerX - radius, centerY - radius, 2 * radius, 2 * radius), out pen, out brush);
 
 			if (radius > 0)
 			{
@@ -683,15 +683,15 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void DrawEllipse(PdfGraphics graphics, XmlTreeNode element)
 		{
-			double centerX = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279967)), 0);
-			double centerY = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279972)), 0);
-			double radiusX = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279935)), 0);
-			double radiusY = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279940)), 0);
+			double centerX = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279967)), 0);
+			double centerY = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279972)), 0);
+			double radiusX = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279935)), 0);
+			double radiusY = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279940)), 0);
 
 			PdfPen pen = null;
 			PdfBrush brush = null;
 
-			SelectionService.SelectClient(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(centerX - radiusX, centerY - radiusY, 2 * radiusX, 2 * radiusY), out pen, out brush);
+			SelectionService.GetPenAndBrush(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(centerX - radiusX, centerY - radiusY, 2 * radiusX, 2 * radiusY), out pen, out brush);
 
 			// Only the x radius is checked, so a zero y radius with a positive x radius still
 			// draws a flat ellipse.
@@ -713,10 +713,10 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void DrawLine(PdfGraphics graphics, XmlTreeNode element)
 		{
-			double x1 = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279977)), 0);
-			double y1 = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279982)), 0);
-			double x2 = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279987)), 0);
-			double y2 = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279992)), 0);
+			double x1 = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279977)), 0);
+			double y1 = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279982)), 0);
+			double x2 = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279987)), 0);
+			double y2 = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279992)), 0);
 
 			double left = Math.Min(x1, x2);
 			double right = Math.Max(x1, x2);
@@ -726,7 +726,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			PdfPen pen = null;
 			PdfBrush brush = null;
 
-			SelectionService.SelectClient(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(left, top, right - left, bottom - top), out pen, out brush);
+			SelectionService.GetPenAndBrush(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(left, top, right - left, bottom - top), out pen, out brush);
 
 			// A line is drawn with the pen only, even though a brush is also looked up.
 			graphics.DrawLine(pen, x1, y1, x2, y2);
@@ -792,7 +792,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			PdfPen pen = null;
 			PdfBrush brush = null;
 
-			SelectionService.SelectClient(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), path.SplitSelection, out pen, out brush);
+			SelectionService.GetPenAndBrush(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), path.SplitSelection, out pen, out brush);
 
 			graphics.DrawPath(pen, brush, path);
 		}
@@ -829,7 +829,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			PdfPen pen = null;
 			PdfBrush brush = null;
 
-			SelectionService.SelectClient(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), path.SplitSelection, out pen, out brush);
+			SelectionService.GetPenAndBrush(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), path.SplitSelection, out pen, out brush);
 
 			graphics.DrawPath(pen, brush, path);
 		}
@@ -1118,7 +1118,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 							// The returned array's indices 0 and 1 are used as radii, 2 and 3 as
 							// the centre, and 4 and 5 as angles, so the box passed next is the
 							// centre minus the radii with a size of twice the radii.
-							double[] arc = SelectionService.CloseResource(path.SelectClient, endPoint, radiusX, radiusY, rotation, largeArc, sweep);
+							double[] arc = SelectionService.ComputeArc(path.SelectClient, endPoint, radiusX, radiusY, rotation, largeArc, sweep);
 							double arcX = arc[2] - arc[0];
 							double arcY = arc[3] - arc[1];
 
@@ -1179,7 +1179,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 							endPoint.X = path.SelectClient.X + endPoint.X;
 							endPoint.Y = path.SelectClient.Y + endPoint.Y;
 
-							double[] arc = SelectionService.CloseResource(path.SelectClient, endPoint, radiusX, radiusY, rotation, largeArc, sweep);
+							double[] arc = SelectionService.ComputeArc(path.SelectClient, endPoint, radiusX, radiusY, rotation, largeArc, sweep);
 
 							double arcX = arc[2] - arc[0];
 							double arcY = arc[3] - arc[1];
@@ -1226,8 +1226,8 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void DrawText(PdfGraphics graphics, XmlTreeNode element)
 		{
-			double x = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), 0);
-			double y = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), 0);
+			double x = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), 0);
+			double y = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), 0);
 
 			PdfSize spanSize = new PdfSize(0, 0);
 
@@ -1249,7 +1249,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private PdfSize DrawTextSpan(PdfGraphics graphics, XmlTreeNode span, double x, double y)
 		{
-			PdfMatrix transform = SelectionService.UncheckDatabase(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279676)));
+			PdfMatrix transform = SelectionService.ParseTransform(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279676)));
 
 			if (transform != null)
 			{
@@ -1262,20 +1262,20 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 			PdfSize spanSize = new PdfSize(0, 0);
 
-			x = SelectionService.ListResource(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), x);
-			y = SelectionService.ListResource(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), y);
-			double offsetX = SelectionService.ListResource(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279997)), 0);
-			double offsetY = SelectionService.ListResource(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280002)), 0);
+			x = SelectionService.GetLengthAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), x);
+			y = SelectionService.GetLengthAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), y);
+			double offsetX = SelectionService.GetLengthAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279997)), 0);
+			double offsetY = SelectionService.GetLengthAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280002)), 0);
 
 			x += offsetX;
 			y += offsetY;
 
-			string fontSizeText = SelectionService.CloneCondition(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280007)));
+			string fontSizeText = SelectionService.GetInheritedAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280007)));
 
 			double fontSize = 0;
 			if (fontSizeText.Length > 0)
 			{
-				fontSize = SelectionService.SplitSelection(fontSizeText, fontSize);
+				fontSize = SelectionService.ParseLength(fontSizeText, fontSize);
 			}
 
 			// A span with no positive font size draws nothing and returns a zero size, so the next
@@ -1284,7 +1284,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			{
 				PdfStringHorizontalAlign horizontalAlign = PdfStringHorizontalAlign.Left;
 
-				string textAnchor = SelectionService.CloneCondition(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280026)));
+				string textAnchor = SelectionService.GetInheritedAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280026)));
 				if (textAnchor == XmlFileSite.SaveToolbox(280049))
 				{
 					horizontalAlign = PdfStringHorizontalAlign.Left;
@@ -1300,11 +1300,11 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 				PdfFont font = this.defaultRegularFont;
 
-				string fontStyle = SelectionService.CloneCondition(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280080)));
+				string fontStyle = SelectionService.GetInheritedAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280080)));
 
 				bool isItalic = fontStyle == XmlFileSite.SaveToolbox(280101) || fontStyle == XmlFileSite.SaveToolbox(280114);
 
-				string fontWeight = SelectionService.CloneCondition(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280129)));
+				string fontWeight = SelectionService.GetInheritedAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280129)));
 
 				bool isBold = fontWeight == XmlFileSite.SaveToolbox(280152) || fontWeight == XmlFileSite.SaveToolbox(280161) || fontWeight == XmlFileSite.SaveToolbox(280174) || fontWeight == XmlFileSite.SaveToolbox(280181) || fontWeight == XmlFileSite.SaveToolbox(280188) || fontWeight == XmlFileSite.SaveToolbox(280195);
 
@@ -1328,7 +1328,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 				font.Size = fontSize;
 
-				string textDecoration = SelectionService.CloneCondition(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280202)));
+				string textDecoration = SelectionService.GetInheritedAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280202)));
 
 				if (textDecoration == XmlFileSite.SaveToolbox(280233))
 				{
@@ -1342,7 +1342,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 				PdfPen pen = null;
 				PdfBrush brush = null;
 
-				SelectionService.SelectClient(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(x, y, font.DisconnectPackage(span.Text), fontSize), out pen, out brush);
+				SelectionService.GetPenAndBrush(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(x, y, font.DisconnectPackage(span.Text), fontSize), out pen, out brush);
 
 				PdfStringLayoutOptions layout = new PdfStringLayoutOptions();
 				layout.X = x;
@@ -1378,8 +1378,8 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void BeginShape(PdfGraphics graphics, XmlTreeNode element)
 		{
-			PdfMatrix transform = SelectionService.UncheckDatabase(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279676)));
-			XmlTreeNode clipPath = SelectionService.SaveToolbox(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279695)));
+			PdfMatrix transform = SelectionService.ParseTransform(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279676)));
+			XmlTreeNode clipPath = SelectionService.FindResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279695)));
 
 			// State is saved only when a transform or a clip exists, and savedStates records this
 			// so that EndShape restores exactly once for each save.
@@ -1433,12 +1433,12 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 				if (child.Name.SaveToolbox == XmlFileSite.SaveToolbox(279611))
 				{
-					double x = SelectionService.ListResource(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), 0);
-					double y = SelectionService.ListResource(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), 0);
-					double width = SelectionService.ListResource(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276286)), 0);
-					double height = SelectionService.ListResource(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276297)), 0);
-					double radiusX = SelectionService.ListResource(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279935)), 0);
-					double radiusY = SelectionService.ListResource(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279940)), 0);
+					double x = SelectionService.GetLengthAttribute(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), 0);
+					double y = SelectionService.GetLengthAttribute(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), 0);
+					double width = SelectionService.GetLengthAttribute(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276286)), 0);
+					double height = SelectionService.GetLengthAttribute(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276297)), 0);
+					double radiusX = SelectionService.GetLengthAttribute(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279935)), 0);
+					double radiusY = SelectionService.GetLengthAttribute(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279940)), 0);
 
 					if (width > 0 && height > 0)
 					{
@@ -1480,10 +1480,10 @@ namespace Mivoza.Pdf.Graphics.Svg
 			// winding.
 			if (clipRule == null)
 			{
-				clipRule = SelectionService.CloneCondition(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280277)));
+				clipRule = SelectionService.GetInheritedAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280277)));
 			}
 
-			graphics.SetClip(clipPath, clipRule == XmlFileSite.SaveToolbox(280296) ? PdfFillMode.EvenOdd : PdfFillMode.Winding);
+			graphics.SetClip(clipPath, clipRule == XmlFileSite.SaveToolbox(280296) ? PdfFillMode.EvenOdd : PdfFillMode.NonZeroWinding);
 		}
 	}
 }
