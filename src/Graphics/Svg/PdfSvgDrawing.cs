@@ -144,6 +144,11 @@ namespace Mivoza.Pdf.Graphics.Svg
 					double.TryParse(viewBoxParts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out viewBoxY);
 					double.TryParse(viewBoxParts[2], NumberStyles.Float, CultureInfo.InvariantCulture, out viewBoxX2);
 					double.TryParse(viewBoxParts[3], NumberStyles.Float, CultureInfo.InvariantCulture, out viewBoxY2);
+
+					// The last two numbers are the width and height, so the far corner is the
+					// origin plus them.
+					viewBoxX2 += viewBoxX;
+					viewBoxY2 += viewBoxY;
 				}
 			}
 
@@ -188,6 +193,8 @@ namespace Mivoza.Pdf.Graphics.Svg
 					PdfFormXObject viewBoxForm = new PdfFormXObject(viewBoxX2 - viewBoxX, viewBoxY2 - viewBoxY);
 					this.Graphics.DrawFormXObject(viewBoxForm, 0, 0, viewBoxForm.Width, viewBoxForm.Height);
 					targetGraphics = viewBoxForm.Graphics;
+					// The viewBox origin is moved to the corner of the nested form.
+					targetGraphics.TranslateTransform(-viewBoxX, -viewBoxY);
 				}
 
 				for (int i = 0; i < root.Children.Count; i++)
@@ -433,6 +440,8 @@ namespace Mivoza.Pdf.Graphics.Svg
 				double.TryParse(viewBoxParts[2], NumberStyles.Float, CultureInfo.InvariantCulture, out viewBoxX2);
 				double viewBoxY2 = 0;
 				double.TryParse(viewBoxParts[3], NumberStyles.Float, CultureInfo.InvariantCulture, out viewBoxY2);
+				viewBoxX2 += viewBoxX;
+				viewBoxY2 += viewBoxY;
 
 				if ((viewBoxX2 - viewBoxX > 0) && (viewBoxY2 - viewBoxY > 0))
 				{
@@ -579,6 +588,8 @@ namespace Mivoza.Pdf.Graphics.Svg
 					{
 						graphics.ScaleTransform(width / (viewBoxX2 - viewBoxX), height / (viewBoxY2 - viewBoxY));
 					}
+
+					graphics.TranslateTransform(-viewBoxX, -viewBoxY);
 				}
 			}
 		}
@@ -753,25 +764,20 @@ namespace Mivoza.Pdf.Graphics.Svg
 				points = element.Attributes[this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(273727))];
 			}
 
-			// Points are split on whitespace and then on commas. This means "1,2 3,4" works, but
-			// "1 2 3 4" reads each number as an x with y = 0.
-			string[] pointPairs = points.Split(new char[] { ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+			// The numbers are separated by whitespace or commas and taken in x, y pairs, so
+			// "1,2 3,4" and "1 2 3 4" give the same points. An odd last number is ignored.
+			string[] coordinates = points.Split(new char[] { ' ', ',', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
 
 			bool isFirstPoint = true;
 
-			for (int i = 0; i < pointPairs.Length; i++)
+			for (int i = 0; i < coordinates.Length - 1; i += 2)
 			{
-				string[] coordinates = pointPairs[i].Split(',');
-
 				double x = 0;
 
-				double.TryParse(coordinates[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x);
+				double.TryParse(coordinates[i], NumberStyles.Float, CultureInfo.InvariantCulture, out x);
 				double y = 0;
 
-				if (coordinates.Length > 1)
-				{
-					double.TryParse(coordinates[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
-				}
+				double.TryParse(coordinates[i + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
 
 				if (isFirstPoint)
 				{
@@ -847,6 +853,8 @@ namespace Mivoza.Pdf.Graphics.Svg
 			int sign = 1;
 			double divisor = 1;
 			bool hasDecimalPoint = false;
+			// The start of the current subpath, where Z leaves the current point.
+			PdfPoint subpathStart = new PdfPoint(path.SelectClient.X, path.SelectClient.Y);
 
 			for (int i = 0; i < pathData.Length; i++)
 			{
@@ -875,7 +883,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 					// The segments of the previous command are emitted here. On the first letter
 					// the command is still the default char, which AddPathSegments ignores.
-					this.AddPathSegments(path, command, values, valueCount);
+					this.AddPathSegments(path, command, values, valueCount, subpathStart);
 					command = pathData[i];
 					valueCount = 0;
 				}
@@ -893,13 +901,15 @@ namespace Mivoza.Pdf.Graphics.Svg
 					}
 					hasNumber = false;
 
-					this.AddPathSegments(path, command, values, valueCount);
+					this.AddPathSegments(path, command, values, valueCount, subpathStart);
 					valueCount = 0;
 
 					// Resetting the command means numbers that follow Z without a new letter fall
 					// into the default case and are dropped.
 					command = new char();
 					path.CloseSubpath();
+					path.SelectClient.X = subpathStart.X;
+					path.SelectClient.Y = subpathStart.Y;
 				}
 
 				if (pathData[i] == ' ' || pathData[i] == ',' || pathData[i] == '\t' || pathData[i] == '\n' || pathData[i] == '\r')
@@ -926,8 +936,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 					if (hasDecimalPoint)
 					{
-						// Only digits after the point raise the divisor. A second '.' in the same
-						// token does not start a new number, so "1.2.3" reads as 1.23.
+						// Only digits after the point raise the divisor.
 						divisor *= 10;
 					}
 				}
@@ -952,6 +961,15 @@ namespace Mivoza.Pdf.Graphics.Svg
 				}
 				if (pathData[i] == '.')
 				{
+					if (hasDecimalPoint && hasNumber)
+					{
+						// A second point starts the next number, so ".5.5" gives 0.5 and 0.5.
+						values = AppendPathValue(values, valueCount, (sign * number) / divisor);
+						valueCount++;
+						number = 0;
+						sign = 1;
+						divisor = 1;
+					}
 					hasDecimalPoint = true;
 				}
 			}
@@ -970,7 +988,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			// trailing values, nothing further is emitted.
 			if (valueCount > 0)
 			{
-				this.AddPathSegments(path, command, values, valueCount);
+				this.AddPathSegments(path, command, values, valueCount, subpathStart);
 			}
 		}
 
@@ -986,22 +1004,41 @@ namespace Mivoza.Pdf.Graphics.Svg
 			return values;
 		}
 
-		private void AddPathSegments(PdfPath path, char command, double[] values, int count)
+		private void AddPathSegments(PdfPath path, char command, double[] values, int count, PdfPoint subpathStart)
 		{
 			switch (command)
 			{
 				case 'M':
 					// Pairs are consumed two at a time. An odd trailing value is ignored because
-					// the loop bound is count - 1.
+					// the loop bound is count - 1. The first pair starts a subpath and the pairs
+					// after it are implicit line segments.
 					for (int i = 0; i < count - 1; i += 2)
 					{
-						path.StartSubpath(values[i], values[i + 1]);
+						if (i == 0)
+						{
+							path.StartSubpath(values[i], values[i + 1]);
+							subpathStart.X = values[i];
+							subpathStart.Y = values[i + 1];
+						}
+						else
+						{
+							path.AddLineTo(values[i], values[i + 1]);
+						}
 					}
 					break;
 				case 'm':
 					for (int i = 0; i < count - 1; i += 2)
 					{
-						path.EditBuilder(values[i], values[i + 1]);
+						if (i == 0)
+						{
+							path.EditBuilder(values[i], values[i + 1]);
+							subpathStart.X = path.SelectClient.X;
+							subpathStart.Y = path.SelectClient.Y;
+						}
+						else
+						{
+							path.AttachPath(values[i], values[i + 1]);
+						}
 					}
 					break;
 				case 'L':
@@ -1017,11 +1054,10 @@ namespace Mivoza.Pdf.Graphics.Svg
 					}
 					break;
 				case 'H':
-					// H and V set the other coordinate to 0 rather than keeping the current
-					// point's coordinate.
+					// H and V keep the current point's other coordinate.
 					for (int i = 0; i < count; i++)
 					{
-						path.AddLineTo(values[i], 0);
+						path.AddLineTo(values[i], path.SelectClient.Y);
 					}
 					break;
 				case 'h':
@@ -1033,7 +1069,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 				case 'V':
 					for (int i = 0; i < count; i++)
 					{
-						path.AddLineTo(0, values[i]);
+						path.AddLineTo(path.SelectClient.X, values[i]);
 					}
 					break;
 				case 'v':
@@ -1168,7 +1204,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 						if (radiusX == 0 || radiusY == 0)
 						{
-							path.AddLineTo(endX, endY);
+							path.AttachPath(endX, endY);
 						}
 						else
 						{
