@@ -168,9 +168,12 @@ namespace Mivoza.Pdf.Pcl
             XmlTreeNode result = null;
 
             Deployment idAttribute = new Deployment(XmlFileSite.SaveToolbox(280311));
-            string reference = null;
 
-            if (node.Attributes.TryGetValue(referenceAttribute, out reference))
+            // The reference is read the way GetPenAndBrush reads the paint, so one given in the
+            // style or by an ancestor is found as well as the node's own attribute.
+            string reference = GetInheritedAttribute(node, referenceAttribute);
+
+            if (reference.Length > 0)
             {
                 if (reference.StartsWith(XmlFileSite.SaveToolbox(280316)))
                 {
@@ -320,16 +323,16 @@ namespace Mivoza.Pdf.Pcl
         }
 
         /// <summary>
-        /// Coordinates default to a start of (0,0) and an end of (1,1). In the default unit mode
-        /// these are fractions of the bounds. For example, with bounds Left 10 and Width 200, a
-        /// startX of 0.25 maps to 10 + 200 × 0.25 = 60.
+        /// Coordinates default to a start of (0,0) and an end of (1,0), a horizontal axis. In the
+        /// default unit mode these are fractions of the bounds. For example, with bounds Left 10
+        /// and Width 200, a startX of 0.25 maps to 10 + 200 × 0.25 = 60.
         /// </summary>
         private static PdfColor CreateAxialGradientColor(XmlTreeNode gradient, PdfVisualRectangle bounds)
         {
-            double startX = GetLengthAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(279977)), 0);
-            double startY = GetLengthAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(279982)), 0);
-            double endX = GetLengthAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(279987)), 1);
-            double endY = GetLengthAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(279992)), 1);
+            double startX = GetFractionAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(279977)), 0);
+            double startY = GetFractionAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(279982)), 0);
+            double endX = GetFractionAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(279987)), 1);
+            double endY = GetFractionAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(279992)), 0);
 
             // The initial value is overwritten by TryGetValue, which sets it to null on a miss, so
             // the fallback assignment below is what restores the default.
@@ -376,15 +379,14 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         private static PdfColor CreateRadialGradientColor(XmlTreeNode gradient, PdfVisualRectangle bounds)
         {
-            double centerX = GetLengthAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(279967)), 0);
-            double centerY = GetLengthAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(279972)), 0);
+            double centerX = GetFractionAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(279967)), 0.5);
+            double centerY = GetFractionAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(279972)), 0.5);
 
-            double radius = GetLengthAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(111032)), 0.5);
+            double radius = GetFractionAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(111032)), 0.5);
 
-            // Focus coordinates default to 1, not to the centre, when the focus attributes are
-            // absent.
-            double focusX = GetLengthAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(280410)), 1);
-            double focusY = GetLengthAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(280415)), 1);
+            // The focus defaults to the centre when the focus attributes are absent.
+            double focusX = GetFractionAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(280410)), centerX);
+            double focusY = GetFractionAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(280415)), centerY);
 
             string units = XmlFileSite.SaveToolbox(280420);
             
@@ -398,9 +400,9 @@ namespace Mivoza.Pdf.Pcl
                 centerX = bounds.Left + bounds.Width * centerX;
                 centerY = bounds.Top + bounds.Height * centerY;
 
-                // The radius is scaled by the width and also offset by bounds.Left like an x
-                // coordinate. With Left 10, Width 200 and radius 0.5, this gives 10 + 100 = 110.
-                radius = bounds.Left + bounds.Width * radius;
+                // The radius is a length, scaled by the width only. With Width 200 and radius 0.5
+                // this gives 100.
+                radius = bounds.Width * radius;
 
                 focusX = bounds.Left + bounds.Width * focusX;
                 focusY = bounds.Top + bounds.Height * focusY;
@@ -425,6 +427,18 @@ namespace Mivoza.Pdf.Pcl
             PdfPatternColor color = new PdfPatternColor(colorSpace);
 
             return color;
+        }
+
+        /// <summary>
+        /// A percentage is read as a fraction, so "50%" and "0.5" both give 0.5.
+        /// </summary>
+        private static double GetFractionAttribute(XmlTreeNode node, Deployment attribute, double defaultValue)
+        {
+            bool isPercent = false;
+
+            double value = GetLengthAttribute(node, attribute, defaultValue, out isPercent);
+
+            return isPercent ? value / 100 : value;
         }
 
         /// <summary>
@@ -456,9 +470,10 @@ namespace Mivoza.Pdf.Pcl
 
                 numbers.Add(number);
 
-                // A stop with no colour attribute falls back to black. When ParseColor returns
-                // null for a stop, colors[i].Values would throw later.
-                PdfColor color = GetColorAttribute(childSet, new Deployment(XmlFileSite.SaveToolbox(280455)), PdfRgbColor.Black);
+                // The stop colour is read like the other style values, from the attribute or the
+                // style. A stop with no colour falls back to black. When ParseColor returns null for
+                // a stop, colors[i].SplitCommand would throw later.
+                PdfColor color = ParseColor(GetInheritedAttribute(childSet, new Deployment(XmlFileSite.SaveToolbox(280455))), PdfRgbColor.Black);
                 colors.Add(color);
             }
 
@@ -1407,10 +1422,24 @@ namespace Mivoza.Pdf.Pcl
                     }
                     else if (tranformFunction == XmlFileSite.SaveToolbox(283314))
                     {
-                        double angle = 0;
-                        double.TryParse(resourceTransforms[i + 1].Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out angle);
+                        string[] parameters = resourceTransforms[i + 1].Trim().Split(new char[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries);
 
+                        double angle = 0;
+                        double.TryParse(parameters[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out angle);
+
+                        // With a centre the turn is about that point: translate(cx, cy), rotate,
+                        // translate(-cx, -cy).
+                        double cx = 0;
+                        double cy = 0;
+                        if (parameters.Length > 2)
+                        {
+                            double.TryParse(parameters[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out cx);
+                            double.TryParse(parameters[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out cy);
+                        }
+
+                        activeTransform.Translate(cx, cy);
                         activeTransform.Rotate(angle);
+                        activeTransform.Translate(-cx, -cy);
                     }
                     else if (tranformFunction == XmlFileSite.SaveToolbox(283327))
                     {
