@@ -108,24 +108,7 @@ namespace Mivoza.Pdf.Pcl {
                 if (styles == null && attributes != null) {
                     string styleValue = null;
                     if (attributes.TryGetValue(new Deployment(XmlFileSite.SaveToolbox(211641)), out styleValue)) {
-                        styles = new System.Collections.Generic.Dictionary<string, string>();
-                        System.Collections.Generic.Dictionary<string, string> entries = styles;
-                        string source = styleValue;
-                        char[] entrySeparators = new char[1];
-                        entrySeparators[0] = ';';
-                        string[] parts = source.Split(entrySeparators);
-                        for (int i = 0; i < parts.Length; i++) {
-                            string part = parts[i];
-                            char[] keySeparators = new char[1];
-                            keySeparators[0] = ':';
-                            string[] keyValue = part.Split(keySeparators);
-                            // An entry that is empty or whitespace, such as the one after a
-                            // trailing ';', is skipped.
-                            string key = keyValue[0].Trim();
-                            if (!string.IsNullOrEmpty(key)) {
-                                entries[key] = keyValue[1].Trim();
-                            }
-                        }
+                        styles = SelectionService.ParseStyle(styleValue);
                     }
                 }
                 return styles;

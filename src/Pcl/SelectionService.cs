@@ -1356,9 +1356,8 @@ namespace Mivoza.Pdf.Pcl
         }
 
         /// <summary>
-        /// Each declaration is split at its colons, and only the second piece is kept, so a value
-        /// containing a colon is cut short. A non-empty name with no colon makes splitedStyle[1]
-        /// throw.
+        /// Each declaration is split at its first colon, so a value may itself hold a colon. A
+        /// non-empty name with no colon makes splitedStyle[1] throw.
         /// </summary>
         internal static Dictionary<string, string> ParseStyle(string style)
         {
@@ -1370,7 +1369,7 @@ namespace Mivoza.Pdf.Pcl
 
             for (int i = 0; i < declarations.Length; i++)
             {
-                string[] splitedStyle = declarations[i].Split(':');
+                string[] splitedStyle = declarations[i].Split(new char[] { ':' }, 2);
                 name = splitedStyle[0].Trim();
 
                 if (name != "")
