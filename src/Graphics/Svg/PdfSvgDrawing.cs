@@ -124,8 +124,8 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 			// The width and height read here may be percentages. Percentages are resolved below
 			// against the viewBox size.
-			double width = SelectionService.ListResource(root, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276286)), 0, out widthIsPercent);
-			double height = SelectionService.ListResource(root, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276297)), 0, out heightIsPercent);
+			double width = SelectionService.GetLengthAttribute(root, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276286)), 0, out widthIsPercent);
+			double height = SelectionService.GetLengthAttribute(root, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276297)), 0, out heightIsPercent);
 
 			string viewBox = "";
 			root.Attributes.TryGetValue(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279542)), out viewBox);
@@ -144,6 +144,11 @@ namespace Mivoza.Pdf.Graphics.Svg
 					double.TryParse(viewBoxParts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out viewBoxY);
 					double.TryParse(viewBoxParts[2], NumberStyles.Float, CultureInfo.InvariantCulture, out viewBoxX2);
 					double.TryParse(viewBoxParts[3], NumberStyles.Float, CultureInfo.InvariantCulture, out viewBoxY2);
+
+					// The last two numbers are the width and height, so the far corner is the
+					// origin plus them.
+					viewBoxX2 += viewBoxX;
+					viewBoxY2 += viewBoxY;
 				}
 			}
 
@@ -188,6 +193,8 @@ namespace Mivoza.Pdf.Graphics.Svg
 					PdfFormXObject viewBoxForm = new PdfFormXObject(viewBoxX2 - viewBoxX, viewBoxY2 - viewBoxY);
 					this.Graphics.DrawFormXObject(viewBoxForm, 0, 0, viewBoxForm.Width, viewBoxForm.Height);
 					targetGraphics = viewBoxForm.Graphics;
+					// The viewBox origin is moved to the corner of the nested form.
+					targetGraphics.TranslateTransform(-viewBoxX, -viewBoxY);
 				}
 
 				for (int i = 0; i < root.Children.Count; i++)
@@ -213,9 +220,9 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 			if (element.Name.SaveToolbox == XmlFileSite.SaveToolbox(279583))
 			{
-				// This element is replaced by the node that UpdateResource returns. A null result
+				// This element is replaced by the node that FindDefinition returns. A null result
 				// skips it.
-				element = SelectionService.UpdateResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279590)));
+				element = SelectionService.FindDefinition(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279590)));
 			}
 
 			if (element != null)
@@ -367,14 +374,14 @@ namespace Mivoza.Pdf.Graphics.Svg
 			// apply only to the group's subtree.
 			graphics.SaveGraphicsState();
 
-			PdfMatrix transform = SelectionService.UncheckDatabase(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279676)));
+			PdfMatrix transform = SelectionService.ParseTransform(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279676)));
 
 			if (transform != null)
 			{
 				graphics.MultiplyTransform(transform.M11, transform.M12, transform.M21, transform.M22, transform.TX, transform.TY);
 			}
 
-			XmlTreeNode clipPath = SelectionService.SaveToolbox(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279695)));
+			XmlTreeNode clipPath = SelectionService.FindResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279695)));
 
 			if (clipPath != null)
 			{
@@ -391,7 +398,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 		{
 			graphics.SaveGraphicsState();
 
-			XmlTreeNode clipPath = SelectionService.SaveToolbox(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279695)));
+			XmlTreeNode clipPath = SelectionService.FindResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279695)));
 
 			if (clipPath != null)
 			{
@@ -401,8 +408,8 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void DrawSvg(PdfGraphics graphics, XmlTreeNode element)
 		{
-			double width = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276286)), 0);
-			double height = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276297)), 0);
+			double width = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276286)), 0);
+			double height = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276297)), 0);
 
 			PdfPath viewport = new PdfPath();
 			viewport.AddRectangle(0, 0, width, height);
@@ -433,6 +440,8 @@ namespace Mivoza.Pdf.Graphics.Svg
 				double.TryParse(viewBoxParts[2], NumberStyles.Float, CultureInfo.InvariantCulture, out viewBoxX2);
 				double viewBoxY2 = 0;
 				double.TryParse(viewBoxParts[3], NumberStyles.Float, CultureInfo.InvariantCulture, out viewBoxY2);
+				viewBoxX2 += viewBoxX;
+				viewBoxY2 += viewBoxY;
 
 				if ((viewBoxX2 - viewBoxX > 0) && (viewBoxY2 - viewBoxY > 0))
 				{
@@ -579,6 +588,8 @@ namespace Mivoza.Pdf.Graphics.Svg
 					{
 						graphics.ScaleTransform(width / (viewBoxX2 - viewBoxX), height / (viewBoxY2 - viewBoxY));
 					}
+
+					graphics.TranslateTransform(-viewBoxX, -viewBoxY);
 				}
 			}
 		}
@@ -595,12 +606,12 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void DrawRectangle(PdfGraphics graphics, XmlTreeNode element)
 		{
-			double x = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), 0);
-			double y = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), 0);
-			double width = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276286)), 0);
-			double height = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276297)), 0);
-			double radiusX = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279935)), 0);
-			double radiusY = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279940)), 0);
+			double x = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), 0);
+			double y = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), 0);
+			double width = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276286)), 0);
+			double height = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276297)), 0);
+			double radiusX = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279935)), 0);
+			double radiusY = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279940)), 0);
 
 			PdfPen pen = null;
 			PdfBrush brush = null;
@@ -608,7 +619,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			// The bounding box passed here lets paint such as gradients resolve against the
 			// shape's bounds. It is computed before the size check, so even an empty shape is
 			// looked up.
-			SelectionService.SelectClient(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(x, y, width, height), out pen, out brush);
+			SelectionService.GetPenAndBrush(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(x, y, width, height), out pen, out brush);
 
 			if (width > 0 && height > 0)
 			{
@@ -656,14 +667,14 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void DrawCircle(PdfGraphics graphics, XmlTreeNode element)
 		{
-			double centerX = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279967)), 0);
-			double centerY = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279972)), 0);
-			double radius = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(111032)), 0);
+			double centerX = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279967)), 0);
+			double centerY = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279972)), 0);
+			double radius = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(111032)), 0);
 
 			PdfPen pen = null;
 			PdfBrush brush = null;
 
-			SelectionService.SelectClient(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(centerX - radius, centerY - radius, 2 * radius, 2 * radius), out pen, out brush);
+			SelectionService.GetPenAndBrush(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(centerX - radius, centerY - radius, 2 * radius, 2 * radius), out pen, out brush);
 
 			if (radius > 0)
 			{
@@ -683,15 +694,15 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void DrawEllipse(PdfGraphics graphics, XmlTreeNode element)
 		{
-			double centerX = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279967)), 0);
-			double centerY = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279972)), 0);
-			double radiusX = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279935)), 0);
-			double radiusY = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279940)), 0);
+			double centerX = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279967)), 0);
+			double centerY = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279972)), 0);
+			double radiusX = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279935)), 0);
+			double radiusY = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279940)), 0);
 
 			PdfPen pen = null;
 			PdfBrush brush = null;
 
-			SelectionService.SelectClient(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(centerX - radiusX, centerY - radiusY, 2 * radiusX, 2 * radiusY), out pen, out brush);
+			SelectionService.GetPenAndBrush(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(centerX - radiusX, centerY - radiusY, 2 * radiusX, 2 * radiusY), out pen, out brush);
 
 			// Only the x radius is checked, so a zero y radius with a positive x radius still
 			// draws a flat ellipse.
@@ -713,10 +724,10 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void DrawLine(PdfGraphics graphics, XmlTreeNode element)
 		{
-			double x1 = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279977)), 0);
-			double y1 = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279982)), 0);
-			double x2 = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279987)), 0);
-			double y2 = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279992)), 0);
+			double x1 = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279977)), 0);
+			double y1 = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279982)), 0);
+			double x2 = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279987)), 0);
+			double y2 = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279992)), 0);
 
 			double left = Math.Min(x1, x2);
 			double right = Math.Max(x1, x2);
@@ -726,7 +737,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			PdfPen pen = null;
 			PdfBrush brush = null;
 
-			SelectionService.SelectClient(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(left, top, right - left, bottom - top), out pen, out brush);
+			SelectionService.GetPenAndBrush(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(left, top, right - left, bottom - top), out pen, out brush);
 
 			// A line is drawn with the pen only, even though a brush is also looked up.
 			graphics.DrawLine(pen, x1, y1, x2, y2);
@@ -753,25 +764,20 @@ namespace Mivoza.Pdf.Graphics.Svg
 				points = element.Attributes[this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(273727))];
 			}
 
-			// Points are split on whitespace and then on commas. This means "1,2 3,4" works, but
-			// "1 2 3 4" reads each number as an x with y = 0.
-			string[] pointPairs = points.Split(new char[] { ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+			// The numbers are separated by whitespace or commas and taken in x, y pairs, so
+			// "1,2 3,4" and "1 2 3 4" give the same points. An odd last number is ignored.
+			string[] coordinates = points.Split(new char[] { ' ', ',', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
 
 			bool isFirstPoint = true;
 
-			for (int i = 0; i < pointPairs.Length; i++)
+			for (int i = 0; i < coordinates.Length - 1; i += 2)
 			{
-				string[] coordinates = pointPairs[i].Split(',');
-
 				double x = 0;
 
-				double.TryParse(coordinates[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x);
+				double.TryParse(coordinates[i], NumberStyles.Float, CultureInfo.InvariantCulture, out x);
 				double y = 0;
 
-				if (coordinates.Length > 1)
-				{
-					double.TryParse(coordinates[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
-				}
+				double.TryParse(coordinates[i + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
 
 				if (isFirstPoint)
 				{
@@ -792,7 +798,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			PdfPen pen = null;
 			PdfBrush brush = null;
 
-			SelectionService.SelectClient(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), path.SplitSelection, out pen, out brush);
+			SelectionService.GetPenAndBrush(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), path.SplitSelection, out pen, out brush);
 
 			graphics.DrawPath(pen, brush, path);
 		}
@@ -829,7 +835,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			PdfPen pen = null;
 			PdfBrush brush = null;
 
-			SelectionService.SelectClient(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), path.SplitSelection, out pen, out brush);
+			SelectionService.GetPenAndBrush(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), path.SplitSelection, out pen, out brush);
 
 			graphics.DrawPath(pen, brush, path);
 		}
@@ -847,6 +853,8 @@ namespace Mivoza.Pdf.Graphics.Svg
 			int sign = 1;
 			double divisor = 1;
 			bool hasDecimalPoint = false;
+			// The start of the current subpath, where Z leaves the current point.
+			PdfPoint subpathStart = new PdfPoint(path.SelectClient.X, path.SelectClient.Y);
 
 			for (int i = 0; i < pathData.Length; i++)
 			{
@@ -875,7 +883,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 					// The segments of the previous command are emitted here. On the first letter
 					// the command is still the default char, which AddPathSegments ignores.
-					this.AddPathSegments(path, command, values, valueCount);
+					this.AddPathSegments(path, command, values, valueCount, subpathStart);
 					command = pathData[i];
 					valueCount = 0;
 				}
@@ -893,13 +901,15 @@ namespace Mivoza.Pdf.Graphics.Svg
 					}
 					hasNumber = false;
 
-					this.AddPathSegments(path, command, values, valueCount);
+					this.AddPathSegments(path, command, values, valueCount, subpathStart);
 					valueCount = 0;
 
 					// Resetting the command means numbers that follow Z without a new letter fall
 					// into the default case and are dropped.
 					command = new char();
 					path.CloseSubpath();
+					path.SelectClient.X = subpathStart.X;
+					path.SelectClient.Y = subpathStart.Y;
 				}
 
 				if (pathData[i] == ' ' || pathData[i] == ',' || pathData[i] == '\t' || pathData[i] == '\n' || pathData[i] == '\r')
@@ -926,8 +936,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 					if (hasDecimalPoint)
 					{
-						// Only digits after the point raise the divisor. A second '.' in the same
-						// token does not start a new number, so "1.2.3" reads as 1.23.
+						// Only digits after the point raise the divisor.
 						divisor *= 10;
 					}
 				}
@@ -952,6 +961,15 @@ namespace Mivoza.Pdf.Graphics.Svg
 				}
 				if (pathData[i] == '.')
 				{
+					if (hasDecimalPoint && hasNumber)
+					{
+						// A second point starts the next number, so ".5.5" gives 0.5 and 0.5.
+						values = AppendPathValue(values, valueCount, (sign * number) / divisor);
+						valueCount++;
+						number = 0;
+						sign = 1;
+						divisor = 1;
+					}
 					hasDecimalPoint = true;
 				}
 			}
@@ -970,7 +988,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			// trailing values, nothing further is emitted.
 			if (valueCount > 0)
 			{
-				this.AddPathSegments(path, command, values, valueCount);
+				this.AddPathSegments(path, command, values, valueCount, subpathStart);
 			}
 		}
 
@@ -986,22 +1004,41 @@ namespace Mivoza.Pdf.Graphics.Svg
 			return values;
 		}
 
-		private void AddPathSegments(PdfPath path, char command, double[] values, int count)
+		private void AddPathSegments(PdfPath path, char command, double[] values, int count, PdfPoint subpathStart)
 		{
 			switch (command)
 			{
 				case 'M':
 					// Pairs are consumed two at a time. An odd trailing value is ignored because
-					// the loop bound is count - 1.
+					// the loop bound is count - 1. The first pair starts a subpath and the pairs
+					// after it are implicit line segments.
 					for (int i = 0; i < count - 1; i += 2)
 					{
-						path.StartSubpath(values[i], values[i + 1]);
+						if (i == 0)
+						{
+							path.StartSubpath(values[i], values[i + 1]);
+							subpathStart.X = values[i];
+							subpathStart.Y = values[i + 1];
+						}
+						else
+						{
+							path.AddLineTo(values[i], values[i + 1]);
+						}
 					}
 					break;
 				case 'm':
 					for (int i = 0; i < count - 1; i += 2)
 					{
-						path.EditBuilder(values[i], values[i + 1]);
+						if (i == 0)
+						{
+							path.EditBuilder(values[i], values[i + 1]);
+							subpathStart.X = path.SelectClient.X;
+							subpathStart.Y = path.SelectClient.Y;
+						}
+						else
+						{
+							path.AttachPath(values[i], values[i + 1]);
+						}
 					}
 					break;
 				case 'L':
@@ -1017,11 +1054,10 @@ namespace Mivoza.Pdf.Graphics.Svg
 					}
 					break;
 				case 'H':
-					// H and V set the other coordinate to 0 rather than keeping the current
-					// point's coordinate.
+					// H and V keep the current point's other coordinate.
 					for (int i = 0; i < count; i++)
 					{
-						path.AddLineTo(values[i], 0);
+						path.AddLineTo(values[i], path.SelectClient.Y);
 					}
 					break;
 				case 'h':
@@ -1033,7 +1069,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 				case 'V':
 					for (int i = 0; i < count; i++)
 					{
-						path.AddLineTo(0, values[i]);
+						path.AddLineTo(path.SelectClient.X, values[i]);
 					}
 					break;
 				case 'v':
@@ -1118,7 +1154,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 							// The returned array's indices 0 and 1 are used as radii, 2 and 3 as
 							// the centre, and 4 and 5 as angles, so the box passed next is the
 							// centre minus the radii with a size of twice the radii.
-							double[] arc = SelectionService.CloseResource(path.SelectClient, endPoint, radiusX, radiusY, rotation, largeArc, sweep);
+							double[] arc = SelectionService.ComputeArc(path.SelectClient, endPoint, radiusX, radiusY, rotation, largeArc, sweep);
 							double arcX = arc[2] - arc[0];
 							double arcY = arc[3] - arc[1];
 
@@ -1168,7 +1204,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 						if (radiusX == 0 || radiusY == 0)
 						{
-							path.AddLineTo(endX, endY);
+							path.AttachPath(endX, endY);
 						}
 						else
 						{
@@ -1179,7 +1215,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 							endPoint.X = path.SelectClient.X + endPoint.X;
 							endPoint.Y = path.SelectClient.Y + endPoint.Y;
 
-							double[] arc = SelectionService.CloseResource(path.SelectClient, endPoint, radiusX, radiusY, rotation, largeArc, sweep);
+							double[] arc = SelectionService.ComputeArc(path.SelectClient, endPoint, radiusX, radiusY, rotation, largeArc, sweep);
 
 							double arcX = arc[2] - arc[0];
 							double arcY = arc[3] - arc[1];
@@ -1226,8 +1262,8 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void DrawText(PdfGraphics graphics, XmlTreeNode element)
 		{
-			double x = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), 0);
-			double y = SelectionService.ListResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), 0);
+			double x = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), 0);
+			double y = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), 0);
 
 			PdfSize spanSize = new PdfSize(0, 0);
 
@@ -1249,7 +1285,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private PdfSize DrawTextSpan(PdfGraphics graphics, XmlTreeNode span, double x, double y)
 		{
-			PdfMatrix transform = SelectionService.UncheckDatabase(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279676)));
+			PdfMatrix transform = SelectionService.ParseTransform(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279676)));
 
 			if (transform != null)
 			{
@@ -1262,20 +1298,20 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 			PdfSize spanSize = new PdfSize(0, 0);
 
-			x = SelectionService.ListResource(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), x);
-			y = SelectionService.ListResource(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), y);
-			double offsetX = SelectionService.ListResource(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279997)), 0);
-			double offsetY = SelectionService.ListResource(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280002)), 0);
+			x = SelectionService.GetLengthAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), x);
+			y = SelectionService.GetLengthAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), y);
+			double offsetX = SelectionService.GetLengthAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279997)), 0);
+			double offsetY = SelectionService.GetLengthAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280002)), 0);
 
 			x += offsetX;
 			y += offsetY;
 
-			string fontSizeText = SelectionService.CloneCondition(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280007)));
+			string fontSizeText = SelectionService.GetInheritedAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280007)));
 
 			double fontSize = 0;
 			if (fontSizeText.Length > 0)
 			{
-				fontSize = SelectionService.SplitSelection(fontSizeText, fontSize);
+				fontSize = SelectionService.ParseLength(fontSizeText, fontSize);
 			}
 
 			// A span with no positive font size draws nothing and returns a zero size, so the next
@@ -1284,7 +1320,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			{
 				PdfStringHorizontalAlign horizontalAlign = PdfStringHorizontalAlign.Left;
 
-				string textAnchor = SelectionService.CloneCondition(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280026)));
+				string textAnchor = SelectionService.GetInheritedAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280026)));
 				if (textAnchor == XmlFileSite.SaveToolbox(280049))
 				{
 					horizontalAlign = PdfStringHorizontalAlign.Left;
@@ -1300,11 +1336,11 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 				PdfFont font = this.defaultRegularFont;
 
-				string fontStyle = SelectionService.CloneCondition(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280080)));
+				string fontStyle = SelectionService.GetInheritedAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280080)));
 
 				bool isItalic = fontStyle == XmlFileSite.SaveToolbox(280101) || fontStyle == XmlFileSite.SaveToolbox(280114);
 
-				string fontWeight = SelectionService.CloneCondition(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280129)));
+				string fontWeight = SelectionService.GetInheritedAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280129)));
 
 				bool isBold = fontWeight == XmlFileSite.SaveToolbox(280152) || fontWeight == XmlFileSite.SaveToolbox(280161) || fontWeight == XmlFileSite.SaveToolbox(280174) || fontWeight == XmlFileSite.SaveToolbox(280181) || fontWeight == XmlFileSite.SaveToolbox(280188) || fontWeight == XmlFileSite.SaveToolbox(280195);
 
@@ -1328,7 +1364,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 				font.Size = fontSize;
 
-				string textDecoration = SelectionService.CloneCondition(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280202)));
+				string textDecoration = SelectionService.GetInheritedAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280202)));
 
 				if (textDecoration == XmlFileSite.SaveToolbox(280233))
 				{
@@ -1342,7 +1378,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 				PdfPen pen = null;
 				PdfBrush brush = null;
 
-				SelectionService.SelectClient(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(x, y, font.DisconnectPackage(span.Text), fontSize), out pen, out brush);
+				SelectionService.GetPenAndBrush(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(x, y, font.DisconnectPackage(span.Text), fontSize), out pen, out brush);
 
 				PdfStringLayoutOptions layout = new PdfStringLayoutOptions();
 				layout.X = x;
@@ -1378,8 +1414,8 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void BeginShape(PdfGraphics graphics, XmlTreeNode element)
 		{
-			PdfMatrix transform = SelectionService.UncheckDatabase(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279676)));
-			XmlTreeNode clipPath = SelectionService.SaveToolbox(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279695)));
+			PdfMatrix transform = SelectionService.ParseTransform(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279676)));
+			XmlTreeNode clipPath = SelectionService.FindResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279695)));
 
 			// State is saved only when a transform or a clip exists, and savedStates records this
 			// so that EndShape restores exactly once for each save.
@@ -1433,12 +1469,12 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 				if (child.Name.SaveToolbox == XmlFileSite.SaveToolbox(279611))
 				{
-					double x = SelectionService.ListResource(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), 0);
-					double y = SelectionService.ListResource(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), 0);
-					double width = SelectionService.ListResource(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276286)), 0);
-					double height = SelectionService.ListResource(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276297)), 0);
-					double radiusX = SelectionService.ListResource(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279935)), 0);
-					double radiusY = SelectionService.ListResource(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279940)), 0);
+					double x = SelectionService.GetLengthAttribute(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), 0);
+					double y = SelectionService.GetLengthAttribute(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), 0);
+					double width = SelectionService.GetLengthAttribute(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276286)), 0);
+					double height = SelectionService.GetLengthAttribute(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276297)), 0);
+					double radiusX = SelectionService.GetLengthAttribute(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279935)), 0);
+					double radiusY = SelectionService.GetLengthAttribute(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279940)), 0);
 
 					if (width > 0 && height > 0)
 					{
@@ -1480,10 +1516,10 @@ namespace Mivoza.Pdf.Graphics.Svg
 			// winding.
 			if (clipRule == null)
 			{
-				clipRule = SelectionService.CloneCondition(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280277)));
+				clipRule = SelectionService.GetInheritedAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280277)));
 			}
 
-			graphics.SetClip(clipPath, clipRule == XmlFileSite.SaveToolbox(280296) ? PdfFillMode.EvenOdd : PdfFillMode.Winding);
+			graphics.SetClip(clipPath, clipRule == XmlFileSite.SaveToolbox(280296) ? PdfFillMode.EvenOdd : PdfFillMode.NonZeroWinding);
 		}
 	}
 }
