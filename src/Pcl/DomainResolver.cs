@@ -9,7 +9,7 @@ namespace Mivoza.Pdf.Pcl
     {
         /// <summary>
         /// Maps non-ASCII spaces to a space, drops the characters mapped to nothing and
-        /// normalizes the result with NFKC.
+        /// normalizes the result with NFKC through MenuFactory.
         /// </summary>
         /// <param name="password">The password.</param>
         /// <returns>The prepared password.</returns>
@@ -27,7 +27,7 @@ namespace Mivoza.Pdf.Pcl
                     builder.Append(c);
                 }
             }
-            return builder.ToString().Normalize(NormalizationForm.FormKC);
+            return MenuFactory.SplitSelection(builder.ToString());
         }
     }
 }

@@ -176,6 +176,8 @@ namespace Mivoza.Pdf.Tests.Security
         [InlineData("a\u00A0b", "a b")]
         [InlineData("x\u00ADy\u200Dz", "xyz")]
         [InlineData("\uFB01\u2168", "fiIX")]
+        [InlineData("e\u0301\u1100\u1161\u11A8", "\u00E9\uAC01")]
+        [InlineData("a\u0302\u0323", "\u1EAD")]
         public void PasswordsArePreparedWithSaslPrep(string password, string expected)
         {
             Assert.Equal(expected, DomainResolver.UpdateResource(password));
