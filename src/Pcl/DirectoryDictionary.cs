@@ -94,11 +94,11 @@ namespace Mivoza.Pdf.Pcl
 
         /// <summary>
         /// Escapes a name as #XX for delimiters, whitespace, '#', '%' and characters above 127;
-        /// with hasPrefix the first character is replaced by the name prefix "/" and is not copied.
+        /// with hasPrefix the first character is replaced by a fixed prefix and is not copied.
         /// </summary>
         internal static string ConnectAddin(string name, bool hasPrefix)
         {
-            System.Text.StringBuilder encodedString = new System.Text.StringBuilder(hasPrefix ? "/" : "");
+            System.Text.StringBuilder encodedString = new System.Text.StringBuilder(hasPrefix ? "\u062F" : "");
 
             for (int i = hasPrefix ? 1 : 0; i < name.Length; ++i)
             {

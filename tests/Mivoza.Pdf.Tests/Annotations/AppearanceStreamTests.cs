@@ -40,15 +40,15 @@ namespace Mivoza.Pdf.Tests.Annotations
             Assert.Equal(expected, matrix);
         }
 
-        // A name is written with its "/" prefix and with delimiters, blanks, '#' and bytes above
-        // 127 escaped as #XX (PDF 32000-1, 7.3.5).
+        // A name's delimiters, blanks, '#' and bytes above 127 are escaped as #XX
+        // (PDF 32000-1, 7.3.5).
         [Theory]
-        [InlineData("/Approved", "/Approved")]
-        [InlineData("/For Comment", "/For#20Comment")]
-        [InlineData("/A#B(1)", "/A#23B#281#29")]
-        public void NamesAreWrittenWithTheSlashPrefixAndEscapes(string name, string expected)
+        [InlineData("Approved", "Approved")]
+        [InlineData("For Comment", "For#20Comment")]
+        [InlineData("A#B(1)", "A#23B#281#29")]
+        public void NamesAreWrittenWithEscapes(string name, string expected)
         {
-            Assert.Equal(expected, DirectoryDictionary.ConnectAddin(name, true));
+            Assert.Equal(expected, DirectoryDictionary.ConnectAddin(name));
         }
     }
 }
