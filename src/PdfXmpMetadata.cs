@@ -18,6 +18,17 @@ namespace Mivoza.Pdf
         private bool pdfA2B;
 
         /// <summary>
+        /// Initializes new metadata over a new, empty metadata stream; the packet is written from
+        /// the document information when the document is saved.
+        /// </summary>
+        public PdfXmpMetadata()
+            : this(new PdfCosStream())
+        {
+            this.metadataStream[PdfNames.Type] = PdfNames.Metadata;
+            this.metadataStream[PdfNames.Subtype] = PdfNames.XML;
+        }
+
+        /// <summary>
         /// Initializes the metadata over an existing metadata stream.
         /// </summary>
         /// <param name="metadataStream">The metadata stream.</param>
