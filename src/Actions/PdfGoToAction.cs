@@ -20,16 +20,6 @@ namespace Mivoza.Pdf.Actions
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="PdfGoToAction"/> class with a destination.
-        /// </summary>
-        /// <param name="destination">The destination to go to.</param>
-        public PdfGoToAction(PdfDestination destination)
-            : this()
-        {
-            this.Destination = destination;
-        }
-
-        /// <summary>
         /// Reads the destination of a loaded action: an array whose first element is a number is a
         /// page number destination, any other array a page destination, and a string or a name a
         /// named destination.

@@ -10,15 +10,6 @@ namespace Mivoza.Pdf.Actions
     public class PdfJavaScriptAction : PdfAction
     {
         /// <summary>
-        /// Initializes a new instance of the <see cref="PdfJavaScriptAction"/> class with an empty
-        /// script.
-        /// </summary>
-        public PdfJavaScriptAction()
-            : this("")
-        {
-        }
-
-        /// <summary>
         /// Initializes a new instance of the <see cref="PdfJavaScriptAction"/> class with a script.
         /// </summary>
         /// <param name="script">The JavaScript source.</param>

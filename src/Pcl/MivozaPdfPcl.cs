@@ -679,11 +679,11 @@ namespace Mivoza.Pdf.Destinations {
                 return zoomMode;
             }
             set {
-                // The mode name is changed in place, and then the array is padded or trimmed to
-                // the length that mode needs. The setter assumes element 1 is already a name.
+                // Element 1 gets a new mode name, so a name shared with other arrays (such as
+                // the XYZ of a new destination) stays as it is; then the array is padded or
+                // trimmed to the length that mode needs.
                 if (value != ZoomMode) {
-                    PdfCosName mode = DestinationArray[1] as PdfCosName;
-                    mode.Value = Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(330) + value.ToString();
+                    DestinationArray[1] = new PdfCosName(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(330) + value.ToString());
 
                     AdjustArrayLength();
                 }
