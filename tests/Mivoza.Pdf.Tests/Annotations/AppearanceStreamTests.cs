@@ -1,5 +1,6 @@
 using System.IO;
 using System.Text;
+using Mivoza.Pdf.Graphics;
 using Mivoza.Pdf.Pcl;
 using Xunit;
 
@@ -38,6 +39,26 @@ namespace Mivoza.Pdf.Tests.Annotations
             double[] matrix = PaneAttribute.DetachMenu(new double[] { 0, 0, 100, 50 }, rotation);
 
             Assert.Equal(expected, matrix);
+        }
+
+        // Annotation points are given in visual space: origin at the top left of the page box
+        // as displayed, y growing downward. On a 612 x 792 box the page point (100, 700) is seen
+        // at (100, 92) upright; turned 90 clockwise the left edge becomes the top, giving
+        // (700, 100); at 180 the bottom right becomes the top left, giving (512, 700); at 270
+        // the right edge becomes the top, giving (92, 512).
+        [Theory]
+        [InlineData(0, 100, 92)]
+        [InlineData(90, 700, 100)]
+        [InlineData(180, 512, 700)]
+        [InlineData(270, 92, 512)]
+        public void PagePointsMapToVisualSpaceByTheRotation(int rotation, double x, double y)
+        {
+            PdfPoint point = new PdfPoint(100, 700);
+
+            AssemblyStack.UpdateResource(point, 0, 0, 612, 792, rotation);
+
+            Assert.Equal(x, point.X);
+            Assert.Equal(y, point.Y);
         }
 
         // A name's delimiters, blanks, '#' and bytes above 127 are escaped as #XX
