@@ -35,8 +35,7 @@ namespace Mivoza.Pdf.Graphics
         protected override void Initialize()
         {
             base.Initialize();
-            // 'ý' also has value 104 in the table. It must stay the same character that
-            // GetDataToEncode prepends.
+            // 'ý' has value 104 in the table, the set B start.
             startSymbol = 'ý';
             // A character outside this list has no symbol. Every character added here needs a
             // matching colorID entry below.
@@ -157,10 +156,11 @@ namespace Mivoza.Pdf.Graphics
 
         protected override string GetDataToEncode(string originalData)
         {
-            // 'ý' is prepended here so every encoded payload begins with it ahead of the
-            // identifier. A null childContainer contributes nothing, because string.Concat treats
-            // null as empty. With identifier "01" and data "123", the result is "ý01123".
-            return string.Concat("ý", childContainer, originalData);
+            // FNC1 ('ð', value 102) is prepended so every encoded payload begins with it ahead of
+            // the identifier, as in the other GS1 barcodes. A null childContainer contributes
+            // nothing, because string.Concat treats null as empty. With identifier "01" and data
+            // "123", the result is "ð01123".
+            return string.Concat("ð", childContainer, originalData);
         }
 
         protected override string GetBarcodeText()
@@ -193,7 +193,7 @@ namespace Mivoza.Pdf.Graphics
             string checkSumText = new string(checkSumArray[0], 1);
 
             // The checksum character is appended to the data before GetDataToEncode runs, so the
-            // final order is start symbol, 'ý', identifier, data, checksum, stop symbol. The 'ý'
+            // final order is start symbol, FNC1, identifier, data, checksum, stop symbol. The FNC1
             // from GetDataToEncode is emitted even when showStartStopCharacters is false.
             return startSymbolText + GetDataToEncode(data + checkSumText) + stopSymbolText;
         }

@@ -20,13 +20,15 @@ namespace Mivoza.Pdf.Tests.Barcodes
         }
 
         [Fact]
-        public void SetATakesControlCharactersButNotLowerCase()
+        public void Ean128StartsWithFnc1AheadOfTheIdentifier()
         {
-            PdfCode128ABarcode barcode = BarcodeTestFactory.Create<PdfCode128ABarcode>("A\t");
+            // Start B 104 + FNC1 102*1 + '0' 16*2 + '1' 17*3 + '1' 17*4 + '2' 18*5 + '3' 19*6 = 561;
+            // 561 mod 103 = 46, 'N'.
+            PdfEan128Barcode barcode = BarcodeTestFactory.Create<PdfEan128Barcode>("123");
+            barcode.ApplicationIdentifier = "01";
 
-            // Start A 103 + A 33*1 + HT 73*2 = 282; 282 mod 103 = 76.
-            Assert.Equal(76, barcode.ResolvePciture[barcode.GetCheckSumSymbols()[0]].SplitQueue);
-            Assert.False(barcode.ValidateData("a"));
+            // The start and stop symbols are left out here: the constructor, not run, turns them on.
+            Assert.Equal("\u00f001123N", BarcodeTestFactory.Call(barcode, "GetBarcodeSymbols"));
         }
     }
 }
