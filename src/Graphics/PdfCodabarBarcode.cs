@@ -44,7 +44,7 @@ namespace Mivoza.Pdf.Graphics
             colorID['.'] = new OptionsEditor('.', 0, new byte[] { 2, 1, 2, 1, 2, 1, 1 });
             colorID['+'] = new OptionsEditor('+', 0, new byte[] { 1, 1, 2, 1, 2, 1, 2 });
             colorID['A'] = new OptionsEditor('A', 0, new byte[] { 1, 1, 2, 2, 1, 2, 1 });
-            colorID['B'] = new OptionsEditor('B', 0, new byte[] { 1, 1, 1, 2, 1, 2, 2 });
+            colorID['B'] = new OptionsEditor('B', 0, new byte[] { 1, 2, 1, 2, 1, 1, 2 });
         }
     }
 }

@@ -46,7 +46,7 @@ namespace Mivoza.Pdf.Graphics
             this.symbolMap['1'] = new PdfSymbol('1', 1, new byte[] { 1, 1, 1, 2, 1, 3 });
             this.symbolMap['2'] = new PdfSymbol('2', 2, new byte[] { 1, 1, 1, 3, 1, 2 });
             this.symbolMap['3'] = new PdfSymbol('3', 3, new byte[] { 1, 1, 1, 4, 1, 1 });
-            this.symbolMap['4'] = new PdfSymbol('4', 4, new byte[] { 1, 2, 1, 1, 1, 2 });
+            this.symbolMap['4'] = new PdfSymbol('4', 4, new byte[] { 1, 2, 1, 1, 1, 3 });
             this.symbolMap['5'] = new PdfSymbol('5', 5, new byte[] { 1, 2, 1, 2, 1, 2 });
             this.symbolMap['6'] = new PdfSymbol('6', 6, new byte[] { 1, 2, 1, 3, 1, 1 });
             this.symbolMap['7'] = new PdfSymbol('7', 7, new byte[] { 1, 1, 1, 1, 1, 4 });

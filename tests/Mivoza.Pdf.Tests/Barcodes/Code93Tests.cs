@@ -17,15 +17,17 @@ namespace Mivoza.Pdf.Tests.Barcodes
         }
 
         [Fact]
-        public void ExtendedCodeWritesAsciiThroughShiftSymbolsOfNineModules()
+        public void ExtendedCodeWritesAsciiThroughShiftSymbolsAndEverySymbolIsNineModules()
         {
             // Full ASCII: 'a' is (+)A and '!' is (/)A.
             PdfCode93ExtendedBarcode barcode = BarcodeTestFactory.Create<PdfCode93ExtendedBarcode>("a!");
 
             Assert.Equal("\u00feA\u00fdA", BarcodeTestFactory.Call(barcode, "GetDataToEncode", "a!"));
-            foreach (char shift in "\u00fb\u00fc\u00fd\u00fe")
+            // Every Code 93 symbol is three bars and three spaces over nine modules; the stop
+            // symbol carries one more termination bar.
+            foreach (var symbol in barcode.ResolvePciture)
             {
-                Assert.Equal(9, barcode.ResolvePciture[shift].OrderPlugin(1));
+                Assert.Equal(symbol.Key == '\u00ff' ? 10 : 9, symbol.Value.OrderPlugin(1));
             }
         }
     }
