@@ -38,17 +38,18 @@ namespace Mivoza.Pdf.Graphics
             // after the data.
             requiredLength = new int[] { 12, 14 };
 
-            // Each digit uses five bars, where 2 is a tall bar and 1 is a short bar.
-            colorID['0'] = new PdfPostalSymbolInfo((char)0x30, 0x0, new byte[] { 2, 2, 1, 1, 1 });
-            colorID['1'] = new PdfPostalSymbolInfo((char)0x31, 0x1, new byte[] { 1, 1, 1, 2, 2 });
-            colorID['2'] = new PdfPostalSymbolInfo((char)0x32, 0x2, new byte[] { 1, 1, 2, 1, 2 });
-            colorID['3'] = new PdfPostalSymbolInfo((char)0x33, 0x3, new byte[] { 1, 1, 2, 2, 1 });
-            colorID['4'] = new PdfPostalSymbolInfo((char)0x34, 0x4, new byte[] { 1, 2, 1, 1, 2 });
-            colorID['5'] = new PdfPostalSymbolInfo((char)0x35, 0x5, new byte[] { 1, 2, 1, 2, 1 });
-            colorID['6'] = new PdfPostalSymbolInfo((char)0x36, 0x6, new byte[] { 1, 2, 2, 1, 1 });
-            colorID['7'] = new PdfPostalSymbolInfo((char)0x37, 0x7, new byte[] { 2, 1, 1, 1, 2 });
-            colorID['8'] = new PdfPostalSymbolInfo((char)0x38, 0x8, new byte[] { 2, 1, 1, 2, 1 });
-            colorID['9'] = new PdfPostalSymbolInfo((char)0x39, 0x9, new byte[] { 2, 1, 2, 1, 1 });
+            // Each digit uses five bars, where 2 is a tall bar and 1 is a short bar: three tall and
+            // two short, the PostNet pattern with the heights swapped.
+            colorID['0'] = new PdfPostalSymbolInfo((char)0x30, 0x0, new byte[] { 1, 1, 2, 2, 2 });
+            colorID['1'] = new PdfPostalSymbolInfo((char)0x31, 0x1, new byte[] { 2, 2, 2, 1, 1 });
+            colorID['2'] = new PdfPostalSymbolInfo((char)0x32, 0x2, new byte[] { 2, 2, 1, 2, 1 });
+            colorID['3'] = new PdfPostalSymbolInfo((char)0x33, 0x3, new byte[] { 2, 2, 1, 1, 2 });
+            colorID['4'] = new PdfPostalSymbolInfo((char)0x34, 0x4, new byte[] { 2, 1, 2, 2, 1 });
+            colorID['5'] = new PdfPostalSymbolInfo((char)0x35, 0x5, new byte[] { 2, 1, 2, 1, 2 });
+            colorID['6'] = new PdfPostalSymbolInfo((char)0x36, 0x6, new byte[] { 2, 1, 1, 2, 2 });
+            colorID['7'] = new PdfPostalSymbolInfo((char)0x37, 0x7, new byte[] { 1, 2, 2, 2, 1 });
+            colorID['8'] = new PdfPostalSymbolInfo((char)0x38, 0x8, new byte[] { 1, 2, 2, 1, 2 });
+            colorID['9'] = new PdfPostalSymbolInfo((char)0x39, 0x9, new byte[] { 1, 2, 1, 2, 2 });
             colorID['*'] = new PdfPostalSymbolInfo((char)0x2A, 0x0, new byte[] { 2 });
         }
 

@@ -18,7 +18,7 @@ namespace Mivoza.Pdf.Tests.Barcodes
         }
 
         [Fact]
-        public void PostNetTakesFiveNineOrElevenDigitsAndCompletesTheSumToTen()
+        public void PostNetTakesFiveNineOrElevenDigitsCompletesTheSumToTenAndPlanetInvertsItsBars()
         {
             PdfPostNetBarcode barcode = BarcodeTestFactory.Create<PdfPostNetBarcode>("12345");
 
@@ -26,6 +26,10 @@ namespace Mivoza.Pdf.Tests.Barcodes
             Assert.Equal(new[] { '5' }, barcode.GetCheckSumSymbols());
             Assert.False(barcode.ValidateData("1234"));
             Assert.True(barcode.ValidateData("123456789"));
+
+            // A digit is two tall bars of five in PostNet and three in Planet: 0 is 11000 and 00111.
+            Assert.Equal(new byte[] { 2, 2, 1, 1, 1 }, barcode.ResolvePciture['0'].ShowDatabase);
+            Assert.Equal(new byte[] { 1, 1, 2, 2, 2 }, BarcodeTestFactory.Create<PdfPlanetBarcode>(null).ResolvePciture['0'].ShowDatabase);
         }
     }
 }
