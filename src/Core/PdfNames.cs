@@ -1488,8 +1488,6 @@ namespace Mivoza.Pdf.Core
         public static readonly PdfCosName Zoom;
         /// <summary>The name BPC.</summary>
         public static readonly PdfCosName BPC;
-        /// <summary>The name CachePortion.</summary>
-        public static readonly PdfCosName CachePortion;
         /// <summary>The name C.</summary>
         public static readonly PdfCosName Color;
         /// <summary>The name Compatible.</summary>
@@ -2373,7 +2371,6 @@ namespace Mivoza.Pdf.Core
             ZapfDingbats = new PdfCosName("ZapfDingbats");
             Zoom = new PdfCosName("Zoom");
             BPC = new PdfCosName("BPC");
-            CachePortion = new PdfCosName("CachePortion");
             Color = new PdfCosName("C");
             Compatible = new PdfCosName("Compatible");
             Exclude = new PdfCosName("Exclude");

@@ -471,7 +471,7 @@ namespace Mivoza.Pdf.Pcl
 				}
 				filepos = this.optionsSet.Position;
 
-				int streamdatalen = (ret as PdfCosDictionary).CloneConnection(PdfNames.CachePortion, -1);  // look for length
+				int streamdatalen = (ret as PdfCosDictionary).CloneConnection(PdfNames.Length, -1);  // look for length
 				if (streamdatalen >= 0) 
 				{
 					strmbuffer = EditBuilder(streamdatalen, (int)mgrnmb, timercnt, timerCount, optionsSet); // get the stream data
