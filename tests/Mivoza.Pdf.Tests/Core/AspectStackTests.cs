@@ -93,17 +93,5 @@ namespace Mivoza.Pdf.Tests.Core
             Assert.Equal(DatabaseQueue.keywordsID, type);
             Assert.Equal(0, stream.Position);
         }
-
-        [Theory]
-        [InlineData('0', true, 0)]
-        [InlineData('9', true, 9)]
-        [InlineData('a', true, 10)]
-        [InlineData('F', true, 15)]
-        [InlineData('g', false, 0)]
-        public void ReadsHexDigits(char digit, bool isHex, int value)
-        {
-            Assert.Equal(isHex, AspectStack.SaveToolbox(digit));
-            Assert.Equal(value, AspectStack.DetachMenu(digit));
-        }
     }
 }

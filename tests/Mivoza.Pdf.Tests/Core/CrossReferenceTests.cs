@@ -1,0 +1,58 @@
+using System.IO;
+using System.Text;
+using Mivoza.Pdf.Core;
+using Mivoza.Pdf.Pcl;
+using Xunit;
+
+namespace Mivoza.Pdf.Tests.Core
+{
+    public class CrossReferenceTests
+    {
+        [Fact]
+        public void ClassicTableGivesTheOffsetsAndTheNewestSectionWins()
+        {
+            string newest = "xref\n0 3\n0000000000 65535 f \n0000000017 00000 n \n0000000081 00000 n \ntrailer\n<<>>\n";
+            string older = "xref\n0 2\n0000000000 65535 f \n0000000999 00000 n \ntrailer\n<<>>\n";
+            byte[] file = Encoding.ASCII.GetBytes(newest + older);
+            ConnectionDesigner reader = new ConnectionDesigner(new MemoryStream(file));
+            byte[] buffer = new byte[1024];
+
+            // The newest section is read first, then the one its Prev points to.
+            Assert.True(reader.UncheckProcess(buffer, 0));
+            Assert.True(reader.UncheckProcess(buffer, newest.Length));
+
+            Assert.Equal('f', reader.PrintProject[0].ShowDatabase);
+            Assert.Equal('n', reader.PrintProject[1].ShowDatabase);
+            Assert.Equal(17, reader.PrintProject[1].ConnectAddin);
+            Assert.Equal(81, reader.PrintProject[2].ConnectAddin);
+        }
+
+        [Fact]
+        public void StreamEntriesFollowTheFieldWidths()
+        {
+            ConnectionDesigner reader = new ConnectionDesigner(new MemoryStream(new byte[100]));
+
+            // W [1 2 1]: a free entry, object 1 at offset 300, object 2 as item 3 of object stream 5.
+            PdfBlockStream data = new PdfBlockStream();
+            data.Write(new byte[] { 0, 0, 0, 255, 1, 1, 44, 0, 2, 0, 5, 3 }, 0, 12);
+            data.Position = 0;
+            Assert.True(reader.CloseStream(data, 0, 3, 1, 2, 1));
+
+            // W [0 2 0]: with no type field every entry is an object in use at generation 0.
+            PdfBlockStream untyped = new PdfBlockStream();
+            untyped.Write(new byte[] { 0, 64 }, 0, 2);
+            untyped.Position = 0;
+            Assert.True(reader.CloseStream(untyped, 3, 1, 0, 2, 0));
+
+            DiskDictionary[] entries = reader.PrintProject;
+            Assert.Equal('f', entries[0].ShowDatabase);
+            Assert.Equal('n', entries[1].ShowDatabase);
+            Assert.Equal(300, entries[1].ConnectAddin);
+            Assert.Equal('o', entries[2].ShowDatabase);
+            Assert.Equal(5, entries[2].ConnectAddin);
+            Assert.Equal(3, entries[2].SplitQueue);
+            Assert.Equal('n', entries[3].ShowDatabase);
+            Assert.Equal(64, entries[3].ConnectAddin);
+        }
+    }
+}
