@@ -30,16 +30,6 @@ namespace Mivoza.Pdf.Portfolios
             Type = PdfPortfolioAttributeDefinitionType.String;
         }
 
-        /// <summary>
-        /// Creates a definition of the given type shown under the given name.
-        /// </summary>
-        public PdfPortfolioAttributeDefinition(PdfPortfolioAttributeDefinitionType type, string name)
-            : this()
-        {
-            Type = type;
-            Name = name;
-        }
-
         internal PdfPortfolioAttributeDefinition(PdfCosDictionary container)
         {
             this.container = container;

@@ -297,17 +297,6 @@ namespace Mivoza.Pdf.Core.Cos
         }
 
         /// <summary>
-        /// Gets the entries, keyed by name; the map itself, not a copy.
-        /// </summary>
-        internal Dictionary<PdfCosName, PdfCosObject> Entries
-        {
-            get
-            {
-                return items;
-            }
-        }
-
-        /// <summary>
         /// Gets the keys list.
         /// </summary>
         public string[] Keys
