@@ -214,6 +214,13 @@ namespace Mivoza.Pdf.Pcl
 				}
 			}
 
+			// As in XmlFile, the adjustments also move the line matrix, so text after this
+			// operator is placed where it is drawn; a positive value moves left.
+			if (state.FontDictionary != null && manager.SplitSelection.ContainsKey(state.FontDictionary))
+			{
+				state.Tlm.Translate(-advance * state.FontSize / 1000 * state.HorizontalScaling, 0);
+			}
+
 			MenuItemConverter cs = new MenuItemConverter(0, this.outputStream, new RegistryTable(), false);
 			array.QuoteForm(cs, 0);
 			TreeNodeSerializer.OrderPlugin(this.outputStream, XmlFileSite.SaveToolbox(285615)); 

@@ -557,7 +557,11 @@ namespace Mivoza.Pdf.Pcl
                     MemoryStream destinationStream = new MemoryStream(imageData);
                     inlineImage.ImageStream.WriteTo(destinationStream);
 
-                    newOperator = new PdfBeginImageDataOperator(imageDictionary, imageData);
+                    // The data operator writes the dictionary, ID and the data; BI and EI around
+                    // it are operators of their own.
+                    pageTransform.WriteOperator(new PdfContentStreamOperator(PdfContentStreamOperatorType.BeginImage));
+                    pageTransform.WriteOperator(new PdfBeginImageDataOperator(imageDictionary, imageData));
+                    newOperator = new PdfContentStreamOperator(PdfContentStreamOperatorType.EndImage);
                     break;
                 }
             }
