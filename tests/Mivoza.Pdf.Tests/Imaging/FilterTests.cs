@@ -51,5 +51,21 @@ namespace Mivoza.Pdf.Tests.Imaging
 
             Assert.Equal(new byte[] { 10, 20, 30, 35 }, pixels.UncheckDatabase());
         }
+
+        [Theory]
+        [InlineData(2, 20)]
+        [InlineData(3, 30)]
+        [InlineData(4, 20)]
+        public void PngUpAverageAndPaethFiltersPredictFromTheRowAbove(byte filter, byte raw)
+        {
+            // A 1 by 4 grey image: pass 1 holds row 0, pass 5 row 2, pass 7 rows 1 and 3. Row 3
+            // is predicted from row 1 (20): Up adds 20, Average adds (0 + 20) / 2, Paeth picks the
+            // upper neighbour when the left and upper-left ones are 0.
+            byte[] passes = { 0, 10, 0, 30, 0, 20, filter, raw };
+
+            PdfBlockStream pixels = ClientList.EditBuilder(new MemoryStream(passes), 1, 4, 1);
+
+            Assert.Equal(new byte[] { 10, 20, 30, 40 }, pixels.UncheckDatabase());
+        }
     }
 }

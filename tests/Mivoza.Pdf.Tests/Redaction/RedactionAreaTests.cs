@@ -1,0 +1,56 @@
+using System.Linq;
+using Mivoza.Pdf.Content;
+using Mivoza.Pdf.Core;
+using Mivoza.Pdf.Graphics;
+using Mivoza.Pdf.Pcl;
+using Xunit;
+
+namespace Mivoza.Pdf.Tests.Redaction
+{
+    public class RedactionAreaTests
+    {
+        private static PdfPoint[] Points(params double[] xy)
+        {
+            return Enumerable.Range(0, xy.Length / 2).Select(i => new PdfPoint(xy[2 * i], xy[2 * i + 1])).ToArray();
+        }
+
+        [Fact]
+        public void GlyphBoxIsCutAtTheAreaEdgeAndABoxBesideItIsNotHit()
+        {
+            var area = new PdfStandardRectangle(0, 0, 10, 10);
+
+            // The box from x 8 to 14 keeps its part left of x 10.
+            var clipped = area.MapPoints(Points(8, 2, 14, 2, 14, 6, 8, 6));
+
+            Assert.Equal(new[] { 8.0, 2, 10, 2, 10, 6, 8, 6 }, clipped.SelectMany(p => new[] { p.X, p.Y }));
+            Assert.False(PaneAttribute.OrderPlugin(area, Points(12, 2, 14, 2, 14, 6, 12, 6)));
+        }
+
+        [Fact]
+        public void SlantedEdgeIsCutWhereItCrossesTheArea()
+        {
+            // The edge from 15 5 to 5 15 crosses y 10 at x 10, so the triangle leaves the square
+            // from 5 5 to 10 10.
+            var clipped = new PdfStandardRectangle(0, 0, 10, 10).MapPoints(Points(5, 5, 15, 5, 5, 15));
+
+            Assert.Equal(new[] { 5.0, 5, 10, 5, 10, 10, 5, 10 }, clipped.SelectMany(p => new[] { p.X, p.Y }));
+        }
+
+        [Fact]
+        public void RedactedImagePixelsAreClearedOnTheirRowsOnly()
+        {
+            // 10 one-bit pixels a row: two bytes, the last 6 bits are padding.
+            var data = new PdfBlockStream();
+            data.Write(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF }, 0, 6);
+            var image = new PdfVisualImage { Width = 10, Height = 3, BitsPerComponent = 1, ImageStream = data };
+
+            // Pixels 3 to 5 of row 1 given right to left; pixel 7 of row 0 alone; rows 2 and on
+            // from pixel 8.
+            image.ListPath(5, 3, 1);
+            image.ListPath(7, -1, 0);
+            image.EnableContext(8, 2, 12, 5);
+
+            Assert.Equal(new byte[] { 0xFE, 0xFF, 0xE3, 0xFF, 0xFF, 0x3F }, data.UncheckDatabase());
+        }
+    }
+}
