@@ -17,8 +17,8 @@ namespace Mivoza.Pdf.Spatial
         internal PdfCosDictionary SelectClient { get { return cosMeasure; } set { cosMeasure = value; } }
 
         /// <summary>
-        /// Returns null unless the dictionary's Subtype is the name GEO, so callers must handle an
-        /// unrecognised or missing subtype.
+        /// Returns a geospatial measure for the Subtype GEO and a rectilinear one for RL, the
+        /// default when Subtype is missing; null for any other subtype, which callers must handle.
         /// </summary>
         internal static PdfMeasure SplitSelection(PdfCosDictionary measureDictionary)
         {
@@ -28,6 +28,8 @@ namespace Mivoza.Pdf.Spatial
 
             if (subtype != null && subtype.Value == "GEO")
                 measure = new PdfGeospatialMeasure(measureDictionary);
+            else if (subtype == null || subtype.Value == "RL")
+                measure = new PdfRectilinearMeasure(measureDictionary);
 
             return measure;
         }
