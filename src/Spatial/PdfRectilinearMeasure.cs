@@ -30,9 +30,21 @@ namespace Mivoza.Pdf.Spatial
 
 		internal PdfRectilinearMeasure(PdfCosDictionary optionsSet)
 		{
-			// Wraps the parsed dictionary as is; the number format fields stay null until their
-			// setters run, so the getters return null for loaded measures.
+			// Wraps the parsed dictionary as is; each number format array it holds is read into
+			// its field, a missing one leaves the field null.
 			cosMeasure = optionsSet;
+			m_X = ReadNumberFormats(optionsSet, PdfNames.X);
+			m_Y = ReadNumberFormats(optionsSet, PdfNames.Y);
+			m_Distance = ReadNumberFormats(optionsSet, PdfNames.D);
+			m_Area = ReadNumberFormats(optionsSet, PdfNames.A);
+			m_Angle = ReadNumberFormats(optionsSet, PdfNames.T);
+			m_Slope = ReadNumberFormats(optionsSet, PdfNames.S);
+		}
+
+		private static PdfNumberFormatCollection ReadNumberFormats(PdfCosDictionary measure, PdfCosName key)
+		{
+			PdfCosArray numberFormats = measure[key] as PdfCosArray;
+			return numberFormats != null ? new PdfNumberFormatCollection(numberFormats) : null;
 		}
 
 		#region Public properties
