@@ -247,14 +247,14 @@ namespace Mivoza.Pdf.Pcl
 			else if (op == PdfContentStreamOperatorType.BeginImage)
 			{
 				// The inline image dictionary is read before anything else; inside the section it
-				// is written back followed by "ID ".
+				// is written back between BI and ID, and the data up to EI follows.
 				PdfCosDictionary params_ = this.optionsSet.CloneDialog(workBuffer, 0L, 0);
 
 				if (windowCount > 0)
 				{
-					TreeNodeSerializer.OrderPlugin(parentLock, "ID ");
+					TreeNodeSerializer.OrderPlugin(parentLock, "BI ");
 					params_.DeployDomain(keywordsID, 0);
-					TreeNodeSerializer.OrderPlugin(parentLock, "EI");
+					TreeNodeSerializer.OrderPlugin(parentLock, " ID");
 				}
 
 				int v = this.optionsSet.OrderPlugin.ReadByte();
@@ -458,12 +458,12 @@ namespace Mivoza.Pdf.Pcl
 								{
 									TreeNodeSerializer.OrderPlugin(parentLock, state.FontDictionaryID + " ");
 									TreeNodeSerializer.ShowDatabase((Stream)parentLock, new double[] { state.FontSize });
-									TreeNodeSerializer.OrderPlugin(parentLock, " Tf");
+									TreeNodeSerializer.OrderPlugin(parentLock, " Tf ");
 								}
 								TreeNodeSerializer.CloneDialog(parentLock, new long[] { (long)state.TextRenderingMode });
 								TreeNodeSerializer.OrderPlugin(parentLock, " Tr ");
 								TreeNodeSerializer.ShowDatabase((Stream)parentLock, new double[] { state.Tm.M11, state.Tm.M12, state.Tm.M21, state.Tm.M22, state.Tm.TX, state.Tm.TY });
-								TreeNodeSerializer.OrderPlugin(parentLock, " Tm");
+								TreeNodeSerializer.OrderPlugin(parentLock, " Tm ");
 							}
 						}
 					}
@@ -492,7 +492,7 @@ namespace Mivoza.Pdf.Pcl
 				if (windowCount == 1)
 				{
 					if (parentId)
-						TreeNodeSerializer.OrderPlugin(parentLock, "ET");
+						TreeNodeSerializer.OrderPlugin(parentLock, "ET ");
 					TreeNodeSerializer.OrderPlugin(parentLock, "Q ");
 					for (int i = 0; i < graphicsState.Count - 1; i++)
 						TreeNodeSerializer.OrderPlugin(parentLock, "Q ");
@@ -580,14 +580,14 @@ namespace Mivoza.Pdf.Pcl
 			{
 				TreeNodeSerializer.OrderPlugin(optionsSet, managerInstance.FontDictionaryID + " ");
 				TreeNodeSerializer.ShowDatabase(optionsSet, new double[] { managerInstance.FontSize });
-				TreeNodeSerializer.OrderPlugin(optionsSet, " Tf");
+				TreeNodeSerializer.OrderPlugin(optionsSet, " Tf ");
 			}
 			TreeNodeSerializer.CloneDialog(optionsSet, new long[] { (long)managerInstance.TextRenderingMode });
 			TreeNodeSerializer.OrderPlugin(optionsSet, " Tr ");
 			//text matrix
 			TreeNodeSerializer.ShowDatabase(optionsSet, new double[] { managerInstance.Tm.M11, managerInstance.Tm.M12, managerInstance.Tm.M21, managerInstance.Tm.M22, managerInstance.Tm.TX, managerInstance.Tm.TY });
-			TreeNodeSerializer.OrderPlugin(optionsSet, " Tm");
-			TreeNodeSerializer.OrderPlugin(optionsSet, "ET");
+			TreeNodeSerializer.OrderPlugin(optionsSet, " Tm ");
+			TreeNodeSerializer.OrderPlugin(optionsSet, "ET ");
 		}
 	}
 }
