@@ -248,11 +248,11 @@ namespace Mivoza.Pdf.Content
                                     contents.RemoveAt(firstBufferedIndex);
                                 }
 
-                                // Contents.Length now shrinks by bufferedCount minus one while i
-                                // is not adjusted, so the loop index continues relative to the
-                                // shortened array.
+                                // The index goes back to the merged stream, so the flagged
+                                // stream after it is parsed in the next pass.
                                 contents.Insert(firstBufferedIndex, contentStream);
 
+                                i = firstBufferedIndex;
                                 firstBufferedIndex = -1;
 
                                 blockStream.SetLength(0);

@@ -247,8 +247,11 @@ namespace Mivoza.Pdf.Redaction
                                 // Flate encoded.
                                 contents.Insert(firstPendingIndex, stream);
 
-                                // The state is reset so the next gathered run records its own
-                                // start index and starts from an empty buffer.
+                                // The index goes back to the merged stream, so the flagged
+                                // stream after it is parsed in the next pass. The state is reset
+                                // so the next gathered run records its own start index and starts
+                                // from an empty buffer.
+                                streamIndex = firstPendingIndex;
                                 firstPendingIndex = -1;
                                 pendingContent.SetLength(0);
                             }
@@ -273,8 +276,8 @@ namespace Mivoza.Pdf.Redaction
                         }
                     }
 
-                    // The loop index is not adjusted after a merge. The merged stream now sits
-                    // where the run started, and the next entry follows it.
+                    // After a merge the index stands on the merged stream, which now sits where
+                    // the run started, and the next entry follows it.
                     ++streamIndex;
                 }
                 while (streamIndex < contents.Length);
