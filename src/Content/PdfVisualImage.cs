@@ -188,9 +188,16 @@ namespace Mivoza.Pdf.Content
             byte[] palette = indexed != null && indexed.BaseColorSpace != null && indexed.BaseColorSpace.Type == PdfColorSpaceType.Rgb ? indexed.ColorTable : null;
             if (format == PdfVisualImageSaveFormat.Png)
             {
+                PdfColorSpaceType type = colorSpace != null ? colorSpace.Type : PdfColorSpaceType.Gray;
+                if (type == PdfColorSpaceType.Cmyk && bits == 8)
+                {
+                    // PNG holds no CMYK, so the samples are turned into RGB.
+                    data = CmykToRgb(data);
+                    type = PdfColorSpaceType.Rgb;
+                }
                 PngEncoder encoder = new PngEncoder(this.Width, this.Height, data);
                 encoder.BitsPerComponent = bits;
-                encoder.ColorSpaceType = colorSpace != null ? colorSpace.Type : PdfColorSpaceType.Gray;
+                encoder.ColorSpaceType = type;
                 encoder.CloneDialog = palette;
                 encoder.Encode(stream);
             }
@@ -308,6 +315,32 @@ namespace Mivoza.Pdf.Content
         #endregion
 
         #region Private Methods
+
+        /// <summary>
+        /// Turns 8-bit CMYK samples into 8-bit RGB samples.
+        /// </summary>
+        private static PdfBlockStream CmykToRgb(PdfBlockStream cmyk)
+        {
+            PdfBlockStream rgb = new PdfBlockStream();
+            byte[] pixel = new byte[4];
+            double[] components = new double[4];
+            double r = 0;
+            double g = 0;
+            double b = 0;
+            while (cmyk.Read(pixel, 0, 4) == 4)
+            {
+                for (int i = 0; i < 4; i++)
+                {
+                    components[i] = pixel[i] / 255.0;
+                }
+                PdfColorUtility.ConvertCmykToRgb(components, 0, ref r, ref g, ref b);
+                rgb.WriteByte((byte)(r * 255 + 0.5));
+                rgb.WriteByte((byte)(g * 255 + 0.5));
+                rgb.WriteByte((byte)(b * 255 + 0.5));
+            }
+            rgb.Position = 0;
+            return rgb;
+        }
 
         private static double Distance(PdfPoint a, PdfPoint b)
         {
