@@ -5,7 +5,7 @@ using Mivoza.Pdf.Graphics;
 using Mivoza.Pdf.Pcl;
 using Xunit;
 
-namespace Mivoza.Pdf.Tests.Redaction
+namespace Mivoza.Pdf.Tests.Content
 {
     public class RedactionAreaTests
     {
