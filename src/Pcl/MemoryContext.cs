@@ -38,6 +38,12 @@ namespace Mivoza.Pdf.Pcl
 			this.outputOperators = new List<PdfContentStreamOperator>();
 			this.Setup();
 			PdfCosArray contents = this.context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+			// A form XObject holds its content in its own stream.
+			if (contents == null && this.context.ContentStreamContainer is PdfCosStream)
+			{
+				contents = new PdfCosArray();
+				contents.Add(this.context.ContentStreamContainer);
+			}
 			if (contents != null)
 			{
 				PdfContentStreamOperatorHandler contentParser = new PdfContentStreamOperatorHandler(this);

@@ -76,6 +76,13 @@ namespace Mivoza.Pdf.Transforms
 			PdfCosArray contents = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
 			PdfContentStreamOperatorHandler operatorHandler;
 
+			// A form XObject holds its content in its own stream, which is written back below.
+			if (contents == null && context.ContentStreamContainer is PdfCosStream)
+			{
+				contents = new PdfCosArray();
+				contents.Add(context.ContentStreamContainer);
+			}
+
             if (contents != null)
             {
                 operatorHandler = new PdfContentStreamOperatorHandler(this);
