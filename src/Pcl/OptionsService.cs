@@ -120,27 +120,22 @@ namespace Mivoza.Pdf.Pcl
 						return;
 					}
 
-					// Other XObject types go to the base handler only. Their original bytes are
-					// not copied here.
-					base.HandleOperator(op, doubleOperands, objectOperands);
-
-					return;
 				}
 			}
-			else
-			{
-				base.HandleOperator(op, doubleOperands, objectOperands);
-				//add original operator bytes
-				this.optionsSet.OrderPlugin.Position = this.operatorStartIndex;
 
-				while (length > 0)
-				{
-					// The cast cannot overflow, because the value is capped at the buffer length.
-					int r = (int)System.Math.Min(length, this.copyBuffer.Length);
-					r = this.optionsSet.OrderPlugin.Read(this.copyBuffer, 0, r);
-					this.outputStream.Write(this.copyBuffer, 0, r);
-					length -= r;
-				}
+			// Every other operator, a form XObject among them, goes to the base handler and its
+			// original bytes are copied, so a form stays on the page.
+			base.HandleOperator(op, doubleOperands, objectOperands);
+			//add original operator bytes
+			this.optionsSet.OrderPlugin.Position = this.operatorStartIndex;
+
+			while (length > 0)
+			{
+				// The cast cannot overflow, because the value is capped at the buffer length.
+				int r = (int)System.Math.Min(length, this.copyBuffer.Length);
+				r = this.optionsSet.OrderPlugin.Read(this.copyBuffer, 0, r);
+				this.outputStream.Write(this.copyBuffer, 0, r);
+				length -= r;
 			}
 		}
 
