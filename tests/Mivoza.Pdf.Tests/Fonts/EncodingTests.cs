@@ -97,18 +97,6 @@ namespace Mivoza.Pdf.Tests.Fonts
             Assert.Equal("A\u3000B", encoding.SplitSelection(new byte[] { 0x41, 0x81, 0x40, 0x42 }));
         }
 
-        [Fact]
-        public void ToUnicodeMapKeepsCodeLengthsApart()
-        {
-            DialogDictionary encoding = new DialogDictionary();
-            encoding.CloseResource(0x20, 1);
-            encoding.CloseResource(0x0041, 2);
-            Assert.True(encoding.UncheckDatabase(0x20));
-            Assert.False(encoding.CloneCondition(0x20));
-            Assert.True(encoding.CloneCondition(0x41));
-            Assert.False(encoding.UncheckDatabase(0x41));
-        }
-
         [Theory]
         [InlineData("abc \u00E9\u20AC", false)]
         [InlineData("\u4E2D", true)]

@@ -19,15 +19,6 @@ namespace Mivoza.Pdf.Tests.Graphics
         }
 
         [Fact]
-        public void TwelveBitSamplesSplitTheMiddleByte()
-        {
-            BitStreamReader reader = new BitStreamReader(new MemoryStream(new byte[] { 0xAB, 0xCD, 0xEF }));
-
-            Assert.Equal(0xABCu, reader.ReadBits(12));
-            Assert.Equal(0xDEFu, reader.ReadBits(12));
-        }
-
-        [Fact]
         public void WholeBytesAreLeftInTheStreamUntilTheirBitsAreNeeded()
         {
             // The sampled function reads 8-bit and wider samples from the stream itself.

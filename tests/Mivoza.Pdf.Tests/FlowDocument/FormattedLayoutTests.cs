@@ -1,0 +1,169 @@
+using System.Runtime.CompilerServices;
+using Mivoza.Pdf.FlowDocument;
+using Mivoza.Pdf.Graphics;
+using Mivoza.Pdf.Graphics.FormattedContent;
+using Mivoza.Pdf.Pcl;
+using Xunit;
+
+namespace Mivoza.Pdf.Tests.FlowDocument
+{
+    public class FormattedLayoutTests
+    {
+        // A font whose letters are 500 and space 250 thousandths wide and whose lines are 1.2
+        // sizes high. It is made without its constructor, which reads the string table.
+        private class FixedFont : PdfFont
+        {
+            internal override double SplitToolbox(char ch)
+            {
+                return ch == ' ' ? 250 : 500;
+            }
+
+            internal override double BuildDrive
+            {
+                get { return Size * 1.2; }
+            }
+        }
+
+        // At size 10: a letter is 5 wide, a space 2.5, a line 12 high.
+        private static PdfFormattedParagraph Paragraph(string text)
+        {
+            PdfFont font = (PdfFont)RuntimeHelpers.GetUninitializedObject(typeof(FixedFont));
+            font.Size = 10;
+            PdfFormattedTextBlock block = (PdfFormattedTextBlock)RuntimeHelpers.GetUninitializedObject(typeof(PdfFormattedTextBlock));
+            block.Text = text;
+            block.Font = font;
+            return new PdfFormattedParagraph(block);
+        }
+
+        private static PdfFormattedContent Content(params PdfFormattedParagraph[] paragraphs)
+        {
+            PdfFormattedContent content = new PdfFormattedContent();
+            foreach (PdfFormattedParagraph paragraph in paragraphs)
+            {
+                content.Paragraphs.Add(paragraph);
+            }
+            return content;
+        }
+
+        [Fact]
+        public void WordsWrapWhenTheNextOneOverflowsTheBox()
+        {
+            // "aaaa " 22.5 + "bbbb " 22.5 fill 45 of 50; "cccc" (20) needs a new row.
+            PdfFormattedRowCollection rows = Content(Paragraph("aaaa bbbb cccc")).Prepare(50);
+
+            Assert.Equal(2, rows.Count);
+            Assert.Equal("bbbb", ((PdfFormattedTextBlock)rows[0].Blocks[1]).Text);
+            Assert.True(rows[0].IsOrigin && !rows[0].IsLast && rows[1].IsLast);
+            Assert.Equal(24, rows.ActualHeight, 9);
+        }
+
+        [Theory]
+        [InlineData(PdfStringHorizontalAlign.Left, 5)]
+        [InlineData(PdfStringHorizontalAlign.Center, 17.5)]
+        [InlineData(PdfStringHorizontalAlign.Right, 30)]
+        public void RowsStartAfterTheIndentAndTheAlignedFreeWidth(PdfStringHorizontalAlign align, double start)
+        {
+            // Box 50, left indent 5: the row may take 45, "aaaa" takes 20, so 25 are free.
+            PdfFormattedParagraph paragraph = Paragraph("aaaa");
+            paragraph.HorizontalAlign = align;
+            paragraph.LeftIndentation = 5;
+
+            PdfFormattedRowCollection rows = Content(paragraph).Prepare(50);
+
+            Assert.Equal(start, rows[0].Metrics, 9);
+        }
+
+        [Fact]
+        public void JustifiedRowsGiveTheFreeWidthToTheBlocksWithSpaces()
+        {
+            // Row 1 is "aa " and "bb" (12.5 + 10) in a box of 30: the 7.5 left go to "aa ".
+            PdfFormattedParagraph paragraph = Paragraph("aa bb cc");
+            paragraph.HorizontalAlign = PdfStringHorizontalAlign.Justified;
+
+            PdfFormattedRowCollection rows = Content(paragraph).Prepare(30);
+
+            Assert.Equal(2, rows.Count);
+            Assert.Equal(20, rows[0].Blocks[0].Width, 9);
+            Assert.Equal(10, rows[0].Blocks[1].Width, 9);
+        }
+
+        [Theory]
+        [InlineData(26.9, 1, 15)]
+        [InlineData(42.9, 2, 27)]
+        [InlineData(43, 3, 39)]
+        public void RowsFitWhileTheirHeightAndTheSpacingBeforeThemFit(double height, int count, double used)
+        {
+            // Rows: 3 + 12, 12 (then 4 after the paragraph), 12 = 43 in all.
+            PdfFormattedParagraph first = Paragraph("aaaa bbbb cccc");
+            first.SpacingBefore = 3;
+            first.SpacingAfter = 4;
+            PdfFormattedContent content = Content(first, Paragraph("dddd"));
+            content.Wrap(50);
+
+            double actual;
+            Assert.Equal(count, content.GetFittingRows(height, out actual));
+            Assert.Equal(used, actual, 9);
+            Assert.Equal(43, content.Height, 9);
+        }
+
+        [Fact]
+        public void SplitTextKeepsTheRowsThatFitAndContinuesTheParagraphFlush()
+        {
+            PdfFormattedParagraph paragraph = Paragraph("aaaa bbbb cccc");
+            paragraph.SpacingBefore = 3;
+            PdfFormattedContent content = Content(paragraph);
+
+            PdfFormattedContent part = content.SplitByBox(50, 15, true);
+
+            Assert.Equal(15, part.Height, 9);
+            Assert.Equal(0, content.Paragraphs[0].SpacingBefore);
+            Assert.Equal("cccc", content.ToString());
+        }
+
+        [Fact]
+        public void TextContentTakesItsMarginsAroundTheWrappedText()
+        {
+            // Width 60 less margins 2 + 1 and 3 + 1 leaves 53: two rows of 12.
+            PdfFlowTextContent text = new PdfFlowTextContent(Content(Paragraph("aaaa bbbb cccc")));
+            text.OuterMargins = new PdfFlowContentMargins { Left = 2, Top = 5, Right = 3, Bottom = 6 };
+            text.InnerMargins = new PdfFlowContentMargins(1);
+            PdfVisualRectangle[] bounds = { new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle() };
+            double used = 0;
+
+            text.DeployFunction();
+            Assert.Equal(1, text.LoadAction(0, 100, 60, 1000, bounds, ref used));
+
+            Assert.Equal(5 + 1 + 24 + 1 + 6, used, 9);
+            Assert.Equal(new[] { 3, 106, 53, 24.0 }, new[] { bounds[0].Left, bounds[0].Top, bounds[0].Width, bounds[0].Height });
+        }
+
+        [Fact]
+        public void TextThatOverflowsTakesTheWholeHeightOfferedAndLoadsOnlyTheRowsThatFit()
+        {
+            // 20 high less the top margins 5 and 1 leaves 14: one row of 12.
+            PdfFlowTextContent text = new PdfFlowTextContent(Content(Paragraph("aaaa bbbb cccc")));
+            text.OuterMargins = new PdfFlowContentMargins(5);
+            text.InnerMargins = new PdfFlowContentMargins(1);
+            PdfVisualRectangle[] bounds = { new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle() };
+            double used = 0;
+
+            text.DeployFunction();
+            Assert.Equal(0, text.LoadAction(0, 0, 66, 20, bounds, ref used));
+
+            Assert.Equal(20, used, 9);
+            Assert.Equal(12, bounds[0].Height, 9);
+        }
+
+        [Fact]
+        public void CompositeCellIsAsHighAsItsContentsAndInnerMargins()
+        {
+            PdfFlowTableCompositeCell cell = new PdfFlowTableCompositeCell();
+            cell.InnerMargins = new PdfFlowContentMargins(2);
+            cell.Content.Add(new PdfFlowTextContent(Content(Paragraph("aaaa bbbb cccc"))));
+            cell.Content.Add(new PdfFlowTextContent(Content(Paragraph("dddd"))));
+
+            // 54 less 2 + 2 leaves the 50 that wraps the first text into two rows.
+            Assert.Equal(2 + 24 + 12 + 2, cell.PublishPane(54), 9);
+        }
+    }
+}
