@@ -1,3 +1,6 @@
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using Mivoza.Pdf.Graphics;
 using Mivoza.Pdf.Pcl;
 using Xunit;
 
@@ -5,16 +8,14 @@ namespace Mivoza.Pdf.Tests.Fonts
 {
     public class StandardFontMetricsTests
     {
-        // The same sum PdfFont.DisconnectPackage makes: WinAnsi codes index the face's widths,
-        // in 1000ths of the size.
-        private static double Width(int face, string text, double size)
+        // A standard font made without its constructor, which reads the string table; the face
+        // alone picks the widths.
+        private static PdfStandardFont Font(int face, double size)
         {
-            double width = 0;
-            foreach (byte code in PageService.ChangePciture.SelectClient(text))
-            {
-                width += MemoryScope.managerInstance[face][code];
-            }
-            return width * size / 1000.0;
+            PdfStandardFont font = (PdfStandardFont)RuntimeHelpers.GetUninitializedObject(typeof(PdfStandardFont));
+            typeof(PdfStandardFont).GetField("fontFace", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(font, (PdfStandardFontFace)face);
+            font.Size = size;
+            return font;
         }
 
         // Widths from the AFM files: Helvetica H 722, e 556, l 222, o 556;
@@ -25,7 +26,21 @@ namespace Mivoza.Pdf.Tests.Fonts
         [InlineData(8, "a b!", 10, 24)]
         public void StringWidthsFollowTheAfmWidths(int face, string text, double size, double expected)
         {
-            Assert.Equal(expected, Width(face, text, size), 6);
+            Assert.Equal(expected, Font(face, size).DisconnectPackage(text), 6);
+        }
+
+        // Courier 10: every character is 6 wide.
+        [Theory]
+        [InlineData("aaaa bbbb cccc", PdfStringHorizontalAlign.Left, 30, 5)] // "aaaa " is 30, "bbbb" overflows
+        [InlineData("aaaa bbbb", PdfStringHorizontalAlign.Left, 20, -4)] // the first word alone overflows
+        [InlineData("ab\ncd", PdfStringHorizontalAlign.Left, 100, 3)] // the line ends after its break
+        [InlineData(" aaaa bbbb", PdfStringHorizontalAlign.Justified, 30, 6)] // the leading space is not measured
+        public void LinesEndBeforeTheWordThatOverflows(string text, PdfStringHorizontalAlign align, double width, int expected)
+        {
+            PdfStringLayoutOptions layout = new PdfStringLayoutOptions();
+            layout.HorizontalAlign = align;
+
+            Assert.Equal(expected, Font(8, 10).GetFittedTextLength(text, width, layout));
         }
 
         [Theory]
