@@ -15,14 +15,16 @@ namespace Mivoza.Pdf.Graphics.Shadings
         internal static readonly string SubsetCharacters = XmlFileSite.SaveToolbox(270704);
 
         /// <summary>
-        /// The font metric that gives the underline position.
+        /// The text whose width gives the underline position: the underscore, so the line scales
+        /// with the font's own underscore.
         /// </summary>
-        internal const string UnderlinePosition = "UnderlinePosition";
+        internal const string UnderlinePosition = "_";
 
         /// <summary>
-        /// The font metric that gives the underline thickness.
+        /// The text whose width gives the underline thickness: the same underscore, so the line is
+        /// a tenth of its width, near the 50 thousandths that the standard fonts' metrics give.
         /// </summary>
-        internal const string UnderlineThickness = "UnderlineThickness";
+        internal const string UnderlineThickness = "_";
 
         /// <summary>
         /// Carriage return, which ends a line of a string.
