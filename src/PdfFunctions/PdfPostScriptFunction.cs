@@ -455,7 +455,7 @@ namespace Mivoza.Pdf.PdfFunctions
 
                             case 8:
 
-                                stack.PushNumber(stack.PopNumber());
+                                stack.PushNumber((Int32)stack.PopNumber());
 
                                 continue;
 
