@@ -182,8 +182,7 @@ namespace Mivoza.Pdf.PdfFunctions
 
 			if (c0 == null)
 			{
-				// A missing C0 or C1 becomes all zeros, so output is 0 unless the other
-				// coefficient is set. This is not the PDF default of C0 = 0 and C1 = 1.
+				// A missing C0 is all zeros and a missing C1 all ones, the PDF defaults.
 				c0 = new double[count];
 			}
 
@@ -192,6 +191,11 @@ namespace Mivoza.Pdf.PdfFunctions
 			if (c1 == null)
 			{
 				c1 = new double[count];
+
+				for (int i = 0; i < count; i++)
+				{
+					c1[i] = 1;
+				}
 			}
 
 			double[] range = Range;
