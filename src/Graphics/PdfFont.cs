@@ -485,9 +485,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 			else if (type == XmlFileSite.SaveToolbox(184091))
 			{
-				// The check uses > 0, so the first entry of the list is never matched and falls
-				// through to the descendant lookup.
-				if (Array.IndexOf<string>(SymbolScope.optionsSet, name) > 0)
+				if (Array.IndexOf<string>(SymbolScope.optionsSet, name) >= 0)
 				{
 					retFont = new PdfStandardCidFont(dictionary);
 				}
