@@ -107,6 +107,25 @@ namespace Mivoza.Pdf.Tests.FlowDocument
         }
 
         [Fact]
+        public void TableOfContentsRowKeepsItsPageNumberAsAFillBlock()
+        {
+            // A contents entry: the heading, then the page number drawn after dot leaders.
+            PdfFormattedParagraph entry = Paragraph("Intro ");
+            PdfFormattedFillTextBlock number = (PdfFormattedFillTextBlock)RuntimeHelpers.GetUninitializedObject(typeof(PdfFormattedFillTextBlock));
+            number.Text = "12";
+            number.Font = ((PdfFormattedTextBlock)entry.Blocks[0]).Font;
+            number.FillCharacter = '.';
+            entry.Blocks.Add(number);
+
+            PdfFormattedRowCollection rows = Content(entry).Prepare(100);
+
+            Assert.Single(rows);
+            PdfFormattedFillTextBlock laidOut = Assert.IsType<PdfFormattedFillTextBlock>(rows[0].Blocks[rows[0].Blocks.Count - 1]);
+            Assert.Equal('.', laidOut.FillCharacter);
+            Assert.Equal("12", laidOut.Text);
+        }
+
+        [Fact]
         public void SplitTextKeepsTheRowsThatFitAndContinuesTheParagraphFlush()
         {
             PdfFormattedParagraph paragraph = Paragraph("aaaa bbbb cccc");
