@@ -87,13 +87,7 @@ namespace Mivoza.Pdf.Portfolios
         /// The subtype names, indexed by the PdfPortfolioAttributeDefinitionType values from
         /// String to Size.
         /// </summary>
-        static PdfCosName[] SubtypeNames
-        {
-            get
-            {
-                return new PdfCosName[] { PdfNames.S, PdfNames.D, PdfNames.N, PdfNames.F, PdfNames.Desc, PdfNames.ModDate, PdfNames.CreationDate, PdfNames.Size };
-            }
-        }
+        static readonly PdfCosName[] SubtypeNames = new PdfCosName[] { PdfNames.S, PdfNames.D, PdfNames.N, PdfNames.F, PdfNames.Desc, PdfNames.ModDate, PdfNames.CreationDate, PdfNames.Size };
 
         #endregion
     }
