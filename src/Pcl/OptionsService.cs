@@ -24,6 +24,26 @@ namespace Mivoza.Pdf.Pcl
 		/// byte.
 		/// </summary>
 		PdfBlockStream outputStream;
+		/// <summary>
+		/// Where the path under construction starts in the source, or -1 when no path is pending.
+		/// Its operators are held back until the painting operator shows whether it meets an area.
+		/// </summary>
+		long pathStartIndex = -1;
+		/// <summary>
+		/// The subpaths of the pending path in page space, curves flattened; the flag at the same
+		/// index tells whether the subpath is closed.
+		/// </summary>
+		List<List<PdfPoint>> pathPoints = new List<List<PdfPoint>>();
+		List<bool> pathClosed = new List<bool>();
+		/// <summary>
+		/// The current point and the start of the current subpath, in user space.
+		/// </summary>
+		PdfPoint pathCurrent = new PdfPoint();
+		PdfPoint pathStart = new PdfPoint();
+		/// <summary>
+		/// True when W or W* stands between the path and its painting operator.
+		/// </summary>
+		bool pathClip;
 
 		//*********************
 		// Constructor
@@ -82,6 +102,33 @@ namespace Mivoza.Pdf.Pcl
 		public override void HandleOperator(PdfContentStreamOperatorType op, double[] doubleOperands,
 			List<PdfCosObject> objectOperands)
 		{
+			// Path operators wait for the painting operator. A path that meets no area, or that
+			// ends without being painted, is copied as it stands before the operator that ends it.
+			if (this.AddPathOperator(op, doubleOperands))
+			{
+				return;
+			}
+
+			if (this.pathStartIndex >= 0)
+			{
+				bool cut = this.CutPath(op);
+
+				if (!cut)
+				{
+					this.CopySourceBytes(this.pathStartIndex, this.operatorStartIndex);
+				}
+
+				this.pathStartIndex = -1;
+				this.pathPoints.Clear();
+				this.pathClosed.Clear();
+				this.pathClip = false;
+
+				if (cut)
+				{
+					return;
+				}
+			}
+
 			// The byte length of the current operator in the source, read before any handler runs.
 			long length = this.operatorEndIndex - this.operatorStartIndex;
 
@@ -372,6 +419,422 @@ namespace Mivoza.Pdf.Pcl
 			}
 
 			return array;
+		}
+
+		/// <summary>
+		/// Records a path construction or clipping operator; false for any other operator.
+		/// </summary>
+		private bool AddPathOperator(PdfContentStreamOperatorType op, double[] operands)
+		{
+			switch (op)
+			{
+				case PdfContentStreamOperatorType.MoveTo:
+					this.pathStart = new PdfPoint(operands[1], operands[2]);
+					this.pathPoints.Add(new List<PdfPoint>());
+					this.pathClosed.Add(false);
+					this.AddPathPoint(operands[1], operands[2]);
+					break;
+				case PdfContentStreamOperatorType.LineTo:
+					this.AddPathPoint(operands[1], operands[2]);
+					break;
+				case PdfContentStreamOperatorType.CCurveTo:
+					this.AddCurve(operands[1], operands[2], operands[3], operands[4], operands[5], operands[6]);
+					break;
+				case PdfContentStreamOperatorType.VCurveTo:
+					// v takes the current point as its first control point.
+					this.AddCurve(this.pathCurrent.X, this.pathCurrent.Y, operands[1], operands[2], operands[3], operands[4]);
+					break;
+				case PdfContentStreamOperatorType.YCurveTo:
+					// y takes the end point as its second control point.
+					this.AddCurve(operands[1], operands[2], operands[3], operands[4], operands[3], operands[4]);
+					break;
+				case PdfContentStreamOperatorType.Rectangle:
+					this.AddPathOperator(PdfContentStreamOperatorType.MoveTo, operands);
+					this.AddPathPoint(operands[1] + operands[3], operands[2]);
+					this.AddPathPoint(operands[1] + operands[3], operands[2] + operands[4]);
+					this.AddPathPoint(operands[1], operands[2] + operands[4]);
+					this.CloseSubpath();
+					break;
+				case PdfContentStreamOperatorType.CloseSubpath:
+					this.CloseSubpath();
+					break;
+				case PdfContentStreamOperatorType.SetClipNonZero:
+				case PdfContentStreamOperatorType.SetClipEvenOdd:
+					this.pathClip = true;
+					break;
+				default:
+					return false;
+			}
+
+			if (this.pathStartIndex < 0)
+			{
+				this.pathStartIndex = this.operatorStartIndex;
+			}
+
+			return true;
+		}
+
+		private void AddPathPoint(double x, double y)
+		{
+			// A segment after h starts a new subpath at the point the closed one started from.
+			if (this.pathPoints.Count == 0 || this.pathClosed[this.pathClosed.Count - 1])
+			{
+				this.pathPoints.Add(new List<PdfPoint>());
+				this.pathClosed.Add(false);
+				this.pathPoints[this.pathPoints.Count - 1].Add(this.graphicsState.Peek().CTM.TransformPoint(this.pathCurrent.X, this.pathCurrent.Y));
+			}
+
+			this.pathCurrent = new PdfPoint(x, y);
+			this.pathPoints[this.pathPoints.Count - 1].Add(this.graphicsState.Peek().CTM.TransformPoint(x, y));
+		}
+
+		/// <summary>
+		/// Adds a Bezier curve from the current point as 16 line segments.
+		/// </summary>
+		private void AddCurve(double x1, double y1, double x2, double y2, double x3, double y3)
+		{
+			double x0 = this.pathCurrent.X;
+			double y0 = this.pathCurrent.Y;
+
+			for (int i = 1; i <= 16; i++)
+			{
+				double t = i / 16.0;
+				double u = 1 - t;
+				this.AddPathPoint(u * u * u * x0 + 3 * u * u * t * x1 + 3 * u * t * t * x2 + t * t * t * x3,
+					u * u * u * y0 + 3 * u * u * t * y1 + 3 * u * t * t * y2 + t * t * t * y3);
+			}
+		}
+
+		private void CloseSubpath()
+		{
+			if (this.pathPoints.Count > 0)
+			{
+				this.pathClosed[this.pathClosed.Count - 1] = true;
+				this.pathCurrent = this.pathStart;
+			}
+		}
+
+		/// <summary>
+		/// Writes the pending path without its parts inside the redaction areas, and the operator
+		/// that paints it. False when the operator paints nothing or the path meets no area.
+		/// </summary>
+		private bool CutPath(PdfContentStreamOperatorType op)
+		{
+			bool evenOdd = op == PdfContentStreamOperatorType.FillOddEven || op == PdfContentStreamOperatorType.FillEvenOddStroke || op == PdfContentStreamOperatorType.CloseFillEvenOddStroke;
+			bool fill = evenOdd || op == PdfContentStreamOperatorType.FillNonZero || op == PdfContentStreamOperatorType.FillNonZero2
+				|| op == PdfContentStreamOperatorType.FillNonZeroStroke || op == PdfContentStreamOperatorType.CloseFillNonZeroStroke;
+			bool close = op == PdfContentStreamOperatorType.CloseStroke || op == PdfContentStreamOperatorType.CloseFillNonZeroStroke || op == PdfContentStreamOperatorType.CloseFillEvenOddStroke;
+			bool stroke = close || op == PdfContentStreamOperatorType.Stroke || op == PdfContentStreamOperatorType.FillNonZeroStroke || op == PdfContentStreamOperatorType.FillEvenOddStroke;
+			List<PdfStandardRectangle> areas = (this.context as PdfContentLegacyConverter).RedactionAreas;
+
+			if (close)
+			{
+				this.CloseSubpath();
+			}
+
+			if (!(fill || stroke) || !this.PathMeetsArea(areas, fill))
+			{
+				return false;
+			}
+
+			// The bytes copied before end at the last operator's keyword.
+			TreeNodeSerializer.OrderPlugin(this.outputStream, "\n");
+
+			if (this.pathClip)
+			{
+				// The clip is set by the path as written; n ends it without painting.
+				this.CopySourceBytes(this.pathStartIndex, this.operatorStartIndex);
+				TreeNodeSerializer.OrderPlugin(this.outputStream, " n\n");
+			}
+
+			if (fill)
+			{
+				List<PdfPoint[]> polygons = new List<PdfPoint[]>();
+
+				for (int i = 0; i < this.pathPoints.Count; i++)
+				{
+					polygons.Add(this.pathPoints[i].ToArray());
+				}
+
+				for (int i = 0; i < areas.Count; i++)
+				{
+					polygons = CutPolygons(polygons, areas[i]);
+				}
+
+				this.WritePath(polygons, true, evenOdd ? "f*\n" : "f\n");
+			}
+
+			if (stroke)
+			{
+				List<PdfPoint[]> lines = new List<PdfPoint[]>();
+
+				for (int i = 0; i < this.pathPoints.Count; i++)
+				{
+					List<PdfPoint> line = new List<PdfPoint>(this.pathPoints[i]);
+
+					if (this.pathClosed[i])
+					{
+						line.Add(line[0]);
+					}
+
+					lines.Add(line.ToArray());
+				}
+
+				for (int i = 0; i < areas.Count; i++)
+				{
+					lines = CutLines(lines, areas[i]);
+				}
+
+				this.WritePath(lines, false, "S\n");
+			}
+
+			return true;
+		}
+
+		private bool PathMeetsArea(List<PdfStandardRectangle> areas, bool fill)
+		{
+			for (int i = 0; i < this.pathPoints.Count; i++)
+			{
+				List<PdfPoint> points = this.pathPoints[i];
+
+				for (int k = 0; k < areas.Count; k++)
+				{
+					// An area wholly inside a filled shape meets none of its edges, so a shape
+					// that holds the area's corner meets it too.
+					if (fill && ContainsPoint(points, areas[k].LLX, areas[k].LLY))
+					{
+						return true;
+					}
+
+					// A fill closes every subpath; a stroke draws the closing edge only after h.
+					int edges = fill || this.pathClosed[i] ? points.Count : points.Count - 1;
+
+					for (int j = 0; j < edges; j++)
+					{
+						double t0 = 0;
+						double t1 = 1;
+
+						if (ClipSegment(points[j], points[(j + 1) % points.Count], areas[k], ref t0, ref t1))
+						{
+							return true;
+						}
+					}
+				}
+			}
+
+			return false;
+		}
+
+		/// <summary>
+		/// Even-odd test of a point against a closed polygon.
+		/// </summary>
+		private static bool ContainsPoint(List<PdfPoint> polygon, double x, double y)
+		{
+			bool inside = false;
+
+			for (int i = 0, j = polygon.Count - 1; i < polygon.Count; j = i++)
+			{
+				if ((polygon[i].Y > y) != (polygon[j].Y > y) && x < (polygon[j].X - polygon[i].X) * (y - polygon[i].Y) / (polygon[j].Y - polygon[i].Y) + polygon[i].X)
+				{
+					inside = !inside;
+				}
+			}
+
+			return inside;
+		}
+
+		/// <summary>
+		/// Cuts an area out of filled polygons. The page outside the area is taken as four strips:
+		/// left and right of it at full height, below and above it between them. Clipping each
+		/// polygon to each strip keeps what lies outside the area, and as the strips do not
+		/// overlap, the pieces fill what the polygon filled there under either fill rule.
+		/// </summary>
+		internal static List<PdfPoint[]> CutPolygons(List<PdfPoint[]> polygons, PdfStandardRectangle area)
+		{
+			double left = double.MaxValue;
+			double bottom = double.MaxValue;
+			double right = double.MinValue;
+			double top = double.MinValue;
+
+			foreach (PdfPoint[] polygon in polygons)
+			{
+				foreach (PdfPoint point in polygon)
+				{
+					left = System.Math.Min(left, point.X);
+					bottom = System.Math.Min(bottom, point.Y);
+					right = System.Math.Max(right, point.X);
+					top = System.Math.Max(top, point.Y);
+				}
+			}
+
+			double[][] strips = new double[][]
+			{
+				new double[] { left, bottom, area.LLX, top },
+				new double[] { area.URX, bottom, right, top },
+				new double[] { area.LLX, bottom, area.URX, area.LLY },
+				new double[] { area.LLX, area.URY, area.URX, top },
+			};
+
+			List<PdfPoint[]> result = new List<PdfPoint[]>();
+
+			foreach (double[] strip in strips)
+			{
+				if (strip[0] < strip[2] && strip[1] < strip[3])
+				{
+					PdfStandardRectangle stripRectangle = new PdfStandardRectangle(strip[0], strip[1], strip[2], strip[3]);
+
+					foreach (PdfPoint[] polygon in polygons)
+					{
+						PdfPoint[] piece = stripRectangle.MapPoints(polygon);
+
+						if (piece.Length > 2)
+						{
+							result.Add(piece);
+						}
+					}
+				}
+			}
+
+			return result;
+		}
+
+		/// <summary>
+		/// Cuts an area out of stroked lines: each segment keeps its parts before and after the
+		/// area, and a line goes on unbroken where the area does not touch it.
+		/// </summary>
+		internal static List<PdfPoint[]> CutLines(List<PdfPoint[]> lines, PdfStandardRectangle area)
+		{
+			List<List<PdfPoint>> pieces = new List<List<PdfPoint>>();
+
+			foreach (PdfPoint[] line in lines)
+			{
+				List<PdfPoint> piece = null;
+
+				for (int i = 1; i < line.Length; i++)
+				{
+					double t0 = 0;
+					double t1 = 1;
+					List<double> kept = new List<double>();
+
+					if (!ClipSegment(line[i - 1], line[i], area, ref t0, ref t1))
+					{
+						kept.Add(0);
+						kept.Add(1);
+					}
+					else
+					{
+						if (t0 > 0)
+						{
+							kept.Add(0);
+							kept.Add(t0);
+						}
+
+						if (t1 < 1)
+						{
+							kept.Add(t1);
+							kept.Add(1);
+						}
+					}
+
+					for (int j = 0; j < kept.Count; j += 2)
+					{
+						if (piece == null || kept[j] > 0)
+						{
+							piece = new List<PdfPoint>();
+							piece.Add(PointOnSegment(line[i - 1], line[i], kept[j]));
+							pieces.Add(piece);
+						}
+
+						piece.Add(PointOnSegment(line[i - 1], line[i], kept[j + 1]));
+					}
+
+					// A segment that ends inside the area breaks the line.
+					if (kept.Count == 0 || kept[kept.Count - 1] < 1)
+					{
+						piece = null;
+					}
+				}
+			}
+
+			return pieces.ConvertAll(piece => piece.ToArray());
+		}
+
+		private static PdfPoint PointOnSegment(PdfPoint a, PdfPoint b, double t)
+		{
+			return new PdfPoint(a.X + (b.X - a.X) * t, a.Y + (b.Y - a.Y) * t);
+		}
+
+		/// <summary>
+		/// Narrows t0..t1 to the part of the segment from a to b inside the area (Liang-Barsky);
+		/// false when no part of positive length lies inside.
+		/// </summary>
+		private static bool ClipSegment(PdfPoint a, PdfPoint b, PdfStandardRectangle area, ref double t0, ref double t1)
+		{
+			double dx = b.X - a.X;
+			double dy = b.Y - a.Y;
+			double[] p = new double[] { -dx, dx, -dy, dy };
+			double[] q = new double[] { a.X - area.LLX, area.URX - a.X, a.Y - area.LLY, area.URY - a.Y };
+
+			for (int k = 0; k < 4; k++)
+			{
+				if (p[k] == 0)
+				{
+					if (q[k] < 0)
+					{
+						return false;
+					}
+				}
+				else if (p[k] < 0)
+				{
+					t0 = System.Math.Max(t0, q[k] / p[k]);
+				}
+				else
+				{
+					t1 = System.Math.Min(t1, q[k] / p[k]);
+				}
+			}
+
+			return t0 < t1;
+		}
+
+		/// <summary>
+		/// Writes page-space polygons or lines in the current user space, then the painting
+		/// operator; nothing when no piece is left.
+		/// </summary>
+		private void WritePath(List<PdfPoint[]> pieces, bool closed, string paintOperator)
+		{
+			for (int i = 0; i < pieces.Count; i++)
+			{
+				this.graphicsState.Peek().CTM.InverseTransformPoints(pieces[i]);
+
+				for (int j = 0; j < pieces[i].Length; j++)
+				{
+					TreeNodeSerializer.ShowDatabase(this.outputStream, pieces[i][j].X, pieces[i][j].Y);
+					TreeNodeSerializer.OrderPlugin(this.outputStream, j == 0 ? "m\n" : "l\n");
+				}
+
+				if (closed)
+				{
+					TreeNodeSerializer.OrderPlugin(this.outputStream, "h\n");
+				}
+			}
+
+			if (pieces.Count > 0)
+			{
+				TreeNodeSerializer.OrderPlugin(this.outputStream, paintOperator);
+			}
+		}
+
+		private void CopySourceBytes(long start, long end)
+		{
+			this.optionsSet.OrderPlugin.Position = start;
+
+			while (end > start)
+			{
+				int r = this.optionsSet.OrderPlugin.Read(this.copyBuffer, 0, (int)System.Math.Min(end - start, this.copyBuffer.Length));
+				this.outputStream.Write(this.copyBuffer, 0, r);
+				start += r;
+			}
 		}
 
 		private void ClipImage(PdfGraphicsState state, PdfContentLegacyConverter serializer, PdfCosStream imageStream)
