@@ -961,8 +961,8 @@ namespace Mivoza.Pdf.Pcl
 			{
 				// A one-bit image that was CCITT-coded is encoded with CCITT again. Everything
 				// else is Flate-coded, and DecodeParms is dropped because the old parameters no
-				// longer apply.
-				if (image.BitsPerComponent * image.ColorSpace.ColorComponentCount == 1)
+				// longer apply. A stencil mask has no colour space and one component.
+				if (image.BitsPerComponent * (image.IsImageMask ? 1 : image.ColorSpace.ColorComponentCount) == 1)
 				{
 					string filter = imageStream.ConnectPath(XmlFileSite.SaveToolbox(157970), "");
 					if (filter.IndexOf(XmlFileSite.SaveToolbox(285622)) != -1 || filter.IndexOf(XmlFileSite.SaveToolbox(285633)) != -1)

@@ -177,8 +177,10 @@ namespace Mivoza.Pdf.Redaction
 
         private void ApplyRedactions(List<PdfStandardRectangle> areas, List<PdfColor> colors)
         {
-            // Only a Contents array is rewritten; a page with a single content stream is left
-            // unparsed here.
+            // The page gets an array of its own first, so merging streams below does not change
+            // an array that another page shares. Only a Contents array is rewritten; a page with a
+            // single content stream is left unparsed here.
+            PdfPageNormalizer.PrepareContent(this.page.ContentStreamContainer);
             PdfCosArray contents = this.page.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
 
             if (contents != null)
