@@ -113,15 +113,7 @@ namespace Mivoza.Pdf.Pcl
 			{
 				bool cut = this.CutPath(op);
 
-				if (!cut)
-				{
-					this.CopySourceBytes(this.pathStartIndex, this.operatorStartIndex);
-				}
-
-				this.pathStartIndex = -1;
-				this.pathPoints.Clear();
-				this.pathClosed.Clear();
-				this.pathClip = false;
+				this.EndPath(!cut);
 
 				if (cut)
 				{
@@ -184,6 +176,34 @@ namespace Mivoza.Pdf.Pcl
 				this.outputStream.Write(this.copyBuffer, 0, r);
 				length -= r;
 			}
+		}
+
+		/// <summary>
+		/// A path still waiting for its painting operator when the stream ends is copied as it
+		/// stands, so the next stream starts with none pending.
+		/// </summary>
+		public override void HandleEndParsing()
+		{
+			if (this.pathStartIndex >= 0)
+			{
+				this.EndPath(true);
+			}
+		}
+
+		/// <summary>
+		/// Drops the pending path, first copying its operators from the source when asked.
+		/// </summary>
+		private void EndPath(bool copy)
+		{
+			if (copy)
+			{
+				this.CopySourceBytes(this.pathStartIndex, this.operatorStartIndex);
+			}
+
+			this.pathStartIndex = -1;
+			this.pathPoints.Clear();
+			this.pathClosed.Clear();
+			this.pathClip = false;
 		}
 
 		/// <summary>

@@ -65,6 +65,9 @@ namespace Mivoza.Pdf.Tests.Content
             // A path away from the area, with its clip and a curve, is copied byte for byte.
             Assert.Equal("1 0 0 1 200 0 cm 0 0 m 10 10 20 0 30 30 c 0 0 50 50 re W n", Redact("1 0 0 1 200 0 cm 0 0 m 10 10 20 0 30 30 c 0 0 50 50 re W n", area));
 
+            // A path through the area that the stream never paints stays as written.
+            Assert.Equal("0 0 m 100 100 l", Redact("0 0 m 100 100 l", area));
+
             // A line through the area keeps its two ends; the cm puts the line in page space at
             // y 50.
             Assert.Equal("1 0 0 1 0 10 cm\n0 40 m\n40 40 l\n60 40 m\n100 40 l\nS\n", Redact("1 0 0 1 0 10 cm 0 40 m 100 40 l S", area));
