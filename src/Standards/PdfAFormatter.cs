@@ -232,6 +232,9 @@ namespace Mivoza.Pdf.Standards
         private void ProcessPage(PdfCosDictionary page, int pageIndex)
         {
             CheckPageAnnotations(page, pageIndex);
+            // The fonts, images and colour spaces that the page content uses are checked as the
+            // annotations' appearance resources are.
+            CheckResources(page[PdfNames.Resources] as PdfCosDictionary, "[PAGE:" + pageIndex);
             CheckPageContent(page, pageIndex);
         }
 
