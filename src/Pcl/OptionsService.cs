@@ -166,16 +166,7 @@ namespace Mivoza.Pdf.Pcl
 			// original bytes are copied, so a form stays on the page.
 			base.HandleOperator(op, doubleOperands, objectOperands);
 			//add original operator bytes
-			this.optionsSet.OrderPlugin.Position = this.operatorStartIndex;
-
-			while (length > 0)
-			{
-				// The cast cannot overflow, because the value is capped at the buffer length.
-				int r = (int)System.Math.Min(length, this.copyBuffer.Length);
-				r = this.optionsSet.OrderPlugin.Read(this.copyBuffer, 0, r);
-				this.outputStream.Write(this.copyBuffer, 0, r);
-				length -= r;
-			}
+			this.CopySource(this.outputStream, this.operatorStartIndex, this.operatorStartIndex + length, this.copyBuffer);
 		}
 
 		/// <summary>
@@ -197,7 +188,7 @@ namespace Mivoza.Pdf.Pcl
 		{
 			if (copy)
 			{
-				this.CopySourceBytes(this.pathStartIndex, this.operatorStartIndex);
+				this.CopySource(this.outputStream, this.pathStartIndex, this.operatorStartIndex, this.copyBuffer);
 			}
 
 			this.pathStartIndex = -1;
@@ -224,16 +215,7 @@ namespace Mivoza.Pdf.Pcl
 			else
 			{
 				//add original operator bytes
-				this.optionsSet.OrderPlugin.Position = this.operatorStartIndex;
-				long length = this.operatorEndIndex - this.operatorStartIndex;
-
-				while (length > 0)
-				{
-					int r = (int)System.Math.Min(length, this.copyBuffer.Length);
-					r = this.optionsSet.OrderPlugin.Read(this.copyBuffer, 0, r);
-					this.outputStream.Write(this.copyBuffer, 0, r);
-					length -= r;
-				}
+				this.CopySource(this.outputStream, this.operatorStartIndex, this.operatorEndIndex, this.copyBuffer);
 			}
 		}
 
@@ -563,18 +545,13 @@ namespace Mivoza.Pdf.Pcl
 			if (this.pathClip)
 			{
 				// The clip is set by the path as written; n ends it without painting.
-				this.CopySourceBytes(this.pathStartIndex, this.operatorStartIndex);
+				this.CopySource(this.outputStream, this.pathStartIndex, this.operatorStartIndex, this.copyBuffer);
 				TreeNodeSerializer.OrderPlugin(this.outputStream, " n\n");
 			}
 
 			if (fill)
 			{
-				List<PdfPoint[]> polygons = new List<PdfPoint[]>();
-
-				for (int i = 0; i < this.pathPoints.Count; i++)
-				{
-					polygons.Add(this.pathPoints[i].ToArray());
-				}
+				List<PdfPoint[]> polygons = this.pathPoints.ConvertAll(points => points.ToArray());
 
 				for (int i = 0; i < areas.Count; i++)
 				{
@@ -842,18 +819,6 @@ namespace Mivoza.Pdf.Pcl
 			if (pieces.Count > 0)
 			{
 				TreeNodeSerializer.OrderPlugin(this.outputStream, paintOperator);
-			}
-		}
-
-		private void CopySourceBytes(long start, long end)
-		{
-			this.optionsSet.OrderPlugin.Position = start;
-
-			while (end > start)
-			{
-				int r = this.optionsSet.OrderPlugin.Read(this.copyBuffer, 0, (int)System.Math.Min(end - start, this.copyBuffer.Length));
-				this.outputStream.Write(this.copyBuffer, 0, r);
-				start += r;
 			}
 		}
 

@@ -160,6 +160,29 @@ namespace Mivoza.Pdf.Pcl
         }
 
         /// <summary>
+        /// Copies the source bytes from start to end to the output as they stand, through the
+        /// caller's buffer; the source is left at the end.
+        /// </summary>
+        protected void CopySource(System.IO.Stream output, long start, long end, byte[] buffer)
+        {
+            PdfStream source = this.optionsSet.OrderPlugin;
+            source.Position = start;
+
+            while (end > start)
+            {
+                int read = source.Read(buffer, 0, (int)Math.Min(end - start, buffer.Length));
+
+                if (read <= 0)
+                {
+                    break;
+                }
+
+                output.Write(buffer, 0, read);
+                start += read;
+            }
+        }
+
+        /// <summary>
         /// Makes the given state the current one, so this parser continues with a state kept by
         /// another parser.
         /// </summary>

@@ -97,23 +97,7 @@ namespace Mivoza.Pdf.Pcl
 
             if (this.removeNumbers && !inside && this.batesDepth == 0)
             {
-                PdfStream source = this.optionsSet.OrderPlugin;
-                long length = this.operatorEndIndex - this.operatorStartIndex;
-
-                source.Position = this.operatorStartIndex;
-
-                while (length > 0)
-                {
-                    int read = source.Read(this.copyBuffer, 0, (int)Math.Min(length, this.copyBuffer.Length));
-
-                    if (read <= 0)
-                    {
-                        break;
-                    }
-
-                    this.output.Write(this.copyBuffer, 0, read);
-                    length -= read;
-                }
+                this.CopySource(this.output, this.operatorStartIndex, this.operatorEndIndex, this.copyBuffer);
             }
         }
 

@@ -18,7 +18,7 @@ namespace Mivoza.Pdf.Tests.Content
         /// The default PdfGraphicsState constructor names its colour space through the string
         /// table, so the tests start from a bare state with the members the operators touch.
         /// </summary>
-        private static PdfGraphicsState NewState()
+        internal static PdfGraphicsState NewState()
         {
             var state = (PdfGraphicsState)RuntimeHelpers.GetUninitializedObject(typeof(PdfGraphicsState));
             state.CTM = new PdfMatrix();

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Text;
 using Mivoza.Pdf.Content;
 using Mivoza.Pdf.Core;
@@ -41,14 +40,9 @@ namespace Mivoza.Pdf.Tests.Content
 
         private static string Redact(string content, params PdfStandardRectangle[] areas)
         {
-            // A bare state: the default constructor names its colour space through the string table.
-            var state = (PdfGraphicsState)RuntimeHelpers.GetUninitializedObject(typeof(PdfGraphicsState));
-            state.CTM = new PdfMatrix();
-            state.Tm = new PdfMatrix();
-            state.Tlm = new PdfMatrix();
             var converter = new PdfContentLegacyConverter(new PdfCosDictionary());
             converter.RedactionAreas.AddRange(areas);
-            var parser = new OptionsService(state) { Context = converter, ListServer = new PdfBlockStream() };
+            var parser = new OptionsService(PdfContentParserTests.NewState()) { Context = converter, ListServer = new PdfBlockStream() };
             var input = new PdfBlockStream();
             byte[] bytes = Encoding.Latin1.GetBytes(content);
             input.Write(bytes, 0, bytes.Length);
