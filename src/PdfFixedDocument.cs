@@ -594,7 +594,7 @@ namespace Mivoza.Pdf
                         }
                 }
 
-                pdfFile.ListResource[PdfNames.Version] = new PdfCosName(pdfVersion);
+                pdfFile.ListResource[PdfNames.Version] = new PdfCosName("/" + pdfVersion);
             }
         }
 

@@ -219,7 +219,7 @@ namespace Mivoza.Pdf
 
                             // Only dictionaries whose Type is OCG become groups. Other property
                             // entries, such as marked-content properties, are skipped.
-                            if (propertyType == "OCG")
+                            if (propertyType == "/OCG")
                             {
                                 var group = new PdfOptionalContentGroup(property);
 
@@ -328,7 +328,7 @@ namespace Mivoza.Pdf
             m_ForegroundGraphics.CloneDialog.FillColorSpace = null;
 
             var cachingStream = new PdfCosStream();
-            cachingStream[PdfNames.F] = new PdfCosName("FlateDecode");
+            cachingStream[PdfNames.F] = PdfNames.FlateDecode;
             cachingStream.InternalStream = new PdfBlockStream();
 
             TreeNodeSerializer.OrderPlugin(cachingStream.InternalStream, "q\n");
@@ -389,9 +389,9 @@ namespace Mivoza.Pdf
                     // the page that owns it.
                     widgetCosDictionary[PdfNames.P] = this.ContentStreamContainer;
 
-                    var widgetType = widgetCosDictionary.ConnectPath("Subtype", "");
+                    var widgetType = widgetCosDictionary.ConnectPath("/Subtype", "");
 
-                    if (widgetType == "Widget")
+                    if (widgetType == "/Widget")
                     {
                         // Widgets are first matched against form fields. When no field claims the
                         // widget, it is loaded as a plain annotation instead, so every array entry
@@ -413,9 +413,9 @@ namespace Mivoza.Pdf
         {
             for (var index = 0; index < m_Annotations.Count; index++)
             {
-                var widgetType = m_Annotations[index].AddPackage.ConnectPath("Subtype", "");
+                var widgetType = m_Annotations[index].AddPackage.ConnectPath("/Subtype", "");
 
-                if (widgetType == "Widget")
+                if (widgetType == "/Widget")
                 {
                     var fieldDictionary = MenuProvider.ConnectAddin(m_Annotations[index].AddPackage);
 
@@ -557,7 +557,7 @@ namespace Mivoza.Pdf
                     {
                         var xObjectSubName = xObjectCosStream.GetKeyValueAsString(PdfNames.Subtype, "");
 
-                        if (xObjectSubName == "Form")
+                        if (xObjectSubName == "/Form")
                         {
                             xObjectCos[key] = null;
                         }
@@ -923,7 +923,7 @@ namespace Mivoza.Pdf
             {
                 // The stored value is wrapped into 0 to 359, for example -90 becomes 270 and 450
                 // becomes 90.
-                var rotation = ContentStreamContainer.CloneConnection("Rotate", 0);
+                var rotation = ContentStreamContainer.CloneConnection("/Rotate", 0);
 
                 while (rotation < 0)
                 {
@@ -952,7 +952,7 @@ namespace Mivoza.Pdf
                         // setup depends on the rotation.
                         if (this.Rotation != value)
                         {
-                            ContentStreamContainer["Rotate"] = new PdfCosNumber(value);
+                            ContentStreamContainer["/Rotate"] = new PdfCosNumber(value);
 
                             if (m_BackgoundGraphics != null)
                             {
@@ -1059,7 +1059,7 @@ namespace Mivoza.Pdf
 
                     // Object streams and cross-reference streams are skipped here and are not
                     // written as part of the page.
-                    if (typeCos != null && (typeCos.Value == "ObjStm" || typeCos.Value == "XRef"))
+                    if (typeCos != null && (typeCos.Value == "/ObjStm" || typeCos.Value == "/XRef"))
                     {
                         continue;
                     }

@@ -115,7 +115,7 @@ namespace Mivoza.Pdf.Annotations
         public bool Extend
         {
             // A missing entry reads as false.
-            get { return dictionary.CloseAssembly("EA", false); }
+            get { return dictionary.CloseAssembly("/EA", false); }
             set { dictionary[PdfNames.EA] = new PdfCosBoolean(value); }
         }
 

@@ -171,7 +171,7 @@ namespace Mivoza.Pdf.Annotations
         {
             get
             {
-                return dictionary.ShowProject("Opacity", 0.5d);
+                return dictionary.ShowProject("/Opacity", 0.5d);
             }
             set
             {
@@ -213,7 +213,7 @@ namespace Mivoza.Pdf.Annotations
                     PdfCosArray PC = new PdfCosArray();
                     // The colour space name goes first so the component indices match what the
                     // getter reads.
-                    PC.Add(new PdfCosName("DeviceRGB"));
+                    PC.Add(new PdfCosName("/DeviceRGB"));
                     PC.Add(new PdfCosNumber(value.R / 255d));
                     PC.Add(new PdfCosNumber(value.G / 255d));
                     PC.Add(new PdfCosNumber(value.B / 255d));
@@ -235,7 +235,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // An absent entry reads as false.
-                return dictionary.CloseAssembly("VisibleIntersection", false);
+                return dictionary.CloseAssembly("/VisibleIntersection", false);
             }
             set
             {
@@ -270,7 +270,7 @@ namespace Mivoza.Pdf.Annotations
                 if (value != null)
                 {
                     PdfCosArray IC = new PdfCosArray();
-                    IC.Add(new PdfCosName("DeviceRGB"));
+                    IC.Add(new PdfCosName("/DeviceRGB"));
                     IC.Add(new PdfCosNumber(value.R / 255d));
                     IC.Add(new PdfCosNumber(value.G / 255d));
                     IC.Add(new PdfCosNumber(value.B / 255d));

@@ -26,7 +26,7 @@ namespace Mivoza.Pdf.Annotations
         internal Pdf3DCrossSectionCollection(PdfCosDictionary dictionary)
         {
             this.dictionary = dictionary;
-            PdfCosArray crossSections = dictionary.EnableGroup("SA", null);
+            PdfCosArray crossSections = dictionary.EnableGroup("/SA", null);
             if (crossSections != null)
             {
                 for (int i1 = 0; i1 < crossSections.Length; i1++)
@@ -49,7 +49,7 @@ namespace Mivoza.Pdf.Annotations
 
         protected override void InsertItem(int index, Pdf3DCrossSection newItem)
         {
-            PdfCosArray crossSections = dictionary.EnableGroup("SA", null);
+            PdfCosArray crossSections = dictionary.EnableGroup("/SA", null);
             if (crossSections == null)
             {
                 crossSections = new PdfCosArray();
@@ -68,7 +68,7 @@ namespace Mivoza.Pdf.Annotations
 
         protected override void SetItem(int index, Pdf3DCrossSection newItem)
         {
-            PdfCosArray crossSections = dictionary.EnableGroup("SA", null);
+            PdfCosArray crossSections = dictionary.EnableGroup("/SA", null);
             if (crossSections == null)
             {
                 crossSections = new PdfCosArray();

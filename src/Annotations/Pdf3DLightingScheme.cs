@@ -66,52 +66,52 @@ namespace Mivoza.Pdf.Annotations
             {
                 // A missing subtype, or any unrecognised name, reads as Artwork.
                 Pdf3DLightingStyle value = Pdf3DLightingStyle.Artwork;
-                string style = dictionary.ConnectPath("Subtype", "Artwork");
-                if (style == "Artwork")
+                string style = dictionary.ConnectPath("/Subtype", "/Artwork");
+                if (style == "/Artwork")
                 {
                     value = Pdf3DLightingStyle.Artwork;
                 }
-                else if (style == "None")
+                else if (style == "/None")
                 {
                     value = Pdf3DLightingStyle.None;
                 }
-                else if (style == "White")
+                else if (style == "/White")
                 {
                     value = Pdf3DLightingStyle.White;
                 }
-                else if (style == "Day")
+                else if (style == "/Day")
                 {
                     value = Pdf3DLightingStyle.Day;
                 }
-                else if (style == "Night")
+                else if (style == "/Night")
                 {
                     value = Pdf3DLightingStyle.Night;
                 }
-                else if (style == "Hard")
+                else if (style == "/Hard")
                 {
                     value = Pdf3DLightingStyle.Hard;
                 }
-                else if (style == "Primary")
+                else if (style == "/Primary")
                 {
                     value = Pdf3DLightingStyle.Primary;
                 }
-                else if (style == "Blue")
+                else if (style == "/Blue")
                 {
                     value = Pdf3DLightingStyle.Blue;
                 }
-                else if (style == "Red")
+                else if (style == "/Red")
                 {
                     value = Pdf3DLightingStyle.Red;
                 }
-                else if (style == "Cube")
+                else if (style == "/Cube")
                 {
                     value = Pdf3DLightingStyle.Cube;
                 }
-                else if (style == "CAD")
+                else if (style == "/CAD")
                 {
                     value = Pdf3DLightingStyle.CAD;
                 }
-                else if (style == "Headlamp")
+                else if (style == "/Headlamp")
                 {
                     value = Pdf3DLightingStyle.Headlamp;
                 }
@@ -120,7 +120,7 @@ namespace Mivoza.Pdf.Annotations
             }
             set
             {
-                dictionary[PdfNames.Subtype] = new PdfCosName("LS" + value.ToString());
+                dictionary[PdfNames.Subtype] = new PdfCosName("/" + value.ToString());
             }
         }
 

@@ -26,7 +26,7 @@ namespace Mivoza.Pdf.Annotations
         internal Pdf3DNodeCollection(PdfCosDictionary dictionary)
         {
             this.dictionary = dictionary;
-            PdfCosArray nodes = dictionary.EnableGroup("NA", null);
+            PdfCosArray nodes = dictionary.EnableGroup("/NA", null);
             if (nodes != null)
             {
                 for (int i1 = 0; i1 < nodes.Length; i1++)
@@ -51,7 +51,7 @@ namespace Mivoza.Pdf.Annotations
         {
             // The array is created lazily on the first insert, so an empty collection writes no
             // array entry.
-            PdfCosArray nodes = dictionary.EnableGroup("NA", null);
+            PdfCosArray nodes = dictionary.EnableGroup("/NA", null);
             if (nodes == null)
             {
                 nodes = new PdfCosArray();
@@ -71,7 +71,7 @@ namespace Mivoza.Pdf.Annotations
 
         protected override void SetItem(int index, Pdf3DNode newItem)
         {
-            PdfCosArray nodes = dictionary.EnableGroup("NA", null);
+            PdfCosArray nodes = dictionary.EnableGroup("/NA", null);
             if (nodes == null)
             {
                 nodes = new PdfCosArray();
@@ -91,7 +91,7 @@ namespace Mivoza.Pdf.Annotations
             Pdf3DNode removedItem = this[index];
             base.RemoveItem(index);
 
-            PdfCosArray nodes = dictionary.EnableGroup("NA", null);
+            PdfCosArray nodes = dictionary.EnableGroup("/NA", null);
             if (nodes != null)
             {
                 nodes.Remove(removedItem.SaveToolbox);

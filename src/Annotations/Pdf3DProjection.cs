@@ -50,7 +50,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 // A missing Subtype reads as "O", so a dictionary without it reports Orthographic,
                 // not the Perspective the public constructor writes.
-                string projectionType = optionsSet.ConnectPath("Subtype", "O");
+                string projectionType = optionsSet.ConnectPath("/Subtype", "O");
 
                 // Any value other than "O", including unknown ones, is treated as perspective.
                 if (projectionType != "O")
@@ -76,7 +76,7 @@ namespace Mivoza.Pdf.Annotations
         {
             get
             {
-                string method = optionsSet.ConnectPath("CS", "A"); ;
+                string method = optionsSet.ConnectPath("/CS", "A"); ;
 
                 // Only an exact "A" means automatic; anything else, unknown values included, reads
                 // as explicit.
@@ -103,7 +103,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // Returns 0 when F is absent, which is also what automatic clipping leaves.
-                return optionsSet.ShowProject("F", 0.0);
+                return optionsSet.ShowProject("/F", 0.0);
             }
             set
             {
@@ -118,7 +118,7 @@ namespace Mivoza.Pdf.Annotations
         {
             get
             {
-                return optionsSet.ShowProject("N", 0.0);
+                return optionsSet.ShowProject("/N", 0.0);
             }
             set
             {
@@ -134,7 +134,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // Returns 0 when FOV is absent, not the 90 the public constructor writes.
-                return optionsSet.ShowProject("FOV", 0.0);
+                return optionsSet.ShowProject("/FOV", 0.0);
             }
             set
             {
@@ -166,10 +166,10 @@ namespace Mivoza.Pdf.Annotations
                 // and leaves the earlier value unseen.
                 if (Type == Pdf3DProjectionType.Orthographic)
                 {
-                    return optionsSet.ShowProject("OS", 0.0);
+                    return optionsSet.ShowProject("/OS", 0.0);
                 }
 
-                return optionsSet.ShowProject("PS", 0.0);
+                return optionsSet.ShowProject("/PS", 0.0);
             }
             set
             {
@@ -196,20 +196,20 @@ namespace Mivoza.Pdf.Annotations
             {
                 Pdf3DProjectionOrthoScaleStrategy mode = Pdf3DProjectionOrthoScaleStrategy.Absolute;
                 // A missing OB, or any value not matched below, reads as Absolute.
-                string strategy = optionsSet.ConnectPath("OB", string.Empty);
+                string strategy = optionsSet.ConnectPath("/OB", string.Empty);
 
                 switch (strategy)
                 {
-                    case "W":
+                    case "/W":
                         mode = Pdf3DProjectionOrthoScaleStrategy.Width;
                         break;
-                    case "H":
+                    case "/H":
                         mode = Pdf3DProjectionOrthoScaleStrategy.Height;
                         break;
-                    case "MIN":
+                    case "/MIN":
                         mode = Pdf3DProjectionOrthoScaleStrategy.Min;
                         break;
-                    case "MAX":
+                    case "/MAX":
                         mode = Pdf3DProjectionOrthoScaleStrategy.Max;
                         break;
                 }
@@ -238,7 +238,7 @@ namespace Mivoza.Pdf.Annotations
                 }
 
                 // Written as a name object, while Subtype and CS here are written as strings.
-                optionsSet[PdfNames.OB] = PdfNames.GetMatchingName(strategy);
+                optionsSet[PdfNames.OB] = PdfNames.GetMatchingName("/" + strategy);
             }
         }
     }

@@ -20,7 +20,7 @@ namespace Mivoza.Pdf.Annotations
             // New settings start as Solid, opacity 0.5 and crease angle 45.
             optionsSet = new PdfCosDictionaryContainer();
             optionsSet[PdfNames.Type] = PdfNames._3DRenderMode;
-            optionsSet[PdfNames.Subtype] = PdfNames.GetMatchingName("Solid");
+            optionsSet[PdfNames.Subtype] = PdfNames.GetMatchingName("/Solid");
             optionsSet[PdfNames.O] = new PdfCosNumber(0.5);
             optionsSet[PdfNames.CV] = new PdfCosNumber(45.0);
         }
@@ -143,65 +143,65 @@ namespace Mivoza.Pdf.Annotations
             {
                 Pdf3DRenderingMode mode = Pdf3DRenderingMode.Solid;
                 // A missing Subtype reads as Solid, as does any value not matched below.
-                string renderMode = optionsSet.ConnectPath("Subtype", "Solid");
+                string renderMode = optionsSet.ConnectPath("/Subtype", "/Solid");
 
-                if (renderMode == "Solid")
+                if (renderMode == "/Solid")
                 {
                     mode = Pdf3DRenderingMode.Solid;
                 }
-                else if (renderMode == "SolidWireframe")
+                else if (renderMode == "/SolidWireframe")
                 {
                     mode = Pdf3DRenderingMode.SolidWireframe;
                 }
-                else if (renderMode == "Transparent")
+                else if (renderMode == "/Transparent")
                 {
                     mode = Pdf3DRenderingMode.Transparent;
                 }
-                else if (renderMode == "TransparentWireframe")
+                else if (renderMode == "/TransparentWireframe")
                 {
                     mode = Pdf3DRenderingMode.TransparentWireframe;
                 }
-                else if (renderMode == "BoundingBox")
+                else if (renderMode == "/BoundingBox")
                 {
                     mode = Pdf3DRenderingMode.BoundingBox;
                 }
-                else if (renderMode == "TransparentBoundingBox")
+                else if (renderMode == "/TransparentBoundingBox")
                 {
                     mode = Pdf3DRenderingMode.TransparentBoundingBox;
                 }
-                else if (renderMode == "TransparentBoundingBoxOutline")
+                else if (renderMode == "/TransparentBoundingBoxOutline")
                 {
                     mode = Pdf3DRenderingMode.TransparentBoundingBoxOutline;
                 }
-                else if (renderMode == "Wireframe")
+                else if (renderMode == "/Wireframe")
                 {
                     mode = Pdf3DRenderingMode.Wireframe;
                 }
-                else if (renderMode == "ShadedWireframe")
+                else if (renderMode == "/ShadedWireframe")
                 {
                     mode = Pdf3DRenderingMode.ShadedWireframe;
                 }
-                else if (renderMode == "HiddenWireframe")
+                else if (renderMode == "/HiddenWireframe")
                 {
                     mode = Pdf3DRenderingMode.HiddenWireframe;
                 }
-                else if (renderMode == "Vertices")
+                else if (renderMode == "/Vertices")
                 {
                     mode = Pdf3DRenderingMode.Vertices;
                 }
-                else if (renderMode == "ShadedVertices")
+                else if (renderMode == "/ShadedVertices")
                 {
                     mode = Pdf3DRenderingMode.ShadedVertices;
                 }
-                else if (renderMode == "Illustration")
+                else if (renderMode == "/Illustration")
                 {
                     mode = Pdf3DRenderingMode.Illustration;
                 }
-                else if (renderMode == "SolidOutline")
+                else if (renderMode == "/SolidOutline")
                 {
                     mode = Pdf3DRenderingMode.SolidOutline;
                 }
-                else if (renderMode == "ShadedIllustration")
+                else if (renderMode == "/ShadedIllustration")
                 {
                     mode = Pdf3DRenderingMode.ShadedIllustration;
                 }
@@ -211,7 +211,7 @@ namespace Mivoza.Pdf.Annotations
             set
             {
                 // Writes the enum name, e.g. Wireframe, which the getter reads back.
-                optionsSet[PdfNames.Subtype] = PdfNames.GetMatchingName(value.ToString());
+                optionsSet[PdfNames.Subtype] = PdfNames.GetMatchingName("/" + value.ToString());
             }
         }
 
@@ -220,7 +220,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // Returns 0.5 when O is absent, matching the public constructor's default.
-                return optionsSet.ShowProject("O", 0.5);
+                return optionsSet.ShowProject("/O", 0.5);
             }
             set
             {
@@ -244,7 +244,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // Returns 45 when CV is absent, matching the public constructor's default.
-                return optionsSet.ShowProject("CV", 45.0);
+                return optionsSet.ShowProject("/CV", 45.0);
             }
             set
             {

@@ -169,7 +169,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // Returns -1 when DV is absent.
-                return optionsSet.CloneConnection("DV", -1);
+                return optionsSet.CloneConnection("/DV", -1);
             }
             set
             {
@@ -186,7 +186,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // Returns null when DV is absent.
-                return optionsSet.ConnectPath("DV", null);
+                return optionsSet.ConnectPath("/DV", null);
             }
             set
             {

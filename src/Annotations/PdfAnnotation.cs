@@ -131,7 +131,7 @@ namespace Mivoza.Pdf.Annotations
 			set
 			{
 				this.mouseEnter = value;
-				this.ProcessIcon("E", this.mouseEnter);
+				this.ProcessIcon("/E", this.mouseEnter);
 			}
 		}
 
@@ -148,7 +148,7 @@ namespace Mivoza.Pdf.Annotations
 			set
 			{
 				this.mouseLeave = value;
-				this.ProcessIcon("X", this.mouseLeave);
+				this.ProcessIcon("/X", this.mouseLeave);
 			}
 		}
 
@@ -165,7 +165,7 @@ namespace Mivoza.Pdf.Annotations
 			set
 			{
 				this.mouseDown = value;
-				this.ProcessIcon("D", this.mouseDown);
+				this.ProcessIcon("/D", this.mouseDown);
 			}
 		}
 
@@ -182,7 +182,7 @@ namespace Mivoza.Pdf.Annotations
 			set
 			{
 				this.mouseUp = value;
-				this.ProcessIcon("U", this.mouseUp);
+				this.ProcessIcon("/U", this.mouseUp);
 				// The stored /A entry is loaded into mouseUp when an annotation is read, so it is
 				// cleared here to leave the /AA "U" entry as the only stored copy of the mouse-up
 				// action.
@@ -204,7 +204,7 @@ namespace Mivoza.Pdf.Annotations
 			set
 			{
 				this.pageOpen = value;
-				this.ProcessIcon("PO", this.pageOpen);
+				this.ProcessIcon("/PO", this.pageOpen);
 			}
 		}
 
@@ -222,7 +222,7 @@ namespace Mivoza.Pdf.Annotations
 			set
 			{
 				this.pageClose = value;
-				this.ProcessIcon("PC", this.pageClose);
+				this.ProcessIcon("/PC", this.pageClose);
 			}
 		}
 
@@ -240,7 +240,7 @@ namespace Mivoza.Pdf.Annotations
 			set
 			{
 				this.pageVisible = value;
-				this.ProcessIcon("PV", this.pageVisible);
+				this.ProcessIcon("/PV", this.pageVisible);
 			}
 		}
 
@@ -258,7 +258,7 @@ namespace Mivoza.Pdf.Annotations
 			set
 			{
 				this.pageInvisible = value;
-				this.ProcessIcon("PI", this.pageInvisible);
+				this.ProcessIcon("/PI", this.pageInvisible);
 			}
 		}
 
@@ -287,7 +287,7 @@ namespace Mivoza.Pdf.Annotations
 					// The annotation takes on the page rotation only when it has no /Rotate entry
 					// of its own and currently reads as 0, so an explicit stored rotation is never
 					// overwritten.
-					if (this.Rotation == 0 && this.page.Rotation != 0 && this.cosDictionary["Rotate"] == null)
+					if (this.Rotation == 0 && this.page.Rotation != 0 && this.cosDictionary["/Rotate"] == null)
 					{
 						this.Rotation = this.page.Rotation;
 					}
@@ -304,7 +304,7 @@ namespace Mivoza.Pdf.Annotations
 			{
 				// A missing /Rotate reads as 0. Negative stored values are mapped into 0..359, so
 				// -90 is returned as 270.
-				int result = this.cosDictionary.CloneConnection("Rotate", 0);
+				int result = this.cosDictionary.CloneConnection("/Rotate", 0);
 
 				if (result < 0)
 				{
@@ -377,7 +377,7 @@ namespace Mivoza.Pdf.Annotations
 		{
 			get
 			{
-				return this.cosDictionary.ConnectPath("Contents", "");
+				return this.cosDictionary.ConnectPath("/Contents", "");
 			}
 
 			set
@@ -398,7 +398,7 @@ namespace Mivoza.Pdf.Annotations
 		{
 			get
 			{
-				string rawDate = this.cosDictionary.ConnectPath("CreationDate", "");
+				string rawDate = this.cosDictionary.ConnectPath("/CreationDate", "");
 
 				return VectorDictionary.ShowDatabase(rawDate);
 			}
@@ -421,7 +421,7 @@ namespace Mivoza.Pdf.Annotations
 		{
 			get
 			{
-				string rawDate = this.cosDictionary.ConnectPath("ModDate", "");
+				string rawDate = this.cosDictionary.ConnectPath("/ModDate", "");
 
 				return VectorDictionary.ShowDatabase(rawDate);
 			}
@@ -730,7 +730,7 @@ namespace Mivoza.Pdf.Annotations
 			for (int i = 0; i < keyPageContent.Length; i++)
 			{
 				PdfCosStream itemCosStream = keyPageContent[i] as PdfCosStream;
-				if (itemCosStream.ConnectPath("Type", "") == "PdfNames.MivoZa.Pdf.PCL_Stamps")
+				if (itemCosStream.ConnectPath("/Type", "") == "/PdfNames.MivoZa.Pdf.PCL_Stamps")
 				{
 					pageContent = itemCosStream;
 					placePageContent = false;
@@ -741,7 +741,7 @@ namespace Mivoza.Pdf.Annotations
 			if (pageContent == null)
 			{
 				pageContent = new PdfCosStream();
-				pageContent["Type"] = new PdfCosName("PdfNames.MivoZa.Pdf.PCL_Stamps");
+				pageContent["/Type"] = new PdfCosName("/PdfNames.MivoZa.Pdf.PCL_Stamps");
 				pageContent.InternalStream = new PdfBlockStream();
 			}
 
@@ -766,85 +766,85 @@ namespace Mivoza.Pdf.Annotations
 		{
 			PdfAnnotation result = null;
 
-			string subtype = cosDictionary.ConnectPath("Subtype", "");
+			string subtype = cosDictionary.ConnectPath("/Subtype", "");
 
-			if (subtype == "Text")
+			if (subtype == "/Text")
 			{
 				result = new PdfTextAnnotation(cosDictionary);
 			}
-			else if (subtype == "Stamp")
+			else if (subtype == "/Stamp")
 			{
 				result = new PdfRubberStampAnnotation(cosDictionary);
 			}
-			else if (subtype == "FileAttachment")
+			else if (subtype == "/FileAttachment")
 			{
 				result = new PdfFileAttachmentAnnotation(cosDictionary);
 			}
-			else if (subtype == "Circle")
+			else if (subtype == "/Circle")
 			{
 				result = new PdfCircleAnnotation(cosDictionary);
 			}
-			else if (subtype == "Square")
+			else if (subtype == "/Square")
 			{
 				result = new PdfSquareAnnotation(cosDictionary);
 			}
-			else if (subtype == "Ink")
+			else if (subtype == "/Ink")
 			{
 				result = new PdfInkAnnotation(cosDictionary);
 			}
-			else if (subtype == "Line")
+			else if (subtype == "/Line")
 			{
 				result = new PdfLineAnnotation(cosDictionary);
 			}
-			else if (subtype == "Link")
+			else if (subtype == "/Link")
 			{
 				result = new PdfLinkAnnotation(cosDictionary);
 			}
-			else if (subtype == "Highlight")
+			else if (subtype == "/Highlight")
 			{
 				result = new PdfTextMarkupAnnotation(cosDictionary);
 			}
-			else if (subtype == "Underline")
+			else if (subtype == "/Underline")
 			{
 				result = new PdfTextMarkupAnnotation(cosDictionary);
 			}
-			else if (subtype == "StrikeOut")
+			else if (subtype == "/StrikeOut")
 			{
 				result = new PdfTextMarkupAnnotation(cosDictionary);
 			}
-			else if (subtype == "Squiggly")
+			else if (subtype == "/Squiggly")
 			{
 				result = new PdfTextMarkupAnnotation(cosDictionary);
 			}
-			else if (subtype == "FreeText")
+			else if (subtype == "/FreeText")
 			{
 				result = new PdfFreeTextAnnotation(cosDictionary);
 			}
-			else if (subtype == "Screen")
+			else if (subtype == "/Screen")
 			{
 				result = new PdfScreenAnnotation(cosDictionary);
 			}
-			else if (subtype == "Sound")
+			else if (subtype == "/Sound")
 			{
 				result = new PdfSoundAnnotation(cosDictionary);
 			}
-			else if (subtype == "RichMedia")
+			else if (subtype == "/RichMedia")
 			{
 				result = new PdfRichMediaAnnotation(cosDictionary);
 			}
-			else if (subtype == "Polygon")
+			else if (subtype == "/Polygon")
 			{
 				result = new PdfPolygonAnnotation(cosDictionary);
 			}
-			else if (subtype == "PolyLine")
+			else if (subtype == "/PolyLine")
 			{
 				result = new PdfPolylineAnnotation(cosDictionary);
 			}
-			else if (subtype == "3D")
+			else if (subtype == "/3D")
 			{
 				result = new Pdf3DAnnotation(cosDictionary);
 			}
-			else if (subtype == "Redact")
+			else if (subtype == "/Redact")
 			{
 				result = new PdfRedactionAnnotation(cosDictionary);
 			}
@@ -876,7 +876,7 @@ namespace Mivoza.Pdf.Annotations
 			if (apDictionary != null)
 			{
 				PdfCosDictionary cosDictionaryLocalAppearance = apDictionary[PdfNames.N] as PdfCosDictionary;
-				string appearanceState = this.cosDictionary.ConnectPath("AS", "");
+				string appearanceState = this.cosDictionary.ConnectPath("/AS", "");
 				if (appearanceState != "" && cosDictionaryLocalAppearance != null)
 				{
 					cosDictionaryLocalAppearance = cosDictionaryLocalAppearance[appearanceState] as PdfCosDictionary;
@@ -917,14 +917,14 @@ namespace Mivoza.Pdf.Annotations
 			PdfCosDictionary aaDictionary = this.cosDictionary[PdfNames.AA] as PdfCosDictionary;
 			if (aaDictionary != null)
 			{
-				this.InitAdditionalAction(aaDictionary, "E", ref this.mouseEnter);
-				this.InitAdditionalAction(aaDictionary, "X", ref this.mouseLeave);
-				this.InitAdditionalAction(aaDictionary, "D", ref this.mouseDown);
-				this.InitAdditionalAction(aaDictionary, "U", ref this.mouseUp);
-				this.InitAdditionalAction(aaDictionary, "PO", ref this.pageOpen);
-				this.InitAdditionalAction(aaDictionary, "PC", ref this.pageClose);
-				this.InitAdditionalAction(aaDictionary, "PV", ref this.pageVisible);
-				this.InitAdditionalAction(aaDictionary, "PI", ref this.pageInvisible);
+				this.InitAdditionalAction(aaDictionary, "/E", ref this.mouseEnter);
+				this.InitAdditionalAction(aaDictionary, "/X", ref this.mouseLeave);
+				this.InitAdditionalAction(aaDictionary, "/D", ref this.mouseDown);
+				this.InitAdditionalAction(aaDictionary, "/U", ref this.mouseUp);
+				this.InitAdditionalAction(aaDictionary, "/PO", ref this.pageOpen);
+				this.InitAdditionalAction(aaDictionary, "/PC", ref this.pageClose);
+				this.InitAdditionalAction(aaDictionary, "/PV", ref this.pageVisible);
+				this.InitAdditionalAction(aaDictionary, "/PI", ref this.pageInvisible);
 			}
 
 			// This runs after the /AA entries are read, so when both exist the /A action replaces
@@ -1077,7 +1077,7 @@ namespace Mivoza.Pdf.Annotations
 					resourceDictionary[PdfNames.XObject] = xObjectCosDictionary;
 				}
 
-				xObjectCosDictionary[resourceId] = appearanceStream;
+				xObjectCosDictionary["/" + resourceId] = appearanceStream;
 			}
 		}
 
@@ -1142,7 +1142,7 @@ namespace Mivoza.Pdf.Annotations
 
 			// A Form entry is a single appearance stream with its own resources. Any other
 			// dictionary is treated as a set of named states, each holding its own form.
-			if (resourceTypeOrSubtype == "Form")
+			if (resourceTypeOrSubtype == "/Form")
 			{
 				PdfCosDictionary resourceDictionary = cosDictionary[PdfNames.Resources] as PdfCosDictionary;
 				if (resourceDictionary != null)

@@ -158,7 +158,7 @@ namespace Mivoza.Pdf.Annotations
 
                 if (borderStyleDict != null)
                 {
-                    borderWidth = borderStyleDict.ShowProject("W", 1.0);
+                    borderWidth = borderStyleDict.ShowProject("/W", 1.0);
                 }
 
                 return borderWidth;
@@ -232,7 +232,7 @@ namespace Mivoza.Pdf.Annotations
                 aDictionary[PdfNames.ca] = new PdfCosNumber(this.Opacity);
 
                 PdfCosDictionary extGStateDictionary = new PdfCosDictionary();
-                extGStateDictionary["Xfin0"] = aDictionary;
+                extGStateDictionary["/Xfin0"] = aDictionary;
                 resourcesDictionary[PdfNames.ExtGState] = extGStateDictionary;
                 // This must be the first content, so the opacity applies to every stroke and fill
                 // after it.

@@ -110,7 +110,7 @@ namespace Mivoza.Pdf.Annotations
 				extGState[PdfNames.ca] = new PdfCosNumber(Opacity);
 
 				PdfCosDictionary extGStateDict = new PdfCosDictionary();
-				extGStateDict["exS"] = extGState;
+				extGStateDict["/exS"] = extGState;
 
 				resources[PdfNames.ExtGState] = extGStateDict;
 

@@ -144,7 +144,7 @@ namespace Mivoza.Pdf.Annotations
                 if (borderStyleDictionary != null)
                 {
                     // A missing BS dictionary or W entry means a width of 1.
-                    result = borderStyleDictionary.ShowProject("W", 1);
+                    result = borderStyleDictionary.ShowProject("/W", 1);
                 }
 
                 return result;
@@ -443,7 +443,7 @@ namespace Mivoza.Pdf.Annotations
                 externalGraphicsStateDictionary[PdfNames.CA] = new PdfCosNumber(Opacity);
                 externalGraphicsStateDictionary[PdfNames.ca] = new PdfCosNumber(Opacity);
                 PdfCosDictionary extGStateDictionary = new PdfCosDictionary();
-                extGStateDictionary["GS1"] = externalGraphicsStateDictionary;
+                extGStateDictionary["/GS1"] = externalGraphicsStateDictionary;
                 streamResourceDictionary[PdfNames.ExtGState] = extGStateDictionary;
                 TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, "q /GS1 gs\n");
             }

@@ -183,7 +183,7 @@ namespace Mivoza.Pdf.Annotations
                 PdfCosDictionary borderStyleDictionary = cosDictionary[PdfNames.BS] as PdfCosDictionary;
                 if (borderStyleDictionary != null)
                 {
-                    thickness = borderStyleDictionary.ShowProject("W", 1.0);
+                    thickness = borderStyleDictionary.ShowProject("/W", 1.0);
                 }
                 return thickness;
             }
@@ -243,19 +243,19 @@ namespace Mivoza.Pdf.Annotations
                 PdfLineEndSymbol symbol = PdfLineEndSymbol.None;
                 // LE holds two names, index 0 for the start of the line and index 1 for the end.
                 // When LE is absent, both ends read as None.
-                PdfCosArray array = cosDictionary.EnableGroup("LE", null);
+                PdfCosArray array = cosDictionary.EnableGroup("/LE", null);
                 if (array != null)
                 {
                     PdfCosName name1 = array[0] as PdfCosName;
                     string n = name1.Value;
                     // Any name other than these four reads as None.
-                    if (n == "None")
+                    if (n == "/None")
                         symbol = PdfLineEndSymbol.None;
-                    else if (n == "Circle")
+                    else if (n == "/Circle")
                         symbol = PdfLineEndSymbol.Circle;
-                    else if (n == "ClosedArrow")
+                    else if (n == "/ClosedArrow")
                         symbol = PdfLineEndSymbol.ClosedArrow;
-                    else if (n == "OpenArrow")
+                    else if (n == "/OpenArrow")
                         symbol = PdfLineEndSymbol.OpenArrow;
                 }
                 return symbol;
@@ -270,8 +270,8 @@ namespace Mivoza.Pdf.Annotations
                     if (array == null)
                     {
                         array = new PdfCosArray();
-                        array.Add(new PdfCosName("None"));
-                        array.Add(new PdfCosName("None"));
+                        array.Add(new PdfCosName("/None"));
+                        array.Add(new PdfCosName("/None"));
                         cosDictionary[PdfNames.LE] = array;
                     }
                     // Only the start entry changes. The end entry keeps its current value.
@@ -289,18 +289,18 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 PdfLineEndSymbol symbol = PdfLineEndSymbol.None;
-                PdfCosArray array = cosDictionary.EnableGroup("LE", null);
+                PdfCosArray array = cosDictionary.EnableGroup("/LE", null);
                 if (array != null)
                 {
                     PdfCosName name1 = array[1] as PdfCosName;
                     string n = name1.Value;
-                    if (n == "None")
+                    if (n == "/None")
                         symbol = PdfLineEndSymbol.None;
-                    else if (n == "Circle")
+                    else if (n == "/Circle")
                         symbol = PdfLineEndSymbol.Circle;
-                    else if (n == "ClosedArrow")
+                    else if (n == "/ClosedArrow")
                         symbol = PdfLineEndSymbol.ClosedArrow;
-                    else if (n == "OpenArrow")
+                    else if (n == "/OpenArrow")
                         symbol = PdfLineEndSymbol.OpenArrow;
                 }
                 return symbol;
@@ -313,8 +313,8 @@ namespace Mivoza.Pdf.Annotations
                     if (array == null)
                     {
                         array = new PdfCosArray();
-                        array.Add(new PdfCosName("None"));
-                        array.Add(new PdfCosName("None"));
+                        array.Add(new PdfCosName("/None"));
+                        array.Add(new PdfCosName("/None"));
                         cosDictionary[PdfNames.LE] = array;
                     }
                     // Only the end entry changes. The start entry keeps its current value.
@@ -490,7 +490,7 @@ namespace Mivoza.Pdf.Annotations
                 extGState[PdfNames.ca] = new PdfCosNumber(Opacity);
 
                 PdfCosDictionary res = new PdfCosDictionary();
-                res["GS1"] = extGState;
+                res["/GS1"] = extGState;
                 procSetDictionary[PdfNames.ExtGState] = res;
 
                 resourceNames = "/GS1 gs ";

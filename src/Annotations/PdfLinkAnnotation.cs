@@ -149,18 +149,18 @@ namespace Mivoza.Pdf.Annotations
 			get
 			{
 				PdfLinkAnnotationHighlightStyle highlightStyle = PdfLinkAnnotationHighlightStyle.None;
-				var cosName = cosDictionary.GetKeyValueAsString(PdfNames.H, "").TrimStart('/');
+				var cosName = cosDictionary.GetKeyValueAsString(PdfNames.H, "");
 
 				// None = N, Invert = I, Outline = O, Push = P
 				switch (cosName)
 				{
-					case "I":
+					case "/I":
 						highlightStyle = PdfLinkAnnotationHighlightStyle.Invert;
 						break;
-					case "O":
+					case "/O":
 						highlightStyle = PdfLinkAnnotationHighlightStyle.Outline;
 						break;
-					case "P":
+					case "/P":
 						highlightStyle = PdfLinkAnnotationHighlightStyle.Push;
 						break;
 				}

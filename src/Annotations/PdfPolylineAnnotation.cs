@@ -260,7 +260,7 @@ namespace Mivoza.Pdf.Annotations
                 PdfCosDictionary borderStyle = AddPackage[PdfNames.BS] as PdfCosDictionary;
                 if (borderStyle != null)
                 {
-                    rslt = borderStyle.ShowProject("W", 1);
+                    rslt = borderStyle.ShowProject("/W", 1);
                 }
                 return rslt;
             }
@@ -313,7 +313,7 @@ namespace Mivoza.Pdf.Annotations
                 opacityDict[PdfNames.CA] = new PdfCosNumber(this.Opacity);
                 opacityDict[PdfNames.ca] = new PdfCosNumber(this.Opacity);
                 PdfCosDictionary extgstate = new PdfCosDictionary();
-                extgstate["OA"] = opacityDict;
+                extgstate["/OA"] = opacityDict;
                 resources[PdfNames.ExtGState] = extgstate;
                 modifyLIne = "/OA gs ";
             }

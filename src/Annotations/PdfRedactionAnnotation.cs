@@ -269,7 +269,7 @@ namespace Mivoza.Pdf.Annotations
                 gsa[PdfNames.CA] = new PdfCosNumber(Opacity);
                 gsa[PdfNames.ca] = new PdfCosNumber(Opacity);
                 PdfCosDictionary resourceExtGSDictionary = new PdfCosDictionary();
-                resourceExtGSDictionary["gsa"] = gsa;
+                resourceExtGSDictionary["/gsa"] = gsa;
 
                 resourceDictionary[PdfNames.ExtGState] = resourceExtGSDictionary;
                 command = "/gsa gs\n";
@@ -380,7 +380,7 @@ namespace Mivoza.Pdf.Annotations
             {//draw line appearence from overlay appearance
                 PdfCosDictionary form1 = new PdfCosDictionary();
                 resourceDictionary[PdfNames.XObject] = form1;
-                form1["Fm1"] = overlayAppearance.ContentStreamContainer;
+                form1["/Fm1"] = overlayAppearance.ContentStreamContainer;
 
                 // Scales the overlay to fill the box, e.g. a 50 by 20 form in a 100 by 40 box
                 // gives 2 0 0 2 0 0; a zero-sized form gives infinite factors.

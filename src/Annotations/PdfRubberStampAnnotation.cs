@@ -67,7 +67,7 @@ namespace Mivoza.Pdf.Annotations
             appearanceStreamContainer[PdfNames.FormType] = new PdfCosNumber(1.0);
 
             PdfCosDictionary xobjectDictionary = new PdfCosDictionary();
-            xobjectDictionary["FormXObject"] = formXObject.ContentStreamContainer;
+            xobjectDictionary["/FormXObject"] = formXObject.ContentStreamContainer;
             PdfCosArray procsetArray = new PdfCosArray();
             procsetArray.Add(PdfNames.PDF);
             PdfCosDictionary resourcesDictionary = new PdfCosDictionary();
@@ -85,7 +85,7 @@ namespace Mivoza.Pdf.Annotations
                 qsStateDictionary[PdfNames.CA] = new PdfCosNumber(this.Opacity);
                 qsStateDictionary[PdfNames.ca] = new PdfCosNumber(this.Opacity);
                 PdfCosDictionary extendedGraphicsStateResourceDictionary = new PdfCosDictionary();
-                extendedGraphicsStateResourceDictionary["GS0"] = qsStateDictionary;
+                extendedGraphicsStateResourceDictionary["/GS0"] = qsStateDictionary;
                 resourcesDictionary[PdfNames.ExtGState] = extendedGraphicsStateResourceDictionary;
                 transparencyResources = "/GS0 gs\n";
             }
@@ -167,7 +167,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 // Read from Name with a default of "/", so a missing entry gives an empty name once
                 // the leading slash is removed.
-                string path = this.CosDictionary.ConnectPath("Name", "/").Substring(1);
+                string path = this.CosDictionary.ConnectPath("/Name", "/").Substring(1);
                 return DirectoryDictionary.SplitQueue(path);
             }
             set

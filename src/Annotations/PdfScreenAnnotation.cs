@@ -75,7 +75,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // A missing title reads as an empty string, not null.
-                return this.CosDictionary.ConnectPath("T", "");
+                return this.CosDictionary.ConnectPath("/T", "");
             }
             set
             {

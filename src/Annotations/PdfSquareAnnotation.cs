@@ -305,7 +305,7 @@ namespace Mivoza.Pdf.Annotations
                 extGStateDictionary[PdfNames.ca] = new PdfCosNumber(this.Opacity);
 
                 PdfCosDictionary gsListDictionary = new PdfCosDictionary();
-                gsListDictionary["Gs0"] = extGStateDictionary;
+                gsListDictionary["/Gs0"] = extGStateDictionary;
                 resourcesDictionary[PdfNames.ExtGState] = gsListDictionary;
 
                 graphicsOperator = "/Gs0 gs\n";

@@ -101,7 +101,7 @@ namespace Mivoza.Pdf.Forms
                     {
                         // The Off key is the unchecked state, so any other key is taken as the
                         // on-state name that carries the export value.
-                        if (key != "Off")
+                        if (key != "/Off")
                         {
                             // get value.
                             this.exportValue = DirectoryDictionary.SplitQueue(key.Substring(1));
@@ -652,7 +652,7 @@ namespace Mivoza.Pdf.Forms
                     // on states the last one in key order wins.
                     foreach (string key in keys)
                     {
-                        if (key == "Off")
+                        if (key == "/Off")
                         {
                             PdfCosStream apformXobject = apNormalDictionary[key] as PdfCosStream;
                             if (apformXobject != null)
@@ -682,7 +682,7 @@ namespace Mivoza.Pdf.Forms
 
                     foreach (string key in keys)
                     {
-                        if (key == "Off")
+                        if (key == "/Off")
                         {
                             PdfCosStream apformXobject = apRolloverDictionary[key] as PdfCosStream;
                             if (apformXobject != null)
@@ -710,7 +710,7 @@ namespace Mivoza.Pdf.Forms
 
                     foreach (string key in keys)
                     {
-                        if (key == "Off")
+                        if (key == "/Off")
                         {
                             PdfCosStream apformXobject = apdownDictionary[key] as PdfCosStream;
                             if (apformXobject != null)

@@ -120,15 +120,15 @@ namespace Mivoza.Pdf.Forms
 				string mode = AddPackage.GetKeyValueAsString(PdfNames.H, "");
 				switch (mode)
 				{
-					case "I":
+					case "/I":
 						highlightMode = PdfPushButtonHighlightMode.Invert;
 						break;
 
-					case "O":
+					case "/O":
 						highlightMode = PdfPushButtonHighlightMode.Outline;
 						break;
 
-					case "P":
+					case "/P":
 						highlightMode = PdfPushButtonHighlightMode.Push;
 						break;
 				}
@@ -139,7 +139,7 @@ namespace Mivoza.Pdf.Forms
 			{
 				// The stored name is the first letter of the enum member name, so None becomes N,
 				// Invert I, Outline O and Push P.
-				AddPackage[PdfNames.H] = new PdfCosName("" + value.ToString().Substring(0, 1));
+				AddPackage[PdfNames.H] = new PdfCosName("/" + value.ToString().Substring(0, 1));
 			}
 		}
 

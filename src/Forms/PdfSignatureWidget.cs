@@ -92,7 +92,7 @@ namespace Mivoza.Pdf.Forms
 			mx = Math.Max(mx, dtWidth) + 2;
 
 			PdfFormXObject form1 = new PdfFormXObject(mx, 40);
-			form1.ContentStreamContainer[PdfNames.Name] = new PdfCosName("Layer1");
+			form1.ContentStreamContainer[PdfNames.Name] = new PdfCosName("/Layer1");
 			// Lines are 10 units apart in the 40-unit-high block, so four lines take 1 to 41.
 			double h1 = 1;
 			
@@ -121,7 +121,7 @@ namespace Mivoza.Pdf.Forms
 			}
 
 			PdfFormXObject form = new PdfFormXObject(mx, 40);
-			form.ContentStreamContainer[PdfNames.Name] = new PdfCosName("BackGround");
+			form.ContentStreamContainer[PdfNames.Name] = new PdfCosName("/BackGround");
 
 			// The background and text forms are stretched into a 100x100 form, and that form is
 			// then stretched to fill the widget, so the text scales with the widget size.

@@ -63,7 +63,7 @@ namespace Mivoza.Pdf.Graphics
 			// missing, or is anything other than Transparency, becomes a plain PdfGroupXObject.
 			PdfGroupXObject group = null;
 
-			if (dictionary.GetKeyValueAsString(PdfNames.S, "") == "Transparency")
+			if (dictionary.GetKeyValueAsString(PdfNames.S, "") == "/Transparency")
 			{
 				group = new PdfTransparencyGroup(dictionary);
 			}

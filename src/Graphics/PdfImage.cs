@@ -759,7 +759,7 @@ namespace Mivoza.Pdf.Graphics
             SplitSelection[PdfNames.Filter] = PdfNames.JPXDecode;
             // A new GUID gives each image a unique resource name.
             string imageIdentifier = Guid.NewGuid().ToString(XmlFileSite.SaveToolbox(33495)).ToUpper();
-            SplitSelection[PdfNames.Name] = new PdfCosName(imageIdentifier);
+            SplitSelection[PdfNames.Name] = new PdfCosName("/" + imageIdentifier);
 
             #endregion
         }
@@ -969,7 +969,7 @@ namespace Mivoza.Pdf.Graphics
             pngDecoder.CloneDialog(stream);
             this.SplitSelection = pngDecoder.SelectClient();
             string imageIdentifier = Guid.NewGuid().ToString(XmlFileSite.SaveToolbox(33495)).ToUpper();
-            SplitSelection[PdfNames.Name] = new PdfCosName(imageIdentifier);
+            SplitSelection[PdfNames.Name] = new PdfCosName("/" + imageIdentifier);
             // The field is set directly instead of through the ColorSpace setter, so the colour
             // space entry made by the decoder is kept in the stream as it is.
             colorSpace = PdfColorSpace.CreateFromCosColorSpace(this.SplitSelection[PdfNames.ColorSpace]);

@@ -73,7 +73,7 @@ namespace Mivoza.Pdf.Graphics
                 }
 
                 colorSpace = value;
-                shadingDictionary["ColorSpace"] = colorSpace.SplitCommand;
+                shadingDictionary[PdfNames.ColorSpace] = colorSpace.SplitCommand;
             }
         }
 
@@ -84,7 +84,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return shadingDictionary.CloseAssembly("AntiAlias", false);
+                return shadingDictionary.CloseAssembly("/AntiAlias", false);
             }
 
             set

@@ -44,9 +44,9 @@ namespace Mivoza.Pdf.Pcl
             {
                 this.k = decodeParms.CloneConnection(PdfNames.K, 0);
                 this.columns = decodeParms.CloneConnection(PdfNames.Columns, 1728);
-                this.rows = decodeParms.CloneConnection("Rows", 0);
+                this.rows = decodeParms.CloneConnection(PdfNames.Rows, 0);
                 this.blackIs1 = decodeParms.GetKeyValueAsBool(PdfNames.BlackIs1, false);
-                this.byteAlign = decodeParms.CloseAssembly("EncodedByteAlign", false);
+                this.byteAlign = decodeParms.CloseAssembly(PdfNames.EncodedByteAlign, false);
             }
         }
 

@@ -265,7 +265,7 @@ namespace Mivoza.Pdf.Pcl
 						{
 							k = 0;
 							// Modified Huffman rows start on a byte boundary.
-							filter[new PdfCosName("EncodedByteAlign")] = new PdfCosBoolean(true);
+							filter[PdfNames.EncodedByteAlign] = new PdfCosBoolean(true);
 						}
 						else if (compression == WindowLayout.NoCursorRelease)
 						{
@@ -292,7 +292,7 @@ namespace Mivoza.Pdf.Pcl
 						// describe what CcittEncoder produced, not the source.
 						filter[PdfNames.K] = new PdfCosNumber(-1);
 						filter[PdfNames.BlackIs1] = new PdfCosBoolean(false);
-						filter[new PdfCosName("EncodedByteAlign")] = null;
+						filter[PdfNames.EncodedByteAlign] = null;
 						image[PdfNames.DecodeParms] = filter;
 						break;
 					}

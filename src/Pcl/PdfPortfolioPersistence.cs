@@ -77,16 +77,16 @@ namespace Mivoza.Pdf.Pcl
             {
                 PdfPortfolioDisplayMode mode = PdfPortfolioDisplayMode.Details;
                 // Unknown values fall back to Details, the same as an absent entry.
-                string viewMode = container.GetKeyValueAsString(PdfNames.View, "D");
+                string viewMode = container.GetKeyValueAsString(PdfNames.View, "/D");
                 switch (viewMode)
                 {
-                    case "D":
+                    case "/D":
                         mode = PdfPortfolioDisplayMode.Details;
                         break;
-                    case "T":
+                    case "/T":
                         mode = PdfPortfolioDisplayMode.Tile;
                         break;
-                    case "H":
+                    case "/H":
                         mode = PdfPortfolioDisplayMode.Hidden;
                         break;
                     default:

@@ -20,7 +20,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal RegistryHelper(PdfCosDictionary decodeParms)
         {
-            PdfCosStream globalsStream = decodeParms != null ? decodeParms["JBIG2Globals"] as PdfCosStream : null;
+            PdfCosStream globalsStream = decodeParms != null ? decodeParms[PdfNames.JBIG2Globals] as PdfCosStream : null;
             if (globalsStream != null)
             {
                 MemoryStream buffer = new MemoryStream();

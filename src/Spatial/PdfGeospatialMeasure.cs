@@ -125,12 +125,12 @@ namespace Mivoza.Pdf.Spatial
                 if (units != null && units.Length > 0)
                 {
                     string name = units.GetElementAsString(0);
-                    if (name == "M") unit = PdfPreferredDisplayUnit.Metre;
-                    else if (name == "KM") unit = PdfPreferredDisplayUnit.Kilometre;
-                    else if (name == "FT") unit = PdfPreferredDisplayUnit.Foot;
-                    else if (name == "USFT") unit = PdfPreferredDisplayUnit.USFoot;
-                    else if (name == "MI") unit = PdfPreferredDisplayUnit.Mile;
-                    else if (name == "NM") unit = PdfPreferredDisplayUnit.NauticalMile;
+                    if (name == "/M") unit = PdfPreferredDisplayUnit.Metre;
+                    else if (name == "/KM") unit = PdfPreferredDisplayUnit.Kilometre;
+                    else if (name == "/FT") unit = PdfPreferredDisplayUnit.Foot;
+                    else if (name == "/USFT") unit = PdfPreferredDisplayUnit.USFoot;
+                    else if (name == "/MI") unit = PdfPreferredDisplayUnit.Mile;
+                    else if (name == "/NM") unit = PdfPreferredDisplayUnit.NauticalMile;
                 }
                 return unit;
             }
@@ -181,12 +181,12 @@ namespace Mivoza.Pdf.Spatial
                 if (units != null && units.Length > 0)
                 {
                     string name = units.GetElementAsString(1);
-                    if (name == "SQM") unit = PdfPreferredDisplayUnit.SquareMetre;
-                    else if (name == "HA") unit = PdfPreferredDisplayUnit.Hectare;
-                    else if (name == "SQKM") unit = PdfPreferredDisplayUnit.SquareKilometre;
-                    else if (name == "SQFT") unit = PdfPreferredDisplayUnit.SquareUSFoot;
-                    else if (name == "A") unit = PdfPreferredDisplayUnit.Acre;
-                    else if (name == "SQMI") unit = PdfPreferredDisplayUnit.SquareMile;
+                    if (name == "/SQM") unit = PdfPreferredDisplayUnit.SquareMetre;
+                    else if (name == "/HA") unit = PdfPreferredDisplayUnit.Hectare;
+                    else if (name == "/SQKM") unit = PdfPreferredDisplayUnit.SquareKilometre;
+                    else if (name == "/SQFT") unit = PdfPreferredDisplayUnit.SquareUSFoot;
+                    else if (name == "/A") unit = PdfPreferredDisplayUnit.Acre;
+                    else if (name == "/SQMI") unit = PdfPreferredDisplayUnit.SquareMile;
                 }
                 return unit;
             }
@@ -233,8 +233,8 @@ namespace Mivoza.Pdf.Spatial
                 if (units != null && units.Length > 0)
                 {
                     string name = units.GetElementAsString(2);
-                    if (name == "DEG") unit = PdfPreferredDisplayUnit.Degree;
-                    else if (name == "GRD") unit = PdfPreferredDisplayUnit.Grad;
+                    if (name == "/DEG") unit = PdfPreferredDisplayUnit.Degree;
+                    else if (name == "/GRD") unit = PdfPreferredDisplayUnit.Grad;
                 }
                 return unit;
             }

@@ -26,9 +26,9 @@ namespace Mivoza.Pdf.Spatial
 
             PdfCosName subtype = measureDictionary[PdfNames.Subtype] as PdfCosName;
 
-            if (subtype != null && subtype.Value == "GEO")
+            if (subtype != null && subtype.Value == "/GEO")
                 measure = new PdfGeospatialMeasure(measureDictionary);
-            else if (subtype == null || subtype.Value == "RL")
+            else if (subtype == null || subtype.Value == "/RL")
                 measure = new PdfRectilinearMeasure(measureDictionary);
 
             return measure;

@@ -38,9 +38,9 @@ namespace Mivoza.Pdf.Spatial
                     for (int i = 0; i < pointTypes.Length; i++)
                     {
                         string name = names.GetElementAsString(i);
-                        if (name == "LAT") pointTypes[i] = PdfPointDataType.Latitude;
-                        else if (name == "LON") pointTypes[i] = PdfPointDataType.Longitude;
-                        else if (name == "ALT") pointTypes[i] = PdfPointDataType.Altitude;
+                        if (name == "/LAT") pointTypes[i] = PdfPointDataType.Latitude;
+                        else if (name == "/LON") pointTypes[i] = PdfPointDataType.Longitude;
+                        else if (name == "/ALT") pointTypes[i] = PdfPointDataType.Altitude;
                     }
                 }
 

@@ -114,7 +114,7 @@ namespace Mivoza.Pdf.Standards
             if (openAction != null)
             {
                 // A missing S reads as an empty name, which is not a restricted type.
-                var subType = openAction.ConnectPath("S", "");
+                var subType = openAction.ConnectPath("/S", "");
                 if (ContainsRestrictedAction(subType))
                 {
                     // PDF/A-1: 6.8.2: Launch and sound actions - Documents shall not include launch actions [PDF32000-1, 12.6.4.5] or sound actions [PDF32000-1, 12.6.4.9]
@@ -163,7 +163,7 @@ namespace Mivoza.Pdf.Standards
                         var type = intent.GetKeyValueAsString(PdfNames.S, "");
                         // Only intents of type GTS_PDFA1 count. A profile under any other intent
                         // type leaves both flags false.
-                        if (type == "GTS_PDFA1")
+                        if (type == "/GTS_PDFA1")
                         {
                             var profile = intent[PdfNames.DestOutputProfile] as PdfCosStream;
                             if (profile != null)
@@ -363,7 +363,7 @@ namespace Mivoza.Pdf.Standards
             var action = annotation[PdfNames.A] as PdfCosDictionary;
             if (action != null)
             {
-                var subType = action.ConnectPath("S", "");
+                var subType = action.ConnectPath("/S", "");
                 if (ContainsRestrictedAction(subType))
                 {
                     _options.Add(new PdfAException(PdfAError.AnnotationActionTypeIsNotAllowed, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] contains action of restricted type: " + subType + "."));
@@ -678,8 +678,8 @@ namespace Mivoza.Pdf.Standards
         {
             // A missing SMask reads as None, so only a named value other than None is reported. A
             // soft mask given as a stream or dictionary is not a name and reads as the default.
-            var sMask = xObject.GetKeyValueAsString(PdfNames.SMask, "None");
-            if (sMask != "None")
+            var sMask = xObject.GetKeyValueAsString(PdfNames.SMask, "/None");
+            if (sMask != "/None")
             {
                 // PDF/A-1: 6.2.8.3: Soft mask (SMask) - SMask graphics state parameter shall not be used.
                 // PDF/A-2: 6.3.4: Soft mask dictionaries - The SMask key of an extended graphics state dictionary shall not have a value other than None.
@@ -690,7 +690,7 @@ namespace Mivoza.Pdf.Standards
             if (group != null)
             {
                 // Only a group whose S entry is Transparency is reported. Other group types pass.
-                var groupSubtype = group.ConnectPath("S", "");
+                var groupSubtype = group.ConnectPath("/S", "");
                 if (groupSubtype == PdfNames.Transparency)
                 {
                     // PDF/A-1: 6.4.1: General: Transparency is not permitted in PDF/A-1. This includes the use of notion or properties that are specific to transparent rendering of PDF content.
@@ -854,17 +854,17 @@ namespace Mivoza.Pdf.Standards
             }
 
             // A missing RI reads as RelativeColorimetric. Only the four standard intents pass.
-            var renderingIntent = state.GetKeyValueAsString(PdfNames.RI, "RelativeColorimetric");
-            if (renderingIntent != "RelativeColorimetric" &&
-                renderingIntent != "AbsoluteColorimetric" &&
-                renderingIntent != "Perceptual" &&
-                renderingIntent != "Saturation")
+            var renderingIntent = state.GetKeyValueAsString(PdfNames.RI, "/RelativeColorimetric");
+            if (renderingIntent != "/RelativeColorimetric" &&
+                renderingIntent != "/AbsoluteColorimetric" &&
+                renderingIntent != "/Perceptual" &&
+                renderingIntent != "/Saturation")
             {
                 _options.Add(new PdfAException(PdfAError.ExtendedGraphicStateRenderingIntentIsNotAllowed, lookupIndex + " Extended graphic state rendering intent is not valid: " + renderingIntent + "."));
             }
 
-            var softMask = state.GetKeyValueAsString(PdfNames.SMask, "None");
-            if (softMask != "None")
+            var softMask = state.GetKeyValueAsString(PdfNames.SMask, "/None");
+            if (softMask != "/None")
             {
                 _options.Add(new PdfAException(PdfAError.ExtendedGraphicStateSoftMaskIsNotAllowed, lookupIndex + " Extended graphic state soft mask is not allowed."));
             }
@@ -911,34 +911,34 @@ namespace Mivoza.Pdf.Standards
                     var type = colorSpace[0] as PdfCosName;
                     if (type != null)
                     {
-                        if (type.Value == "ICCBased")
+                        if (type.Value == "/ICCBased")
                         {
                             var baseColorSpace = colorSpace[2] as PdfCosName;
                             if (baseColorSpace != null)
                             {
-                                if (baseColorSpace.Value == "CalRGB")
+                                if (baseColorSpace.Value == "/CalRGB")
                                 {
                                     hasRgbColorSpace = true;
                                 }
 
-                                if (baseColorSpace.Value == "DeviceCMYK")
+                                if (baseColorSpace.Value == "/DeviceCMYK")
                                 {
                                     hasCmykColorSpace = true;
                                 }
                             }
                         }
 
-                        if (type.Value == "Indexed")
+                        if (type.Value == "/Indexed")
                         {
                             var baseColorSpace = colorSpace[2] as PdfCosName;
                             if (baseColorSpace != null)
                             {
-                                if (baseColorSpace.Value == "CalRGB")
+                                if (baseColorSpace.Value == "/CalRGB")
                                 {
                                     hasRgbColorSpace = true;
                                 }
 
-                                if (baseColorSpace.Value == "DeviceCMYK")
+                                if (baseColorSpace.Value == "/DeviceCMYK")
                                 {
                                     hasCmykColorSpace = true;
                                 }
@@ -1032,7 +1032,7 @@ namespace Mivoza.Pdf.Standards
             // Only a colour space given as a name is compared here. An array colour space reads as
             // the empty default and matches neither branch.
             var colorSpace = shading.GetKeyValueAsString(PdfNames.ColorSpace, "");
-            if (colorSpace == "DeviceRGB" || colorSpace == "CalRGB")
+            if (colorSpace == "/DeviceRGB" || colorSpace == "/CalRGB")
             {
                 if (!_hasOutputRGBProfile)
                 {
@@ -1040,7 +1040,7 @@ namespace Mivoza.Pdf.Standards
                 }
             }
 
-            if (colorSpace == "DeviceRGB" || colorSpace == "DeviceCMYK")
+            if (colorSpace == "/DeviceRGB" || colorSpace == "/DeviceCMYK")
             {
                 if (!_hasOutputCMYKProfile)
                 {
