@@ -121,7 +121,7 @@ namespace Mivoza.Pdf.Graphics
                 PdfBlockStream encryptedStream = PfbFileReader.Read(fontStream, out lengths);
                 PdfCosStream type1FontProgramStream = new PdfCosStream();
 
-                type1FontProgramStream.InternalStream = encryptedStream.Clone();
+                type1FontProgramStream.InternalStream = ClientList.CloneDialog(encryptedStream);
                 encryptedStream.Dispose();
                 encryptedStream = null;
                 type1FontProgramStream[PdfNames.Filter] = PdfNames.FlateDecode;
