@@ -20,7 +20,8 @@ namespace Mivoza.Pdf.Pcl
         {
             List<PdfTextGlyph> glyphs = new List<PdfTextGlyph>();
 
-            if (_Encoding is OutlineDesigner)
+            // A caller's encoding (a plain PdfEncoding) is one byte a code, as the tables are.
+            if (_Encoding is OutlineDesigner || (_Encoding != null && _Encoding.GetType() == typeof(PdfEncoding)))
             {
                 for (int i = 0; i < chars.Length; i++)
                 {

@@ -13,6 +13,25 @@ namespace Mivoza.Pdf.Core.Encodings
 		private string name;
 
 		/// <summary>
+		/// Initializes an encoding without a name, for the encodings derived from it.
+		/// </summary>
+		internal PdfEncoding()
+		{
+		}
+
+		/// <summary>
+		/// Initializes an empty encoding that text extraction finds by name, through
+		/// <see cref="Mivoza.Pdf.Content.PdfContentExtractor.Encodings"/>, for fonts whose Encoding
+		/// entry gives that name.
+		/// </summary>
+		/// <param name="name">The encoding name as the font's Encoding entry writes it, with its
+		/// leading slash, as in a <see cref="Mivoza.Pdf.Core.Cos.PdfCosName"/>.</param>
+		public PdfEncoding(string name)
+		{
+			this.name = name;
+		}
+
+		/// <summary>
 		/// Gets or sets the encoding name, with the leading slash, that a font's Encoding entry
 		/// names.
 		/// </summary>
@@ -43,6 +62,16 @@ namespace Mivoza.Pdf.Core.Encodings
 		internal virtual void SplitQueue(int code, string text)
 		{
 			this.codeMap[code] = text;
+		}
+
+		/// <summary>
+		/// Gives a character code its text, replacing what the code had.
+		/// </summary>
+		/// <param name="code">The character code, one byte.</param>
+		/// <param name="text">The text the code stands for.</param>
+		public void Add(int code, string text)
+		{
+			this.SplitQueue(code, text);
 		}
 
 		/// <summary>
