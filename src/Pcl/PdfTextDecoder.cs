@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using Mivoza.Pdf.Content;
 using Mivoza.Pdf.Core;
@@ -190,10 +191,10 @@ namespace Mivoza.Pdf.Pcl
                     PdfCosName storyboardGlyph = differences[j] as PdfCosName;
                     if (storyboardGlyph != null)
                     {
-                        char c;
-                        if (PdfAdobeGlyphList.SaveToolbox.TryGetValue(storyboardGlyph.Value.Substring(1), out c))
+                        string glyphText = DecodeGlyphName(storyboardGlyph.Value.Substring(1));
+                        if (glyphText != null)
                         {
-                            _Encoding.SplitQueue(i, c.ToString());
+                            _Encoding.SplitQueue(i, glyphText);
                         }
                         i++;
                     }
@@ -207,6 +208,36 @@ namespace Mivoza.Pdf.Pcl
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Returns the text of a glyph name (without its slash): the glyph list's character, else the
+        /// code point that a uniXXXX or uXXXX[XX] name carries in hex; null for any other name.
+        /// </summary>
+        internal static string DecodeGlyphName(string glyphName)
+        {
+            char c;
+            if (PdfAdobeGlyphList.SaveToolbox.TryGetValue(glyphName, out c))
+            {
+                return c.ToString();
+            }
+
+            string hex = null;
+            if (glyphName.Length == 7 && glyphName.StartsWith("uni", System.StringComparison.Ordinal))
+            {
+                hex = glyphName.Substring(3);
+            }
+            else if (glyphName.Length >= 5 && glyphName.Length <= 7 && glyphName[0] == 'u')
+            {
+                hex = glyphName.Substring(1);
+            }
+
+            int codePoint;
+            if (hex != null && int.TryParse(hex, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out codePoint) && codePoint <= 0x10FFFF && (codePoint < 0xD800 || codePoint > 0xDFFF))
+            {
+                return char.ConvertFromUtf32(codePoint);
+            }
+            return null;
         }
 
         private void ParseToUnicodeCMap(PdfCosStream toUnicodeStream)
