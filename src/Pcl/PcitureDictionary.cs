@@ -148,7 +148,7 @@ namespace Mivoza.Pdf.Pcl
             fontMetrics.IsFixedPitch = !(((staBuf.pitchAndFamily & 1) != 1) && (staBuf.avgWidth != staBuf.maxWidth));
             fontMetrics.Ascent = staBuf.ascent;
             fontMetrics.CapHeight = psaBuf.capHeight;
-            fontMetrics.Descent = psaBuf.lowerCaseDescent;
+            fontMetrics.Descent = -psaBuf.lowerCaseDescent;
             fontMetrics.FontBoundingRectange = new double[] { fontMetrics.IsFixedPitch ? -20 : -100, -(psaBuf.lowerCaseDescent + 5), staBuf.maxWidth + 10, staBuf.ascent + 5 };
             fontMetrics.ItalicAngle = psaBuf.slant / 10.0f;
             fontMetrics.StemV = 80;
