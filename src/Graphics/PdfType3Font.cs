@@ -107,7 +107,7 @@ namespace Mivoza.Pdf.Graphics
             {
                 if (value == null)
                 {
-                    throw new ArgumentNullException(nameof(value));
+                    throw new ArgumentNullException("value");
                 }
 
                 InsertOutline[PdfNames.Widths] = new PdfCosArray(value);
@@ -136,7 +136,7 @@ namespace Mivoza.Pdf.Graphics
             {
                 if (value == null)
                 {
-                    throw new ArgumentNullException(nameof(value));
+                    throw new ArgumentNullException("value");
                 }
 
                 InsertOutline[PdfNames.FontBBox] = value.Coordinates;
@@ -165,7 +165,7 @@ namespace Mivoza.Pdf.Graphics
             {
                 if (value == null)
                 {
-                    throw new ArgumentNullException(nameof(value));
+                    throw new ArgumentNullException("value");
                 }
                 
                 InsertOutline[PdfNames.FontMatrix] = new PdfCosArray(new double[] { value.M11, value.M12, value.M21, value.M22, value.TX, value.TY });
