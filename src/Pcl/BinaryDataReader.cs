@@ -3,10 +3,10 @@ namespace Mivoza.Pdf.Pcl
 	using System.IO;
 
 	/// <summary>
-	/// Reads numbers from a stream, high byte first; LittleEndianDataReader reads them low byte
-	/// first.
+	/// Reads bytes and numbers from a stream; the derived reader (LittleEndianDataReader, low byte
+	/// first) gives the byte order of the numbers.
 	/// </summary>
-	internal class BinaryDataReader
+	internal abstract class BinaryDataReader
 	{
 		private Stream stream;
 
@@ -66,21 +66,13 @@ namespace Mivoza.Pdf.Pcl
 		}
 
 		/// <summary>
-		/// Reads an unsigned 16-bit number, high byte first.
+		/// Reads an unsigned 16-bit number in the byte order of the derived reader.
 		/// </summary>
-		internal virtual ushort ReadUInt16()
-		{
-			int high = this.ReadByte();
-			return (ushort)((high << 8) | this.ReadByte());
-		}
+		internal abstract ushort ReadUInt16();
 
 		/// <summary>
-		/// Reads an unsigned 32-bit number, high half first.
+		/// Reads an unsigned 32-bit number in the byte order of the derived reader.
 		/// </summary>
-		internal virtual uint ReadUInt32()
-		{
-			uint high = this.ReadUInt16();
-			return (high << 16) | this.ReadUInt16();
-		}
+		internal abstract uint ReadUInt32();
 	}
 }

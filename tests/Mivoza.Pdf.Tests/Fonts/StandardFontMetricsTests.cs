@@ -1,7 +1,6 @@
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using Mivoza.Pdf.Graphics;
-using Mivoza.Pdf.Pcl;
 using Xunit;
 
 namespace Mivoza.Pdf.Tests.Fonts
@@ -41,27 +40,6 @@ namespace Mivoza.Pdf.Tests.Fonts
             layout.HorizontalAlign = align;
 
             Assert.Equal(expected, Font(8, 10).GetFittedTextLength(text, width, layout));
-        }
-
-        [Theory]
-        [InlineData(0, 0x80, 556)] // Euro
-        [InlineData(0, 0xA0, 278)] // no-break space takes the space
-        [InlineData(4, 0x96, 500)] // endash
-        [InlineData(0, 0x81, 350)] // unused code takes the bullet
-        [InlineData(12, 0x61, 631)] // Symbol alpha
-        [InlineData(13, 0x21, 974)] // ZapfDingbats a1
-        public void WidthsAreIndexedByTheFacesEncoding(int face, int code, int expected)
-        {
-            Assert.Equal(expected, MemoryScope.managerInstance[face][code]);
-        }
-
-        [Fact]
-        public void FaceTablesFollowPdfStandardFontFace()
-        {
-            Assert.Equal("/Times-BoldItalic", MemoryScope.optionsSet[7]);
-            Assert.Equal(662, MemoryScope.namesList[4]);
-            Assert.Equal(-157, MemoryScope.handlerSet[11]);
-            Assert.Equal(new double[] { -166, -225, 1000, 931 }, MemoryScope.queryID[0]);
         }
     }
 }

@@ -50,12 +50,9 @@ namespace Mivoza.Pdf.Tests.Fonts
         }
 
         [Fact]
-        public void DataReadersReadByteOrder()
+        public void LittleEndianReaderReadsLowByteFirst()
         {
             byte[] data = { 0x12, 0x34, 0x56, 0x78, 0xFF, 0xFE };
-            BinaryDataReader big = new BinaryDataReader(new MemoryStream(data));
-            Assert.Equal(0x12345678u, big.ReadUInt32());
-            Assert.Equal(-2, big.ReadInt16());
             LittleEndianDataReader little = new LittleEndianDataReader(new MemoryStream(data));
             Assert.Equal(0x78563412u, little.ReadUInt32());
             Assert.Equal(0xFEFF, little.ReadUInt16());
