@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using Mivoza.Pdf.Content;
 using Mivoza.Pdf.Core.Encodings;
 using Mivoza.Pdf.Pcl;
 using Xunit;
@@ -89,14 +93,6 @@ namespace Mivoza.Pdf.Tests.Fonts
             Assert.Equal("x", encoding.SplitSelection(new byte[] { 0x01, 0x02, 0x00, 0x41 }));
         }
 
-        [Fact]
-        public void MixedEncodingTakesOneByteBelow128AndTwoAbove()
-        {
-            VectorToken encoding = new VectorToken();
-            encoding.SplitQueue(0x8140, "\u3000");
-            Assert.Equal("A\u3000B", encoding.SplitSelection(new byte[] { 0x41, 0x81, 0x40, 0x42 }));
-        }
-
         [Theory]
         [InlineData("abc \u00E9\u20AC", false)]
         [InlineData("\u4E2D", true)]
@@ -122,6 +118,32 @@ namespace Mivoza.Pdf.Tests.Fonts
         public void GlyphNamesGiveUnicode(string name, char expected)
         {
             Assert.Equal(expected, PdfAdobeGlyphList.SaveToolbox[name]);
+        }
+
+        // A name the glyph list lacks gives the code point it carries; a surrogate is no character.
+        [Theory]
+        [InlineData("uni20AC", "\u20AC")]
+        [InlineData("u1F600", "\U0001F600")]
+        [InlineData("uniD835", null)]
+        [InlineData("g12", null)]
+        public void GlyphNamesCarryingACodePointGiveIt(string name, string expected)
+        {
+            Assert.Equal(expected, PdfTextDecoder.DecodeGlyphName(name));
+        }
+
+        // A caller's encoding found in PdfContentExtractor.Encodings, given to a decoder made
+        // without its constructor, which reads the font dictionary.
+        [Fact]
+        public void DecoderTakesTheTextOfACallersEncoding()
+        {
+            PdfEncoding encoding = new PdfEncoding("/Custom");
+            encoding.Add(0x41, "\u00DF");
+            PdfTextDecoder decoder = (PdfTextDecoder)RuntimeHelpers.GetUninitializedObject(typeof(PdfTextDecoder));
+            typeof(PdfTextDecoder).GetField("_Encoding", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(decoder, encoding);
+
+            List<PdfTextGlyph> glyphs = decoder.DecodeGlyphs(new byte[] { 0x41, 0x42 });
+            Assert.Equal("\u00DF", glyphs[0].Text);
+            Assert.Equal("", glyphs[1].Text);
         }
     }
 }

@@ -33,6 +33,7 @@ namespace Mivoza.Pdf.Tests.Fonts
             Assert.Equal("Test-Roman", metrics.FontName);
             Assert.Equal(750, metrics.Ascent);
             Assert.Equal(700, metrics.CapHeight);
+            Assert.Equal(-210, metrics.Descent);
             Assert.Equal(-12, metrics.ItalicAngle, 5);
             Assert.Equal(32, metrics.FirstChar);
             Assert.Equal(333, metrics.CharMetricsDictionary[33]);
