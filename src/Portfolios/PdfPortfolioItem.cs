@@ -50,13 +50,6 @@ namespace Mivoza.Pdf.Portfolios
             PdfCosDictionary attrContainer = container[PdfNames.CI] as PdfCosDictionary;
             if (attrContainer != null)
                 attributes = new PdfPortfolioItemAttributes(attrContainer);
-
-            // Overwrites any dates already in the loaded file with the current time.
-            DateTime now = DateTime.Now;
-            CreationDate = now;
-            ModifyDate = now;
-            
-
         }
 
         internal PdfPortfolioItem(byte[] payload)
