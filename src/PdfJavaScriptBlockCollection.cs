@@ -162,14 +162,12 @@ namespace Mivoza.Pdf
                 if (string.IsNullOrEmpty(newItem.Name))
                 {
 
-                    // MUST Insert a unique key-value pair.
-                    namesArray.Insert(index * 2, new Core.Cos.PdfCosString(DateTime.Now.Ticks.ToString() + base.Count.ToString()));
+                    // An unnamed block gets a unique generated name in its own key, so the
+                    // names array and the block's Name agree and ConnectAddin can sort it.
+                    newItem.Key.Value = DateTime.Now.Ticks.ToString() + base.Count.ToString();
                 }
-                else
-                {
 
-                    namesArray.Insert(index * 2, newItem.Key);
-                }
+                namesArray.Insert(index * 2, newItem.Key);
 
                 // The value goes in after the name, at index*2+1, so the pair stays in name, value
                 // order.
@@ -219,7 +217,8 @@ namespace Mivoza.Pdf
         {
 
             // Bubble sort through base[i] assignments, which go through SetItem, so namesArray is
-            // reordered along with the blocks. A block with a null Name makes CompareTo throw.
+            // reordered along with the blocks. Every block has a Name, as InsertItem names the
+            // unnamed ones.
             bool sorted = false;
 
             while (!sorted)
