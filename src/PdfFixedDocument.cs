@@ -731,8 +731,8 @@ namespace Mivoza.Pdf
 
         /// <summary>
         /// Gets or sets the document's portfolio: its folders, files and their attributes. Null
-        /// when the document is not a portfolio. When set, its files are saved as the document's
-        /// embedded files.
+        /// when the document is not a portfolio. When set, its files are saved as embedded files
+        /// beside the document's attachments; null removes the collection dictionary.
         /// </summary>
         public PdfPortfolio Portfolio
         {
@@ -743,6 +743,11 @@ namespace Mivoza.Pdf
             set
             {
                 portfolio = value;
+
+                if (portfolio == null)
+                {
+                    pdfFile.ListResource[PdfNames.Collection] = null;
+                }
             }
         }
 
@@ -1191,33 +1196,17 @@ namespace Mivoza.Pdf
         }
 
         /// <summary>
-        /// Updates JavaScript resources.
+        /// Updates JavaScript resources. An emptied collection removes the JavaScript tree.
         /// </summary>
         private void UpdateJavaScript()
         {
-            if (javaScripts != null && javaScripts.Count > 0)
+            if (javaScripts != null)
             {
-                var pdfValue = pdfFile.ListResource[PdfNames.Names] as PdfCosDictionary;
-
-                if (pdfValue == null)
-                {
-                    pdfValue = new PdfCosDictionary();
-                    pdfFile.ListResource[PdfNames.Names] = pdfValue;
-                }
-
-                var javaScriptDictionary = pdfValue[PdfNames.JavaScript] as PdfCosDictionary;
-
-                if (javaScriptDictionary == null)
-                {
-                    javaScriptDictionary = new PdfCosDictionaryContainer();
-                    pdfValue[PdfNames.JavaScript] = javaScriptDictionary;
-                }
-
                 // ConnectAddin must run before SaveToolbox is read, so the array reflects the
                 // current collection.
                 javaScripts.ConnectAddin();
 
-                javaScriptDictionary[PdfNames.Names] = javaScripts.SaveToolbox;
+                UpdateNameTree(PdfNames.JavaScript, javaScripts.SaveToolbox);
             }
         }
 
@@ -1228,62 +1217,78 @@ namespace Mivoza.Pdf
         {
             if (namedDestinations != null && namedDestinations.Count > 0)
             {
-                var pdfValue = pdfFile.ListResource[PdfNames.Names] as PdfCosDictionary;
-
-                if (pdfValue == null)
-                {
-                    pdfValue = new PdfCosDictionary();
-                    pdfFile.ListResource[PdfNames.Names] = pdfValue;
-                }
-
-                var destsNames = pdfValue[PdfNames.Dests] as PdfCosDictionary;
-
-                if (destsNames == null)
-                {
-                    destsNames = new PdfCosDictionaryContainer();
-                    pdfValue[PdfNames.Dests] = destsNames;
-                }
-
                 namedDestinations.SortByName();
 
-                destsNames[PdfNames.Names] = namedDestinations.NamesArray;
-                // Kids is cleared because the whole tree is now in the flat Names array; a Kids
-                // entry left over from the loaded file would compete with it.
-                destsNames[PdfNames.Kids] = null;
+                UpdateNameTree(PdfNames.Dests, namedDestinations.NamesArray);
             }
         }
 
         /// <summary>
-        /// Updates file attachment resources.
+        /// Writes a name tree of the catalog's Names dictionary as one flat Names array. Kids is
+        /// cleared because the whole tree is now in the flat array; a Kids entry left over from
+        /// the loaded file would compete with it. An empty array removes the tree.
+        /// </summary>
+        private void UpdateNameTree(PdfCosName key, PdfCosArray names)
+        {
+            var pdfValue = pdfFile.ListResource[PdfNames.Names] as PdfCosDictionary;
+
+            if (names.Length == 0)
+            {
+                if (pdfValue != null)
+                {
+                    pdfValue[key] = null;
+                }
+
+                return;
+            }
+
+            if (pdfValue == null)
+            {
+                pdfValue = new PdfCosDictionary();
+                pdfFile.ListResource[PdfNames.Names] = pdfValue;
+            }
+
+            var nameTree = pdfValue[key] as PdfCosDictionary;
+
+            if (nameTree == null)
+            {
+                nameTree = new PdfCosDictionaryContainer();
+                pdfValue[key] = nameTree;
+            }
+
+            nameTree[PdfNames.Names] = names;
+            nameTree[PdfNames.Kids] = null;
+        }
+
+        /// <summary>
+        /// Updates file attachment resources: one embedded files tree holds the document's
+        /// attachments and the portfolio's items, and an empty one is removed.
         /// </summary>
         protected override void UpdateFileAttachments()
         {
-            if (fileAttachemnts != null && fileAttachemnts.Count > 0)
-            {
-                var pdfValue = pdfFile.ListResource[PdfNames.Names] as PdfCosDictionary;
-
-                if (pdfValue == null)
-                {
-                    pdfValue = new PdfCosDictionary();
-                    pdfFile.ListResource[PdfNames.Names] = pdfValue;
-                }
-
-                var embeddedFilesNames = pdfValue[PdfNames.EmbeddedFiles] as PdfCosDictionary;
-
-                if (embeddedFilesNames == null)
-                {
-                    embeddedFilesNames = new PdfCosDictionaryContainer();
-                    pdfValue[PdfNames.EmbeddedFiles] = embeddedFilesNames;
-                }
-
-                fileAttachemnts.SortByKey();
-
-                embeddedFilesNames[PdfNames.Names] = fileAttachemnts.CosArray;
-            }
-
+            // The portfolio names its items first, as a file loaded into both collections shares
+            // its name string with the attachment.
             if (portfolio != null)
             {
                 portfolio.Update(pdfFile.ListResource);
+            }
+
+            if (fileAttachemnts != null)
+            {
+                fileAttachemnts.SortByKey();
+
+                var embeddedFiles = fileAttachemnts.CosArray;
+
+                if (portfolio != null)
+                {
+                    embeddedFiles = PdfPortfolio.MergeNames(embeddedFiles, portfolio.Items.SaveToolbox);
+                }
+
+                UpdateNameTree(PdfNames.EmbeddedFiles, embeddedFiles);
+            }
+            else if (portfolio != null)
+            {
+                UpdateNameTree(PdfNames.EmbeddedFiles, portfolio.Items.SaveToolbox);
             }
         }
 

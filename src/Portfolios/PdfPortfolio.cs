@@ -117,7 +117,7 @@ namespace Mivoza.Pdf.Portfolios
         /// <summary>
         /// Writes the portfolio into a catalog: numbers the folders, names each item in a folder
         /// &lt;ID&gt; followed by its file name, sorts the items by name and stores the collection
-        /// dictionary and the embedded files name tree.
+        /// dictionary. The items go into the embedded files name tree through MergeNames.
         /// </summary>
         internal void Update(PdfCosDictionary catalog)
         {
@@ -136,17 +136,45 @@ namespace Mivoza.Pdf.Portfolios
             PdfCosDictionary collection = persistence.Container;
             collection[PdfNames.D] = persistence.InitialFile != null ? new PdfCosString(persistence.InitialFile.EmbeddedFileName.Value) : null;
             catalog[PdfNames.Collection] = collection;
+        }
 
-            PdfCosDictionary names = catalog[PdfNames.Names] as PdfCosDictionary;
-            if (names == null)
+        /// <summary>
+        /// Merges two name arrays of name and value pairs, each sorted by name, into one sorted
+        /// array, as the document's attachments and the portfolio's items share one embedded files
+        /// name tree. A pair whose value is the one just taken (a file loaded into both lists) is
+        /// taken once.
+        /// </summary>
+        internal static PdfCosArray MergeNames(PdfCosArray first, PdfCosArray second)
+        {
+            PdfCosArray merged = new PdfCosArray();
+            int i = 0;
+            int j = 0;
+
+            while (i < first.Length || j < second.Length)
             {
-                names = new PdfCosDictionary();
-                catalog[PdfNames.Names] = names;
+                PdfCosArray source = second;
+                int index = j;
+
+                // On equal names the first array goes first, so a shared pair follows itself.
+                if (j >= second.Length || (i < first.Length && string.CompareOrdinal(((PdfCosString)first[i]).Value, ((PdfCosString)second[j]).Value) <= 0))
+                {
+                    source = first;
+                    index = i;
+                    i += 2;
+                }
+                else
+                {
+                    j += 2;
+                }
+
+                if (merged.Length == 0 || !object.ReferenceEquals(merged[merged.Length - 1], source[index + 1]))
+                {
+                    merged.Add(source[index]);
+                    merged.Add(source[index + 1]);
+                }
             }
 
-            PdfCosDictionary embeddedFiles = new PdfCosDictionary();
-            embeddedFiles[PdfNames.Names] = items.SaveToolbox;
-            names[PdfNames.EmbeddedFiles] = embeddedFiles;
+            return merged;
         }
 
         /// <summary>
