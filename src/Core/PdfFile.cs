@@ -754,9 +754,11 @@ public class PdfFile
       indOffset = info.DisableAction(menu, indOffset);
     }
 
-    if (encryptionHandler != null)
+    // The encryption dictionary comes from this save's handler; a handler of an unencrypted
+    // document gives none.
+    encryptor = encryptionHandler != null ? encryptionHandler.DisableAction() : null;
+    if (encryptor != null)
     {
-      encryptor = encryptionHandler.DisableAction();
       indOffset = encryptor.DisableAction(menu, indOffset);
     }
 
@@ -888,10 +890,7 @@ public class PdfFile
       saveFileMode = false;
     }
 
-    if (securityHandler != null)
-    {
-      encryptor = securityHandler.DisableAction();
-    }
+    encryptor = securityHandler != null ? securityHandler.DisableAction() : null;
 
     Random ran = new Random();
     securityHandler = securityHandler ?? new RegistryTable();
