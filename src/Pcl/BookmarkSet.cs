@@ -474,7 +474,7 @@ namespace Mivoza.Pdf.Pcl
 				int streamdatalen = (ret as PdfCosDictionary).CloneConnection(PdfNames.Length, -1);  // look for length
 				if (streamdatalen >= 0) 
 				{
-					strmbuffer = EditBuilder(streamdatalen, (int)mgrnmb, timercnt, timerCount, optionsSet); // get the stream data
+					strmbuffer = EditBuilder(streamdatalen, (int)mgrnmb, timercnt, timerCount.StreamHandler(ret as PdfCosDictionary), optionsSet); // get the stream data
 				}
 			}
 			else

@@ -376,7 +376,7 @@ namespace Mivoza.Pdf.Pcl {
                                 continue;
                             }
                             this.reader.Seek(stream.Reduce, SeekOrigin.Begin);
-                            stream.InternalStream = this.parser.EditBuilder(((int)(length.Value)), ((int)(stream.DisconnectPane)), ((int)(stream.DisposeSelection)), this.securityHandler, this.buffer);
+                            stream.InternalStream = this.parser.EditBuilder(((int)(length.Value)), ((int)(stream.DisconnectPane)), ((int)(stream.DisposeSelection)), this.securityHandler.StreamHandler(stream), this.buffer);
                             break;
                         case 'o':
                             DockingPaneProvider containerReference = new DockingPaneProvider(((int)(this.xrefEntries[i].ConnectAddin)), 0);
@@ -1083,7 +1083,7 @@ namespace Mivoza.Pdf.Pcl {
                                             PdfCosNumber length = this.ChangeAction(lengthReference, handler) as PdfCosNumber;
                                             if ((length != null)) {
                                                 this.reader.Seek(stream.Reduce, SeekOrigin.Begin);
-                                                stream.InternalStream = this.parser.EditBuilder(((int)(length.Value)), ((int)(stream.DisconnectPane)), ((int)(stream.DisposeSelection)), handler, this.buffer);
+                                                stream.InternalStream = this.parser.EditBuilder(((int)(length.Value)), ((int)(stream.DisconnectPane)), ((int)(stream.DisposeSelection)), handler.StreamHandler(stream), this.buffer);
                                             }
                                         }
                                     }

@@ -256,7 +256,7 @@ namespace Mivoza.Pdf.Core.Cos
                         // The stream is rewound because the content passed to DisconnectPackage
                         // has to start at its first byte.
                         stream.Position = 0;
-                        stream = writer.SelectClient.DisconnectPackage(stream, (int)ObjectNumber, 0);
+                        stream = writer.SelectClient.StreamHandler(this).DisconnectPackage(stream, (int)ObjectNumber, 0);
                         // The length entry is set from the transformed stream before the
                         // dictionary is written, so it matches the bytes written after it.
                         this[XmlFileSite.SaveToolbox(36609)] = new PdfCosNumber(stream.Length);

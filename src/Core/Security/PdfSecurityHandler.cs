@@ -51,6 +51,16 @@ namespace Mivoza.Pdf.Core.Security
         internal abstract PdfStream SplitToolbox(PdfStream data, int objectNumber, int generation);
 
         /// <summary>
+        /// Gives the handler that encrypts or decrypts the data of a stream.
+        /// </summary>
+        /// <param name="stream">The stream dictionary.</param>
+        /// <returns>This handler, or a pass-through handler for a stream that stays unencrypted.</returns>
+        internal virtual PdfSecurityHandler StreamHandler(PdfCosDictionary stream)
+        {
+            return this;
+        }
+
+        /// <summary>
         /// Builds the encryption dictionary that is written to the trailer.
         /// </summary>
         /// <returns>The encryption dictionary, or null when the document is not encrypted.</returns>

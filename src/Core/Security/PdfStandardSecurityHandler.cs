@@ -42,7 +42,8 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         set
         {
             optionsSet = value;
-            if (optionsSet && handlerSet == 40)
+            // Plain metadata needs version 4 revision 4, which has no 40-bit key.
+            if (!optionsSet && handlerSet == 40)
             {
                 handlerSet = 128;
             }
@@ -781,6 +782,21 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
                 dictionary[PdfNames.EncryptMetadata] = new PdfCosBoolean(false);
             }
         }
+    }
+
+    /// <summary>
+    /// Gives the handler for the data of a stream: a metadata stream passes unencrypted when
+    /// EncryptMetadata is false, every other stream goes through this handler.
+    /// </summary>
+    /// <param name="stream">The stream dictionary.</param>
+    /// <returns>This handler, or a pass-through handler for plain metadata.</returns>
+    internal override PdfSecurityHandler StreamHandler(PdfCosDictionary stream)
+    {
+        if (optionsSet || !PdfNames.Metadata.Equals(stream[PdfNames.Type]))
+        {
+            return this;
+        }
+        return new RegistryTable();
     }
 
     internal static PdfSecurityHandler ShowProject(PdfCosDictionaryContainer optionsSet, byte[] managerInstance, string timerCount)
