@@ -6,7 +6,9 @@ namespace Mivoza.Pdf.Pcl
     /// <summary>
     /// A buffered AES block transform in CBC mode with PKCS#7 padding. Input is fed in pieces;
     /// whole blocks are transformed as they fill, the last block is held back until the final
-    /// flush, which pads (encryption) or strips the padding (decryption).
+    /// flush, which pads (encryption) or strips the padding (decryption). When encrypting, the
+    /// first block fed in is the initialization vector (FileService feeds it): it goes out as it
+    /// is, so the output is the vector followed by the blocks chained from it.
     /// </summary>
     internal class PageDictionary
     {
@@ -20,6 +22,8 @@ namespace Mivoza.Pdf.Pcl
 
         private int pendingCount;
 
+        private bool ivPending;
+
         /// <summary>
         /// Sets the transform up for one direction with the initialization vector and key.
         /// </summary>
@@ -32,6 +36,7 @@ namespace Mivoza.Pdf.Pcl
                 this.transform = forEncryption ? aes.CreateEncryptor(key, iv) : aes.CreateDecryptor(key, iv);
             }
             this.forEncryption = forEncryption;
+            this.ivPending = forEncryption;
             this.pendingCount = 0;
         }
 
@@ -71,7 +76,7 @@ namespace Mivoza.Pdf.Pcl
                 // A full held block is transformed only when more input follows it.
                 if (pendingCount == BlockSize)
                 {
-                    written += transform.TransformBlock(pending, 0, BlockSize, output, outputOffset + written);
+                    written += TransformPending(output, outputOffset + written);
                     pendingCount = 0;
                 }
                 pending[pendingCount++] = input[offset + i];
@@ -90,7 +95,7 @@ namespace Mivoza.Pdf.Pcl
             {
                 if (pendingCount == BlockSize)
                 {
-                    written += transform.TransformBlock(pending, 0, BlockSize, output, outputOffset);
+                    written += TransformPending(output, outputOffset);
                     pendingCount = 0;
                 }
                 byte pad = (byte)(BlockSize - pendingCount);
@@ -108,8 +113,14 @@ namespace Mivoza.Pdf.Pcl
                 }
                 byte[] block = new byte[BlockSize];
                 transform.TransformBlock(pending, 0, BlockSize, block, 0);
+                // Every padding byte holds the padding length.
                 int pad = block[BlockSize - 1];
-                if (pad < 1 || pad > BlockSize)
+                bool valid = pad >= 1 && pad <= BlockSize;
+                for (int i = BlockSize - pad; valid && i < BlockSize; i++)
+                {
+                    valid = block[i] == pad;
+                }
+                if (!valid)
                 {
                     throw new CryptographicException("pad block corrupted");
                 }
@@ -118,6 +129,21 @@ namespace Mivoza.Pdf.Pcl
             }
             pendingCount = 0;
             return written;
+        }
+
+        /// <summary>
+        /// Transforms the full held block, or writes it as it is when it is the initialization
+        /// vector. Returns the number of bytes written.
+        /// </summary>
+        private int TransformPending(byte[] output, int outputOffset)
+        {
+            if (ivPending)
+            {
+                ivPending = false;
+                Array.Copy(pending, 0, output, outputOffset, BlockSize);
+                return BlockSize;
+            }
+            return transform.TransformBlock(pending, 0, BlockSize, output, outputOffset);
         }
     }
 }

@@ -155,16 +155,16 @@ namespace Mivoza.Pdf.Core.Security
                 AddVersion(dictionary, 4, 4, PdfNames.AESV2);
                 return dictionary;
             }
-            AddVersion(dictionary, 5, ProcessDomain, new PdfCosName("AESV3"));
-            dictionary[new PdfCosName("OE")] = new PdfCosString(ownerEncryptedKey);
-            dictionary[new PdfCosName("UE")] = new PdfCosString(userEncryptedKey);
+            AddVersion(dictionary, 5, ProcessDomain, new PdfCosName(XmlFileSite.SaveToolbox(158298)));
+            dictionary[XmlFileSite.SaveToolbox(158245)] = new PdfCosString(ownerEncryptedKey);
+            dictionary[XmlFileSite.SaveToolbox(158238)] = new PdfCosString(userEncryptedKey);
             dictionary[PdfNames.Perms] = new PdfCosString(encryptedPermissions);
             return dictionary;
         }
 
         /// <summary>
-        /// Encrypts or decrypts with AES in CBC mode and PKCS#7 padding; the first 16 bytes of
-        /// the encrypted data are the initialization vector.
+        /// Encrypts or decrypts with AES in CBC mode and PKCS#7 padding through FileService; the
+        /// first 16 bytes of the encrypted data are the initialization vector.
         /// </summary>
         /// <param name="encrypt">True to encrypt, false to decrypt.</param>
         /// <param name="data">The input bytes.</param>
@@ -173,29 +173,20 @@ namespace Mivoza.Pdf.Core.Security
         /// <returns>The output bytes.</returns>
         private byte[] Crypt(bool encrypt, byte[] data, int objectNumber, int generation)
         {
-            using (Aes aes = Aes.Create())
+            byte[] key = KeySize == 256 ? fileKey : GetObjectEncryptionKey(objectNumber, generation, AesSalt);
+            if (encrypt)
             {
-                aes.Mode = CipherMode.CBC;
-                aes.Padding = PaddingMode.PKCS7;
-                aes.Key = KeySize == 256 ? fileKey : GetObjectEncryptionKey(objectNumber, generation, AesSalt);
-                if (encrypt)
-                {
-                    aes.IV = NewBytes(16);
-                    byte[] body = aes.CreateEncryptor().TransformFinalBlock(data, 0, data.Length);
-                    byte[] result = new byte[16 + body.Length];
-                    aes.IV.CopyTo(result, 0);
-                    body.CopyTo(result, 16);
-                    return result;
-                }
-                if (data.Length < 16)
-                {
-                    return new byte[0];
-                }
-                byte[] iv = new byte[16];
-                Array.Copy(data, iv, 16);
-                aes.IV = iv;
-                return aes.CreateDecryptor().TransformFinalBlock(data, 16, data.Length - 16);
+                return new FileService(true, key, NewBytes(16)).OrderPlugin(data);
             }
+            if (data.Length < 16)
+            {
+                return new byte[0];
+            }
+            byte[] iv = new byte[16];
+            byte[] body = new byte[data.Length - 16];
+            Array.Copy(data, iv, 16);
+            Array.Copy(data, 16, body, 0, body.Length);
+            return new FileService(false, key, iv).OrderPlugin(body);
         }
 
         /// <summary>

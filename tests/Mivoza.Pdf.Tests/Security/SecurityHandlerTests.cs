@@ -35,7 +35,6 @@ namespace Mivoza.Pdf.Tests.Security
         {
             byte[] result = new Rc4Probe().Rc4(Encoding.ASCII.GetBytes(key), Encoding.ASCII.GetBytes(text));
             Assert.Equal(expected, Convert.ToHexString(result));
-            Assert.Equal(Convert.FromHexString(expected), Rc4(Encoding.ASCII.GetBytes(key), Encoding.ASCII.GetBytes(text)));
         }
 
         [Theory]
@@ -74,7 +73,7 @@ namespace Mivoza.Pdf.Tests.Security
                 u = Rc4(fileKey.Select(b => (byte)(b ^ i)).ToArray(), u);
             }
 
-            Rc4Probe writer = new Rc4Probe { KeySize = keySize, FindAssistant = Id };
+            Rc4Probe writer = new Rc4Probe { KeySize = keySize, EncryptMetadata = true, FindAssistant = Id };
             writer.InsertOutline(null);
             Assert.Equal(o, writer.O);
             Assert.Equal(u, writer.U.Take(u.Length).ToArray());
@@ -93,27 +92,75 @@ namespace Mivoza.Pdf.Tests.Security
         }
 
         [Fact]
-        public void Aes128UsesSaltedObjectKeyAndRoundTrips()
+        public void Rc4RoundTripsWithUserAndOwnerPasswords()
+        {
+            Rc4Probe writer = new Rc4Probe { FindAssistant = Id, UserPassword = "user", OwnerPassword = "owner" };
+            writer.InsertOutline(null);
+            byte[] paddedUser = Concat(Encoding.ASCII.GetBytes("user"), Pad.Take(28).ToArray());
+            byte[] cipher = writer.DisconnectPackage(Plain, 7, 0);
+            Assert.Equal(Rc4(ObjectKey(Md5(paddedUser, writer.O, AllPermissions, Id), 7, new byte[0]), Plain), cipher);
+
+            PdfRc4SecurityHandler user = new PdfRc4SecurityHandler { FindAssistant = Id, UserPassword = "user" };
+            Assert.True(user.EnableGroup(writer.U, writer.O));
+            Assert.Equal(Plain, user.SplitToolbox(cipher, 7, 0));
+
+            PdfRc4SecurityHandler owner = new PdfRc4SecurityHandler { FindAssistant = Id, OwnerPassword = "owner" };
+            Assert.True(owner.DetachStream(writer.U, writer.O));
+            Assert.Equal(Plain, owner.SplitToolbox(cipher, 7, 0));
+
+            Assert.False(new PdfRc4SecurityHandler { FindAssistant = Id, UserPassword = "owner" }.EnableGroup(writer.U, writer.O));
+        }
+
+        [Fact]
+        public void PlainMetadataTakesA128BitKeyWithTheRevision4Step()
+        {
+            // Version 4 revision 4 has no 40-bit key; its file key hashes FF FF FF FF after the ID.
+            Rc4Probe writer = new Rc4Probe { KeySize = 40, EncryptMetadata = false, FindAssistant = Id };
+            writer.InsertOutline(null);
+            byte[] fileKey = Md5(Pad, writer.O, AllPermissions, Id, new byte[] { 0xFF, 0xFF, 0xFF, 0xFF });
+            Assert.Equal(Rc4(ObjectKey(fileKey, 7, new byte[0]), Plain), writer.DisconnectPackage(Plain, 7, 0));
+        }
+
+        [Fact]
+        public void PermissionFlagsGiveP()
+        {
+            PdfRc4SecurityHandler handler = new PdfRc4SecurityHandler
+            {
+                EnablePrint = true,
+                HighQualityPrint = false,
+                EnableDocumentChange = false,
+                EnableContentExtraction = false,
+                EnableAnnotationsAndFieldsEdit = false,
+                EnableFormsFill = false,
+                EnableContentExtractionForAccessibility = false,
+                EnableDocumentAssembly = false
+            };
+            // Printing (bit 3) alone: bits 1, 2, 4 to 6 and 9 to 12 clear, the others set.
+            Assert.Equal(-3900, (int)handler.UncheckFile);
+        }
+
+        [Fact]
+        public void Aes128StringsAreStandardCbcAfterARandomIv()
         {
             AesProbe writer = new AesProbe { FindAssistant = Id };
             writer.InsertOutline(null);
-            byte[] fileKey = Md5(Pad, writer.O, AllPermissions, Id);
-            for (int i = 0; i < 50; i++)
-            {
-                fileKey = Md5(fileKey);
-            }
-            byte[] objectKey = Md5(fileKey, new byte[] { 9, 0, 0, 0, 0 }, Encoding.ASCII.GetBytes("sAlT"));
+            byte[] objectKey = ObjectKey(Md5(Pad, writer.O, AllPermissions, Id), 9, Encoding.ASCII.GetBytes("sAlT"));
+            PdfAesSecurityHandler reader = new PdfAesSecurityHandler { FindAssistant = Id };
+            Assert.True(reader.EnableGroup(writer.U, writer.O));
 
             byte[] cipher = writer.DisconnectPackage(Plain, 9, 0);
+            Assert.NotEqual(cipher.Take(16), writer.DisconnectPackage(Plain, 9, 0).Take(16));
             using (Aes aes = Aes.Create())
             {
                 aes.Key = objectKey;
                 Assert.Equal(Plain, aes.DecryptCbc(cipher.AsSpan(16), cipher.AsSpan(0, 16)));
-            }
+                byte[] iv = Enumerable.Repeat((byte)3, 16).ToArray();
+                Assert.Equal(Plain, reader.SplitToolbox(Concat(iv, aes.EncryptCbc(Plain, iv)), 9, 0));
 
-            PdfAesSecurityHandler reader = new PdfAesSecurityHandler { FindAssistant = Id };
-            Assert.True(reader.EnableGroup(writer.U, writer.O));
-            Assert.Equal(Plain, reader.SplitToolbox(cipher, 9, 0));
+                // A last block whose padding bytes disagree is dropped; the blocks before it stay.
+                byte[] badPadding = Concat(Plain.Take(16).ToArray(), Enumerable.Repeat((byte)1, 15).ToArray(), new byte[] { 2 });
+                Assert.Equal(Plain.Take(16), reader.SplitToolbox(Concat(iv, aes.EncryptCbc(badPadding, iv, PaddingMode.None)), 9, 0));
+            }
         }
 
         [Theory]
@@ -237,6 +284,17 @@ namespace Mivoza.Pdf.Tests.Security
                 result[n] = (byte)(data[n] ^ s[(s[i] + s[j]) & 255]);
             }
             return result;
+        }
+
+        // Algorithm 1 from the first MD5 of algorithm 2: 50 more rounds, then the object key.
+        private static byte[] ObjectKey(byte[] firstHash, byte objectNumber, byte[] salt)
+        {
+            byte[] fileKey = firstHash;
+            for (int i = 0; i < 50; i++)
+            {
+                fileKey = Md5(fileKey);
+            }
+            return Md5(fileKey, new byte[] { objectNumber, 0, 0, 0, 0 }, salt);
         }
 
         private static byte[] Md5(params byte[][] parts)
