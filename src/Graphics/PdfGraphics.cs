@@ -2678,8 +2678,8 @@ namespace Mivoza.Pdf.Graphics
 
         /// <summary>
         /// Walks the same lines and vertical advances as DrawBlockText and paints each block's
-        /// background. The advance rules here must match those in DrawBlockText,
-        /// DrawBlockDecorations and AddBlockLinks, or the passes drift apart.
+        /// background, or the image of an image block. The advance rules here must match those in
+        /// DrawBlockText, DrawBlockDecorations and AddBlockLinks, or the passes drift apart.
         /// </summary>
         private void DrawBlockBackgrounds(PdfFormattedRowCollection lines, int lineCount)
         {
@@ -2702,13 +2702,21 @@ namespace Mivoza.Pdf.Graphics
 
                 for (num3 = 0; num3 < blocks.Count; num3++)
                 {
-                    pdfFormattedTextBlock = (PdfFormattedTextBlock)(object)blocks[num3];
+                    pdfFormattedTextBlock = blocks[num3] as PdfFormattedTextBlock;
 
                     // Justified lines use the stretched block width, except on lines flagged by
                     // either of the two excluded properties.
-                    double blockWidth = (lines[i].Original.HorizontalAlign == PdfStringHorizontalAlign.Justified && !lines[i].IsLast && !lines[i].CanWrap) ? pdfFormattedTextBlock.Width : pdfFormattedTextBlock.NominalWidth;
+                    double blockWidth = (lines[i].Original.HorizontalAlign == PdfStringHorizontalAlign.Justified && !lines[i].IsLast && !lines[i].CanWrap) ? blocks[num3].Width : blocks[num3].NominalWidth;
 
-                    if (pdfFormattedTextBlock.BackgroundColor != null && pdfFormattedTextBlock.BackgroundColor.Color != null)
+                    PdfFormattedImageBlock imageBlock = blocks[num3] as PdfFormattedImageBlock;
+
+                    if (imageBlock != null)
+                    {
+                        // An image stands on the line in its block's place. It is drawn here, as
+                        // the text pass writes inside a text object, where no image may be drawn.
+                        DrawImage(imageBlock.Image, num, num2 - imageBlock.ActualHeight, imageBlock.NominalWidth, imageBlock.ActualHeight);
+                    }
+                    else if (pdfFormattedTextBlock != null && pdfFormattedTextBlock.BackgroundColor != null && pdfFormattedTextBlock.BackgroundColor.Color != null)
                     {
                         CloneDialog.HideIcon((Stream)contentStream.InternalStream, pdfFormattedTextBlock.BackgroundColor, graphicsContainer);
                         // The rectangle is drawn with negative height, so it extends from the
@@ -2791,7 +2799,16 @@ namespace Mivoza.Pdf.Graphics
 
                 for (num2 = 0; num2 < blocks.Count; num2++)
                 {
-                    pdfFormattedTextBlock = (PdfFormattedTextBlock)(object)blocks[num2];
+                    pdfFormattedTextBlock = blocks[num2] as PdfFormattedTextBlock;
+
+                    if (pdfFormattedTextBlock == null)
+                    {
+                        // A block without text, such as an image, is drawn by
+                        // DrawBlockBackgrounds; the text position only moves past it.
+                        PaneAttribute.Reduce((Stream)contentStream.InternalStream, blocks[num2].NominalWidth, 0);
+                        num += blocks[num2].NominalWidth;
+                        continue;
+                    }
 
                     if (pdfFormattedTextBlock.TextColor != null && pdfFormattedTextBlock.TextColor.Color != null)
                     {
@@ -2948,13 +2965,13 @@ namespace Mivoza.Pdf.Graphics
 
                 for (num3 = 0; num3 < blocks.Count; num3++)
                 {
-                    pdfFormattedTextBlock = (PdfFormattedTextBlock)(object)blocks[num3];
+                    pdfFormattedTextBlock = blocks[num3] as PdfFormattedTextBlock;
 
-                    double num4 = (lines[i].Original.HorizontalAlign == PdfStringHorizontalAlign.Justified && !lines[i].IsLast && !lines[i].CanWrap) ? pdfFormattedTextBlock.Width : pdfFormattedTextBlock.NominalWidth;
+                    double num4 = (lines[i].Original.HorizontalAlign == PdfStringHorizontalAlign.Justified && !lines[i].IsLast && !lines[i].CanWrap) ? blocks[num3].Width : blocks[num3].NominalWidth;
 
-                    // Decorations are drawn only for blocks whose text colour carries a colour,
-                    // because the pen is built from that colour.
-                    if (pdfFormattedTextBlock.TextColor != null && pdfFormattedTextBlock.TextColor.Color != null && (pdfFormattedTextBlock.Font.Underline || pdfFormattedTextBlock.Font.Strikethrough))
+                    // Decorations are drawn only for text blocks whose text colour carries a
+                    // colour, because the pen is built from that colour.
+                    if (pdfFormattedTextBlock != null && pdfFormattedTextBlock.TextColor != null && pdfFormattedTextBlock.TextColor.Color != null && (pdfFormattedTextBlock.Font.Underline || pdfFormattedTextBlock.Font.Strikethrough))
                     {
                         double num5 = pdfFormattedTextBlock.Font.DisconnectPackage(SR.UnderlinePosition);
                         double num6 = pdfFormattedTextBlock.Font.DisconnectPackage(SR.UnderlineThickness);
@@ -3040,11 +3057,11 @@ namespace Mivoza.Pdf.Graphics
 
                 for (num3 = 0; num3 < blocks.Count; num3++)
                 {
-                    pdfFormattedTextBlock = (PdfFormattedTextBlock)(object)blocks[num3];
+                    pdfFormattedTextBlock = blocks[num3] as PdfFormattedTextBlock;
 
-                    double num4 = (lines[i].Original.HorizontalAlign == PdfStringHorizontalAlign.Justified && !lines[i].IsLast && !lines[i].CanWrap) ? pdfFormattedTextBlock.Width : pdfFormattedTextBlock.NominalWidth;
+                    double num4 = (lines[i].Original.HorizontalAlign == PdfStringHorizontalAlign.Justified && !lines[i].IsLast && !lines[i].CanWrap) ? blocks[num3].Width : blocks[num3].NominalWidth;
 
-                    if (pdfFormattedTextBlock.Action != null)
+                    if (pdfFormattedTextBlock != null && pdfFormattedTextBlock.Action != null)
                     {
                         PdfFormattedFillTextBlock toolboxSite = pdfFormattedTextBlock as PdfFormattedFillTextBlock;
 

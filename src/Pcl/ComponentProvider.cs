@@ -4,7 +4,8 @@ using Mivoza.Pdf.Graphics.FormattedContent;
 namespace Mivoza.Pdf.Pcl
 {
     /// <summary>
-    /// Formatted block that groups consecutive text blocks forming one word.
+    /// Formatted block that groups consecutive text blocks forming one word, or holds one block
+    /// without text, such as an image.
     /// </summary>
     internal class ComponentProvider : PdfFormattedBlock
     {
@@ -12,14 +13,14 @@ namespace Mivoza.Pdf.Pcl
 
         internal ComponentProvider()
         {
-            m_textBlocks = new List<PdfFormattedTextBlock>();
+            m_textBlocks = new List<PdfFormattedBlock>();
         }
 
         #endregion
 
         #region Internal Properties
 
-        internal List<PdfFormattedTextBlock> BuildDrive
+        internal List<PdfFormattedBlock> BuildDrive
         {
             get
             {
@@ -38,13 +39,13 @@ namespace Mivoza.Pdf.Pcl
                 string text = "";
                 if (m_textBlocks.Count == 1)
                 {
-                    text = m_textBlocks[0].Text;
+                    text = m_textBlocks[0].ToString();
                 }
                 else
                 {
                     for (int i = 0; i < m_textBlocks.Count; i++)
                     {
-                        text += m_textBlocks[i].Text;
+                        text += m_textBlocks[i].ToString();
                     }
                 }
                 return text;
@@ -80,7 +81,7 @@ namespace Mivoza.Pdf.Pcl
 
         #region Fields
 
-        private List<PdfFormattedTextBlock> m_textBlocks;
+        private List<PdfFormattedBlock> m_textBlocks;
 
         #endregion
     }

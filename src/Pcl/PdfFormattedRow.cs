@@ -95,11 +95,24 @@ namespace Mivoza.Pdf.Pcl
         }
 
         /// <summary>
-        /// Finishes the line once its blocks are known: drops the spaces after its last word, so
-        /// they take no width, and takes the height of its tallest block.
+        /// Finishes the line once its blocks are known: joins neighbouring blocks that merge into
+        /// one, drops the spaces after its last word, so they take no width, and takes the height
+        /// of its tallest block.
         /// </summary>
         internal void OrganizeRows()
         {
+            // The bullet stays apart, and so does a fill block, which is drawn after its leaders
+            // at the end of the line.
+            int first = (isOrigin && original != null && original.Bullet != null) ? 1 : 0;
+            for (int i = blocks.Count - 1; i > first; i--)
+            {
+                if (!(blocks[i] is PdfFormattedFillTextBlock) && !(blocks[i - 1] is PdfFormattedFillTextBlock) && blocks[i - 1].TryMerge(blocks[i]))
+                {
+                    blocks[i - 1].Update(blocks[i]);
+                    blocks.RemoveAt(i);
+                }
+            }
+
             PdfFormattedTextBlock last = blocks.Count > 0 ? blocks[blocks.Count - 1] as PdfFormattedTextBlock : null;
             if (last != null && last.Text != null)
             {

@@ -391,7 +391,7 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
                     row = rows[index];
 
                     // A new row starts when a word would overflow, unless it is the first word of
-                    // the paragraph, or after a word ending in a carriage return.
+                    // the paragraph, or after a word ending in a line feed.
                     if ((row.NominalWidth > lineWidth && index > 0) || lineend)
                     {
                         updatedParagraphs.Add(new PdfFormattedRow());
@@ -406,19 +406,22 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
                         updatedParagraphs[updatedParagraphs.Count - 1].ActualWidth = lineWidth;
                     }
 
-                    PdfFormattedTextBlock firstBlock = row.BuildDrive[0];
-                    PdfFormattedTextBlock lastBlock = row.BuildDrive[row.BuildDrive.Count - 1];
+                    // A block without text, such as an image, is a word of its own and is not
+                    // trimmed.
+                    PdfFormattedTextBlock firstBlock = row.BuildDrive[0] as PdfFormattedTextBlock;
+                    PdfFormattedTextBlock lastBlock = row.BuildDrive[row.BuildDrive.Count - 1] as PdfFormattedTextBlock;
 
-                    lineend = lastBlock.Text.EndsWith("\r");
+                    // Wrap ends a word just after a line feed, so such a word ends its row.
+                    lineend = lastBlock != null && lastBlock.Text.EndsWith(Symbol.cU);
 
-                    if (index == rows.Count - 1)
+                    if (index == rows.Count - 1 && lastBlock != null)
                     {
                         // Trailing breaks and spaces are removed only from the paragraph's last
                         // word so they add no width.
                         lastBlock.Text = lastBlock.Text.TrimEnd(new char[] { '\r', '\n', ' ', '\t' });
                     }
 
-                    if (isFirstInstanceOfParagraph) // Remove heading white spaces
+                    if (isFirstInstanceOfParagraph && firstBlock != null) // Remove heading white spaces
                     {
                         firstBlock.Text = firstBlock.Text.TrimStart(new char[] { '\r', '\n', ' ', '\t' });
                     }
@@ -459,8 +462,8 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
                 updatedParagraphs[rowIndex].Metrics = PdfFormattedRow.ComputeMetrics(updatedParagraphs[rowIndex], this.textBoxWidth);
                 lineWidth = updatedParagraphs[rowIndex].ActualWidth;
 
+                // OrganizeRows has trimmed the spaces after the row's last word.
                 blocks = updatedParagraphs[rowIndex].Blocks;
-                ((PdfFormattedTextBlock)blocks[blocks.Count - 1]).Text = ((PdfFormattedTextBlock)blocks[blocks.Count - 1]).Text.TrimEnd();
 
                 bool[] chars = new bool[blocks.Count];
                 double charWidth = 0;
@@ -568,7 +571,9 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
                     break;
                 }
 
-                actualHeight += rowHeight;
+                // The height returned is the one just tested, spacing after earlier paragraphs
+                // included, so a box of that height takes the same rows again.
+                actualHeight = remainHeight + rowHeight;
 
                 count++;
 

@@ -268,7 +268,7 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
         /// <summary>
         /// Builds the word list used for layout: each item groups the text blocks that together
         /// form one word, so a word made of differently formatted runs is measured and kept on a
-        /// line as a whole.
+        /// line as a whole; a block without text is a word by itself.
         /// </summary>
         internal List<ComponentProvider> ListResource
         {
@@ -280,18 +280,26 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
                 {
                     for (int i = 0; i < m_blocks.Count; i++)
                     {
-                        // Every block is treated as a text block; a block of any other type gives
-                        // null here and the next call throws.
                         textBlock = m_blocks[i] as PdfFormattedTextBlock;
+                        if (textBlock == null)
+                        {
+                            // A block without text, such as an image, is a word of its own.
+                            ComponentProvider item = new ComponentProvider();
+                            list.Add(item);
+                            item.BuildDrive.Add(m_blocks[i]);
+                            continue;
+                        }
                         List<PdfFormattedTextBlock> words = textBlock.Wrap(); // split into words
                         if (words.Count > 0)
                         {
                             int length = 0;
                             // A block boundary is not a word boundary by itself, so the first word
-                            // of this block may join the last word already collected.
-                            if (list.Count > 0)
+                            // of this block may join the last word already collected, unless that
+                            // word is a block without text.
+                            PdfFormattedTextBlock previousBlock = list.Count > 0 ? list[list.Count - 1].BuildDrive[list[list.Count - 1].BuildDrive.Count - 1] as PdfFormattedTextBlock : null;
+                            if (previousBlock != null)
                             {
-                                string previousWordEnd = list[list.Count - 1].BuildDrive[list[list.Count - 1].BuildDrive.Count - 1].Text;
+                                string previousWordEnd = previousBlock.Text;
                                 bool previousWorldPredefinedCharacterSplit = (previousWordEnd.EndsWith(Symbol.bS) || previousWordEnd.EndsWith(Symbol.cU));
                                 string nextWordStart = words[0].Text;
                                 bool currentWorldPredefinedCharacterSplit = (nextWordStart.StartsWith(Symbol.bS) || nextWordStart.StartsWith(Symbol.cU) || nextWordStart.StartsWith(Symbol.cV));

@@ -24,15 +24,21 @@ namespace Mivoza.Pdf.Tests.FlowDocument
             }
         }
 
-        // At size 10: a letter is 5 wide, a space 2.5, a line 12 high.
-        private static PdfFormattedParagraph Paragraph(string text)
+        // At size 10: a letter is 5 wide, a space 2.5, a line 12 high. Each block has a font of
+        // its own, so blocks made here don't merge with each other.
+        private static PdfFormattedTextBlock Block(string text)
         {
             PdfFont font = (PdfFont)RuntimeHelpers.GetUninitializedObject(typeof(FixedFont));
             font.Size = 10;
             PdfFormattedTextBlock block = (PdfFormattedTextBlock)RuntimeHelpers.GetUninitializedObject(typeof(PdfFormattedTextBlock));
             block.Text = text;
             block.Font = font;
-            return new PdfFormattedParagraph(block);
+            return block;
+        }
+
+        private static PdfFormattedParagraph Paragraph(string text)
+        {
+            return new PdfFormattedParagraph(Block(text));
         }
 
         private static PdfFormattedContent Content(params PdfFormattedParagraph[] paragraphs)
@@ -52,7 +58,7 @@ namespace Mivoza.Pdf.Tests.FlowDocument
             PdfFormattedRowCollection rows = Content(Paragraph("aaaa bbbb cccc")).Prepare(50);
 
             Assert.Equal(2, rows.Count);
-            Assert.Equal("bbbb", ((PdfFormattedTextBlock)rows[0].Blocks[1]).Text);
+            Assert.Equal("cccc", ((PdfFormattedTextBlock)rows[1].Blocks[0]).Text);
             Assert.True(rows[0].IsOrigin && !rows[0].IsLast && rows[1].IsLast);
             Assert.Equal(24, rows.ActualHeight, 9);
         }
@@ -74,23 +80,83 @@ namespace Mivoza.Pdf.Tests.FlowDocument
         }
 
         [Fact]
-        public void JustifiedRowsGiveTheFreeWidthToTheBlocksWithSpaces()
+        public void LineFeedInsideAParagraphStartsANewRow()
         {
-            // Row 1 is "aa " and "bb" (12.5 + 10) in a box of 30: the 7.5 left go to "aa ".
-            PdfFormattedParagraph paragraph = Paragraph("aa bb cc");
-            paragraph.HorizontalAlign = PdfStringHorizontalAlign.Justified;
-
-            PdfFormattedRowCollection rows = Content(paragraph).Prepare(30);
+            PdfFormattedRowCollection rows = Content(Paragraph("aaa\nbbb")).Prepare(100);
 
             Assert.Equal(2, rows.Count);
-            Assert.Equal(20, rows[0].Blocks[0].Width, 9);
-            Assert.Equal(10, rows[0].Blocks[1].Width, 9);
+            Assert.Equal("aaa", ((PdfFormattedTextBlock)Assert.Single(rows[0].Blocks)).Text);
+            Assert.True(rows[0].CanWrap);
+            Assert.Equal("bbb", ((PdfFormattedTextBlock)Assert.Single(rows[1].Blocks)).Text);
+        }
+
+        [Fact]
+        public void JustifiedRowsMergeTheirPiecesAndGiveTheFreeWidthToTheBlocksWithSpaces()
+        {
+            // Row 1 holds "aa " of one block and "bb ", "cc " of another (12.5 each) in a box of
+            // 42. The pieces of the second block merge into "bb cc" (22.5), and the 42 are shared
+            // out in proportion: 15 and 27.
+            PdfFormattedParagraph paragraph = new PdfFormattedParagraph(Block("aa "), Block("bb cc dd"));
+            paragraph.HorizontalAlign = PdfStringHorizontalAlign.Justified;
+
+            PdfFormattedRowCollection rows = Content(paragraph).Prepare(42);
+
+            Assert.Equal(2, rows.Count);
+            Assert.Equal(2, rows[0].Blocks.Count);
+            Assert.Equal("bb cc", ((PdfFormattedTextBlock)rows[0].Blocks[1]).Text);
+            Assert.Equal(15, rows[0].Blocks[0].Width, 9);
+            Assert.Equal(27, rows[0].Blocks[1].Width, 9);
+        }
+
+        [Fact]
+        public void BulletIsNotMergedWithTheTextAfterIt()
+        {
+            PdfFormattedTextBlock text = Block("aaaa");
+            PdfFormattedTextBlock bullet = Block("- ");
+            bullet.Font = text.Font;
+            PdfFormattedParagraph paragraph = new PdfFormattedParagraph(text);
+            paragraph.Bullet = bullet;
+
+            PdfFormattedRowCollection rows = Content(paragraph).Prepare(50);
+
+            Assert.Equal(2, rows[0].Blocks.Count);
+            Assert.Equal("- ", bullet.Text);
+        }
+
+        [Fact]
+        public void ImageBlockInAParagraphIsAWordOfItsOwn()
+        {
+            // "aa " takes 12.5 of 20, so the image (10) starts row 2, and "b" (5) follows it.
+            PdfFormattedImageBlock image = new PdfFormattedImageBlock(null, 10, 30);
+            PdfFormattedParagraph paragraph = new PdfFormattedParagraph(Block("aa "), image, Block("b"));
+
+            PdfFormattedRowCollection rows = Content(paragraph).Prepare(20);
+
+            Assert.Equal(2, rows.Count);
+            Assert.Same(image, rows[1].Blocks[0]);
+            Assert.Equal("b", ((PdfFormattedTextBlock)rows[1].Blocks[1]).Text);
+            Assert.Equal(30, rows[1].ActualHeight, 9);
+        }
+
+        [Fact]
+        public void ImageBulletTakesItsWidthFromEveryRowOfTheParagraph()
+        {
+            // The bullet takes 10 of 50, so "aaaa " (22.5) and "bbbb" (20) no longer share a row.
+            PdfFormattedParagraph paragraph = Paragraph("aaaa bbbb");
+            paragraph.Bullet = new PdfFormattedImageBlock(null, 10, 14);
+
+            PdfFormattedRowCollection rows = Content(paragraph).Prepare(50);
+
+            Assert.Equal(2, rows.Count);
+            Assert.Same(paragraph.Bullet, rows[0].Blocks[0]);
+            Assert.Equal(14, rows[0].ActualHeight, 9);
+            Assert.Equal(10, rows[1].Metrics, 9);
         }
 
         [Theory]
         [InlineData(26.9, 1, 15)]
         [InlineData(42.9, 2, 27)]
-        [InlineData(43, 3, 39)]
+        [InlineData(43, 3, 43)]
         public void RowsFitWhileTheirHeightAndTheSpacingBeforeThemFit(double height, int count, double used)
         {
             // Rows: 3 + 12, 12 (then 4 after the paragraph), 12 = 43 in all.
@@ -137,6 +203,20 @@ namespace Mivoza.Pdf.Tests.FlowDocument
             Assert.Equal(15, part.Height, 9);
             Assert.Equal(0, content.Paragraphs[0].SpacingBefore);
             Assert.Equal("cccc", content.ToString());
+        }
+
+        [Fact]
+        public void TextSplitAfterAParagraphWithSpacingAfterKeepsEveryRowThatFits()
+        {
+            // Rows of 12 and 12, 4 after the first paragraph, then 12 and 12: three rows take 40.
+            PdfFormattedParagraph first = Paragraph("aaaa bbbb cccc");
+            first.SpacingAfter = 4;
+            PdfFlowTextContent text = new PdfFlowTextContent(Content(first, Paragraph("dddd eeee ffff")));
+
+            PdfFlowContent[] parts = text.DetachStream(50, 40);
+
+            Assert.Equal(40, ((PdfFlowTextContent)parts[0]).ShowProject.Height, 9);
+            Assert.Equal("ffff", ((PdfFlowTextContent)parts[1]).ShowProject.ToString());
         }
 
         [Fact]
