@@ -6,8 +6,10 @@ namespace Mivoza.Pdf.FlowDocument
 	internal static class Characters
 	{
 		/// <summary>
-		/// The horizontal bar (U+2015) written between a heading's number and its text.
+		/// The em dash (U+2014) written between a heading's number and its text. The horizontal
+		/// bar (U+2015) would suit as well, but WinAnsiEncoding, which the standard fonts use, has
+		/// no code for it; it has one for the em dash.
 		/// </summary>
-		internal const string HorizontalBar = "\u2015";
+		internal const string EmDash = "\u2014";
 	}
 }
