@@ -64,6 +64,10 @@ namespace Mivoza.Pdf.PdfFunctions
                     throw new ArgumentNullException(XmlFileSite.SaveToolbox(226644), XmlFileSite.SaveToolbox(226657));
                 }
                 ((PdfCosStream)base.CosDictionary).Stream = value;
+
+                // The operations are read again from the new code, so Calculate runs it.
+                operations = null;
+                LoadOperations();
             }
         }
 

@@ -26,6 +26,7 @@ namespace Mivoza.Pdf.PdfFunctions
         /// Initializes a new instance of the <see cref="PdfSampleFunction"/> class.
         /// </summary>
         public PdfSampleFunction()
+            : base(new PdfCosStream())
         {
             CosDictionary[PdfNames.FunctionType] = new PdfCosNumber(0);
         }

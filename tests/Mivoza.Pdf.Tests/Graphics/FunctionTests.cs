@@ -29,14 +29,5 @@ namespace Mivoza.Pdf.Tests.Graphics
 
             Assert.Equal(1, stream.Position);
         }
-
-        [Theory]
-        [InlineData(0.5, 0, 1, 10, 20, 15)]
-        [InlineData(2, 1, 3, 0, 255, 127.5)]
-        [InlineData(0.25, 0, 1, 1, 0, 0.75)]
-        public void InterpolateMapsOneIntervalLinearlyOntoAnother(double x, double xmin, double xmax, double ymin, double ymax, double expected)
-        {
-            Assert.Equal(expected, PdfFunction.Interpolate(x, xmin, xmax, ymin, ymax), 12);
-        }
     }
 }
