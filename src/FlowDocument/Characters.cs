@@ -6,10 +6,10 @@ namespace Mivoza.Pdf.FlowDocument
 	internal static class Characters
 	{
 		/// <summary>
-		/// The em dash (U+2014) written between a heading's number and its text. The horizontal
-		/// bar (U+2015) would suit as well, but WinAnsiEncoding, which the standard fonts use, has
-		/// no code for it; it has one for the em dash.
+		/// The bar written between a heading's number and its text: the em dash (U+2014), as
+		/// WinAnsiEncoding, which the standard fonts use, has a code for it and none for the
+		/// horizontal bar (U+2015).
 		/// </summary>
-		internal const string EmDash = "\u2014";
+		internal const string HorizontalBar = "\u2014";
 	}
 }

@@ -660,7 +660,7 @@ namespace Mivoza.Pdf.FlowDocument
             // Clones the first block's formatting so the number prefix looks like the heading
             // text. The heading paragraph must have at least one block.
             PdfFormattedTextBlock tocEntryTextBlock = new PdfFormattedTextBlock(headingFlowContent.ShowProject.Paragraphs[0].Blocks[0] as PdfFormattedTextBlock);
-            tocEntryTextBlock.Text = headingFlowContent.ConnectPath + Characters.EmDash;
+            tocEntryTextBlock.Text = headingFlowContent.ConnectPath + Characters.HorizontalBar;
             headingFlowContent.ShowProject.Paragraphs[0].Blocks.Insert(0, tocEntryTextBlock);
         }
 
