@@ -5,8 +5,7 @@ namespace Mivoza.Pdf.Annotations
 {
     /// <summary>
     /// Represents the activation dictionary of a 3D annotation: when the 3D artwork is activated
-    /// and deactivated, the state it is left in, and whether the viewer shows its toolbar and
-    /// model tree.
+    /// and deactivated, and the state it is left in.
     /// </summary>
     public class Pdf3DActivation
     {
@@ -77,26 +76,6 @@ namespace Mivoza.Pdf.Annotations
         {
             get { return (Pdf3DDeactivationState)ReadName(PdfNames.DIS, deactivationStates, (int)Pdf3DDeactivationState.Uninstantiated); }
             set { optionsSet[PdfNames.DIS] = deactivationStates[(int)value]; }
-        }
-
-        /// <summary>
-        /// Gets or sets whether the viewer shows a toolbar while the artwork is active (TB entry,
-        /// true when absent).
-        /// </summary>
-        public bool ShowToolbar
-        {
-            get { return optionsSet.GetKeyValueAsBool(PdfNames.TB, true); }
-            set { optionsSet[PdfNames.TB] = new PdfCosBoolean(value); }
-        }
-
-        /// <summary>
-        /// Gets or sets whether the viewer shows the model tree while the artwork is active (NP
-        /// entry, false when absent).
-        /// </summary>
-        public bool ShowNavigationPane
-        {
-            get { return optionsSet.GetKeyValueAsBool(PdfNames.NP, false); }
-            set { optionsSet[PdfNames.NP] = new PdfCosBoolean(value); }
         }
 
         /// <summary>

@@ -63,25 +63,5 @@ namespace Mivoza.Pdf.Annotations
                 optionsSet[PdfNames.Subtype] = styles[(int)value];
             }
         }
-
-        /// <summary>
-        /// Gets or sets how many times the animation is played (PC entry, 0 when absent); a
-        /// negative count plays it without end.
-        /// </summary>
-        public int PlayCount
-        {
-            get { return optionsSet.CloneConnection(PdfNames.PC, 0); }
-            set { optionsSet[PdfNames.PC] = new PdfCosNumber(value); }
-        }
-
-        /// <summary>
-        /// Gets or sets the factor applied to the animation's playing speed (TM entry, 1 when
-        /// absent).
-        /// </summary>
-        public double TimeMultiplier
-        {
-            get { return optionsSet.GetKeyValueAsNumber(PdfNames.TM, 1); }
-            set { optionsSet[PdfNames.TM] = new PdfCosNumber(value); }
-        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
+using Mivoza.Pdf.Graphics.Colors;
 
 namespace Mivoza.Pdf.Annotations
 {
@@ -99,7 +100,7 @@ namespace Mivoza.Pdf.Annotations
                 // in the dictionary directly.
                 if (String.IsNullOrEmpty(value) == true)
                 {
-                    throw new ArgumentNullException("value", "The external name cannot be null or empty.");
+                    throw new ArgumentNullException("value", PdfResources.GetString("View3DExternalNameCannotBeNullOrEmpty"));
                 }
                 _context[PdfNames.XN] = new PdfCosString(value);
             }
@@ -112,7 +113,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 if (String.IsNullOrEmpty(value) == true)
                 {
-                    throw new ArgumentNullException("value", "The internal name cannot be null or empty.");
+                    throw new ArgumentNullException("value", PdfResources.GetString("View3DInternalNameCannotBeNullOrEmpty"));
                 }
                 _context[PdfNames.IN] = new PdfCosString(value);
             }
@@ -141,7 +142,7 @@ namespace Mivoza.Pdf.Annotations
                     // Exactly 12 values are accepted; for example, a 16-element 4x4 matrix throws.
                     if (value.Length != 12)
                     {
-                        throw new ArgumentOutOfRangeException("C2W", "The camera to world matrix must hold 12 values.");
+                        throw new ArgumentOutOfRangeException("C2W", PdfResources.GetString("View3DC2WMValuesCount"));
                     }
 
                     PdfCosArray ia = new PdfCosArray(value);

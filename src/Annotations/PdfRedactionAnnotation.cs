@@ -2,6 +2,7 @@ using System;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Graphics;
+using Mivoza.Pdf.Graphics.Colors;
 using Mivoza.Pdf.Pcl;
 
 namespace Mivoza.Pdf.Annotations
@@ -144,7 +145,7 @@ namespace Mivoza.Pdf.Annotations
                     // tell apart by component count (1, 3 or 4) are accepted.
                     if (value.ColorSpace.Type != PdfColorSpaceType.Gray && value.ColorSpace.Type != PdfColorSpaceType.Rgb && value.ColorSpace.Type != PdfColorSpaceType.Cmyk)
                     {
-                        throw new ArgumentOutOfRangeException("value", "Only Gray, RGB or CMYK colors are allowed.");
+                        throw new ArgumentOutOfRangeException(PdfResources.GetString("CannotSetArgumentMethod"), PdfResources.GetString("CmykRgbGrayAllowed"));
                     }
 
                     double[] comp = value.SplitCommand;
@@ -182,7 +183,7 @@ namespace Mivoza.Pdf.Annotations
                 // Zero is allowed and means no border is stroked or sized.
                 if (value < 0)
                 {
-                    throw new ArgumentOutOfRangeException("value", "Border width cannot be negative.");
+                    throw new ArgumentOutOfRangeException(PdfResources.GetString("BorderWidthCannotBeNegative"));
                 }
                 if (value != BorderWidth)
                 {

@@ -2,6 +2,7 @@ using System;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Graphics;
+using Mivoza.Pdf.Graphics.Colors;
 using Mivoza.Pdf.Pcl;
 
 namespace Mivoza.Pdf.Annotations
@@ -102,7 +103,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 if (value == null)
                 {
-                    throw new ArgumentNullException("value", "Flash payload cannot be null.");
+                    throw new ArgumentNullException(PdfResources.GetString("PropertyNotSet"), PdfResources.GetString("RichMediaFlashPayloadNull"));
                 }
                 if (mediaContent == null)
                 {
@@ -313,7 +314,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 if (string.IsNullOrEmpty(value))
                 {
-                    throw new ArgumentNullException("value", "Flash file name must be set.");
+                    throw new ArgumentNullException(PdfResources.GetString("PropertyNotSet"), PdfResources.GetString("FlashFileNameNotSet"));
                 }
 
                 // Renames both the file specification and the asset so they stay in step; this

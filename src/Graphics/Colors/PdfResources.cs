@@ -4,8 +4,8 @@ namespace Mivoza.Pdf.Graphics.Colors
 {
     /// <summary>
     /// The library's messages and texts looked up by their key: the exception messages of the
-    /// pens, brushes, pattern colours, shadings, form fields and portfolios, and the texts of a
-    /// flow document's table of contents.
+    /// pens, brushes, pattern colours, shadings, form fields, annotations and portfolios, and the
+    /// texts of a flow document's table of contents.
     /// </summary>
     internal static class PdfResources
     {
@@ -24,6 +24,15 @@ namespace Mivoza.Pdf.Graphics.Colors
             { "Exception_PatternColorIsInvalidForBrush", "A pattern color cannot be used here; use a pattern pen or brush." },
             { "CheckControlWidget", "The export value of a check widget cannot be changed while it is empty." },
             { "FieldNameEmpty", "The field name cannot be null or empty." },
+            { "View3DExternalNameCannotBeNullOrEmpty", "The external name cannot be null or empty." },
+            { "View3DInternalNameCannotBeNullOrEmpty", "The internal name cannot be null or empty." },
+            { "View3DC2WMValuesCount", "The camera to world matrix must hold 12 values." },
+            { "CannotSetArgumentMethod", "value" },
+            { "CmykRgbGrayAllowed", "Only Gray, RGB or CMYK colors are allowed." },
+            { "BorderWidthCannotBeNegative", "Border width cannot be negative." },
+            { "PropertyNotSet", "value" },
+            { "RichMediaFlashPayloadNull", "Flash payload cannot be null." },
+            { "FlashFileNameNotSet", "Flash file name must be set." },
             { "Common.Exception.9", "value" },
             { "PdfPortfoloFile.Exception.0", "value" },
             { "PdfPortfolioItemCollection.Exception.0", "newItem" },
