@@ -361,18 +361,26 @@ namespace Mivoza.Pdf.Annotations
 
         private string BuildDefaultAppearance(PdfFont textFont, PdfColor color)
         {
+            return BuildDefaultAppearance(textFont != null ? textFont.ProcessDomain : null, textFont != null ? textFont.Size : 0, color != null ? color.SplitCommand : null);
+        }
+
+        /// <summary>
+        /// Builds the DA text from the font resource name and size and the colour components; a
+        /// null name leaves out the Tf part and null components the colour part. The colour
+        /// follows the Tf text after a space, giving for example "/F1 12 Tf 0 g", so the TextColor
+        /// parser finds the colour operands as tokens of their own.
+        /// </summary>
+        internal static string BuildDefaultAppearance(string fontName, double fontSize, double[] matrix)
+        {
             string result = "";
-            if (textFont != null)
+            if (fontName != null)
             {
-                // The colour follows the Tf text with no separator, giving for example "/F1 12 Tf0
-                // g".
-                result = string.Format(CultureInfo.InvariantCulture, "/{0} {1} Tf", textFont.ProcessDomain, textFont.Size);
+                result = string.Format(CultureInfo.InvariantCulture, "/{0} {1} Tf", fontName, fontSize);
             }
 
             string border = "";
-            if (color != null)
+            if (matrix != null)
             {
-                double[] matrix = color.SplitCommand;
                 switch (matrix.Length)
                 {
                     case 1: border = string.Format(CultureInfo.InvariantCulture, "{0} g", matrix[0]); break;
@@ -381,7 +389,7 @@ namespace Mivoza.Pdf.Annotations
                 }
             }
 
-            return result + border;
+            return result != "" && border != "" ? result + " " + border : result + border;
         }
 
         /// <summary>

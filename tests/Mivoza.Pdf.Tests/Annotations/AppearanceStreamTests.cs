@@ -1,5 +1,6 @@
 using System.IO;
 using System.Text;
+using Mivoza.Pdf.Annotations;
 using Mivoza.Pdf.Graphics;
 using Mivoza.Pdf.Pcl;
 using Xunit;
@@ -59,6 +60,16 @@ namespace Mivoza.Pdf.Tests.Annotations
 
             Assert.Equal(x, point.X);
             Assert.Equal(y, point.Y);
+        }
+
+        // The free text DA string: the Tf part and the colour operator are separated by a blank,
+        // so the colour operands split off as tokens of their own; a missing part leaves no blank.
+        [Theory]
+        [InlineData("F1", 12, new double[] { 1, 0, 0.5 }, "/F1 12 Tf 1 0 0.5 rg")]
+        [InlineData(null, 0, new double[] { 0.5 }, "0.5 g")]
+        public void FreeTextDefaultAppearanceSeparatesFontAndColour(string fontName, double fontSize, double[] components, string expected)
+        {
+            Assert.Equal(expected, PdfFreeTextAnnotation.BuildDefaultAppearance(fontName, fontSize, components));
         }
 
         // A name's delimiters, blanks, '#' and bytes above 127 are escaped as #XX
