@@ -445,7 +445,7 @@ namespace Mivoza.Pdf.Forms
 
 			resources[PdfNames.ProcSet] = procSet;
 
-			TreeNodeSerializer.OrderPlugin(destination.Graphics.ShowDatabase.InternalStream, "q");
+			TreeNodeSerializer.OrderPlugin(destination.Graphics.ShowDatabase.InternalStream, "q\n");
 
 			string content = ResolveImage(font, this.TextColor);
 			// A font size of 0 means auto size; 10 is used and the command rebuilt so the stream
@@ -455,7 +455,6 @@ namespace Mivoza.Pdf.Forms
 				font.Size = 10;
 				content = ResolveImage(font, TextColor);
 			}
-			TreeNodeSerializer.OrderPlugin(destination.Graphics.ShowDatabase.InternalStream, content + " BT ET");
 
 			// draw text
 
@@ -559,15 +558,24 @@ namespace Mivoza.Pdf.Forms
 			// the icon.
 			if (IconLayout != PdfPushButtonIconLayout.IconOnly)
 			{
-				TreeNodeSerializer.ShowDatabase(destination.Graphics.ShowDatabase.InternalStream, new double[] { x, y });
-				TreeNodeSerializer.OrderPlugin(destination.Graphics.ShowDatabase.InternalStream, "(");
-				byte[] data = font.EncodeString(caption);
-				destination.Graphics.ShowDatabase.InternalStream.Write(data, 0, data.Length);
-				TreeNodeSerializer.OrderPlugin(destination.Graphics.ShowDatabase.InternalStream, ") Tj");
-				// This Q closes the q written before the font command.
+				WriteCaption(destination.Graphics.ShowDatabase.InternalStream, content, x, y, font.UnregisterDisk(caption));
+				// This Q closes the q written before the icon and the caption.
 				TreeNodeSerializer.OrderPlugin(destination.Graphics.ShowDatabase.InternalStream, "Q");
 			}
 			destination.Graphics.CompressAndClose();
+		}
+
+		/// <summary>
+		/// Writes the caption as one text object: the font and colour command, the move to the
+		/// baseline start (x, y) and the encoded string with its delimiters, between BT and ET.
+		/// </summary>
+		internal static void WriteCaption(Stream stream, string fontCommand, double x, double y, byte[] encodedCaption)
+		{
+			TreeNodeSerializer.OrderPlugin(stream, "BT " + fontCommand + "\n");
+			TreeNodeSerializer.ShowDatabase(stream, x, y);
+			TreeNodeSerializer.OrderPlugin(stream, "Td ");
+			stream.Write(encodedCaption, 0, encodedCaption.Length);
+			TreeNodeSerializer.OrderPlugin(stream, " Tj ET\n");
 		}
 
 		#endregion private
