@@ -403,7 +403,8 @@ namespace Mivoza.Pdf.Forms
 			if (Font == null || string.IsNullOrEmpty(caption))
 				return;
 
-			Dictionary<string, object> formatInformation = null;
+			// A field outside a form looks its substitute font up in an empty cache.
+			Dictionary<string, object> formatInformation = new Dictionary<string, object>();
 			if (Field.Form != null)
 			{
 				formatInformation = Field.Form.Resources;

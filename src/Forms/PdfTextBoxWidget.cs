@@ -153,7 +153,8 @@ namespace Mivoza.Pdf.Forms
 			AddPackage[PdfNames.DA] = new PdfCosString(da);
 
 			string text = TextBoxField.Text ?? "";
-			Dictionary<string, object> composition = Field.Form != null ? Field.Form.Resources : null;
+			// A field outside a form looks its substitute font up in an empty cache.
+			Dictionary<string, object> composition = Field.Form != null ? Field.Form.Resources : new Dictionary<string, object>();
 
 			// The substitute font may differ from Font when the text needs glyphs Font lacks, and
 			// it is the one used for layout and drawing below.
