@@ -434,35 +434,16 @@ namespace Mivoza.Pdf
 
         internal void FlattenFormFields()
         {
-            PdfCosStream flattenStream = null;
-            var flattenStreamNeedsInsert = true;
-
             if (this.ContentStreamContainer != null)
             {
                 var pageContentsArray =
                     this.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
 
-                int streamIndex;
-
-                // The last content stream marked FlateDecode is reused as the flatten target. When
-                // it already lies in Contents, it must not be added a second time.
-                for (streamIndex = 0; streamIndex < pageContentsArray.Length; streamIndex++)
-                {
-                    var contentStreamCos = pageContentsArray[streamIndex] as PdfCosStream;
-
-                    if (contentStreamCos.ConnectPath("F", "") == "FlateDecode")
-                    {
-                        flattenStream = contentStreamCos;
-                        flattenStreamNeedsInsert = false;
-                    }
-                }
-
-                if (flattenStream == null)
-                {
-                    flattenStream = new PdfCosStream();
-                    flattenStream["F"] = new PdfCosName("FlateDecode");
-                    flattenStream.InternalStream = new PdfBlockStream();
-                }
+                // The appearances go into a stream of their own, added after every other stream
+                // of Contents so the flattened widgets are drawn over the page. It gets no /F
+                // entry: a stream with one takes its data from an external file.
+                var flattenStream = new PdfCosStream();
+                flattenStream.InternalStream = new PdfBlockStream();
 
                 var widgetsFlattened = false;
 
@@ -495,14 +476,11 @@ namespace Mivoza.Pdf
                 // no interactive form.
                 m_Fields.Clear();
 
+                // The stream is added only when at least one widget was drawn into it, so Contents
+                // never gets an empty extra stream.
                 if (widgetsFlattened)
                 {
-                    // A newly created stream is added only when at least one widget was drawn into
-                    // it, so Contents never gets an empty extra stream.
-                    if (flattenStreamNeedsInsert)
-                    {
-                        pageContentsArray.Add(flattenStream);
-                    }
+                    pageContentsArray.Add(flattenStream);
                 }
             }
         }
