@@ -2,6 +2,7 @@ using System.Collections.Generic;
 
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
+using Mivoza.Pdf.Forms;
 using Mivoza.Pdf.Pcl;
 
 namespace Mivoza.Pdf
@@ -89,6 +90,25 @@ namespace Mivoza.Pdf
             this.pages.Insert(index, page);
             page.Document = this.document;
             UpdatePageTree();
+
+            // The page's fields join the document's form as a field added to a page of the
+            // document does; a field merged into the form's field of its name is replaced by it.
+            if (this.document.Form != null && page.Fields != null)
+            {
+                for (int i = 0; i < page.Fields.Count; i++)
+                {
+                    PdfField field = page.Fields[i];
+                    if (this.document.Form.Fields.IndexOf(field) == -1)
+                    {
+                        PdfField joined = page.Fields.JoinForm(field);
+                        if (joined != field)
+                        {
+                            page.Fields.ShowDatabase(field);
+                            page.Fields.SelectClient(i, joined);
+                        }
+                    }
+                }
+            }
         }
 
         /// <summary>
@@ -98,6 +118,7 @@ namespace Mivoza.Pdf
         public void RemoveAt(int index)
         {
             PdfPage page = this.pages[index];
+            LeaveForm(page);
             this.pages.RemoveAt(index);
             page.Document = null;
             UpdatePageTree();
@@ -149,6 +170,46 @@ namespace Mivoza.Pdf
             }
             this.pagesDictionary[PdfNames.Kids] = kids;
             this.pagesDictionary[PdfNames.Count] = new PdfCosNumber(this.pages.Count);
+        }
+
+        /// <summary>
+        /// Takes the fields of a page that leaves the document out of the document's form. A field
+        /// with widgets on other pages stays and loses this page's widgets, as when it is removed
+        /// from the page's fields; a field wholly on this page is detached from the form and keeps
+        /// its widgets on the page.
+        /// </summary>
+        private void LeaveForm(PdfPage page)
+        {
+            PdfForm form = this.document.Form;
+            if (form == null || page.Fields == null)
+            {
+                return;
+            }
+
+            for (int i = page.Fields.Count - 1; i >= 0; i--)
+            {
+                PdfField field = page.Fields[i];
+                if (form.Fields.IndexOf(field) == -1)
+                {
+                    continue;
+                }
+
+                bool onOtherPages = false;
+                for (int j = 0; j < field.Widgets.Count; j++)
+                {
+                    onOtherPages |= field.Widgets[j].Page != page;
+                }
+
+                if (onOtherPages)
+                {
+                    page.Fields.RemoveAt(i);
+                }
+                else
+                {
+                    form.Fields.ShowDatabase(field);
+                    form.UpdateAcroForm(field);
+                }
+            }
         }
 
         private static void InheritAttribute(PdfCosDictionary page, PdfCosName key)

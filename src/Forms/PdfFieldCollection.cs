@@ -130,35 +130,43 @@ namespace Mivoza.Pdf.Forms
 				merged = true;
 			}
 
-			// The same merging is done against the document's form, so one name maps to one field
-			// document-wide.
 			if (page.Document != null && !merged)
 			{
-				PdfField existing = page.Document.Form.Fields[newItem.Name];
-
-				if (existing != null)
-				{
-					newItem.EnableContext();
-					existing.EnableContext();
-
-					for (int j = 0; j < newItem.Widgets.Count; j++)
-					{
-						newItem.Widgets[j].Field = null;
-						existing.Widgets.Add(newItem.Widgets[j]);
-					}
-
-					newItem = existing;
-				}
-				else
-				{
-					page.Document.Form.Fields.SplitQueue(newItem);
-				}
+				newItem = JoinForm(newItem);
 			}
 
 			if (!merged && IndexOf(newItem) == -1)
 			{
 				base.InsertItem(index, newItem);
 			}
+		}
+
+		/// <summary>
+		/// Joins a field of this page to the document's form, so one name maps to one field
+		/// document-wide: a field whose name the form already holds gives its widgets to that
+		/// field, which is returned to stand in its place; any other field is registered with the
+		/// form and returned.
+		/// </summary>
+		internal PdfField JoinForm(PdfField newItem)
+		{
+			PdfField existing = page.Document.Form.Fields[newItem.Name];
+
+			if (existing != null)
+			{
+				newItem.EnableContext();
+				existing.EnableContext();
+
+				for (int j = 0; j < newItem.Widgets.Count; j++)
+				{
+					newItem.Widgets[j].Field = null;
+					existing.Widgets.Add(newItem.Widgets[j]);
+				}
+
+				return existing;
+			}
+
+			page.Document.Form.Fields.SplitQueue(newItem);
+			return newItem;
 		}
 
 		/// <summary>
