@@ -365,8 +365,9 @@ namespace Mivoza.Pdf.Annotations
         }
 
         /// <summary>
-        /// Builds the DA text from the font resource name and size and the colour components; a
-        /// null name leaves out the Tf part and null components the colour part. The colour
+        /// Builds the DA text from the font resource name (with its "/", as the font resources key
+        /// it), the size and the colour components; a null name leaves out the Tf part and null
+        /// components the colour part. The colour
         /// follows the Tf text after a space, giving for example "/F1 12 Tf 0 g", so the TextColor
         /// parser finds the colour operands as tokens of their own.
         /// </summary>
@@ -375,7 +376,7 @@ namespace Mivoza.Pdf.Annotations
             string result = "";
             if (fontName != null)
             {
-                result = string.Format(CultureInfo.InvariantCulture, "/{0} {1} Tf", fontName, fontSize);
+                result = string.Format(CultureInfo.InvariantCulture, "{0} {1} Tf", fontName, fontSize);
             }
 
             string border = "";

@@ -65,7 +65,7 @@ namespace Mivoza.Pdf.Tests.Annotations
         // The free text DA string: the Tf part and the colour operator are separated by a blank,
         // so the colour operands split off as tokens of their own; a missing part leaves no blank.
         [Theory]
-        [InlineData("F1", 12, new double[] { 1, 0, 0.5 }, "/F1 12 Tf 1 0 0.5 rg")]
+        [InlineData("/F1", 12, new double[] { 1, 0, 0.5 }, "/F1 12 Tf 1 0 0.5 rg")]
         [InlineData(null, 0, new double[] { 0.5 }, "0.5 g")]
         public void FreeTextDefaultAppearanceSeparatesFontAndColour(string fontName, double fontSize, double[] components, string expected)
         {
