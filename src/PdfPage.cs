@@ -328,7 +328,6 @@ namespace Mivoza.Pdf
             m_ForegroundGraphics.CloneDialog.FillColorSpace = null;
 
             var cachingStream = new PdfCosStream();
-            cachingStream[PdfNames.F] = PdfNames.FlateDecode;
             cachingStream.InternalStream = new PdfBlockStream();
 
             TreeNodeSerializer.OrderPlugin(cachingStream.InternalStream, "q\n");
