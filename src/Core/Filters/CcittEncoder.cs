@@ -223,7 +223,8 @@ namespace Mivoza.Pdf.Core.Filters
                 }
                 else
                 {
-                    int a2 = NextChange(row, a1 + 1, this.width);
+                    // When the row has no change after a1, a2 is the end of the row, not past it.
+                    int a2 = Math.Min(NextChange(row, a1 + 1, this.width), this.width);
                     int start = a0 < 0 ? 0 : a0;
                     this.WriteCode(HorizontalCode);
                     this.WriteRun(a1 - start, color);

@@ -34,6 +34,18 @@ namespace Mivoza.Pdf.Tests.Imaging
         }
 
         [Fact]
+        public void G4EncoderEndsAHorizontalRunAtTheRowEnd()
+        {
+            // Width 16: row 1 is black from column 10 (H 001, white 10 00111, black 6 0010); row
+            // 2 is white under it (H 001, white 16 101010, black 0 0000110111), then EOFB.
+            byte[] image = { 0x00, 0x3F, 0x00, 0x00 };
+
+            byte[] coded = new CcittEncoder(16, 2, new MemoryStream(image)).Encode().UncheckDatabase();
+
+            Assert.Equal(new byte[] { 0x27, 0x23, 0x50, 0x6E, 0x00, 0x20, 0x02 }, coded);
+        }
+
+        [Fact]
         public void OneDimensionalDecoderReadsMakeUpAndTerminatingCodes()
         {
             // Row 1: white 0, black 2, white 1726 (make-up 1664 + 62); row 2: white 1728 (make-up
