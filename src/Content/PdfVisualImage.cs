@@ -182,18 +182,18 @@ namespace Mivoza.Pdf.Content
             }
             data.Position = 0;
             int bits = this.IsImageMask ? 1 : this.BitsPerComponent;
+            int components = this.ComponentCount(colorSpace, data, bits);
             // An indexed image over RGB keeps its indices and carries its colour table as the
             // palette of the file.
             PdfIndexedColorSpace indexed = colorSpace as PdfIndexedColorSpace;
             byte[] palette = indexed != null && indexed.BaseColorSpace != null && indexed.BaseColorSpace.Type == PdfColorSpaceType.Rgb ? indexed.ColorTable : null;
             if (format == PdfVisualImageSaveFormat.Png)
             {
-                PdfColorSpaceType type = colorSpace != null ? colorSpace.Type : PdfColorSpaceType.Gray;
-                if (type == PdfColorSpaceType.Cmyk && bits == 8)
+                PdfColorSpaceType type = components == 1 ? PdfColorSpaceType.Gray : PdfColorSpaceType.Rgb;
+                if (components == 4 && bits == 8)
                 {
                     // PNG holds no CMYK, so the samples are turned into RGB.
                     data = CmykToRgb(data);
-                    type = PdfColorSpaceType.Rgb;
                 }
                 PngEncoder encoder = new PngEncoder(this.Width, this.Height, data);
                 encoder.BitsPerComponent = bits;
@@ -206,19 +206,24 @@ namespace Mivoza.Pdf.Content
                 PdfStream samples = data;
                 TiffEncoder encoder = new TiffEncoder(this.Width, this.Height, samples);
                 encoder.BitsPerComponent = bits;
-                encoder.DpiX = (int)(this.DpiX + 0.5);
-                encoder.DpiY = (int)(this.DpiY + 0.5);
-                PdfColorSpaceType type = colorSpace != null ? colorSpace.Type : PdfColorSpaceType.Gray;
+                int dpiX = (int)(this.DpiX + 0.5);
+                int dpiY = (int)(this.DpiY + 0.5);
+                // A resolution of 0 is not known: the encoder's own then stays.
+                if (dpiX > 0 && dpiY > 0)
+                {
+                    encoder.DpiX = dpiX;
+                    encoder.DpiY = dpiY;
+                }
                 if (palette != null)
                 {
                     encoder.Palette = palette;
                     encoder.PhotometricInterpretation = 3;
                 }
-                else if (type == PdfColorSpaceType.Cmyk)
+                else if (components == 4)
                 {
                     encoder.PhotometricInterpretation = 5;
                 }
-                else if (type != PdfColorSpaceType.Gray && colorSpace != null && colorSpace.ColorComponentCount == 3)
+                else if (components == 3)
                 {
                     encoder.PhotometricInterpretation = 2;
                 }
@@ -315,6 +320,24 @@ namespace Mivoza.Pdf.Content
         #endregion
 
         #region Private Methods
+
+        /// <summary>
+        /// The number of colour components of each pixel: 1 for a stencil mask, else the colour
+        /// space's, else as many as the data holds for the image's size.
+        /// </summary>
+        private int ComponentCount(PdfColorSpace colorSpace, PdfBlockStream data, int bits)
+        {
+            if (this.IsImageMask)
+            {
+                return 1;
+            }
+            if (colorSpace != null)
+            {
+                return colorSpace.ColorComponentCount;
+            }
+            long planeLength = (long)this.Height * ((this.Width * bits + 7) / 8);
+            return planeLength > 0 ? Math.Max((int)(data.Length / planeLength), 1) : 1;
+        }
 
         /// <summary>
         /// Turns 8-bit CMYK samples into 8-bit RGB samples.

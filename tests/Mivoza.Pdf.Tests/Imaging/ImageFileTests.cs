@@ -48,18 +48,38 @@ namespace Mivoza.Pdf.Tests.Imaging
         public void BilevelImageSavesAsGroup4TiffWithWhiteIsZero()
         {
             // One white row (1 bits in PDF grey) is one V0 code, then EOFB: 1, 000000000001 twice.
-            PdfBlockStream row = new PdfBlockStream();
-            row.Write(Filled(216, 0xFF), 0, 216);
-            PdfVisualImage image = new PdfVisualImage { Width = 1728, Height = 1, BitsPerComponent = 1, ImageStream = row };
-            MemoryStream output = new MemoryStream();
-
-            image.Save(output, PdfVisualImageSaveFormat.Tiff);
-            byte[] tiff = output.ToArray();
+            byte[] tiff = SavedTiffRow(1728, 1, Filled(216, 0xFF));
 
             Assert.Equal(4, BitConverter.ToInt32(tiff, 10 + 3 * 12 + 8));
             Assert.Equal(0, BitConverter.ToInt32(tiff, 10 + 4 * 12 + 8));
             int stripOffset = BitConverter.ToInt32(tiff, 10 + 6 * 12 + 8);
             Assert.Equal(new byte[] { 0x80, 0x08, 0x00, 0x80 }, tiff[stripOffset..]);
+        }
+
+        [Fact]
+        public void ImageWithoutColourSpaceSavesTheComponentsItsDataHoldsAndNoZeroResolution()
+        {
+            // 6 bytes for 2 by 1 pixels are three components: RGB, 3 samples a pixel. DpiX and
+            // DpiY of 0 are not known, so the encoder's 96 stays.
+            byte[] tiff = SavedTiffRow(2, 8, new byte[] { 1, 2, 3, 4, 5, 6 });
+
+            Assert.Equal(2, BitConverter.ToInt32(tiff, 10 + 4 * 12 + 8));
+            Assert.Equal(3, BitConverter.ToInt32(tiff, 10 + 7 * 12 + 8));
+            int resolution = BitConverter.ToInt32(tiff, 10 + 10 * 12 + 8);
+            Assert.Equal(96, BitConverter.ToInt32(tiff, resolution));
+        }
+
+        /// <summary>
+        /// Saves an image of one row, without colour space or resolution, as a TIFF file.
+        /// </summary>
+        private static byte[] SavedTiffRow(int width, int bits, byte[] samples)
+        {
+            PdfBlockStream data = new PdfBlockStream();
+            data.Write(samples, 0, samples.Length);
+            PdfVisualImage image = new PdfVisualImage { Width = width, Height = 1, BitsPerComponent = bits, ImageStream = data };
+            MemoryStream output = new MemoryStream();
+            image.Save(output, PdfVisualImageSaveFormat.Tiff);
+            return output.ToArray();
         }
 
         private static byte[] Filled(int count, byte value)
