@@ -407,13 +407,32 @@ namespace Mivoza.Pdf.Pcl {
 
 				var inlineImage = HandleInlineImage(new PdfContentStreamContainer(connectionContent.CloneDialog as PdfCosDictionaryContainer), imageDictionary, connectionContent.EditBuilder);
 
-				// If decoding yields nothing, the image is still emitted with its size and
-				// placement but without data or colour space.
+				// The parser hands on the data as it is encoded; it is decoded here through the
+				// filters, named in full or abbreviated, each with its parameters. If decoding
+				// yields nothing, the image is still emitted with its size and placement but
+				// without data or colour space.
 				if (inlineImage != null) {
-					image.ImageStream = inlineImage.ImageStream;
+					var filter = imageDictionary[PdfNames.F] ?? imageDictionary[PdfNames.Filter];
+					var parms = imageDictionary[PdfNames.DP] ?? imageDictionary[PdfNames.DecodeParms];
+					var filters = filter as PdfCosArray ?? new PdfCosArray();
+					var filterParms = new PdfCosArray();
+
+					if (filter is PdfCosName) {
+						filters.Add(filter);
+					}
+
+					for (var n = 0; n < filters.Length; n++) {
+						var parmsArray = parms as PdfCosArray;
+						var entry = parmsArray != null ? (n < parmsArray.Length ? parmsArray[n] : null) : (n == 0 ? parms : null);
+						filterParms.Add(entry ?? PdfCosNull.AttachAssistant);
+					}
+
+					image.ImageStream = ClientList.UpdateResource(inlineImage.ImageStream, filters, filterParms);
 					image.ColorSpace = inlineImage.ColorSpace;
 					image.BitsPerComponent = inlineImage.BitsPerComponent;
 				}
+
+				image.IsImageMask = imageDictionary.CloseAssembly("/IM", imageDictionary.GetKeyValueAsBool(PdfNames.ImageMask, false));
 
 				PdfVisualObject realImage = new PdfImageVisualObject(image);
 
