@@ -1,7 +1,12 @@
+using System.Buffers;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Text;
+using JpegLibrary;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Pcl;
+using OpenJpeg;
+using OpenJpeg.Internal;
 using Xunit;
 
 namespace Mivoza.Pdf.Tests.Imaging
@@ -66,6 +71,97 @@ namespace Mivoza.Pdf.Tests.Imaging
             PdfBlockStream pixels = ClientList.EditBuilder(new MemoryStream(passes), 1, 4, 1);
 
             Assert.Equal(new byte[] { 10, 20, 30, 40 }, pixels.UncheckDatabase());
+        }
+
+        [Fact]
+        public void JpegDecoderPlacesEachBlockOfSamples()
+        {
+            // A 16 by 8 grey JPEG, made with the JPEG package's encoder at quality 100: the left
+            // block 200, the right one 50.
+            JpegEncoder encoder = new JpegEncoder();
+            encoder.SetQuantizationTable(JpegStandardQuantizationTable.ScaleByQuality(JpegStandardQuantizationTable.GetLuminanceTable(JpegElementPrecision.Precision8Bit, 0), 100));
+            encoder.SetHuffmanTable(true, 0, JpegStandardHuffmanEncodingTable.GetLuminanceDCTable());
+            encoder.SetHuffmanTable(false, 0, JpegStandardHuffmanEncodingTable.GetLuminanceACTable());
+            encoder.AddComponent(0, 0, 0, 0, 1, 1);
+            encoder.SetInputReader(new TwoBlocks());
+            ArrayBufferWriter<byte> jpeg = new ArrayBufferWriter<byte>();
+            encoder.SetOutput(jpeg);
+            encoder.Encode();
+            MemoryStream samples = new MemoryStream();
+
+            new ControlStream(new MemoryStream(jpeg.WrittenSpan.ToArray())).DetachFunction(samples);
+
+            byte[] row = { 200, 200, 200, 200, 200, 200, 200, 200, 50, 50, 50, 50, 50, 50, 50, 50 };
+            Assert.Equal(128, samples.Length);
+            Assert.Equal(row, samples.ToArray()[112..]);
+        }
+
+        private class TwoBlocks : JpegBlockInputReader
+        {
+            public override int Width => 16;
+
+            public override int Height => 8;
+
+            public override void ReadBlock(ref short blockRef, int componentIndex, int x, int y)
+            {
+                for (int i = 0; i < 64; i++)
+                {
+                    Unsafe.Add(ref blockRef, i) = (short)(x == 0 ? 200 : 50);
+                }
+            }
+        }
+
+        [Fact]
+        public void Jpeg2000DecoderGivesTheSamplesOfALosslessCodestream()
+        {
+            // A 4 by 4 grey codestream, made with the JPEG 2000 package's encoder, one resolution
+            // level and the reversible transform. The encoder shifts the samples it is given in
+            // place, so they are kept apart.
+            byte[] expected = new byte[16];
+            int[] pixels = new int[16];
+            for (int i = 0; i < 16; i++)
+            {
+                expected[i] = (byte)(i * 16);
+                pixels[i] = expected[i];
+            }
+            JPXImage image = new JPXImage(0, 4, 0, 4, new[] { new ImageComp(8, 8, false, 1, 1, 4, 4, pixels) }, COLOR_SPACE.GRAY);
+            CompressionParameters parameters = new CompressionParameters { NumberOfResolutions = 1, NumberOfLayers = 1, DistroAlloc = true };
+            CompressionInfo encoder = new CompressionInfo(false, CodecFormat.Jpeg2K);
+            MemoryStream codestream = new MemoryStream();
+            encoder.SetupEncoder(parameters, image);
+            encoder.StartCompress(encoder.OpenCIO(codestream, false));
+            encoder.Encode();
+            encoder.EndCompress();
+
+            PdfBlockStream samples = new ProjectToken().OrderPlugin(new MemoryStream(codestream.ToArray()));
+
+            Assert.Equal(expected, samples.UncheckDatabase());
+        }
+
+        [Fact]
+        public void Jbig2DecoderPacksAGenericRegionWithWhiteAsOne()
+        {
+            // An embedded stream: page information (type 48; flags and striping 0) and an
+            // immediate generic region (type 38; combination 0, flags 1 for MMR), 10 by 1. The
+            // row is black at columns 0 and 1: H 001, white 0 00110101, black 2 11, V0 1.
+            MemoryStream jbig2 = new MemoryStream();
+            Segment(jbig2, 0, 48, 0, 0, 0);
+            Segment(jbig2, 1, 38, 0, 1, 0x26, 0xBC);
+
+            PdfBlockStream rows = new RegistryHelper(null).SaveToolbox(new MemoryStream(jbig2.ToArray()));
+
+            Assert.Equal(new byte[] { 0x3F, 0xC0 }, rows.UncheckDatabase());
+        }
+
+        /// <summary>
+        /// Writes a segment of page 1 whose data starts with width 10, height 1 and two zero
+        /// numbers (the resolution, or the region's place), then the given bytes.
+        /// </summary>
+        private static void Segment(MemoryStream output, byte number, byte type, params byte[] rest)
+        {
+            output.Write(new byte[] { 0, 0, 0, number, type, 0, 1, 0, 0, 0, (byte)(16 + rest.Length) }, 0, 11);
+            output.Write(new byte[] { 0, 0, 0, 10, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 0 }, 0, 16);
+            output.Write(rest, 0, rest.Length);
         }
     }
 }
