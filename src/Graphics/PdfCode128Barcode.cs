@@ -39,13 +39,14 @@ namespace Mivoza.Pdf.Graphics
 
         public PdfCode128Barcode()
         {
-            // Quiet zones of 10 on each side and mixed mode are set only here. The data
-            // constructor does neither, so they depend on whatever the base class sets.
+            // Quiet zones of 10 on each side and mixed mode; the data constructor runs this one
+            // first.
             QuietZones.Left = QuietZones.Right = 10;
             isMixedBarcode = true;
         }
 
         public PdfCode128Barcode(string data)
+            : this()
         {
             Data = data;
         }

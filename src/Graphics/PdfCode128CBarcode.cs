@@ -167,47 +167,86 @@ namespace Mivoza.Pdf.Graphics
             // returned, so callers must handle a missing checksum array.
             if (enableCheckSum)
             {
-                // The sum starts from the start symbol's weight and then adds each data pair's
-                // weight times its 1-based position. With the table values above, "1234" gives 105
-                // + 12*1 + 34*2 = 185, and 185 % 103 = 82.
-                OptionsEditor code128ModuleSet = colorID[startSymbol];
-                int sum = code128ModuleSet.SplitQueue;
-
-                // The data comes from a virtual hook so a subclass can choose which text the
-                // checksum covers without changing how the bars are encoded.
-                string dataLocal = GetDataForChecksum();
-                // Set C consumes two digits per symbol, so odd-length data gets a fixed prefix to
-                // make whole pairs. This prefix must stay identical to the one in GetDataToEncode,
-                // or the check symbol will describe different pairs than the ones drawn.
-                if ((dataLocal.Length % 2) == 1)
-                {
-                    dataLocal = XmlFileSite.SaveToolbox(145876) + dataLocal;
-                }
-
-                for (int i = 0; i < dataLocal.Length; i += 2)
-                {
-                    string dataPair = dataLocal.Substring(i, 2);
-                    // int.Parse throws on a pair that is not numeric. This method does not check
-                    // the characters against allowedSymbols itself.
-                    int symbolValue = int.Parse(dataPair);
-                    // The table keys '\x0' through 'c' have char codes 0 to 99, equal to their
-                    // values. Casting the parsed pair to char therefore selects the entry for that
-                    // two-digit value.
-                    code128ModuleSet = colorID[(char)symbolValue];
-                    if (code128ModuleSet != null)
-                        sum += code128ModuleSet.SplitQueue * ((i / 2) + 1);
-                }
-
-                // The reduced sum always lies in 0..102, so it maps back to a single symbol
-                // through GetSymbolByValue.
-                sum %= 103;
-
-                char pdfCode128CCheckOptions = GetSymbolByValue(sum);
-                char[] colorCodeInstance = new char[] { pdfCode128CCheckOptions };
-                return colorCodeInstance;
+                return new char[] { this.GetCheckSymbol() };
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// Gets whether FNC1 stands ahead of the data, as in the GS1 barcodes on set C; the check
+        /// symbol then counts it at the first position.
+        /// </summary>
+        protected virtual bool StartsWithFnc1
+        {
+            get { return false; }
+        }
+
+        /// <summary>
+        /// Gets the symbols to draw. With FNC1 they are start, FNC1, the digits of
+        /// GetDataForChecksum in pairs (the data with its own check digit), the Code 128 check
+        /// symbol and stop.
+        /// </summary>
+        protected override string GetBarcodeSymbols()
+        {
+            if (!this.StartsWithFnc1)
+            {
+                return base.GetBarcodeSymbols();
+            }
+            string start = startSymbol == default(char) || !showStartStopCharacters ? "" : new string(startSymbol, 1);
+            string stop = stopSymbol == default(char) || !showStartStopCharacters ? "" : new string(stopSymbol, 1);
+            return start + 'ð' + this.GetDataToEncode(this.GetDataForChecksum()) + this.GetCheckSymbol() + stop;
+        }
+
+        /// <summary>
+        /// The mod 103 check symbol of the pairs of GetDataForChecksum and of FNC1 ahead of them
+        /// when the barcode has it.
+        /// </summary>
+        private char GetCheckSymbol()
+        {
+            // The sum starts from the start symbol's weight and then adds each symbol's
+            // weight times its 1-based position. With the table values above, "1234" gives 105
+            // + 12*1 + 34*2 = 185, and 185 % 103 = 82; FNC1 ahead of it adds 102*1 and moves
+            // the pairs one place on.
+            OptionsEditor code128ModuleSet = colorID[startSymbol];
+            int sum = code128ModuleSet.SplitQueue;
+            int first = 1;
+            if (this.StartsWithFnc1)
+            {
+                sum += colorID['ð'].SplitQueue;
+                first = 2;
+            }
+
+            // The data comes from a virtual hook so a subclass can choose which text the
+            // checksum covers without changing how the bars are encoded.
+            string dataLocal = GetDataForChecksum();
+            // Set C consumes two digits per symbol, so odd-length data gets a fixed prefix to
+            // make whole pairs. This prefix must stay identical to the one in GetDataToEncode,
+            // or the check symbol will describe different pairs than the ones drawn.
+            if ((dataLocal.Length % 2) == 1)
+            {
+                dataLocal = XmlFileSite.SaveToolbox(145876) + dataLocal;
+            }
+
+            for (int i = 0; i < dataLocal.Length; i += 2)
+            {
+                string dataPair = dataLocal.Substring(i, 2);
+                // int.Parse throws on a pair that is not numeric. This method does not check
+                // the characters against allowedSymbols itself.
+                int symbolValue = int.Parse(dataPair);
+                // The table keys '\x0' through 'c' have char codes 0 to 99, equal to their
+                // values. Casting the parsed pair to char therefore selects the entry for that
+                // two-digit value.
+                code128ModuleSet = colorID[(char)symbolValue];
+                if (code128ModuleSet != null)
+                    sum += code128ModuleSet.SplitQueue * ((i / 2) + first);
+            }
+
+            // The reduced sum always lies in 0..102, so it maps back to a single symbol
+            // through GetSymbolByValue.
+            sum %= 103;
+
+            return GetSymbolByValue(sum);
         }
 
         protected internal virtual string GetDataForChecksum()

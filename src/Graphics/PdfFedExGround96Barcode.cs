@@ -59,17 +59,12 @@ namespace Mivoza.Pdf.Graphics
 			return data + (char)(checkDigit + '0');
 		}
 
-		protected override string GetBarcodeSymbols()
+		/// <summary>
+		/// FNC1 stands ahead of the data.
+		/// </summary>
+		protected override bool StartsWithFnc1
 		{
-			string start = startSymbol == default(char) || !showStartStopCharacters ? "" : new string(startSymbol, 1);
-			string stop = stopSymbol == default(char) || !showStartStopCharacters ? "" : new string(stopSymbol, 1);
-			string functionSymbol = new string('ð', 1);
-			char[] checksum = GetCheckSumSymbols();
-			string symbols = GetDataForChecksum();
-			// The 'ð' function symbol goes before the data. The Code 128 check symbol comes after
-			// the data with its own check digit, and before the stop symbol.
-			symbols = start + functionSymbol + GetDataToEncode(symbols) + checksum[0] + stop;
-			return symbols;
+			get { return true; }
 		}
 	}
 }

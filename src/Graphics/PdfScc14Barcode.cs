@@ -55,13 +55,25 @@ namespace Mivoza.Pdf.Graphics
                 if (checkSumSymbols != null)
                     str = new string(checkSumSymbols[0], 1);
             }
-            // The "01" prefix appears only in the printed text, not in the encoded bars.
+            // The application identifier, 01, leads the printed text as it leads the bars.
             return "01" + this.data + str;
         }
 
-        protected override string GetBarcodeSymbols()
+        /// <summary>
+        /// The digits the bars carry in set C pairs: the application identifier 01, the data and
+        /// its check digit.
+        /// </summary>
+        protected internal override string GetDataForChecksum()
         {
-            return ((int) this.startSymbol == 0 || !this.showStartStopCharacters ? "" : new string(this.startSymbol, 1)) + new string('\u00F0', 1) + "300" + this.data + new string(this.GetCheckSumSymbols()[0], 1) + ((int) this.stopSymbol == 0 || !this.showStartStopCharacters ? "" : new string(this.stopSymbol, 1));
+            return "01" + this.data + this.GetCheckSumSymbols()[0];
+        }
+
+        /// <summary>
+        /// FNC1 stands ahead of the data, as in every GS1 barcode.
+        /// </summary>
+        protected override bool StartsWithFnc1
+        {
+            get { return true; }
         }
     }
 }

@@ -54,14 +54,26 @@ namespace Mivoza.Pdf.Graphics
                 if (checkSumSymbols != null)
                     str = new string(checkSumSymbols[0], 1);
             }
-            // "(00)" is shown in the text only; the bars carry "0316" instead.
+            // The application identifier, 00, is shown in brackets.
             return "(00)" + this.data + str;
         }
 
-        protected override string GetBarcodeSymbols()
+        /// <summary>
+        /// The digits the bars carry in set C pairs: the application identifier 00, the data and
+        /// its check digit. Throws if checksums are disabled, since the check symbol array is
+        /// indexed directly.
+        /// </summary>
+        protected internal override string GetDataForChecksum()
         {
-            // Throws if checksums are disabled, since the check symbol array is indexed directly.
-            return ((int) this.startSymbol == 0 || !this.showStartStopCharacters ? "" : new string(this.startSymbol, 1)) + new string('\u00F0', 1) + "0316" + this.data + new string(this.GetCheckSumSymbols()[0], 1) + ((int) this.stopSymbol == 0 || !this.showStartStopCharacters ? "" : new string(this.stopSymbol, 1));
+            return "00" + this.data + this.GetCheckSumSymbols()[0];
+        }
+
+        /// <summary>
+        /// FNC1 stands ahead of the data, as in every GS1 barcode.
+        /// </summary>
+        protected override bool StartsWithFnc1
+        {
+            get { return true; }
         }
     }
 }

@@ -59,12 +59,12 @@ namespace Mivoza.Pdf.Graphics
             return this.data + ((char) (num4 + 48)).ToString();
         }
 
-        protected override string GetBarcodeSymbols()
+        /// <summary>
+        /// FNC1 stands ahead of the data, as in every GS1 barcode.
+        /// </summary>
+        protected override bool StartsWithFnc1
         {
-            char[] checkSumSymbols = this.GetCheckSumSymbols();
-            string dataForChecksum = this.GetDataForChecksum();
-            // Both the computed digit and the base checksum symbol are encoded.
-            return ((int) this.startSymbol == 0 || !this.showStartStopCharacters ? "" : new string(this.startSymbol, 1)) + new string('\u00F0', 1) + this.GetDataToEncode(dataForChecksum) + checkSumSymbols[0].ToString() + ((int) this.stopSymbol == 0 || !this.showStartStopCharacters ? "" : new string(this.stopSymbol, 1));
+            get { return true; }
         }
     }
 }
