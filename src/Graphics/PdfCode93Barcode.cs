@@ -37,7 +37,9 @@ namespace Mivoza.Pdf.Graphics
         {
             startSymbol = '*';
             stopSymbol = 'ÿ';
-            allowedSymbols = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ-. $/+%*abcd";
+            // The 43 data characters of the table; '*' is the start symbol and the shift symbols
+            // are written only by the extended barcode.
+            allowedSymbols = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ-. $/+%";
             enableCheckSum = true;
             // Every pattern is nine modules wide and carries its own separation, so no extra gap
             // is drawn between characters.
@@ -92,7 +94,7 @@ namespace Mivoza.Pdf.Graphics
             // run closes after it.
             this.symbolMap['ÿ'] = new PdfSymbol('ÿ', 0, new byte[] { 1, 1, 1, 1, 4, 1, 1 });
             // These four map to values 43 to 46 and can only appear as check characters or as the
-            // 'abcd' shift symbols of the allowed set.
+            // shift symbols that the extended barcode writes.
             this.symbolMap['û'] = new PdfSymbol('û', 43, new byte[] { 1, 2, 1, 2, 2, 1 });
             this.symbolMap['ü'] = new PdfSymbol('ü', 44, new byte[] { 3, 1, 2, 1, 1, 1 });
             this.symbolMap['ý'] = new PdfSymbol('ý', 45, new byte[] { 3, 1, 1, 1, 2, 1 });

@@ -17,6 +17,17 @@ namespace Mivoza.Pdf.Tests.Barcodes
         }
 
         [Fact]
+        public void DataTakesOnlyTheCharactersTheTableEncodes()
+        {
+            // '*' is the start symbol, and lower case has no symbol of its own.
+            PdfCode93Barcode barcode = BarcodeTestFactory.Create<PdfCode93Barcode>(null);
+
+            Assert.True(barcode.ValidateData("A-. $/+%"));
+            Assert.False(barcode.ValidateData("A*"));
+            Assert.False(barcode.ValidateData("abcd"));
+        }
+
+        [Fact]
         public void ExtendedCodeWritesAsciiThroughShiftSymbolsAndEverySymbolIsNineModules()
         {
             // Full ASCII: 'a' is (+)A and '!' is (/)A.
