@@ -24,6 +24,15 @@ namespace Mivoza.Pdf.Tests.Barcodes
         }
 
         [Fact]
+        public void OddLastDigitIsAnAsciiCodeword()
+        {
+            // "12345": pairs 12 and 34 as 130 plus their value, then '5' (53) plus 1.
+            OutlineService encoder = new DriveManager();
+
+            Assert.Equal(new byte[] { 142, 164, 54 }, encoder.UpdateResource(Bytes("12345")));
+        }
+
+        [Fact]
         public void AsciiCodewordIsTheValuePlusOneAndHighBytesTakeTheUpperShift()
         {
             OutlineService encoder = new FormStack();

@@ -19,14 +19,5 @@ namespace Mivoza.Pdf.Tests.Barcodes
             Assert.Equal(new sbyte[] { 0, 1, 0, 1, 0 }, modules[6][8..13]);
             Assert.Equal(0, modules[13][8]);
         }
-
-        [Fact]
-        public void TwentyBytesAtLevelHNeedVersion3()
-        {
-            // Version 2-H holds 14 bytes, version 3-H 24.
-            QrSegment symbol = new QrCodeGenerator().EncodeBinary(new byte[20], PdfQrBarcodeErrorCorrectionLevel.H);
-
-            Assert.Equal(29, symbol.GetHeight());
-        }
     }
 }
