@@ -12,9 +12,8 @@ namespace Mivoza.Pdf.Pcl
 {
     /// <summary>
     /// Reads the operands and operators of a content stream and hands each operator to
-    /// HandleOperator. The base handling keeps the graphics state stack and calls one Handle*
-    /// member per state operator; derived parsers override HandleOperator and pick the members
-    /// they need.
+    /// HandleOperator. The base keeps the graphics state stack; derived parsers override
+    /// HandleOperator and pick the Handle* members they need.
     /// </summary>
     internal class PdfContentParser
     {
@@ -193,121 +192,14 @@ namespace Mivoza.Pdf.Pcl
         }
 
         /// <summary>
-        /// Handles one operator. The base tracks the graphics state: save and restore, the matrix,
-        /// line, colour and text state operators.
+        /// Handles one operator. The base parser handles none: each derived parser picks the
+        /// operators it needs and calls the Handle* members for them.
         /// </summary>
         /// <param name="op">The operator.</param>
         /// <param name="doubleOperands">Numeric operands; element 0 holds their count.</param>
         /// <param name="objectOperands">The other operands, in stream order.</param>
         public virtual void HandleOperator(PdfContentStreamOperatorType op, double[] doubleOperands, List<PdfCosObject> objectOperands)
         {
-            PdfGraphicsState state = this.graphicsState.Peek();
-
-            switch (op)
-            {
-                case PdfContentStreamOperatorType.SaveGraphicsState:
-                    this.graphicsState.Push(new PdfGraphicsState(state));
-                    break;
-                case PdfContentStreamOperatorType.RestoreGraphicsState:
-                    // The first state is never popped, so an unbalanced restore keeps it.
-                    if (this.graphicsState.Count > 1)
-                    {
-                        this.graphicsState.Pop();
-                    }
-                    break;
-                case PdfContentStreamOperatorType.ConcatenateMatrix:
-                    this.HandleConcatenateMatrix(state, doubleOperands);
-                    break;
-                case PdfContentStreamOperatorType.SetLineWidth:
-                    this.HandleSetLineWidth(state, doubleOperands);
-                    break;
-                case PdfContentStreamOperatorType.SetLineCap:
-                    this.HandleSetLineCap(state, doubleOperands);
-                    break;
-                case PdfContentStreamOperatorType.SetLineJoin:
-                    this.HandleSetLineJoin(state, doubleOperands);
-                    break;
-                case PdfContentStreamOperatorType.SetLineDashPattern:
-                    this.HandleSetLineDashPattern(state, doubleOperands, objectOperands);
-                    break;
-                case PdfContentStreamOperatorType.SetStrokeColorSpace:
-                    this.HandleSetStrokeColorSpace(state, this.ResourceContainer, objectOperands[0] as PdfCosName);
-                    break;
-                case PdfContentStreamOperatorType.SetFillColorSpace:
-                    this.HandleSetFillColorSpace(state, this.ResourceContainer, objectOperands[0] as PdfCosName);
-                    break;
-                case PdfContentStreamOperatorType.SetStrokeColor:
-                case PdfContentStreamOperatorType.SetStrokeColorN:
-                    this.HandleSetStrokeColor(state, doubleOperands);
-                    break;
-                case PdfContentStreamOperatorType.SetFillColor:
-                case PdfContentStreamOperatorType.SetFillColorN:
-                    this.HandleSetFillColor(state, doubleOperands);
-                    break;
-                case PdfContentStreamOperatorType.SetRgbStroke:
-                    this.HandleSetRgbStroke(state, doubleOperands);
-                    break;
-                case PdfContentStreamOperatorType.SetRgbFill:
-                    this.HandleSetRgbFill(state, doubleOperands);
-                    break;
-                case PdfContentStreamOperatorType.SetCmykStroke:
-                    this.HandleSetCmykStroke(state, doubleOperands);
-                    break;
-                case PdfContentStreamOperatorType.SetCmykFill:
-                    this.HandleSetCmykFill(state, doubleOperands);
-                    break;
-                case PdfContentStreamOperatorType.SetGrayStroke:
-                    this.HandleSetGrayStroke(state, doubleOperands);
-                    break;
-                case PdfContentStreamOperatorType.SetGrayFill:
-                    this.HandleSetGrayFill(state, doubleOperands);
-                    break;
-                case PdfContentStreamOperatorType.BeginText:
-                    this.HandleBeginText(state);
-                    break;
-                case PdfContentStreamOperatorType.SetTextMatrix:
-                    this.HandleSetTextMatrix(state, doubleOperands);
-                    break;
-                case PdfContentStreamOperatorType.MoveTextPosition:
-                    this.HandleMoveTextPosition(state, doubleOperands);
-                    break;
-                case PdfContentStreamOperatorType.MoveTextPositionSetLeading:
-                    this.HandleMoveTextPositionSetLeading(state, doubleOperands);
-                    break;
-                case PdfContentStreamOperatorType.MoveStartNextTextLine:
-                case PdfContentStreamOperatorType.ShowText3:
-                    this.HandleMoveStartNextTextLine(state);
-                    break;
-                case PdfContentStreamOperatorType.ShowText4:
-                    state.WordSpacing = doubleOperands[1];
-                    state.CharacterSpacing = doubleOperands[2];
-                    this.HandleMoveStartNextTextLine(state);
-                    break;
-                case PdfContentStreamOperatorType.SetCharacterSpacing:
-                    this.HandleSetCharacterSpacing(state, doubleOperands);
-                    break;
-                case PdfContentStreamOperatorType.SetWordSpacing:
-                    this.HandleSetWordSpacing(state, doubleOperands);
-                    break;
-                case PdfContentStreamOperatorType.SetTextHorizontalScaling:
-                    this.HandleSetTextHorizontalScaling(state, doubleOperands);
-                    break;
-                case PdfContentStreamOperatorType.SetTextLeading:
-                    this.HandleSetTextLeading(state, doubleOperands);
-                    break;
-                case PdfContentStreamOperatorType.SetTextRendering:
-                    this.HandleSetTextRendering(state, doubleOperands);
-                    break;
-                case PdfContentStreamOperatorType.SetTextRise:
-                    this.HandleSetTextRise(state, doubleOperands);
-                    break;
-                case PdfContentStreamOperatorType.SetTextFontAndSize:
-                    PdfCosName fontName = objectOperands[0] as PdfCosName;
-                    state.FontSize = doubleOperands[1];
-                    state.FontDictionaryID = fontName != null ? fontName.Value : "";
-                    state.FontDictionary = this.FindFontInResources(this.ResourceContainer, fontName);
-                    break;
-            }
         }
 
         /// <summary>
@@ -715,25 +607,6 @@ namespace Mivoza.Pdf.Pcl
             }
 
             return null;
-        }
-
-        /// <summary>
-        /// The dictionary whose resources the base handling reads, taken from the context.
-        /// </summary>
-        private PdfCosDictionary ResourceContainer
-        {
-            get
-            {
-                AssistantManager manager = this.context as AssistantManager;
-                PdfContentStreamContainer container = this.context as PdfContentStreamContainer;
-
-                if (manager != null)
-                {
-                    return manager.CloneDialog;
-                }
-
-                return container != null ? container.ContentStreamContainer : this.context as PdfCosDictionary;
-            }
         }
 
         /// <summary>

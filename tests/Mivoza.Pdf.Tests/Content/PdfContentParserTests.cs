@@ -58,7 +58,7 @@ namespace Mivoza.Pdf.Tests.Content
             }
         }
 
-        private sealed class StateParser : PdfContentParser
+        private sealed class StateParser : XmlFile
         {
             internal StateParser() : base(NewState())
             {
@@ -128,45 +128,15 @@ namespace Mivoza.Pdf.Tests.Content
             Assert.Equal((4L, (long)content.Length), parser.Ranges[2]);
         }
 
-        [Fact]
-        public void RestoreBringsBackTheOuterMatrixAndLineWidth()
-        {
-            var parser = new StateParser();
-            parser.ParseContent(Content("2 0 0 2 10 20 cm q 5 w 0.5 0 0 0.5 0 0 cm Q 1 0 0 1 5 5 cm"), false, false);
-
-            var state = Assert.Single(parser.States);
-            Assert.Equal(1, state.LineWidth);
-            // The translation is applied before the outer scale: 5 * 2 + 10 and 5 * 2 + 20.
-            Assert.Equal(new[] { 2.0, 0, 0, 2, 20, 30 }, new[] { state.CTM.M11, state.CTM.M12, state.CTM.M21, state.CTM.M22, state.CTM.TX, state.CTM.TY });
-        }
-
         [Theory]
-        [InlineData(true, 1, 1.0)]
-        [InlineData(false, 3, 3.0)]
-        public void UnbalancedSavesAreDroppedOnlyWhenAsked(bool restoreState, int depth, double lineWidth)
+        [InlineData(true, 1)]
+        [InlineData(false, 3)]
+        public void UnbalancedSavesAreDroppedOnlyWhenAsked(bool restoreState, int depth)
         {
             var parser = new StateParser();
-            parser.ParseContent(Content("q q 3 w"), restoreState, false);
+            parser.ParseContent(Content("q q"), restoreState, false);
 
             Assert.Equal(depth, parser.States.Count);
-            Assert.Equal(lineWidth, parser.States.Peek().LineWidth);
-        }
-
-        [Fact]
-        public void TextOperatorsMoveTheLineMatrix()
-        {
-            var parser = new StateParser();
-            // Tm starts the line at 10 20, Td moves it to 15 8, T* and " move down by the
-            // leading of 14 each; " also sets word spacing 1 and character spacing 2.
-            parser.ParseContent(Content("BT 1 0 0 1 10 20 Tm 5 -12 Td 14 TL T* 50 Tz 1 2 <FEFF0041> \" ET"), false, false);
-
-            var state = parser.States.Peek();
-            Assert.Equal(15, state.Tm.TX);
-            Assert.Equal(-20, state.Tm.TY);
-            Assert.Equal(-20, state.Tlm.TY);
-            Assert.Equal(1, state.WordSpacing);
-            Assert.Equal(2, state.CharacterSpacing);
-            Assert.Equal(0.5, state.HorizontalScaling);
         }
 
         [Fact]

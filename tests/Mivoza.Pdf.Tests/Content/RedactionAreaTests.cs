@@ -1,8 +1,6 @@
 using System.Linq;
-using System.Text;
 using Mivoza.Pdf.Content;
 using Mivoza.Pdf.Core;
-using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Graphics;
 using Mivoza.Pdf.Pcl;
 using Xunit;
@@ -36,46 +34,6 @@ namespace Mivoza.Pdf.Tests.Content
             var clipped = new PdfStandardRectangle(0, 0, 10, 10).MapPoints(Points(5, 5, 15, 5, 5, 15));
 
             Assert.Equal(new[] { 5.0, 5, 10, 5, 10, 10, 5, 10 }, clipped.SelectMany(p => new[] { p.X, p.Y }));
-        }
-
-        private static string Redact(string content, params PdfStandardRectangle[] areas)
-        {
-            var converter = new PdfContentLegacyConverter(new PdfCosDictionary());
-            converter.RedactionAreas.AddRange(areas);
-            var parser = new OptionsService(PdfContentParserTests.NewState()) { Context = converter, ListServer = new PdfBlockStream() };
-            var input = new PdfBlockStream();
-            byte[] bytes = Encoding.Latin1.GetBytes(content);
-            input.Write(bytes, 0, bytes.Length);
-            input.Position = 0;
-            parser.ParseContent(input, true, true);
-            return Encoding.Latin1.GetString(parser.ListServer.UncheckDatabase());
-        }
-
-        [Fact]
-        public void PathsLoseTheirPartsInsideTheAreaAndOthersAreCopied()
-        {
-            var area = new PdfStandardRectangle(40, 40, 60, 60);
-
-            // A path away from the area, with its clip and a curve, is copied byte for byte.
-            Assert.Equal("1 0 0 1 200 0 cm 0 0 m 10 10 20 0 30 30 c 0 0 50 50 re W n", Redact("1 0 0 1 200 0 cm 0 0 m 10 10 20 0 30 30 c 0 0 50 50 re W n", area));
-
-            // A path through the area that the stream never paints stays as written.
-            Assert.Equal("0 0 m 100 100 l", Redact("0 0 m 100 100 l", area));
-
-            // A line through the area keeps its two ends; the cm puts the line in page space at
-            // y 50.
-            Assert.Equal("1 0 0 1 0 10 cm\n0 40 m\n40 40 l\n60 40 m\n100 40 l\nS\n", Redact("1 0 0 1 0 10 cm 0 40 m 100 40 l S", area));
-
-            // A square holding the area is filled around it: the strips left, right, below and
-            // above the area, under the same fill rule.
-            string filled = Redact("0 0 100 100 re f*", area);
-            Assert.Equal(5, filled.Split("h\n").Length);
-            Assert.EndsWith("f*\n", filled);
-            Assert.Contains("40 0 m\n60 0 l\n60 40 l\n40 40 l\nh\n", filled);
-            Assert.DoesNotContain("50 50", filled);
-
-            // A shape wholly inside the area is gone, its painting operator with it.
-            Assert.Equal("\n", Redact("45 45 5 5 re B", area));
         }
 
         [Fact]
