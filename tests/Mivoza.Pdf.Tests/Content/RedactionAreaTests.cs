@@ -1,6 +1,8 @@
 using System.Linq;
+using System.Text;
 using Mivoza.Pdf.Content;
 using Mivoza.Pdf.Core;
+using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Graphics;
 using Mivoza.Pdf.Pcl;
 using Xunit;
@@ -34,6 +36,38 @@ namespace Mivoza.Pdf.Tests.Content
             var clipped = new PdfStandardRectangle(0, 0, 10, 10).MapPoints(Points(5, 5, 15, 5, 5, 15));
 
             Assert.Equal(new[] { 5.0, 5, 10, 5, 10, 10, 5, 10 }, clipped.SelectMany(p => new[] { p.X, p.Y }));
+        }
+
+        /// <summary>
+        /// Redaction whose strings all come out cut: each is written as a TJ array in place of
+        /// its operator, as OptionsService.CloseStream writes a string that meets an area.
+        /// </summary>
+        private sealed class CutText : OptionsService
+        {
+            internal CutText() : base(PdfContentParserTests.NewState())
+            {
+                this.Context = new PdfContentLegacyConverter(new PdfCosDictionary());
+                this.ListServer = new PdfBlockStream();
+            }
+
+            protected internal override void CloseStream(PdfGraphicsState state, AssistantManager manager, PdfCosString text)
+            {
+                TreeNodeSerializer.OrderPlugin(this.ListServer, "[(A) -500] TJ");
+            }
+        }
+
+        [Fact]
+        public void InlineImageBeforeARewrittenTextOperatorIsKept()
+        {
+            var parser = new CutText();
+            var input = new PdfBlockStream();
+            byte[] bytes = Encoding.Latin1.GetBytes("q BI ID \u0001\u0002 EI (AB) Tj Q");
+            input.Write(bytes, 0, bytes.Length);
+            input.Position = 0;
+            parser.ParseContent(input, true, true);
+
+            // The dictionary and data go with BI, and EI stays apart from the array after it.
+            Assert.Equal("q BI ID \u0001\u0002 EI\n[(A) -500] TJ Q", Encoding.Latin1.GetString(parser.ListServer.UncheckDatabase()));
         }
 
         [Fact]
