@@ -24,6 +24,10 @@ namespace Mivoza.Pdf.Pcl
 		/// byte.
 		/// </summary>
 		PdfBlockStream outputStream;
+		/// <summary>
+		/// The text operator whose string CloseStream writes: Tj, ' or ".
+		/// </summary>
+		PdfContentStreamOperatorType textOperator;
 
 		//*********************
 		// Constructor
@@ -90,6 +94,7 @@ namespace Mivoza.Pdf.Pcl
 			{
 				// These text operators are passed to the base handler and reach CloseStream from
 				// there. Copying their bytes here as well would write them twice.
+				this.textOperator = op;
 				base.HandleOperator(op, doubleOperands, objectOperands);
 				return;
 			}
@@ -152,6 +157,20 @@ namespace Mivoza.Pdf.Pcl
 
 			if (array != null)
 			{
+				// ' moves to the next line before it shows its string and " sets the word and
+				// character spacing first as well; TJ does neither, so these go before it.
+				if (this.textOperator == PdfContentStreamOperatorType.ShowText4)
+				{
+					TreeNodeSerializer.OrderPlugin(this.outputStream, " ");
+					TreeNodeSerializer.ShowDatabase(this.outputStream, state.WordSpacing);
+					TreeNodeSerializer.OrderPlugin(this.outputStream, "Tw ");
+					TreeNodeSerializer.ShowDatabase(this.outputStream, state.CharacterSpacing);
+					TreeNodeSerializer.OrderPlugin(this.outputStream, "Tc");
+				}
+				if (this.textOperator != PdfContentStreamOperatorType.ShowText)
+				{
+					TreeNodeSerializer.OrderPlugin(this.outputStream, " T* ");
+				}
 				MenuItemConverter cs = new MenuItemConverter(0, this.outputStream, new RegistryTable(), false);
 				array.QuoteForm(cs, 0);
 				TreeNodeSerializer.OrderPlugin(this.outputStream, XmlFileSite.SaveToolbox(285615)); //TJ
