@@ -510,7 +510,9 @@ namespace Mivoza.Pdf.Pcl
 			{
 				// A one-bit image that was CCITT-coded is encoded with CCITT again. Everything
 				// else is Flate-coded, and DecodeParms is dropped because the old parameters no
-				// longer apply. A stencil mask has no colour space and one component.
+				// longer apply. A stencil mask has no colour space and one component. The
+				// samples were decoded through the Decode entry, so it goes, but a mask keeps 1
+				// for the pixels it paints and is marked so with [1 0] when written as it stands.
 				if (image.BitsPerComponent * (image.IsImageMask ? 1 : image.ColorSpace.ColorComponentCount) == 1)
 				{
 					string filter = imageStream.ConnectPath(XmlFileSite.SaveToolbox(157970), "");
@@ -522,12 +524,13 @@ namespace Mivoza.Pdf.Pcl
 						imageStream[PdfNames.Filter] = PdfNames.CCITTFaxDecode;
 						// The encoder writes Group 4 data with 1 coded as black, so 1 bits come
 						// back as they are with BlackIs1; a mask was inverted when decoded and
-						// reads back inverted without it.
+						// reads back inverted without it, 0 painting as with no Decode entry.
 						PdfCosDictionary parameters = new PdfCosDictionary();
 						parameters[PdfNames.K] = new PdfCosNumber(-1);
 						parameters[PdfNames.Columns] = new PdfCosNumber(image.Width);
 						parameters[PdfNames.BlackIs1] = new PdfCosBoolean(!image.IsImageMask);
 						imageStream[PdfNames.DecodeParms] = parameters;
+						imageStream[PdfNames.Decode] = null;
 					}
 					else
 					{
@@ -535,6 +538,7 @@ namespace Mivoza.Pdf.Pcl
 
 						imageStream[PdfNames.Filter] = PdfNames.FlateDecode;
 						imageStream[PdfNames.DecodeParms] = null;
+						imageStream[PdfNames.Decode] = image.IsImageMask ? new PdfCosArray(new double[] { 1, 0 }) : null;
 					}
 				}
 				else
@@ -543,6 +547,7 @@ namespace Mivoza.Pdf.Pcl
 
 					imageStream[PdfNames.Filter] = PdfNames.FlateDecode;
 					imageStream[PdfNames.DecodeParms] = null;
+					imageStream[PdfNames.Decode] = null;
 				}
 
 			}
