@@ -273,6 +273,11 @@ namespace Mivoza.Pdf.Content
                                 {
                                     contentStream.InternalStream = parser.BuildPciture;
                                 }
+
+                                // This may be the stream the page graphics draw into, at the
+                                // stream's position; reading it rewound it, so the position goes
+                                // to the end and a later number follows the content.
+                                contentStream.InternalStream.Position = contentStream.InternalStream.Length;
                             }
                         }
                     }

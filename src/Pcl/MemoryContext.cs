@@ -56,7 +56,11 @@ namespace Mivoza.Pdf.Pcl
 					PdfCosStream stream = contents[i] as PdfCosStream;
 					if (stream != null)
 					{
+						// Reading rewinds the stream the page graphics may draw into, so its
+						// position is put back for later drawing.
+						long position = stream.InternalStream.Position;
 						contentParser.ParseContent(stream.DecodedStream, false, false);
+						stream.InternalStream.Position = position;
 					}
 				}
 				contentParser.HandleEndParsing();

@@ -274,6 +274,11 @@ namespace Mivoza.Pdf.Redaction
                                 {
                                     stream.InternalStream = parser.ListServer;
                                 }
+
+                                // This may be the stream the page graphics draw into, at the
+                                // stream's position; reading it rewound it, so the position goes
+                                // to the end and later drawing follows the content.
+                                stream.InternalStream.Position = stream.InternalStream.Length;
                             }
                         }
                     }
