@@ -189,18 +189,18 @@ namespace Mivoza.Pdf.Transforms
                 // operator and converted to four CMYK values.
                 _outputGraphicsState[_outputGraphicsState.Count - 1].UncheckDatabase(setStrokeColorOperator.ColorComponents, 0, _tmpColorComponents, 0);
 
-                if (_outputGraphicsState[_outputGraphicsState.Count - 1].Type == PdfColorSpaceType.Rgb)
+                if (_outputGraphicsState[_outputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Rgb)
                 {
                     PdfColorUtility.ConvertRgbToCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out components[0], out components[1], out components[2], out components[3]);
                 }
-                else if (_outputGraphicsState[_outputGraphicsState.Count - 1].Type == PdfColorSpaceType.Cmyk)
+                else if (_outputGraphicsState[_outputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Cmyk)
                 {
                     for (int i = 0; i < components.Length; i++)
                     {
                         components[i] = _tmpColorComponents[i];
                     }
                 }
-                else if (_outputGraphicsState[_outputGraphicsState.Count - 1].Type == PdfColorSpaceType.Gray)
+                else if (_outputGraphicsState[_outputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Gray)
                 {
                     // Gray maps to black ink only, with the inverted value. For example, a gray of
                     // 0.25 gives C=M=Y=0 and K=0.75.
@@ -219,18 +219,18 @@ namespace Mivoza.Pdf.Transforms
 
                 _inputGraphicsState[_inputGraphicsState.Count - 1].UncheckDatabase(setFillColorOperator.ColorComponents, 0, _tmpColorComponents, 0);
 
-                if (_inputGraphicsState[_inputGraphicsState.Count - 1].Type == PdfColorSpaceType.Rgb)
+                if (_inputGraphicsState[_inputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Rgb)
                 {
                     PdfColorUtility.ConvertRgbToCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out components[0], out components[1], out components[2], out components[3]);
                 }
-                else if (_inputGraphicsState[_inputGraphicsState.Count - 1].Type == PdfColorSpaceType.Cmyk)
+                else if (_inputGraphicsState[_inputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Cmyk)
                 {
                     for (int i = 0; i < components.Length; i++)
                     {
                         components[i] = _tmpColorComponents[i];
                     }
                 }
-                else if (_inputGraphicsState[_inputGraphicsState.Count - 1].Type == PdfColorSpaceType.Gray)
+                else if (_inputGraphicsState[_inputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Gray)
                 {
                     components[3] = 1.0 - _tmpColorComponents[0];
                 }
@@ -250,18 +250,18 @@ namespace Mivoza.Pdf.Transforms
                 // selected space is now DeviceCMYK.
                 _outputGraphicsState[_outputGraphicsState.Count - 1].UncheckDatabase(setStrokeColorNOperator.ColorComponents, 0, _tmpColorComponents, 0);
 
-                if (_outputGraphicsState[_outputGraphicsState.Count - 1].Type == PdfColorSpaceType.Rgb)
+                if (_outputGraphicsState[_outputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Rgb)
                 {
                     PdfColorUtility.ConvertRgbToCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out components[0], out components[1], out components[2], out components[3]);
                 }
-                else if (_outputGraphicsState[_outputGraphicsState.Count - 1].Type == PdfColorSpaceType.Cmyk)
+                else if (_outputGraphicsState[_outputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Cmyk)
                 {
                     for (int i = 0; i < components.Length; i++)
                     {
                         components[i] = _tmpColorComponents[i];
                     }
                 }
-                else if (_outputGraphicsState[_outputGraphicsState.Count - 1].Type == PdfColorSpaceType.Gray)
+                else if (_outputGraphicsState[_outputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Gray)
                 {
                     components[3] = 1.0 - _tmpColorComponents[0];
                 }
@@ -280,18 +280,18 @@ namespace Mivoza.Pdf.Transforms
 
                 _inputGraphicsState[_inputGraphicsState.Count - 1].UncheckDatabase(setFillColorNOperator.ColorComponents, 0, _tmpColorComponents, 0);
 
-                if (_inputGraphicsState[_inputGraphicsState.Count - 1].Type == PdfColorSpaceType.Rgb)
+                if (_inputGraphicsState[_inputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Rgb)
                 {
                     PdfColorUtility.ConvertRgbToCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out components[0], out components[1], out components[2], out components[3]);
                 }
-                else if (_inputGraphicsState[_inputGraphicsState.Count - 1].Type == PdfColorSpaceType.Cmyk)
+                else if (_inputGraphicsState[_inputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Cmyk)
                 {
                     for (int i = 0; i < components.Length; i++)
                     {
                         components[i] = _tmpColorComponents[i];
                     }
                 }
-                else if (_inputGraphicsState[_inputGraphicsState.Count - 1].Type == PdfColorSpaceType.Gray)
+                else if (_inputGraphicsState[_inputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Gray)
                 {
                     components[3] = 1.0 - _tmpColorComponents[0];
                 }
@@ -528,18 +528,18 @@ namespace Mivoza.Pdf.Transforms
 
                     image.ColorSpace.UncheckDatabase(colorComponents, 0, _tmpColorComponents, 0);
 
-                    if (image.ColorSpace.Type == PdfColorSpaceType.Rgb)
+                    if (image.ColorSpace.AttachPath == PdfColorSpaceType.Rgb)
                     {
                         PdfColorUtility.ConvertRgbToCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out resultComponents[0], out resultComponents[1], out resultComponents[2], out resultComponents[3]);
                     }
-                    else if (image.ColorSpace.Type == PdfColorSpaceType.Cmyk)
+                    else if (image.ColorSpace.AttachPath == PdfColorSpaceType.Cmyk)
                     {
                         for (int i = 0; i < resultComponents.Length; i++)
                         {
                             resultComponents[i] = _tmpColorComponents[i];
                         }
                     }
-                    else if (image.ColorSpace.Type == PdfColorSpaceType.Gray)
+                    else if (image.ColorSpace.AttachPath == PdfColorSpaceType.Gray)
                     {
                         resultComponents[0] = resultComponents[1] = resultComponents[2] = 0;
                         resultComponents[3] = 1.0 - _tmpColorComponents[0];
@@ -588,18 +588,18 @@ namespace Mivoza.Pdf.Transforms
 
             colorSpace.UncheckDatabase(source, 0, _tmpColorComponents, 0);
 
-            if (colorSpace.Type == PdfColorSpaceType.Rgb)
+            if (colorSpace.AttachPath == PdfColorSpaceType.Rgb)
             {
                 PdfColorUtility.ConvertRgbToCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out components[0], out components[1], out components[2], out components[3]);
             }
-            else if (colorSpace.Type == PdfColorSpaceType.Cmyk)
+            else if (colorSpace.AttachPath == PdfColorSpaceType.Cmyk)
             {
                 for (int i = 0; i < components.Length; i++)
                 {
                     components[i] = _tmpColorComponents[i];
                 }
             }
-            else if (colorSpace.Type == PdfColorSpaceType.Gray)
+            else if (colorSpace.AttachPath == PdfColorSpaceType.Gray)
             {
                 // As with gray operators, gray becomes black ink only, with K = 1 - gray.
                 components[0] = components[1] = components[2] = 0;

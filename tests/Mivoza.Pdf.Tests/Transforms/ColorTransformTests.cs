@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using Mivoza.Pdf.Graphics;
 using Mivoza.Pdf.Graphics.Operators;
 using Mivoza.Pdf.Transforms;
 using Xunit;
@@ -13,9 +14,13 @@ namespace Mivoza.Pdf.Tests.Transforms
         // table; the device colour operators tried here touch none of the fields they set.
         private static PdfContentStreamOperator Run<T>(PdfContentStreamOperator input) where T : PdfPageTransform
         {
-            var transform = RuntimeHelpers.GetUninitializedObject(typeof(T));
+            return Run(RuntimeHelpers.GetUninitializedObject(typeof(T)), input);
+        }
+
+        private static PdfContentStreamOperator Run(object transform, PdfContentStreamOperator input)
+        {
             var output = new List<PdfContentStreamOperator>();
-            typeof(T).GetMethod("TransformOperator", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(transform, new object[] { input, output });
+            transform.GetType().GetMethod("TransformOperator", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(transform, new object[] { input, output });
             return Assert.Single(output);
         }
 
@@ -38,6 +43,20 @@ namespace Mivoza.Pdf.Tests.Transforms
 
             var stroke = Assert.IsType<PdfSetCmykStrokeOperator>(Run<PdfConvertToCmykTransform>(new PdfSetRgbStrokeOperator(1, 0, 0)));
             Assert.Equal(new[] { 0.0, 1, 1, 0 }, new[] { stroke.C, stroke.M, stroke.Y, stroke.K });
+        }
+
+        [Fact]
+        public void CmykTransformConvertsAnIccColourThroughItsDeviceSpace()
+        {
+            // An ICC space over three components converts as RGB through its alternate.
+            var icc = (PdfIccColorSpace)RuntimeHelpers.GetUninitializedObject(typeof(PdfIccColorSpace));
+            typeof(PdfIccColorSpace).GetField("alternateColorSpace", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(icc, RuntimeHelpers.GetUninitializedObject(typeof(PdfRgbColorSpace)));
+            var transform = RuntimeHelpers.GetUninitializedObject(typeof(PdfConvertToCmykTransform));
+            typeof(PdfConvertToCmykTransform).GetField("_inputGraphicsState", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(transform, new List<PdfColorSpace> { icc });
+            typeof(PdfConvertToCmykTransform).GetField("_tmpColorComponents", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(transform, new double[8]);
+
+            var fill = Assert.IsType<PdfSetFillColorOperator>(Run(transform, new PdfSetFillColorNOperator(new double[] { 1, 0, 0 }, null)));
+            Assert.Equal(new[] { 0.0, 1, 1, 0 }, fill.ColorComponents);
         }
 
         [Fact]
