@@ -471,7 +471,15 @@ namespace Mivoza.Pdf.Pcl
                     if (type == PdfNames.Image)
                         newOperator = new PdfDisplayImageXObjectOperator(objectOperands[0] as PdfCosName, xobject);
                     else
-                        newOperator = new PdfDisplayFormXObjectOperator(objectOperands[0] as PdfCosName);
+                    {
+                        // The operator's own getter looks only in the container's own
+                        // resources, so a form found through a Parent is handed over; for a name
+                        // found nowhere the form stays null.
+                        PdfDisplayFormXObjectOperator formOperator = new PdfDisplayFormXObjectOperator(objectOperands[0] as PdfCosName);
+                        if (type == PdfNames.Form)
+                            formOperator.FormXObject = new PdfFormXObject(xobject);
+                        newOperator = formOperator;
+                    }
 
                     newOperator.Context = container;
                     break;

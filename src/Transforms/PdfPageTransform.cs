@@ -154,7 +154,8 @@ namespace Mivoza.Pdf.Transforms
                 PdfContentStreamContainer oldContainer = context;
                 PdfContentStreamContainer newContainer = displayFormXObjectOperator.FormXObject;
 
-                if (!IsEnclosingContainer(newContainer))
+                // A Do whose form is found nowhere is written as it stands.
+                if (newContainer != null && !IsEnclosingContainer(newContainer))
                 {
                     enclosingContainers.Add(oldContainer);
                     try
