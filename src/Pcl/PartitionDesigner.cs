@@ -425,10 +425,11 @@ namespace Mivoza.Pdf.Pcl
 						if (windowCount == 0)
 						{
 							// A section that starts at depth zero first rebuilds every enclosing
-							// saved state: each outer level's settings are written and followed by
-							// "Q ", so the copied stream opens with the same nesting of saved
-							// states as the source.
-							TreeNodeSerializer.OrderPlugin(parentLock, " ");
+							// saved state: a "q " opens the replay and each outer level's settings
+							// are written and followed by "q ", so the copied stream opens with the
+							// same nesting of saved states as the source and one "Q " a level
+							// closes it.
+							TreeNodeSerializer.OrderPlugin(parentLock, " q ");
 							int count = graphicsState.Count;
 							List<PdfGraphicsState> states = new List<PdfGraphicsState>();
 							// The stack is popped into a list oldest-first so outer levels can be
@@ -439,7 +440,7 @@ namespace Mivoza.Pdf.Pcl
 							for (int i = 0; i < count - 1; i++)
 							{
 								FreeOptions(parentLock, states[i]);
-								TreeNodeSerializer.OrderPlugin(parentLock, "Q ");
+								TreeNodeSerializer.OrderPlugin(parentLock, "q ");
 							}
 
 							for (int i = 0; i < states.Count; i++)
