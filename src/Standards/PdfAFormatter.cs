@@ -55,11 +55,9 @@ namespace Mivoza.Pdf.Standards
                 throw new PdfAAggregateException(PdfAError.InvalidPdfADocument, "PDF/A document contain one or more errors.", formatter._options);
             }
             // Validation runs first and must pass before metadata settings change or anything is
-            // written. A document with errors therefore leaves the stream untouched.
-            if (format == PdfAFormat.PdfA2B)
-            {
-                document.XmpMetadata.ConnectAddin = true;
-            }
+            // written. A document with errors therefore leaves the stream untouched. The metadata
+            // then names the level chosen.
+            document.XmpMetadata.ConnectAddin = format;
             document.Save(stream);
         }
 
