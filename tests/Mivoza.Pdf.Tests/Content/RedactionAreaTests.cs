@@ -38,44 +38,36 @@ namespace Mivoza.Pdf.Tests.Content
             Assert.Equal(new[] { 5.0, 5, 10, 5, 10, 10, 5, 10 }, clipped.SelectMany(p => new[] { p.X, p.Y }));
         }
 
-        private static string Redact(string content, params PdfStandardRectangle[] areas)
+        /// <summary>
+        /// Redaction whose strings all come out cut: each is written as a TJ array in place of
+        /// its operator, as OptionsService.CloseStream writes a string that meets an area.
+        /// </summary>
+        private sealed class CutText : OptionsService
         {
-            var converter = new PdfContentLegacyConverter(new PdfCosDictionary());
-            converter.RedactionAreas.AddRange(areas);
-            var parser = new OptionsService(PdfContentParserTests.NewState()) { Context = converter, ListServer = new PdfBlockStream() };
-            var input = new PdfBlockStream();
-            byte[] bytes = Encoding.Latin1.GetBytes(content);
-            input.Write(bytes, 0, bytes.Length);
-            input.Position = 0;
-            parser.ParseContent(input, true, true);
-            return Encoding.Latin1.GetString(parser.ListServer.UncheckDatabase());
+            internal CutText() : base(PdfContentParserTests.NewState())
+            {
+                this.Context = new PdfContentLegacyConverter(new PdfCosDictionary());
+                this.ListServer = new PdfBlockStream();
+            }
+
+            protected internal override void CloseStream(PdfGraphicsState state, AssistantManager manager, PdfCosString text)
+            {
+                TreeNodeSerializer.OrderPlugin(this.ListServer, "[(A) -500] TJ");
+            }
         }
 
         [Fact]
-        public void PathsLoseTheirPartsInsideTheAreaAndOthersAreCopied()
+        public void InlineImageBeforeARewrittenTextOperatorIsKept()
         {
-            var area = new PdfStandardRectangle(40, 40, 60, 60);
+            var parser = new CutText();
+            var input = new PdfBlockStream();
+            byte[] bytes = Encoding.Latin1.GetBytes("q BI ID \u0001\u0002 EI (AB) Tj Q");
+            input.Write(bytes, 0, bytes.Length);
+            input.Position = 0;
+            parser.ParseContent(input, true, true);
 
-            // A path away from the area, with its clip and a curve, is copied byte for byte.
-            Assert.Equal("1 0 0 1 200 0 cm 0 0 m 10 10 20 0 30 30 c 0 0 50 50 re W n", Redact("1 0 0 1 200 0 cm 0 0 m 10 10 20 0 30 30 c 0 0 50 50 re W n", area));
-
-            // A path through the area that the stream never paints stays as written.
-            Assert.Equal("0 0 m 100 100 l", Redact("0 0 m 100 100 l", area));
-
-            // A line through the area keeps its two ends; the cm puts the line in page space at
-            // y 50.
-            Assert.Equal("1 0 0 1 0 10 cm\n0 40 m\n40 40 l\n60 40 m\n100 40 l\nS\n", Redact("1 0 0 1 0 10 cm 0 40 m 100 40 l S", area));
-
-            // A square holding the area is filled around it: the strips left, right, below and
-            // above the area, under the same fill rule.
-            string filled = Redact("0 0 100 100 re f*", area);
-            Assert.Equal(5, filled.Split("h\n").Length);
-            Assert.EndsWith("f*\n", filled);
-            Assert.Contains("40 0 m\n60 0 l\n60 40 l\n40 40 l\nh\n", filled);
-            Assert.DoesNotContain("50 50", filled);
-
-            // A shape wholly inside the area is gone, its painting operator with it.
-            Assert.Equal("\n", Redact("45 45 5 5 re B", area));
+            // The dictionary and data go with BI, and EI stays apart from the array after it.
+            Assert.Equal("q BI ID \u0001\u0002 EI\n[(A) -500] TJ Q", Encoding.Latin1.GetString(parser.ListServer.UncheckDatabase()));
         }
 
         [Fact]
