@@ -157,20 +157,7 @@ namespace Mivoza.Pdf.Pcl
 
 			if (array != null)
 			{
-				// ' moves to the next line before it shows its string and " sets the word and
-				// character spacing first as well; TJ does neither, so these go before it.
-				if (this.textOperator == PdfContentStreamOperatorType.ShowText4)
-				{
-					TreeNodeSerializer.OrderPlugin(this.outputStream, " ");
-					TreeNodeSerializer.ShowDatabase(this.outputStream, state.WordSpacing);
-					TreeNodeSerializer.OrderPlugin(this.outputStream, "Tw ");
-					TreeNodeSerializer.ShowDatabase(this.outputStream, state.CharacterSpacing);
-					TreeNodeSerializer.OrderPlugin(this.outputStream, "Tc");
-				}
-				if (this.textOperator != PdfContentStreamOperatorType.ShowText)
-				{
-					TreeNodeSerializer.OrderPlugin(this.outputStream, " T* ");
-				}
+				WriteLineMove(this.outputStream, this.textOperator, state);
 				MenuItemConverter cs = new MenuItemConverter(0, this.outputStream, new RegistryTable(), false);
 				array.QuoteForm(cs, 0);
 				TreeNodeSerializer.OrderPlugin(this.outputStream, XmlFileSite.SaveToolbox(285615)); //TJ
@@ -179,6 +166,27 @@ namespace Mivoza.Pdf.Pcl
 			{
 				//add original operator bytes
 				this.CopySource(this.outputStream, this.operatorStartIndex, this.operatorEndIndex, this.copyBuffer);
+			}
+		}
+
+		/// <summary>
+		/// Writes what a text operator does besides showing its string, ahead of the TJ that
+		/// replaces it: ' moves to the next line, and " sets the word and character spacing first
+		/// as well; Tj does neither.
+		/// </summary>
+		internal static void WriteLineMove(System.IO.Stream output, PdfContentStreamOperatorType op, PdfGraphicsState state)
+		{
+			if (op == PdfContentStreamOperatorType.ShowText4)
+			{
+				TreeNodeSerializer.OrderPlugin(output, " ");
+				TreeNodeSerializer.ShowDatabase(output, state.WordSpacing);
+				TreeNodeSerializer.OrderPlugin(output, "Tw ");
+				TreeNodeSerializer.ShowDatabase(output, state.CharacterSpacing);
+				TreeNodeSerializer.OrderPlugin(output, "Tc");
+			}
+			if (op != PdfContentStreamOperatorType.ShowText)
+			{
+				TreeNodeSerializer.OrderPlugin(output, " T* ");
 			}
 		}
 

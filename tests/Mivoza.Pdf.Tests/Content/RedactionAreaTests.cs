@@ -4,6 +4,7 @@ using Mivoza.Pdf.Content;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Graphics;
+using Mivoza.Pdf.Graphics.Operators;
 using Mivoza.Pdf.Pcl;
 using Xunit;
 
@@ -68,6 +69,24 @@ namespace Mivoza.Pdf.Tests.Content
 
             // The dictionary and data go with BI, and EI stays apart from the array after it.
             Assert.Equal("q BI ID \u0001\u0002 EI\n[(A) -500] TJ Q", Encoding.Latin1.GetString(parser.ListServer.UncheckDatabase()));
+        }
+
+        // A cut string is written as a TJ array, which neither moves to the next line nor sets
+        // the spacing: what ' and " do besides showing text goes before it, and Tj needs nothing.
+        [Theory]
+        [InlineData(PdfContentStreamOperatorType.ShowText, "")]
+        [InlineData(PdfContentStreamOperatorType.ShowText3, " T* ")]
+        [InlineData(PdfContentStreamOperatorType.ShowText4, " 2 Tw 0.5 Tc T* ")]
+        public void CutTextOperatorKeepsItsLineMove(PdfContentStreamOperatorType op, string expected)
+        {
+            var state = PdfContentParserTests.NewState();
+            state.WordSpacing = 2;
+            state.CharacterSpacing = 0.5;
+            var output = new PdfBlockStream();
+
+            OptionsService.WriteLineMove(output, op, state);
+
+            Assert.Equal(expected, Encoding.Latin1.GetString(output.UncheckDatabase()));
         }
 
         [Fact]
