@@ -103,8 +103,7 @@ namespace Mivoza.Pdf.Pcl
 				// The image dictionary and data belong to BI, so they are copied with it and an
 				// operator after it that is written anew does not take them along. EI ends the
 				// data only before white space, so a line break keeps it apart from what follows.
-				this.HandleInlineImage(null, null, false);
-				this.operatorEndIndex = this.optionsSet.OrderPlugin.Position;
+				this.IncludeInlineImage();
 				this.CopySource(this.outputStream, this.operatorStartIndex, this.operatorEndIndex, this.copyBuffer);
 				TreeNodeSerializer.OrderPlugin(this.outputStream, "\n");
 				return;

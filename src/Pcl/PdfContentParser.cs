@@ -159,6 +159,16 @@ namespace Mivoza.Pdf.Pcl
         }
 
         /// <summary>
+        /// Reads past the inline image after BI and ends BI's byte range after its EI, so the
+        /// image dictionary and data are copied or dropped with BI.
+        /// </summary>
+        protected void IncludeInlineImage()
+        {
+            this.HandleInlineImage(null, null, false);
+            this.operatorEndIndex = this.optionsSet.OrderPlugin.Position;
+        }
+
+        /// <summary>
         /// Copies the source bytes from start to end to the output as they stand, through the
         /// caller's buffer; the source is left at the end.
         /// </summary>

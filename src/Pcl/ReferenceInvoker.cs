@@ -69,8 +69,7 @@ namespace Mivoza.Pdf.Pcl
             if (op == PdfContentStreamOperatorType.BeginImage)
             {
                 // The image data belongs to this operator, so it is copied or dropped with it.
-                this.HandleInlineImage(null, null, false);
-                this.operatorEndIndex = this.optionsSet.OrderPlugin.Position;
+                this.IncludeInlineImage();
             }
             else if (op == PdfContentStreamOperatorType.BeginMarkedContent && inside)
             {
