@@ -62,7 +62,7 @@ namespace Mivoza.Pdf.Core.Security
             ProcessDomain = enhancedValidation ? 6 : 5;
             fileKey = NewBytes(32);
             byte[] user = PreparePassword(UserPassword);
-            byte[] owner = PreparePassword(OwnerPassword);
+            byte[] owner = PreparePassword(string.IsNullOrEmpty(OwnerPassword) ? UserPassword : OwnerPassword);
             userKey = NewKeyEntry(user, null);
             userEncryptedKey = WrapKey(true, PasswordHash(user, userKey, 40, null), fileKey);
             ownerKey = NewKeyEntry(owner, userKey);

@@ -332,16 +332,16 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
                 Array.Copy(optionsToken, 0, parentId, managerInstance.Length, 32 - windowInstance.Length);
             }
         }
-        byte[] array = timerCount != null ? PageService.ChangePciture.SelectClient(timerCount) : null;
+        byte[] array = !string.IsNullOrEmpty(timerCount) ? PageService.ChangePciture.SelectClient(timerCount) : windowInstance;
         if (array == null || array.Length == 0)
         {
             Array.Copy(optionsToken, 0, windowCount, 0, 32);
             return;
         }
         Array.Copy(array, 0, windowCount, 0, Math.Min(array.Length, 32));
-        if (timerCount.Length < 32)
+        if (array.Length < 32)
         {
-            Array.Copy(optionsToken, 0, windowCount, timerCount.Length, 32 - timerCount.Length);
+            Array.Copy(optionsToken, 0, windowCount, array.Length, 32 - array.Length);
         }
     }
 

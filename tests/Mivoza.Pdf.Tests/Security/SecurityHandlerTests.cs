@@ -112,6 +112,20 @@ namespace Mivoza.Pdf.Tests.Security
         }
 
         [Fact]
+        public void AUserPasswordAloneAlsoKeysTheOwnerEntry()
+        {
+            Rc4Probe rc4 = new Rc4Probe { FindAssistant = Id, UserPassword = "secret" };
+            rc4.InsertOutline(null);
+            Assert.False(new PdfRc4SecurityHandler { FindAssistant = Id }.DetachStream(rc4.U, rc4.O));
+            Assert.True(new PdfRc4SecurityHandler { FindAssistant = Id, OwnerPassword = "secret" }.DetachStream(rc4.U, rc4.O));
+
+            AesProbe aes = new AesProbe { KeySize = 256, UserPassword = "secret" };
+            aes.InsertOutline(null);
+            Assert.False(new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = 5 }.DetachStream(aes.U, aes.O));
+            Assert.True(new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = 5, OwnerPassword = "secret" }.DetachStream(aes.U, aes.O));
+        }
+
+        [Fact]
         public void PlainMetadataTakesA128BitKeyWithTheRevision4Step()
         {
             // Version 4 revision 4 has no 40-bit key; its file key hashes FF FF FF FF after the ID.
