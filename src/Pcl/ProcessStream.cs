@@ -1517,7 +1517,7 @@ namespace Mivoza.Pdf.Pcl
 
             for (int i = 0; i < 256; i++)
             {
-                int index = AttachAssistant((char)i);
+                int index = AttachAssistant(PageService.ChangePciture.CloneDialog(i)[0]);
                 if (index != -1)
                 {
                     firstLine[i] = ChangeAction(index);
