@@ -159,11 +159,11 @@ namespace Mivoza.Pdf.Pcl
             }
             else if (serEncoding.Value == XmlFileSite.SaveToolbox(33638))
             {
-                _Encoding = createNew ? new ActivatorInvoker() : ActivatorInvoker.ChangePciture;
+                _Encoding = createNew ? new SymbolCollection() : SymbolCollection.ChangePciture;
             }
             else if (serEncoding.Value == XmlFileSite.SaveToolbox(33669))
             {
-                _Encoding = createNew ? new SymbolCollection() : SymbolCollection.ChangePciture;
+                _Encoding = createNew ? new ActivatorInvoker() : ActivatorInvoker.ChangePciture;
             }
             else if (serEncoding.Value == XmlFileSite.SaveToolbox(33704) || serEncoding.Value == XmlFileSite.SaveToolbox(33731) || serEncoding.Value == XmlFileSite.SaveToolbox(33758) || serEncoding.Value == XmlFileSite.SaveToolbox(33787) || serEncoding.Value == XmlFileSite.SaveToolbox(33816) || serEncoding.Value == XmlFileSite.SaveToolbox(33845) || serEncoding.Value == XmlFileSite.SaveToolbox(33874) || serEncoding.Value == XmlFileSite.SaveToolbox(33901))
             {
