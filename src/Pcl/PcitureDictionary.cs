@@ -145,7 +145,7 @@ namespace Mivoza.Pdf.Pcl
 
             Type1FontMetrics fontMetrics = new Type1FontMetrics();
             fontMetrics.FontName = fontName;
-            fontMetrics.IsFixedPitch = !(((staBuf.pitchAndFamily & 1) != 1) && (staBuf.avgWidth != staBuf.maxWidth));
+            fontMetrics.IsFixedPitch = (staBuf.pitchAndFamily & 1) == 0;
             fontMetrics.Ascent = staBuf.ascent;
             fontMetrics.CapHeight = psaBuf.capHeight;
             fontMetrics.Descent = -psaBuf.lowerCaseDescent;

@@ -38,6 +38,11 @@ namespace Mivoza.Pdf.Tests.Fonts
             Assert.Equal(32, metrics.FirstChar);
             Assert.Equal(333, metrics.CharMetricsDictionary[33]);
             Assert.Equal(250, metrics.DefaultWidth);
+
+            // Bit 0 of the pitch and family byte set means variable pitch, clear means fixed.
+            Assert.False(metrics.IsFixedPitch);
+            pfm[90] = 0;
+            Assert.True(new PfmFileReader("").Read(new MemoryStream(pfm)).IsFixedPitch);
         }
 
         [Fact]
