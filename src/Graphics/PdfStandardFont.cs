@@ -790,6 +790,7 @@ namespace Mivoza.Pdf.Graphics
 					// 4 gives 0.048.
 					return Size * MemoryScope.namesList[(int)fontFace] / 1000.0;
 				}
+				internalFont.Size = Size;
 				return internalFont.CloseResource;
 			}
 		}
@@ -802,6 +803,7 @@ namespace Mivoza.Pdf.Graphics
 				{
 					return Size;
 				}
+				internalFont.Size = Size;
 				return internalFont.BuildDrive;
 			}
 		}
