@@ -849,14 +849,15 @@ namespace Mivoza.Pdf.Pcl {
         
         internal bool GenerateXmlFile(byte[] tokenBuffer, long offset) {
             if (this.UncheckProcess(tokenBuffer, offset)) {
-                long previousOffset = ((long)(this.trailers[(this.trailers.Count - 1)].ShowProject(XmlFileSite.SaveToolbox(156759), -1)));
-                if (((0 < previousOffset) 
-                            && !this.GenerateXmlFile(tokenBuffer, previousOffset))) {
-                    return false;
-                }
-                long streamOffset = ((long)(this.trailers[(this.trailers.Count - 1)].ShowProject(XmlFileSite.SaveToolbox(156776), -1)));
+                PdfCosStream trailer = this.trailers[(this.trailers.Count - 1)];
+                long previousOffset = ((long)(trailer.ShowProject(XmlFileSite.SaveToolbox(156759), -1)));
+                long streamOffset = ((long)(trailer.ShowProject(XmlFileSite.SaveToolbox(156776), -1)));
                 if (((0 < streamOffset) 
                             && !this.GenerateXmlFile(tokenBuffer, streamOffset))) {
+                    return false;
+                }
+                if (((0 < previousOffset) 
+                            && !this.GenerateXmlFile(tokenBuffer, previousOffset))) {
                     return false;
                 }
                 return true;

@@ -105,9 +105,10 @@ namespace Mivoza.Pdf.Pcl
                 if (OrderPlugin(name[i]) || DetachMenu(name[i]) || name[i] > 127
                     || name[i] == '#' || name[i] == '%')
                 {
-                    // Characters above 255 are narrowed to their low byte before being written as
-                    // hex.
-                    encodedString.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "#{0:X2}", (byte)name[i]);
+                    // Characters above 127 are written as their code in the reader's WinAnsi table;
+                    // a character that table lacks is narrowed to its low byte.
+                    byte code = PageService.ChangePciture.HasCode(name[i]) ? PageService.ChangePciture.SelectClient(name[i].ToString())[0] : (byte)name[i];
+                    encodedString.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "#{0:X2}", code);
                 }
                 else
                 {

@@ -93,5 +93,19 @@ namespace Mivoza.Pdf.Tests.Core
             Assert.Equal(DatabaseQueue.keywordsID, type);
             Assert.Equal(0, stream.Position);
         }
+
+        // A name is read as bytes decoded through WinAnsi; writing it back gives the same bytes,
+        // so 0x80-0x9F (Shift-JIS font names) survive a load and save.
+        [Fact]
+        public void NameBytesSurviveReadAndWrite()
+        {
+            byte[] buffer = new byte[16];
+            DatabaseQueue type;
+            int length = new AspectStack(StreamOf("/#82l#82r#E9")).ListResource(buffer, out type);
+
+            string name = PageService.ChangePciture.SplitSelection(buffer, 0, length);
+
+            Assert.Equal("#82l#82r#E9", DirectoryDictionary.ConnectAddin(name));
+        }
     }
 }
