@@ -134,12 +134,12 @@ namespace Mivoza.Pdf
         internal void SortByKey()
         {
             bool flag = false;
-            PageService textEncoder = PageService.ChangePciture;
             for (int i = 0; i < base.Count; i++)
             {
-                // Each key is re-encoded through the text encoder before sorting, so keys are
-                // stored in that encoded form.
-                base[i].Key.Value = textEncoder.SplitSelection(textEncoder.SelectClient(base[i].Key.Value));
+                // Each key is re-encoded as a PDF text string before sorting, so keys are stored
+                // in the form they are written in.
+                byte[] key = VectorDictionary.UpdateResource(base[i].Key.Value);
+                base[i].Key.Value = VectorDictionary.SaveToolbox(key, 0, key.Length);
             }
             while (!flag)
             {

@@ -125,7 +125,7 @@ namespace Mivoza.Pdf
                 {
                     throw new System.ArgumentNullException(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(211976), Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(211989));
                 }
-                byte[] array = Pcl.PageService.ChangePciture.SelectClient(value);
+                byte[] array = Mivoza.Pdf.Pcl.VectorDictionary.UpdateResource(value);
                 PdfBlockStream stream = new PdfBlockStream();
                 stream.Write(array, 0, array.Length);
                 array = null;

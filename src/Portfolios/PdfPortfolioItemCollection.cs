@@ -163,14 +163,13 @@ namespace Mivoza.Pdf.Portfolios
 
 		internal void ConnectAddin()
 		{
-			PageService optionCollection = PageService.ChangePciture;
-
 			int i;
 			for (i = 0; i < this.Count; i++)
 			{
-				// Every name is rewritten through SelectClient and then SplitSelection before
-				// sorting.
-				this[i].EmbeddedFileName.Value = optionCollection.SplitSelection(optionCollection.SelectClient(this[i].EmbeddedFileName.Value));
+				// Every name is rewritten as a PDF text string (UpdateResource, then SaveToolbox)
+				// before sorting.
+				byte[] name = VectorDictionary.UpdateResource(this[i].EmbeddedFileName.Value);
+				this[i].EmbeddedFileName.Value = VectorDictionary.SaveToolbox(name, 0, name.Length);
 			}
 
 			bool sorted = false;
