@@ -229,7 +229,7 @@ namespace Mivoza.Pdf
                 for (int i = 0; i < base.Count - 1; i++)
                 {
 
-                    if (base[i].Name.CompareTo(base[i + 1].Name) > 0)
+                    if (string.CompareOrdinal(base[i].Name, base[i + 1].Name) > 0)
                     {
 
                         PdfJavaScriptBlock tmp = base[i];

@@ -586,7 +586,7 @@ namespace Mivoza.Pdf.Destinations {
         }
 
         /// <summary>
-        /// This is a bubble sort using culture-aware CompareTo. It swaps through the base indexer,
+        /// This is a bubble sort using ordinal comparison, the byte order a name tree needs. It swaps through the base indexer,
         /// so SetItem runs on each swap and namesArray is reordered in step with the items. Passes
         /// repeat until one pass makes no swap.
         /// </summary>
@@ -597,7 +597,7 @@ namespace Mivoza.Pdf.Destinations {
                 finish = true;
 
                 for (int i = 0; i < base.Count - 1; i++) {
-                    if (base[i].Name.CompareTo(base[i + 1].Name) > 0) {
+                    if (string.CompareOrdinal(base[i].Name, base[i + 1].Name) > 0) {
                         PdfNamedDestination nd = base[i];
                         base[i] = base[i + 1];
                         base[i + 1] = nd;
