@@ -1480,23 +1480,24 @@ namespace Mivoza.Pdf
 
             var standardSecurityHandler = securityHandler as PdfStandardSecurityHandler;
 
-            // A standard security handler takes the document ID, from which its keys are derived,
-            // and is initialised before writing begins.
-            if (standardSecurityHandler != null)
+            // For a full write a standard security handler takes the document ID, from which its
+            // keys are derived, and is initialised before writing begins.
+            if (standardSecurityHandler != null && documentFeatures == null)
             {
                 standardSecurityHandler.FindAssistant = this.id;
                 standardSecurityHandler.InsertOutline(null);
             }
 
             // Documents loaded with features are written through WriteFromOffset starting at
-            // offsetStart; all others are written in full.
+            // offsetStart, with the loaded file's handler, keys and ID, so the objects already
+            // in the file stay readable; all others are written in full.
             if (documentFeatures == null)
             {
                 pdfFile.BuildDrive(stream, id, securityHandler);                
             }
             else
             {
-                pdfFile.SplitToolbox(stream, id, securityHandler, offsetStart);                
+                pdfFile.SplitToolbox(stream, id, this.securityHandler, offsetStart);                
             }
 
             AddCondition(stream, false);
@@ -1561,6 +1562,13 @@ namespace Mivoza.Pdf
             // The security handler found while parsing is kept on the document, so a loaded
             // encrypted file keeps its handler unless Save is given another.
             securityHandler = file.SecurityHandler;
+
+            // An update keeps the loaded file's ID, from which its encryption keys are derived.
+            PdfStandardSecurityHandler loadedHandler = securityHandler as PdfStandardSecurityHandler;
+            if (this.documentFeatures != null && loadedHandler != null)
+            {
+                id = loadedHandler.FindAssistant;
+            }
 
             // With no features supplied, a PdfDocumentFeatures(true) is used, so a document built
             // without features gets every collection allocated.

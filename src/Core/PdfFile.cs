@@ -70,6 +70,8 @@ public class PdfFile
       // When features are given, the returned offset is kept for the update's Prev entry. Its sign
       // records whether the source used a cross-reference stream.
       previousTrailer = ReadFileForUpdate(stream, password, features);
+      // An update keeps the loaded encryption dictionary and names it in its own trailer.
+      encryptor = xrefInfo.EncryptDictionary;
     }
     else
     {
@@ -866,8 +868,14 @@ public class PdfFile
       {
         trailerStream[PdfNames.Prev] = new PdfCosNumber(Math.Abs(size));
       }
+      if (encryptor != null)
+      {
+        trailerStream[PdfNames.Encrypt] = encryptor;
+      }
       trailerStream[PdfNames.ID] = ar;
 
+      // A cross-reference stream is never encrypted.
+      menu.SelectClient = new RegistryTable();
       trailerStream.QuoteForm(menu, 0);
     }
 
@@ -987,6 +995,12 @@ public class PdfFile
     if (info != null)
     {
       indOffset = info.DisableAction(menu, indOffset);
+    }
+
+    // The loaded encryption dictionary keeps its object number and is not written again.
+    if (encryptor != null)
+    {
+      indOffset = encryptor.DisableAction(menu, indOffset);
     }
 
     var dicts = root.CloseStream();

@@ -19,6 +19,8 @@ namespace Mivoza.Pdf.Pcl {
         
         private PdfSecurityHandler securityHandler;
         
+        private PdfCosDictionaryContainer encryptDictionary;
+        
         private long startXRef;
         
         private bool isXRefStream;
@@ -57,6 +59,7 @@ namespace Mivoza.Pdf.Pcl {
                 if ((encryptDictionary != null)) {
                     PdfCosArray documentId = this.trailers[0][XmlFileSite.SaveToolbox(156357)] as PdfCosArray;
                     byte[] idBytes = (documentId[0] as PdfCosString).BinaryValue;
+                    this.encryptDictionary = encryptDictionary;
                     this.securityHandler = PdfStandardSecurityHandler.ShowProject(encryptDictionary, idBytes, password);
                     this.parser.SplitQueue = this.securityHandler;
                 }
@@ -687,6 +690,15 @@ namespace Mivoza.Pdf.Pcl {
         internal PdfSecurityHandler EnableGroup {
             get {
                 return this.securityHandler;
+            }
+        }
+        
+        /// <summary>
+        /// Gets the loaded file's encryption dictionary, or null when the file is not encrypted.
+        /// </summary>
+        internal PdfCosDictionaryContainer EncryptDictionary {
+            get {
+                return this.encryptDictionary;
             }
         }
         
