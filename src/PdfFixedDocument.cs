@@ -1211,11 +1211,11 @@ namespace Mivoza.Pdf
         }
 
         /// <summary>
-        /// Updates named destinations resources.
+        /// Updates named destinations resources. An emptied collection removes the Dests tree.
         /// </summary>
         private void UpdateNamedDestinations()
         {
-            if (namedDestinations != null && namedDestinations.Count > 0)
+            if (namedDestinations != null)
             {
                 namedDestinations.SortByName();
 
