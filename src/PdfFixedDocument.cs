@@ -1778,7 +1778,7 @@ namespace Mivoza.Pdf
                 var nextOutlineDictionay = itemDictionary[PdfNames.Next] as PdfCosDictionary;
 
                 var item = new PdfOutlineItem(itemDictionary);
-                outlines.Add(item);
+                outlines.AddLoaded(item);
 
                 // Adding a child marks the parent dictionary dirty; this undoes that for items
                 // only being loaded.

@@ -16,6 +16,7 @@ namespace Mivoza.Pdf
         /// </summary>
         private PdfOutlineItem parentItem;
         private PdfFixedDocument document;
+        private bool loading;
 
         internal PdfOutlineItemCollection(PdfOutlineItem parentItem)
         {
@@ -54,6 +55,16 @@ namespace Mivoza.Pdf
             }
         }
 
+
+        /// <summary>
+        /// Adds an item read from the file; the parent's Count stays as loaded.
+        /// </summary>
+        internal void AddLoaded(PdfOutlineItem item)
+        {
+            this.loading = true;
+            this.Add(item);
+            this.loading = false;
+        }
 
         protected override void InsertItem(int index, PdfOutlineItem newItem)
         {
@@ -99,10 +110,16 @@ namespace Mivoza.Pdf
             }
 
             // Count keeps its sign: a positive count grows by one; otherwise it moves one further
-            // negative. For example, 2 becomes 3 and -2 becomes -3.
+            // negative. For example, 2 becomes 3 and -2 becomes -3. The root's Count may not be
+            // negative, so it always grows. A loaded item leaves the loaded Count as it is.
+            if (this.loading)
+            {
+                return;
+            }
+
             int counter = parentDict.CloneConnection(Pcl.XmlFileSite.SaveToolbox(156672), 0);
 
-            if (counter > 0)
+            if (counter > 0 || parentItem == null)
             {
 
                 counter++;

@@ -462,7 +462,7 @@ public class PdfFile
       PdfCosDictionary nextOutline = outlineDictionary[PdfNames.Next] as PdfCosDictionary;
 
       PdfOutlineItem newOutlineItem = new PdfOutlineItem(outlineDictionary);
-      outlineItems.Add(newOutlineItem);
+      outlineItems.AddLoaded(newOutlineItem);
 
       PdfPageDirectDestination originalDestination = newOutlineItem.Destination as PdfPageDirectDestination;
       if (originalDestination != null)
