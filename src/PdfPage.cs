@@ -390,11 +390,11 @@ namespace Mivoza.Pdf
 
                     var widgetType = widgetCosDictionary.ConnectPath("/Subtype", "");
 
-                    if (widgetType == "/Widget")
+                    if (widgetType == "/Widget" && m_Fields != null)
                     {
-                        // Widgets are first matched against form fields. When no field claims the
-                        // widget, it is loaded as a plain annotation instead, so every array entry
-                        // still produces one annotation.
+                        // Widgets are first matched against form fields, when fields are loaded.
+                        // When no field claims the widget, it is loaded as a plain annotation
+                        // instead, so every array entry still produces one annotation.
                         annotation = m_Fields.SplitSelection(widgetCosDictionary);
                     }
 
