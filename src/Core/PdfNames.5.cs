@@ -17,9 +17,7 @@ namespace Mivoza.Pdf.Core
         /// </summary>
         private static void CloneDialog()
         {
-            // This key maps to the TU field, not to a field named after the key, so looking it up
-            // returns TU.
-            optionsSet["/.notdef"] = TU;
+            optionsSet["/TU"] = TU;
             optionsSet["/TwoColumnLeft"] = TwoColumnLeft;
             optionsSet["/TwoColumnRight"] = TwoColumnRight;
             optionsSet["/TwoPageLeft"] = TwoPageLeft;
