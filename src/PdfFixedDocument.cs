@@ -1340,10 +1340,10 @@ namespace Mivoza.Pdf
         /// </summary>
         private void UpdateMetadata()
         {
-            // XMP is refreshed from the info dictionary only when both are present.
-            if (xmpMetadata != null && documentInformation != null)
+            // XMP is refreshed from the info dictionary; without one the packet is still filled.
+            if (xmpMetadata != null)
             {
-                xmpMetadata.UpdateMetadata(documentInformation);
+                xmpMetadata.UpdateMetadata(documentInformation ?? new PdfDocumentInformation(new PdfCosDictionaryContainer()));
             }
         }
 
