@@ -19,6 +19,8 @@ namespace Mivoza.Pdf.Pcl {
         
         private PdfSecurityHandler securityHandler;
         
+        private PdfCosDictionaryContainer encryptDictionary;
+        
         private long startXRef;
         
         private bool isXRefStream;
@@ -57,6 +59,7 @@ namespace Mivoza.Pdf.Pcl {
                 if ((encryptDictionary != null)) {
                     PdfCosArray documentId = this.trailers[0][XmlFileSite.SaveToolbox(156357)] as PdfCosArray;
                     byte[] idBytes = (documentId[0] as PdfCosString).BinaryValue;
+                    this.encryptDictionary = encryptDictionary;
                     this.securityHandler = PdfStandardSecurityHandler.ShowProject(encryptDictionary, idBytes, password);
                     this.parser.SplitQueue = this.securityHandler;
                 }
@@ -690,6 +693,15 @@ namespace Mivoza.Pdf.Pcl {
             }
         }
         
+        /// <summary>
+        /// Gets the loaded file's encryption dictionary, or null when the file is not encrypted.
+        /// </summary>
+        internal PdfCosDictionaryContainer EncryptDictionary {
+            get {
+                return this.encryptDictionary;
+            }
+        }
+        
         internal long DetachStream {
             get {
                 return this.startXRef;
@@ -849,14 +861,15 @@ namespace Mivoza.Pdf.Pcl {
         
         internal bool GenerateXmlFile(byte[] tokenBuffer, long offset) {
             if (this.UncheckProcess(tokenBuffer, offset)) {
-                long previousOffset = ((long)(this.trailers[(this.trailers.Count - 1)].ShowProject(XmlFileSite.SaveToolbox(156759), -1)));
-                if (((0 < previousOffset) 
-                            && !this.GenerateXmlFile(tokenBuffer, previousOffset))) {
-                    return false;
-                }
-                long streamOffset = ((long)(this.trailers[(this.trailers.Count - 1)].ShowProject(XmlFileSite.SaveToolbox(156776), -1)));
+                PdfCosStream trailer = this.trailers[(this.trailers.Count - 1)];
+                long previousOffset = ((long)(trailer.ShowProject(XmlFileSite.SaveToolbox(156759), -1)));
+                long streamOffset = ((long)(trailer.ShowProject(XmlFileSite.SaveToolbox(156776), -1)));
                 if (((0 < streamOffset) 
                             && !this.GenerateXmlFile(tokenBuffer, streamOffset))) {
+                    return false;
+                }
+                if (((0 < previousOffset) 
+                            && !this.GenerateXmlFile(tokenBuffer, previousOffset))) {
                     return false;
                 }
                 return true;
