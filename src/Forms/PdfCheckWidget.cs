@@ -41,6 +41,11 @@ namespace Mivoza.Pdf.Forms
         private static string checkSquare = bcheckCharSquare.ToString();
         private static string checkStar = bcheckCharStar.ToString();
 
+        // outline of the check mark and of the five-pointed star, as x, y pairs in fractions of the
+        // mark box, y downward.
+        private static double[] checkMarkPoints = { 0, 0.55, 0.14, 0.42, 0.38, 0.7, 0.88, 0, 1, 0.12, 0.38, 1 };
+        private static double[] starMarkPoints = { 0.5, 0, 0.618, 0.382, 1, 0.382, 0.691, 0.618, 0.809, 1, 0.5, 0.764, 0.191, 1, 0.309, 0.618, 0, 0.382, 0.382, 0.382 };
+
         #endregion
 
         #region private fields
@@ -104,7 +109,7 @@ namespace Mivoza.Pdf.Forms
                         if (key != "/Off")
                         {
                             // get value.
-                            this.exportValue = DirectoryDictionary.SplitQueue(key.Substring(1));
+                            this.exportValue = key.Substring(1);
 
                             // get Opt array.
                             PdfCosDictionary parentDictionary = this.AddPackage[PdfNames.Parent] as PdfCosDictionary;
@@ -164,7 +169,7 @@ namespace Mivoza.Pdf.Forms
                 if (this.optionIndex == -1)
                 {
                     // name built from export value.
-                    stateName = "/" + DirectoryDictionary.ConnectAddin(this.ExportValue);
+                    stateName = "/" + this.ExportValue;
                 }
                 else
                 {
@@ -335,7 +340,7 @@ namespace Mivoza.Pdf.Forms
                 if (this.optionIndex == -1)
                 {
                     // state name built from export value.
-                    string oldStateName = "/" + DirectoryDictionary.ConnectAddin(this.exportValue);
+                    string oldStateName = "/" + this.exportValue;
 
                     this.exportValue = value;
 
@@ -353,7 +358,7 @@ namespace Mivoza.Pdf.Forms
                             PdfCosObject cosObject = apNormalDictionary[oldStateName];
 
                             apNormalDictionary.PrintProject(oldStateName);
-                            apNormalDictionary["/" + DirectoryDictionary.ConnectAddin(this.exportValue)] = cosObject;
+                            apNormalDictionary["/" + this.exportValue] = cosObject;
                         }
                     }
                 }
@@ -377,7 +382,7 @@ namespace Mivoza.Pdf.Forms
                 if (this.optionIndex == -1)
                 {
                     // state name built from export value.
-                    return this.CloseProcess == "/" + DirectoryDictionary.ConnectAddin(this.ExportValue);
+                    return this.CloseProcess == "/" + this.ExportValue;
                 }
                 else
                 {
@@ -391,12 +396,6 @@ namespace Mivoza.Pdf.Forms
                 // check if field dictionary must be modified.
 
                 PdfCosDictionary fieldDictionary = this.Field.CloneCondition;
-                // When the field dictionary has no V of its own, the value is read and written on
-                // its parent instead.
-                if (fieldDictionary.ConnectPath(PdfNames.V, "") == "")
-                {
-                    fieldDictionary = fieldDictionary[PdfNames.Parent] as PdfCosDictionary;
-                }
 
                 if (value == true)
                 {
@@ -410,7 +409,7 @@ namespace Mivoza.Pdf.Forms
                         // are turned off, which keeps the group to one on-value at a time.
                         if (widget.ExportValue == this.ExportValue)
                         {
-                            widget.CloseProcess = DirectoryDictionary.SplitQueue(widget.CloseSymbol);
+                            widget.CloseProcess = widget.CloseSymbol;
                             // V is set from a widget that has just been turned on, so the field
                             // value always names an on-state that exists in the group.
                             fieldDictionary[PdfNames.V] = new PdfCosName(widget.CloseProcess);
@@ -583,13 +582,6 @@ namespace Mivoza.Pdf.Forms
         /// <param name="templateAppearance">appearance. If null, appearance is removed.</param>
         private void UpdateTemplate(string templateName, string stateName, PdfAnnotationAppearance templateAppearance)
         {
-            // remove "/".
-            stateName = stateName.Substring(1);
-
-            // encode name and add "/" prefix again.
-            stateName = DirectoryDictionary.ConnectAddin(stateName);
-            stateName = "/" + stateName;
-
             PdfCosDictionary appearance, apTemplateDictionary;
             if (templateAppearance != null)
             {
@@ -837,7 +829,7 @@ namespace Mivoza.Pdf.Forms
                     case PdfCheckStyle.Check:
                         {
                             // The first transform moves the origin to the top-left corner of the
-                            // mark area; the second scales the glyph to fit the rectangle.
+                            // mark area; the second scales the mark box to fit the rectangle.
                             PaneAttribute.UnregisterDisk(annotationAppearance.Graphics.ShowDatabase.InternalStream, 1, 0, 0, 1, rect.LLX, rect.URY);
 
                             PaneAttribute.UnregisterDisk(annotationAppearance.Graphics.ShowDatabase.InternalStream, rect.Width / 11.83, 0, 0, rect.Height / 11.426, 0, 0);
@@ -847,8 +839,7 @@ namespace Mivoza.Pdf.Forms
                             // top edge.
                             PaneAttribute.UnregisterDisk(annotationAppearance.Graphics.ShowDatabase.InternalStream, 1, 0, 0, -1, 0, 0);
 
-                            string checkChar1 = @"4";
-                            TreeNodeSerializer.OrderPlugin(annotationAppearance.Graphics.ShowDatabase.InternalStream, checkChar1);
+                            FillMark(annotationAppearance.Graphics.ShowDatabase.InternalStream, checkMarkPoints, 1.3007813, 1.4000387, 11.83, 11.426);
                             break;
                         }
                     case PdfCheckStyle.Circle: 
@@ -899,12 +890,30 @@ namespace Mivoza.Pdf.Forms
                             PaneAttribute.UnregisterDisk(annotationAppearance.Graphics.ShowDatabase.InternalStream, 1, 0, 0, 1,-1.7688802, 3.052578);
                             PaneAttribute.UnregisterDisk(annotationAppearance.Graphics.ShowDatabase.InternalStream, 1, 0, 0, -1, 0, 0);
 
-                            string checkChar1 = @"H";
-                            TreeNodeSerializer.OrderPlugin(annotationAppearance.Graphics.ShowDatabase.InternalStream, checkChar1);
+                            FillMark(annotationAppearance.Graphics.ShowDatabase.InternalStream, starMarkPoints, 1.7688802, 3.052578, 11.9, 11.324);
                             break;
                         }
                 }
             }
+        }
+
+        /// <summary>
+        /// Fills the outline given in fractions of the mark box that starts at left, top, y downward.
+        /// </summary>
+        /// <param name="stream">content stream.</param>
+        /// <param name="points">x, y pairs of the outline.</param>
+        /// <param name="left">left of the box.</param>
+        /// <param name="top">top of the box.</param>
+        /// <param name="width">width of the box.</param>
+        /// <param name="height">height of the box.</param>
+        private static void FillMark(System.IO.Stream stream, double[] points, double left, double top, double width, double height)
+        {
+            PaneAttribute.ConnectPath(stream, left + points[0] * width, top + points[1] * height);
+            for (int i = 2; i < points.Length; i += 2)
+            {
+                PaneAttribute.CloseAssembly(stream, left + points[i] * width, top + points[i + 1] * height);
+            }
+            PaneAttribute.DeployFunction(stream);
         }
 
         /// <summary>
