@@ -515,9 +515,9 @@ namespace Mivoza.Pdf.Forms
 						fullName = XmlFileSite.SaveToolbox(145939) + fullName;
 					}
 					
-					if (currNode.Attributes[xmlFullNameAttr] != null && currNode.Attributes[xmlFullNameAttr] != "")
+					if (currNode.Attributes.TryGetValue(xmlFullNameAttr, out string attributeValue) && attributeValue != null && attributeValue != "")
 					{
-						fullName = currNode.Attributes[xmlFullNameAttr] + fullName;
+						fullName = attributeValue + fullName;
 					}
 					else
 					{

@@ -220,9 +220,9 @@ namespace Mivoza.Pdf.Pcl
 
 			Deployment attribute = new Deployment(XmlFileSite.SaveToolbox(226211));
 
-			if (attributeNode != null && attributeNode.Attributes[attribute] != null)
+			if (attributeNode != null && attributeNode.Attributes.TryGetValue(attribute, out string attributeValue) && attributeValue != null)
 			{
-				rootAttribute = attributeNode.Attributes[attribute].Trim();
+				rootAttribute = attributeValue.Trim();
 			}
 
 			XmlTreeNode fieldsNode = root.SelectNode(new string[] { XmlFileSite.SaveToolbox(225968) });
@@ -257,9 +257,9 @@ namespace Mivoza.Pdf.Pcl
 
 				XmlTreeNode node = nodes[i];
 
-				if (node.Attributes[nameAttribute] != null)
+				if (node.Attributes.TryGetValue(nameAttribute, out string nameValue) && nameValue != null)
 				{
-					name = node.Attributes[nameAttribute].Trim();
+					name = nameValue.Trim();
 				}
 
 				if (name.Length > 0)
