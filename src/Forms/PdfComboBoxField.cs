@@ -162,19 +162,12 @@ namespace Mivoza.Pdf.Forms
 				CommitOnSelectionChange = (source.EditBuilder & 67108864L) == 67108864L;
 				return;
 			}
-			else if (source.AttachPath != long.MaxValue)
+			else if (source.AttachPath != long.MaxValue || source.ChangePciture != long.MaxValue)
 			{
-				Editable = (source.AttachPath & 262144L) == 262144L;
-				Sort = (source.AttachPath & 524288L) == 524288L;
-				EnableSpellCheck = !((source.AttachPath & 4194304L) == 4194304L);
-				CommitOnSelectionChange = (source.AttachPath & 67108864L) == 67108864L;
-			}
-			if (source.ChangePciture != long.MaxValue)
-			{
-				Editable = !((source.ChangePciture & 262144L) == 262144L);
-				Sort = !((source.ChangePciture & 524288L) == 524288L);
-				EnableSpellCheck = (source.ChangePciture & 4194304L) == 4194304L;
-				CommitOnSelectionChange = !((source.ChangePciture & 67108864L) == 67108864L);
+				Editable = MaskFlag(Editable, 262144L, source.AttachPath, source.ChangePciture);
+				Sort = MaskFlag(Sort, 524288L, source.AttachPath, source.ChangePciture);
+				EnableSpellCheck = !MaskFlag(!EnableSpellCheck, 4194304L, source.AttachPath, source.ChangePciture);
+				CommitOnSelectionChange = MaskFlag(CommitOnSelectionChange, 67108864L, source.AttachPath, source.ChangePciture);
 			}
 		}
 

@@ -572,8 +572,8 @@ namespace Mivoza.Pdf.Forms
       }
 
       /// <summary>
-      /// Flag values replace the existing ones when present; without them, the other two values are
-      /// applied in turn, with the second applied inverted.
+      /// Flag values replace the existing ones when present; without them, the SetFf mask sets the
+      /// flags it names and the ClrFf mask clears those it names.
       /// </summary>
       internal virtual void AttachPath(StubManager value)
       {
@@ -584,22 +584,31 @@ namespace Mivoza.Pdf.Forms
             // Bit 3 (value 4) is NoExport, so Export takes its inverse.
             this.Export = (value.EditBuilder & 4L) != 4L;
          }
-         else
+         else if (value.AttachPath != long.MaxValue || value.ChangePciture != long.MaxValue)
          {
-            if (value.AttachPath != long.MaxValue)
-            {
-               this.ReadOnly = (value.AttachPath & 1L) == 1L;
-               this.Required = (value.AttachPath & 2L) == 2L;
-               this.Export = (value.AttachPath & 4L) != 4L;
-            }
-
-            if (value.ChangePciture != long.MaxValue)
-            {
-               this.ReadOnly = (value.ChangePciture & 1L) != 1L;
-               this.Required = (value.ChangePciture & 2L) != 2L;
-               this.Export = (value.ChangePciture & 4L) == 4L;
-            }
+            this.ReadOnly = MaskFlag(this.ReadOnly, 1L, value.AttachPath, value.ChangePciture);
+            this.Required = MaskFlag(this.Required, 2L, value.AttachPath, value.ChangePciture);
+            this.Export = !MaskFlag(!this.Export, 4L, value.AttachPath, value.ChangePciture);
          }
+      }
+
+      /// <summary>
+      /// Gives a flag after the FDF masks: set when SetFf names its bit, cleared when ClrFf names
+      /// it, kept otherwise; long.MaxValue marks an absent mask.
+      /// </summary>
+      internal static bool MaskFlag(bool flag, long bit, long setFf, long clrFf)
+      {
+         if (setFf != long.MaxValue && (setFf & bit) == bit)
+         {
+            flag = true;
+         }
+
+         if (clrFf != long.MaxValue && (clrFf & bit) == bit)
+         {
+            flag = false;
+         }
+
+         return flag;
       }
 
       internal virtual void ChangePciture(XfaFieldValue value)

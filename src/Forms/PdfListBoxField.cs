@@ -100,19 +100,10 @@ namespace Mivoza.Pdf.Forms
 				Sort =  (fdfField.EditBuilder & 0x80000) == 0x80000;
 				CommitOnSelectionChange = (fdfField.EditBuilder & 0x4000000) == 0x4000000;
 			}
-			else
+			else if (fdfField.AttachPath != Int64.MaxValue || fdfField.ChangePciture != Int64.MaxValue)
 			{
-				if (fdfField.AttachPath != Int64.MaxValue)
-				{
-					Sort =  (fdfField.AttachPath & 0x80000) == 0x80000;
-					CommitOnSelectionChange = (fdfField.AttachPath & 0x4000000) == 0x4000000;
-				}
-
-				if (fdfField.ChangePciture != Int64.MaxValue)
-				{
-					Sort = !((fdfField.ChangePciture & 0x80000) == 0x80000);
-					CommitOnSelectionChange = !((fdfField.ChangePciture & 0x4000000) == 0x4000000);
-				}
+				Sort = MaskFlag(Sort, 0x80000, fdfField.AttachPath, fdfField.ChangePciture);
+				CommitOnSelectionChange = MaskFlag(CommitOnSelectionChange, 0x4000000, fdfField.AttachPath, fdfField.ChangePciture);
 			}
 		}
 

@@ -288,14 +288,9 @@ namespace Mivoza.Pdf.Forms
 				return;
 			}
 
-			if (formValues.AttachPath != long.MaxValue)
+			if (formValues.AttachPath != long.MaxValue || formValues.ChangePciture != long.MaxValue)
 			{
-				this.NoToggleToOff = (formValues.AttachPath & 16384) == 16384;
-			}
-
-			if (formValues.ChangePciture != long.MaxValue)
-			{
-				this.NoToggleToOff = !((formValues.ChangePciture & 16384) == 16384);
+				this.NoToggleToOff = MaskFlag(this.NoToggleToOff, 16384, formValues.AttachPath, formValues.ChangePciture);
 			}
 		}
 

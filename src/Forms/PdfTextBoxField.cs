@@ -398,22 +398,13 @@ namespace Mivoza.Pdf.Forms
 				return;
 			}
 
-			if (fieldState.AttachPath != Int64.MaxValue)
+			if (fieldState.AttachPath != Int64.MaxValue || fieldState.ChangePciture != Int64.MaxValue)
 			{
-				this.Multiline = (fieldState.AttachPath & (int)LineCollection.queryID) == (int)LineCollection.queryID;
-				this.Password = (fieldState.AttachPath & (int)LineCollection.optionsToken) == (int)LineCollection.optionsToken;
-				this.SpellCheck = !((fieldState.AttachPath & (int)LineCollection.node) == (int)LineCollection.node);
-				this.Scroll = !((fieldState.AttachPath & (int)LineCollection.logAvailable) == (int)LineCollection.logAvailable);
-				this.Comb = (fieldState.AttachPath & (int)LineCollection.windowInstance) == (int)LineCollection.windowInstance; 
-			}
-
-			if (fieldState.ChangePciture != Int64.MaxValue)
-			{
-				this.Multiline = !((fieldState.ChangePciture & (int)LineCollection.queryID) == (int)LineCollection.queryID);
-				this.Password = !((fieldState.ChangePciture & (int)LineCollection.optionsToken) == (int)LineCollection.optionsToken);
-				this.SpellCheck = (fieldState.ChangePciture & (int)LineCollection.node) == (int)LineCollection.node;
-				this.Scroll = (fieldState.ChangePciture & (int)LineCollection.logAvailable) == (int)LineCollection.logAvailable;
-				this.Comb = !((fieldState.ChangePciture & (int)LineCollection.windowInstance) == (int)LineCollection.windowInstance);
+				this.Multiline = MaskFlag(this.Multiline, (int)LineCollection.queryID, fieldState.AttachPath, fieldState.ChangePciture);
+				this.Password = MaskFlag(this.Password, (int)LineCollection.optionsToken, fieldState.AttachPath, fieldState.ChangePciture);
+				this.SpellCheck = !MaskFlag(!this.SpellCheck, (int)LineCollection.node, fieldState.AttachPath, fieldState.ChangePciture);
+				this.Scroll = !MaskFlag(!this.Scroll, (int)LineCollection.logAvailable, fieldState.AttachPath, fieldState.ChangePciture);
+				this.Comb = MaskFlag(this.Comb, (int)LineCollection.windowInstance, fieldState.AttachPath, fieldState.ChangePciture);
 			}
 		}
 
