@@ -171,7 +171,7 @@ namespace Mivoza.Pdf.Annotations
         {
             get
             {
-                return dictionary.ShowProject("/Opacity", 0.5d);
+                return dictionary.ShowProject(PdfNames.PO, 0.5d);
             }
             set
             {
@@ -235,7 +235,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // An absent entry reads as false.
-                return dictionary.CloseAssembly("/VisibleIntersection", false);
+                return dictionary.CloseAssembly(PdfNames.IV, false);
             }
             set
             {

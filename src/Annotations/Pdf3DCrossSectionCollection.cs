@@ -53,7 +53,7 @@ namespace Mivoza.Pdf.Annotations
             if (crossSections == null)
             {
                 crossSections = new PdfCosArray();
-                dictionary[PdfNames.Saturation] = crossSections;
+                dictionary[PdfNames.SA] = crossSections;
             }
 
             // Inserting a cross section whose dictionary is already in the array is silently

@@ -107,7 +107,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // A missing entry reads as visible.
-                return dictionary.CloseAssembly("/Visible", true);
+                return dictionary.CloseAssembly(PdfNames.V, true);
             }
             set
             {
