@@ -33,7 +33,6 @@ namespace Mivoza.Pdf.Annotations
             dictionary[PdfNames.EA] = new PdfCosBoolean(false);
 
             PdfCosArray color = new PdfCosArray(new double[] { 1, 1, 1 });
-            color.Insert(0, PdfNames.DeviceRGB);
             dictionary[PdfNames.C] = color;
         }
 

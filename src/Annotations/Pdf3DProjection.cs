@@ -19,8 +19,8 @@ namespace Mivoza.Pdf.Annotations
             // New projections start as perspective with automatic clipping and a 90 degree field
             // of view.
             optionsSet = new PdfCosDictionaryContainer();
-            optionsSet[PdfNames.Subtype] = new PdfCosString("P");
-            optionsSet[PdfNames.CS] = new PdfCosString("A");
+            optionsSet[PdfNames.Subtype] = PdfNames.P;
+            optionsSet[PdfNames.CS] = new PdfCosName("/ANF");
             optionsSet[PdfNames.FOV] = new PdfCosNumber(90.0);
         }
 
@@ -48,12 +48,12 @@ namespace Mivoza.Pdf.Annotations
         {
             get
             {
-                // A missing Subtype reads as "O", so a dictionary without it reports Orthographic,
+                // A missing Subtype reads as /O, so a dictionary without it reports Orthographic,
                 // not the Perspective the public constructor writes.
-                string projectionType = optionsSet.ConnectPath("/Subtype", "O");
+                string projectionType = optionsSet.ConnectPath("/Subtype", PdfNames.O);
 
-                // Any value other than "O", including unknown ones, is treated as perspective.
-                if (projectionType != "O")
+                // Any value other than /O, including unknown ones, is treated as perspective.
+                if (projectionType != PdfNames.O)
                 {
                     return Pdf3DProjectionType.Perspective;
                 }
@@ -62,10 +62,10 @@ namespace Mivoza.Pdf.Annotations
             }
             set
             {
-                // Every value other than Orthographic is stored as "P".
-                string projectionType = value == Pdf3DProjectionType.Orthographic ? "O" : "P";
+                // Every value other than Orthographic is stored as /P.
+                PdfCosName projectionType = value == Pdf3DProjectionType.Orthographic ? PdfNames.O : PdfNames.P;
 
-                optionsSet[PdfNames.Subtype] = new PdfCosString(projectionType);
+                optionsSet[PdfNames.Subtype] = projectionType;
             }
         }
 
@@ -76,11 +76,11 @@ namespace Mivoza.Pdf.Annotations
         {
             get
             {
-                string method = optionsSet.ConnectPath("/CS", "A"); ;
+                string method = optionsSet.ConnectPath("/CS", "/ANF"); ;
 
-                // Only an exact "A" means automatic; anything else, unknown values included, reads
+                // Only an exact /ANF means automatic; anything else, unknown values included, reads
                 // as explicit.
-                if (method == "A")
+                if (method == "/ANF")
                 {
                     return Pdf3DProjectionClippingStyle.AutomaticNearFar;
                 }
@@ -89,9 +89,9 @@ namespace Mivoza.Pdf.Annotations
             }
             set
             {
-                string method = value == Pdf3DProjectionClippingStyle.AutomaticNearFar ? "A" : "E";
+                string method = value == Pdf3DProjectionClippingStyle.AutomaticNearFar ? "/ANF" : "/XNF";
 
-                optionsSet[PdfNames.CS] = new PdfCosString(method);
+                optionsSet[PdfNames.CS] = new PdfCosName(method);
             }
         }
 
@@ -237,7 +237,7 @@ namespace Mivoza.Pdf.Annotations
                         break;
                 }
 
-                // Written as a name object, while Subtype and CS here are written as strings.
+                // Written as a name object, like Subtype and CS.
                 optionsSet[PdfNames.OB] = PdfNames.GetMatchingName("/" + strategy);
             }
         }
