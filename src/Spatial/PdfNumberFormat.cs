@@ -168,11 +168,11 @@ namespace Mivoza.Pdf.Spatial
         }
 
         /// <summary>
-        /// O is written as the name P or S, but read through CloseAssembly as a boolean.
+        /// O holds the name P for a prefix or S for a suffix; a missing O reads as a suffix.
         /// </summary>
         public bool DisplayMeasureUnitAsPrefix
         {
-            get { return cosDictionary.CloseAssembly("/O", false); }
+            get { return cosDictionary.ConnectPath(PdfNames.O, "") == PdfNames.P; }
             set { cosDictionary[PdfNames.O] = value ? PdfNames.P : PdfNames.S; }
         }
     }
