@@ -75,17 +75,17 @@ namespace Mivoza.Pdf.Pcl
 
                 if (activation != null)
                 {
-                    string condition = activation.ConnectPath(XmlFileSite.SaveToolbox(32259), XmlFileSite.SaveToolbox(401));
+                    string condition = activation.ConnectPath(XmlFileSite.SaveToolbox(32259), PdfNames.XA);
 
-                    if (condition == XmlFileSite.SaveToolbox(401))
+                    if (condition == PdfNames.XA)
                     {
                         result = PdfRichMediaActivationCondition.ExplicitActivation;
                     }
-                    else if (condition == XmlFileSite.SaveToolbox(387))
+                    else if (condition == PdfNames.PO)
                     {
                         result = PdfRichMediaActivationCondition.PageOpen;
                     }
-                    else if (condition == XmlFileSite.SaveToolbox(394))
+                    else if (condition == PdfNames.PV)
                     {
                         result = PdfRichMediaActivationCondition.PageVisible;
                     }
@@ -141,17 +141,17 @@ namespace Mivoza.Pdf.Pcl
 
                 if (deactivation != null)
                 {
-                    string condition = deactivation.ConnectPath(XmlFileSite.SaveToolbox(32259), XmlFileSite.SaveToolbox(401));
+                    string condition = deactivation.ConnectPath(XmlFileSite.SaveToolbox(32259), PdfNames.XD);
 
-                    if (condition == XmlFileSite.SaveToolbox(401))
+                    if (condition == PdfNames.XD)
                     {
                         result = PdfRichMediaDeactivationCondition.ExplicitDeactivation;
                     }
-                    else if (condition == XmlFileSite.SaveToolbox(387))
+                    else if (condition == PdfNames.PC)
                     {
                         result = PdfRichMediaDeactivationCondition.PageClose;
                     }
-                    else if (condition == XmlFileSite.SaveToolbox(394))
+                    else if (condition == PdfNames.PI)
                     {
                         result = PdfRichMediaDeactivationCondition.PageInvisible;
                     }
