@@ -1031,6 +1031,12 @@ namespace Mivoza.Pdf.Annotations
 					sy = (bboxArray[3] - bboxArray[1]) / annotWidth;
 				}
 
+				// The lower-left corner of the BBox, taken through the form matrix, is moved onto
+				// the lower-left corner of /Rect.
+				double[] m = apFormMatrix ?? new double[] { 1, 0, 0, 1, 0, 0 };
+				double minX = Math.Min(bboxArray[0] * m[0], bboxArray[2] * m[0]) + Math.Min(bboxArray[1] * m[2], bboxArray[3] * m[2]) + m[4];
+				double minY = Math.Min(bboxArray[0] * m[1], bboxArray[2] * m[1]) + Math.Min(bboxArray[1] * m[3], bboxArray[3] * m[3]) + m[5];
+
 				// The q/Q pair keeps the clip and the cm transforms from affecting page content
 				// drawn after this point. The clip rectangle keeps drawing within /Rect.
 				TreeNodeSerializer.OrderPlugin(stream, "q\n");
@@ -1045,11 +1051,11 @@ namespace Mivoza.Pdf.Annotations
 
 				if (this.Page.Rotation == 90 || this.Page.Rotation == -90 || this.Page.Rotation == 270 || this.Page.Rotation == -270)
 				{
-					TreeNodeSerializer.ShowDatabase(stream, new double[] { 1 / sy, 0, 0, 1 / sx, 0, 0 });
+					TreeNodeSerializer.ShowDatabase(stream, new double[] { 1 / sy, 0, 0, 1 / sx, -minX / sy, -minY / sx });
 				}
 				else
 				{
-					TreeNodeSerializer.ShowDatabase(stream, new double[] { 1 / sx, 0, 0, 1 / sy, 0, 0 });
+					TreeNodeSerializer.ShowDatabase(stream, new double[] { 1 / sx, 0, 0, 1 / sy, -minX / sx, -minY / sy });
 				}
 
 				TreeNodeSerializer.OrderPlugin(stream, "cm\n");
