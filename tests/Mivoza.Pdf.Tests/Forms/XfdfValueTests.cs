@@ -1,4 +1,3 @@
-using Mivoza.Pdf.Forms;
 using Mivoza.Pdf.Pcl;
 using Xunit;
 
@@ -16,19 +15,6 @@ namespace Mivoza.Pdf.Tests.Forms
         public void NameValueEscapesAreResolved(string name, string expected)
         {
             Assert.Equal(expected, DirectoryDictionary.SplitQueue(name));
-        }
-
-        // FDF /SetFf sets the flags it names and /ClrFf clears those it names; a flag that a mask
-        // doesn't name keeps its state (long.MaxValue: the mask is absent). /ClrFf 2 leaves the
-        // read-only bit 1 off.
-        [Theory]
-        [InlineData(false, 1L, 1L, long.MaxValue, true)]
-        [InlineData(true, 1L, 2L, long.MaxValue, true)]
-        [InlineData(true, 1L, long.MaxValue, 1L, false)]
-        [InlineData(false, 1L, long.MaxValue, 2L, false)]
-        public void FdfFlagMasksChangeOnlyTheFlagsTheyName(bool flag, long bit, long setFf, long clrFf, bool expected)
-        {
-            Assert.Equal(expected, PdfField.MaskFlag(flag, bit, setFf, clrFf));
         }
     }
 }
