@@ -41,8 +41,8 @@ namespace Mivoza.Pdf.Graphics
             }
 
             type = PdfColorSpaceType.Separation;
-            strokeOperator = "CS";
-            fillOperator = "cs";
+            strokeOperator = "SCN";
+            fillOperator = "scn";
 
             cachedRgb = new Dictionary<double, byte[]>();
         }
@@ -67,8 +67,8 @@ namespace Mivoza.Pdf.Graphics
             Array.Add(tintTransform.CosDictionary);
 
             type = PdfColorSpaceType.Separation;
-            strokeOperator = "CS";
-            fillOperator = "cs";
+            strokeOperator = "SCN";
+            fillOperator = "scn";
 
             cachedRgb = new Dictionary<double, byte[]>();
         }
