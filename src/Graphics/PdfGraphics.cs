@@ -2730,18 +2730,20 @@ namespace Mivoza.Pdf.Graphics
                     num += blockWidth;
                 }
 
-                // Lines with this flag always advance by their own height, ignoring the
-                // paragraph's spacing mode. Only those lines add the spacing after.
+                // The step down is the next line's height, as Height and GetFittingRows count it;
+                // after a paragraph's last line it ignores the spacing mode. Only those lines add
+                // the spacing after.
+                PdfFormattedRow next = (i + 1 < lineCount) ? lines[i + 1] : lines[i];
                 if (lines[i].IsLast)
                 {
-                    num2 += lines[i].ActualHeight;
+                    num2 += next.ActualHeight;
                 }
                 else
                 {
                     switch (lines[i].Original.LineSpacingMode)
                     {
                         case PdfFormattedParagraphLineSpacing.Single:
-                            num2 += lines[i].ActualHeight;
+                            num2 += next.ActualHeight;
                             break;
                         case PdfFormattedParagraphLineSpacing.Exact:
                             num2 += lines[i].Original.LineSpacing;
@@ -2749,7 +2751,7 @@ namespace Mivoza.Pdf.Graphics
                         // Multiple spacing treats LineSpacing as a factor. For example, a line
                         // height of 12 with LineSpacing 1.5 advances by 18.
                         case PdfFormattedParagraphLineSpacing.Multiple:
-                            num2 += lines[i].ActualHeight * lines[i].Original.LineSpacing;
+                            num2 += next.ActualHeight * lines[i].Original.LineSpacing;
                             break;
                     }
                 }
@@ -2908,24 +2910,25 @@ namespace Mivoza.Pdf.Graphics
                     num += blockWidth;
                 }
 
+                PdfFormattedRow next = (i + 1 < lineCount) ? lines[i + 1] : lines[i];
                 if (lines[i].IsLast)
                 {
                     // Moving by -num returns to the line's left edge while stepping down one line.
                     // The vertical amounts must equal those used by the other passes.
-                    PaneAttribute.Reduce((Stream)contentStream.InternalStream, -num, -lines[i].ActualHeight);
+                    PaneAttribute.Reduce((Stream)contentStream.InternalStream, -num, -next.ActualHeight);
                 }
                 else
                 {
                     switch (lines[i].Original.LineSpacingMode)
                     {
                         case PdfFormattedParagraphLineSpacing.Single:
-                            PaneAttribute.Reduce((Stream)contentStream.InternalStream, -num, -lines[i].ActualHeight);
+                            PaneAttribute.Reduce((Stream)contentStream.InternalStream, -num, -next.ActualHeight);
                             break;
                         case PdfFormattedParagraphLineSpacing.Exact:
                             PaneAttribute.Reduce((Stream)contentStream.InternalStream, -num, -lines[i].Original.LineSpacing);
                             break;
                         case PdfFormattedParagraphLineSpacing.Multiple:
-                            PaneAttribute.Reduce((Stream)contentStream.InternalStream, -num, -lines[i].ActualHeight * lines[i].Original.LineSpacing);
+                            PaneAttribute.Reduce((Stream)contentStream.InternalStream, -num, -next.ActualHeight * lines[i].Original.LineSpacing);
                             break;
                     }
                 }
@@ -3006,22 +3009,23 @@ namespace Mivoza.Pdf.Graphics
                 }
 
                 // The vertical advance matches DrawBlockBackgrounds exactly.
+                PdfFormattedRow next = (i + 1 < lineCount) ? lines[i + 1] : lines[i];
                 if (lines[i].IsLast)
                 {
-                    num2 += lines[i].ActualHeight;
+                    num2 += next.ActualHeight;
                 }
                 else
                 {
                     switch (lines[i].Original.LineSpacingMode)
                     {
                         case PdfFormattedParagraphLineSpacing.Single:
-                            num2 += lines[i].ActualHeight;
+                            num2 += next.ActualHeight;
                             break;
                         case PdfFormattedParagraphLineSpacing.Exact:
                             num2 += lines[i].Original.LineSpacing;
                             break;
                         case PdfFormattedParagraphLineSpacing.Multiple:
-                            num2 += lines[i].ActualHeight * lines[i].Original.LineSpacing;
+                            num2 += next.ActualHeight * lines[i].Original.LineSpacing;
                             break;
                     }
                 }
@@ -3098,22 +3102,23 @@ namespace Mivoza.Pdf.Graphics
                 }
 
                 // The vertical advance matches the drawing passes, so links line up with the text.
+                PdfFormattedRow next = (i + 1 < lineCount) ? lines[i + 1] : lines[i];
                 if (lines[i].IsLast)
                 {
-                    num2 += lines[i].ActualHeight;
+                    num2 += next.ActualHeight;
                 }
                 else
                 {
                     switch (lines[i].Original.LineSpacingMode)
                     {
                         case PdfFormattedParagraphLineSpacing.Single:
-                            num2 += lines[i].ActualHeight;
+                            num2 += next.ActualHeight;
                             break;
                         case PdfFormattedParagraphLineSpacing.Exact:
                             num2 += lines[i].Original.LineSpacing;
                             break;
                         case PdfFormattedParagraphLineSpacing.Multiple:
-                            num2 += lines[i].ActualHeight * lines[i].Original.LineSpacing;
+                            num2 += next.ActualHeight * lines[i].Original.LineSpacing;
                             break;
                     }
                 }
