@@ -288,6 +288,17 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
 
                 for (var j = 0; j < updatedParagraphs[i].Blocks.Count; j++)
                 {
+                    // OrganizeRows trimmed the break after the row's last word; a copy of that
+                    // block takes it back, so the words stay apart when the rest is laid out again.
+                    PdfFormattedTextBlock end = updatedParagraphs[i].Blocks[j] as PdfFormattedTextBlock;
+                    if (end != null && j == updatedParagraphs[i].Blocks.Count - 1 && !updatedParagraphs[i].IsLast)
+                    {
+                        end = end.Substring(0, end.Text.Length);
+                        end.Text += updatedParagraphs[i].CanWrap ? Symbol.cU : Symbol.bS;
+                        dummy.Blocks.Add(end);
+                        continue;
+                    }
+
                     dummy.Blocks.Add(updatedParagraphs[i].Blocks[j]);
                 }
             }

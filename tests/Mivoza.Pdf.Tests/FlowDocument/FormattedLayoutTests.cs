@@ -206,6 +206,18 @@ namespace Mivoza.Pdf.Tests.FlowDocument
         }
 
         [Fact]
+        public void RestOfASplitParagraphKeepsItsWordAndLineBreaksWhenLaidOutAgain()
+        {
+            // Rows at 50: "aaaa bbbb", "cccc dddd", "eeee" (ended by the line feed), "ffff gggg".
+            PdfFormattedContent content = Content(Paragraph("aaaa bbbb cccc dddd eeee\nffff gggg"));
+            content.SplitByBox(50, 12, true);
+
+            PdfFormattedRowCollection rows = new PdfFormattedContent(content).Prepare(50);
+
+            Assert.Equal(new[] { "cccc dddd", "eeee", "ffff gggg" }, System.Linq.Enumerable.Select(rows, r => r.Blocks[0].ToString()));
+        }
+
+        [Fact]
         public void TextSplitAfterAParagraphWithSpacingAfterKeepsEveryRowThatFits()
         {
             // Rows of 12 and 12, 4 after the first paragraph, then 12 and 12: three rows take 40.
