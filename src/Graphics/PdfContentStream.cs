@@ -48,12 +48,13 @@ namespace Mivoza.Pdf.Graphics
 
 
 		/// <summary>
-		/// The operator writes itself directly to the underlying stream. A null operator is not
-		/// checked here.
+		/// The operator writes itself directly to the underlying stream, then a line feed that
+		/// parts it from the next. A null operator is not checked here.
 		/// </summary>
 		public void AddOperator(PdfContentStreamOperator op)
 		{
 			op.AttachQueue(_graphics.ShowDatabase.InternalStream);
+			_graphics.ShowDatabase.InternalStream.WriteByte((byte)'\n');
 		}
 
 

@@ -97,6 +97,26 @@ namespace Mivoza.Pdf.Tests.Content
         }
 
         [Fact]
+        public void OperatorsAddedToAContentStreamParseBackOneByOne()
+        {
+            // The graphics object is made bare, as its constructor reads the string table.
+            var graphics = (PdfGraphics)RuntimeHelpers.GetUninitializedObject(typeof(PdfGraphics));
+            graphics.ShowDatabase = new PdfCosStream();
+            graphics.ShowDatabase.InternalStream = new PdfBlockStream();
+            var content = new PdfContentStream(graphics);
+            content.AddOperator(new PdfMoveToOperator(10, 20));
+            content.AddOperator(new PdfLineToOperator(30, 40));
+            content.AddOperator(new PdfLineToOperator(50, 60));
+
+            var parser = new Recorder();
+            graphics.ShowDatabase.InternalStream.Position = 0;
+            parser.ParseContent(graphics.ShowDatabase.InternalStream, false, false);
+
+            Assert.Equal(new[] { PdfContentStreamOperatorType.MoveTo, PdfContentStreamOperatorType.LineTo, PdfContentStreamOperatorType.LineTo }, parser.Operators);
+            Assert.Equal(new[] { 50.0, 60 }, parser.Numbers[2]);
+        }
+
+        [Fact]
         public void StringsAndArraysBecomeObjectOperands()
         {
             var parser = new Recorder();
