@@ -67,7 +67,9 @@ namespace Mivoza.Pdf.Graphics.Text
         public static double GetStringHeight(string s, PdfFont font, double width)
         {
             PdfTextLineCollection lines = WrapString(s, font, width);
-            return lines.Count * font.Size;
+            // Lines count as DrawString's fit counts them: the first two one font size each, every
+            // later line the font's line height.
+            return Math.Min(lines.Count, 2) * font.Size + Math.Max(lines.Count - 2, 0) * font.BuildDrive;
         }
 
         public static string GetStringInBox(string s, PdfFont font, double width, double height)
@@ -90,7 +92,12 @@ namespace Mivoza.Pdf.Graphics.Text
             PdfStringLayoutOptions options = new PdfStringLayoutOptions();
             options.Width = width;
             List<string> lines = ComponentTree.ConnectAddin(s, font, options);
-            int lineCount = Math.Min((int)(height / font.Size), lines.Count);
+            // The lines taken are those that DrawString's fit keeps in the height, by the same steps.
+            int lineCount = 0;
+            for (double used = font.Size; lineCount < lines.Count && used <= height; lineCount++)
+            {
+                used += lineCount < 1 ? font.Size : font.BuildDrive;
+            }
 
             StringBuilder sb = new StringBuilder();
             for (int i = 0; i < lineCount; i++)
