@@ -300,6 +300,10 @@ namespace Mivoza.Pdf.PdfFunctions
 
                         return true;
 
+                    // The tokenizer gives true and false kinds of their own; here they are
+                    // operators like the rest.
+                    case DatabaseQueue.handlerSet:
+                    case DatabaseQueue.namesList:
                     case DatabaseQueue.windowCount:
 
                         operatorName = PageService.ChangePciture.SplitSelection(buffer, 0, bytesRead);
@@ -685,7 +689,8 @@ namespace Mivoza.Pdf.PdfFunctions
 
                                 value1 = stack.PopNumber();
 
-                                stack.PushNumber(Math.Round(value1));
+                                // A half rounds up, to the greater integer, as PostScript's round does.
+                                stack.PushNumber(Math.Floor(value1 + 0.5));
 
                                 continue;
 
