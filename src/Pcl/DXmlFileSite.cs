@@ -257,7 +257,7 @@ namespace Mivoza.Pdf.Pcl
             {
                 string namespaceName = "";
 
-                int indexOfColon = name.IndexOf("\x3CAF");
+                int indexOfColon = name.IndexOf(':');
 
                 if (indexOfColon != -1)
                 {
@@ -273,7 +273,7 @@ namespace Mivoza.Pdf.Pcl
             {
                 string localName = name;
 
-                int indexOfColon = name.IndexOf("\x3CAF");
+                int indexOfColon = name.IndexOf(':');
 
                 if (indexOfColon != -1)
                 {

@@ -26,6 +26,16 @@ namespace Mivoza.Pdf.Tests.Svg
         }
 
         [Fact]
+        public void PrefixedNamesSplitIntoPrefixAndLocalNameAtTheColon()
+        {
+            // Read from a document, the xmlns attribute that a prefix needs reaches the string table.
+            Deployment name = new Deployment("svg:rect");
+
+            Assert.Equal("svg", name.DetachMenu);
+            Assert.Equal("rect", name.OrderPlugin);
+        }
+
+        [Fact]
         public void SelectNodesGoesOneLevelAPerNameAndFindsNothingOnAMissingLevel()
         {
             XmlTreeNode root = Read("<r><a><b/><b/></a><a><b/></a><c/></r>");
