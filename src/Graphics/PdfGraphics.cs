@@ -3285,8 +3285,10 @@ namespace Mivoza.Pdf.Graphics
 		/// </param>
 		public void MultiplyTransform(double m11, double m12, double m21, double m22, double tx, double ty)
 		{
-            // This writes a relative matrix, so successive transforms compound.
+            // This writes a relative matrix, so successive transforms compound; the current state
+            // keeps the product, which a pattern drawn in this user space takes as its matrix.
             PaneAttribute.UnregisterDisk((Stream)contentStream.InternalStream, m11, m12, m21, m22, tx, ty);
+            CloneDialog.CTM.Multiply(new PdfMatrix(m11, m12, m21, m22, tx, ty));
 		}
 
 		/// <summary>

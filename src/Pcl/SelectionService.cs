@@ -300,7 +300,7 @@ namespace Mivoza.Pdf.Pcl
         /// Returns defaultColor when no gradient is found or its designation is neither gradient
         /// kind.
         /// </summary>
-        internal static PdfColor GetGradientColor(XmlTreeNode node, Deployment attribute, PdfVisualRectangle bounds, PdfColor defaultColor)
+        internal static PdfColor GetGradientColor(XmlTreeNode node, Deployment attribute, PdfVisualRectangle bounds, PdfColor defaultColor, PdfGraphics graphics)
         {
             PdfColor color = defaultColor;
 
@@ -310,12 +310,12 @@ namespace Mivoza.Pdf.Pcl
             {
                 if (definition.Name.SaveToolbox == XmlFileSite.SaveToolbox(280325))
                 {
-                    color = CreateAxialGradientColor(definition, bounds);
+                    color = CreateAxialGradientColor(definition, bounds, graphics);
                 }
 
                 if (definition.Name.SaveToolbox == XmlFileSite.SaveToolbox(280354))
                 {
-                    color = CreateRadialGradientColor(definition, bounds);
+                    color = CreateRadialGradientColor(definition, bounds, graphics);
                 }
             }
 
@@ -327,7 +327,7 @@ namespace Mivoza.Pdf.Pcl
         /// default unit mode these are fractions of the bounds. For example, with bounds Left 10
         /// and Width 200, a startX of 0.25 maps to 10 + 200 × 0.25 = 60.
         /// </summary>
-        private static PdfColor CreateAxialGradientColor(XmlTreeNode gradient, PdfVisualRectangle bounds)
+        private static PdfColor CreateAxialGradientColor(XmlTreeNode gradient, PdfVisualRectangle bounds, PdfGraphics graphics)
         {
             double startX = GetFractionAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(279977)), 0);
             double startY = GetFractionAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(279982)), 0);
@@ -366,6 +366,7 @@ namespace Mivoza.Pdf.Pcl
             shading.EndPoint = new PdfPoint(endX, endY);
 
             PdfShadingPattern pattern = new PdfShadingPattern((PdfShading)shading);
+            pattern.Matrix = GetUserSpaceMatrix(graphics);
 
             PdfPatternColorSpace colorSpace = new PdfPatternColorSpace(pattern);
 
@@ -377,7 +378,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// The focus becomes a zero-radius start circle and the centre becomes the end circle.
         /// </summary>
-        private static PdfColor CreateRadialGradientColor(XmlTreeNode gradient, PdfVisualRectangle bounds)
+        private static PdfColor CreateRadialGradientColor(XmlTreeNode gradient, PdfVisualRectangle bounds, PdfGraphics graphics)
         {
             double centerX = GetFractionAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(279967)), 0.5);
             double centerY = GetFractionAttribute(gradient, new Deployment(XmlFileSite.SaveToolbox(279972)), 0.5);
@@ -421,12 +422,26 @@ namespace Mivoza.Pdf.Pcl
             shading.EndCircleRadius = radius;
 
             PdfShadingPattern pattern = new PdfShadingPattern((PdfShading)shading);
+            pattern.Matrix = GetUserSpaceMatrix(graphics);
 
             PdfPatternColorSpace colorSpace = new PdfPatternColorSpace(pattern);
 
             PdfPatternColor color = new PdfPatternColor(colorSpace);
 
             return color;
+        }
+
+        /// <summary>
+        /// The shading's coordinates are in the user space the graphics draws in, while a pattern
+        /// is read in its form's own space. This maps the one to the other: the transforms written
+        /// through the graphics, then the mirror a form's content starts with, which puts the
+        /// origin at the top left with y growing downward.
+        /// </summary>
+        private static PdfMatrix GetUserSpaceMatrix(PdfGraphics graphics)
+        {
+            PdfMatrix matrix = new PdfMatrix(1, 0, 0, -1, 0, ((PdfFormXObject)graphics.SplitQueue).Height);
+            matrix.Multiply(graphics.CloneDialog.CTM);
+            return matrix;
         }
 
         /// <summary>
@@ -541,13 +556,13 @@ namespace Mivoza.Pdf.Pcl
         /// Otherwise the value is parsed as a colour, with no default, so an empty or unknown
         /// stroke gives no pen.
         /// </summary>
-        internal static void GetPenAndBrush(XmlTreeNode node, Deployment strokeAttribute, Deployment fillAttribute, PdfVisualRectangle bounds, out PdfPen pen, out PdfBrush brush)
+        internal static void GetPenAndBrush(PdfGraphics graphics, XmlTreeNode node, Deployment strokeAttribute, Deployment fillAttribute, PdfVisualRectangle bounds, out PdfPen pen, out PdfBrush brush)
         {
             PdfColor penColor = null;
             string color = GetInheritedAttribute(node, strokeAttribute);
             if (color.StartsWith(XmlFileSite.SaveToolbox(280476)))
             {
-                penColor = GetGradientColor(node, strokeAttribute, bounds, null);
+                penColor = GetGradientColor(node, strokeAttribute, bounds, null, graphics);
             }
             else
             {
@@ -570,7 +585,7 @@ namespace Mivoza.Pdf.Pcl
             string fill = GetInheritedAttribute(node, fillAttribute);
             if (fill.StartsWith(XmlFileSite.SaveToolbox(280476)))
             {
-                brushColor = GetGradientColor(node, fillAttribute, bounds, null);
+                brushColor = GetGradientColor(node, fillAttribute, bounds, null, graphics);
             }
             else
             {

@@ -619,7 +619,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			// The bounding box passed here lets paint such as gradients resolve against the
 			// shape's bounds. It is computed before the size check, so even an empty shape is
 			// looked up.
-			SelectionService.GetPenAndBrush(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(x, y, width, height), out pen, out brush);
+			SelectionService.GetPenAndBrush(graphics, element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(x, y, width, height), out pen, out brush);
 
 			if (width > 0 && height > 0)
 			{
@@ -674,7 +674,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			PdfPen pen = null;
 			PdfBrush brush = null;
 
-			SelectionService.GetPenAndBrush(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(centerX - radius, centerY - radius, 2 * radius, 2 * radius), out pen, out brush);
+			SelectionService.GetPenAndBrush(graphics, element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(centerX - radius, centerY - radius, 2 * radius, 2 * radius), out pen, out brush);
 
 			if (radius > 0)
 			{
@@ -702,7 +702,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			PdfPen pen = null;
 			PdfBrush brush = null;
 
-			SelectionService.GetPenAndBrush(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(centerX - radiusX, centerY - radiusY, 2 * radiusX, 2 * radiusY), out pen, out brush);
+			SelectionService.GetPenAndBrush(graphics, element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(centerX - radiusX, centerY - radiusY, 2 * radiusX, 2 * radiusY), out pen, out brush);
 
 			// Only the x radius is checked, so a zero y radius with a positive x radius still
 			// draws a flat ellipse.
@@ -737,7 +737,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			PdfPen pen = null;
 			PdfBrush brush = null;
 
-			SelectionService.GetPenAndBrush(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(left, top, right - left, bottom - top), out pen, out brush);
+			SelectionService.GetPenAndBrush(graphics, element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(left, top, right - left, bottom - top), out pen, out brush);
 
 			// A line is drawn with the pen only, even though a brush is also looked up.
 			graphics.DrawLine(pen, x1, y1, x2, y2);
@@ -798,7 +798,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			PdfPen pen = null;
 			PdfBrush brush = null;
 
-			SelectionService.GetPenAndBrush(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), path.SplitSelection, out pen, out brush);
+			SelectionService.GetPenAndBrush(graphics, element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), path.SplitSelection, out pen, out brush);
 
 			graphics.DrawPath(pen, brush, path);
 		}
@@ -835,7 +835,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			PdfPen pen = null;
 			PdfBrush brush = null;
 
-			SelectionService.GetPenAndBrush(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), path.SplitSelection, out pen, out brush);
+			SelectionService.GetPenAndBrush(graphics, element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), path.SplitSelection, out pen, out brush);
 
 			graphics.DrawPath(pen, brush, path);
 		}
@@ -1378,7 +1378,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 				PdfPen pen = null;
 				PdfBrush brush = null;
 
-				SelectionService.GetPenAndBrush(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(x, y, font.DisconnectPackage(span.Text), fontSize), out pen, out brush);
+				SelectionService.GetPenAndBrush(graphics, span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(x, y, font.DisconnectPackage(span.Text), fontSize), out pen, out brush);
 
 				PdfStringLayoutOptions layout = new PdfStringLayoutOptions();
 				layout.X = x;
