@@ -1500,8 +1500,6 @@ namespace Mivoza.Pdf.Core
         public static readonly PdfCosName Movie;
         /// <summary>The name Normal.</summary>
         public static readonly PdfCosName Normal;
-        /// <summary>The name POP.</summary>
-        public static readonly PdfCosName POP;
         /// <summary>The name Prefix.</summary>
         public static readonly PdfCosName Prefix;
         /// <summary>The name PrinterMark.</summary>
@@ -2377,7 +2375,6 @@ namespace Mivoza.Pdf.Core
             Include = new PdfCosName("/Include");
             Movie = new PdfCosName("/Movie");
             Normal = new PdfCosName("/Normal");
-            POP = new PdfCosName("/POP");
             Prefix = new PdfCosName("/Prefix");
             PrinterMark = new PdfCosName("/PrinterMark");
             TC = new PdfCosName("/TC");

@@ -15,8 +15,8 @@ namespace Mivoza.Pdf.Pcl
 	internal class PartitionDesigner : PdfContentParser
 	{
 		/// <summary>
-		/// Holds the id of the wanted section; a property list whose PieceInfo equals it starts the
-		/// copy.
+		/// Holds the name of the wanted optional content group; an /OC section whose property list
+		/// has that Name starts the copy.
 		/// </summary>
 		private string windowInstance;
 		private int windowCount;
@@ -416,9 +416,9 @@ namespace Mivoza.Pdf.Pcl
 				if (p2 != null)
 					pdfProperty = FindPropertyInResources(context as PdfCosDictionary, p2);
 
-				if (p1.Value == PdfNames.POP && pdfProperty != null)
+				if (p1.Value == PdfNames.OC && pdfProperty != null)
 				{
-					string v = pdfProperty.ConnectPath(PdfNames.PieceInfo, "");
+					string v = pdfProperty.ConnectPath(PdfNames.Name, "");
 					if (v == windowInstance)
 					{
 						increaseCounter = true;
