@@ -161,8 +161,7 @@ namespace Mivoza.Pdf.Pcl
 			else if (op == PdfContentStreamOperatorType.BeginText)
 			{
 				parentId = true;
-				// Each text object starts with the text matrix set from the current CTM.
-				state.Tm = new PdfMatrix(state.CTM);
+				HandleBeginText(state);
 			}
 			else if (op == PdfContentStreamOperatorType.EndText)
 			{
@@ -439,7 +438,7 @@ namespace Mivoza.Pdf.Pcl
 								states.Insert(0, graphicsState.Pop());
 							for (int i = 0; i < count - 1; i++)
 							{
-								FreeOptions(parentLock, states[i]);
+								FreeOptions(parentLock, states[i], i > 0 ? states[i - 1].CTM : new PdfMatrix());
 								TreeNodeSerializer.OrderPlugin(parentLock, "q ");
 							}
 
@@ -448,7 +447,7 @@ namespace Mivoza.Pdf.Pcl
 
 							// The current state is written last and left open; EndMarkedContent
 							// closes it and the outer levels with one "Q " each.
-							FreeOptions(parentLock, state);
+							FreeOptions(parentLock, state, count > 1 ? states[count - 2].CTM : new PdfMatrix());
 							// If the section begins inside a text object, BT is reopened with
 							// font, rendering mode and text matrix so the copied text operators
 							// have a text object to run in.
@@ -487,11 +486,12 @@ namespace Mivoza.Pdf.Pcl
 			}
 			else if (op == PdfContentStreamOperatorType.EndMarkedContent)
 			{
-				// Depth 1 means this EMC closes the wanted section: close any open text object,
-				// then one "Q " for the current state and one for each outer saved level written
-				// when the section began.
+				// Depth 1 means this EMC closes the wanted section: write the EMC, close any open
+				// text object, then one "Q " for the current state and one for each outer saved
+				// level written when the section began.
 				if (windowCount == 1)
 				{
+					TreeNodeSerializer.OrderPlugin(parentLock, "EMC ");
 					if (parentId)
 						TreeNodeSerializer.OrderPlugin(parentLock, "ET ");
 					TreeNodeSerializer.OrderPlugin(parentLock, "Q ");
@@ -506,10 +506,12 @@ namespace Mivoza.Pdf.Pcl
 			// image.
 			if (windowCount > 0 && op != PdfContentStreamOperatorType.BeginImage)
 			{
-				// For SCN and scn the numeric components come before the pattern name, as the
-				// operator expects; other operators write names first.
+				// For SCN and scn the numeric components come before the pattern name, and for "
+				// the two spacings before the string, as the operators expect; other operators
+				// write names first.
 				if (op == PdfContentStreamOperatorType.SetStrokeColorN ||
-					op == PdfContentStreamOperatorType.SetFillColorN)
+					op == PdfContentStreamOperatorType.SetFillColorN ||
+					op == PdfContentStreamOperatorType.ShowText4)
 				{
 					// doubleOperands[0] holds the count of numeric operands, which start at index
 					// 1.
@@ -537,12 +539,16 @@ namespace Mivoza.Pdf.Pcl
 		}
 
 		/// <summary>
-		/// Write graphics state options to stream.
+		/// Write graphics state options to stream; the cm takes the state's CTM relative to
+		/// outerCTM, the CTM of the level it is written in.
 		/// </summary>
-		private void FreeOptions(Stream optionsSet, PdfGraphicsState managerInstance)
+		private void FreeOptions(Stream optionsSet, PdfGraphicsState managerInstance, PdfMatrix outerCTM)
 		{
 			//CTM
-			PaneAttribute.UnregisterDisk(optionsSet, managerInstance.CTM.M11, managerInstance.CTM.M12, managerInstance.CTM.M21, managerInstance.CTM.M22, managerInstance.CTM.TX, managerInstance.CTM.TY);
+			PdfMatrix ctm = new PdfMatrix(outerCTM);
+			ctm.Invert();
+			ctm.Multiply(managerInstance.CTM);
+			PaneAttribute.UnregisterDisk(optionsSet, ctm.M11, ctm.M12, ctm.M21, ctm.M22, ctm.TX, ctm.TY);
 			//LineCap
 			PaneAttribute.CloseResource(optionsSet, (int)managerInstance.LineCap);
 			//LineJoin

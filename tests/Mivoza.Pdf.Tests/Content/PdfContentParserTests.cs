@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
 using Mivoza.Pdf.Content;
@@ -167,6 +168,24 @@ namespace Mivoza.Pdf.Tests.Content
             Assert.Equal("AB", fragment.Text);
             // The next string starts where B ended: 13 units of text space, halved.
             Assert.Equal(6.5, state.Tlm.TX);
+        }
+
+        [Fact]
+        public void SectionCopyWritesTheSpacingsOfQuoteBeforeItsString()
+        {
+            // The constructor fills its resource dictionary under PdfNames keys, so the copy
+            // starts from a bare parser that is already inside the wanted section.
+            var copy = (PartitionDesigner)RuntimeHelpers.GetUninitializedObject(typeof(PartitionDesigner));
+            var output = new PdfBlockStream();
+            const BindingFlags Fields = BindingFlags.NonPublic | BindingFlags.Instance;
+            typeof(PdfContentParser).GetField("graphicsState", Fields).SetValue(copy, new Stack<PdfGraphicsState>(new[] { NewState() }));
+            typeof(PartitionDesigner).GetField("parentLock", Fields).SetValue(copy, output);
+            typeof(PartitionDesigner).GetField("keywordsID", Fields).SetValue(copy, new MenuItemConverter(0, output, new RegistryTable(), false));
+            typeof(PartitionDesigner).GetField("windowCount", Fields).SetValue(copy, 1);
+
+            copy.HandleOperator(PdfContentStreamOperatorType.ShowText4, new double[] { 2, 2, 0.5 }, new List<PdfCosObject> { new PdfCosString("x") });
+
+            Assert.Equal("2 0.5 (x) \" ", Encoding.Latin1.GetString(output.UncheckDatabase()));
         }
 
         [Fact]
