@@ -147,9 +147,10 @@ namespace Mivoza.Pdf.Transforms
 
                 }
 
-                // If the name cannot be resolved, the operator is emitted unchanged and the
-                // tracked space stays as it was.
-                if (colorSpace != null)
+                // If the name cannot be resolved or names a pattern space, the operator is
+                // emitted unchanged and the tracked space stays as it was; so does an scn or SCN
+                // that names a pattern.
+                if (colorSpace != null && colorSpace.Type != PdfColorSpaceType.Pattern)
                 {
 
                     // Indexed spaces need their colour table built before later set-colour
@@ -238,7 +239,7 @@ namespace Mivoza.Pdf.Transforms
                 input = new PdfSetFillColorOperator(components);
 
             }
-            else if (input.Type == PdfContentStreamOperatorType.SetStrokeColorN)
+            else if (input.Type == PdfContentStreamOperatorType.SetStrokeColorN && (object)((PdfSetStrokeColorNOperator)input).PatternID == null)
             {
 
                 double[] components = new double[4];
@@ -269,7 +270,7 @@ namespace Mivoza.Pdf.Transforms
                 input = new PdfSetStrokeColorOperator(components);
 
             }
-            else if (input.Type == PdfContentStreamOperatorType.SetFillColorN)
+            else if (input.Type == PdfContentStreamOperatorType.SetFillColorN && (object)((PdfSetFillColorNOperator)input).PatternID == null)
             {
 
                 double[] components = new double[4];

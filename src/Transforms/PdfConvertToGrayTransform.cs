@@ -210,7 +210,7 @@ namespace Mivoza.Pdf.Transforms
 
 
 
-                if (colorSpace != null)
+                if (colorSpace != null && colorSpace.Type != PdfColorSpaceType.Pattern)
 
                 {
 
@@ -372,7 +372,7 @@ namespace Mivoza.Pdf.Transforms
 
             }
 
-            else if (input.Type == PdfContentStreamOperatorType.SetStrokeColorN)
+            else if (input.Type == PdfContentStreamOperatorType.SetStrokeColorN && (object)((PdfSetStrokeColorNOperator)input).PatternID == null)
 
             {
 
@@ -430,7 +430,7 @@ namespace Mivoza.Pdf.Transforms
 
             }
 
-            else if (input.Type == PdfContentStreamOperatorType.SetFillColorN)
+            else if (input.Type == PdfContentStreamOperatorType.SetFillColorN && (object)((PdfSetFillColorNOperator)input).PatternID == null)
 
             {
 

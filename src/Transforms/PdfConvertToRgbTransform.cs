@@ -105,7 +105,7 @@ namespace Mivoza.Pdf.Transforms
 						}
 					}
 				}
-				if (colorSpace != null)
+				if (colorSpace != null && colorSpace.Type != PdfColorSpaceType.Pattern)
 				{
 					// Indexed spaces are initialised before use so that later ConvertToRgb calls
 					// can read their colour table.
@@ -127,7 +127,8 @@ namespace Mivoza.Pdf.Transforms
 						input = new PdfSetFillColorSpaceOperator(PdfNames.DeviceRGB);
 					}
 					// The cache entry is written only when the name resolved; an unresolved name
-					// leaves the operator and the stacks unchanged.
+					// or a pattern space leaves the operator and the stacks unchanged, and so does
+					// an scn or SCN that names a pattern.
 					dictionary[colorSpaceID] = colorSpace;
 				}
 			}
@@ -162,7 +163,7 @@ namespace Mivoza.Pdf.Transforms
 					input = new PdfSetFillColorOperator(newComponents);
 				}
 			}
-			else if (input.Type == PdfContentStreamOperatorType.SetStrokeColorN)
+			else if (input.Type == PdfContentStreamOperatorType.SetStrokeColorN && (object)((PdfSetStrokeColorNOperator)input).PatternID == null)
 			{
 				if (strokeColorSpaces[strokeColorSpaces.Count - 1].Type != PdfColorSpaceType.Rgb)
 				{
@@ -178,7 +179,7 @@ namespace Mivoza.Pdf.Transforms
 					input = new PdfSetStrokeColorOperator(newComponents);
 				}
 			}
-			else if (input.Type == PdfContentStreamOperatorType.SetFillColorN)
+			else if (input.Type == PdfContentStreamOperatorType.SetFillColorN && (object)((PdfSetFillColorNOperator)input).PatternID == null)
 			{
 				if (fillColorSpaces[fillColorSpaces.Count - 1].Type != PdfColorSpaceType.Rgb)
 				{

@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Graphics;
 using Mivoza.Pdf.Graphics.Operators;
 using Mivoza.Pdf.Transforms;
@@ -57,6 +59,22 @@ namespace Mivoza.Pdf.Tests.Transforms
 
             var fill = Assert.IsType<PdfSetFillColorOperator>(Run(transform, new PdfSetFillColorNOperator(new double[] { 1, 0, 0 }, null)));
             Assert.Equal(new[] { 0.0, 1, 1, 0 }, fill.ColorComponents);
+        }
+
+        // A name-only scn fills with a pattern: it has no components to convert and is kept.
+        [Theory]
+        [InlineData(typeof(PdfConvertToCmykTransform), "_inputGraphicsState")]
+        [InlineData(typeof(PdfConvertToGrayTransform), "m_fillColorSpaceStack")]
+        [InlineData(typeof(PdfConvertToRgbTransform), "fillColorSpaces")]
+        public void PatternFillIsKept(Type type, string fillSpaces)
+        {
+            var transform = RuntimeHelpers.GetUninitializedObject(type);
+            type.GetField(fillSpaces, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(transform, new List<PdfColorSpace> { (PdfColorSpace)RuntimeHelpers.GetUninitializedObject(typeof(PdfGrayColorSpace)) });
+            // A name built by its constructor goes through the string table; the name is only tested
+            // for presence.
+            var pattern = new PdfSetFillColorNOperator(null, (PdfCosName)RuntimeHelpers.GetUninitializedObject(typeof(PdfCosName)));
+
+            Assert.Same(pattern, Run(transform, pattern));
         }
 
         [Fact]
