@@ -347,18 +347,22 @@ namespace Mivoza.Pdf.Pcl
 								array.Add(textPart);
 							}
 
+							// The run's advance in thousandths of text space, taken as AddCondition
+							// takes it: glyph width, character spacing and word spacing.
 							advance = 0;
 							for (int k = partIndex; k < partIndex + partCount; k++)
 							{
-								advance += glyphs[k].Width;
+								advance += metric.ChangePciture(glyphs[k].CharCode) + state.CharacterSpacing * 1000 / state.FontSize;
+								if (glyphs[k].CharCode == 32 && glyphs[k].Text == XmlFileSite.SaveToolbox(13304))
+									advance += state.WordSpacing * 1000 / state.FontSize;
 							}
 
 							if (advance > 0)
 							{
-								// A clipped run is replaced by a TJ adjustment in thousandths of
-								// the font size. For example, width 6 at size 12 gives -500, which
-								// moves past the run without drawing it.
-								PdfCosNumber number = new PdfCosNumber(-advance * 1000 / state.FontSize);
+								// A clipped run is replaced by a TJ adjustment of minus its
+								// advance. For example, a 500-unit glyph gives -500, which moves
+								// past the run without drawing it.
+								PdfCosNumber number = new PdfCosNumber(-advance);
 								array.Add(number);
 							}
 

@@ -1,8 +1,11 @@
 using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text;
 using Mivoza.Pdf.Content;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
+using Mivoza.Pdf.Core.Encodings;
 using Mivoza.Pdf.Graphics;
 using Mivoza.Pdf.Graphics.Operators;
 using Mivoza.Pdf.Pcl;
@@ -87,6 +90,39 @@ namespace Mivoza.Pdf.Tests.Content
             OptionsService.WriteLineMove(output, op, state);
 
             Assert.Equal(expected, Encoding.Latin1.GetString(output.UncheckDatabase()));
+        }
+
+        [Fact]
+        public void CutGlyphsBecomeAGapOfTheirTextSpaceAdvance()
+        {
+            // "ABC" at 1 Tf drawn 12 times larger by Tm, each glyph 500 units wide: B covers x 6
+            // to 12 on the page, and the area over it cuts it alone.
+            var state = PdfContentParserTests.NewState();
+            state.FontSize = 1;
+            state.Tlm = new PdfMatrix(12, 0, 0, 12, 0, 0);
+            state.FontDictionary = new PdfCosDictionary();
+            var metrics = new ReferenceToken("F", 800, -200, 0, 0, 0, 0, 0, 0, 0, new double[] { 0, 0, 0, 0 });
+            metrics.CloneCondition[65] = metrics.CloneCondition[66] = metrics.CloneCondition[67] = 500;
+            var encoding = new PdfEncoding("/Custom");
+            encoding.Add(0x41, "A");
+            encoding.Add(0x42, "B");
+            encoding.Add(0x43, "C");
+            var decoder = (PdfTextDecoder)RuntimeHelpers.GetUninitializedObject(typeof(PdfTextDecoder));
+            typeof(PdfTextDecoder).GetField("_Encoding", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(decoder, encoding);
+            var manager = new PdfContentLegacyConverter(new PdfCosDictionary());
+            manager.SelectClient[state.FontDictionary] = decoder;
+            manager.SplitSelection[state.FontDictionary] = metrics;
+            manager.RedactionAreas.Add(new PdfStandardRectangle(8, 2, 10, 4));
+            var text = new PdfCosString();
+            text.BinaryValue = Encoding.Latin1.GetBytes("ABC");
+
+            var parts = (PdfCosArray)typeof(OptionsService).GetMethod("SplitTextString", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(new CutText(), new object[] { state, manager, text, 0.0 });
+
+            Assert.Equal(3, parts.Length);
+            Assert.Equal(new byte[] { 0x41 }, ((PdfCosString)parts[0]).BinaryValue);
+            Assert.Equal(-500, ((PdfCosNumber)parts[1]).Value);
+            Assert.Equal(new byte[] { 0x43 }, ((PdfCosString)parts[2]).BinaryValue);
         }
 
         [Fact]
