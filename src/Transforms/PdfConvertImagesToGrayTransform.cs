@@ -79,7 +79,7 @@ namespace Mivoza.Pdf.Transforms
             }
             else if (image.ColorSpace.Type == PdfColorSpaceType.CalGray)
             {
-                sourceStream = new PdfCosStream(image.CloseResource.DisposeMemory);
+                sourceStream = CopyImageDictionary(image);
                 sourceStream[PdfNames.Filter] = PdfNames.FlateDecode;
                 sourceStream[PdfNames.ColorSpace] = PdfNames.DeviceGray;
                 sourceStream.InternalStream = ClientList.CloneDialog(image.ImageStream);
@@ -94,6 +94,19 @@ namespace Mivoza.Pdf.Transforms
             }
 
             return sourceStream;
+        }
+
+        /// <summary>
+        /// A new stream on a copy of the source image's dictionary, so the source stays as it is
+        /// where it is used elsewhere; DecodeParms and Decode are dropped because the samples
+        /// written into it are already decoded.
+        /// </summary>
+        private PdfCosStream CopyImageDictionary(PdfVisualImage image)
+        {
+            PdfCosStream stream = new PdfCosStream(new Dictionary<PdfCosName, PdfCosObject>(image.CloseResource.DisposeMemory));
+            stream[PdfNames.DecodeParms] = null;
+            stream[PdfNames.Decode] = null;
+            return stream;
         }
 
         private PdfCosStream ConvertRgbImage(PdfVisualImage image)
@@ -150,7 +163,7 @@ namespace Mivoza.Pdf.Transforms
 
             // Rewind before cloning so the copy starts at the first gray byte.
             memoryStream.Position = 0;
-            PdfCosStream newImageStream = new PdfCosStream(image.CloseResource.DisposeMemory);
+            PdfCosStream newImageStream = CopyImageDictionary(image);
             newImageStream[PdfNames.Filter] = PdfNames.FlateDecode;
             newImageStream[PdfNames.ColorSpace] = PdfNames.DeviceGray;
             // The output always holds one full byte per pixel, whatever the source depth was.
@@ -178,7 +191,7 @@ namespace Mivoza.Pdf.Transforms
             indexedGrayColorSpace.ColorCount = grayColors.Length;
             indexedGrayColorSpace.ColorTable = grayColors;
 
-            PdfCosStream outputStream = new PdfCosStream(image.CloseResource.DisposeMemory);
+            PdfCosStream outputStream = CopyImageDictionary(image);
             outputStream[PdfNames.Filter] = PdfNames.FlateDecode;
             outputStream[PdfNames.ColorSpace] = indexedGrayColorSpace.SplitCommand;
             // The index samples are copied as they are, because only the palette changed and each
@@ -215,7 +228,7 @@ namespace Mivoza.Pdf.Transforms
             }
 
             memoryStream.Position = 0;
-            PdfCosStream newImageStream = new PdfCosStream(image.CloseResource.DisposeMemory);
+            PdfCosStream newImageStream = CopyImageDictionary(image);
             newImageStream[PdfNames.Filter] = PdfNames.FlateDecode;
             newImageStream[PdfNames.ColorSpace] = PdfNames.DeviceGray;
             newImageStream[PdfNames.BitsPerComponent] = new PdfCosNumber(8);
