@@ -433,9 +433,9 @@ namespace Mivoza.Pdf.Transforms
 
                     indexedColorSpace.Init();
 
-                    double[] indexTable = indexedColorSpace.ColorValueTableCache;
+                    byte[] indexTable = indexedColorSpace.ColorTableCache;
 
-                    // Each palette entry is read as three components, so the entry count is the
+                    // Each palette entry is read as three RGB bytes, so the entry count is the
                     // table length divided by three.
                     int count = indexTable.Length / 3;
 
@@ -447,7 +447,7 @@ namespace Mivoza.Pdf.Transforms
                     for (int i = 0; i < count; i++)
                     {
 
-                        PdfColorUtility.ConvertRgbToCmyk(indexTable[3 * i], indexTable[3 * i + 1], indexTable[3 * i + 2], out colorComponents[0], out colorComponents[1], out colorComponents[2], out colorComponents[3]);
+                        PdfColorUtility.ConvertRgbToCmyk(indexTable[3 * i] / 255.0, indexTable[3 * i + 1] / 255.0, indexTable[3 * i + 2] / 255.0, out colorComponents[0], out colorComponents[1], out colorComponents[2], out colorComponents[3]);
 
                         // Each value is scaled to 0..255 and rounded by adding 0.5 before
                         // truncation. For example, 0.5 gives 128.
@@ -472,6 +472,9 @@ namespace Mivoza.Pdf.Transforms
                 PdfVisualImage image = PdfImageDecoder.UpdateResource(imageStream, true);
 
                 imageStream = CloneImage(image);
+                // The source's soft mask and stencil mask go with the converted samples.
+                imageStream[PdfNames.SMask] = image.CloseResource[PdfNames.SMask];
+                imageStream[PdfNames.Mask] = image.CloseResource[PdfNames.Mask] as PdfCosStream;
 
             }
 
