@@ -676,7 +676,7 @@ namespace Mivoza.Pdf.Standards
         {
             // A missing SMask reads as None, so only a named value other than None is reported. A
             // soft mask given as a stream or dictionary is not a name and reads as the default.
-            var sMask = xObject.GetKeyValueAsString(PdfNames.SMask, "/None");
+            var sMask = (xObject[PdfNames.SMask] as PdfCosName)?.Value ?? "/None";
             if (sMask != "/None")
             {
                 // PDF/A-1: 6.2.8.3: Soft mask (SMask) - SMask graphics state parameter shall not be used.
@@ -861,7 +861,7 @@ namespace Mivoza.Pdf.Standards
                 _options.Add(new PdfAException(PdfAError.ExtendedGraphicStateRenderingIntentIsNotAllowed, lookupIndex + " Extended graphic state rendering intent is not valid: " + renderingIntent + "."));
             }
 
-            var softMask = state.GetKeyValueAsString(PdfNames.SMask, "/None");
+            var softMask = (state[PdfNames.SMask] as PdfCosName)?.Value ?? "/None";
             if (softMask != "/None")
             {
                 _options.Add(new PdfAException(PdfAError.ExtendedGraphicStateSoftMaskIsNotAllowed, lookupIndex + " Extended graphic state soft mask is not allowed."));
@@ -1038,7 +1038,7 @@ namespace Mivoza.Pdf.Standards
                 }
             }
 
-            if (colorSpace == "/DeviceRGB" || colorSpace == "/DeviceCMYK")
+            if (colorSpace == "/DeviceCMYK")
             {
                 if (!_hasOutputCMYKProfile)
                 {
