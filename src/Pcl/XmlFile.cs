@@ -483,27 +483,34 @@ namespace Mivoza.Pdf.Pcl
                 buffer.Append(glyphs[j / 2].Text);
             }
 
+            // The bottom and top of the string's start, where a gap before the first glyph begins.
+            PdfPoint[] origin = new PdfPoint[] { new PdfPoint(0, 0), new PdfPoint(0, h * k) };
+            matrix.TransformPoints(origin);
+
             for (int j = 0; j < indices.Count; j++)
             {
                 // Each earlier insertion shifts later positions by one, so the index is offset by
                 // the number of glyphs already inserted.
-                InsertSpaceGlyph(glyphs, indices[j] + j);
+                InsertSpaceGlyph(glyphs, indices[j] + j, origin);
             }
 
             fragment.Text = buffer.ToString();
         }
 
         /// <summary>
-        /// Inserts a synthetic space glyph with code 0 and four default corners, so it has no box
-        /// of its own.
+        /// Inserts a synthetic space glyph with code 0 before the glyph at index, boxed over the
+        /// gap it stands for: from the end of the glyph before it, or from origin (the string's
+        /// start, bottom and top) for the first glyph, to the start of the glyph after it.
         /// </summary>
-        private void InsertSpaceGlyph(PdfTextGlyphCollection glyphs, int index)
+        private void InsertSpaceGlyph(PdfTextGlyphCollection glyphs, int index, PdfPoint[] origin)
         {
+            PdfPoint[] next = glyphs[index].GlyphCorners;
+            PdfPoint[] start = index > 0 ? new PdfPoint[] { glyphs[index - 1].GlyphCorners[1], glyphs[index - 1].GlyphCorners[2] } : origin;
             PdfTextGlyph icon = new PdfTextGlyph();
             icon.Text = XmlFileSite.SaveToolbox(13304);
             icon.CharCode = 0;
             icon.CharCodeLength = 1;
-            icon.GlyphCorners = new PdfPoint[] { new PdfPoint(), new PdfPoint(), new PdfPoint(), new PdfPoint() };
+            icon.GlyphCorners = new PdfPoint[] { new PdfPoint(start[0].X, start[0].Y), new PdfPoint(next[0].X, next[0].Y), new PdfPoint(next[3].X, next[3].Y), new PdfPoint(start[1].X, start[1].Y) };
             glyphs.InsertGlyph(index, icon);
         }
     }
