@@ -13,6 +13,7 @@ namespace Mivoza.Pdf.Pcl
         internal Stream SaveToolbox(Stream optionsSet)
         {
             ControlStream photoInfo = new ControlStream(optionsSet);
+            photoInfo.ExtractView();
             photoInfo.BuildPciture(this.optionsSet);
             PdfBlockStream outputStream = new PdfBlockStream();
             photoInfo.DetachFunction(outputStream);

@@ -76,24 +76,48 @@ namespace Mivoza.Pdf.Tests.Imaging
         [Fact]
         public void JpegDecoderPlacesEachBlockOfSamples()
         {
-            // A 16 by 8 grey JPEG, made with the JPEG package's encoder at quality 100: the left
-            // block 200, the right one 50.
-            JpegEncoder encoder = new JpegEncoder();
-            encoder.SetQuantizationTable(JpegStandardQuantizationTable.ScaleByQuality(JpegStandardQuantizationTable.GetLuminanceTable(JpegElementPrecision.Precision8Bit, 0), 100));
-            encoder.SetHuffmanTable(true, 0, JpegStandardHuffmanEncodingTable.GetLuminanceDCTable());
-            encoder.SetHuffmanTable(false, 0, JpegStandardHuffmanEncodingTable.GetLuminanceACTable());
-            encoder.AddComponent(0, 0, 0, 0, 1, 1);
-            encoder.SetInputReader(new TwoBlocks());
-            ArrayBufferWriter<byte> jpeg = new ArrayBufferWriter<byte>();
-            encoder.SetOutput(jpeg);
-            encoder.Encode();
             MemoryStream samples = new MemoryStream();
 
-            new ControlStream(new MemoryStream(jpeg.WrittenSpan.ToArray())).DetachFunction(samples);
+            new ControlStream(new MemoryStream(TwoBlockJpeg(1))).DetachFunction(samples);
 
             byte[] row = { 200, 200, 200, 200, 200, 200, 200, 200, 50, 50, 50, 50, 50, 50, 50, 50 };
             Assert.Equal(128, samples.Length);
             Assert.Equal(row, samples.ToArray()[112..]);
+        }
+
+        [Fact]
+        public void JpegFilterKeepsRgbSamplesWhenTheAdobeMarkerAsksForNoTransform()
+        {
+            // An APP14 Adobe marker with transform 0 after SOI: the three components are R, G and
+            // B, not Y, Cb and Cr, which would turn 200, 200, 200 into 255, 124, 255.
+            byte[] jpeg = TwoBlockJpeg(3);
+            byte[] adobe = { 0xFF, 0xEE, 0x00, 0x0E, (byte)'A', (byte)'d', (byte)'o', (byte)'b', (byte)'e', 0, 100, 0, 0, 0, 0, 0 };
+            byte[] marked = [.. jpeg[..2], .. adobe, .. jpeg[2..]];
+
+            Stream samples = new MemoryConverter(null).SaveToolbox(new MemoryStream(marked));
+
+            Assert.Equal(new byte[] { 200, 200, 200 }, ((PdfBlockStream)samples).UncheckDatabase()[..3]);
+        }
+
+        /// <summary>
+        /// A 16 by 8 JPEG, made with the JPEG package's encoder at quality 100, with the given
+        /// number of components: in each, the left block 200, the right one 50.
+        /// </summary>
+        private static byte[] TwoBlockJpeg(int components)
+        {
+            JpegEncoder encoder = new JpegEncoder();
+            encoder.SetQuantizationTable(JpegStandardQuantizationTable.ScaleByQuality(JpegStandardQuantizationTable.GetLuminanceTable(JpegElementPrecision.Precision8Bit, 0), 100));
+            encoder.SetHuffmanTable(true, 0, JpegStandardHuffmanEncodingTable.GetLuminanceDCTable());
+            encoder.SetHuffmanTable(false, 0, JpegStandardHuffmanEncodingTable.GetLuminanceACTable());
+            for (byte i = 0; i < components; i++)
+            {
+                encoder.AddComponent(i, 0, 0, 0, 1, 1);
+            }
+            encoder.SetInputReader(new TwoBlocks());
+            ArrayBufferWriter<byte> jpeg = new ArrayBufferWriter<byte>();
+            encoder.SetOutput(jpeg);
+            encoder.Encode();
+            return jpeg.WrittenSpan.ToArray();
         }
 
         private class TwoBlocks : JpegBlockInputReader
