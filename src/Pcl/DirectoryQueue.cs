@@ -82,7 +82,9 @@ namespace Mivoza.Pdf.Pcl
                 bool twoDimensional = this.k < 0;
                 if (this.k >= 0)
                 {
-                    if (this.SkipEndOfLine())
+                    // With EncodedByteAlign an EOL ends on a byte boundary; zeros that run past
+                    // one are fill bits and the leading zeros of the row's first code.
+                    if (this.SkipEndOfLine() && (!this.byteAlign || (this.bitPosition & 7) == 0))
                     {
                         if (this.PeekEndOfLine())
                         {
@@ -91,6 +93,7 @@ namespace Mivoza.Pdf.Pcl
                     }
                     else if (this.byteAlign)
                     {
+                        this.bitPosition = rowStart;
                         this.Align();
                         this.SkipEndOfLine();
                     }

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using Mivoza.Pdf.Core.Filters;
 using Mivoza.Pdf.Pcl;
 using Xunit;
@@ -57,6 +58,22 @@ namespace Mivoza.Pdf.Tests.Imaging
             Assert.Equal(2 * FaxWidth / 8, rows.Length);
             Assert.Equal(0x3F, rows[0]);
             Assert.All(rows[1..], b => Assert.Equal(0xFF, b));
+        }
+
+        [Fact]
+        public void ByteAlignedRowsTakeFillBitsAndLeadingZerosOfTheNextRowForNoEndOfLine()
+        {
+            // EncodedByteAlign and K 0. Row 1: white 1728 (make-up 010011011, white 0 00110101),
+            // 7 fill bits. Row 2: white 13 000011, black 2 11, white 1713 (make-up 1664 011000,
+            // 49 01010010). The 7 fill bits and 4 zeros are no EOL, which would end mid-byte.
+            byte[] coded = { 0x4D, 0x9A, 0x80, 0x0F, 0x61, 0x48 };
+            DirectoryQueue decoder = new DirectoryQueue(null);
+            typeof(DirectoryQueue).GetField("byteAlign", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(decoder, true);
+
+            byte[] rows = decoder.DisconnectPane(new MemoryStream(coded)).UncheckDatabase();
+
+            Assert.Equal(2 * FaxWidth / 8, rows.Length);
+            Assert.Equal(0xF9, rows[FaxWidth / 8 + 1]);
         }
     }
 }
