@@ -129,6 +129,12 @@ namespace Mivoza.Pdf.Pcl
 				case DriveEventArgs.optionsSet:
 				case DriveEventArgs.managerInstance:
 					layout[PdfNames.ColorSpace] = PdfNames.DeviceGray;
+					// White is zero: the samples read inverted, unless CCITT decoding (compression 2
+					// to 4) already turned them with BlackIs1.
+					if (photometric == DriveEventArgs.optionsSet && (compression < WindowLayout.LargeResource || compression > WindowLayout.MouseButton))
+					{
+						layout[PdfNames.Decode] = new PdfCosArray(new double[] { 1, 0 });
+					}
 					break;
 				case DriveEventArgs.timerCount:
 					layout[PdfNames.ColorSpace] = PdfNames.DeviceRGB;
@@ -257,9 +263,10 @@ namespace Mivoza.Pdf.Pcl
 					{
 						PdfCosDictionary filter = new PdfCosDictionary();
 						filter[PdfNames.Columns] = new PdfCosNumber(Width);
-						// K is 0 for modified Huffman runs (compression 2), 1 for T.4 coding
-						// (compression 3), whose lines may be two-dimensional, and -1 for T.6
-						// coding (compression 4), matching the CCITT filter parameter.
+						// K is 0 for modified Huffman runs (compression 2), for T.4 coding
+						// (compression 3) 1 when bit 0 of T4Options says lines may be
+						// two-dimensional, else 0, and -1 for T.6 coding (compression 4), matching
+						// the CCITT filter parameter.
 						int k = -1;
 						if (compression == WindowLayout.LargeResource)
 						{
@@ -269,7 +276,10 @@ namespace Mivoza.Pdf.Pcl
 						}
 						else if (compression == WindowLayout.NoCursorRelease)
 						{
-							k = 1;
+							// Bit 2 of T4Options: fill bits make each EOL end on a byte boundary.
+							int options = m_fields.ContainsKey(ActivatorAttribute.url) ? m_fields[ActivatorAttribute.url].ShowDatabase : 0;
+							k = options & 1;
+							filter[PdfNames.EncodedByteAlign] = new PdfCosBoolean((options & 4) != 0);
 						}
 						filter[PdfNames.K] = new PdfCosNumber(k);
 						if (photometric == DriveEventArgs.optionsSet)
@@ -298,8 +308,8 @@ namespace Mivoza.Pdf.Pcl
 					}
 			}
 
-			// An empty buffer means every alpha value was 255, so no soft mask is added.
-			if (!object.ReferenceEquals(alpha, null) && alpha.Length > 0)
+			// Where every alpha value of every strip is 255, no soft mask is added.
+			if (!object.ReferenceEquals(alpha, null) && Array.Exists(alpha.UncheckDatabase(), value => value != 255))
 			{
 				PdfCosStream mask = new PdfCosStream();
 				mask[PdfNames.Width] = new PdfCosNumber(Width);
@@ -325,7 +335,6 @@ namespace Mivoza.Pdf.Pcl
 			int colorRowLength = 0;
 			int width = Width;
 			int samples = m_bitsPerSample.Length;
-			bool hasTransparency = false;
 			// Only applies to RGB with at least four samples; the overflow guard keeps samples
 			// times width within int. Otherwise rows are empty and no data is copied.
 			if (photometric == DriveEventArgs.timerCount && samples >= 4 && width > 0 && width <= int.MaxValue / samples)
@@ -353,18 +362,9 @@ namespace Mivoza.Pdf.Pcl
 					for (int i = 0; i < width; i++)
 					{
 						alpha.WriteByte(row[samples * i + 3]);
-						if (row[samples * i + 3] != 255)
-						{
-							hasTransparency = true;
-						}
 					}
 				}
 				component.Write(colorRow, 0, colorRow.Length);
-			}
-			// Fully opaque alpha is discarded so the image gets no mask.
-			if (!hasTransparency)
-			{
-				alpha.SetLength(0);
 			}
 			return component;
 		}
