@@ -170,18 +170,19 @@ namespace Mivoza.Pdf.Content
         {
             PdfBlockStream data = this.ImageStream;
             PdfColorSpace colorSpace = this.ColorSpace;
+            int bits = this.IsImageMask ? 1 : this.BitsPerComponent;
             if (format != PdfVisualImageSaveFormat.Native && this.ImageFormat != PdfVisualImageFormat.Raw && this.imageObject != null)
             {
                 PdfVisualImage decoded = PdfImageDecoder.Decode(this.imageObject, true, false);
                 data = decoded.ImageStream;
                 colorSpace = decoded.ColorSpace;
+                bits = decoded.BitsPerComponent;
             }
             if (data == null)
             {
                 return;
             }
             data.Position = 0;
-            int bits = this.IsImageMask ? 1 : this.BitsPerComponent;
             int components = this.ComponentCount(colorSpace, data, bits);
             // An indexed image over RGB keeps its indices and carries its colour table as the
             // palette of the file.
@@ -194,6 +195,11 @@ namespace Mivoza.Pdf.Content
                 {
                     // PNG holds no CMYK, so the samples are turned into RGB.
                     data = CmykToRgb(data);
+                }
+                if (this.IsImageMask)
+                {
+                    // A stencil mask holds 1 for the pixels it paints, black, where grey 1 is white.
+                    data = Inverted(data);
                 }
                 PngEncoder encoder = new PngEncoder(this.Width, this.Height, data);
                 encoder.BitsPerComponent = bits;
@@ -229,17 +235,10 @@ namespace Mivoza.Pdf.Content
                 }
                 else if (bits == 1)
                 {
-                    // TiffEncoder marks one-bit data as Group 4 coded. The samples hold 0 for
-                    // black, the encoder codes 1 as black, so they are inverted first and the
-                    // file says white is zero.
-                    PdfBlockStream inverted = new PdfBlockStream();
-                    int value;
-                    while ((value = data.ReadByte()) >= 0)
-                    {
-                        inverted.WriteByte((byte)~value);
-                    }
-                    inverted.Position = 0;
-                    encoder.Input = new CcittEncoder(this.Width, this.Height, inverted).Encode();
+                    // TiffEncoder marks one-bit data as Group 4 coded. Grey samples hold 0 for
+                    // black, the encoder codes 1 as black, so they are inverted first, while a
+                    // stencil mask's 1 for the pixels it paints stays; the file says white is zero.
+                    encoder.Input = new CcittEncoder(this.Width, this.Height, this.IsImageMask ? data : Inverted(data)).Encode();
                     encoder.PhotometricInterpretation = 0;
                 }
                 else
@@ -337,6 +336,23 @@ namespace Mivoza.Pdf.Content
             }
             long planeLength = (long)this.Height * ((this.Width * bits + 7) / 8);
             return planeLength > 0 ? Math.Max((int)(data.Length / planeLength), 1) : 1;
+        }
+
+        /// <summary>
+        /// A copy of the data with every bit inverted; the data is read from its position to its
+        /// end and then rewound.
+        /// </summary>
+        private static PdfBlockStream Inverted(PdfBlockStream data)
+        {
+            PdfBlockStream inverted = new PdfBlockStream();
+            int value;
+            while ((value = data.ReadByte()) >= 0)
+            {
+                inverted.WriteByte((byte)~value);
+            }
+            data.Position = 0;
+            inverted.Position = 0;
+            return inverted;
         }
 
         /// <summary>

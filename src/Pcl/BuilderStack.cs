@@ -434,6 +434,17 @@ namespace Mivoza.Pdf.Pcl {
 
 				image.IsImageMask = imageDictionary.CloseAssembly("/IM", imageDictionary.GetKeyValueAsBool(PdfNames.ImageMask, false));
 
+				// A stencil mask keeps 1 for the pixels it paints, as the image decoder gives it: the
+				// samples are inverted unless the Decode array starts with 1.
+				var maskDecode = (imageDictionary[PdfNames.D] ?? imageDictionary[PdfNames.Decode]) as PdfCosArray;
+				if (image.IsImageMask && image.ImageStream != null && (maskDecode == null || maskDecode.GetElementAsNumber(0) != 1)) {
+					for (var n = 0; n < image.ImageStream.ChangePciture.Count; n++) {
+						for (var m = 0; m < image.ImageStream.ChangePciture[n].Length; m++) {
+							image.ImageStream.ChangePciture[n][m] = (byte)~image.ImageStream.ChangePciture[n][m];
+						}
+					}
+				}
+
 				PdfVisualObject realImage = new PdfImageVisualObject(image);
 
 				realImage.CTM = new PdfMatrix(graphicsState.CTM);

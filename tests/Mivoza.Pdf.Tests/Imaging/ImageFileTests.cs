@@ -44,11 +44,14 @@ namespace Mivoza.Pdf.Tests.Imaging
             Assert.Equal(new byte[] { 1, 2, 3, 4 }, tiff[stripOffset..(stripOffset + 4)]);
         }
 
-        [Fact]
-        public void BilevelImageSavesAsGroup4TiffWithWhiteIsZero()
+        [Theory]
+        [InlineData(0xFF, false)]
+        [InlineData(0x00, true)]
+        public void BilevelImageSavesAsGroup4TiffWithWhiteIsZero(byte samples, bool mask)
         {
-            // One white row (1 bits in PDF grey) is one V0 code, then EOFB: 1, 000000000001 twice.
-            byte[] tiff = SavedTiffRow(1728, 1, Filled(216, 0xFF));
+            // One white row (1 bits in PDF grey, 0 bits of a stencil mask, which paints its 1
+            // bits) is one V0 code, then EOFB: 1, 000000000001 twice.
+            byte[] tiff = SavedTiffRow(1728, 1, Filled(216, samples), mask);
 
             Assert.Equal(4, BitConverter.ToInt32(tiff, 10 + 3 * 12 + 8));
             Assert.Equal(0, BitConverter.ToInt32(tiff, 10 + 4 * 12 + 8));
@@ -72,11 +75,11 @@ namespace Mivoza.Pdf.Tests.Imaging
         /// <summary>
         /// Saves an image of one row, without colour space or resolution, as a TIFF file.
         /// </summary>
-        private static byte[] SavedTiffRow(int width, int bits, byte[] samples)
+        private static byte[] SavedTiffRow(int width, int bits, byte[] samples, bool mask = false)
         {
             PdfBlockStream data = new PdfBlockStream();
             data.Write(samples, 0, samples.Length);
-            PdfVisualImage image = new PdfVisualImage { Width = width, Height = 1, BitsPerComponent = bits, ImageStream = data };
+            PdfVisualImage image = new PdfVisualImage { Width = width, Height = 1, BitsPerComponent = bits, ImageStream = data, IsImageMask = mask };
             MemoryStream output = new MemoryStream();
             image.Save(output, PdfVisualImageSaveFormat.Tiff);
             return output.ToArray();
