@@ -83,9 +83,14 @@ namespace Mivoza.Pdf.Graphics
       contentStreamContainer[PdfNames.Subtype] = PdfNames.Form;
       double width = image.Width;
       double height = image.Height;
-      PdfCosArray bBox = new PdfCosArray(new double[] { 0, 0, width, height });
-      // The box starts at the origin and takes the image's own size, so one image pixel unit maps
-      // to one form unit.
+      ImageOrientation orientation = image.Orientation;
+      // Orientations 5 to 8 turn the image by a quarter, so the form is as wide as it is high.
+      bool turned = orientation >= ImageOrientation.Portrait270RotatedFlipped && orientation <= ImageOrientation.Portrait90;
+      double formWidth = turned ? height : width;
+      double formHeight = turned ? width : height;
+      PdfCosArray bBox = new PdfCosArray(new double[] { 0, 0, formWidth, formHeight });
+      // The box starts at the origin and takes the image's own size, turned, so one image pixel
+      // unit maps to one form unit.
       contentStreamContainer[PdfNames.BBox] = bBox;
       PdfCosArray procSet = new PdfCosArray();
       procSet.Add(new PdfCosName("/PDF"));
@@ -100,8 +105,7 @@ namespace Mivoza.Pdf.Graphics
       this.graphics.ShowDatabase = contentStreamContainer as
       PdfCosStream;
       this.graphics.ShowDatabase.InternalStream = new PdfBlockStream();
-      PaneAttribute.ChangePciture(this.graphics.ShowDatabase.InternalStream, 0, 0, width, height, 0);
-      ImageOrientation orientation = image.Orientation;
+      PaneAttribute.ChangePciture(this.graphics.ShowDatabase.InternalStream, 0, 0, formWidth, formHeight, 0);
       // The orientation is forced to Landscape while drawing so the transform below is the only
       // correction applied, and is restored afterwards so the caller's image is left as it was.
       image.Orientation = ImageOrientation.Landscape;
@@ -119,19 +123,19 @@ namespace Mivoza.Pdf.Graphics
           this.graphics.DrawImage(image, width, height, width, height, 180);
           break;
         case ImageOrientation.Portrait90RotatedFlipped:
-          this.graphics.DrawImage(image, 0, 0, width, height, 0, PdfFlipDirection.HorizontalFlip);
+          this.graphics.DrawImage(image, 0, 0, width, height, 0, PdfFlipDirection.VerticalFlip);
           break;
         case ImageOrientation.Portrait270RotatedFlipped:
-          this.graphics.DrawImage(image, width, 0, width, height, -90, PdfFlipDirection.HorizontalFlip);
+          this.graphics.DrawImage(image, 0, width, width, height, 90, PdfFlipDirection.HorizontalFlip);
           break;
         case ImageOrientation.Portrait270Rotated:
-          this.graphics.DrawImage(image, width, 0, width, height, -90);
+          this.graphics.DrawImage(image, height, 0, width, height, -90);
           break;
         case ImageOrientation.Landscape180:
-          this.graphics.DrawImage(image, 0, height, width, height, 90, PdfFlipDirection.HorizontalFlip);
+          this.graphics.DrawImage(image, height, 0, width, height, -90, PdfFlipDirection.HorizontalFlip);
           break;
         case ImageOrientation.Portrait90:
-          this.graphics.DrawImage(image, 0, height, width, height, 90);
+          this.graphics.DrawImage(image, 0, width, width, height, 90);
           break;
         default:
           this.graphics.DrawImage(image, 0, 0, width, height);
