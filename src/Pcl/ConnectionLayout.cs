@@ -204,9 +204,14 @@ namespace Mivoza.Pdf.Pcl
                     {
                         maskData = new PdfBlockStream();
                         byte[] maskColors = transparency.UncheckDatabase();
+                        // Indices of 1, 2 or 4 bits are packed, the first in the high bits, and
+                        // each row starts on a byte.
+                        byte[] indices = imageData.UncheckDatabase();
+                        int stride = (width * bitsPerComponent + 7) / 8;
                         for (int i = 0; i < (width * height); i++)
                         {
-                            int index = imageData.ReadByte();
+                            int bit = (i / width) * stride * 8 + (i % width) * bitsPerComponent;
+                            int index = bit / 8 < indices.Length ? (indices[bit / 8] >> (8 - bitsPerComponent - bit % 8)) & ((1 << bitsPerComponent) - 1) : -1;
                             if (index >= 0 && index < maskColors.Length)
                             {
                                 maskData.WriteByte(maskColors[index]);
@@ -262,7 +267,6 @@ namespace Mivoza.Pdf.Pcl
             byte[] sourceRow = new byte[sourceRowSize];
             byte[] targetRow = new byte[targetRowSize];
             byte alphaHigh;
-            byte alphaLow;
             byte alphaValue = 255;
             while (input.Read(sourceRow, 0, sourceRow.Length) > 0)
             {
@@ -281,8 +285,7 @@ namespace Mivoza.Pdf.Pcl
                         if (bitsPerComponent == 16)
                         {
                             alphaHigh = sourceRow[j * (channels + 1) * 16 / 8 + channels * 16 / 8];
-                            alphaLow = sourceRow[j * (channels + 1) * 16 / 8 + channels * 16 / 8 + 1];
-                            alphaValue = (byte)((alphaHigh + alphaLow) / 2);
+                            alphaValue = alphaHigh;
                         }
                         alpha.WriteByte(alphaValue);
                         if (alphaValue != 255)

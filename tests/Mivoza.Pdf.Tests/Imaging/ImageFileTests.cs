@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using Mivoza.Pdf.Content;
 using Mivoza.Pdf.Core;
@@ -90,6 +91,22 @@ namespace Mivoza.Pdf.Tests.Imaging
             byte[] data = new byte[count];
             Array.Fill(data, value);
             return data;
+        }
+
+        [Fact]
+        public void Png16BitAlphaTakesTheHighByte()
+        {
+            // One grey-and-alpha pixel of 16 bits a sample: grey 1234, alpha 8000 (hex).
+            ConnectionLayout png = new ConnectionLayout();
+            foreach ((string field, int value) in new[] { ("width", 1), ("bitsPerComponent", 16), ("colorType", 4) })
+            {
+                typeof(ConnectionLayout).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(png, value);
+            }
+            MemoryStream alpha = new MemoryStream();
+
+            typeof(ConnectionLayout).GetMethod("SplitAlpha", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(png, new object[] { new MemoryStream(new byte[] { 0x12, 0x34, 0x80, 0x00 }), alpha });
+
+            Assert.Equal(new byte[] { 0x80 }, alpha.ToArray());
         }
 
         [Fact]
