@@ -5,6 +5,7 @@ using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Pcl;
 using Mivoza.Pdf.Spatial;
+using OpenJpeg;
 namespace Mivoza.Pdf.Graphics
 {
     /// <summary>
@@ -754,9 +755,13 @@ namespace Mivoza.Pdf.Graphics
                 this.SplitSelection.InternalStream.Write(buffer, 0, bytesRead);
                 bytesRead = stream.Read(buffer, 0, buffer.Length);
             }
-            // The data stays in JPEG 2000 form, so no width, height or colour space is written
-            // here; JPEG 2000 data can describe these itself.
+            // The data stays in JPEG 2000 form, which describes its own colour space; the width
+            // and height, which every image needs, are taken from its header.
             SplitSelection[PdfNames.Filter] = PdfNames.JPXDecode;
+            this.SplitSelection.InternalStream.Position = 0;
+            JPXImage header = new ProjectToken().ReadHeader(this.SplitSelection.InternalStream);
+            this.Width = header.Width;
+            this.Height = header.Height;
             // A new GUID gives each image a unique resource name.
             string imageIdentifier = Guid.NewGuid().ToString(XmlFileSite.SaveToolbox(33495)).ToUpper();
             SplitSelection[PdfNames.Name] = new PdfCosName("/" + imageIdentifier);

@@ -10,25 +10,19 @@ namespace Mivoza.Pdf.Pcl
     /// </summary>
     internal class ProjectToken
     {
+        private CompressionInfo decoder;
+
         /// <summary>
         /// Decodes the stream from its current position.
         /// </summary>
         internal PdfBlockStream OrderPlugin(Stream input)
         {
-            MemoryStream buffer = new MemoryStream();
-            input.CopyTo(buffer);
-            byte[] data = buffer.ToArray();
-            // A JP2 file starts with its signature box; a bare codestream starts with SOC, FF 4F.
-            CodecFormat format = data.Length > 1 && data[0] == 0xFF && data[1] == 0x4F ? CodecFormat.Jpeg2K : CodecFormat.Jpeg2P;
-            CompressionInfo decoder = new CompressionInfo(true, format);
-            CIO cio = decoder.OpenCIO(new MemoryStream(data), true);
-            decoder.SetupDecoder(cio, new DecompressionParameters());
-            JPXImage image;
-            if (!decoder.ReadHeader(out image) || !decoder.Decode(image))
+            JPXImage image = this.ReadHeader(input);
+            if (!this.decoder.Decode(image))
             {
                 throw new InvalidDataException();
             }
-            decoder.EndDecompress();
+            this.decoder.EndDecompress();
             if (image.IsIndexed)
             {
                 image.ApplyIndex();
@@ -38,6 +32,28 @@ namespace Mivoza.Pdf.Pcl
             output.Write(samples, 0, samples.Length);
             output.Position = 0;
             return output;
+        }
+
+        /// <summary>
+        /// Reads the header, which gives the image's size and components, from the stream's
+        /// current position.
+        /// </summary>
+        internal JPXImage ReadHeader(Stream input)
+        {
+            MemoryStream buffer = new MemoryStream();
+            input.CopyTo(buffer);
+            byte[] data = buffer.ToArray();
+            // A JP2 file starts with its signature box; a bare codestream starts with SOC, FF 4F.
+            CodecFormat format = data.Length > 1 && data[0] == 0xFF && data[1] == 0x4F ? CodecFormat.Jpeg2K : CodecFormat.Jpeg2P;
+            this.decoder = new CompressionInfo(true, format);
+            CIO cio = this.decoder.OpenCIO(new MemoryStream(data), true);
+            this.decoder.SetupDecoder(cio, new DecompressionParameters());
+            JPXImage image;
+            if (!this.decoder.ReadHeader(out image))
+            {
+                throw new InvalidDataException();
+            }
+            return image;
         }
     }
 }
