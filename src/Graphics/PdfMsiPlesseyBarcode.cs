@@ -55,7 +55,6 @@ namespace Mivoza.Pdf.Graphics
         {
             if (enableCheckSum)
             {
-                char[] symbols = new char[1];
                 int sum = 0, weight = 2;
 
                 // The weights run 2 through 7, starting at the last digit and cycling back to 2
@@ -70,14 +69,10 @@ namespace Mivoza.Pdf.Graphics
                         weight = 2;
                 }
 
-                // A remainder of 1 gives 11 - 1 = 10, and '0' + 10 is ':', which is not a digit.
-                // For example, "4" gives a sum of 8, and 11 - 8 = 3.
-                if (sum % 11 == 0)
-                    symbols[0] = '0';
-                else
-                    symbols[0] = (char)('0' + (11 - (sum % 11)));
-
-                return symbols;
+                // The check is 11 less the remainder, 0 for a remainder of 0; a remainder of 1 gives
+                // 10, written as the two digits "10". For example, "4" gives a sum of 8, and
+                // 11 - 8 = 3.
+                return ((11 - sum % 11) % 11).ToString().ToCharArray();
             }
 
             return null;

@@ -34,9 +34,9 @@ namespace Mivoza.Pdf.Graphics
             startSymbol = stopSymbol = (char)0x2A;
             enableCheckSum = true;
             allowedSymbols = CCD1;
-            // Both 12 and 14 digits are accepted as data lengths, and the check digit is added
-            // after the data.
-            requiredLength = new int[] { 12, 14 };
+            // A Planet code is 12 or 14 digits with the check digit, which is added after the
+            // data, so the data is 11 or 13 digits.
+            requiredLength = new int[] { 11, 13 };
 
             // Each digit uses five bars, where 2 is a tall bar and 1 is a short bar: three tall and
             // two short, the PostNet pattern with the heights swapped.

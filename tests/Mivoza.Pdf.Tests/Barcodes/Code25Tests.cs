@@ -28,6 +28,8 @@ namespace Mivoza.Pdf.Tests.Barcodes
 
             Assert.Equal(new[] { '3' }, barcode.GetCheckSumSymbols());
             Assert.False(barcode.ValidateData("12-4"));
+            // "6": 6*2 = 12, 12 mod 11 = 1, so the check value is 10, written as the digits 1 0.
+            Assert.Equal(new[] { '1', '0' }, BarcodeTestFactory.Create<PdfMsiPlesseyBarcode>("6").GetCheckSumSymbols());
         }
     }
 }

@@ -31,5 +31,15 @@ namespace Mivoza.Pdf.Tests.Barcodes
             Assert.Equal(new byte[] { 2, 2, 1, 1, 1 }, barcode.ResolvePciture['0'].ShowDatabase);
             Assert.Equal(new byte[] { 1, 1, 2, 2, 2 }, BarcodeTestFactory.Create<PdfPlanetBarcode>(null).ResolvePciture['0'].ShowDatabase);
         }
+
+        [Fact]
+        public void PlanetTakesElevenOrThirteenDigitsToWhichTheCheckDigitIsAdded()
+        {
+            PdfPlanetBarcode barcode = BarcodeTestFactory.Create<PdfPlanetBarcode>(null);
+
+            Assert.True(barcode.ValidateData("12345678901"));
+            Assert.True(barcode.ValidateData("1234567890123"));
+            Assert.False(barcode.ValidateData("123456789012"));
+        }
     }
 }
