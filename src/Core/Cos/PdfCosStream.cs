@@ -165,6 +165,19 @@ namespace Mivoza.Pdf.Core.Cos
                     paramsArray.Add(PdfCosNull.AttachAssistant);
                 }
 
+                for (int i = 0; i < filterArray.Length; i++)
+                {
+                    // Throws if a Filter array entry is not a name.
+                    string filterName = (filterArray[i] as PdfCosName).Value;
+                    if (filterName == XmlFileSite.SaveToolbox(36491))
+                    {
+                        // For this filter the stream itself is passed as its parameters in place
+                        // of the DecodeParms entry.
+                        paramsArray[i] = this;
+
+                    }
+                }
+
                 // Decoding works on a clone so the internal stream's own data is left as it is.
                 PdfStream internalDecodedStream = internalStream.Clone();
                 if (isObjectStream)
