@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using Mivoza.Pdf.Content;
 using Mivoza.Pdf.Core;
@@ -44,11 +45,14 @@ namespace Mivoza.Pdf.Tests.Imaging
             Assert.Equal(new byte[] { 1, 2, 3, 4 }, tiff[stripOffset..(stripOffset + 4)]);
         }
 
-        [Fact]
-        public void BilevelImageSavesAsGroup4TiffWithWhiteIsZero()
+        [Theory]
+        [InlineData(0xFF, false)]
+        [InlineData(0x00, true)]
+        public void BilevelImageSavesAsGroup4TiffWithWhiteIsZero(byte samples, bool mask)
         {
-            // One white row (1 bits in PDF grey) is one V0 code, then EOFB: 1, 000000000001 twice.
-            byte[] tiff = SavedTiffRow(1728, 1, Filled(216, 0xFF));
+            // One white row (1 bits in PDF grey, 0 bits of a stencil mask, which paints its 1
+            // bits) is one V0 code, then EOFB: 1, 000000000001 twice.
+            byte[] tiff = SavedTiffRow(1728, 1, Filled(216, samples), mask);
 
             Assert.Equal(4, BitConverter.ToInt32(tiff, 10 + 3 * 12 + 8));
             Assert.Equal(0, BitConverter.ToInt32(tiff, 10 + 4 * 12 + 8));
@@ -72,11 +76,11 @@ namespace Mivoza.Pdf.Tests.Imaging
         /// <summary>
         /// Saves an image of one row, without colour space or resolution, as a TIFF file.
         /// </summary>
-        private static byte[] SavedTiffRow(int width, int bits, byte[] samples)
+        private static byte[] SavedTiffRow(int width, int bits, byte[] samples, bool mask = false)
         {
             PdfBlockStream data = new PdfBlockStream();
             data.Write(samples, 0, samples.Length);
-            PdfVisualImage image = new PdfVisualImage { Width = width, Height = 1, BitsPerComponent = bits, ImageStream = data };
+            PdfVisualImage image = new PdfVisualImage { Width = width, Height = 1, BitsPerComponent = bits, ImageStream = data, IsImageMask = mask };
             MemoryStream output = new MemoryStream();
             image.Save(output, PdfVisualImageSaveFormat.Tiff);
             return output.ToArray();
@@ -87,6 +91,22 @@ namespace Mivoza.Pdf.Tests.Imaging
             byte[] data = new byte[count];
             Array.Fill(data, value);
             return data;
+        }
+
+        [Fact]
+        public void Png16BitAlphaTakesTheHighByte()
+        {
+            // One grey-and-alpha pixel of 16 bits a sample: grey 1234, alpha 8000 (hex).
+            ConnectionLayout png = new ConnectionLayout();
+            foreach ((string field, int value) in new[] { ("width", 1), ("bitsPerComponent", 16), ("colorType", 4) })
+            {
+                typeof(ConnectionLayout).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(png, value);
+            }
+            MemoryStream alpha = new MemoryStream();
+
+            typeof(ConnectionLayout).GetMethod("SplitAlpha", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(png, new object[] { new MemoryStream(new byte[] { 0x12, 0x34, 0x80, 0x00 }), alpha });
+
+            Assert.Equal(new byte[] { 0x80 }, alpha.ToArray());
         }
 
         [Fact]
