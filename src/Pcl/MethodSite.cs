@@ -20,6 +20,8 @@ namespace Mivoza.Pdf.Pcl
 		byte[] m_colorMapByteArray;
 		int[] m_bitsPerSample;
 		int[] m_extraSamples;
+		// Set by ExtractAlpha when any alpha byte of any strip is not 255.
+		bool m_hasTransparency;
 		#endregion
 
 		#region Constructors
@@ -175,12 +177,13 @@ namespace Mivoza.Pdf.Pcl
 			image[PdfNames.BitsPerComponent] = new PdfCosNumber(m_bitsPerSample[0]);
 
 			// The mask buffer exists only when extra samples are declared; it is attached later
-			// only if it keeps any bytes.
+			// only if ExtractAlpha finds an alpha byte that is not 255.
 			PdfBlockStream alpha = null;
 			if (m_extraSamples != null)
 			{
 				alpha = new PdfBlockStream();
 			}
+			m_hasTransparency = false;
 			PdfBlockStream content = new PdfBlockStream();
 
 			// Predictor 2 stores each sample as the difference from the one to its left; LZW and
@@ -309,7 +312,7 @@ namespace Mivoza.Pdf.Pcl
 			}
 
 			// Where every alpha value of every strip is 255, no soft mask is added.
-			if (!object.ReferenceEquals(alpha, null) && Array.Exists(alpha.UncheckDatabase(), value => value != 255))
+			if (!object.ReferenceEquals(alpha, null) && m_hasTransparency)
 			{
 				PdfCosStream mask = new PdfCosStream();
 				mask[PdfNames.Width] = new PdfCosNumber(Width);
@@ -362,6 +365,10 @@ namespace Mivoza.Pdf.Pcl
 					for (int i = 0; i < width; i++)
 					{
 						alpha.WriteByte(row[samples * i + 3]);
+						if (row[samples * i + 3] != 255)
+						{
+							m_hasTransparency = true;
+						}
 					}
 				}
 				component.Write(colorRow, 0, colorRow.Length);
