@@ -89,13 +89,7 @@ namespace Mivoza.Pdf.Imaging
                 // must check after length is set, stream encoding is applied and image size is matching meta information.
                 if (isImageMask == true)
                 {
-                    for (int i = 0; i < decoded.ChangePciture.Count; i++)
-                    {
-                        for (int j = 0; j < decoded.ChangePciture[i].Length; j++)
-                        {
-                            decoded.ChangePciture[i][j] = (byte)~decoded.ChangePciture[i][j];
-                        }
-                    }
+                    InvertBytes(decoded);
                 }
 
                 if (colorSpace != null && colorSpace.Type == PdfColorSpaceType.Indexed)
@@ -135,6 +129,21 @@ namespace Mivoza.Pdf.Imaging
             }
 
             return image;
+        }
+
+        /// <summary>
+        /// Inverts every byte of every block of the stream in place, as a stencil mask's samples
+        /// are turned so that 1 marks the pixels it paints.
+        /// </summary>
+        internal static void InvertBytes(PdfBlockStream stream)
+        {
+            for (int i = 0; i < stream.ChangePciture.Count; i++)
+            {
+                for (int j = 0; j < stream.ChangePciture[i].Length; j++)
+                {
+                    stream.ChangePciture[i][j] = (byte)~stream.ChangePciture[i][j];
+                }
+            }
         }
 
         private static bool IsValidRawSize(int width, int height, int numComponents, int bitsPerComponent)

@@ -438,11 +438,7 @@ namespace Mivoza.Pdf.Pcl {
 				// samples are inverted unless the Decode array starts with 1.
 				var maskDecode = (imageDictionary[PdfNames.D] ?? imageDictionary[PdfNames.Decode]) as PdfCosArray;
 				if (image.IsImageMask && image.ImageStream != null && (maskDecode == null || maskDecode.GetElementAsNumber(0) != 1)) {
-					for (var n = 0; n < image.ImageStream.ChangePciture.Count; n++) {
-						for (var m = 0; m < image.ImageStream.ChangePciture[n].Length; m++) {
-							image.ImageStream.ChangePciture[n][m] = (byte)~image.ImageStream.ChangePciture[n][m];
-						}
-					}
+					PdfImageDecoder.InvertBytes(image.ImageStream);
 				}
 
 				PdfVisualObject realImage = new PdfImageVisualObject(image);
