@@ -98,59 +98,19 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal void ExtractView()
         {
-            byte[] data = this.ReadAll();
-            int i = 2;
-            while (i + 4 <= data.Length && data[i] == 0xFF)
-            {
-                int marker = data[i + 1];
-                if (marker == 0xFF)
-                {
-                    i++;
-                    continue;
-                }
-                if (marker == 0xD8 || (marker >= 0xD0 && marker <= 0xD7) || marker == 0x01)
-                {
-                    i += 2;
-                    continue;
-                }
-                if (marker == 0xDA || marker == 0xD9)
-                {
-                    break;
-                }
-                int length = (data[i + 2] << 8) | data[i + 3];
-                int segment = i + 4;
-                int end = Math.Min(i + 2 + length, data.Length);
-                bool isFrame = marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC;
-                if (isFrame && segment + 6 <= end)
-                {
-                    this.height = (data[segment + 1] << 8) | data[segment + 2];
-                    this.width = (data[segment + 3] << 8) | data[segment + 4];
-                    this.components = data[segment + 5];
-                }
-                else if (marker == 0xEE && end - segment >= 12 && data[segment] == (byte)'A' && data[segment + 1] == (byte)'d'
-                    && data[segment + 2] == (byte)'o' && data[segment + 3] == (byte)'b' && data[segment + 4] == (byte)'e')
-                {
-                    this.hasAdobeMarker = true;
-                    this.adobeTransform = data[segment + 11];
-                }
-                else if (marker == 0xE1 && end - segment >= 14 && data[segment] == (byte)'E' && data[segment + 1] == (byte)'x'
-                    && data[segment + 2] == (byte)'i' && data[segment + 3] == (byte)'f')
-                {
-                    this.ReadOrientation(data, segment + 6, end);
-                }
-                i += 2 + length;
-            }
+            this.ReadMarkers(this.ReadAll());
         }
 
         /// <summary>
-        /// Decodes the data and writes the samples to the output. Three components are turned
-        /// from YCbCr to RGB when an Adobe marker asks for it, or, without a marker, unless
-        /// BuildPciture turned this off; four are turned from YCCK to CMYK when an Adobe marker
-        /// asks for it.
+        /// Reads the markers, as ExtractView does, then decodes the data and writes the samples
+        /// to the output. Three components are turned from YCbCr to RGB when an Adobe marker
+        /// asks for it, or, without a marker, unless BuildPciture turned this off; four are
+        /// turned from YCCK to CMYK when an Adobe marker asks for it.
         /// </summary>
         internal void DetachFunction(Stream output)
         {
             byte[] data = this.ReadAll();
+            this.ReadMarkers(data);
             JpegDecoder decoder = new JpegDecoder();
             decoder.SetInput(data);
             decoder.Identify();
@@ -194,6 +154,55 @@ namespace Mivoza.Pdf.Pcl
         #endregion
 
         #region Private Methods
+
+        /// <summary>
+        /// Reads the markers of the data up to the first scan: the frame's size and component
+        /// count, the Adobe marker and the EXIF orientation.
+        /// </summary>
+        private void ReadMarkers(byte[] data)
+        {
+            int i = 2;
+            while (i + 4 <= data.Length && data[i] == 0xFF)
+            {
+                int marker = data[i + 1];
+                if (marker == 0xFF)
+                {
+                    i++;
+                    continue;
+                }
+                if (marker == 0xD8 || (marker >= 0xD0 && marker <= 0xD7) || marker == 0x01)
+                {
+                    i += 2;
+                    continue;
+                }
+                if (marker == 0xDA || marker == 0xD9)
+                {
+                    break;
+                }
+                int length = (data[i + 2] << 8) | data[i + 3];
+                int segment = i + 4;
+                int end = Math.Min(i + 2 + length, data.Length);
+                bool isFrame = marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC;
+                if (isFrame && segment + 6 <= end)
+                {
+                    this.height = (data[segment + 1] << 8) | data[segment + 2];
+                    this.width = (data[segment + 3] << 8) | data[segment + 4];
+                    this.components = data[segment + 5];
+                }
+                else if (marker == 0xEE && end - segment >= 12 && data[segment] == (byte)'A' && data[segment + 1] == (byte)'d'
+                    && data[segment + 2] == (byte)'o' && data[segment + 3] == (byte)'b' && data[segment + 4] == (byte)'e')
+                {
+                    this.hasAdobeMarker = true;
+                    this.adobeTransform = data[segment + 11];
+                }
+                else if (marker == 0xE1 && end - segment >= 14 && data[segment] == (byte)'E' && data[segment + 1] == (byte)'x'
+                    && data[segment + 2] == (byte)'i' && data[segment + 3] == (byte)'f')
+                {
+                    this.ReadOrientation(data, segment + 6, end);
+                }
+                i += 2 + length;
+            }
+        }
 
         private byte[] ReadAll()
         {

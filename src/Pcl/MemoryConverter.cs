@@ -13,7 +13,6 @@ namespace Mivoza.Pdf.Pcl
         internal Stream SaveToolbox(Stream optionsSet)
         {
             ControlStream photoInfo = new ControlStream(optionsSet);
-            photoInfo.ExtractView();
             photoInfo.BuildPciture(this.optionsSet);
             PdfBlockStream outputStream = new PdfBlockStream();
             photoInfo.DetachFunction(outputStream);
