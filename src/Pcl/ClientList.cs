@@ -457,20 +457,12 @@ namespace Mivoza.Pdf.Pcl
             passHeight = new int[7] { 0, 0, 4, 0, 2, 0, 1 },
             columnStep = new int[7] { 8, 8, 4, 4, 2, 2, 1 },
             rowStep = new int[7] { 8, 8, 8, 4, 4, 2, 2 };
-            passWidth[0] = (width - passWidth[0] + columnStep[0] - 1) / columnStep[0];
-            passHeight[0] = (height - passHeight[0] + rowStep[0] - 1) / rowStep[0];
-            passWidth[1] = (width - passWidth[1] + columnStep[1] - 1) / columnStep[1];
-            passHeight[1] = (height - passHeight[1] + rowStep[1] - 1) / rowStep[1];
-            passWidth[2] = (width - passWidth[2] + columnStep[2] - 1) / columnStep[2];
-            passHeight[2] = (height - passHeight[2] + rowStep[2] - 1) / rowStep[2];
-            passWidth[3] = (width - passWidth[3] + columnStep[3] - 1) / columnStep[3];
-            passHeight[3] = (height - passHeight[3] + rowStep[3] - 1) / rowStep[3];
-            passWidth[4] = (width - passWidth[4] + columnStep[4] - 1) / columnStep[4];
-            passHeight[4] = (height - passHeight[4] + rowStep[4] - 1) / rowStep[4];
-            passWidth[5] = (width - passWidth[5] + columnStep[5] - 1) / columnStep[5];
-            passHeight[5] = (height - passHeight[5] + rowStep[5] - 1) / rowStep[5];
-            passWidth[6] = (width - passWidth[6] + columnStep[6] - 1) / columnStep[6];
-            passHeight[6] = (height - passHeight[6] + rowStep[6] - 1) / rowStep[6];
+            // Each pass's first column and row are turned into its width and height in pixels.
+            for (int pass = 0; pass < 7; pass++)
+            {
+                passWidth[pass] = (width - passWidth[pass] + columnStep[pass] - 1) / columnStep[pass];
+                passHeight[pass] = (height - passHeight[pass] + rowStep[pass] - 1) / rowStep[pass];
+            }
             PdfBlockStream data = new PdfBlockStream();
             for (int lk = 0; lk < 7; lk++)
             {
