@@ -356,26 +356,23 @@ namespace Mivoza.Pdf.Content
         }
 
         /// <summary>
-        /// Turns 8-bit CMYK samples into 8-bit RGB samples.
+        /// Turns 8-bit CMYK samples into 8-bit RGB samples, each pixel as DeviceCMYK converts it.
         /// </summary>
         private static PdfBlockStream CmykToRgb(PdfBlockStream cmyk)
         {
             PdfBlockStream rgb = new PdfBlockStream();
+            PdfCmykColorSpace colorSpace = new PdfCmykColorSpace();
             byte[] pixel = new byte[4];
             double[] components = new double[4];
-            double r = 0;
-            double g = 0;
-            double b = 0;
+            byte[] color = new byte[3];
             while (cmyk.Read(pixel, 0, 4) == 4)
             {
                 for (int i = 0; i < 4; i++)
                 {
                     components[i] = pixel[i] / 255.0;
                 }
-                PdfColorUtility.ConvertCmykToRgb(components, 0, ref r, ref g, ref b);
-                rgb.WriteByte((byte)(r * 255 + 0.5));
-                rgb.WriteByte((byte)(g * 255 + 0.5));
-                rgb.WriteByte((byte)(b * 255 + 0.5));
+                colorSpace.ConvertToRgb(components, 0, color, 0);
+                rgb.Write(color, 0, 3);
             }
             rgb.Position = 0;
             return rgb;
