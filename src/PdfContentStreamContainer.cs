@@ -343,14 +343,13 @@ namespace Mivoza.Pdf
         }
 
         /// <summary>
-        /// Looks up the resource in this container's own Resources first, then in each ancestor's
+        /// Looks up the resource in the container's own Resources first, then in each ancestor's
         /// along the Parent chain. Returns null when none has it.
         /// </summary>
-        private PdfCosObject FindResource(PdfCosName type, PdfCosName id)
+        internal static PdfCosObject FindResource(PdfCosDictionary container, PdfCosName type, PdfCosName id)
         {
             PdfCosObject resource = null;
-            PdfCosDictionary resources = contentStreamContainer[PdfNames.Resources] as PdfCosDictionary;
-            PdfCosDictionary container = this.contentStreamContainer;
+            PdfCosDictionary resources = container[PdfNames.Resources] as PdfCosDictionary;
             // Records every dictionary already visited, so a cyclic Parent chain ends the search
             // instead of looping forever.
             List<PdfCosDictionary> visited = new List<PdfCosDictionary>();
@@ -387,7 +386,7 @@ namespace Mivoza.Pdf
         [EditorBrowsable(EditorBrowsableState.Never)]
         public PdfCosDictionary GetGraphicsStateResource(PdfCosName gsID)
         {
-            return FindResource(PdfNames.ExtGState, gsID) as PdfCosDictionary;
+            return FindResource(this.contentStreamContainer, PdfNames.ExtGState, gsID) as PdfCosDictionary;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -395,32 +394,32 @@ namespace Mivoza.Pdf
         {
             // A match that is not a stream returns null. The other typed getters likewise return
             // null on a type mismatch.
-            return FindResource(PdfNames.XObject, xObjectID) as PdfCosStream;
+            return FindResource(this.contentStreamContainer, PdfNames.XObject, xObjectID) as PdfCosStream;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
         public PdfCosDictionary GetFontResource(PdfCosName fontID)
         {
-            return FindResource(PdfNames.Font, fontID) as PdfCosDictionary;
+            return FindResource(this.contentStreamContainer, PdfNames.Font, fontID) as PdfCosDictionary;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
         public PdfCosObject GetColorSpaceResource(PdfCosName colorSpaceID)
         {
             // Returns the raw object, because a color space entry need not be a dictionary.
-            return FindResource(PdfNames.ColorSpace, colorSpaceID);
+            return FindResource(this.contentStreamContainer, PdfNames.ColorSpace, colorSpaceID);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
         public PdfCosDictionary GetPatternResource(PdfCosName patternID)
         {
-            return FindResource(PdfNames.Pattern, patternID) as PdfCosDictionary;
+            return FindResource(this.contentStreamContainer, PdfNames.Pattern, patternID) as PdfCosDictionary;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
         public PdfCosDictionary GetShadingResource(PdfCosName shadingID)
         {
-            return FindResource(PdfNames.Shading, shadingID) as PdfCosDictionary;
+            return FindResource(this.contentStreamContainer, PdfNames.Shading, shadingID) as PdfCosDictionary;
         }
         #endregion
     }

@@ -594,29 +594,16 @@ namespace Mivoza.Pdf.Pcl
 
         /// <summary>
         /// Looks in the container's Resources, then in those of each Parent; a repeated container
-        /// ends the search.
+        /// ends the search. Null when the container or the name is missing.
         /// </summary>
         private static PdfCosObject FindResource(PdfCosDictionary container, PdfCosName category, PdfCosName name)
         {
-            List<PdfCosDictionary> visited = new List<PdfCosDictionary>();
-
-            while (container != null && name != null && !visited.Contains(container))
+            if (container == null || name == null)
             {
-                visited.Add(container);
-
-                PdfCosDictionary resources = container[PdfNames.Resources] as PdfCosDictionary;
-                PdfCosDictionary entries = resources != null ? resources[category] as PdfCosDictionary : null;
-                PdfCosObject resource = entries != null ? entries[name] : null;
-
-                if (resource != null)
-                {
-                    return resource;
-                }
-
-                container = container[PdfNames.Parent] as PdfCosDictionary;
+                return null;
             }
 
-            return null;
+            return PdfContentStreamContainer.FindResource(container, category, name);
         }
 
         /// <summary>
