@@ -86,9 +86,6 @@ namespace Mivoza.Pdf.Pcl
 		public override void HandleOperator(PdfContentStreamOperatorType op, double[] doubleOperands,
 			List<PdfCosObject> objectOperands)
 		{
-			// The byte length of the current operator in the source, read before any handler runs.
-			long length = this.operatorEndIndex - this.operatorStartIndex;
-
 			//graphics showing operators not pass (to substitute low permission fonts)
 			if (op == PdfContentStreamOperatorType.ShowText || op == PdfContentStreamOperatorType.ShowText3 || op == PdfContentStreamOperatorType.ShowText4)
 			{
@@ -142,7 +139,7 @@ namespace Mivoza.Pdf.Pcl
 			// original bytes are copied, so a form stays on the page.
 			base.HandleOperator(op, doubleOperands, objectOperands);
 			//add original operator bytes
-			this.CopySource(this.outputStream, this.operatorStartIndex, this.operatorStartIndex + length, this.copyBuffer);
+			this.CopySource(this.outputStream, this.operatorStartIndex, this.operatorEndIndex, this.copyBuffer);
 		}
 
 		/// <summary>
