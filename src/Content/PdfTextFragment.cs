@@ -324,15 +324,12 @@ namespace Mivoza.Pdf.Content
             fragment.Brush = _Brush;
 
             List<PdfTextGlyph> newGlyphs = new List<PdfTextGlyph>();
-            StringBuilder text = new StringBuilder();
 
             for (int i = startPos; i < startPos + count; i++)
             {
                 newGlyphs.Add(_Glyphs[i]);
-                text.Append(_Glyphs[i].Text);
             }
 
-            fragment.Text = text.ToString();
             fragment.Glyphs = new PdfTextGlyphCollection(newGlyphs);
             fragment.UpdateFragmentCorners();
 
