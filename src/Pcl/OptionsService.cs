@@ -226,10 +226,10 @@ namespace Mivoza.Pdf.Pcl
 			}
 
 			// As in XmlFile, the adjustments also move the line matrix, so text after this
-			// operator is placed where it is drawn; a positive value moves left.
+			// operator is placed where it is drawn.
 			if (state.FontDictionary != null && manager.SplitSelection.ContainsKey(state.FontDictionary))
 			{
-				state.Tlm.Translate(-advance * state.FontSize / 1000 * state.HorizontalScaling, 0);
+				MoveLineByAdjustments(state, advance);
 			}
 
 			MenuItemConverter cs = new MenuItemConverter(0, this.outputStream, new RegistryTable(), false);

@@ -353,9 +353,8 @@ namespace Mivoza.Pdf.Pcl
                     {
                         PdfFontMetrics fontMetric = control.SplitSelection[gs.FontDictionary];
                         AddCondition(fragment, gs, fontMetric);
-                        // The array's adjustments move the line matrix as well; a positive value
-                        // moves left.
-                        gs.Tlm.Translate(-glyphDisplacement * gs.FontSize / 1000 * gs.HorizontalScaling, 0);
+                        // The array's adjustments move the line matrix as well.
+                        MoveLineByAdjustments(gs, glyphDisplacement);
                     }
                 }
 
@@ -392,6 +391,15 @@ namespace Mivoza.Pdf.Pcl
                     AddCondition(fragment, state, fontMetric);
                 }
             }
+        }
+
+        /// <summary>
+        /// Moves the line matrix by the sum of a TJ array's numeric adjustments, given in
+        /// thousandths of text space; a positive value moves left.
+        /// </summary>
+        protected static void MoveLineByAdjustments(PdfGraphicsState state, double adjustments)
+        {
+            state.Tlm.Translate(-adjustments * state.FontSize / 1000 * state.HorizontalScaling, 0);
         }
 
         protected virtual void ChangeAction(PdfTextFragment fragment, PdfGraphicsState state)
