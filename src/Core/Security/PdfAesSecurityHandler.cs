@@ -127,22 +127,6 @@ namespace Mivoza.Pdf.Core.Security
         }
 
         /// <summary>
-        /// Encrypts the data of a stream with the key of its object.
-        /// </summary>
-        internal override PdfStream DisconnectPackage(PdfStream data, int objectNumber, int generation)
-        {
-            return ToStream(Crypt(true, ReadAll(data), objectNumber, generation));
-        }
-
-        /// <summary>
-        /// Decrypts the data of a stream with the key of its object.
-        /// </summary>
-        internal override PdfStream SplitToolbox(PdfStream data, int objectNumber, int generation)
-        {
-            return ToStream(Crypt(false, ReadAll(data), objectNumber, generation));
-        }
-
-        /// <summary>
         /// Builds the encryption dictionary: version 4 revision 4 with an AESV2 crypt filter for a
         /// 128-bit key, version 5 with an AESV3 crypt filter and the OE, UE and Perms entries for
         /// a 256-bit key.

@@ -32,22 +32,6 @@ namespace Mivoza.Pdf.Core.Security
         }
 
         /// <summary>
-        /// Encrypts the data of a stream with the key of its object.
-        /// </summary>
-        internal override PdfStream DisconnectPackage(PdfStream data, int objectNumber, int generation)
-        {
-            return ToStream(this.Crypt(ReadAll(data), objectNumber, generation));
-        }
-
-        /// <summary>
-        /// Decrypts the data of a stream with the key of its object.
-        /// </summary>
-        internal override PdfStream SplitToolbox(PdfStream data, int objectNumber, int generation)
-        {
-            return ToStream(this.Crypt(ReadAll(data), objectNumber, generation));
-        }
-
-        /// <summary>
         /// Builds the encryption dictionary: version 1 revision 2 for a 40-bit key, version 2
         /// revision 3 for a longer one, and version 4 revision 4 with an RC4 crypt filter when the
         /// metadata stays unencrypted.

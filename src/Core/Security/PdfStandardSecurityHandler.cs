@@ -732,14 +732,20 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         return optionsSet;
     }
 
+    /// <summary>
+    /// Encrypts the data of a stream with the key of its object, through the overload for bytes.
+    /// </summary>
     internal override PdfStream DisconnectPackage(PdfStream optionsSet, int managerInstance, int timerCount)
     {
-        return optionsSet;
+        return ToStream(DisconnectPackage(ReadAll(optionsSet), managerInstance, timerCount));
     }
 
+    /// <summary>
+    /// Decrypts the data of a stream with the key of its object, through the overload for bytes.
+    /// </summary>
     internal override PdfStream SplitToolbox(PdfStream optionsSet, int managerInstance, int timerCount)
     {
-        return optionsSet;
+        return ToStream(SplitToolbox(ReadAll(optionsSet), managerInstance, timerCount));
     }
 
     internal override PdfCosDictionaryContainer DisableAction()
