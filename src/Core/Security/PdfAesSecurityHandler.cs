@@ -1,6 +1,5 @@
 using System;
 using System.Security.Cryptography;
-using System.Text;
 using Mivoza.Pdf.Core.Cos;
 using Mivoza.Pdf.Pcl;
 
@@ -188,29 +187,6 @@ namespace Mivoza.Pdf.Core.Security
         }
 
         /// <summary>
-        /// Hashes a password with an 8-byte salt and, for the owner, the U entry: SHA-256 in
-        /// revision 5, the hash of algorithm 2.B in revision 6.
-        /// </summary>
-        /// <param name="password">The prepared password.</param>
-        /// <param name="salt">The array that holds the salt.</param>
-        /// <param name="saltOffset">The offset of the salt.</param>
-        /// <param name="userEntry">The first 48 bytes of the U entry, or null.</param>
-        /// <returns>The 32-byte hash.</returns>
-        private byte[] PasswordHash(byte[] password, byte[] salt, int saltOffset, byte[] userEntry)
-        {
-            int length = userEntry == null ? 0 : 48;
-            byte[] input = new byte[password.Length + 8 + length];
-            Array.Copy(password, input, password.Length);
-            Array.Copy(salt, saltOffset, input, password.Length, 8);
-            if (userEntry != null)
-            {
-                Array.Copy(userEntry, 0, input, password.Length + 8, 48);
-            }
-            byte[] hash = new EmulatorType().QuoteForm(input);
-            return ProcessDomain == 6 ? ComputeStrongHash(password, hash, userEntry) : hash;
-        }
-
-        /// <summary>
         /// Encrypts or decrypts whole blocks with AES-256 in CBC mode, a zero initialization
         /// vector and no padding.
         /// </summary>
@@ -228,21 +204,6 @@ namespace Mivoza.Pdf.Core.Security
                 cipher.ListResource(data, i, result, i);
             }
             return result;
-        }
-
-        /// <summary>
-        /// Prepares a password for revisions 5 and 6: SASLprep, UTF-8, at most 127 bytes.
-        /// </summary>
-        /// <param name="password">The password; null is the empty password.</param>
-        /// <returns>The password bytes.</returns>
-        private static byte[] PreparePassword(string password)
-        {
-            byte[] bytes = Encoding.UTF8.GetBytes(DomainResolver.UpdateResource(password ?? ""));
-            if (bytes.Length > 127)
-            {
-                Array.Resize(ref bytes, 127);
-            }
-            return bytes;
         }
 
         /// <summary>

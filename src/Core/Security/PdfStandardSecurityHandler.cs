@@ -520,29 +520,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
             {
                 return false;
             }
-            byte[] array = new byte[8];
-            byte[] array2 = new byte[8];
-            Array.Copy(optionsSet, 32, array, 0, 8);
-            Array.Copy(optionsSet, 40, array2, 0, 8);
-            string text = this.managerInstance ?? "";
-            string s = DomainResolver.UpdateResource(text);
-            byte[] bytes = Encoding.UTF8.GetBytes(s);
-            int num = (bytes.Length <= 127) ? bytes.Length : 127;
-            byte[] array3 = new byte[num + 8];
-            Array.Copy(bytes, 0, array3, 0, num);
-            Array.Copy(array, 0, array3, num, 8);
-            EmulatorType emulatorType = new EmulatorType();
-            byte[] array4 = emulatorType.QuoteForm(array3);
-            if (namesList == 6)
-            {
-                if (num < bytes.Length)
-                {
-                    byte[] array5 = new byte[num];
-                    Buffer.BlockCopy(bytes, 0, array5, 0, num);
-                    bytes = array5;
-                }
-                array4 = ComputeStrongHash(bytes, array4, null);
-            }
+            byte[] array4 = PasswordHash(PreparePassword(this.managerInstance), optionsSet, 32, null);
             for (int i = 0; i < 32; i++)
             {
                 if (optionsSet[i] != array4[i])
@@ -584,36 +562,9 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
             {
                 return false;
             }
-            byte[] array = new byte[8];
-            byte[] array2 = new byte[8];
-            Array.Copy(managerInstance, 32, array, 0, 8);
-            Array.Copy(managerInstance, 40, array2, 0, 8);
-            string text = timerCount ?? "";
-            string s = DomainResolver.UpdateResource(text);
-            byte[] bytes = Encoding.UTF8.GetBytes(s);
-            int num = (bytes.Length <= 127) ? bytes.Length : 127;
-            byte[] array3 = new byte[num + 8 + 48];
-            Array.Copy(bytes, 0, array3, 0, num);
-            Array.Copy(array, 0, array3, num, 8);
-            Array.Copy(optionsSet, 0, array3, num + 8, 48);
-            EmulatorType emulatorType = new EmulatorType();
-            byte[] array4 = emulatorType.QuoteForm(array3);
-            if (namesList == 6)
-            {
-                if (optionsSet.Length > 48)
-                {
-                    byte[] array5 = new byte[48];
-                    Buffer.BlockCopy(optionsSet, 0, array5, 0, 48);
-                    optionsSet = array5;
-                }
-                if (num < bytes.Length)
-                {
-                    byte[] array6 = new byte[num];
-                    Buffer.BlockCopy(bytes, 0, array6, 0, num);
-                    bytes = array6;
-                }
-                array4 = ComputeStrongHash(bytes, array4, optionsSet);
-            }
+            byte[] userEntry = new byte[48];
+            Array.Copy(optionsSet, userEntry, 48);
+            byte[] array4 = PasswordHash(PreparePassword(timerCount), managerInstance, 32, userEntry);
             bool result = true;
             for (int i = 0; i < 32; i++)
             {
@@ -662,6 +613,44 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         }
         windowInstance = array9;
         return EnableGroup(optionsSet, managerInstance);
+    }
+
+    /// <summary>
+    /// Prepares a password for revisions 5 and 6: SASLprep, UTF-8, at most 127 bytes.
+    /// </summary>
+    /// <param name="password">The password; null is the empty password.</param>
+    /// <returns>The password bytes.</returns>
+    protected static byte[] PreparePassword(string password)
+    {
+        byte[] bytes = Encoding.UTF8.GetBytes(DomainResolver.UpdateResource(password ?? ""));
+        if (bytes.Length > 127)
+        {
+            Array.Resize(ref bytes, 127);
+        }
+        return bytes;
+    }
+
+    /// <summary>
+    /// Hashes a password with an 8-byte salt and, for the owner, the U entry: SHA-256 in
+    /// revision 5, the hash of algorithm 2.B in revision 6.
+    /// </summary>
+    /// <param name="password">The prepared password.</param>
+    /// <param name="salt">The array that holds the salt.</param>
+    /// <param name="saltOffset">The offset of the salt.</param>
+    /// <param name="userEntry">The first 48 bytes of the U entry, or null.</param>
+    /// <returns>The 32-byte hash.</returns>
+    protected byte[] PasswordHash(byte[] password, byte[] salt, int saltOffset, byte[] userEntry)
+    {
+        int length = userEntry == null ? 0 : 48;
+        byte[] input = new byte[password.Length + 8 + length];
+        Array.Copy(password, input, password.Length);
+        Array.Copy(salt, saltOffset, input, password.Length, 8);
+        if (userEntry != null)
+        {
+            Array.Copy(userEntry, 0, input, password.Length + 8, 48);
+        }
+        byte[] hash = new EmulatorType().QuoteForm(input);
+        return ProcessDomain == 6 ? ComputeStrongHash(password, hash, userEntry) : hash;
     }
 
     protected byte[] ComputeStrongHash(byte[] password, byte[] k, byte[] u)
