@@ -14,7 +14,7 @@ namespace Mivoza.Pdf.Pcl
     {
         private const int BlockSize = 16;
 
-        private ICryptoTransform transform;
+        private TreeNodeProvider cipher;
 
         private bool forEncryption;
 
@@ -29,12 +29,8 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal void SplitQueue(bool forEncryption, byte[] iv, byte[] key)
         {
-            using (Aes aes = Aes.Create())
-            {
-                aes.Mode = CipherMode.CBC;
-                aes.Padding = PaddingMode.None;
-                this.transform = forEncryption ? aes.CreateEncryptor(key, iv) : aes.CreateDecryptor(key, iv);
-            }
+            this.cipher = new TreeNodeProvider();
+            this.cipher.CloneDialog(forEncryption, iv, key);
             this.forEncryption = forEncryption;
             this.ivPending = forEncryption;
             this.pendingCount = 0;
@@ -103,7 +99,8 @@ namespace Mivoza.Pdf.Pcl
                 {
                     pending[i] = pad;
                 }
-                written += transform.TransformBlock(pending, 0, BlockSize, output, outputOffset + written);
+                cipher.ListResource(pending, 0, output, outputOffset + written);
+                written += BlockSize;
             }
             else
             {
@@ -112,7 +109,7 @@ namespace Mivoza.Pdf.Pcl
                     throw new CryptographicException("last block incomplete in decryption");
                 }
                 byte[] block = new byte[BlockSize];
-                transform.TransformBlock(pending, 0, BlockSize, block, 0);
+                cipher.ListResource(pending, 0, block, 0);
                 // Every padding byte holds the padding length.
                 int pad = block[BlockSize - 1];
                 bool valid = pad >= 1 && pad <= BlockSize;
@@ -143,7 +140,8 @@ namespace Mivoza.Pdf.Pcl
                 Array.Copy(pending, 0, output, outputOffset, BlockSize);
                 return BlockSize;
             }
-            return transform.TransformBlock(pending, 0, BlockSize, output, outputOffset);
+            cipher.ListResource(pending, 0, output, outputOffset);
+            return BlockSize;
         }
     }
 }
