@@ -494,9 +494,8 @@ namespace Mivoza.Pdf.Annotations
             string text = Contents;
             // The caption may be drawn with a different font than the annotation font, chosen for
             // this text; only that substitute gets QuoteForm, and it is the one registered in the
-            // stream resources and named in the Tf command. An annotation has no form font cache,
-            // so the substitute is looked up in an empty one.
-            PdfFont captionFont = MenuProvider.SplitSelection(font, text, new Dictionary<string, object>());
+            // stream resources and named in the Tf command.
+            PdfFont captionFont = MenuProvider.SplitSelection(font, text, null);
             if (captionFont != font)
             {
                 captionFont.QuoteForm(text);

@@ -403,8 +403,7 @@ namespace Mivoza.Pdf.Forms
 			if (Font == null || string.IsNullOrEmpty(caption))
 				return;
 
-			// A field outside a form looks its substitute font up in an empty cache.
-			Dictionary<string, object> formatInformation = new Dictionary<string, object>();
+			Dictionary<string, object> formatInformation = null;
 			if (Field.Form != null)
 			{
 				formatInformation = Field.Form.Resources;

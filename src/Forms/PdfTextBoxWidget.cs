@@ -153,8 +153,7 @@ namespace Mivoza.Pdf.Forms
 			AddPackage[PdfNames.DA] = new PdfCosString(da);
 
 			string text = TextBoxField.Text ?? "";
-			// A field outside a form looks its substitute font up in an empty cache.
-			Dictionary<string, object> composition = Field.Form != null ? Field.Form.Resources : new Dictionary<string, object>();
+			Dictionary<string, object> composition = Field.Form != null ? Field.Form.Resources : null;
 
 			// The substitute font may differ from Font when the text needs glyphs Font lacks, and
 			// it is the one used for layout and drawing below.

@@ -478,11 +478,13 @@ namespace Mivoza.Pdf.Pcl
 
         /// <summary>
         /// Picks a substitute font by the kind that ComponentTree reports for managerInstance.
-        /// Substitutes are cached in timerCount, so later calls share one instance. An empty text
-        /// or an unhandled kind returns the given font unchanged.
+        /// Substitutes are cached in timerCount, so later calls share one instance; a null cache
+        /// (a field outside a form, an annotation) is an empty one. An empty text or an unhandled
+        /// kind returns the given font unchanged.
         /// </summary>
         internal static PdfFont SplitSelection(PdfFont optionsSet, string managerInstance, Dictionary<string, object> timerCount)
         {
+            timerCount = timerCount ?? new Dictionary<string, object>();
             PdfFont returnFont = optionsSet;
             if (!string.IsNullOrEmpty(managerInstance))
             {
