@@ -472,9 +472,7 @@ namespace Mivoza.Pdf.Transforms
                 PdfVisualImage image = PdfImageDecoder.UpdateResource(imageStream, true);
 
                 imageStream = CloneImage(image);
-                // The source's soft mask and stencil mask go with the converted samples.
-                imageStream[PdfNames.SMask] = image.CloseResource[PdfNames.SMask];
-                imageStream[PdfNames.Mask] = image.CloseResource[PdfNames.Mask] as PdfCosStream;
+                KeepMasks(imageStream, image);
 
             }
 

@@ -741,9 +741,7 @@ namespace Mivoza.Pdf.Transforms
 
 
                 xobjectStream = CreateGrayImage(visualImage);
-                // The source's soft mask and stencil mask go with the converted samples.
-                xobjectStream[PdfNames.SMask] = visualImage.CloseResource[PdfNames.SMask];
-                xobjectStream[PdfNames.Mask] = visualImage.CloseResource[PdfNames.Mask] as PdfCosStream;
+                KeepMasks(xobjectStream, visualImage);
 
             }
 

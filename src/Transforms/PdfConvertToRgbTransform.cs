@@ -313,9 +313,7 @@ namespace Mivoza.Pdf.Transforms
 				// stream.
 				PdfVisualImage visualImage = PdfImageDecoder.UpdateResource(imageStream, true);
 				imageStream = CreateRgbImage(visualImage);
-				// The source's soft mask and stencil mask go with the converted samples.
-				imageStream[PdfNames.SMask] = visualImage.CloseResource[PdfNames.SMask];
-				imageStream[PdfNames.Mask] = visualImage.CloseResource[PdfNames.Mask] as PdfCosStream;
+				KeepMasks(imageStream, visualImage);
 			}
 			return imageStream;
 		}

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Mivoza.Pdf.Content;
 using Mivoza.Pdf.Graphics.Operators;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
@@ -188,6 +189,18 @@ namespace Mivoza.Pdf.Transforms
             }
 
             return false;
+        }
+
+        /// <summary>
+        /// Gives an image converted to another colour space the source's soft mask and stencil
+        /// mask, which go with the converted samples.
+        /// </summary>
+        /// <param name="target">The stream of the converted image.</param>
+        /// <param name="source">The decoded source image.</param>
+        internal static void KeepMasks(PdfCosStream target, PdfVisualImage source)
+        {
+            target[PdfNames.SMask] = source.CloseResource[PdfNames.SMask];
+            target[PdfNames.Mask] = source.CloseResource[PdfNames.Mask] as PdfCosStream;
         }
 
 		/// <summary>
