@@ -37,13 +37,7 @@ namespace Mivoza.Pdf.Pcl
 			this.transformedStreams.Push(new PdfBlockStream());
 			this.outputOperators = new List<PdfContentStreamOperator>();
 			this.Setup();
-			PdfCosArray contents = this.context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
-			// A form XObject holds its content in its own stream.
-			if (contents == null && this.context.ContentStreamContainer is PdfCosStream)
-			{
-				contents = new PdfCosArray();
-				contents.Add(this.context.ContentStreamContainer);
-			}
+			PdfCosArray contents = this.ContentStreams();
 			if (contents != null)
 			{
 				PdfContentStreamOperatorHandler contentParser = new PdfContentStreamOperatorHandler(this);

@@ -74,15 +74,9 @@ namespace Mivoza.Pdf.Transforms
 
 			Setup();
 
-			PdfCosArray contents = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+			// A form XObject's own stream is written back below.
+			PdfCosArray contents = ContentStreams();
 			PdfContentStreamOperatorHandler operatorHandler;
-
-			// A form XObject holds its content in its own stream, which is written back below.
-			if (contents == null && context.ContentStreamContainer is PdfCosStream)
-			{
-				contents = new PdfCosArray();
-				contents.Add(context.ContentStreamContainer);
-			}
 
             if (contents != null)
             {
@@ -176,6 +170,22 @@ namespace Mivoza.Pdf.Transforms
 
 			outputOperators.Clear();
 		}
+
+        /// <summary>
+        /// Gets the content streams of the current context: its Contents array, or for a form
+        /// XObject, which holds its content in its own stream, an array of that stream.
+        /// </summary>
+        /// <returns>The content streams, or null when the context has neither.</returns>
+        internal PdfCosArray ContentStreams()
+        {
+            PdfCosArray contents = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+            if (contents == null && context.ContentStreamContainer is PdfCosStream)
+            {
+                contents = new PdfCosArray();
+                contents.Add(context.ContentStreamContainer);
+            }
+            return contents;
+        }
 
         private bool IsEnclosingContainer(PdfContentStreamContainer container)
         {
