@@ -1,3 +1,4 @@
+using System;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
 
@@ -8,6 +9,11 @@ namespace Mivoza.Pdf.Actions
     /// </summary>
     public class PdfNamedAction : PdfAction
     {
+        /// <summary>
+        /// The N entry of each predefined action, in the order of PdfActionName.
+        /// </summary>
+        private static readonly PdfCosName[] actionNames = { PdfNames.NextPage, PdfNames.PrevPage, PdfNames.FirstPage, PdfNames.LastPage, PdfNames.Print };
+
         /// <summary>
         /// Initializes a new instance of the <see cref="PdfNamedAction"/> class.
         /// </summary>
@@ -32,35 +38,12 @@ namespace Mivoza.Pdf.Actions
             get
             {
                 PdfCosName name = this.CloneDialog[PdfNames.N] as PdfCosName;
-                if (name != null)
-                {
-                    if (name.Equals(PdfNames.PrevPage))
-                    {
-                        return PdfActionName.PrevPage;
-                    }
-
-                    if (name.Equals(PdfNames.FirstPage))
-                    {
-                        return PdfActionName.FirstPage;
-                    }
-
-                    if (name.Equals(PdfNames.LastPage))
-                    {
-                        return PdfActionName.LastPage;
-                    }
-
-                    if (name.Equals(PdfNames.Print))
-                    {
-                        return PdfActionName.Print;
-                    }
-                }
-
-                return PdfActionName.NextPage;
+                int index = name == null ? -1 : Array.FindIndex(actionNames, name.Equals);
+                return index < 0 ? PdfActionName.NextPage : (PdfActionName)index;
             }
             set
             {
-                PdfCosName[] names = { PdfNames.NextPage, PdfNames.PrevPage, PdfNames.FirstPage, PdfNames.LastPage, PdfNames.Print };
-                this.CloneDialog[PdfNames.N] = names[(int)value];
+                this.CloneDialog[PdfNames.N] = actionNames[(int)value];
             }
         }
     }

@@ -1,3 +1,4 @@
+using System;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
 
@@ -85,18 +86,8 @@ namespace Mivoza.Pdf.Annotations
         private int ReadName(PdfCosName key, PdfCosName[] names, int defaultIndex)
         {
             PdfCosName name = optionsSet[key] as PdfCosName;
-            if (name != null)
-            {
-                for (int i = 0; i < names.Length; i++)
-                {
-                    if (name.Equals(names[i]))
-                    {
-                        return i;
-                    }
-                }
-            }
-
-            return defaultIndex;
+            int index = name == null ? -1 : Array.FindIndex(names, name.Equals);
+            return index < 0 ? defaultIndex : index;
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
 
@@ -48,15 +49,8 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 PdfCosName name = optionsSet[PdfNames.Subtype] as PdfCosName;
-                for (int i = 0; name != null && i < styles.Length; i++)
-                {
-                    if (name.Equals(styles[i]))
-                    {
-                        return (Pdf3DAnimationStyle)i;
-                    }
-                }
-
-                return Pdf3DAnimationStyle.None;
+                int index = name == null ? -1 : Array.FindIndex(styles, name.Equals);
+                return index < 0 ? Pdf3DAnimationStyle.None : (Pdf3DAnimationStyle)index;
             }
             set
             {

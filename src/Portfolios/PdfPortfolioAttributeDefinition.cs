@@ -56,13 +56,8 @@ namespace Mivoza.Pdf.Portfolios
                 if (subtype == null)
                     return PdfPortfolioAttributeDefinitionType.NoType;
 
-                for (int i = 0; i < SubtypeNames.Length; i++)
-                {
-                    if (subtype.Equals(SubtypeNames[i]))
-                        return (PdfPortfolioAttributeDefinitionType)i;
-                }
-
-                return PdfPortfolioAttributeDefinitionType.Unknown;
+                int index = Array.FindIndex(SubtypeNames, subtype.Equals);
+                return index < 0 ? PdfPortfolioAttributeDefinitionType.Unknown : (PdfPortfolioAttributeDefinitionType)index;
             }
             set
             {
