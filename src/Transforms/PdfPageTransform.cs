@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Mivoza.Pdf.Content;
 using Mivoza.Pdf.Graphics.Operators;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
@@ -73,15 +74,9 @@ namespace Mivoza.Pdf.Transforms
 
 			Setup();
 
-			PdfCosArray contents = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+			// A form XObject's own stream is written back below.
+			PdfCosArray contents = ContentStreams();
 			PdfContentStreamOperatorHandler operatorHandler;
-
-			// A form XObject holds its content in its own stream, which is written back below.
-			if (contents == null && context.ContentStreamContainer is PdfCosStream)
-			{
-				contents = new PdfCosArray();
-				contents.Add(context.ContentStreamContainer);
-			}
 
             if (contents != null)
             {
@@ -176,6 +171,22 @@ namespace Mivoza.Pdf.Transforms
 			outputOperators.Clear();
 		}
 
+        /// <summary>
+        /// Gets the content streams of the current context: its Contents array, or for a form
+        /// XObject, which holds its content in its own stream, an array of that stream.
+        /// </summary>
+        /// <returns>The content streams, or null when the context has neither.</returns>
+        internal PdfCosArray ContentStreams()
+        {
+            PdfCosArray contents = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+            if (contents == null && context.ContentStreamContainer is PdfCosStream)
+            {
+                contents = new PdfCosArray();
+                contents.Add(context.ContentStreamContainer);
+            }
+            return contents;
+        }
+
         private bool IsEnclosingContainer(PdfContentStreamContainer container)
         {
             if (ReferenceEquals(container.ContentStreamContainer, context.ContentStreamContainer))
@@ -188,6 +199,18 @@ namespace Mivoza.Pdf.Transforms
             }
 
             return false;
+        }
+
+        /// <summary>
+        /// Gives an image converted to another colour space the source's soft mask and stencil
+        /// mask, which go with the converted samples.
+        /// </summary>
+        /// <param name="target">The stream of the converted image.</param>
+        /// <param name="source">The decoded source image.</param>
+        internal static void KeepMasks(PdfCosStream target, PdfVisualImage source)
+        {
+            target[PdfNames.SMask] = source.CloseResource[PdfNames.SMask];
+            target[PdfNames.Mask] = source.CloseResource[PdfNames.Mask] as PdfCosStream;
         }
 
 		/// <summary>
