@@ -2677,6 +2677,51 @@ namespace Mivoza.Pdf.Graphics
         }
 
         /// <summary>
+        /// Tells whether the blocks of a formatted line are drawn at their stretched width: on a
+        /// justified paragraph's lines, except its last line and lines ending in a hard break.
+        /// </summary>
+        private static bool IsStretched(PdfFormattedRow row)
+        {
+            return row.Original.HorizontalAlign == PdfStringHorizontalAlign.Justified && !row.IsLast && !row.CanWrap;
+        }
+
+        /// <summary>
+        /// Gets how far the formatted passes step down after line i, before any spacing after.
+        /// After a paragraph's last line it is the next line's height, whatever the spacing mode,
+        /// as Height and GetFittingRows count it. Otherwise single spacing takes the next line's
+        /// height, exact spacing takes LineSpacing, and multiple spacing takes LineSpacing as a
+        /// factor of the next line's height: a height of 12 with LineSpacing 1.5 steps 18. The
+        /// last of lineCount lines counts itself as the next line. A spacing mode outside these
+        /// three gives false, and the passes do not step.
+        /// </summary>
+        private static bool TryGetRowStep(PdfFormattedRowCollection lines, int i, int lineCount, out double step)
+        {
+            PdfFormattedRow next = (i + 1 < lineCount) ? lines[i + 1] : lines[i];
+
+            if (lines[i].IsLast)
+            {
+                step = next.ActualHeight;
+                return true;
+            }
+
+            switch (lines[i].Original.LineSpacingMode)
+            {
+                case PdfFormattedParagraphLineSpacing.Single:
+                    step = next.ActualHeight;
+                    return true;
+                case PdfFormattedParagraphLineSpacing.Exact:
+                    step = lines[i].Original.LineSpacing;
+                    return true;
+                case PdfFormattedParagraphLineSpacing.Multiple:
+                    step = next.ActualHeight * lines[i].Original.LineSpacing;
+                    return true;
+                default:
+                    step = 0.0;
+                    return false;
+            }
+        }
+
+        /// <summary>
         /// Walks the same lines and vertical advances as DrawBlockText and paints each block's
         /// background, or the image of an image block. The advance rules here must match those in
         /// DrawBlockText, DrawBlockDecorations and AddBlockLinks, or the passes drift apart.
@@ -2706,7 +2751,7 @@ namespace Mivoza.Pdf.Graphics
 
                     // Justified lines use the stretched block width, except on lines flagged by
                     // either of the two excluded properties.
-                    double blockWidth = (lines[i].Original.HorizontalAlign == PdfStringHorizontalAlign.Justified && !lines[i].IsLast && !lines[i].CanWrap) ? blocks[num3].Width : blocks[num3].NominalWidth;
+                    double blockWidth = IsStretched(lines[i]) ? blocks[num3].Width : blocks[num3].NominalWidth;
 
                     PdfFormattedImageBlock imageBlock = blocks[num3] as PdfFormattedImageBlock;
 
@@ -2730,30 +2775,12 @@ namespace Mivoza.Pdf.Graphics
                     num += blockWidth;
                 }
 
-                // The step down is the next line's height, as Height and GetFittingRows count it;
-                // after a paragraph's last line it ignores the spacing mode. Only those lines add
-                // the spacing after.
-                PdfFormattedRow next = (i + 1 < lineCount) ? lines[i + 1] : lines[i];
-                if (lines[i].IsLast)
+                // Every pass steps down by TryGetRowStep. Only a paragraph's last line adds the
+                // spacing after.
+                double step;
+                if (TryGetRowStep(lines, i, lineCount, out step))
                 {
-                    num2 += next.ActualHeight;
-                }
-                else
-                {
-                    switch (lines[i].Original.LineSpacingMode)
-                    {
-                        case PdfFormattedParagraphLineSpacing.Single:
-                            num2 += next.ActualHeight;
-                            break;
-                        case PdfFormattedParagraphLineSpacing.Exact:
-                            num2 += lines[i].Original.LineSpacing;
-                            break;
-                        // Multiple spacing treats LineSpacing as a factor. For example, a line
-                        // height of 12 with LineSpacing 1.5 advances by 18.
-                        case PdfFormattedParagraphLineSpacing.Multiple:
-                            num2 += next.ActualHeight * lines[i].Original.LineSpacing;
-                            break;
-                    }
+                    num2 += step;
                 }
 
                 if (lines[i].IsLast)
@@ -2854,7 +2881,7 @@ namespace Mivoza.Pdf.Graphics
 
                     // Justified lines write stretched text at the stretched width. All other lines
                     // write plain text at the natural width.
-                    if (lines[i].Original.HorizontalAlign == PdfStringHorizontalAlign.Justified && !lines[i].IsLast && !lines[i].CanWrap)
+                    if (IsStretched(lines[i]))
                     {
                         blockWidth = pdfFormattedTextBlock.Width;
                         buffer = pdfFormattedTextBlock.Font.EnableContext(pdfFormattedTextBlock.Text, blockWidth);
@@ -2910,27 +2937,12 @@ namespace Mivoza.Pdf.Graphics
                     num += blockWidth;
                 }
 
-                PdfFormattedRow next = (i + 1 < lineCount) ? lines[i + 1] : lines[i];
-                if (lines[i].IsLast)
+                // Moving by -num returns to the line's left edge while stepping down one line, by
+                // the same amount as the other passes.
+                double step;
+                if (TryGetRowStep(lines, i, lineCount, out step))
                 {
-                    // Moving by -num returns to the line's left edge while stepping down one line.
-                    // The vertical amounts must equal those used by the other passes.
-                    PaneAttribute.Reduce((Stream)contentStream.InternalStream, -num, -next.ActualHeight);
-                }
-                else
-                {
-                    switch (lines[i].Original.LineSpacingMode)
-                    {
-                        case PdfFormattedParagraphLineSpacing.Single:
-                            PaneAttribute.Reduce((Stream)contentStream.InternalStream, -num, -next.ActualHeight);
-                            break;
-                        case PdfFormattedParagraphLineSpacing.Exact:
-                            PaneAttribute.Reduce((Stream)contentStream.InternalStream, -num, -lines[i].Original.LineSpacing);
-                            break;
-                        case PdfFormattedParagraphLineSpacing.Multiple:
-                            PaneAttribute.Reduce((Stream)contentStream.InternalStream, -num, -next.ActualHeight * lines[i].Original.LineSpacing);
-                            break;
-                    }
+                    PaneAttribute.Reduce((Stream)contentStream.InternalStream, -num, -step);
                 }
 
                 // Spacing after applies only on lines with this flag, matching the other passes.
@@ -2970,7 +2982,7 @@ namespace Mivoza.Pdf.Graphics
                 {
                     pdfFormattedTextBlock = blocks[num3] as PdfFormattedTextBlock;
 
-                    double num4 = (lines[i].Original.HorizontalAlign == PdfStringHorizontalAlign.Justified && !lines[i].IsLast && !lines[i].CanWrap) ? blocks[num3].Width : blocks[num3].NominalWidth;
+                    double num4 = IsStretched(lines[i]) ? blocks[num3].Width : blocks[num3].NominalWidth;
 
                     // Decorations are drawn only for text blocks whose text colour carries a
                     // colour, because the pen is built from that colour.
@@ -3009,25 +3021,10 @@ namespace Mivoza.Pdf.Graphics
                 }
 
                 // The vertical advance matches DrawBlockBackgrounds exactly.
-                PdfFormattedRow next = (i + 1 < lineCount) ? lines[i + 1] : lines[i];
-                if (lines[i].IsLast)
+                double step;
+                if (TryGetRowStep(lines, i, lineCount, out step))
                 {
-                    num2 += next.ActualHeight;
-                }
-                else
-                {
-                    switch (lines[i].Original.LineSpacingMode)
-                    {
-                        case PdfFormattedParagraphLineSpacing.Single:
-                            num2 += next.ActualHeight;
-                            break;
-                        case PdfFormattedParagraphLineSpacing.Exact:
-                            num2 += lines[i].Original.LineSpacing;
-                            break;
-                        case PdfFormattedParagraphLineSpacing.Multiple:
-                            num2 += next.ActualHeight * lines[i].Original.LineSpacing;
-                            break;
-                    }
+                    num2 += step;
                 }
 
                 if (lines[i].IsLast)
@@ -3063,7 +3060,7 @@ namespace Mivoza.Pdf.Graphics
                 {
                     pdfFormattedTextBlock = blocks[num3] as PdfFormattedTextBlock;
 
-                    double num4 = (lines[i].Original.HorizontalAlign == PdfStringHorizontalAlign.Justified && !lines[i].IsLast && !lines[i].CanWrap) ? blocks[num3].Width : blocks[num3].NominalWidth;
+                    double num4 = IsStretched(lines[i]) ? blocks[num3].Width : blocks[num3].NominalWidth;
 
                     if (pdfFormattedTextBlock != null && pdfFormattedTextBlock.Action != null)
                     {
@@ -3102,25 +3099,10 @@ namespace Mivoza.Pdf.Graphics
                 }
 
                 // The vertical advance matches the drawing passes, so links line up with the text.
-                PdfFormattedRow next = (i + 1 < lineCount) ? lines[i + 1] : lines[i];
-                if (lines[i].IsLast)
+                double step;
+                if (TryGetRowStep(lines, i, lineCount, out step))
                 {
-                    num2 += next.ActualHeight;
-                }
-                else
-                {
-                    switch (lines[i].Original.LineSpacingMode)
-                    {
-                        case PdfFormattedParagraphLineSpacing.Single:
-                            num2 += next.ActualHeight;
-                            break;
-                        case PdfFormattedParagraphLineSpacing.Exact:
-                            num2 += lines[i].Original.LineSpacing;
-                            break;
-                        case PdfFormattedParagraphLineSpacing.Multiple:
-                            num2 += next.ActualHeight * lines[i].Original.LineSpacing;
-                            break;
-                    }
+                    num2 += step;
                 }
 
                 if (lines[i].IsLast)
