@@ -425,13 +425,6 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
                     // Wrap ends a word just after a line feed, so such a word ends its row.
                     lineend = lastBlock != null && lastBlock.Text.EndsWith(Symbol.cU);
 
-                    if (index == rows.Count - 1 && lastBlock != null)
-                    {
-                        // Trailing breaks and spaces are removed only from the paragraph's last
-                        // word so they add no width.
-                        lastBlock.Text = lastBlock.Text.TrimEnd(new char[] { '\r', '\n', ' ', '\t' });
-                    }
-
                     if (isFirstInstanceOfParagraph && firstBlock != null) // Remove heading white spaces
                     {
                         firstBlock.Text = firstBlock.Text.TrimStart(new char[] { '\r', '\n', ' ', '\t' });
