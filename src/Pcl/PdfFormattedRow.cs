@@ -130,12 +130,12 @@ namespace Mivoza.Pdf.Pcl
         }
 
         /// <summary>
-        /// Returns where a line starts in a box of the given width: after the paragraph's left
-        /// indent, the first-line indent on the first line or the hanging indent and bullet width
-        /// on the others, then moved right by the free width for right alignment and by half of it
-        /// for centering. Left and justified lines start at the indent.
+        /// Returns where a line starts: after the paragraph's left indent, the first-line indent
+        /// on the first line or the hanging indent and bullet width on the others, then moved
+        /// right by the width the line leaves free of its ActualWidth for right alignment and by
+        /// half of it for centering. Left and justified lines start at the indent.
         /// </summary>
-        internal static double ComputeMetrics(PdfFormattedRow row, double width)
+        internal static double ComputeMetrics(PdfFormattedRow row)
         {
             PdfFormattedParagraph paragraph = row.Original;
             double offset = paragraph.LeftIndentation;

@@ -461,9 +461,10 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
             int i;
             for (int rowIndex = 0; rowIndex < updatedParagraphs.Count; rowIndex++)
             {
-                // Metrics are computed against the full box width, not the row's reduced width.
+                // Metrics place the row within its own width, ActualWidth, once OrganizeRows has
+                // trimmed it.
                 updatedParagraphs[rowIndex].OrganizeRows();
-                updatedParagraphs[rowIndex].Metrics = PdfFormattedRow.ComputeMetrics(updatedParagraphs[rowIndex], this.textBoxWidth);
+                updatedParagraphs[rowIndex].Metrics = PdfFormattedRow.ComputeMetrics(updatedParagraphs[rowIndex]);
                 lineWidth = updatedParagraphs[rowIndex].ActualWidth;
 
                 // OrganizeRows has trimmed the spaces after the row's last word.
