@@ -856,6 +856,18 @@ namespace Mivoza.Pdf.Graphics.Svg
 			// The start of the current subpath, where Z leaves the current point.
 			PdfPoint subpathStart = new PdfPoint(path.SelectClient.X, path.SelectClient.Y);
 
+			// Completes the number in progress: its value is appended to the buffer and the
+			// number, sign, divisor and decimal point start over.
+			void FlushNumber()
+			{
+				values = AppendPathValue(values, valueCount, (sign * number) / divisor);
+				valueCount++;
+				number = 0;
+				sign = 1;
+				divisor = 1;
+				hasDecimalPoint = false;
+			}
+
 			for (int i = 0; i < pathData.Length; i++)
 			{
 				if (pathData[i] == 'M' || pathData[i] == 'm' ||
@@ -872,12 +884,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 					{
 						// A pending number is completed first so that it belongs to the command
 						// that was active before this letter.
-						values = AppendPathValue(values, valueCount, (sign * number) / divisor);
-						valueCount++;
-						number = 0;
-						sign = 1;
-						divisor = 1;
-						hasDecimalPoint = false;
+						FlushNumber();
 					}
 					hasNumber = false;
 
@@ -892,12 +899,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 				{
 					if (hasNumber)
 					{
-						values = AppendPathValue(values, valueCount, (sign * number) / divisor);
-						valueCount++;
-						number = 0;
-						sign = 1;
-						divisor = 1;
-						hasDecimalPoint = false;
+						FlushNumber();
 					}
 					hasNumber = false;
 
@@ -916,12 +918,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 				{
 					if (hasNumber)
 					{
-						values = AppendPathValue(values, valueCount, (sign * number) / divisor);
-						valueCount++;
-						number = 0;
-						sign = 1;
-						divisor = 1;
-						hasDecimalPoint = false;
+						FlushNumber();
 					}
 					hasNumber = false;
 				}
@@ -949,12 +946,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 					{
 						// An exponent such as "1e-5" is not recognised. The 'e' is skipped and the
 						// minus starts a new number.
-						values = AppendPathValue(values, valueCount, (sign * number) / divisor);
-						valueCount++;
-						number = 0;
-						sign = 1;
-						divisor = 1;
-						hasDecimalPoint = false;
+						FlushNumber();
 					}
 					hasNumber = false;
 					sign = -1;
@@ -964,11 +956,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 					if (hasDecimalPoint && hasNumber)
 					{
 						// A second point starts the next number, so ".5.5" gives 0.5 and 0.5.
-						values = AppendPathValue(values, valueCount, (sign * number) / divisor);
-						valueCount++;
-						number = 0;
-						sign = 1;
-						divisor = 1;
+						FlushNumber();
 					}
 					hasDecimalPoint = true;
 				}
@@ -976,12 +964,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 			if (hasNumber)
 			{
-				values = AppendPathValue(values, valueCount, (sign * number) / divisor);
-				valueCount++;
-				number = 0;
-				sign = 1;
-				divisor = 1;
-				hasDecimalPoint = false;
+				FlushNumber();
 			}
 
 			// Trailing values that are not followed by a command letter are emitted here. With no
