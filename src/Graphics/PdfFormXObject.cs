@@ -37,10 +37,10 @@ namespace Mivoza.Pdf.Graphics
       PdfCosArray bBox = new PdfCosArray(new double[] { 0, 0, width, height });
       contentStreamContainer[PdfNames.BBox] = bBox;
       PdfCosArray procSet = new PdfCosArray();
-      procSet.Add(new PdfCosName("/PDF"));
-      procSet.Add(new PdfCosName("/Text"));
-      procSet.Add(new PdfCosName("/ImageB"));
-      procSet.Add(new PdfCosName("/ImageC"));
+      procSet.Add(PdfNames.PDF);
+      procSet.Add(PdfNames.Text);
+      procSet.Add(PdfNames.ImageB);
+      procSet.Add(PdfNames.ImageC);
       PdfCosDictionary resources = new
       PdfCosDictionary();
       resources[PdfNames.ProcSet] = procSet;
@@ -93,10 +93,10 @@ namespace Mivoza.Pdf.Graphics
       // unit maps to one form unit.
       contentStreamContainer[PdfNames.BBox] = bBox;
       PdfCosArray procSet = new PdfCosArray();
-      procSet.Add(new PdfCosName("/PDF"));
-      procSet.Add(new PdfCosName("/Text"));
-      procSet.Add(new PdfCosName("/ImageB"));
-      procSet.Add(new PdfCosName("/ImageC"));
+      procSet.Add(PdfNames.PDF);
+      procSet.Add(PdfNames.Text);
+      procSet.Add(PdfNames.ImageB);
+      procSet.Add(PdfNames.ImageC);
       PdfCosDictionary resources = new
       PdfCosDictionary();
       resources[PdfNames.ProcSet] = procSet;

@@ -1972,8 +1972,8 @@ namespace Mivoza.Pdf.Graphics
 
             // The mask's pixel size is read from its stream dictionary, with 0 used when an entry
             // is absent. The aspect ratio below depends on both entries being present.
-            double wdth = cosstream.ShowProject("/Width", 0);
-            double hgt = cosstream.ShowProject("/Height", 0);
+            double wdth = cosstream.GetKeyValueAsNumber(PdfNames.Width, 0);
+            double hgt = cosstream.GetKeyValueAsNumber(PdfNames.Height, 0);
 
             PdfSize size = new PdfSize(width, height);
 

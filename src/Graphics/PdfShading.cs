@@ -84,7 +84,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return shadingDictionary.CloseAssembly("/AntiAlias", false);
+                return shadingDictionary.GetKeyValueAsBool(PdfNames.AntiAlias, false);
             }
 
             set

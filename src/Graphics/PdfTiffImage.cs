@@ -150,7 +150,7 @@ namespace Mivoza.Pdf.Graphics
 		{
 			get
 			{
-				return SplitSelection.CloneConnection("/Width", 0);
+				return SplitSelection.CloneConnection(PdfNames.Width, 0);
 			}
 			set
 			{
@@ -169,7 +169,7 @@ namespace Mivoza.Pdf.Graphics
 		{
 			get
 			{
-				return SplitSelection.CloneConnection("/Height", 0);
+				return SplitSelection.CloneConnection(PdfNames.Height, 0);
 			}
 			set
 			{
