@@ -468,20 +468,12 @@ namespace Mivoza.Pdf.Pcl
 
             List<PdfColor> colors = new List<PdfColor>();
 
-            bool isPercent = false;
-
             for (int i = 0; i < gradient.Children.Count; i++)
             {
                 XmlTreeNode childSet = gradient.Children[i];
 
-                // A stop offset with a percent sign is divided by 100, so "50%" and "0.5" both
-                // give 0.5.
-                double number = GetLengthAttribute(childSet, new Deployment(XmlFileSite.SaveToolbox(142881)), 0, out isPercent);
-
-                if (isPercent)
-                {
-                    number = number / 100;
-                }
+                // A stop offset is read as a fraction, so "50%" and "0.5" both give 0.5.
+                double number = GetFractionAttribute(childSet, new Deployment(XmlFileSite.SaveToolbox(142881)), 0);
 
                 numbers.Add(number);
 
