@@ -66,10 +66,20 @@ namespace Mivoza.Pdf.Graphics.Text
 
         public static double GetStringHeight(string s, PdfFont font, double width)
         {
-            PdfTextLineCollection lines = WrapString(s, font, width);
-            // Lines count as DrawString's fit counts them: the first two one font size each, every
-            // later line the font's line height.
-            return Math.Min(lines.Count, 2) * font.Size + Math.Max(lines.Count - 2, 0) * font.BuildDrive;
+            return GetLinesHeight(WrapString(s, font, width).Count, font);
+        }
+
+        // Lines are added up as DrawString's fit adds them, so the sum holds every line it keeps:
+        // the first two one font size each, every later line the font's line height.
+        internal static double GetLinesHeight(int lineCount, PdfFont font)
+        {
+            double height = 0;
+            for (int i = 0; i < lineCount; i++)
+            {
+                height += i < 2 ? font.Size : font.BuildDrive;
+            }
+
+            return height;
         }
 
         public static string GetStringInBox(string s, PdfFont font, double width, double height)
