@@ -668,7 +668,7 @@ namespace Mivoza.Pdf.Transforms
 
             {
 
-                resourcesDictionary[PdfNames.ColorSpace] = null;
+                resourcesDictionary[PdfNames.ColorSpace] = KeptColorSpaces(resourcesDictionary[PdfNames.ColorSpace] as PdfCosDictionary);
 
             }
 

@@ -270,9 +270,9 @@ namespace Mivoza.Pdf.Transforms
 			if (resources != null)
 			{
 				// Runs after all operators have been handled, because colour space operators look
-				// names up in this dictionary while the stream is processed. Every colour space
-				// operator now names DeviceRGB, so the dictionary is removed.
-				resources[PdfNames.ColorSpace] = null; // remove color space dictionary
+				// names up in this dictionary while the stream is processed. Every converted colour
+				// space operator now names DeviceRGB, so only the spaces the kept ones name remain.
+				resources[PdfNames.ColorSpace] = KeptColorSpaces(resources[PdfNames.ColorSpace] as PdfCosDictionary);
 			}
 		}
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Mivoza.Pdf.Content;
+using Mivoza.Pdf.Graphics;
 using Mivoza.Pdf.Graphics.Operators;
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
@@ -211,6 +212,29 @@ namespace Mivoza.Pdf.Transforms
         {
             target[PdfNames.SMask] = source.CloseResource[PdfNames.SMask];
             target[PdfNames.Mask] = source.CloseResource[PdfNames.Mask] as PdfCosStream;
+        }
+
+        /// <summary>
+        /// Gives the colour spaces that a colour conversion's output still names: the colour space
+        /// operators it keeps select pattern spaces or spaces it cannot read. Null when none is left.
+        /// </summary>
+        /// <param name="colorSpaces">The container's ColorSpace resource entry.</param>
+        internal static PdfCosDictionary KeptColorSpaces(PdfCosDictionary colorSpaces)
+        {
+            PdfCosDictionary kept = new PdfCosDictionary();
+            if (colorSpaces != null)
+            {
+                foreach (KeyValuePair<PdfCosName, PdfCosObject> entry in colorSpaces.DisposeMemory)
+                {
+                    PdfColorSpace colorSpace = PdfColorSpace.CreateFromCosColorSpace(entry.Value);
+                    if (colorSpace == null || colorSpace.Type == PdfColorSpaceType.Pattern)
+                    {
+                        kept[entry.Key] = entry.Value;
+                    }
+                }
+            }
+
+            return kept.Count > 0 ? kept : null;
         }
 
 		/// <summary>
