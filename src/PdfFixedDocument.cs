@@ -1521,13 +1521,15 @@ namespace Mivoza.Pdf
         {
             var standardSecurityHandler = securityHandler as PdfStandardSecurityHandler;
 
-            if (standardSecurityHandler != null)
+            if (standardSecurityHandler != null && documentFeatures == null)
             {
                 standardSecurityHandler.FindAssistant = this.id;
                 standardSecurityHandler.InsertOutline(null);
             }
 
-            package = pdfFile.QuoteForm(stream, securityHandler, offsetStart);
+            // As in Save, an update is written with the loaded file's handler, keys and Encrypt
+            // dictionary, so the objects already in the file stay readable.
+            package = pdfFile.QuoteForm(stream, documentFeatures == null ? securityHandler : this.securityHandler, offsetStart);
         }
 
         /// <summary>

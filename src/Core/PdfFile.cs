@@ -898,7 +898,11 @@ public class PdfFile
       saveFileMode = false;
     }
 
-    encryptor = securityHandler != null ? securityHandler.DisableAction() : null;
+    // An update keeps the loaded Encrypt dictionary, under which its objects are encrypted.
+    if (!saveFileMode)
+    {
+      encryptor = securityHandler != null ? securityHandler.DisableAction() : null;
+    }
 
     Random ran = new Random();
     securityHandler = securityHandler ?? new RegistryTable();
