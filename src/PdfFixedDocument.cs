@@ -1219,7 +1219,10 @@ namespace Mivoza.Pdf
             {
                 namedDestinations.SortByName();
 
+                // The destinations now live in the Names tree; a catalog Dests, which the reader
+                // takes first, would bring back the loaded ones.
                 UpdateNameTree(PdfNames.Dests, namedDestinations.NamesArray);
+                pdfFile.ListResource[PdfNames.Dests] = null;
             }
         }
 

@@ -92,7 +92,7 @@ namespace Mivoza.Pdf
                         {
 
                             destination = new Destinations.PdfNamedDestination();
-                            (destination as Destinations.PdfNamedDestination).NameString = new Core.Cos.PdfCosString(tmp3.Value);
+                            (destination as Destinations.PdfNamedDestination).NameString = new Core.Cos.PdfCosString(tmp3.Value.Substring(1));
                         }
                     }
                 }

@@ -47,7 +47,7 @@ namespace Mivoza.Pdf.Actions
             }
             else if (target is PdfCosName)
             {
-                this.destination = new PdfNamedDestination(((PdfCosName)target).Value);
+                this.destination = new PdfNamedDestination(((PdfCosName)target).Value.Substring(1));
             }
         }
 

@@ -405,9 +405,9 @@ namespace Mivoza.Pdf.Destinations {
                 namesArray = new PdfCosArray();
 
                 // A Dests dictionary is turned into the same flat string/value layout a name tree
-                // gives. Each name key becomes a string.
+                // gives. Each name key becomes a string of the name's text, without its "/".
                 foreach (KeyValuePair<PdfCosName, PdfCosObject> kvp in dests.DisposeMemory) {
-                    namesArray.Add(new PdfCosString(kvp.Key.Value));
+                    namesArray.Add(new PdfCosString(kvp.Key.Value.Substring(1)));
                     namesArray.Add(kvp.Value);
                 }
             }
