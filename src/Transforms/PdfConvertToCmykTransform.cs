@@ -400,15 +400,7 @@ namespace Mivoza.Pdf.Transforms
         protected override void CleanUp()
         {
 
-            // After the conversion only the colour space operators kept as they are (pattern spaces
-            // and spaces that can't be read) refer to a named colour space, so the ColorSpace
-            // resource entry keeps only the spaces they name.
-            PdfCosDictionary resource = this.Context.ContentStreamContainer[PdfNames.Resources] as PdfCosDictionary;
-
-            if (resource != null)
-            {
-                resource[PdfNames.ColorSpace] = KeptColorSpaces(resource[PdfNames.ColorSpace] as PdfCosDictionary);
-            }
+            KeepNamedColorSpaces();
 
         }
 

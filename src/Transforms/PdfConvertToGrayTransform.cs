@@ -660,17 +660,7 @@ namespace Mivoza.Pdf.Transforms
 
         {
 
-            PdfCosDictionary resourcesDictionary = this.Context.ContentStreamContainer[PdfNames.Resources] as PdfCosDictionary;
-
-
-
-            if (resourcesDictionary != null)
-
-            {
-
-                resourcesDictionary[PdfNames.ColorSpace] = KeptColorSpaces(resourcesDictionary[PdfNames.ColorSpace] as PdfCosDictionary);
-
-            }
+            KeepNamedColorSpaces();
 
         }
 

@@ -266,14 +266,8 @@ namespace Mivoza.Pdf.Transforms
 		/// </summary>
 		protected override void CleanUp()
 		{
-			PdfCosDictionary resources = Context.ContentStreamContainer[PdfNames.Resources] as PdfCosDictionary;
-			if (resources != null)
-			{
-				// Runs after all operators have been handled, because colour space operators look
-				// names up in this dictionary while the stream is processed. Every converted colour
-				// space operator now names DeviceRGB, so only the spaces the kept ones name remain.
-				resources[PdfNames.ColorSpace] = KeptColorSpaces(resources[PdfNames.ColorSpace] as PdfCosDictionary);
-			}
+			// Every converted colour space operator now names DeviceRGB.
+			KeepNamedColorSpaces();
 		}
 
 		/// <summary>

@@ -215,12 +215,20 @@ namespace Mivoza.Pdf.Transforms
         }
 
         /// <summary>
-        /// Gives the colour spaces that a colour conversion's output still names: the colour space
-        /// operators it keeps select pattern spaces or spaces it cannot read. Null when none is left.
+        /// Ends a colour conversion of the container: its ColorSpace resource entry keeps only the
+        /// spaces that the output still names, those selected by the colour space operators left
+        /// as written (pattern spaces and spaces that can't be read); with none left, the entry
+        /// goes. Runs after all operators have been handled, because they look names up in it.
         /// </summary>
-        /// <param name="colorSpaces">The container's ColorSpace resource entry.</param>
-        internal static PdfCosDictionary KeptColorSpaces(PdfCosDictionary colorSpaces)
+        internal void KeepNamedColorSpaces()
         {
+            PdfCosDictionary resources = Context.ContentStreamContainer[PdfNames.Resources] as PdfCosDictionary;
+            if (resources == null)
+            {
+                return;
+            }
+
+            PdfCosDictionary colorSpaces = resources[PdfNames.ColorSpace] as PdfCosDictionary;
             PdfCosDictionary kept = new PdfCosDictionary();
             if (colorSpaces != null)
             {
@@ -234,7 +242,7 @@ namespace Mivoza.Pdf.Transforms
                 }
             }
 
-            return kept.Count > 0 ? kept : null;
+            resources[PdfNames.ColorSpace] = kept.Count > 0 ? kept : null;
         }
 
 		/// <summary>
