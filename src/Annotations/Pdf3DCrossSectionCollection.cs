@@ -35,9 +35,8 @@ namespace Mivoza.Pdf.Annotations
                     if (cosDictionary != null)
                     {
                         Pdf3DCrossSection _pdf3DCrossSection = new Pdf3DCrossSection(cosDictionary);
-                        // Add goes through InsertItem, which looks the dictionary up in the array,
-                        // finds it already there and skips it.
-                        Add(_pdf3DCrossSection);
+                        // The dictionary is already in the array, so only the list is filled here.
+                        base.InsertItem(Count, _pdf3DCrossSection);
                     }
                 }
             }

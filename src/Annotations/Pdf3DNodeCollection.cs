@@ -35,9 +35,8 @@ namespace Mivoza.Pdf.Annotations
                     if (cosDictionary != null)
                     {
                         Pdf3DNode _pdf3DNode = new Pdf3DNode(cosDictionary);
-                        // Add runs InsertItem, which finds the dictionary already in the array and
-                        // skips it.
-                        Add(_pdf3DNode);
+                        // The dictionary is already in the array, so only the list is filled here.
+                        base.InsertItem(Count, _pdf3DNode);
                     }
                 }
             }
