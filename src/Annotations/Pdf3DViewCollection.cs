@@ -32,7 +32,7 @@ namespace Mivoza.Pdf.Annotations
                 if (p_Dictionary != null)
                 {
                     Pdf3DView view = new Pdf3DView(p_Dictionary);
-                    this.Add(view);
+                    base.InsertItem(this.Count, view);
                 }
             }
         }
