@@ -697,7 +697,7 @@ namespace Mivoza.Pdf.Content
                     searchText = searchText.ToLower();
                 }
 
-                var match = allText.IndexOf( searchText );
+                var match = searchText == "" ? -1 : allText.IndexOf( searchText );
 
                 while ( match != -1 )
                 {
