@@ -322,6 +322,7 @@ namespace Mivoza.Pdf.Content
             fragment.FontSize = _FontSize;
             fragment.Pen = _Pen;
             fragment.Brush = _Brush;
+            fragment.FontDictionary = _FontDictionary;
 
             List<PdfTextGlyph> newGlyphs = new List<PdfTextGlyph>();
 
