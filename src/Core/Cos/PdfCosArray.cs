@@ -126,8 +126,10 @@ namespace Mivoza.Pdf.Core.Cos
         /// </summary>
         public void Clear()
         {
-            // Unlike the other mutators this does not set the modified flag.
+            // Like the other mutators this sets the modified flag.
             items.Clear();
+
+            isModified = true;
         }
 
         /// <summary>

@@ -1,0 +1,20 @@
+using Mivoza.Pdf.Core.Cos;
+using Xunit;
+
+namespace Mivoza.Pdf.Tests.Core
+{
+    public class PdfCosArrayTests
+    {
+        [Fact]
+        public void ClearingAnUnchangedArrayMarksItModifiedForAnIncrementalSave()
+        {
+            PdfCosArray array = new PdfCosArray(1, 2);
+            array.InsertOutline = false;
+
+            array.Clear();
+
+            Assert.Equal(0, array.Length);
+            Assert.True(array.InsertOutline);
+        }
+    }
+}
