@@ -143,7 +143,17 @@ namespace Mivoza.Pdf.Core.Cos
                 }
                 // DecodeParms may be one dictionary or an array; a single dictionary is wrapped to
                 // line up with the filters.
-                PdfCosArray paramsArray = this[PdfNames.DecodeParms] as PdfCosArray;
+                PdfCosArray storedParamsArray = this[PdfNames.DecodeParms] as PdfCosArray;
+                PdfCosArray paramsArray = null;
+                if (storedParamsArray != null)
+                {
+                    // A working copy is used so the stored DecodeParms array is left as it is.
+                    paramsArray = new PdfCosArray();
+                    for (int i = 0; i < storedParamsArray.Length; i++)
+                    {
+                        paramsArray.Add(storedParamsArray[i]);
+                    }
+                }
                 if (paramsArray == null)
                 {
                     PdfCosDictionary paramsXObjectDictionary = this[PdfNames.DecodeParms] as PdfCosDictionary;
