@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using Mivoza.Pdf.Pcl;
 
 namespace Mivoza.Pdf.Core.Cos
@@ -188,19 +189,26 @@ namespace Mivoza.Pdf.Core.Cos
                 return false;
             }
 
-            // Only the text values are compared, so two strings that hold only binary values and
-            // no text always match.
+            // Strings that both hold binary values are compared by those bytes; otherwise the
+            // text values are compared.
+            if (binaryValue != null && objectToMatchCosString.binaryValue != null)
+            {
+                return binaryValue.SequenceEqual(objectToMatchCosString.binaryValue);
+            }
+
             return (objectToMatchCosString.Value == Value);
         }
 
         #endregion Methods
 
         /// <summary>
-        /// Only the text is copied; a binary value is not carried over to the copy.
+        /// Both the text and the binary value are copied.
         /// </summary>
         internal override PdfCosObject SplitToolbox()
         {
-            return new PdfCosString(stringValue);
+            PdfCosString copy = new PdfCosString(stringValue);
+            copy.binaryValue = binaryValue != null ? (byte[])binaryValue.Clone() : null;
+            return copy;
         }
     }
 

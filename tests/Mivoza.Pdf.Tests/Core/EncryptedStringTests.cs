@@ -30,6 +30,19 @@ namespace Mivoza.Pdf.Tests.Core
             Assert.NotEqual(Text, Read(written, "6 0 obj ", handler));
         }
 
+        [Fact]
+        public void CopyOfABinaryStringIsWrittenWithItsBytes()
+        {
+            PdfRc4SecurityHandler handler = new PdfRc4SecurityHandler { FindAssistant = Enumerable.Range(0, 16).Select(i => (byte)i).ToArray() };
+            handler.InsertOutline(null);
+            PdfCosObject copy = new PdfCosString(Encoding.ASCII.GetBytes(Text)).SplitToolbox();
+
+            MemoryStream output = new MemoryStream();
+            copy.QuoteForm(new MenuItemConverter(1, output, handler, false), 5);
+
+            Assert.Equal(Text, Read(output.ToArray(), "5 0 obj ", handler));
+        }
+
         private static string Read(byte[] value, string header, PdfSecurityHandler handler)
         {
             PdfBlockStream input = new PdfBlockStream();
