@@ -348,9 +348,9 @@ namespace Mivoza.Pdf.Core
 					position += offset;
 					break;
 				case SeekOrigin.End:
-					// With SeekOrigin.End the offset counts backwards from the end, so a positive
+					// With SeekOrigin.End the offset is added to the length, so a negative
 					// offset moves before the end.
-					position = length - offset;
+					position = length + offset;
 					break;
 			}
 

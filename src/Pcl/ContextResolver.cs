@@ -241,8 +241,8 @@ namespace Mivoza.Pdf.Pcl
 					Position = Position + offset;
 					break;
 				case SeekOrigin.End:
-					// As in PdfBlockStream, an End offset counts backwards from the end.
-					Position = baseStream.Length - offset;
+					// As in PdfBlockStream, an End offset is added to the length.
+					Position = baseStream.Length + offset;
 					break;
 			}
 
