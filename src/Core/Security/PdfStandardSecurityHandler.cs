@@ -871,6 +871,10 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
                     }
                 }
             }
+            if (pdfStandardSecurityHandler == null)
+            {
+                pdfStandardSecurityHandler = num == 5 ? (PdfStandardSecurityHandler)new PdfAesSecurityHandler { UseEnhancedPasswordValidation = num2 == 6 } : new PdfRc4SecurityHandler();
+            }
             pdfStandardSecurityHandler.EncryptMetadata = optionsSet.CloseAssembly(XmlFileSite.SaveToolbox(158311), true);
         }
         else
