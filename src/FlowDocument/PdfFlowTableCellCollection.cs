@@ -49,7 +49,7 @@ namespace Mivoza.Pdf.FlowDocument
 		{
 			// A replacement cell is attached to the row, while the replaced cell keeps its old row
 			// reference.
-			newItem.Row = ownerRow;
+			if (newItem != null) newItem.Row = ownerRow;
 			base.SetItem(index, newItem);
 		}
 
@@ -59,7 +59,7 @@ namespace Mivoza.Pdf.FlowDocument
 		protected override void RemoveItem(int index)
 		{
 			// A removed cell is detached from its row before it leaves the collection.
-			base[index].Row = null;
+			if (base[index] != null) base[index].Row = null;
 			base.RemoveItem(index);
 		}
 
