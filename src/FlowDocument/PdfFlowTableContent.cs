@@ -382,8 +382,8 @@ namespace Mivoza.Pdf.FlowDocument
 				top += height;
 			}
 
-			// e is 0 only when even the first row did not fit and no earlier rows had been placed.
-			if (e == 0)
+			// e equals _startRowIndex only when even the first remaining row did not fit.
+			if (e == _startRowIndex)
 			{
 				return -1;
 			}
