@@ -304,7 +304,7 @@ namespace Mivoza.Pdf.Annotations
             string commandContent = MenuProvider.DetachMenu(AddPackage);
             if (commandContent != "")
             {
-                string[] commands = commandContent.Split(new char[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
+                string[] commands = commandContent.Split(new char[] { ' ', '\n', '\r' }, System.StringSplitOptions.RemoveEmptyEntries);
                 for (int i = commands.Length - 1; i >= 0; i--)
                 {
                     if (commands[i] == "Tf")

@@ -722,7 +722,7 @@ namespace Mivoza.Pdf.Forms
 
             if (textAppearanceBlock != string.Empty)
             {
-                string[] splitBlock = textAppearanceBlock.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] splitBlock = textAppearanceBlock.Split(new[] { ' ', '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
 
                 // The loop runs backwards without stopping, so the font operator found last in the
                 // loop, which is the first one in the string, wins.
