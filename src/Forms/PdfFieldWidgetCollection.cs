@@ -109,10 +109,13 @@ namespace Mivoza.Pdf.Forms
 		protected override void SetItem(int index, PdfFieldWidget newItem)
 		{
 			PdfFieldWidget oldItem = Items[index];
-			oldItem.Field = null;
+			if (oldItem == newItem)
+			{
+				return;
+			}
 
-			base.SetItem(index, newItem);
-			newItem.Field = field;
+			InsertItem(index, newItem);
+			RemoveItem(index + 1);
 		}
 
 		/// <summary>
@@ -137,10 +140,15 @@ namespace Mivoza.Pdf.Forms
 		}
 
 		/// <summary>
-		/// Clearing only empties the list. Widgets keep their Field, Kids, Parent and page links.
+		/// Clearing unlinks every widget from its Field, Kids, Parent and page, as RemoveItem does.
 		/// </summary>
 		protected override void ClearItems()
 		{
+			while (Count > 0)
+			{
+				RemoveItem(Count - 1);
+			}
+
 			base.ClearItems();
 		}
 
