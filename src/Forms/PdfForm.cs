@@ -775,10 +775,10 @@ namespace Mivoza.Pdf.Forms
 			
 			if (partialName != "")
 			{
-				// A name starting with a digit cannot be an XML element name, so it is written as
-				// an attribute on a generic element instead. LoadXmlNodes reads that attribute
-				// back.
-				if (char.IsDigit(partialName[0]))
+				// A name that is not a valid XML element name, such as one starting with a digit,
+				// is written as an attribute on a generic element instead. LoadXmlNodes reads that
+				// attribute back.
+				if (char.IsDigit(partialName[0]) || System.Xml.XmlConvert.EncodeLocalName(partialName) != partialName)
 				{
 					xml.WriteStartElement(XmlFileSite.SaveToolbox(226261));
 					xml.WriteAttributeString(XmlFileSite.SaveToolbox(226056), partialName);
