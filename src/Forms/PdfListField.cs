@@ -210,6 +210,7 @@ namespace Mivoza.Pdf.Forms
 				{
 					isUnlistedValue = false;
 					SelectedIndexCore = -1;
+					base.SetFieldValue(null);
 					return;
 				}
 
@@ -231,13 +232,13 @@ namespace Mivoza.Pdf.Forms
 				// otherwise it just clears the selection.
 				if (!found)
 				{
+					SelectedIndexCore = -1;
+
 					if (edit)
 					{
 						isUnlistedValue = true;
 						base.SetFieldValue(value);
 					}
-
-					SelectedIndexCore = -1;
 				}
 			}
 		}
@@ -346,6 +347,7 @@ namespace Mivoza.Pdf.Forms
 			if (value == null)
 			{
 				SelectedIndexCore = -1;
+				base.SetFieldValue(null);
 				return;
 			}
 			else if (value is int)
