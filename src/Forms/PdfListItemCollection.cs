@@ -106,10 +106,13 @@ namespace Mivoza.Pdf.Forms
         /// </summary>
         protected override void ClearItems()
         {
-            // Clearing always empties Opt, even when DetachMenu is set.
-            var options = resourceSet.CloneCondition[PdfNames.Opt] as PdfCosArray;
+            // Clearing empties Opt unless DetachMenu is set.
+            if (!noUpdate)
+            {
+                var options = resourceSet.CloneCondition[PdfNames.Opt] as PdfCosArray;
 
-            options.Clear();
+                options.Clear();
+            }
 
             base.ClearItems();
         }
