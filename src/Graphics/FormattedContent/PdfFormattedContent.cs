@@ -225,6 +225,13 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
             }
 
             result = new PdfFormattedContent();
+            for (int i = 0; i < newparagraphs.Count; i++)
+            {
+                if (i == 0 || newparagraphs[i].IsOrigin)
+                {
+                    result.paragraphs.Add(newparagraphs[i].Original);
+                }
+            }
             result.SetPreparedParagraphs(newparagraphs, width);
 
             return result;
@@ -310,6 +317,8 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
             dummy.LeftIndentation = origin.LeftIndentation;
             dummy.RightIndentation = origin.RightIndentation;
             dummy.HorizontalAlign = origin.HorizontalAlign;
+            dummy.LineSpacingMode = origin.LineSpacingMode;
+            dummy.LineSpacing = origin.LineSpacing;
 
             if (origin.Bullet != null)
             {
@@ -392,6 +401,7 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
                 if (rows.Count == 0) //no text
                 {
                     updatedParagraphs[updatedParagraphs.Count - 1].Blocks.Add(new PdfFormattedTextBlock(" "));
+                    updatedParagraphs[updatedParagraphs.Count - 1].IsLast = true;
                     continue;
                 }
 

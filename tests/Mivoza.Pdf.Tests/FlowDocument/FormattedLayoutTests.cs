@@ -206,6 +206,15 @@ namespace Mivoza.Pdf.Tests.FlowDocument
         }
 
         [Fact]
+        public void PartSplitOffGivesTheHeightOfItsParagraph()
+        {
+            // Of the rows "aaaa bbbb" and "cccc", 12 high each, only the first fits in 15.
+            PdfFormattedContent part = Content(Paragraph("aaaa bbbb cccc")).SplitByBox(50, 15, true);
+
+            Assert.Equal(new[] { 12.0 }, part.ParagraphHeights);
+        }
+
+        [Fact]
         public void RestOfASplitParagraphKeepsItsWordAndLineBreaksWhenLaidOutAgain()
         {
             // Rows at 50: "aaaa bbbb", "cccc dddd", "eeee" (ended by the line feed), "ffff gggg".
