@@ -962,12 +962,12 @@ namespace Mivoza.Pdf.Graphics
         }
 
         /// <summary>
-        /// The hash is taken from the object identity, so equal instances can hash differently.
+        /// The hash is taken from the type, so all instances, which are equal, hash alike.
         /// This matters when they are used as dictionary keys.
         /// </summary>
         public override int GetHashCode()
         {
-            return (base.GetHashCode());
+            return (typeof(PdfCmykColorSpace).GetHashCode());
         }
 
         public override int ColorComponentCount

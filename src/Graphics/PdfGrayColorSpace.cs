@@ -16,7 +16,7 @@ namespace Mivoza.Pdf.Graphics {
 		}
 
 		public override int GetHashCode() {
-			return base.GetHashCode();
+			return typeof(PdfGrayColorSpace).GetHashCode();
 		}
 
 		internal string ClrFunctionName {

@@ -36,7 +36,7 @@ namespace Mivoza.Pdf.Graphics
         /// <returns>Hash code.</returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return typeof(PdfRgbColorSpace).GetHashCode();
         }
 
         internal string ColorSpaceOperators
