@@ -24,8 +24,9 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
 
         /// <summary>
         /// Reads a flat order array. A group or string entry adds a node. An array that follows a
-        /// node becomes that node's children and replaces any children set earlier. A leading array
-        /// with no node before it adds only its first node.
+        /// node becomes that node's children and replaces any children set earlier, unless it starts
+        /// with a string. An array starting with a string, or with no node before it, adds only its
+        /// first node.
         /// </summary>
         internal PdfOptionalContentDisplayTree(PdfCosArray array, TemplateCollection groups)
             : this()
@@ -60,7 +61,7 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
 
                 if (arr != null)
                 {
-                    if (node != null)
+                    if (node != null && !(arr.Length > 0 && arr[0] is PdfCosString))
                     {
                         // The node here is the most recent one added, even if other entries came
                         // in between.
@@ -290,7 +291,12 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
 
                 if (arr != null)
                 {
-                    if (node != null)
+                    if (arr.Length > 0 && arr[0] is PdfCosString)
+                    {
+                        // An array starting with a string is a labelled sibling, not children.
+                        colViewRef.Add(new PdfOptionalContentDisplayTreeNodeCollection(arr, groups)[0]);
+                    }
+                    else if (node != null)
                     {
                         node.Nodes = new PdfOptionalContentDisplayTreeNodeCollection(arr, groups);
                     }
