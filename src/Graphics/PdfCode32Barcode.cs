@@ -154,7 +154,7 @@ namespace Mivoza.Pdf.Graphics
         }
 
         /// <summary>
-        /// Converts the decimal number to base-32 symbols; a value of 0 gives no symbols.
+        /// Converts the decimal number to base-32 symbols, padded at the front to six symbols.
         /// </summary>
         /// <param name="originalData">Input data is a number written in decimal as a string.</param>
         protected override string GetDataToEncode(string originalData)
@@ -167,8 +167,9 @@ namespace Mivoza.Pdf.Graphics
             // (maximum 2,147,483,647). Non-digit or overlong input makes Parse throw.
             int data_int = System.Int32.Parse(originalData);
 
-            // A value of 0 skips the loop, so only the prefix is returned.
-            while (data_int != 0)
+            // The loop runs until the value is used up and at least six symbols are written, so
+            // small values are padded with the symbol for 0.
+            while (data_int != 0 || builder.Length < 6)
             {
 
                 int num = data_int % 32;
