@@ -122,15 +122,19 @@ namespace Mivoza.Pdf.Graphics {
 
 			set {
 				// Removes entry 4 only when it is the last entry. Setting a non-null value writes
-				// that same slot.
+				// that same slot, appending it when the array has only four entries.
 				if (value == null && costArray.Length == 5) {
 					costArray.RemoveAt(4);
 				}
 
 				attributes = value;
 
-				if (attributes != null)
-					costArray[4] = attributes.CosObject;
+				if (attributes != null) {
+					if (costArray.Length > 4)
+						costArray[4] = attributes.CosObject;
+					else
+						costArray.Add(attributes.CosObject);
+				}
 			}
 		}
 
@@ -151,9 +155,15 @@ namespace Mivoza.Pdf.Graphics {
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public override void ConvertToRgb(double[] color, int colorOffset, byte[] rgb, int rgbOffset) {
-			// colorOffset is ignored. The tint transform always reads the color array from its
-			// start.
-			double[] newColor = function.Calculate(color);		
+			// The tint transform reads the components starting at colorOffset.
+			double[] input = color;
+
+			if (colorOffset != 0) {
+				input = new double[ColorComponentCount];
+				Array.Copy(color, colorOffset, input, 0, input.Length);
+			}
+
+			double[] newColor = function.Calculate(input);		
 			
 			alternate.ConvertToRgb(newColor, 0, rgb, rgbOffset);
 		}
