@@ -575,7 +575,7 @@ namespace Mivoza.Pdf.Graphics
 				ConnectAddin(checkDigitText, font, left + AttachAssistant * moduleWidth + firstDigitWidth + checkDigitOffset, top + textHeight / 2, checkDigitWidth, height - textHeight, checkDigitWidth, PdfStringHorizontalAlign.Right, checkDigitAlign, textColor, null);
 			}
 
-			RenderSupplement(height - (DetachFunction + CloseConfig) * moduleWidth, textHeight);
+			RenderSupplement(height, textHeight);
 		}
 
 		internal override double CloseStream(char symbol, double x, double y, double height, double moduleWidth)
