@@ -2226,7 +2226,7 @@ namespace Mivoza.Pdf.Graphics
 
             PaneAttribute.ProcessSelection((Stream)contentStream.InternalStream, buffer, text, font.Size, textRenderingMode, x, y, rotate);
 
-			if (font.Underline || font.Strikethrough)
+			if ((font.Underline || font.Strikethrough) && (brush != null || pen != null))
 			{
 				double num = font.DisconnectPackage(SR.UnderlinePosition);
 
@@ -2238,9 +2238,9 @@ namespace Mivoza.Pdf.Graphics
 				// width of 10.
 				double lineWidth = (num == num2) ? (num / 10.0) : (num / 3.0);
 
-				// The decoration line takes the brush colour, so underlined or struck text needs a
-				// brush with a colour.
-				PdfPen pen2 = new PdfPen(brush.Color, lineWidth);
+				// The decoration line takes the brush colour, or the pen colour when there is no
+				// brush.
+				PdfPen pen2 = new PdfPen(brush != null ? brush.Color : pen.Color, lineWidth);
 
 				if (font.Underline)
 				{
@@ -2430,7 +2430,7 @@ namespace Mivoza.Pdf.Graphics
                 PaneAttribute.RebuildRegistry((Stream)contentStream.InternalStream);
 
 				// Decoration lines are drawn with DrawLine after the text object is closed.
-				if (stringAppearanceOptions.Font.Underline || stringAppearanceOptions.Font.Strikethrough)
+				if ((stringAppearanceOptions.Font.Underline || stringAppearanceOptions.Font.Strikethrough) && (stringAppearanceOptions.Brush != null || stringAppearanceOptions.Pen != null))
 				{
 					double num = stringAppearanceOptions.Font.DisconnectPackage(SR.UnderlinePosition);
 					double num1 = stringAppearanceOptions.Font.DisconnectPackage(SR.UnderlineThickness);
@@ -2438,8 +2438,9 @@ namespace Mivoza.Pdf.Graphics
 					// position equals thickness, otherwise a third.
 					double lineWidth = (num == num1) ? (num / 10.0) : (num / 3.0);
 
-					// Decorations take the brush colour from the appearance options.
-					PdfPen pen2 = new PdfPen(stringAppearanceOptions.Brush.Color, lineWidth);
+					// Decorations take the brush colour from the appearance options, or the pen
+					// colour when there is no brush.
+					PdfPen pen2 = new PdfPen(stringAppearanceOptions.Brush != null ? stringAppearanceOptions.Brush.Color : stringAppearanceOptions.Pen.Color, lineWidth);
 
 					for (int i = 0; i < underlineList.Count; i += 3)
 					{
@@ -3501,6 +3502,25 @@ namespace Mivoza.Pdf.Graphics
 			if (height == 0)
 			{
 				throw new ArgumentOutOfRangeException("height", SR.InvalidZeroValue);
+			}
+
+			// Both sides negative means fit inside a box of abs(width) by abs(height) and keep the
+			// form's aspect ratio, as in DrawImage.
+			if (width < 0 && height < 0)
+			{
+				width = -width;
+				height = -height;
+
+				double ratio = (double)formXObject.Width / (double)formXObject.Height;
+				double ratio2 = width / ratio;
+				if (ratio2 > height)
+				{
+					width = height * ratio;
+				}
+				else
+				{
+					height = ratio2;
+				}
 			}
 
 			PdfSvgDrawing drawing = formXObject as PdfSvgDrawing;
