@@ -365,7 +365,7 @@ namespace Mivoza.Pdf.Graphics
 
                                 m_BaseColorSpace.UncheckDatabase(colorValues, 0,
                                                                                   m_ColorValueTableCache,
-                                                                                  i * colorComponentsPerColor);
+                                                                                  i * colorComponentsPerAlternateColor);
                             }
                         }
                         return;
@@ -400,6 +400,18 @@ namespace Mivoza.Pdf.Graphics
         {
             var colorTableIndex = (int)colorValues[colorValueIndex];
             var colorComponents = m_BaseColorSpace.ColorComponentCount;
+
+            // Separation and DeviceN entries are cached at the width of their alternate space.
+            var separationColorSpace = m_BaseColorSpace as PdfSeparationColorSpace;
+            var deviceNColorSpace = m_BaseColorSpace as PdfDeviceNColorSpace;
+            if (separationColorSpace != null)
+            {
+                colorComponents = separationColorSpace.AlternateColorSpace.ColorComponentCount;
+            }
+            else if (deviceNColorSpace != null && m_BaseColorSpace.Type == PdfColorSpaceType.DeviceN)
+            {
+                colorComponents = deviceNColorSpace.AlternateColorSpace.ColorComponentCount;
+            }
 
             // The long cast keeps component count × index from overflowing int on large indices;
             // indices out of range leave destination unchanged.

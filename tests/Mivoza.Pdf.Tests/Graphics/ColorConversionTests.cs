@@ -1,3 +1,5 @@
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using Mivoza.Pdf.Graphics;
 using Xunit;
 
@@ -42,6 +44,25 @@ namespace Mivoza.Pdf.Tests.Graphics
             PdfColorUtility.ConvertCmykToRgb(new[] { 0.5, 0, 0, 0 }, 0, ref rr, ref gg, ref bb);
 
             Assert.Equal(new[] { 0.5, 0.8392, 0.96865 }, new[] { rr, gg, bb }, new ToleranceComparer());
+        }
+
+        [Fact]
+        public void IndexedColourOverASeparationGivesTheWholeAlternateEntry()
+        {
+            // A separation with a CMYK alternate keeps four values for each index. The spaces are
+            // made without their constructors, which read the string table.
+            PdfSeparationColorSpace separation = (PdfSeparationColorSpace)RuntimeHelpers.GetUninitializedObject(typeof(PdfSeparationColorSpace));
+            typeof(PdfSeparationColorSpace).GetField("alternateColorSpace", BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(separation, RuntimeHelpers.GetUninitializedObject(typeof(PdfCmykColorSpace)));
+            PdfIndexedColorSpace indexed = (PdfIndexedColorSpace)RuntimeHelpers.GetUninitializedObject(typeof(PdfIndexedColorSpace));
+            typeof(PdfIndexedColorSpace).GetField("m_BaseColorSpace", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(indexed, separation);
+            typeof(PdfIndexedColorSpace).GetField("m_ColorValueTableCache", BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(indexed, new[] { 0, 0, 0, 0, 0.1, 0.2, 0.3, 0.4 });
+            double[] cmyk = new double[4];
+
+            indexed.UncheckDatabase(new double[] { 1 }, 0, cmyk, 0);
+
+            Assert.Equal(new[] { 0.1, 0.2, 0.3, 0.4 }, cmyk);
         }
 
         private class ToleranceComparer : System.Collections.Generic.IEqualityComparer<double>
