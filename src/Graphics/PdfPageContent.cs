@@ -75,7 +75,7 @@ namespace Mivoza.Pdf.Graphics
 
             // Several streams are concatenated into one new stream. A space is written after each
             // part so that a token ending one stream cannot merge with a token starting the next.
-            if ( contentsArray.Length > 1 ) // create cached contents stream
+            if ( contentsArray.Length != 1 ) // create cached contents stream
             {
                 contentsStream.InternalStream = new PdfBlockStream();
 
