@@ -341,6 +341,7 @@ namespace Mivoza.Pdf.Graphics
 		public void CloseSubpath()
 		{
 			PaneAttribute.CloneConnection(pathStream);
+			reflectedControlPoint = null;
 		}
 	}
 }
