@@ -16,6 +16,10 @@ namespace Mivoza.Pdf.Graphics
         public PdfPatternPen(PdfPatternPen pen)
             :base(pen)
         {
+            if (pen.uncoloredPatternPaintColor != null)
+            {
+                uncoloredPatternPaintColor = pen.uncoloredPatternPaintColor.Copy();
+            }
         }
 
         #region Properties
