@@ -70,7 +70,7 @@ namespace Mivoza.Pdf.Graphics
 				barHeight = barHeight - textHeight - 1;
 				if (barcodeTextPosition == PdfBarcodeTextPosition.Top || barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded)
 				{
-					top = managerInstance + textHeight + 1;
+					top = managerInstance + DetachFunction*xDimension + textHeight + 1;
 				}
 			}
 
