@@ -186,11 +186,13 @@ namespace Mivoza.Pdf.Graphics
         {
             byte[] cachedArray;
 
-            // Only the first element is used as the key; a cache hit skips the tint function
-            // entirely.
-            if (cachedRgb.ContainsKey(color[0]))
+            double tint = color[colorOffset];
+
+            // Only the element at colorOffset is used as the key; a cache hit skips the tint
+            // function entirely.
+            if (cachedRgb.ContainsKey(tint))
             {
-                cachedArray = cachedRgb[color[0]];
+                cachedArray = cachedRgb[tint];
 
                 rgb[rgbOffset] = cachedArray[0];
                 rgb[rgbOffset + 1] = cachedArray[1];
@@ -202,7 +204,7 @@ namespace Mivoza.Pdf.Graphics
                 // alter the cache.
                 byte[] cc = new byte[3];
 
-                double[] result = tintTransform.Calculate(color);
+                double[] result = tintTransform.Calculate(new double[] { tint });
                 // The alternate space writes straight into the caller's buffer; the cached copy is
                 // then taken from there.
                 alternateColorSpace.ConvertToRgb(result, 0, rgb, rgbOffset);
@@ -211,7 +213,7 @@ namespace Mivoza.Pdf.Graphics
                 cc[1] = rgb[rgbOffset + 1];
                 cc[2] = rgb[rgbOffset + 2];
 
-                cachedRgb[color[0]] = cc;
+                cachedRgb[tint] = cc;
             }
         }
 

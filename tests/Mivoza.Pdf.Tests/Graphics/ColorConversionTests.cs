@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using Mivoza.Pdf.Graphics;
+using Mivoza.Pdf.PdfFunctions;
 using Xunit;
 
 namespace Mivoza.Pdf.Tests.Graphics
@@ -63,6 +65,36 @@ namespace Mivoza.Pdf.Tests.Graphics
             indexed.UncheckDatabase(new double[] { 1 }, 0, cmyk, 0);
 
             Assert.Equal(new[] { 0.1, 0.2, 0.3, 0.4 }, cmyk);
+        }
+
+        [Fact]
+        public void SeparationTintIsReadAtTheColourOffset()
+        {
+            // Identity tint transform into DeviceGray: tint 1 at offset 1 is white, while the 0
+            // ahead of it would be black. The constructors name their spaces through the string
+            // table, so the fields are laid here.
+            var separation = (PdfSeparationColorSpace)RuntimeHelpers.GetUninitializedObject(typeof(PdfSeparationColorSpace));
+            SetField(separation, "tintTransform", new IdentityFunction());
+            SetField(separation, "alternateColorSpace", RuntimeHelpers.GetUninitializedObject(typeof(PdfGrayColorSpace)));
+            SetField(separation, "cachedRgb", new Dictionary<double, byte[]>());
+            byte[] rgb = new byte[3];
+
+            separation.ConvertToRgb(new double[] { 0, 1 }, 1, rgb, 0);
+
+            Assert.Equal(new byte[] { 255, 255, 255 }, rgb);
+        }
+
+        private static void SetField(object target, string name, object value)
+        {
+            target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+        }
+
+        private class IdentityFunction : PdfFunction
+        {
+            public override double[] Calculate(double[] input)
+            {
+                return (double[])input.Clone();
+            }
         }
 
         private class ToleranceComparer : System.Collections.Generic.IEqualityComparer<double>
