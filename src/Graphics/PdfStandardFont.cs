@@ -831,6 +831,7 @@ namespace Mivoza.Pdf.Graphics
 			if(codeFont < 100)
 			{
 				toReturn = new PdfCosDictionaryContainer();
+				internalFont = null;
 
 				toReturn[PdfNames.Type] = PdfNames.Font;
 				toReturn[PdfNames.Subtype] = PdfNames.Type1;
