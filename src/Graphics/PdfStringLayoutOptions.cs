@@ -31,6 +31,7 @@ namespace Mivoza.Pdf.Graphics
             width = source.Width;
             height = source.Height;
             rotation = source.Rotation;
+            lineSpacingAdjustment = source.LineSpacingAdjustment;
         }
 
         #region Private Fields...
