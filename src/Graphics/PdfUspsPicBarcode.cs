@@ -29,9 +29,9 @@ namespace Mivoza.Pdf.Graphics
         protected override string GetBarcodeText()
         {
             string dataForChecksum = this.GetDataForChecksum();
-            // Grouped in fours for display; the non-"420" form needs at least 29 characters or
-            // Substring throws.
-            if (dataForChecksum.StartsWith("420"))
+            // Grouped in fours for display; the non-"420" form with fewer than 29 characters
+            // uses the same grouping as the "420" form.
+            if (dataForChecksum.StartsWith("420") || dataForChecksum.Length < 29)
                 return dataForChecksum.Substring(0, 4) + " " + dataForChecksum.Substring(4, 4) + " " + dataForChecksum.Substring(8, 4) + " " + dataForChecksum.Substring(12, 4) + " " + dataForChecksum.Substring(16, 4) + " " + dataForChecksum.Substring(20);
             return dataForChecksum.Substring(0, 3) + " " + dataForChecksum.Substring(3, 5) + " " + dataForChecksum.Substring(8, 4) + " " + dataForChecksum.Substring(12, 4) + " " + dataForChecksum.Substring(16, 4) + " " + dataForChecksum.Substring(20, 4) + " " + dataForChecksum.Substring(24, 4) + " " + dataForChecksum.Substring(28);
         }

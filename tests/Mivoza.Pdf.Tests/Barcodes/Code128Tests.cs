@@ -60,6 +60,16 @@ namespace Mivoza.Pdf.Tests.Barcodes
             Assert.Equal("\u00f0\u0000\u000a=))\u0017-CY\u0008/", BarcodeTestFactory.Call(barcode, "GetBarcodeSymbols"));
         }
 
+        [Fact]
+        public void UspsPicTextOfTwentyOneDigitsIsGroupedInFours()
+        {
+            // 9*3 + 4*1 + 1*3 = 34, so the check digit is 6 and the 22 characters show as five
+            // groups of four and a pair.
+            PdfUspsPicBarcode barcode = SetC<PdfUspsPicBarcode>("940010000000000000000");
+
+            Assert.Equal("9400 1000 0000 0000 0000 06", BarcodeTestFactory.Call(barcode, "GetBarcodeText"));
+        }
+
         /// <summary>
         /// Set C's Initialize reads a hidden string, so its table is laid here as it lays it: the
         /// pairs 00 to 99 under the characters of those codes, FNC1 under 'ð' and start C under
