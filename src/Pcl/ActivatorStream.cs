@@ -95,8 +95,8 @@ namespace Mivoza.Pdf.Pcl
             }
          }
 
-         // This line runs even when no /FDF dictionary was found, so fdf may be null here.
-         string doc = fdf.ConnectPath("/F", "");
+         // This line runs even when no /FDF dictionary was found, so fdf is checked for null here.
+         string doc = fdf != null ? fdf.ConnectPath("/F", "") : "";
          transformState = doc;
 
          // The stream is disposed only for a non-empty id; with the empty id of the one-argument
