@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -67,9 +68,8 @@ namespace Mivoza.Pdf.Pcl
 
                     case "chFrtAngle":
                         // Needs four numbers after the key, otherwise the index is out of range.
-                        // Parsing uses the current culture, so decimal separators depend on the
-                        // machine.
-                        glyphMap.UncheckFile = new double[] { double.Parse(keyValue[1]), double.Parse(keyValue[2]), double.Parse(keyValue[3]), double.Parse(keyValue[4]) };
+                        // These four numbers are parsed with the invariant culture.
+                        glyphMap.UncheckFile = new double[] { double.Parse(keyValue[1], CultureInfo.InvariantCulture), double.Parse(keyValue[2], CultureInfo.InvariantCulture), double.Parse(keyValue[3], CultureInfo.InvariantCulture), double.Parse(keyValue[4], CultureInfo.InvariantCulture) };
                         break;
 
                     case "strPath":
@@ -81,39 +81,39 @@ namespace Mivoza.Pdf.Pcl
                         break;
 
                     case "iMarginY":
-                        glyphMap.LoadAction = double.Parse(keyValue[1]);
+                        glyphMap.LoadAction = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
                         break;
 
                     case "iMarginY2":
-                        glyphMap.TestConnection = double.Parse(keyValue[1]);
+                        glyphMap.TestConnection = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
                         break;
 
                     case "iSchSize":
-                        glyphMap.EnableGroup = double.Parse(keyValue[1]);
+                        glyphMap.EnableGroup = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
                         break;
 
                     case "iCuEnd":
-                        glyphMap.DetachStream = double.Parse(keyValue[1]);
+                        glyphMap.DetachStream = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
                         break;
 
                     case "iCuMarInter":
-                        glyphMap.ShowProject = double.Parse(keyValue[1]);
+                        glyphMap.ShowProject = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
                         break;
 
                     case "iCuMarX":
-                        glyphMap.CloneConnection = double.Parse(keyValue[1]);
+                        glyphMap.CloneConnection = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
                         break;
 
                     case "iCuOculX":
-                        glyphMap.FindAssistant = double.Parse(keyValue[1]);
+                        glyphMap.FindAssistant = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
                         break;
 
                     case "iCuOculY":
-                        glyphMap.ListCommand = double.Parse(keyValue[1]);
+                        glyphMap.ListCommand = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
                         break;
 
                     case "iDropCollect":
-                        glyphMap.InsertOutline = double.Parse(keyValue[1]);
+                        glyphMap.InsertOutline = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
                         break;
 
                     case "strPolicy":
@@ -164,7 +164,7 @@ namespace Mivoza.Pdf.Pcl
                 // words.
                 string[] strings = line.Split(new char[] { ' ', ';' }, StringSplitOptions.RemoveEmptyEntries);
 
-                int ind = 0;
+                int ind = -1;
 
                 for (int j = 0; j < strings.Length; j++)
                 {
@@ -181,7 +181,9 @@ namespace Mivoza.Pdf.Pcl
                             // Positions are stored under the current index, which is 0 when "pos"
                             // comes before any "index". A later line with the same index
                             // overwrites the earlier one.
-                            glyphMap.ConnectPath[ind] = double.Parse(strings[j + 1]);
+                            if (ind == -1)
+                                ind = 0;
+                            glyphMap.ConnectPath[ind] = double.Parse(strings[j + 1], CultureInfo.InvariantCulture);
 
                             done = true;
                             break;
@@ -190,7 +192,7 @@ namespace Mivoza.Pdf.Pcl
                         break;
                 }
 
-                // Always true here, because ind is set again for each line before this check.
+                // False for lines that carry neither "index" nor "pos".
                 if (ind != -1)
                 {
                     // Index 0x20 is the space character; its position becomes the space position.
