@@ -269,7 +269,7 @@ namespace Mivoza.Pdf.Pcl
 				{
 					current = Peek();
 					
-					if (current == 10)
+					if (current == 10 && lineLength < line.Length)
 					{
 						current = ReadByte();
 						line[lineLength] = (byte)current;
@@ -277,7 +277,8 @@ namespace Mivoza.Pdf.Pcl
 					}
 					else
 					{
-						// A lone CR is treated as a line end, as if it were LF.
+						// A lone CR, or one whose LF no longer fits in line, is treated as a line end,
+						// as if it were LF.
 						current = 10;
 					}
 				}

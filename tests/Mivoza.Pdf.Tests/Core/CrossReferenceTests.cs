@@ -28,6 +28,17 @@ namespace Mivoza.Pdf.Tests.Core
         }
 
         [Fact]
+        public void LineReadStopsWhenACarriageReturnFillsTheBuffer()
+        {
+            ContextResolver reader = new ContextResolver(new MemoryStream(Encoding.ASCII.GetBytes("ab\r\ncd")));
+            byte[] line = new byte[3];
+
+            // The CR takes the last slot, so the LF that follows is left for the next line.
+            Assert.Equal(3, reader.CloneCondition(line));
+            Assert.Equal(Encoding.ASCII.GetBytes("ab\r"), line);
+        }
+
+        [Fact]
         public void StreamEntriesFollowTheFieldWidths()
         {
             ConnectionDesigner reader = new ConnectionDesigner(new MemoryStream(new byte[100]));
