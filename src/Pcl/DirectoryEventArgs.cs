@@ -41,8 +41,8 @@ namespace Mivoza.Pdf.Pcl
             }
             else
             {
-                // With an existing mask, only nonzero samples are rewritten, so fully transparent
-                // pixels stay transparent.
+                // With an existing mask, only nonzero samples take the new value, so fully
+                // transparent pixels stay transparent.
                 PdfStream _stream = _softMask.DecodedStream;
                 byte _value = (byte)(255D * opacity + 0.5);
 
@@ -50,6 +50,8 @@ namespace Mivoza.Pdf.Pcl
                 {
                     if (_stream.Peek() != 0)
                         _stream.WriteByte(_value);
+                    else
+                        _stream.WriteByte(0);
                 }
 
                 _softMask.InternalStream = ClientList.CloneDialog(_stream);
