@@ -732,7 +732,7 @@ namespace Mivoza.Pdf.Graphics
             if (fontFile != null)
             {
                 width = fontFile.ProcessSelection(glyph);
-                glyph = (ushort)(width * 1000d / 2048d + 0.5);
+                width = (ushort)(width * 1000d / 2048d + 0.5);
             }
             return width;
         }
