@@ -37,7 +37,7 @@ namespace Mivoza.Pdf.Pcl
                 for (int i = 0; i < chars.Length; i++)
                 {
                     PdfTextGlyph glyph = new PdfTextGlyph();
-                    if (chars[i] < 128)
+                    if (chars[i] < 128 || i + 1 >= chars.Length)
                     {
                         glyph.CharCode = chars[i];
                         glyph.Text = new string(_Encoding.CloneDialog(chars[i]));

@@ -145,5 +145,19 @@ namespace Mivoza.Pdf.Tests.Fonts
             Assert.Equal("\u00DF", glyphs[0].Text);
             Assert.Equal("", glyphs[1].Text);
         }
+
+        // A mixed one- and two-byte encoding whose string ends in a byte of 128 or more: the last
+        // byte has no partner and is decoded alone.
+        [Fact]
+        public void MixedEncodingDecodesATrailingHighByteAlone()
+        {
+            PdfTextDecoder decoder = (PdfTextDecoder)RuntimeHelpers.GetUninitializedObject(typeof(PdfTextDecoder));
+            typeof(PdfTextDecoder).GetField("_Encoding", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(decoder, new VectorToken());
+
+            List<PdfTextGlyph> glyphs = decoder.DecodeGlyphs(new byte[] { 0x41, 0x81 });
+            Assert.Equal(2, glyphs.Count);
+            Assert.Equal("A", glyphs[0].Text);
+            Assert.Equal(0x81, glyphs[1].CharCode);
+        }
     }
 }
