@@ -1575,7 +1575,7 @@ namespace Mivoza.Pdf.Pcl
 
         protected double BuildWindow(BinaryReader optionsSet)
         {
-            return (float)CopyQueue(optionsSet) / (1 << 16);
+            return (float)(int)CopyQueue(optionsSet) / (1 << 16);
         }
 
         protected ushort ResolveImage(BinaryReader optionsSet)
