@@ -48,8 +48,8 @@ namespace Mivoza.Pdf.Pcl
 
 		public StoreSettings(byte optionsSet, byte managerInstance, byte timerCount, byte handlerSet, byte namesList, byte previousManager, byte currentLine, byte queryID)
 		{
-			this.optionsSet = managerInstance;
-			this.managerInstance = optionsSet;
+			this.optionsSet = optionsSet;
+			this.managerInstance = managerInstance;
 			this.timerCount = timerCount;
 			this.handlerSet = handlerSet;
 			this.namesList = namesList;
