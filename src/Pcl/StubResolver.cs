@@ -54,8 +54,13 @@ namespace Mivoza.Pdf.Pcl
             int ifdOffset;
             short numEntries;
             MethodSite directory;
+            HashSet<int> visitedOffsets = new HashSet<int>();
             while ((ifdOffset = package.SplitQueue()) > 0 && baseOffset + ifdOffset < input.Length)
             {
+                if (!visitedOffsets.Add(ifdOffset))
+                {
+                    break;
+                }
                 input.Seek(baseOffset + ifdOffset, SeekOrigin.Begin);
                 numEntries = package.OrderPlugin();
 
