@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 
 using Mivoza.Pdf.Core;
 using Mivoza.Pdf.Core.Cos;
@@ -62,13 +63,13 @@ namespace Mivoza.Pdf.Pcl
         }
 
         /// <summary>
-        /// Each half of the insert skips duplicates on its own. A group already in the collection
-        /// whose dictionary is not yet in the array still gets its dictionary inserted, which can
-        /// break the alignment.
+        /// Each half of the insert skips duplicates on its own: a group whose dictionary is already
+        /// in the array, as when loading, joins the collection alone, unless a group with that
+        /// dictionary is already there.
         /// </summary>
         protected override void InsertItem(int index, PdfOptionalContentGroup newItem)
         {
-            if (base.IndexOf(newItem) == -1)
+            if (!this.Items.Any(group => group.ConnectAddin == newItem.ConnectAddin))
             {
                 base.InsertItem(index, newItem);
             }
