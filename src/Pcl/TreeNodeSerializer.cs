@@ -153,8 +153,8 @@ namespace Mivoza.Pdf.Pcl
         }
 
         /// <summary>
-        /// Suited to single-digit values only: the minus sign is written, but the digit is computed
-        /// as '0' plus the signed value, so -3 produces '-' followed by '0' - 3, not '3'.
+        /// Suited to single-digit values only: the minus sign is written, followed by the digit of
+        /// the absolute value, so -3 produces '-' followed by '3'.
         /// </summary>
         internal static void SplitQueue(System.IO.Stream stream, params sbyte[] values)
         {
@@ -164,7 +164,7 @@ namespace Mivoza.Pdf.Pcl
                 {
                     stream.WriteByte(0x2D);
                 }
-                stream.WriteByte((byte)('0' + values[i]));
+                stream.WriteByte((byte)('0' + (values[i] < 0 ? -values[i] : values[i])));
                 stream.WriteByte(0x20);
             }
         }
@@ -276,9 +276,9 @@ namespace Mivoza.Pdf.Pcl
 
                     while (l != 0)
                     {
-                        // For negative values the remainder is negative, so the digit byte would
-                        // be wrong; only non-negative values print correctly here.
-                        byte digit = (byte)(l % 10);
+                        // For negative values the remainder is negative, so its magnitude is
+                        // taken as the digit.
+                        byte digit = (byte)System.Math.Abs(l % 10);
                         l /= 10;
                         --j;
                         buffer[j] = (byte)(digit + 0x30);

@@ -26,5 +26,15 @@ namespace Mivoza.Pdf.Tests.Core
 
             Assert.Equal("0 12 1000000 ", Encoding.ASCII.GetString(stream.ToArray()));
         }
+
+        [Fact]
+        public void WritesNegativeIntegersWithTheirDigits()
+        {
+            MemoryStream stream = new MemoryStream();
+
+            TreeNodeSerializer.CloneDialog(stream, -250);
+
+            Assert.Equal("-250 ", Encoding.ASCII.GetString(stream.ToArray()));
+        }
     }
 }
