@@ -171,9 +171,8 @@ namespace Mivoza.Pdf.Pcl
 				date = DateTime.Now;
 			}
 
-			// Unlike ConnectAddin, this format call passes no culture, so the current culture
-			// applies.
-			string result = XmlFileSite.SaveToolbox(175359) + date.ToString(XmlFileSite.SaveToolbox(175364));
+			// Like ConnectAddin, this format call uses the invariant culture.
+			string result = XmlFileSite.SaveToolbox(175359) + date.ToString(XmlFileSite.SaveToolbox(175364), CultureInfo.InvariantCulture);
 			TimeSpan utcOffset = BitmapLayout.UpdateResource(date);
 			string sign = utcOffset.Ticks < 0 ? XmlFileSite.SaveToolbox(172318) : XmlFileSite.SaveToolbox(164103);
 			int hours = utcOffset.Hours < 0 ? -utcOffset.Hours : utcOffset.Hours;
@@ -230,9 +229,9 @@ namespace Mivoza.Pdf.Pcl
 
 				try
 				{
-					result = DateTime.ParseExact(text, XmlFileSite.SaveToolbox(175364), null);
-					// The zone must hold at least four digits (HHmm) once separators are removed,
-					// or parsing throws and MinValue is returned.
+					result = DateTime.ParseExact(text, XmlFileSite.SaveToolbox(175364), CultureInfo.InvariantCulture);
+					// A zone of fewer than four digits (HHmm) once separators are removed throws
+					// here, and the parsed date is kept without the zone offset.
 					int hourOffset = sign * int.Parse(zone.Substring(0, 2));
 					int minuteOffset = sign * int.Parse(zone.Substring(2, 2));
 					// Subtracting the offset turns the written local time into UTC before
