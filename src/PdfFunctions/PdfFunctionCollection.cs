@@ -36,7 +36,7 @@ namespace Mivoza.Pdf.PdfFunctions
 
 					// Calls the base method so the loading pass does not write entries back into
 					// the array being read.
-					base.InsertItem(i, function);
+					base.InsertItem(Count, function);
 				}
 			}
 		}
