@@ -119,6 +119,24 @@ namespace Mivoza.Pdf
 			return nums;
 		}
 
+		// Writes every item into the root Nums and drops Kids, so a tree loaded from Kids gets the
+		// flat layout that the item positions assume.
+		private void FlattenNums(PdfCosArray nums)
+		{
+			PdfCosDictionary
+				pageLabels = cosDictionary[PdfNames.PageLabels] as PdfCosDictionary;
+
+			pageLabels[PdfNames.Kids] = null;
+
+			nums.Clear();
+
+			for (int i = 0; i < Count; i++)
+			{
+				nums.Insert(2 * i, new PdfCosNumber(this[i].DocumentPageNumber));
+				nums.Insert(2 * i + 1, this[i].DetachMenu);
+			}
+		}
+
 		#endregion
 
 		#region Protected Methods
@@ -136,12 +154,19 @@ namespace Mivoza.Pdf
 				nums = GetNumsArray(true);
 
 			// Item i sits at positions 2i and 2i+1; for example, item 3 uses positions 6 and 7. A
-			// nested tree loaded from Kids has no root Nums, so these positions only match a flat
-			// tree.
-			nums.Insert(2 * index, new PdfCosNumber(newItem.DocumentPageNumber));
-			// The page number is copied now, so later changes to DocumentPageNumber on the item
-			// are not written back.
-			nums.Insert(2 * index + 1, newItem.DetachMenu);
+			// nested tree loaded from Kids is first moved into the root Nums so these positions
+			// match.
+			if (nums.Length < 2 * (Count - 1))
+			{
+				FlattenNums(nums);
+			}
+			else
+			{
+				nums.Insert(2 * index, new PdfCosNumber(newItem.DocumentPageNumber));
+				// The page number is copied now, so later changes to DocumentPageNumber on the item
+				// are not written back.
+				nums.Insert(2 * index + 1, newItem.DetachMenu);
+			}
 		}
 
 		protected override void SetItem(int index, PdfPageLabelingRange newItem)
@@ -156,8 +181,15 @@ namespace Mivoza.Pdf
 			PdfCosArray
 				nums = GetNumsArray(true);
 
-			nums[2 * index] = new PdfCosNumber(newItem.DocumentPageNumber);
-			nums[2 * index + 1] = newItem.DetachMenu;
+			if (nums.Length < 2 * Count)
+			{
+				FlattenNums(nums);
+			}
+			else
+			{
+				nums[2 * index] = new PdfCosNumber(newItem.DocumentPageNumber);
+				nums[2 * index + 1] = newItem.DetachMenu;
+			}
 		}
 
 		protected override void RemoveItem(int index)
