@@ -27,7 +27,7 @@ namespace Mivoza.Pdf.Spatial
                     PdfNumberFormat numberFormat = new PdfNumberFormat(numberFormatDictionary);
                     // Calls the base method so loading does not insert the dictionaries into the
                     // array a second time.
-                    base.InsertItem(i, numberFormat);
+                    base.InsertItem(Count, numberFormat);
                 }
             }
         }
@@ -45,11 +45,19 @@ namespace Mivoza.Pdf.Spatial
         }
 
         /// <summary>
-        /// Only the wrapper list changes here; the array keeps the old dictionary.
+        /// The array position of the replaced dictionary takes the new dictionary.
         /// </summary>
         protected override void SetItem(int index, PdfNumberFormat viewport)
         {
+            PdfNumberFormat oldNumberFormat = base[index];
             base.SetItem(index, viewport);
+            int arrayIndex = cosArray.IndexOf(oldNumberFormat.SaveToolbox);
+            if (arrayIndex != -1)
+            {
+                cosArray.Remove(oldNumberFormat.SaveToolbox);
+                if (cosArray.IndexOf(viewport.SaveToolbox) == -1)
+                    cosArray.Insert(arrayIndex, viewport.SaveToolbox);
+            }
         }
 
         protected override void RemoveItem(int index)
