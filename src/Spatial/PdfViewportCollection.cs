@@ -34,7 +34,7 @@ namespace Mivoza.Pdf.Spatial
 
 					// Calls the base insert directly so the parsed array, which already holds
 					// these dictionaries, is not added to again.
-					base.InsertItem(i, newViewport);
+					base.InsertItem(Count, newViewport);
 				}
 			}
 		}
@@ -76,9 +76,15 @@ namespace Mivoza.Pdf.Spatial
 		/// <param name="viewport">The viewport.</param>
 		protected override void SetItem(int index, PdfViewport viewport)
 		{
-			// Replacing an item does not touch the array, so the array still holds the old
-			// viewport's dictionary.
+			// Replacing an item also replaces the old viewport's dictionary in the array.
+			PdfViewport oldViewport = base[index];
 			base.SetItem(index, viewport);
+			int cosIndex = m_CosViewports.IndexOf(oldViewport.ConnectAddin);
+			if (cosIndex != -1)
+			{
+				m_CosViewports.Remove(oldViewport.ConnectAddin);
+				m_CosViewports.Insert(cosIndex, viewport.ConnectAddin);
+			}
 		}
 
 		/// <summary>
