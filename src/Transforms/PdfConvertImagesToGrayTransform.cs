@@ -54,7 +54,10 @@ namespace Mivoza.Pdf.Transforms
 
                                 // Only the resource entry is swapped, so every later operator
                                 // naming this ID on the same container draws the new gray stream.
-                                xObjectResource[displayImageXObject.ImageID] = grayImageStream;
+                                if (grayImageStream != null)
+                                {
+                                    xObjectResource[displayImageXObject.ImageID] = grayImageStream;
+                                }
                             }
                         }
                     }
@@ -160,6 +163,10 @@ namespace Mivoza.Pdf.Transforms
                     }
                 }
             }
+            else
+            {
+                return null;
+            }
 
             // Rewind before cloning so the copy starts at the first gray byte.
             memoryStream.Position = 0;
@@ -225,6 +232,10 @@ namespace Mivoza.Pdf.Transforms
                     byte pixelGray = (byte)(0.21 * workBuffer[0] + 0.72 * workBuffer[1] + 0.07 * workBuffer[2] + 0.5);
                     memoryStream.WriteByte(pixelGray);
                 }
+            }
+            else
+            {
+                return null;
             }
 
             memoryStream.Position = 0;

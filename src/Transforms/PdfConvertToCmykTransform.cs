@@ -410,8 +410,8 @@ namespace Mivoza.Pdf.Transforms
 
         /// <summary>
         /// Converts an image to CMYK. An indexed image keeps its stream, and only its palette is
-        /// rewritten in place. Any other image is decoded and re-encoded as an 8-bit DeviceCMYK
-        /// stream.
+        /// rewritten in place. Any other image of 8 bits per component is decoded and re-encoded
+        /// as an 8-bit DeviceCMYK stream; other depths are kept.
         /// </summary>
         private PdfCosStream ChangePciture(PdfCosStream imageStream, PdfColorSpace baseColorSpace)
         {
@@ -464,6 +464,12 @@ namespace Mivoza.Pdf.Transforms
 
                 PdfVisualImage image = PdfImageDecoder.UpdateResource(imageStream, true);
 
+                // Only 8-bit samples can be converted; any other depth keeps the image as it is.
+                if (image.BitsPerComponent != 8)
+                {
+                    return imageStream;
+                }
+
                 imageStream = CloneImage(image);
                 KeepMasks(imageStream, image);
 
@@ -490,8 +496,7 @@ namespace Mivoza.Pdf.Transforms
         }
 
         /// <summary>
-        /// Builds a new DeviceCMYK image XObject from decoded samples. Only 8 bits per component
-        /// are converted; otherwise the sample data stays empty.
+        /// Builds a new DeviceCMYK image XObject from decoded samples of 8 bits per component.
         /// </summary>
         private PdfCosStream CloneImage(PdfVisualImage image)
         {

@@ -730,8 +730,12 @@ namespace Mivoza.Pdf.Transforms
 
 
 
-                xobjectStream = CreateGrayImage(visualImage);
-                KeepMasks(xobjectStream, visualImage);
+                // Only 8-bit samples can be converted; any other depth keeps the image as it is.
+                if (visualImage.BitsPerComponent == 8)
+                {
+                    xobjectStream = CreateGrayImage(visualImage);
+                    KeepMasks(xobjectStream, visualImage);
+                }
 
             }
 

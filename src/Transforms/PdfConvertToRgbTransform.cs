@@ -306,8 +306,12 @@ namespace Mivoza.Pdf.Transforms
 				// Every other space is decoded and its samples are rewritten as a new RGB image
 				// stream.
 				PdfVisualImage visualImage = PdfImageDecoder.UpdateResource(imageStream, true);
-				imageStream = CreateRgbImage(visualImage);
-				KeepMasks(imageStream, visualImage);
+				// Only 8-bit samples can be converted; any other depth keeps the image as it is.
+				if (visualImage.BitsPerComponent == 8)
+				{
+					imageStream = CreateRgbImage(visualImage);
+					KeepMasks(imageStream, visualImage);
+				}
 			}
 			return imageStream;
 		}
@@ -321,8 +325,7 @@ namespace Mivoza.Pdf.Transforms
 		{
 			PdfBlockStream stream = new PdfBlockStream();
 			int componentCount = visualImage.ColorSpace.ColorComponentCount;
-			// Only 8-bit samples are converted; any other depth produces an empty data stream with
-			// the same width and height.
+			// Only 8-bit samples are converted; the caller keeps images of any other depth.
 			if (visualImage.BitsPerComponent == 8)
 			{
 				double[] components = new double[componentCount];
