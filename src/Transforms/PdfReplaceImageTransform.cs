@@ -68,6 +68,13 @@ namespace Mivoza.Pdf.Transforms
 									xObjects[eventArgs.NewImageID] = eventArgs.NewImage.SplitSelection;
 									input = new PdfDisplayImageXObjectOperator(eventArgs.NewImageID);
 								}
+								else if (!Equals(eventArgs.NewImageID, displayXobjectOperator.ImageID))
+								{
+									// Renaming points the new ID at the existing XObject; the old
+									// entry stays in the resource dictionary.
+									xObjects[eventArgs.NewImageID] = xObjects[displayXobjectOperator.ImageID];
+									input = new PdfDisplayImageXObjectOperator(eventArgs.NewImageID);
+								}
 								else
 								{
 									// Removal drops both the draw operator and the resource entry,
