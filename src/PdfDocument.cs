@@ -117,7 +117,7 @@ namespace Mivoza.Pdf
         {
             // The document ID goes to the writer on every save, so saved files share the ID made
             // in InitDocument until it runs again.
-            this.pdfFile.BuildDrive(stream, this.id, securityHandler);
+            this.pdfFile.WriteFile(stream, this.id, securityHandler);
         }
     }
 }

@@ -57,7 +57,7 @@ namespace Mivoza.Pdf
             get
             {
                 // A missing entry is read as an empty string, not null.
-                return dictionary.ConnectPath(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(183690), "");
+                return dictionary.GetStringOrDefault(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(183690), "");
             }
             set
             {
@@ -72,7 +72,7 @@ namespace Mivoza.Pdf
         {
             get
             {
-                return dictionary.ConnectPath(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(176683), "");
+                return dictionary.GetStringOrDefault(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(176683), "");
             }
             set
             {
@@ -87,7 +87,7 @@ namespace Mivoza.Pdf
         {
             get
             {
-                return dictionary.ConnectPath(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(183366), "");
+                return dictionary.GetStringOrDefault(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(183366), "");
             }
             set
             {
@@ -102,7 +102,7 @@ namespace Mivoza.Pdf
         {
             get
             {
-                return dictionary.ConnectPath(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(180274), "");
+                return dictionary.GetStringOrDefault(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(180274), "");
             }
             set
             {
@@ -117,7 +117,7 @@ namespace Mivoza.Pdf
         {
             get
             {
-                return dictionary.ConnectPath(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(177940), "");
+                return dictionary.GetStringOrDefault(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(177940), "");
             }
             set
             {
@@ -132,7 +132,7 @@ namespace Mivoza.Pdf
         {
             get
             {
-                return dictionary.ConnectPath(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(182028), "");
+                return dictionary.GetStringOrDefault(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(182028), "");
             }
             set
             {
@@ -147,7 +147,7 @@ namespace Mivoza.Pdf
         {
             get
             {
-                string text = dictionary.ConnectPath(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(607), "");
+                string text = dictionary.GetStringOrDefault(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(607), "");
                 // An empty or missing date reads as DateTime.MinValue.
                 if (text.Length == 0)
                 {
@@ -171,7 +171,7 @@ namespace Mivoza.Pdf
         {
             get
             {
-                string text = dictionary.ConnectPath(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(180821), "");
+                string text = dictionary.GetStringOrDefault(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(180821), "");
                 if (text.Length == 0)
                 {
                     return DateTime.MinValue;

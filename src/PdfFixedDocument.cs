@@ -211,7 +211,7 @@ namespace Mivoza.Pdf
             // optional content properties; if it has none, the inserted file's order is dropped.
             if (optionalContentProperties != null)
             {
-                var inData = inputFile.ChangePciture.ConnectPath;
+                var inData = inputFile.FileReader.ConnectPath;
 
                 if (inData != null)
                 {
@@ -851,7 +851,7 @@ namespace Mivoza.Pdf
 
                 if (openAction != null)
                 {
-                    pdfFile.ListResource[PdfNames.OpenAction] = openAction.CloneDialog;
+                    pdfFile.ListResource[PdfNames.OpenAction] = openAction.CosDictionary;
                 }
                 else
                 {
@@ -1117,7 +1117,7 @@ namespace Mivoza.Pdf
                     pdfFile.ListResource[PdfNames.AA] = pdfValue;
                 }
 
-                pdfValue[actionEvent] = action.CloneDialog;
+                pdfValue[actionEvent] = action.CosDictionary;
             }
             else
             {
@@ -1174,11 +1174,11 @@ namespace Mivoza.Pdf
                             // Clearing Parent on a top-level field would mark it dirty, so the
                             // previous dirty state is put back; only the Parent change is hidden
                             // from the dirty tracking.
-                            bool i = field.InsertOutline;
+                            bool i = field.IsModified;
 
                             field[PdfNames.Parent] = null;
 
-                            field.InsertOutline = i;
+                            field.IsModified = i;
 
                             var fieldDefaultResources = field[PdfNames.DR] as PdfCosDictionary;
 
@@ -1308,7 +1308,7 @@ namespace Mivoza.Pdf
             {
                 if (outlines[PdfNames.PageMode] != null)
                 {
-                    bool i = pdfFile.ListResource.InsertOutline;
+                    bool i = pdfFile.ListResource.IsModified;
 
                     if (Outline.Count == 0)
                     {
@@ -1317,7 +1317,7 @@ namespace Mivoza.Pdf
 
                     outlines[PdfNames.PageMode] = null;
                     
-                    pdfFile.ListResource.InsertOutline = i;
+                    pdfFile.ListResource.IsModified = i;
                 }
             }
         }
@@ -1330,11 +1330,11 @@ namespace Mivoza.Pdf
             // An empty labelling collection removes PageLabels without marking the catalog dirty.
             if (pageLabelingRanges.Count == 0)
             {
-                bool i = pdfFile.ListResource.InsertOutline;
+                bool i = pdfFile.ListResource.IsModified;
 
                 pdfFile.ListResource[PdfNames.PageLabels] = null;
 
-                pdfFile.ListResource.InsertOutline = i;
+                pdfFile.ListResource.IsModified = i;
             }
         }
 
@@ -1457,7 +1457,7 @@ namespace Mivoza.Pdf
             else
             {
                 pdfFile.ListResource[PdfNames.OCProperties] = null;
-                pdfFile.ListResource.InsertOutline = false;
+                pdfFile.ListResource.IsModified = false;
             }
 
         }
@@ -1487,8 +1487,8 @@ namespace Mivoza.Pdf
             // keys are derived, and is initialised before writing begins.
             if (standardSecurityHandler != null && documentFeatures == null)
             {
-                standardSecurityHandler.FindAssistant = this.id;
-                standardSecurityHandler.InsertOutline(null);
+                standardSecurityHandler.DocumentId = this.id;
+                standardSecurityHandler.ComputeKeys(null);
             }
 
             // Documents loaded with features are written through WriteFromOffset starting at
@@ -1496,11 +1496,11 @@ namespace Mivoza.Pdf
             // in the file stay readable; all others are written in full.
             if (documentFeatures == null)
             {
-                pdfFile.BuildDrive(stream, id, securityHandler);                
+                pdfFile.WriteFile(stream, id, securityHandler);                
             }
             else
             {
-                pdfFile.SplitToolbox(stream, id, this.securityHandler, offsetStart);                
+                pdfFile.WriteIncrementalUpdate(stream, id, this.securityHandler, offsetStart);                
             }
 
             AddCondition(stream, false);
@@ -1526,13 +1526,13 @@ namespace Mivoza.Pdf
 
             if (standardSecurityHandler != null && documentFeatures == null)
             {
-                standardSecurityHandler.FindAssistant = this.id;
-                standardSecurityHandler.InsertOutline(null);
+                standardSecurityHandler.DocumentId = this.id;
+                standardSecurityHandler.ComputeKeys(null);
             }
 
             // As in Save, an update is written with the loaded file's handler, keys and Encrypt
             // dictionary, so the objects already in the file stay readable.
-            package = pdfFile.QuoteForm(stream, documentFeatures == null ? securityHandler : this.securityHandler, offsetStart);
+            package = pdfFile.BeginWrite(stream, documentFeatures == null ? securityHandler : this.securityHandler, offsetStart);
         }
 
         /// <summary>
@@ -1552,7 +1552,7 @@ namespace Mivoza.Pdf
 
             // The same update sequence as Save runs first, so changes made between BeginSave and
             // EndSave are included.
-            pdfFile.DisconnectPackage(package, id);
+            pdfFile.EndWrite(package, id);
 
             AddCondition(package.CloneDialog, false);
         }
@@ -1572,7 +1572,7 @@ namespace Mivoza.Pdf
             PdfStandardSecurityHandler loadedHandler = securityHandler as PdfStandardSecurityHandler;
             if (this.documentFeatures != null && loadedHandler != null)
             {
-                id = loadedHandler.FindAssistant;
+                id = loadedHandler.DocumentId;
             }
 
             // With no features supplied, a PdfDocumentFeatures(true) is used, so a document built
@@ -1642,7 +1642,7 @@ namespace Mivoza.Pdf
             // The Init* calls above can write to the catalog, so its dirty flag is cleared after
             // them all; otherwise a freshly loaded document would count as changed before the
             // caller touches it.
-            pdfFile.ListResource.InsertOutline = false;
+            pdfFile.ListResource.IsModified = false;
 
             // offsetStart is 1 unless document features were passed, in which case it takes the
             // parser's start offset, which Save then hands to WriteFromOffset.
@@ -1650,12 +1650,12 @@ namespace Mivoza.Pdf
 
             if (this.documentFeatures != null)
             {
-                offsetStart = pdfFile.ChangePciture.DisposeMemory;
+                offsetStart = pdfFile.FileReader.DisposeMemory;
             }
 
             // The parser is released last, so every Init* step that reads through it
             // (InitNamedDestinations uses GetPageIndex) must run before this line.
-            pdfFile.ChangePciture = null;
+            pdfFile.FileReader = null;
         }
 
         private void InitVersionExtension()
@@ -1756,7 +1756,7 @@ namespace Mivoza.Pdf
 
                 ReadOutlineDictionaries(first, outlineCollection);
 
-                outlines.InsertOutline = false;
+                outlines.IsModified = false;
             }
             else
             {
@@ -1765,7 +1765,7 @@ namespace Mivoza.Pdf
                 outlines[PdfNames.Count] = new PdfCosNumber(0);
                 outlines[PdfNames.PageMode] = new PdfCosBoolean(true);
                 // The placeholder is marked clean so that creating it does not count as a change.
-                outlines.InsertOutline = false;
+                outlines.IsModified = false;
                 pdfFile.ListResource[PdfNames.Outlines] = outlines;
             }
         }
@@ -1788,7 +1788,7 @@ namespace Mivoza.Pdf
                 // Adding a child marks the parent dictionary dirty; this undoes that for items
                 // only being loaded.
                 if (outlines.DetachMenu != null)
-                    outlines.DetachMenu.CosDictionary.InsertOutline = false;
+                    outlines.DetachMenu.CosDictionary.IsModified = false;
 
                 var destination = item.Destination as PdfPageDirectDestination;
 
@@ -1842,7 +1842,7 @@ namespace Mivoza.Pdf
 
                 itemDictionary = nextOutlineDictionay;
 
-                item.CosDictionary.InsertOutline = false;
+                item.CosDictionary.IsModified = false;
             }
         }
 
@@ -1943,7 +1943,7 @@ namespace Mivoza.Pdf
                         // The page index comes from the parser, so this has to run before
                         // InitDocument clears Parser; a negative index means the page was not
                         // found.
-                        var pageNumber = pdfFile.ChangePciture.CloseConfig(page.GenerateXmlFile);
+                        var pageNumber = pdfFile.FileReader.CloseConfig(page.GenerateXmlFile);
 
                         if (pageNumber >= 0)
                         {

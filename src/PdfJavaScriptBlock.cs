@@ -115,7 +115,7 @@ namespace Mivoza.Pdf
                 PdfCosStream pdfCosStream = this.dictionary[Mivoza.Pdf.Core.PdfNames.JS] as PdfCosStream;
                 // The stream is read decoded, so compressed and uncompressed code read back the
                 // same.
-                byte[] bytes = (pdfCosStream.DecodedStream as PdfBlockStream).UncheckDatabase();
+                byte[] bytes = (pdfCosStream.DecodedStream as PdfBlockStream).ToArray();
                 text = Mivoza.Pdf.Pcl.VectorDictionary.SaveToolbox(bytes, 0, bytes.Length);
                 return text;
             }

@@ -139,7 +139,7 @@ namespace Mivoza.Pdf
             get
             {
 
-                return dictionary.ConnectPath(Pcl.XmlFileSite.SaveToolbox(183690), (string)null);
+                return dictionary.GetStringOrDefault(Pcl.XmlFileSite.SaveToolbox(183690), (string)null);
 
             }
 
@@ -265,7 +265,7 @@ namespace Mivoza.Pdf
             get
             {
 
-                int tmp1 = dictionary.CloneConnection(Pcl.XmlFileSite.SaveToolbox(173), 0);
+                int tmp1 = dictionary.GetIntegerOrDefault(Pcl.XmlFileSite.SaveToolbox(173), 0);
                 // Stored values above 3 read as 0. A negative stored value is not caught and is
                 // cast straight to the enum.
                 if (tmp1 > 3)
@@ -325,7 +325,7 @@ namespace Mivoza.Pdf
                     else
                     {
 
-                        dictionary[Core.PdfNames.A] = action.CloneDialog;
+                        dictionary[Core.PdfNames.A] = action.CosDictionary;
                         dictionary[Core.PdfNames.Dest] = null;
                         destination = null;
 
@@ -419,7 +419,7 @@ namespace Mivoza.Pdf
             get
             {
 
-                return dictionary.CloneConnection(Pcl.XmlFileSite.SaveToolbox(156672), 0);
+                return dictionary.GetIntegerOrDefault(Pcl.XmlFileSite.SaveToolbox(156672), 0);
 
 
             }

@@ -117,7 +117,7 @@ namespace Mivoza.Pdf
                 return;
             }
 
-            int counter = parentDict.CloneConnection(Pcl.XmlFileSite.SaveToolbox(156672), 0);
+            int counter = parentDict.GetIntegerOrDefault(Pcl.XmlFileSite.SaveToolbox(156672), 0);
 
             if (counter > 0 || parentItem == null)
             {
@@ -230,7 +230,7 @@ namespace Mivoza.Pdf
 
             // Mirrors the insert: a positive count shrinks toward zero, and a zero or negative one
             // moves toward zero. A removal from an empty-looking parent (count 0) gives +1.
-            int counter = parentDict.CloneConnection(Pcl.XmlFileSite.SaveToolbox(156672), 0);
+            int counter = parentDict.GetIntegerOrDefault(Pcl.XmlFileSite.SaveToolbox(156672), 0);
 
             if (counter > 0)
             {
@@ -303,7 +303,7 @@ namespace Mivoza.Pdf
                     objItem.SplitQueue[Core.PdfNames.Next] = base.Items[1].SplitQueue;
                     base.Items[1].SplitQueue[Core.PdfNames.Prev] = objItem.SplitQueue;
                     // Clears InsertOutline on every neighbour whose link is rewritten here.
-                    base.Items[1].SplitQueue.InsertOutline = false;
+                    base.Items[1].SplitQueue.IsModified = false;
 
                 }
                 else
@@ -337,7 +337,7 @@ namespace Mivoza.Pdf
 
                     objItem.SplitQueue[Core.PdfNames.Prev] = base.Items[index - 1].SplitQueue;
                     base.Items[index - 1].SplitQueue[Core.PdfNames.Next] = objItem.SplitQueue;
-                    base.Items[index - 1].SplitQueue.InsertOutline = false;
+                    base.Items[index - 1].SplitQueue.IsModified = false;
                 }
                 else
                 {
@@ -365,11 +365,11 @@ namespace Mivoza.Pdf
 
                 objItem.SplitQueue[Core.PdfNames.Prev] = base.Items[index - 1].SplitQueue;
                 base.Items[index - 1].SplitQueue[Core.PdfNames.Next] = objItem.SplitQueue;
-                base.Items[index - 1].SplitQueue.InsertOutline = false;
+                base.Items[index - 1].SplitQueue.IsModified = false;
 
                 objItem.SplitQueue[Core.PdfNames.Next] = base.Items[index + 1].SplitQueue;
                 base.Items[index + 1].SplitQueue[Core.PdfNames.Prev] = objItem.SplitQueue;
-                base.Items[index + 1].SplitQueue.InsertOutline = false;
+                base.Items[index + 1].SplitQueue.IsModified = false;
             }
 
 

@@ -71,7 +71,7 @@ namespace Mivoza.Pdf
 
                 PdfOutputIntentType objIntentType = PdfOutputIntentType.Unknown;
 
-                string tmp1 = dictionary.ConnectPath(Pcl.XmlFileSite.SaveToolbox(1), "");
+                string tmp1 = dictionary.GetStringOrDefault(Pcl.XmlFileSite.SaveToolbox(1), "");
 
                 if (tmp1 != null)
                 {
@@ -131,7 +131,7 @@ namespace Mivoza.Pdf
             get
             {
 
-                return dictionary.ConnectPath(Pcl.XmlFileSite.SaveToolbox(181341), (string)null);
+                return dictionary.GetStringOrDefault(Pcl.XmlFileSite.SaveToolbox(181341), (string)null);
             }
 
             set
@@ -160,7 +160,7 @@ namespace Mivoza.Pdf
             get
             {
 
-                return dictionary.ConnectPath(Pcl.XmlFileSite.SaveToolbox(181374), (string)null);
+                return dictionary.GetStringOrDefault(Pcl.XmlFileSite.SaveToolbox(181374), (string)null);
             }
 
             set
@@ -185,7 +185,7 @@ namespace Mivoza.Pdf
             get
             {
 
-                return dictionary.ConnectPath(Pcl.XmlFileSite.SaveToolbox(182250), (string)null);
+                return dictionary.GetStringOrDefault(Pcl.XmlFileSite.SaveToolbox(182250), (string)null);
             }
 
             set
@@ -216,7 +216,7 @@ namespace Mivoza.Pdf
             get
             {
 
-                return dictionary.ConnectPath(Pcl.XmlFileSite.SaveToolbox(180070), (string)null);
+                return dictionary.GetStringOrDefault(Pcl.XmlFileSite.SaveToolbox(180070), (string)null);
             }
 
             set

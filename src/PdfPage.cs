@@ -388,7 +388,7 @@ namespace Mivoza.Pdf
                     // the page that owns it.
                     widgetCosDictionary[PdfNames.P] = this.ContentStreamContainer;
 
-                    var widgetType = widgetCosDictionary.ConnectPath("/Subtype", "");
+                    var widgetType = widgetCosDictionary.GetStringOrDefault("/Subtype", "");
 
                     if (widgetType == "/Widget" && m_Fields != null)
                     {
@@ -412,7 +412,7 @@ namespace Mivoza.Pdf
         {
             for (var index = 0; index < m_Annotations.Count; index++)
             {
-                var widgetType = m_Annotations[index].AddPackage.ConnectPath("/Subtype", "");
+                var widgetType = m_Annotations[index].AddPackage.GetStringOrDefault("/Subtype", "");
 
                 if (widgetType == "/Widget")
                 {
@@ -497,7 +497,7 @@ namespace Mivoza.Pdf
             {
                 for (var annotationIndex = 0; annotationIndex < m_Annotations.Count; annotationIndex++)
                 {
-                    m_Annotations[annotationIndex].AttachQueue();
+                    m_Annotations[annotationIndex].PrepareAppearancesForSaving();
                 }
             }
         }
@@ -658,7 +658,7 @@ namespace Mivoza.Pdf
                 {
                     // Null removes the CropBox entry, and the graphics then fall back to the
                     // MediaBox below.
-                    ContentStreamContainer.PrintProject("/CropBox");
+                    ContentStreamContainer.RemoveKey("/CropBox");
 
                     m_CropBox = value;
                 }
@@ -695,7 +695,7 @@ namespace Mivoza.Pdf
             {
                 if (value == null)
                 {
-                    ContentStreamContainer.PrintProject("/ArtBox");
+                    ContentStreamContainer.RemoveKey("/ArtBox");
 
                     m_ArtBox = value;
 
@@ -722,7 +722,7 @@ namespace Mivoza.Pdf
             {
                 if (value == null)
                 {
-                    ContentStreamContainer.PrintProject("/TrimBox");
+                    ContentStreamContainer.RemoveKey("/TrimBox");
 
                     m_TrimBox = value;
 
@@ -748,7 +748,7 @@ namespace Mivoza.Pdf
             {
                 if (value == null)
                 {
-                    ContentStreamContainer.PrintProject("/BleedBox");
+                    ContentStreamContainer.RemoveKey("/BleedBox");
 
                     m_BleedBox = value;
 
@@ -900,7 +900,7 @@ namespace Mivoza.Pdf
             {
                 // The stored value is wrapped into 0 to 359, for example -90 becomes 270 and 450
                 // becomes 90.
-                var rotation = ContentStreamContainer.CloneConnection("/Rotate", 0);
+                var rotation = ContentStreamContainer.GetIntegerOrDefault("/Rotate", 0);
 
                 while (rotation < 0)
                 {
@@ -1041,7 +1041,7 @@ namespace Mivoza.Pdf
                         continue;
                     }
 
-                    key.Key.QuoteForm(m_Document.Package, key.Key.ObjectNumber);
+                    key.Key.Write(m_Document.Package, key.Key.ObjectNumber);
                 }
 
                 m_Document.Package.ListResource = updateOffset;
@@ -1059,7 +1059,7 @@ namespace Mivoza.Pdf
 
                 {
                     var parentObject = this.contentStreamContainer[PdfNames.Parent];
-                    this.contentStreamContainer.DisconnectPackage();
+                    this.contentStreamContainer.ClearContents();
                     this.contentStreamContainer[PdfNames.Parent] = parentObject;
                     this.contentStreamContainer[PdfNames.Resources] = resourcesToSaveCos;
                     this.contentStreamContainer[PdfNames.Type] = PdfNames.Page;
@@ -1134,7 +1134,7 @@ namespace Mivoza.Pdf
                     {
                         for (var index = 0; index < objectsToSave.Count; index++)
                         {
-                            objectsToSave[index].QuoteForm(m_Document.Package, objectsToSave[index].ObjectNumber);
+                            objectsToSave[index].Write(m_Document.Package, objectsToSave[index].ObjectNumber);
                         }
 
                         m_Document.Package.ListResource = updateOffset;
@@ -1202,7 +1202,7 @@ namespace Mivoza.Pdf
 
                 if (contentStream != null && contentStream[PdfNames.Filter] != null)
                 {
-                    contentStream.QuoteForm(m_Document.Package, contentStream.ObjectNumber);
+                    contentStream.Write(m_Document.Package, contentStream.ObjectNumber);
 
                     // Releasing the stream data makes the graphics unusable after this call.
                     contentStream.InternalStream = null;

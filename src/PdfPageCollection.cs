@@ -36,7 +36,7 @@ namespace Mivoza.Pdf
             this.pages = new List<PdfPage>();
             this.pagesDictionary = document.NativeFile.ListResource[PdfNames.Pages] as PdfCosDictionaryContainer;
 
-            ConnectionDesigner parser = document.NativeFile.ChangePciture;
+            ConnectionDesigner parser = document.NativeFile.FileReader;
             if (parser != null)
             {
                 for (int i = 0; i < parser.ChangeGroup.Count; i++)

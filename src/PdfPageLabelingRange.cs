@@ -86,7 +86,7 @@ namespace Mivoza.Pdf
 			{
 				// Falls back to 1 when the entry is absent, matching the default set by the public
 				// constructor.
-				return cosDictionary.CloneConnection(Pcl.XmlFileSite.SaveToolbox(183243), 1);
+				return cosDictionary.GetIntegerOrDefault(Pcl.XmlFileSite.SaveToolbox(183243), 1);
 			}
 			set
 			{
@@ -101,7 +101,7 @@ namespace Mivoza.Pdf
 		{
 			get
 			{
-				return cosDictionary.ConnectPath(Pcl.XmlFileSite.SaveToolbox(188), "");
+				return cosDictionary.GetStringOrDefault(Pcl.XmlFileSite.SaveToolbox(188), "");
 			}
 			set
 			{
@@ -121,7 +121,7 @@ namespace Mivoza.Pdf
 					labelLineStyle = PdfPageLabelNumberStyle.None;
 
 				string
-					styleName = cosDictionary.ConnectPath(Pcl.XmlFileSite.SaveToolbox(1), "");
+					styleName = cosDictionary.GetStringOrDefault(Pcl.XmlFileSite.SaveToolbox(1), "");
 
 				if (styleName != null)
 				{

@@ -66,7 +66,7 @@ namespace Mivoza.Pdf
 				for (int i = 0; i < nums.Length - 1; i += 2)
 				{
 					int
-						pageIndex = nums.UncheckFile(i);
+						pageIndex = nums.GetElementAsInteger(i);
 
 					PdfCosDictionary
 						rangeDictionary = nums[i + 1] as PdfCosDictionary;

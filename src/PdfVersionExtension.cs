@@ -62,7 +62,7 @@ namespace Mivoza.Pdf
 			get
 			{
 				// Reads 0 when the entry is absent.
-				return cosDictionary.CloneConnection(Pcl.XmlFileSite.SaveToolbox(178841), 0);
+				return cosDictionary.GetIntegerOrDefault(Pcl.XmlFileSite.SaveToolbox(178841), 0);
 			}
 			set
 			{
@@ -88,7 +88,7 @@ namespace Mivoza.Pdf
 					pdfVersion = PdfVersion.Unknown;
 
 				string
-					versionName = cosDictionary.ConnectPath(Pcl.XmlFileSite.SaveToolbox(176786), "");
+					versionName = cosDictionary.GetStringOrDefault(Pcl.XmlFileSite.SaveToolbox(176786), "");
 
 				if (versionName != null)
 				{

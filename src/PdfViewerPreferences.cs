@@ -49,7 +49,7 @@ namespace Mivoza.Pdf
 		{
 			get
 			{
-				return cosDictionary.CloseAssembly(Pcl.XmlFileSite.SaveToolbox(179875), false);
+				return cosDictionary.GetBooleanOrDefault(Pcl.XmlFileSite.SaveToolbox(179875), false);
 			}
 			set
 			{
@@ -64,7 +64,7 @@ namespace Mivoza.Pdf
 		{
 			get
 			{
-				return cosDictionary.CloseAssembly(Pcl.XmlFileSite.SaveToolbox(179850), false);
+				return cosDictionary.GetBooleanOrDefault(Pcl.XmlFileSite.SaveToolbox(179850), false);
 			}
 			set
 			{
@@ -79,7 +79,7 @@ namespace Mivoza.Pdf
 		{
 			get
 			{
-				return cosDictionary.CloseAssembly(Pcl.XmlFileSite.SaveToolbox(179900), false);
+				return cosDictionary.GetBooleanOrDefault(Pcl.XmlFileSite.SaveToolbox(179900), false);
 			}
 			set
 			{
@@ -94,7 +94,7 @@ namespace Mivoza.Pdf
 		{
 			get
 			{
-				return cosDictionary.CloseAssembly(Pcl.XmlFileSite.SaveToolbox(179148), false);
+				return cosDictionary.GetBooleanOrDefault(Pcl.XmlFileSite.SaveToolbox(179148), false);
 			}
 			set
 			{
@@ -109,7 +109,7 @@ namespace Mivoza.Pdf
 		{
 			get
 			{
-				return cosDictionary.CloseAssembly(Pcl.XmlFileSite.SaveToolbox(177324), false);
+				return cosDictionary.GetBooleanOrDefault(Pcl.XmlFileSite.SaveToolbox(177324), false);
 			}
 			set
 			{
@@ -124,7 +124,7 @@ namespace Mivoza.Pdf
 		{
 			get
 			{
-				return cosDictionary.CloseAssembly(Pcl.XmlFileSite.SaveToolbox(178461), false);
+				return cosDictionary.GetBooleanOrDefault(Pcl.XmlFileSite.SaveToolbox(178461), false);
 			}
 			set
 			{
@@ -143,7 +143,7 @@ namespace Mivoza.Pdf
 					value = PdfDisplayMode.UseNone;
 
 				string
-					modeName = cosDictionary.ConnectPath(Pcl.XmlFileSite.SaveToolbox(181022), Pcl.XmlFileSite.SaveToolbox(184217));
+					modeName = cosDictionary.GetStringOrDefault(Pcl.XmlFileSite.SaveToolbox(181022), Pcl.XmlFileSite.SaveToolbox(184217));
 
 				if (modeName == Pcl.XmlFileSite.SaveToolbox(184217))
 				{
@@ -201,7 +201,7 @@ namespace Mivoza.Pdf
 				PdfPrintScaling value = PdfPrintScaling.AppDefault;
 
 				string
-					scalingName = cosDictionary.ConnectPath(Pcl.XmlFileSite.SaveToolbox(181961), Pcl.XmlFileSite.SaveToolbox(176593));
+					scalingName = cosDictionary.GetStringOrDefault(Pcl.XmlFileSite.SaveToolbox(181961), Pcl.XmlFileSite.SaveToolbox(176593));
 
 				if (scalingName == Pcl.XmlFileSite.SaveToolbox(176593))
 				{
@@ -235,7 +235,7 @@ namespace Mivoza.Pdf
 				PdfDuplexPrinting value = PdfDuplexPrinting.None;
 
 				string
-					duplexName = cosDictionary.ConnectPath(Pcl.XmlFileSite.SaveToolbox(178590), Pcl.XmlFileSite.SaveToolbox(488));
+					duplexName = cosDictionary.GetStringOrDefault(Pcl.XmlFileSite.SaveToolbox(178590), Pcl.XmlFileSite.SaveToolbox(488));
 
 				if (duplexName == Pcl.XmlFileSite.SaveToolbox(488))
 				{
@@ -281,7 +281,7 @@ namespace Mivoza.Pdf
 		{
 			get
 			{
-				return cosDictionary.CloseAssembly(Pcl.XmlFileSite.SaveToolbox(176077), false);
+				return cosDictionary.GetBooleanOrDefault(Pcl.XmlFileSite.SaveToolbox(176077), false);
 			}
 			set
 			{
@@ -305,7 +305,7 @@ namespace Mivoza.Pdf
 				if (pdfCosArray != null)
 				{
 					// Returns null when the entry is absent, not an empty array.
-					value = pdfCosArray.FindAssistant();
+					value = pdfCosArray.ToIntegerArray();
 				}
 
 				return value;
@@ -338,7 +338,7 @@ namespace Mivoza.Pdf
 			get
 			{
 				// Reads 1 when the entry is absent. Written values are not range-checked.
-				return cosDictionary.CloneConnection(Pcl.XmlFileSite.SaveToolbox(181099), 1);
+				return cosDictionary.GetIntegerOrDefault(Pcl.XmlFileSite.SaveToolbox(181099), 1);
 			}
 			set
 			{

@@ -98,13 +98,13 @@ namespace Mivoza.Pdf
                 information.Title, information.Author, information.Subject, information.Keywords, information.Producer, information.Creator,
                 FormatDate(information.CreationDate), FormatDate(information.ModifyDate),
             };
-            byte[] data = UpdatePacket(packet != null ? packet.UncheckDatabase() : null, values, this.pdfAFormat);
+            byte[] data = UpdatePacket(packet != null ? packet.ToArray() : null, values, this.pdfAFormat);
 
             // Metadata is kept unfiltered, so it stays readable by tools that do not decode it.
             this.metadataStream[PdfNames.Filter] = null;
             this.metadataStream.Stream = data;
             // Replacing the data is a change, so an incremental save writes the stream again.
-            this.metadataStream.InsertOutline = true;
+            this.metadataStream.IsModified = true;
         }
 
         /// <summary>

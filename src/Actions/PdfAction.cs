@@ -24,7 +24,7 @@ namespace Mivoza.Pdf.Actions
         /// <summary>
         /// Gets the action dictionary that is written into the document.
         /// </summary>
-        internal PdfCosDictionary CloneDialog
+        internal PdfCosDictionary CosDictionary
         {
             get
             {

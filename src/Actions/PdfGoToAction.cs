@@ -67,15 +67,15 @@ namespace Mivoza.Pdf.Actions
                 PdfNamedDestination namedDestination = value as PdfNamedDestination;
                 if (namedDestination != null)
                 {
-                    this.CloneDialog[PdfNames.D] = namedDestination.NameString;
+                    this.CosDictionary[PdfNames.D] = namedDestination.NameString;
                 }
                 else if (value != null)
                 {
-                    this.CloneDialog[PdfNames.D] = value.DestinationArray;
+                    this.CosDictionary[PdfNames.D] = value.DestinationArray;
                 }
                 else
                 {
-                    this.CloneDialog[PdfNames.D] = null;
+                    this.CosDictionary[PdfNames.D] = null;
                 }
             }
         }

@@ -31,7 +31,7 @@ namespace Mivoza.Pdf.Actions
         {
             get
             {
-                PdfCosObject js = this.CloneDialog[PdfNames.JS];
+                PdfCosObject js = this.CosDictionary[PdfNames.JS];
                 PdfCosString text = js as PdfCosString;
                 if (text != null)
                 {
@@ -41,7 +41,7 @@ namespace Mivoza.Pdf.Actions
                 PdfCosStream stream = js as PdfCosStream;
                 if (stream != null)
                 {
-                    byte[] bytes = (stream.DecodedStream as PdfBlockStream).UncheckDatabase();
+                    byte[] bytes = (stream.DecodedStream as PdfBlockStream).ToArray();
                     return VectorDictionary.SaveToolbox(bytes, 0, bytes.Length);
                 }
 
@@ -49,7 +49,7 @@ namespace Mivoza.Pdf.Actions
             }
             set
             {
-                this.CloneDialog[PdfNames.JS] = new PdfCosString(value != null ? value : "");
+                this.CosDictionary[PdfNames.JS] = new PdfCosString(value != null ? value : "");
             }
         }
     }

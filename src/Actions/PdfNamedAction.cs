@@ -37,13 +37,13 @@ namespace Mivoza.Pdf.Actions
         {
             get
             {
-                PdfCosName name = this.CloneDialog[PdfNames.N] as PdfCosName;
+                PdfCosName name = this.CosDictionary[PdfNames.N] as PdfCosName;
                 int index = name == null ? -1 : Array.FindIndex(actionNames, name.Equals);
                 return index < 0 ? PdfActionName.NextPage : (PdfActionName)index;
             }
             set
             {
-                this.CloneDialog[PdfNames.N] = actionNames[(int)value];
+                this.CosDictionary[PdfNames.N] = actionNames[(int)value];
             }
         }
     }

@@ -34,7 +34,7 @@ namespace Mivoza.Pdf.Annotations
             this.optionsSet = optionsSet;
         }
 
-        internal PdfCosDictionary SaveToolbox
+        internal PdfCosDictionary CosDictionary
         {
             get
             {

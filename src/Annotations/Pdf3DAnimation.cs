@@ -33,7 +33,7 @@ namespace Mivoza.Pdf.Annotations
             this.optionsSet = optionsSet;
         }
 
-        internal PdfCosDictionary SaveToolbox
+        internal PdfCosDictionary CosDictionary
         {
             get
             {

@@ -77,7 +77,7 @@ namespace Mivoza.Pdf.Annotations
                 stream = value;
                 if (stream != null)
                 {
-                    AddPackage[PdfNames._3DD] = stream.SplitQueue;
+                    AddPackage[PdfNames._3DD] = stream.CosDictionary;
                 }
                 else
                 {
@@ -103,7 +103,7 @@ namespace Mivoza.Pdf.Annotations
                 activation = value;
                 if (activation != null)
                 {
-                    AddPackage[PdfNames._3DA] = activation.SaveToolbox;
+                    AddPackage[PdfNames._3DA] = activation.CosDictionary;
                 }
                 else
                 {

@@ -53,7 +53,7 @@ namespace Mivoza.Pdf.Annotations
 
         #region Internal Properties
 
-        internal PdfCosDictionary SaveToolbox
+        internal PdfCosDictionary CosDictionary
         {
             get { return dictionary; }
             set { dictionary = value; }
@@ -114,7 +114,7 @@ namespace Mivoza.Pdf.Annotations
         public bool Extend
         {
             // A missing entry reads as false.
-            get { return dictionary.CloseAssembly("/EA", false); }
+            get { return dictionary.GetBooleanOrDefault("/EA", false); }
             set { dictionary[PdfNames.EA] = new PdfCosBoolean(value); }
         }
 

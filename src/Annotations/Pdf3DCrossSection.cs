@@ -46,7 +46,7 @@ namespace Mivoza.Pdf.Annotations
 
         #region Internal Properties
 
-        internal PdfCosDictionary SaveToolbox
+        internal PdfCosDictionary CosDictionary
         {
             get { return dictionary; }
             set { dictionary = value; }
@@ -171,7 +171,7 @@ namespace Mivoza.Pdf.Annotations
         {
             get
             {
-                return dictionary.ShowProject(PdfNames.PO, 0.5d);
+                return dictionary.GetNumberOrDefault(PdfNames.PO, 0.5d);
             }
             set
             {
@@ -235,7 +235,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // An absent entry reads as false.
-                return dictionary.CloseAssembly(PdfNames.IV, false);
+                return dictionary.GetBooleanOrDefault(PdfNames.IV, false);
             }
             set
             {

@@ -26,7 +26,7 @@ namespace Mivoza.Pdf.Annotations
         internal Pdf3DCrossSectionCollection(PdfCosDictionary dictionary)
         {
             this.dictionary = dictionary;
-            PdfCosArray crossSections = dictionary.EnableGroup("/SA", null);
+            PdfCosArray crossSections = dictionary.GetArrayOrDefault("/SA", null);
             if (crossSections != null)
             {
                 for (int i1 = 0; i1 < crossSections.Length; i1++)
@@ -48,7 +48,7 @@ namespace Mivoza.Pdf.Annotations
 
         protected override void InsertItem(int index, Pdf3DCrossSection newItem)
         {
-            PdfCosArray crossSections = dictionary.EnableGroup("/SA", null);
+            PdfCosArray crossSections = dictionary.GetArrayOrDefault("/SA", null);
             if (crossSections == null)
             {
                 crossSections = new PdfCosArray();
@@ -57,17 +57,17 @@ namespace Mivoza.Pdf.Annotations
 
             // Inserting a cross section whose dictionary is already in the array is silently
             // ignored, so duplicates never enter either list.
-            if (crossSections.IndexOf(newItem.SaveToolbox) == -1)
+            if (crossSections.IndexOf(newItem.CosDictionary) == -1)
             {
                 // The list and the array are updated at the same index to keep the two in step.
                 base.InsertItem(index, newItem);
-                crossSections.Insert(index, newItem.SaveToolbox);
+                crossSections.Insert(index, newItem.CosDictionary);
             }
         }
 
         protected override void SetItem(int index, Pdf3DCrossSection newItem)
         {
-            PdfCosArray crossSections = dictionary.EnableGroup("/SA", null);
+            PdfCosArray crossSections = dictionary.GetArrayOrDefault("/SA", null);
             if (crossSections == null)
             {
                 crossSections = new PdfCosArray();
@@ -77,7 +77,7 @@ namespace Mivoza.Pdf.Annotations
             base.SetItem(index, newItem);
             // This replaces the array slot at the same index. Unlike insert, it does not check for
             // duplicates.
-            crossSections[index] = newItem.SaveToolbox;
+            crossSections[index] = newItem.CosDictionary;
 
         }
 
@@ -91,7 +91,7 @@ namespace Mivoza.Pdf.Annotations
             PdfCosArray crossSections = dictionary[PdfNames.SA] as PdfCosArray;
             if (crossSections != null)
             {
-                crossSections.Remove(removedItem.SaveToolbox);
+                crossSections.Remove(removedItem.CosDictionary);
                 // An emptied array is dropped so no empty entry is left in the dictionary.
                 if (crossSections.Length == 0)
                 {

@@ -47,7 +47,7 @@ namespace Mivoza.Pdf.Annotations
 
         #region Internal Properties
 
-        internal PdfCosDictionary SaveToolbox
+        internal PdfCosDictionary CosDictionary
         {
             get { return dictionary; }
             set { dictionary = value; }
@@ -66,7 +66,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 // A missing subtype, or any unrecognised name, reads as Artwork.
                 Pdf3DLightingStyle value = Pdf3DLightingStyle.Artwork;
-                string style = dictionary.ConnectPath("/Subtype", "/Artwork");
+                string style = dictionary.GetStringOrDefault("/Subtype", "/Artwork");
                 if (style == "/Artwork")
                 {
                     value = Pdf3DLightingStyle.Artwork;

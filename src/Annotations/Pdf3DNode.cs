@@ -47,7 +47,7 @@ namespace Mivoza.Pdf.Annotations
 
         #region Internal Properties
 
-        internal PdfCosDictionary SaveToolbox
+        internal PdfCosDictionary CosDictionary
         {
             get { return dictionary; }
             set { dictionary = value; }
@@ -65,7 +65,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // Returns null when the node has no name entry.
-                return dictionary.ConnectPath("/N", null);
+                return dictionary.GetStringOrDefault("/N", null);
             }
             set
             {
@@ -88,7 +88,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // Reads as fully opaque (1) when no entry exists.
-                return dictionary.ShowProject("/O", 1d);
+                return dictionary.GetNumberOrDefault("/O", 1d);
             }
             set
             {
@@ -107,7 +107,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // A missing entry reads as visible.
-                return dictionary.CloseAssembly(PdfNames.V, true);
+                return dictionary.GetBooleanOrDefault(PdfNames.V, true);
             }
             set
             {

@@ -26,7 +26,7 @@ namespace Mivoza.Pdf.Annotations
         internal Pdf3DNodeCollection(PdfCosDictionary dictionary)
         {
             this.dictionary = dictionary;
-            PdfCosArray nodes = dictionary.EnableGroup("/NA", null);
+            PdfCosArray nodes = dictionary.GetArrayOrDefault("/NA", null);
             if (nodes != null)
             {
                 for (int i1 = 0; i1 < nodes.Length; i1++)
@@ -50,7 +50,7 @@ namespace Mivoza.Pdf.Annotations
         {
             // The array is created lazily on the first insert, so an empty collection writes no
             // array entry.
-            PdfCosArray nodes = dictionary.EnableGroup("/NA", null);
+            PdfCosArray nodes = dictionary.GetArrayOrDefault("/NA", null);
             if (nodes == null)
             {
                 nodes = new PdfCosArray();
@@ -59,18 +59,18 @@ namespace Mivoza.Pdf.Annotations
 
             // A node whose dictionary is already present is ignored without error, which keeps
             // both lists free of duplicates.
-            if (nodes.IndexOf(newItem.SaveToolbox) == -1)
+            if (nodes.IndexOf(newItem.CosDictionary) == -1)
             {
                 base.InsertItem(index, newItem);
                 // The array insert mirrors the list insert at the same index so positions stay
                 // aligned.
-                nodes.Insert(index, newItem.SaveToolbox);
+                nodes.Insert(index, newItem.CosDictionary);
             }
         }
 
         protected override void SetItem(int index, Pdf3DNode newItem)
         {
-            PdfCosArray nodes = dictionary.EnableGroup("/NA", null);
+            PdfCosArray nodes = dictionary.GetArrayOrDefault("/NA", null);
             if (nodes == null)
             {
                 nodes = new PdfCosArray();
@@ -79,7 +79,7 @@ namespace Mivoza.Pdf.Annotations
 
             base.SetItem(index, newItem);
             // Replaces the array slot at the same index. Duplicates are not checked here.
-            nodes[index] = newItem.SaveToolbox;
+            nodes[index] = newItem.CosDictionary;
 
         }
 
@@ -90,10 +90,10 @@ namespace Mivoza.Pdf.Annotations
             Pdf3DNode removedItem = this[index];
             base.RemoveItem(index);
 
-            PdfCosArray nodes = dictionary.EnableGroup("/NA", null);
+            PdfCosArray nodes = dictionary.GetArrayOrDefault("/NA", null);
             if (nodes != null)
             {
-                nodes.Remove(removedItem.SaveToolbox);
+                nodes.Remove(removedItem.CosDictionary);
                 // An array left empty is removed from the dictionary entirely.
                 if (nodes.Length == 0)
                 {

@@ -33,7 +33,7 @@ namespace Mivoza.Pdf.Annotations
             this.optionsSet = optionsSet;
         }
 
-        internal PdfCosDictionary SaveToolbox
+        internal PdfCosDictionary CosDictionary
         {
             get
             {
@@ -50,7 +50,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 // A missing Subtype reads as /O, so a dictionary without it reports Orthographic,
                 // not the Perspective the public constructor writes.
-                string projectionType = optionsSet.ConnectPath("/Subtype", PdfNames.O);
+                string projectionType = optionsSet.GetStringOrDefault("/Subtype", PdfNames.O);
 
                 // Any value other than /O, including unknown ones, is treated as perspective.
                 if (projectionType != PdfNames.O)
@@ -76,7 +76,7 @@ namespace Mivoza.Pdf.Annotations
         {
             get
             {
-                string method = optionsSet.ConnectPath("/CS", "/ANF"); ;
+                string method = optionsSet.GetStringOrDefault("/CS", "/ANF"); ;
 
                 // Only an exact /ANF means automatic; anything else, unknown values included, reads
                 // as explicit.
@@ -103,7 +103,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // Returns 0 when F is absent, which is also what automatic clipping leaves.
-                return optionsSet.ShowProject("/F", 0.0);
+                return optionsSet.GetNumberOrDefault("/F", 0.0);
             }
             set
             {
@@ -118,7 +118,7 @@ namespace Mivoza.Pdf.Annotations
         {
             get
             {
-                return optionsSet.ShowProject("/N", 0.0);
+                return optionsSet.GetNumberOrDefault("/N", 0.0);
             }
             set
             {
@@ -134,7 +134,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // Returns 0 when FOV is absent, not the 90 the public constructor writes.
-                return optionsSet.ShowProject("/FOV", 0.0);
+                return optionsSet.GetNumberOrDefault("/FOV", 0.0);
             }
             set
             {
@@ -166,10 +166,10 @@ namespace Mivoza.Pdf.Annotations
                 // and leaves the earlier value unseen.
                 if (Type == Pdf3DProjectionType.Orthographic)
                 {
-                    return optionsSet.ShowProject("/OS", 0.0);
+                    return optionsSet.GetNumberOrDefault("/OS", 0.0);
                 }
 
-                return optionsSet.ShowProject("/PS", 0.0);
+                return optionsSet.GetNumberOrDefault("/PS", 0.0);
             }
             set
             {
@@ -196,7 +196,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 Pdf3DProjectionOrthoScaleStrategy mode = Pdf3DProjectionOrthoScaleStrategy.Absolute;
                 // A missing OB, or any value not matched below, reads as Absolute.
-                string strategy = optionsSet.ConnectPath("/OB", string.Empty);
+                string strategy = optionsSet.GetStringOrDefault("/OB", string.Empty);
 
                 switch (strategy)
                 {

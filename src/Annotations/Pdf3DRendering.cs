@@ -33,7 +33,7 @@ namespace Mivoza.Pdf.Annotations
             this.optionsSet = optionsSet;
         }
 
-        internal PdfCosDictionary SaveToolbox
+        internal PdfCosDictionary CosDictionary
         {
             get
             {
@@ -143,7 +143,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 Pdf3DRenderingMode mode = Pdf3DRenderingMode.Solid;
                 // A missing Subtype reads as Solid, as does any value not matched below.
-                string renderMode = optionsSet.ConnectPath("/Subtype", "/Solid");
+                string renderMode = optionsSet.GetStringOrDefault("/Subtype", "/Solid");
 
                 if (renderMode == "/Solid")
                 {
@@ -220,7 +220,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // Returns 0.5 when O is absent, matching the public constructor's default.
-                return optionsSet.ShowProject("/O", 0.5);
+                return optionsSet.GetNumberOrDefault("/O", 0.5);
             }
             set
             {
@@ -244,7 +244,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // Returns 45 when CV is absent, matching the public constructor's default.
-                return optionsSet.ShowProject("/CV", 45.0);
+                return optionsSet.GetNumberOrDefault("/CV", 45.0);
             }
             set
             {

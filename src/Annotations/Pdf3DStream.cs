@@ -58,7 +58,7 @@ namespace Mivoza.Pdf.Annotations
             }
         }
 
-        internal PdfCosDictionary SplitQueue
+        internal PdfCosDictionary CosDictionary
         {
             get
             {
@@ -79,7 +79,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 // Assumes the dictionary is a stream whose decoded stream is a block stream;
                 // anything else throws.
-                return ((optionsSet as PdfCosStream).DecodedStream as PdfBlockStream).UncheckDatabase();
+                return ((optionsSet as PdfCosStream).DecodedStream as PdfBlockStream).ToArray();
             }
             set
             {
@@ -169,7 +169,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // Returns -1 when DV is absent.
-                return optionsSet.CloneConnection("/DV", -1);
+                return optionsSet.GetIntegerOrDefault("/DV", -1);
             }
             set
             {
@@ -186,7 +186,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // Returns null when DV is absent.
-                return optionsSet.ConnectPath("/DV", null);
+                return optionsSet.GetStringOrDefault("/DV", null);
             }
             set
             {
@@ -217,7 +217,7 @@ namespace Mivoza.Pdf.Annotations
                 if (namesList != null)
                 {
                     // Stores the animation's dictionary under AN; null removes it.
-                    optionsSet[PdfNames.AN] = namesList.SaveToolbox;
+                    optionsSet[PdfNames.AN] = namesList.CosDictionary;
                 }
                 else
                 {

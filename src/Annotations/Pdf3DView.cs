@@ -199,7 +199,7 @@ namespace Mivoza.Pdf.Annotations
                 _projection = value;
                 if (_projection != null)
                 {
-                    _context[PdfNames.P] = _projection.SaveToolbox;
+                    _context[PdfNames.P] = _projection.CosDictionary;
                 }
                 else
                 {
@@ -216,7 +216,7 @@ namespace Mivoza.Pdf.Annotations
                 _background = value;
                 if (_background != null)
                 {
-                    _context[PdfNames.BG] = _background.SaveToolbox;
+                    _context[PdfNames.BG] = _background.CosDictionary;
                 }
                 else
                 {
@@ -233,7 +233,7 @@ namespace Mivoza.Pdf.Annotations
                 _renderingmode = value;
                 if (_renderingmode != null)
                 {
-                    _context[PdfNames.RM] = _renderingmode.SaveToolbox;
+                    _context[PdfNames.RM] = _renderingmode.CosDictionary;
                 }
                 else
                 {
@@ -250,7 +250,7 @@ namespace Mivoza.Pdf.Annotations
                 _lightingscheme = value;
                 if (_lightingscheme != null)
                 {
-                    _context[PdfNames.LS] = _lightingscheme.SaveToolbox;
+                    _context[PdfNames.LS] = _lightingscheme.CosDictionary;
                 }
                 else
                 {

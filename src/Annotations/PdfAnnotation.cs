@@ -79,8 +79,8 @@ namespace Mivoza.Pdf.Annotations
 			this.doubleBuffer = new double[32];
 			// The appearance is read before the actions. Both are only read from the dictionary
 			// here, and the constructor never writes back to it.
-			this.RebuildRegistry();
-			this.BuildWindow();
+			this.LoadAppearance();
+			this.LoadActions();
 		}
 
 		/// <summary>
@@ -304,7 +304,7 @@ namespace Mivoza.Pdf.Annotations
 			{
 				// A missing /Rotate reads as 0. Negative stored values are mapped into 0..359, so
 				// -90 is returned as 270.
-				int result = this.cosDictionary.CloneConnection("/Rotate", 0);
+				int result = this.cosDictionary.GetIntegerOrDefault("/Rotate", 0);
 
 				if (result < 0)
 				{
@@ -377,7 +377,7 @@ namespace Mivoza.Pdf.Annotations
 		{
 			get
 			{
-				return this.cosDictionary.ConnectPath("/Contents", "");
+				return this.cosDictionary.GetStringOrDefault("/Contents", "");
 			}
 
 			set
@@ -398,7 +398,7 @@ namespace Mivoza.Pdf.Annotations
 		{
 			get
 			{
-				string rawDate = this.cosDictionary.ConnectPath("/CreationDate", "");
+				string rawDate = this.cosDictionary.GetStringOrDefault("/CreationDate", "");
 
 				return VectorDictionary.ShowDatabase(rawDate);
 			}
@@ -421,7 +421,7 @@ namespace Mivoza.Pdf.Annotations
 		{
 			get
 			{
-				string rawDate = this.cosDictionary.ConnectPath("/ModDate", "");
+				string rawDate = this.cosDictionary.GetStringOrDefault("/ModDate", "");
 
 				return VectorDictionary.ShowDatabase(rawDate);
 			}
@@ -730,7 +730,7 @@ namespace Mivoza.Pdf.Annotations
 			for (int i = 0; i < keyPageContent.Length; i++)
 			{
 				PdfCosStream itemCosStream = keyPageContent[i] as PdfCosStream;
-				if (itemCosStream.ConnectPath("/Type", "") == "/PdfNames.MivoZa.Pdf.PCL_Stamps")
+				if (itemCosStream.GetStringOrDefault("/Type", "") == "/PdfNames.MivoZa.Pdf.PCL_Stamps")
 				{
 					pageContent = itemCosStream;
 					placePageContent = false;
@@ -766,7 +766,7 @@ namespace Mivoza.Pdf.Annotations
 		{
 			PdfAnnotation result = null;
 
-			string subtype = cosDictionary.ConnectPath("/Subtype", "");
+			string subtype = cosDictionary.GetStringOrDefault("/Subtype", "");
 
 			if (subtype == "/Text")
 			{
@@ -868,7 +868,7 @@ namespace Mivoza.Pdf.Annotations
 			PdfCosDictionary apDictionary = this.cosDictionary[PdfNames.AP] as PdfCosDictionary;
 			if (apDictionary == null)
 			{
-				this.CopyQueue();
+				this.BuildAppearance();
 
 				apDictionary = this.cosDictionary[PdfNames.AP] as PdfCosDictionary;
 			}
@@ -876,7 +876,7 @@ namespace Mivoza.Pdf.Annotations
 			if (apDictionary != null)
 			{
 				PdfCosDictionary cosDictionaryLocalAppearance = apDictionary[PdfNames.N] as PdfCosDictionary;
-				string appearanceState = this.cosDictionary.ConnectPath("/AS", "");
+				string appearanceState = this.cosDictionary.GetStringOrDefault("/AS", "");
 				if (appearanceState != "" && cosDictionaryLocalAppearance != null)
 				{
 					cosDictionaryLocalAppearance = cosDictionaryLocalAppearance[appearanceState] as PdfCosDictionary;
@@ -892,11 +892,11 @@ namespace Mivoza.Pdf.Annotations
 		/// The base class generates nothing, so an annotation without /AP has no appearance unless
 		/// a subclass overrides this.
 		/// </summary>
-		internal virtual void CopyQueue()
+		internal virtual void BuildAppearance()
 		{
 		}
 
-		internal virtual void RebuildRegistry()
+		internal virtual void LoadAppearance()
 		{
 			// An appearance object is built only when /N is a single stream. When /N is a
 			// dictionary of states, this.appearance stays null.
@@ -911,7 +911,7 @@ namespace Mivoza.Pdf.Annotations
 			}
 		}
 
-		internal virtual void BuildWindow()
+		internal virtual void LoadActions()
 		{
 			// additional actions here
 			PdfCosDictionary aaDictionary = this.cosDictionary[PdfNames.AA] as PdfCosDictionary;
@@ -971,7 +971,7 @@ namespace Mivoza.Pdf.Annotations
 					this.cosDictionary[PdfNames.AA] = aaCosDictionary;
 				}
 
-				aaCosDictionary[iconKey] = action.CloneDialog;
+				aaCosDictionary[iconKey] = action.CosDictionary;
 			}
 			else
 			{
@@ -1087,7 +1087,7 @@ namespace Mivoza.Pdf.Annotations
 			}
 		}
 
-		internal void AttachQueue()
+		internal void PrepareAppearancesForSaving()
 		{
 			// Each entry of /AP (N, R, D) is visited, and the resources of the forms or state
 			// streams found there are passed to AssemblyStack.ConnectAddin.

@@ -23,7 +23,7 @@ namespace Mivoza.Pdf.Annotations
 
             // Builds the appearance straight away so the note is visible even if nothing else is
             // set.
-            this.CopyQueue();
+            this.BuildAppearance();
         }
 
         internal PdfCircleAnnotation(PdfCosDictionary optionsSet) : base(optionsSet)
@@ -87,7 +87,7 @@ namespace Mivoza.Pdf.Annotations
                         this.AddPackage[PdfNames.IC] = null;
                     }
 
-                    this.CopyQueue();
+                    this.BuildAppearance();
                 }
             }
         }
@@ -142,7 +142,7 @@ namespace Mivoza.Pdf.Annotations
                     this.AddPackage[PdfNames.C] = null;
                 }
 
-                this.CopyQueue();
+                this.BuildAppearance();
             }
         }
 
@@ -158,7 +158,7 @@ namespace Mivoza.Pdf.Annotations
 
                 if (borderStyleDict != null)
                 {
-                    borderWidth = borderStyleDict.ShowProject("/W", 1.0);
+                    borderWidth = borderStyleDict.GetNumberOrDefault("/W", 1.0);
                 }
 
                 return borderWidth;
@@ -186,7 +186,7 @@ namespace Mivoza.Pdf.Annotations
                     }
 
                     borderStyleDict[PdfNames.W] = new PdfCosNumber(value);
-                    this.CopyQueue();
+                    this.BuildAppearance();
                 }
             }
         }
@@ -202,11 +202,11 @@ namespace Mivoza.Pdf.Annotations
             {
                 // The rectangle must be stored before rebuilding, because CopyQueue reads it back.
                 base.CloseConfig = value;
-                this.CopyQueue();
+                this.BuildAppearance();
             }
         }
 
-        internal override void CopyQueue()
+        internal override void BuildAppearance()
         {
             PdfCosStream appearanceStream = new PdfCosStream();
             appearanceStream[PdfNames.Type] = PdfNames.XObject;

@@ -56,7 +56,7 @@ namespace Mivoza.Pdf.Annotations
 
 			annotationType = PdfAnnotationType.FileAttachment;
 			// This runs after C and Name are set, because the appearance reads both of them.
-			CopyQueue();
+			BuildAppearance();
 		}
 
 		/// <summary>
@@ -79,7 +79,7 @@ namespace Mivoza.Pdf.Annotations
 		/// Rebuilds the normal appearance from the current opacity, colours and icon name,
 		/// replacing any AP entry, including a custom one.
 		/// </summary>
-		internal override void CopyQueue()
+		internal override void BuildAppearance()
 		{
 			#region Create appearance stream.
 
@@ -232,7 +232,7 @@ namespace Mivoza.Pdf.Annotations
 					if (PdfFileAttachmentAnnotationName.IsStandardName(value))
 					{
 						AddPackage[PdfNames.Name] = new PdfCosName("/" + value);
-						CopyQueue(); //new appearance stream
+						BuildAppearance(); //new appearance stream
 					}
 					else
 					{
@@ -389,7 +389,7 @@ namespace Mivoza.Pdf.Annotations
 				}
 				else AddPackage[PdfNames.C] = null;
 
-				CopyQueue(); //new appearance stream
+				BuildAppearance(); //new appearance stream
 			}
 		}
 
@@ -443,7 +443,7 @@ namespace Mivoza.Pdf.Annotations
 				double[] colorValues = value.SplitCommand;
 				AddPackage[PdfNames.Color] = new PdfCosArray(colorValues);
 
-				CopyQueue(); //new appearance stream
+				BuildAppearance(); //new appearance stream
 			}
 		}
 

@@ -35,7 +35,7 @@ namespace Mivoza.Pdf.Annotations
         internal PdfFreeTextAnnotation(PdfCosDictionary annotationDictionary) : base(annotationDictionary)
         {
             annotationType = PdfAnnotationType.FreeText;
-            RebuildRegistry();
+            LoadAppearance();
         }
 
         /// <summary>
@@ -61,7 +61,7 @@ namespace Mivoza.Pdf.Annotations
                         AddPackage[PdfNames.Contents] = null;
                     }
 
-                    CopyQueue();
+                    BuildAppearance();
                 }
             }
         }
@@ -108,7 +108,7 @@ namespace Mivoza.Pdf.Annotations
                     AddPackage[PdfNames.C] = null;
                 }
 
-                CopyQueue();
+                BuildAppearance();
             }
         }
 
@@ -144,7 +144,7 @@ namespace Mivoza.Pdf.Annotations
                 if (borderStyleDictionary != null)
                 {
                     // A missing BS dictionary or W entry means a width of 1.
-                    result = borderStyleDictionary.ShowProject("/W", 1);
+                    result = borderStyleDictionary.GetNumberOrDefault("/W", 1);
                 }
 
                 return result;
@@ -170,7 +170,7 @@ namespace Mivoza.Pdf.Annotations
                     }
 
                     borderStyleDictionary[PdfNames.W] = new PdfCosNumber(value);
-                    CopyQueue();
+                    BuildAppearance();
                 }
             }
         }
@@ -188,7 +188,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 font = value;
                 SetDefaultAppearance(font, TextColor);
-                CopyQueue();
+                BuildAppearance();
             }
         }
 
@@ -272,7 +272,7 @@ namespace Mivoza.Pdf.Annotations
                 }
 
                 SetDefaultAppearance(font, value);
-                CopyQueue();
+                BuildAppearance();
             }
         }
 
@@ -286,7 +286,7 @@ namespace Mivoza.Pdf.Annotations
             set
             {
                 base.CloseConfig = value;
-                CopyQueue();
+                BuildAppearance();
             }
         }
 
@@ -295,9 +295,9 @@ namespace Mivoza.Pdf.Annotations
         /// name keeps a leading slash if present, exactly as split, and is looked up among the
         /// resources.
         /// </summary>
-        internal override void RebuildRegistry()
+        internal override void LoadAppearance()
         {
-            base.RebuildRegistry();
+            base.LoadAppearance();
 
             string fontName = "";
             double fontSize = 0;
@@ -398,7 +398,7 @@ namespace Mivoza.Pdf.Annotations
         /// it after changing the dictionary. It returns at once while the rectangle reports
         /// OrderPlugin, leaving any earlier appearance unchanged.
         /// </summary>
-        internal override void CopyQueue()
+        internal override void BuildAppearance()
         {
             if (CloseConfig.IsEmpty)
             {

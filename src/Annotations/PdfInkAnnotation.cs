@@ -173,7 +173,7 @@ namespace Mivoza.Pdf.Annotations
 
 				#endregion
 
-				this.CopyQueue();
+				this.BuildAppearance();
 			}
 		}
 
@@ -237,7 +237,7 @@ namespace Mivoza.Pdf.Annotations
 					this.CosDictionary[PdfNames.C] = null;
 				}
 
-				this.CopyQueue();
+				this.BuildAppearance();
 			}
 		}
 
@@ -255,7 +255,7 @@ namespace Mivoza.Pdf.Annotations
 
 				if (bs != null)
 				{
-					borderWidth = bs.ShowProject(XmlFileSite.SaveToolbox(1827), 1);
+					borderWidth = bs.GetNumberOrDefault(XmlFileSite.SaveToolbox(1827), 1);
 				}
 
 				return borderWidth;
@@ -283,7 +283,7 @@ namespace Mivoza.Pdf.Annotations
 
 					bs[PdfNames.W] = new PdfCosNumber(value);
 
-					this.CopyQueue();
+					this.BuildAppearance();
 				}
 			}
 		}
@@ -311,7 +311,7 @@ namespace Mivoza.Pdf.Annotations
 		/// and rotation, and replaces any existing AP entry. Every setter that changes drawing
 		/// state calls this, so the stored appearance follows the dictionary.
 		/// </summary>
-		internal override void CopyQueue()
+		internal override void BuildAppearance()
 		{
 			#region Create appearance stream.
 

@@ -31,7 +31,7 @@ namespace Mivoza.Pdf.Annotations
             annotationType = PdfAnnotationType.Line;
             // The appearance stream is rebuilt here so that a new annotation has an AP entry even
             // before any property is set.
-            CopyQueue();
+            BuildAppearance();
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace Mivoza.Pdf.Annotations
                     cosDictionary[PdfNames.IC] = null;
                 }
 
-                CopyQueue();
+                BuildAppearance();
             }
         }
 
@@ -167,7 +167,7 @@ namespace Mivoza.Pdf.Annotations
                     cosDictionary[PdfNames.C] = null;
                 }
 
-                CopyQueue();
+                BuildAppearance();
             }
         }
 
@@ -183,7 +183,7 @@ namespace Mivoza.Pdf.Annotations
                 PdfCosDictionary borderStyleDictionary = cosDictionary[PdfNames.BS] as PdfCosDictionary;
                 if (borderStyleDictionary != null)
                 {
-                    thickness = borderStyleDictionary.ShowProject("/W", 1.0);
+                    thickness = borderStyleDictionary.GetNumberOrDefault("/W", 1.0);
                 }
                 return thickness;
             }
@@ -228,7 +228,7 @@ namespace Mivoza.Pdf.Annotations
                                             (Math.Max(fromy, toy) + 5 * linewidth)});
                     }
 
-                    CopyQueue();
+                    BuildAppearance();
                 }
             }
         }
@@ -243,7 +243,7 @@ namespace Mivoza.Pdf.Annotations
                 PdfLineEndSymbol symbol = PdfLineEndSymbol.None;
                 // LE holds two names, index 0 for the start of the line and index 1 for the end.
                 // When LE is absent, both ends read as None.
-                PdfCosArray array = cosDictionary.EnableGroup("/LE", null);
+                PdfCosArray array = cosDictionary.GetArrayOrDefault("/LE", null);
                 if (array != null)
                 {
                     PdfCosName name1 = array[0] as PdfCosName;
@@ -276,7 +276,7 @@ namespace Mivoza.Pdf.Annotations
                     }
                     // Only the start entry changes. The end entry keeps its current value.
                     array[0] = new PdfCosName("/" + value.ToString());
-                    CopyQueue();
+                    BuildAppearance();
                 }
             }
         }
@@ -289,7 +289,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 PdfLineEndSymbol symbol = PdfLineEndSymbol.None;
-                PdfCosArray array = cosDictionary.EnableGroup("/LE", null);
+                PdfCosArray array = cosDictionary.GetArrayOrDefault("/LE", null);
                 if (array != null)
                 {
                     PdfCosName name1 = array[1] as PdfCosName;
@@ -319,7 +319,7 @@ namespace Mivoza.Pdf.Annotations
                     }
                     // Only the end entry changes. The start entry keeps its current value.
                     array[1] = new PdfCosName("/" + value.ToString());
-                    CopyQueue();
+                    BuildAppearance();
                 }
             }
         }
@@ -401,7 +401,7 @@ namespace Mivoza.Pdf.Annotations
                                     (Math.Max(value.X, tox) + 5*linewidth),
                                     (Math.Max(value.Y, toy) + 5*linewidth)});
 
-                CopyQueue();
+                BuildAppearance();
             }
         }
 
@@ -459,7 +459,7 @@ namespace Mivoza.Pdf.Annotations
                                     (Math.Max(value.X, fromx) + 5*linewidth),
                                     (Math.Max(value.Y, fromy) + 5*linewidth)});
 
-                CopyQueue();
+                BuildAppearance();
             }
         }
 
@@ -467,7 +467,7 @@ namespace Mivoza.Pdf.Annotations
         /// This rebuilds the normal appearance stream (AP /N) from the current colours, width, line
         /// ends and points. Every setter calls it, so the drawing is never left stale.
         /// </summary>
-        internal override void CopyQueue()
+        internal override void BuildAppearance()
         {
             PdfCosStream streamDictionary = new PdfCosStream();
             streamDictionary[PdfNames.Type] = PdfNames.XObject;

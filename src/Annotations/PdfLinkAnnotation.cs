@@ -98,7 +98,7 @@ namespace Mivoza.Pdf.Annotations
 					{
 						// A and Dest are kept exclusive: setting a non-null action removes Dest
 						// and drops the cached destination.
-						cosDictionary[PdfNames.A] = action.CloneDialog;
+						cosDictionary[PdfNames.A] = action.CosDictionary;
 						cosDictionary[PdfNames.Dest] = null;
 						destination = null;
 					}
@@ -230,7 +230,7 @@ namespace Mivoza.Pdf.Annotations
 
 				// The appearance stream is rebuilt so the drawn border matches the new colour,
 				// including its removal when the colour is null.
-				CopyQueue();
+				BuildAppearance();
 			}
 		}
 
@@ -274,7 +274,7 @@ namespace Mivoza.Pdf.Annotations
 					}
 
 					dash[PdfNames.W] = new PdfCosNumber(value);
-					CopyQueue();
+					BuildAppearance();
 				}
 			}
 		}
@@ -292,11 +292,11 @@ namespace Mivoza.Pdf.Annotations
 				base.CloseConfig = value;
 				// Moving or resizing the rectangle changes the bounding box, so the appearance is
 				// rebuilt.
-				CopyQueue();
+				BuildAppearance();
 			}
 		}
 
-		internal override void CopyQueue()
+		internal override void BuildAppearance()
 		{
 			PdfCosStream appearanceCosStream = new PdfCosStream();
 

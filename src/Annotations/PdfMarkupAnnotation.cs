@@ -45,7 +45,7 @@ namespace Mivoza.Pdf.Annotations
       {
         // A missing entry reads as fully opaque (1); stored values outside 0 to 1 are clamped on
         // read as well.
-        double value = AddPackage.ShowProject(XmlFileSite.SaveToolbox(2916), 1);
+        double value = AddPackage.GetNumberOrDefault(XmlFileSite.SaveToolbox(2916), 1);
         if (value > 1)
         {
           value = 1;
@@ -76,7 +76,7 @@ namespace Mivoza.Pdf.Annotations
 
           AddPackage[PdfNames.CA] = new PdfCosNumber(value);
           // The appearance is regenerated so the painted result reflects the new opacity.
-          CopyQueue();
+          BuildAppearance();
         }
       }
     }
@@ -89,7 +89,7 @@ namespace Mivoza.Pdf.Annotations
     {
       get
       {
-        return AddPackage.ConnectPath(XmlFileSite.SaveToolbox(198), "");
+        return AddPackage.GetStringOrDefault(XmlFileSite.SaveToolbox(198), "");
       }
       set
       {
@@ -110,7 +110,7 @@ namespace Mivoza.Pdf.Annotations
     {
       get
       {
-        return AddPackage.ConnectPath(XmlFileSite.SaveToolbox(2923), "");
+        return AddPackage.GetStringOrDefault(XmlFileSite.SaveToolbox(2923), "");
       }
       set
       {

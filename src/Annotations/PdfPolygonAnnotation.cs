@@ -20,7 +20,7 @@ namespace Mivoza.Pdf.Annotations
             AddPackage[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
             AddPackage[PdfNames.C] = new PdfCosArray(new double[] { 1, 0, 0 });
             this.annotationType = PdfAnnotationType.Polygon;
-            this.CopyQueue();
+            this.BuildAppearance();
         }
 
         ///<summary> 

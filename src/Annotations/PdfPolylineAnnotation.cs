@@ -24,7 +24,7 @@ namespace Mivoza.Pdf.Annotations
             AddPackage[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
             AddPackage[PdfNames.C] = new PdfCosArray(new double[] { 1, 0, 0 });
             this.annotationType = PdfAnnotationType.Polyline;
-            this.CopyQueue();
+            this.BuildAppearance();
         }
 
         ///<summary> 
@@ -124,7 +124,7 @@ namespace Mivoza.Pdf.Annotations
                 }
                 // The appearance is rebuilt on every set, because it draws vertices relative to
                 // the current rect.
-                CopyQueue();
+                BuildAppearance();
             }
         }
 
@@ -194,7 +194,7 @@ namespace Mivoza.Pdf.Annotations
                     {
                         AddPackage[PdfNames.IC] = null;
                     }
-                    CopyQueue();
+                    BuildAppearance();
                 }
 
             }
@@ -244,7 +244,7 @@ namespace Mivoza.Pdf.Annotations
                 {
                     AddPackage[PdfNames.C] = null;
                 }
-                CopyQueue();
+                BuildAppearance();
             }
         }
 
@@ -260,7 +260,7 @@ namespace Mivoza.Pdf.Annotations
                 PdfCosDictionary borderStyle = AddPackage[PdfNames.BS] as PdfCosDictionary;
                 if (borderStyle != null)
                 {
-                    rslt = borderStyle.ShowProject("/W", 1);
+                    rslt = borderStyle.GetNumberOrDefault("/W", 1);
                 }
                 return rslt;
             }
@@ -284,7 +284,7 @@ namespace Mivoza.Pdf.Annotations
                         borderStyle[PdfNames.S] = PdfNames.S;
                     }
                     borderStyle[PdfNames.W] = new PdfCosNumber(value);
-                    CopyQueue();
+                    BuildAppearance();
                 }
             }
         }
@@ -293,7 +293,7 @@ namespace Mivoza.Pdf.Annotations
         /// Rebuilds the normal appearance stream from scratch and replaces AP each time; every
         /// property setter calls it.
         /// </summary>
-        internal override void CopyQueue()
+        internal override void BuildAppearance()
         {
             PdfCosStream drive = new PdfCosStream();
             drive[PdfNames.Type] = PdfNames.XObject;

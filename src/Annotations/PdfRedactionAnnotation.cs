@@ -28,7 +28,7 @@ namespace Mivoza.Pdf.Annotations
             annotationType = PdfAnnotationType.Redaction;
             // Builds the appearance from the defaults just written, so a new annotation always
             // carries an AP entry.
-            CopyQueue();
+            BuildAppearance();
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace Mivoza.Pdf.Annotations
                         AddPackage[PdfNames.IC] = null;
                     }
 
-                    CopyQueue();
+                    BuildAppearance();
                 }
             }
         }
@@ -158,7 +158,7 @@ namespace Mivoza.Pdf.Annotations
 
                 // Unlike the other setters, this always rebuilds the appearance, even when the
                 // colour is unchanged.
-                CopyQueue();
+                BuildAppearance();
             }
         }
 
@@ -198,7 +198,7 @@ namespace Mivoza.Pdf.Annotations
                     }
 
                     bs[PdfNames.W] = new PdfCosNumber(value);
-                    CopyQueue();
+                    BuildAppearance();
                 }
             }
         }
@@ -239,7 +239,7 @@ namespace Mivoza.Pdf.Annotations
                 // Moving or resizing the rectangle changes the box size, so the appearance is
                 // rebuilt.
                 base.CloseConfig = value;
-                CopyQueue();
+                BuildAppearance();
             }
         }
 
@@ -247,7 +247,7 @@ namespace Mivoza.Pdf.Annotations
         /// Builds the normal appearance (border only) and shares one stream built by OrderOptions
         /// for both the rollover and down appearances.
         /// </summary>
-        internal override void CopyQueue()
+        internal override void BuildAppearance()
         {
             PdfCosStream normalAp = new PdfCosStream();
             normalAp[PdfNames.Type] = PdfNames.XObject;

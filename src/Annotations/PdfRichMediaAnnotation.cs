@@ -27,7 +27,7 @@ namespace Mivoza.Pdf.Annotations
             mediaContent = new PdfRichMediaContent();
             // The annotation dictionary holds the content object's own dictionary, so changes
             // through mediaContent show up in it.
-            AddPackage[PdfNames.RichMediaContent] = mediaContent.OrderPlugin;
+            AddPackage[PdfNames.RichMediaContent] = mediaContent.CosDictionary;
 
             mediaSettings = new RichMediaSettingsResource();
             AddPackage[PdfNames.RichMediaSettings] = mediaSettings.CosDictionary;
@@ -93,9 +93,9 @@ namespace Mivoza.Pdf.Annotations
                 byte[] flashPayload = null;
                 // Each link in the chain is checked, so a missing asset or stream reads as null
                 // rather than throwing.
-                if ((mediaContent != null) && (mediaContent.Assets != null) && (mediaContent.Assets.Count > 0) && (mediaContent.Assets[0].DetachMenu.EmbeddedFiles != null))
+                if ((mediaContent != null) && (mediaContent.Assets != null) && (mediaContent.Assets.Count > 0) && (mediaContent.Assets[0].FileSpecification.EmbeddedFiles != null))
                 {
-                    flashPayload = mediaContent.Assets[0].DetachMenu.EmbeddedFiles.EmbeddedFile.Data;
+                    flashPayload = mediaContent.Assets[0].FileSpecification.EmbeddedFiles.EmbeddedFile.Data;
                 }
                 return flashPayload;
             }
@@ -108,7 +108,7 @@ namespace Mivoza.Pdf.Annotations
                 if (mediaContent == null)
                 {
                     mediaContent = new PdfRichMediaContent();
-                    AddPackage[PdfNames.RichMediaContent] = mediaContent.OrderPlugin;
+                    AddPackage[PdfNames.RichMediaContent] = mediaContent.CosDictionary;
                 }
 
                 // Only the first asset is used; any further assets are left as they are.
@@ -124,19 +124,19 @@ namespace Mivoza.Pdf.Annotations
                     mediaContent.Assets[0] = new PdfRichMediaAsset("Flash", value);
                 }
 
-                if (mediaContent.ConnectAddin == null)
+                if (mediaContent.Configuration == null)
                 {
-                    mediaContent.ConnectAddin = new IconSettings();
+                    mediaContent.Configuration = new IconSettings();
                 }
 
-                if (mediaContent.ConnectAddin.OrderPlugin == null)
+                if (mediaContent.Configuration.OrderPlugin == null)
                 {
-                    mediaContent.ConnectAddin.OrderPlugin = new StubDesigner();
+                    mediaContent.Configuration.OrderPlugin = new StubDesigner();
                 }
 
                 // Points the settings entry at the same file specification as the first asset, so
                 // both refer to one payload.
-                mediaContent.ConnectAddin.OrderPlugin.SplitQueue = mediaContent.Assets[0].DetachMenu;
+                mediaContent.Configuration.OrderPlugin.SplitQueue = mediaContent.Assets[0].FileSpecification;
             }
         }
 
@@ -247,13 +247,13 @@ namespace Mivoza.Pdf.Annotations
                     // A new placeholder always switches back to the generated appearance,
                     // replacing one loaded from the file.
                     isStandardAppearance = true;
-                    CopyQueue();
+                    BuildAppearance();
 
                 }
             }
         }
 
-        internal override void CopyQueue()
+        internal override void BuildAppearance()
         {
             if (isStandardAppearance)
             {
@@ -303,9 +303,9 @@ namespace Mivoza.Pdf.Annotations
             {
                 string name = "";
                 // An empty string, not null, is returned when there is no payload stream.
-                if ((mediaContent != null) && (mediaContent.Assets != null) && (mediaContent.Assets.Count > 0) && (mediaContent.Assets[0].DetachMenu != null) && (mediaContent.Assets[0].DetachMenu.EmbeddedFiles!=null))
+                if ((mediaContent != null) && (mediaContent.Assets != null) && (mediaContent.Assets.Count > 0) && (mediaContent.Assets[0].FileSpecification != null) && (mediaContent.Assets[0].FileSpecification.EmbeddedFiles!=null))
                 {
-                    name = mediaContent.Assets[0].DetachMenu.FileName;
+                    name = mediaContent.Assets[0].FileSpecification.FileName;
                 }
 
                 return name;
@@ -319,7 +319,7 @@ namespace Mivoza.Pdf.Annotations
 
                 // Renames both the file specification and the asset so they stay in step; this
                 // needs FlashPayload to have been set first.
-                mediaContent.Assets[0].DetachMenu.FileName = value;
+                mediaContent.Assets[0].FileSpecification.FileName = value;
                 mediaContent.Assets[0].AssetName = value;
             }
         }

@@ -41,7 +41,7 @@ namespace Mivoza.Pdf.Annotations
 			this.fileSpecification = new PdfCosFileSpecification(assetDictionary);
 		}
 
-		internal PdfCosFileSpecification DetachMenu
+		internal PdfCosFileSpecification FileSpecification
 		{
 			get { return fileSpecification; }
 			set { fileSpecification = value; }
@@ -111,7 +111,7 @@ namespace Mivoza.Pdf.Annotations
 			}
 		}
 
-		internal PdfCosDictionary SaveToolbox
+		internal PdfCosDictionary CosDictionary
 		{
 			get
 			{
@@ -124,10 +124,10 @@ namespace Mivoza.Pdf.Annotations
 			var names = assetsDictionary[PdfNames.Names] as PdfCosArray;
 			// A file specification already in Names is ignored silently, so the same asset is
 			// never listed twice.
-			if (names.IndexOf(newItem.DetachMenu.CosDictionary) == -1)
+			if (names.IndexOf(newItem.FileSpecification.CosDictionary) == -1)
 			{
 				names.Insert(2 * index, new PdfCosString(newItem.AssetName));
-				names.Insert((2 * index) + 1, newItem.DetachMenu.CosDictionary);
+				names.Insert((2 * index) + 1, newItem.FileSpecification.CosDictionary);
 				base.InsertItem(index, newItem);
 			}
 		}
@@ -135,10 +135,10 @@ namespace Mivoza.Pdf.Annotations
 		protected override void SetItem(int index, PdfRichMediaAsset newItem)
 		{
 			var names = assetsDictionary[PdfNames.Names] as PdfCosArray;
-			if (names.IndexOf(newItem.DetachMenu.CosDictionary) == -1)
+			if (names.IndexOf(newItem.FileSpecification.CosDictionary) == -1)
 			{
 				names[2 * index] = new PdfCosString(newItem.AssetName);
-				names[(2 * index) + 1] = newItem.DetachMenu.CosDictionary;
+				names[(2 * index) + 1] = newItem.FileSpecification.CosDictionary;
 				base.SetItem(index, newItem);
 			}
 		}

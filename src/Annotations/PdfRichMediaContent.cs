@@ -21,7 +21,7 @@ namespace Mivoza.Pdf.Annotations
 		{
 			contentDictionary = new PdfCosDictionaryContainer();
 			contentDictionary[PdfNames.Type] = PdfNames.RichMediaContent;
-			ConnectAddin = new IconSettings();
+			Configuration = new IconSettings();
 			Assets = new PdfRichMediaAssetCollection();
 		}
 
@@ -54,13 +54,13 @@ namespace Mivoza.Pdf.Annotations
 			}
 		}
 
-		internal PdfCosDictionary OrderPlugin
+		internal PdfCosDictionary CosDictionary
 		{
 			get { return contentDictionary; }
 			set { contentDictionary = value; }
 		}
 
-		internal IconSettings ConnectAddin
+		internal IconSettings Configuration
 		{
 			get
 			{
@@ -99,7 +99,7 @@ namespace Mivoza.Pdf.Annotations
 				this.assets = value;
 				if (assets != null)
 				{
-					contentDictionary[PdfNames.Assets] = assets.SaveToolbox;
+					contentDictionary[PdfNames.Assets] = assets.CosDictionary;
 				}
 				else
 				{

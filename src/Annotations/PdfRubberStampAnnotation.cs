@@ -37,7 +37,7 @@ namespace Mivoza.Pdf.Annotations
         /// Rebuilds the normal appearance from the current name, color, opacity, rectangle and
         /// rotation, and replaces any AP entry already in the dictionary.
         /// </summary>
-        internal override void CopyQueue()
+        internal override void BuildAppearance()
         {
             #region Compose Appearance stream
             // A null name falls back to "MARKED", and the label is always drawn in upper case.
@@ -165,7 +165,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 // Read from Name with a default of "/", so a missing entry gives an empty name once
                 // the leading slash is removed.
-                string path = this.CosDictionary.ConnectPath("/Name", "/").Substring(1);
+                string path = this.CosDictionary.GetStringOrDefault("/Name", "/").Substring(1);
                 return DirectoryDictionary.SplitQueue(path);
             }
             set
@@ -181,7 +181,7 @@ namespace Mivoza.Pdf.Annotations
                     if (PdfRubberStampAnnotationName.IsStandardName(value) == true)
                     {
                         this.CosDictionary[PdfNames.Name] = PdfNames.GetMatchingName("/" + value);
-                        this.CopyQueue();
+                        this.BuildAppearance();
                     }
                     else
                     {
@@ -211,7 +211,7 @@ namespace Mivoza.Pdf.Annotations
                     // its old look after an opacity change.
                     if (PdfRubberStampAnnotationName.IsStandardName(this.StampName) == true)
                     {
-                        this.CopyQueue();
+                        this.BuildAppearance();
                     }
                 }
             }
@@ -273,7 +273,7 @@ namespace Mivoza.Pdf.Annotations
                 }
 
                 // Every color set redraws, even when the color is unchanged or null.
-                this.CopyQueue();
+                this.BuildAppearance();
             }
         }
 
@@ -287,7 +287,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 base.CloseConfig = value;
                 // The appearance box depends on the rectangle, so each move or resize redraws.
-                this.CopyQueue();
+                this.BuildAppearance();
             }
         }
 

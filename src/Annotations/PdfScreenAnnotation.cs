@@ -29,7 +29,7 @@ namespace Mivoza.Pdf.Annotations
             renditionActionCache.ListResource.ConnectAddin.Data = new PdfCosFileSpecification();
             renditionActionCache.ListResource.ConnectAddin.Data.EmbeddedFiles = new PdfCosEmbeddedFileDictionary();
             renditionActionCache.ListResource.ConnectAddin.Data.EmbeddedFiles.EmbeddedFile = new PdfCosEmbeddedFile();
-            this.CosDictionary[PdfNames.A] = renditionActionCache.CloneDialog;
+            this.CosDictionary[PdfNames.A] = renditionActionCache.CosDictionary;
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 // A missing title reads as an empty string, not null.
-                return this.CosDictionary.ConnectPath("/T", "");
+                return this.CosDictionary.GetStringOrDefault("/T", "");
             }
             set
             {
@@ -193,7 +193,7 @@ namespace Mivoza.Pdf.Annotations
                     // Setting a placeholder, or clearing it, returns the annotation to a generated
                     // appearance and discards a loaded one.
                     this.isStandardAppearance = true;
-                    this.CopyQueue();
+                    this.BuildAppearance();
                     
                 }
             }
@@ -251,7 +251,7 @@ namespace Mivoza.Pdf.Annotations
             }
         }
 
-        internal override void CopyQueue()
+        internal override void BuildAppearance()
         {
             // In a generated appearance the placeholder is scaled to the annotation size; without
             // one, the normal appearance is removed.

@@ -56,7 +56,7 @@ namespace Mivoza.Pdf.Annotations
             this.Print = true;
 
             // CreateAppearance runs last because it reads the entries set above.
-            CopyQueue();
+            BuildAppearance();
         }
 
         #endregion
@@ -129,7 +129,7 @@ namespace Mivoza.Pdf.Annotations
                     if (PdfSoundAnnotationName.IsValidName(value))
                     {
                         this.cosDictionary[PdfNames.Name] = new PdfCosName("/" + value);
-                        CopyQueue();
+                        BuildAppearance();
                     }
                     else
                     {
@@ -202,7 +202,7 @@ namespace Mivoza.Pdf.Annotations
                     this.cosDictionary[PdfNames.C] = null;
                 }
 
-                CopyQueue();
+                BuildAppearance();
             }
         }
 
@@ -261,7 +261,7 @@ namespace Mivoza.Pdf.Annotations
 
                 double[] colorComponents = value.SplitCommand;
                 this.cosDictionary[PdfNames.TC] = new PdfCosArray(colorComponents);
-                CopyQueue();
+                BuildAppearance();
             }
         }
 
@@ -363,7 +363,7 @@ namespace Mivoza.Pdf.Annotations
         {
             get
             {
-                return this.stream.CloneConnection(PdfNames.C, 0);
+                return this.stream.GetIntegerOrDefault(PdfNames.C, 0);
             }
 
             set
@@ -391,7 +391,7 @@ namespace Mivoza.Pdf.Annotations
         {
             get
             {
-                return this.stream.CloneConnection(PdfNames.B, 0);
+                return this.stream.GetIntegerOrDefault(PdfNames.B, 0);
             }
 
             set
@@ -485,7 +485,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 PdfBlockStream decodedStream = this.stream.DecodedStream as PdfBlockStream;
                 // The getter returns the decoded bytes, not the compressed form.
-                return decodedStream.UncheckDatabase();
+                return decodedStream.ToArray();
             }
             set
             {

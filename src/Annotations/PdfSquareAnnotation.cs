@@ -29,7 +29,7 @@ namespace Mivoza.Pdf.Annotations
             this.cosDictionary[PdfNames.C] = new PdfCosArray(new double[] { 1, 0, 0 });
             this.annotationType = PdfAnnotationType.Square;
 
-            CopyQueue();
+            BuildAppearance();
         }
 
         #endregion
@@ -117,7 +117,7 @@ namespace Mivoza.Pdf.Annotations
                         this.cosDictionary[PdfNames.IC] = null;
                     }
 
-                    CopyQueue();
+                    BuildAppearance();
                 }
             }
 
@@ -179,7 +179,7 @@ namespace Mivoza.Pdf.Annotations
                     this.cosDictionary[PdfNames.C] = null;
                 }
 
-                CopyQueue();
+                BuildAppearance();
             }
         }
 
@@ -231,7 +231,7 @@ namespace Mivoza.Pdf.Annotations
                     }
 
                     borderStyleDictionary[PdfNames.W] = new PdfCosNumber(value);
-                    CopyQueue();
+                    BuildAppearance();
                 }
             }
 
@@ -258,7 +258,7 @@ namespace Mivoza.Pdf.Annotations
                 base.CloseConfig = value;
                 // The appearance box depends on the rectangle, so it must be rebuilt after every
                 // change.
-                CopyQueue();
+                BuildAppearance();
             }
         }
 
@@ -276,7 +276,7 @@ namespace Mivoza.Pdf.Annotations
         /// <summary>
         /// Creates appearance for square annotation.
         /// </summary>
-        internal override void CopyQueue()
+        internal override void BuildAppearance()
         {
             PdfCosStream normalAppearanceStream = new PdfCosStream();
 

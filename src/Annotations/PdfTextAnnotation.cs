@@ -64,7 +64,7 @@ namespace Mivoza.Pdf.Annotations
 			Print = true;
 			// Build the appearance only after the flags and dictionary entries are set, so it
 			// reflects the final defaults.
-			CopyQueue();
+			BuildAppearance();
 		}
 
 		/// <summary>
@@ -82,7 +82,7 @@ namespace Mivoza.Pdf.Annotations
         /// replaces the whole AP entry. Any custom appearance is lost, so every setter that calls
         /// this discards it.
         /// </summary>
-        internal override void CopyQueue()
+        internal override void BuildAppearance()
         {
             PdfCosStream normalAppearance = new PdfCosStream();
             normalAppearance[PdfNames.Type] = PdfNames.XObject;
@@ -220,7 +220,7 @@ namespace Mivoza.Pdf.Annotations
 			{
 				PdfTextAnnotationState value = PdfTextAnnotationState.NoState;
 
-				string state = AddPackage.ConnectPath(XmlFileSite.SaveToolbox(14717), "");
+				string state = AddPackage.GetStringOrDefault(XmlFileSite.SaveToolbox(14717), "");
 				if (state == XmlFileSite.SaveToolbox(14740))
 				{
 					value = PdfTextAnnotationState.None;
@@ -230,7 +230,7 @@ namespace Mivoza.Pdf.Annotations
 					value = PdfTextAnnotationState.Unmarked;
 				}
 
-				state = AddPackage.ConnectPath(XmlFileSite.SaveToolbox(14766), "");
+				state = AddPackage.GetStringOrDefault(XmlFileSite.SaveToolbox(14766), "");
 				if (state == XmlFileSite.SaveToolbox(14779))
 				{
 					value = PdfTextAnnotationState.NoState;
@@ -301,7 +301,7 @@ namespace Mivoza.Pdf.Annotations
 			{
 				// The stored name keeps a one-character prefix, which is stripped here before
 				// decoding.
-				string iconName = AddPackage.ConnectPath(XmlFileSite.SaveToolbox(3288), XmlFileSite.SaveToolbox(330)).Substring(1);
+				string iconName = AddPackage.GetStringOrDefault(XmlFileSite.SaveToolbox(3288), XmlFileSite.SaveToolbox(330)).Substring(1);
 
 				return DirectoryDictionary.SplitQueue(iconName);
 			}
@@ -315,10 +315,10 @@ namespace Mivoza.Pdf.Annotations
 				{
                     // Only standard names regenerate the appearance. A custom name is encoded and
                     // stored, and the existing AP is left untouched.
-                    if (PdfTextAnnotationName.UpdateResource(value))
+                    if (PdfTextAnnotationName.IsStandardIconName(value))
                     {
                         AddPackage[PdfNames.Name] = new PdfCosName(XmlFileSite.SaveToolbox(330) + value);
-						CopyQueue();
+						BuildAppearance();
                     }
                     else
 						AddPackage[PdfNames.Name] = new PdfCosName(XmlFileSite.SaveToolbox(330) + DirectoryDictionary.ConnectAddin(value));
@@ -384,7 +384,7 @@ namespace Mivoza.Pdf.Annotations
                 }
 
                 // The appearance is rebuilt even when the fill is cleared, so AP always matches C.
-                CopyQueue();
+                BuildAppearance();
             }
         }
 
@@ -432,7 +432,7 @@ namespace Mivoza.Pdf.Annotations
 
 				AddPackage[XmlFileSite.SaveToolbox(3299)] = new PdfCosArray(colorData);
 
-				CopyQueue();
+				BuildAppearance();
             }
         }
 
@@ -444,7 +444,7 @@ namespace Mivoza.Pdf.Annotations
         {
             get
             {
-				return AddPackage.CloseAssembly(XmlFileSite.SaveToolbox(14892), false);
+				return AddPackage.GetBooleanOrDefault(XmlFileSite.SaveToolbox(14892), false);
             }
             set
             {

@@ -93,7 +93,7 @@ namespace Mivoza.Pdf.Annotations
         /// the name tests in PdfTextAnnotation.CopyQueue. A name accepted here but absent there
         /// would get a regenerated appearance that contains no icon.
         /// </summary>
-        internal static bool UpdateResource(string optionsSet)
+        internal static bool IsStandardIconName(string optionsSet)
         {
             // Comparison is exact and case-sensitive, so a name that differs only in case counts
             // as non-standard and is stored in encoded form.

@@ -21,7 +21,7 @@ namespace Mivoza.Pdf.Annotations
 			AddPackage[PdfNames.C] = new PdfCosArray(new double[] { 1, 1, 0 });
             annotationType = PdfAnnotationType.TextMarkup;
 			// Called last so the appearance reflects every default set above.
-			CopyQueue();
+			BuildAppearance();
 		}
 
 		internal PdfTextMarkupAnnotation(PdfCosDictionary optionsSet) : base(optionsSet)
@@ -35,7 +35,7 @@ namespace Mivoza.Pdf.Annotations
 			{
 				var item = PdfTextMarkupAnnotationType.Highlight;
 				// An unrecognized or missing subtype falls back to Highlight.
-				var txt = AddPackage.ConnectPath(XmlFileSite.SaveToolbox(471), string.Empty);
+				var txt = AddPackage.GetStringOrDefault(XmlFileSite.SaveToolbox(471), string.Empty);
 				if (txt == XmlFileSite.SaveToolbox(931))
 				{
 					item = PdfTextMarkupAnnotationType.Highlight;
@@ -60,7 +60,7 @@ namespace Mivoza.Pdf.Annotations
 				if (value != TextMarkupType)
 				{
 					AddPackage[PdfNames.Subtype] = new PdfCosName(XmlFileSite.SaveToolbox(330) + value.ToString());
-					CopyQueue();
+					BuildAppearance();
 				}
 			}
 		}
@@ -75,7 +75,7 @@ namespace Mivoza.Pdf.Annotations
 				// covering the whole rectangle with one quadrilateral.
 				AddPackage[PdfNames.QuadPoints] = new PdfCosArray(new double[] { value.LLX, value.URY, value.URX, value.URY, value.LLX, value.LLY, value.URX, value.LLY });
 
-				CopyQueue();
+				BuildAppearance();
 			}
 		}
 
@@ -126,11 +126,11 @@ namespace Mivoza.Pdf.Annotations
 					AddPackage[PdfNames.C] = null;
 				}
 
-				CopyQueue();
+				BuildAppearance();
 			}
 		}
 
-		internal override void CopyQueue()
+		internal override void BuildAppearance()
 		{
 			PdfCosStream appearanceStream = new PdfCosStream();
 			appearanceStream[PdfNames.Type] = PdfNames.XObject;

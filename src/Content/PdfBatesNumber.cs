@@ -64,13 +64,13 @@ namespace Mivoza.Pdf.Content
 
             // Provider settings are read once and the same text is stored in the piece info of
             // every page.
-            string providerSettings = batesNumberProvider.ConnectAddin();
+            string providerSettings = batesNumberProvider.GetSettingsText();
 
             for (int i = 0; i < document.Pages.Count; i++)
             {
                 // Numbers are requested by zero-based page index, so the first page asks the
                 // provider for index 0.
-                string batesNumber = batesNumberProvider.SplitQueue(i);
+                string batesNumber = batesNumberProvider.GetBatesNumber(i);
 
                 // A null pen means the number is filled with the brush and has no outline.
                 PdfStringAppearanceOptions appearance = new PdfStringAppearanceOptions(batesNumberAppearance.Font, (PdfPen)null, batesNumberAppearance.Brush);
@@ -307,7 +307,7 @@ namespace Mivoza.Pdf.Content
 
                     if (piece != null)
                     {
-                        string pieceType = piece.ConnectPath(XmlFileSite.SaveToolbox(32472), "");
+                        string pieceType = piece.GetStringOrDefault(XmlFileSite.SaveToolbox(32472), "");
 
                         // Entries are recognised by the private type name written in
                         // WriteBatesNumber, not by the key, so Bates metadata under any key is
@@ -336,7 +336,7 @@ namespace Mivoza.Pdf.Content
 
                         if (xObject != null)
                         {
-                            string subtype = xObject.ConnectPath(XmlFileSite.SaveToolbox(471), "");
+                            string subtype = xObject.GetStringOrDefault(XmlFileSite.SaveToolbox(471), "");
 
                             if (subtype == XmlFileSite.SaveToolbox(1229))
                             {

@@ -76,7 +76,7 @@ namespace Mivoza.Pdf.Content
         /// <summary>
         /// Returns the Bates number of the page with the given zero-based index.
         /// </summary>
-        internal string SplitQueue(int pageIndex)
+        internal string GetBatesNumber(int pageIndex)
         {
             string number = ((long)this.startNumber + pageIndex).ToString(CultureInfo.InvariantCulture);
             return this.prefix + number.PadLeft(this.digits, '0') + this.suffix;
@@ -85,7 +85,7 @@ namespace Mivoza.Pdf.Content
         /// <summary>
         /// Returns the provider's settings as text, stored with each stamped page.
         /// </summary>
-        internal string ConnectAddin()
+        internal string GetSettingsText()
         {
             return string.Format(CultureInfo.InvariantCulture, "{0}|{1}|{2}|{3}", this.prefix, this.startNumber, this.digits, this.suffix);
         }

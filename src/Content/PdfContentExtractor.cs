@@ -58,7 +58,7 @@ namespace Mivoza.Pdf.Content
         /// Parses every content stream of the page in order, then lets the parser finish once after
         /// the last stream.
         /// </summary>
-        internal void ConnectAddin()
+        internal void ParseContentStreams()
         {
             var contentsArray = this.page.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
 

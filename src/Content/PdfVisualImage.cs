@@ -144,7 +144,7 @@ namespace Mivoza.Pdf.Content
         /// <summary>
         /// The image XObject the image was decoded from.
         /// </summary>
-        internal PdfCosStream CloseResource
+        internal PdfCosStream ImageObject
         {
             get
             {

@@ -66,7 +66,7 @@ namespace Mivoza.Pdf.Content
 
         #region Internal Properties
 
-        internal string ConnectAddin
+        internal string ExtendedGraphicStateName
         {
             get { return connectAddin; }
             set { connectAddin = value; }

@@ -32,7 +32,7 @@ namespace Mivoza.Pdf.Core
 		}
 
 		/// <summary>Gets buffer.</summary>
-		internal List<byte[]> ChangePciture
+		internal List<byte[]> Blocks
 		{
 			get
 			{
@@ -416,7 +416,7 @@ namespace Mivoza.Pdf.Core
 
 		/// <summary>Copies the stream data into a single array.</summary>
 		/// <returns>Array of stream data.</returns>
-		internal byte[] UncheckDatabase()
+		internal byte[] ToArray()
 		{
 			// The length is cast to an int array size, so the data must fit in one array.
 			byte[] data = new byte[length];
@@ -439,7 +439,7 @@ namespace Mivoza.Pdf.Core
 		/// <summary>Reads content stream line and EOL character or end of content stream.</summary>
 		/// <param name="line">Line buffer.</param>
 		/// <returns>Line length.</returns>
-		internal int CloneCondition(byte[] line)
+		internal int ReadLine(byte[] line)
 		{
 			int lineLength = 0;
 

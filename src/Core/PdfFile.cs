@@ -59,7 +59,7 @@ public class PdfFile
     root[PdfNames.Version] = new PdfCosName(XmlFileSite.SaveToolbox(157250));
     root[PdfNames.Pages] = pages;
     // A new file's header carries the catalog version it starts with, as WriteHeader writes it.
-    headerVersion = root.ConnectPath(XmlFileSite.SaveToolbox(157233), XmlFileSite.SaveToolbox(157250)).Substring(1);
+    headerVersion = root.GetStringOrDefault(XmlFileSite.SaveToolbox(157233), XmlFileSite.SaveToolbox(157250)).Substring(1);
     sharedRandomer = new Random();
   }
 
@@ -532,7 +532,7 @@ public class PdfFile
     }
   }
 
-  internal PdfCosDictionaryContainer AttachPath
+  internal PdfCosDictionaryContainer EncryptionDictionary
   {
     get
     {
@@ -552,7 +552,7 @@ public class PdfFile
     }
   }
 
-  internal ConnectionDesigner ChangePciture
+  internal ConnectionDesigner FileReader
   {
     get
     {
@@ -715,13 +715,13 @@ public class PdfFile
       }
 
       // Marks the catalog before the update is written.
-      xrefInfo.CloneConnection.InsertOutline = false;
+      xrefInfo.CloneConnection.IsModified = false;
     }
 
     return trailerOffset;
   }
 
-  internal void BuildDrive(Stream stream, byte[] fileID, PdfSecurityHandler securityHandler)
+  internal void WriteFile(Stream stream, byte[] fileID, PdfSecurityHandler securityHandler)
   { 
     WriteHeader(stream);
 
@@ -732,7 +732,7 @@ public class PdfFile
 
   void WriteHeader(Stream stream)
   {
-    String header = root.ConnectPath(XmlFileSite.SaveToolbox(157233), XmlFileSite.SaveToolbox(157250));
+    String header = root.GetStringOrDefault(XmlFileSite.SaveToolbox(157233), XmlFileSite.SaveToolbox(157250));
     // This drops the first character of the version value before it is written as the header.
     header = header.Substring(1);
 
@@ -776,7 +776,7 @@ public class PdfFile
 
     if (info != null)
     {
-      info.QuoteForm(menu, info.ObjectNumber);
+      info.Write(menu, info.ObjectNumber);
     }
 
     if (encryptor != null)
@@ -786,13 +786,13 @@ public class PdfFile
       PdfSecurityHandler cryptKeyHandler = menu.SelectClient;
       menu.SelectClient = new RegistryTable();
 
-      encryptor.QuoteForm(menu, encryptor.ObjectNumber);
+      encryptor.Write(menu, encryptor.ObjectNumber);
       menu.SelectClient = cryptKeyHandler;
     }
 
     foreach (var dic in dicts)
     {
-      dic.Key.QuoteForm(menu, dic.Key.ObjectNumber);
+      dic.Key.Write(menu, dic.Key.ObjectNumber);
     }
 
     return menu;
@@ -857,7 +857,7 @@ public class PdfFile
 
       trailerDictionary[PdfNames.ID] = ar;
 
-      trailerDictionary.QuoteForm(menu, 0);
+      trailerDictionary.Write(menu, 0);
     }
     else
     {
@@ -876,7 +876,7 @@ public class PdfFile
 
       // A cross-reference stream is never encrypted.
       menu.SelectClient = new RegistryTable();
-      trailerStream.QuoteForm(menu, 0);
+      trailerStream.Write(menu, 0);
     }
 
     TreeNodeSerializer.OrderPlugin(menu.CloneDialog, XmlFileSite.SaveToolbox(157631));
@@ -889,7 +889,7 @@ public class PdfFile
   /// size continues numbering after existing objects. The pages tree is numbered first, and its end
   /// becomes the menu's starting number.
   /// </summary>
-  internal MenuItemConverter QuoteForm(Stream stream, PdfSecurityHandler securityHandler, Int64 size)
+  internal MenuItemConverter BeginWrite(Stream stream, PdfSecurityHandler securityHandler, Int64 size)
   {
     Boolean saveFileMode = true;
     if (size == 1)
@@ -917,7 +917,7 @@ public class PdfFile
     return menu;
   }
 
-  internal void DisconnectPackage(MenuItemConverter menu, byte[] fileID)
+  internal void EndWrite(MenuItemConverter menu, byte[] fileID)
   {
     Int64 size = menu.ListResource;
 
@@ -942,7 +942,7 @@ public class PdfFile
 
     if (info != null)
     {
-      info.QuoteForm(menu, info.ObjectNumber);
+      info.Write(menu, info.ObjectNumber);
     }
 
     if (encryptor != null)
@@ -952,13 +952,13 @@ public class PdfFile
       PdfSecurityHandler cryptKeyHandler = menu.SelectClient;
       menu.SelectClient = new RegistryTable();
 
-      encryptor.QuoteForm(menu, encryptor.ObjectNumber);
+      encryptor.Write(menu, encryptor.ObjectNumber);
       menu.SelectClient = cryptKeyHandler;
     }
 
     foreach (var dic in dicts)
     {
-      dic.Key.QuoteForm(menu, dic.Key.ObjectNumber);
+      dic.Key.Write(menu, dic.Key.ObjectNumber);
     }
 
     Int64 xrefOffset = 0;
@@ -975,7 +975,7 @@ public class PdfFile
     WriteTrailer(menu, xrefOffset, previousTrailer, fileID);
   }
 
-  internal void SplitToolbox(Stream stream, byte[] fileID, PdfSecurityHandler encryptionHandler, Int64 indOffset)
+  internal void WriteIncrementalUpdate(Stream stream, byte[] fileID, PdfSecurityHandler encryptionHandler, Int64 indOffset)
   {
     // The update is appended after the original bytes, with a newline so the first new object does
     // not join the old final line.
@@ -1026,12 +1026,12 @@ public class PdfFile
 
     if (info != null)
     {
-      info.QuoteForm(menu, info.ObjectNumber);
+      info.Write(menu, info.ObjectNumber);
     }
 
     foreach (var dic in dicts)
     {
-      dic.Key.QuoteForm(menu, dic.Key.ObjectNumber);
+      dic.Key.Write(menu, dic.Key.ObjectNumber);
     }
 
     return menu;

@@ -19,7 +19,7 @@ namespace Mivoza.Pdf.Core
 		/// class decides when it runs. Lookups that expect these names must not run before it has
 		/// been called.
 		/// </summary>
-		private static void SaveToolbox ()
+		private static void RegisterNamesPart1 ()
 		{
 			// Each key comes from XmlFileSite.SaveToolbox, and each number is bound only to the
 			// name on its own line. When adding or moving an entry, copy the number and the name
@@ -105,7 +105,7 @@ namespace Mivoza.Pdf.Core
 		/// pairing on each line matters, and the table is not complete for these names until this
 		/// method has run.
 		/// </summary>
-		private static void DetachMenu ()
+		private static void RegisterNamesPart2 ()
 		{
 			optionsSet [XmlFileSite.SaveToolbox (176137)] = PdfNames.PieceInfo;
 			optionsSet [XmlFileSite.SaveToolbox (176158)] = PdfNames.OPI;

@@ -14,7 +14,7 @@ namespace Mivoza.Pdf.Core
         /// their order matters only if two of them produce the same key. In that case the later
         /// assignment decides which object is stored.
         /// </summary>
-        private static void OrderPlugin()
+        private static void RegisterNamesPart3()
         { 
  
             // Keys are never written out as text here. Each one is produced at run time by
@@ -271,7 +271,7 @@ namespace Mivoza.Pdf.Core
         /// write into the same optionsSet, so a key produced here that matches one produced there
         /// overwrites it. The result then depends on the order in which the two methods are called.
         /// </summary>
-        private static void ConnectAddin()
+        private static void RegisterNamesPart4()
         { 
  
             // As before, each argument is passed to SaveToolbox and the returned key maps to the

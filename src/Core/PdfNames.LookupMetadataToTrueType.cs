@@ -7,7 +7,7 @@ namespace Mivoza.Pdf.Core
         /// run. Each field is read when this runs, so the static fields must already hold their
         /// name objects, or the lookup stores whatever they hold then.
         /// </summary>
-        private static void SplitQueue()
+        private static void RegisterNamesPart5()
         {
             // Entries are set through the indexer, so a key written twice keeps the later value.
             // The order of lines therefore only matters if a key repeats, and the loose
@@ -159,7 +159,7 @@ namespace Mivoza.Pdf.Core
         /// Continues the table from "Registry" through "TrueType". It needs the same field setup as
         /// SplitQueue, and both methods must run before any lookup of these keys.
         /// </summary>
-        private static void ShowDatabase()
+        private static void RegisterNamesPart6()
         {
             optionsSet["/Registry"] = Registry;
             optionsSet["/RegistryName"] = RegistryName;

@@ -15,7 +15,7 @@ namespace Mivoza.Pdf.Core
         /// Fills the shared name lookup used by GetMatchingName; a later assignment for the same
         /// key replaces the earlier one.
         /// </summary>
-        private static void CloneDialog()
+        private static void RegisterNamesPart7()
         {
             optionsSet["/TU"] = TU;
             optionsSet["/TwoColumnLeft"] = TwoColumnLeft;

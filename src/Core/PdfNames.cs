@@ -2425,13 +2425,13 @@ namespace Mivoza.Pdf.Core
             // initialisation. They come after both the name fields and optionsSet exist. Any
             // exception they raise surfaces as TypeInitializationException on first use of
             // PdfNames, and the type then stays unusable for the life of the application domain.
-            SaveToolbox();
-            DetachMenu();
-            OrderPlugin();
-            ConnectAddin();
-            SplitQueue();
-            ShowDatabase();
-            CloneDialog();
+            RegisterNamesPart1();
+            RegisterNamesPart2();
+            RegisterNamesPart3();
+            RegisterNamesPart4();
+            RegisterNamesPart5();
+            RegisterNamesPart6();
+            RegisterNamesPart7();
         }
     }
 }

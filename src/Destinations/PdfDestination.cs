@@ -15,7 +15,7 @@ namespace Mivoza.Pdf.Destinations {
 
         public PdfDestination() {
             destinationArray = new PdfCosArray();
-            destinationArray.Add(PdfCosNull.AttachAssistant);
+            destinationArray.Add(PdfCosNull.Instance);
             destinationArray.Add(PdfNames.XYZ);
             destinationArray.Add(new PdfCosNumber(0d));
             destinationArray.Add(new PdfCosNumber(792d));

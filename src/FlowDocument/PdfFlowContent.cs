@@ -104,13 +104,13 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Returns the height of the whole content laid out at the given width.
 		/// </summary>
-		internal abstract double EnableGroup(double contentWidth);
+		internal abstract double MeasureHeight(double contentWidth);
 
 		/// <summary>
 		/// Splits the content into the part that fits in the available height and the rest;
 		/// either entry is null when that part is empty.
 		/// </summary>
-		internal abstract PdfFlowContent[] DetachStream(double contentWidth, double availableHeight);
+		internal abstract PdfFlowContent[] SplitContent(double contentWidth, double availableHeight);
 
 		/// <summary>
 		/// Resets the layout state before the content is loaded from its start.

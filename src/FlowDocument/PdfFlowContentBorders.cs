@@ -102,7 +102,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Gets whether the top border was set, even to null.
 		/// </summary>
-		internal bool SelectClient
+		internal bool TopSpecified
 		{
 			get { return topSpecified; }
 		}
@@ -110,7 +110,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Gets whether the right border was set, even to null.
 		/// </summary>
-		internal bool SplitSelection
+		internal bool RightSpecified
 		{
 			get { return rightSpecified; }
 		}

@@ -624,43 +624,43 @@ namespace Mivoza.Pdf.FlowDocument
 
             // Holds one counter per level. For example, a level-3 heading gets three entries, such
             // as 2.1.4.
-            headingFlowContent.CloneConnection = new int[headingFlowContent.Level];
+            headingFlowContent.HeadingNumber = new int[headingFlowContent.Level];
 
             if (topLevelMatch || headingLevelMatch)
             {
                 // Copies the found heading's counters. That array can be no longer than this one,
                 // because its level is the same or lower.
-                Array.Copy(m_headingList[tocIndex].CloneConnection, headingFlowContent.CloneConnection, m_headingList[tocIndex].CloneConnection.Length);
+                Array.Copy(m_headingList[tocIndex].HeadingNumber, headingFlowContent.HeadingNumber, m_headingList[tocIndex].HeadingNumber.Length);
 
                 if (topLevelMatch)
                 {
                     // Going deeper under a shallower heading: the new sublevels start at 1. For
                     // example, 2.1 followed by a level-3 heading gives 2.1.1.
-                    for (tocIndex = m_headingList[tocIndex].CloneConnection.Length; tocIndex < headingFlowContent.CloneConnection.Length; tocIndex++)
+                    for (tocIndex = m_headingList[tocIndex].HeadingNumber.Length; tocIndex < headingFlowContent.HeadingNumber.Length; tocIndex++)
                     {
-                        headingFlowContent.CloneConnection[tocIndex] = 1;
+                        headingFlowContent.HeadingNumber[tocIndex] = 1;
                     }
                 }
                 else
                 {
                     // A sibling at the same level increments the last counter. For example, 2.1.3
                     // followed by a level-3 heading gives 2.1.4.
-                    headingFlowContent.CloneConnection[headingFlowContent.Level - 1]++;
+                    headingFlowContent.HeadingNumber[headingFlowContent.Level - 1]++;
                 }
             }
             else
             {
                 // With no earlier match, every level starts at 1, giving 1, 1.1 and so on.
-                for (tocIndex = 0; tocIndex < headingFlowContent.CloneConnection.Length; tocIndex++)
+                for (tocIndex = 0; tocIndex < headingFlowContent.HeadingNumber.Length; tocIndex++)
                 {
-                    headingFlowContent.CloneConnection[tocIndex] = 1;                    
+                    headingFlowContent.HeadingNumber[tocIndex] = 1;                    
                 }
             }
 
             // Clones the first block's formatting so the number prefix looks like the heading
             // text. The heading paragraph must have at least one block.
             PdfFormattedTextBlock tocEntryTextBlock = new PdfFormattedTextBlock(headingFlowContent.ShowProject.Paragraphs[0].Blocks[0] as PdfFormattedTextBlock);
-            tocEntryTextBlock.Text = headingFlowContent.ConnectPath + Characters.HorizontalBar;
+            tocEntryTextBlock.Text = headingFlowContent.ChapterPath + Characters.HorizontalBar;
             headingFlowContent.ShowProject.Paragraphs[0].Blocks.Insert(0, tocEntryTextBlock);
         }
 
@@ -687,12 +687,12 @@ namespace Mivoza.Pdf.FlowDocument
                     // Uses the heading's own text form as the bookmark title.
                     item.Title = m_headingList[i].ToString();
                     PdfNamedDestination dest = new PdfNamedDestination();
-                    dest.Name = m_headingList[i].CloseAssembly;
+                    dest.Name = m_headingList[i].BookmarkDestinationName;
                     item.Destination = dest;
 
-                    if (m_headingList[i].PrintProject != null)
+                    if (m_headingList[i].ParentHeading != null)
                     {
-                        PdfOutlineItem parentItem = items[m_headingList[i].PrintProject];
+                        PdfOutlineItem parentItem = items[m_headingList[i].ParentHeading];
                         itemsCollection = parentItem.Items;
                     }
 
@@ -737,7 +737,7 @@ namespace Mivoza.Pdf.FlowDocument
                         || tocSettings.MaxHeadingLevelForContentsPage == 0)
                     {
                         PdfNamedDestination destLink = new PdfNamedDestination();
-                        destLink.Name = m_headingList[i].CloseAssembly;
+                        destLink.Name = m_headingList[i].BookmarkDestinationName;
                         PdfGoToAction action = new PdfGoToAction();
                         action.Destination = destLink;
 
@@ -748,7 +748,7 @@ namespace Mivoza.Pdf.FlowDocument
                         // Page numbers are 1-based and taken from the heading's first page at this
                         // point. Inserting the contents page earlier does not renumber entries
                         // already built.
-                        PdfFormattedFillTextBlock pageNumberPdfTextBlock = new PdfFormattedFillTextBlock(string.Format(PdfResources.GetString("TocPageNumber"), m_fixedDocument.Pages.IndexOf(m_headingList[i].ChangeGroup) + 1), tocSettings.ContentsTextFont);
+                        PdfFormattedFillTextBlock pageNumberPdfTextBlock = new PdfFormattedFillTextBlock(string.Format(PdfResources.GetString("TocPageNumber"), m_fixedDocument.Pages.IndexOf(m_headingList[i].ReferencePage) + 1), tocSettings.ContentsTextFont);
                         pageNumberPdfTextBlock.TextColor = tocSettings.ContentsTextColor;
                         pageNumberPdfTextBlock.FillCharacter = tocSettings.ContentsEntryFiller;
                         pageNumberPdfTextBlock.Action = action;
@@ -811,14 +811,14 @@ namespace Mivoza.Pdf.FlowDocument
                 {
                     if (m_headingList[i].Level < headingFlowContent.Level)
                     {
-                        headingFlowContent.PrintProject = m_headingList[i];
+                        headingFlowContent.ParentHeading = m_headingList[i];
                         break;
                     }
                 }
 
                 m_headingList.Add(headingFlowContent);
                 // Uses the 1-based count so each heading gets a unique destination name.
-                headingFlowContent.CloseAssembly = PdfResources.GetString("TocHeainingEntryDestination") + m_headingList.Count.ToString();
+                headingFlowContent.BookmarkDestinationName = PdfResources.GetString("TocHeainingEntryDestination") + m_headingList.Count.ToString();
 
                 if (headingFlowContent.AutoNumber)
                 {
@@ -876,7 +876,7 @@ namespace Mivoza.Pdf.FlowDocument
                         if (headingFlowContent != null)
                         {
                             bookmarkDefined = true;
-                            headingFlowContent.ChangeGroup = m_currentPage;
+                            headingFlowContent.ReferencePage = m_currentPage;
 
                             PdfPageDirectDestination destination = new PdfPageDirectDestination();
                             destination.Page = m_currentPage;
@@ -886,7 +886,7 @@ namespace Mivoza.Pdf.FlowDocument
                             destination.Zoom = 0;
 
                             PdfNamedDestination namedDestination = new PdfNamedDestination();
-                            namedDestination.Name = headingFlowContent.CloseAssembly;
+                            namedDestination.Name = headingFlowContent.BookmarkDestinationName;
                             namedDestination.Destination = destination;
 
                             m_fixedDocument.NamedDestinations.Add(namedDestination);

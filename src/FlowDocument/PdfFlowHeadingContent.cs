@@ -112,7 +112,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Gets or sets the current outline heading number.
 		/// </summary>
-		internal int[] CloneConnection
+		internal int[] HeadingNumber
 		{
 			get
 			{
@@ -127,7 +127,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Gets the heading chapter path.
 		/// </summary>
-		internal string ConnectPath
+		internal string ChapterPath
 		{
 			get
 			{
@@ -152,7 +152,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Gets or sets the formatted number appended to the heading.
 		/// </summary>
-		internal string CloseAssembly
+		internal string BookmarkDestinationName
 		{
 			get
 			{
@@ -167,7 +167,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Gets the last parent.
 		/// </summary>
-		internal PdfFlowHeadingContent PrintProject
+		internal PdfFlowHeadingContent ParentHeading
 		{
 			get
 			{
@@ -182,7 +182,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Gets the reference page of heading.
 		/// </summary>
-		internal PdfPage ChangeGroup
+		internal PdfPage ReferencePage
 		{
 			get
 			{

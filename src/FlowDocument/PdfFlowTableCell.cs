@@ -317,7 +317,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Inserts the outline object in place of cell.
 		/// </summary>
-		internal abstract PdfFlowTableCell InsertOutline();
+		internal abstract PdfFlowTableCell CloneCell();
 
 		/// <summary>
 		/// Processes the outline object, if exists and optionally inserts the text at outline position.
@@ -339,12 +339,12 @@ namespace Mivoza.Pdf.FlowDocument
 		/// </summary>
 		/// <param name="contentWidth">The width for content loading.</param>
 		/// <param name="contentHeight">The height for content loading.</param>
-		internal abstract PdfFlowTableCell[] UncheckFile(double contentWidth, double contentHeight);
+		internal abstract PdfFlowTableCell[] SplitCell(double contentWidth, double contentHeight);
 
 		/// <summary>
 		/// Draws the cell content excluding borders and backgrounds.
 		/// </summary>
-		internal virtual void FindAssistant(PdfGraphics graphics, int columnIndex, double x, double y, double width, double height)
+		internal virtual void Draw(PdfGraphics graphics, int columnIndex, double x, double y, double width, double height)
 		{
 		}
 		#endregion
@@ -353,9 +353,9 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Draws the common background.
 		/// </summary>
-		internal void EnableGroup(PdfGraphics graphics, int columnIndex, double x, double y, double width, double height)
+		internal void DrawBackground(PdfGraphics graphics, int columnIndex, double x, double y, double width, double height)
 		{
-			PdfBrush background = ChangeGroup(columnIndex);
+			PdfBrush background = GetBackground(columnIndex);
 			if (background != null)
 			{
 				graphics.DrawRectangle(background, x, y, width, height);
@@ -365,7 +365,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Draws the cell borders.
 		/// </summary>
-		internal void DetachStream(PdfGraphics graphics, PdfPen topPen, PdfPen rightPen, PdfPen bottomPen, PdfPen leftPen, double x, double y, double width, double height)
+		internal void DrawBorders(PdfGraphics graphics, PdfPen topPen, PdfPen rightPen, PdfPen bottomPen, PdfPen leftPen, double x, double y, double width, double height)
 		{
 			// When all four pens are the same object, one rectangle is drawn instead of four
 			// lines.
@@ -435,7 +435,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// Gets the top cell border.
 		/// </summary>
 		/// <returns>The top border.</returns>
-		internal PdfPen CloneConnection()
+		internal PdfPen GetTopBorder()
 		{
 			PdfPen topBorder = null;
 
@@ -443,7 +443,7 @@ namespace Mivoza.Pdf.FlowDocument
 			{
 				topBorder = cellBorders.Top;
 			}
-			else if ((cellBorders == null && bordersSpecified == false) || (cellBorders != null && cellBorders.Top == null && cellBorders.SelectClient == false))
+			else if ((cellBorders == null && bordersSpecified == false) || (cellBorders != null && cellBorders.Top == null && cellBorders.TopSpecified == false))
 			{
 				if (row != null && row.Table != null)
 				{
@@ -458,7 +458,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// Gets the right cell border.
 		/// </summary>
 		/// <returns>The right border.</returns>
-		internal PdfPen ConnectPath()
+		internal PdfPen GetRightBorder()
 		{
 			PdfPen rightBorder = null;
 
@@ -466,7 +466,7 @@ namespace Mivoza.Pdf.FlowDocument
 			{
 				rightBorder = cellBorders.Right;
 			}
-			else if ((cellBorders == null && bordersSpecified == false) || (cellBorders != null && cellBorders.Right == null && cellBorders.SplitSelection == false))
+			else if ((cellBorders == null && bordersSpecified == false) || (cellBorders != null && cellBorders.Right == null && cellBorders.RightSpecified == false))
 			{
 				if (row != null && row.Table != null)
 				{
@@ -481,7 +481,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// Gets the bottom cell border.
 		/// </summary>
 		/// <returns>The bottom border.</returns>
-		internal PdfPen CloseAssembly()
+		internal PdfPen GetBottomBorder()
 		{
 			PdfPen bottomBorder = null;
 
@@ -504,7 +504,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// Gets the left cell border.
 		/// </summary>
 		/// <returns>The left border.</returns>
-		internal PdfPen PrintProject()
+		internal PdfPen GetLeftBorder()
 		{
 			PdfPen leftBorder = null;
 
@@ -526,7 +526,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Gets the background for given column index.
 		/// </summary>
-		internal PdfBrush ChangeGroup(int columnIndex)
+		internal PdfBrush GetBackground(int columnIndex)
 		{
 			PdfBrush background = cellBackground;
 

@@ -227,7 +227,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Measures the height with an effectively unbounded page. The result is cached per width.
 		/// </summary>
-		internal override double EnableGroup(double width)
+		internal override double MeasureHeight(double width)
 		{
 			if (widthForContentHeight != width)
 			{
@@ -250,7 +250,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// Returns {null, this} when nothing fits, {this, null} when all of it fits, and otherwise
 		/// two new tables split after _firstValidRowIndex.
 		/// </summary>
-		internal override PdfFlowContent[] DetachStream(double width, double height)
+		internal override PdfFlowContent[] SplitContent(double width, double height)
 		{
 			PdfFlowContent[] result = new PdfFlowContent[2];
 
@@ -468,7 +468,7 @@ namespace Mivoza.Pdf.FlowDocument
 							crh = spanInfo._height;
 						}
 
-						cell.FindAssistant(graphics, t, xpos, yPos, ww, crh);
+						cell.Draw(graphics, t, xpos, yPos, ww, crh);
 					}
 
 					xpos += _columnWidth[t];
@@ -799,7 +799,7 @@ namespace Mivoza.Pdf.FlowDocument
 						subHeight += _rowHeight[t];
 					}
 
-					PdfFlowTableCell[] newSpanInfoCells = spanInfo._cell.UncheckFile(spanInfo._width, subHeight);
+					PdfFlowTableCell[] newSpanInfoCells = spanInfo._cell.SplitCell(spanInfo._width, subHeight);
 					if (newSpanInfoCells[0] == null)
 					{
 						newSpanInfoCells[0] = spanInfo._cell.ProcessDomain();
@@ -992,7 +992,7 @@ namespace Mivoza.Pdf.FlowDocument
 					// SplitSpannedCells.
 					if (row.Cells[cindex] != null && spanInfo == null)
 					{
-						cells = row.Cells[cindex].UncheckFile(width, height);
+						cells = row.Cells[cindex].SplitCell(width, height);
 					}
 					else
 					{

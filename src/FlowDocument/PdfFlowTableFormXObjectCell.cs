@@ -187,7 +187,7 @@ namespace Mivoza.Pdf.FlowDocument
     /// The copy constructor resets Border and UseExtendedSettings to false and leaves ColSpan and
     /// RowSpan unset, which is why Split sets the spans itself.
     /// </summary>
-    internal override PdfFlowTableCell InsertOutline()
+    internal override PdfFlowTableCell CloneCell()
     {
       return new PdfFlowTableFormXObjectCell(this);
     }
@@ -198,7 +198,7 @@ namespace Mivoza.Pdf.FlowDocument
     /// </summary>
     internal override PdfFlowTableCell ProcessDomain()
     {
-      PdfFlowTableFormXObjectCell cell = InsertOutline() as PdfFlowTableFormXObjectCell;
+      PdfFlowTableFormXObjectCell cell = CloneCell() as PdfFlowTableFormXObjectCell;
 
       cell.m_content = null;
 
@@ -220,17 +220,17 @@ namespace Mivoza.Pdf.FlowDocument
         widthForCellHeight = width;
         cellHeight = 0;
 
-        PdfPen topPen = CloneConnection();
+        PdfPen topPen = GetTopBorder();
         // Only half of each pen width is counted toward the cell's inner space.
         double topLineWidth = topPen == null ? 0 : topPen.Width / 2;
 
-        PdfPen rightPen = ConnectPath();
+        PdfPen rightPen = GetRightBorder();
         double rightLineWidth = rightPen == null ? 0 : rightPen.Width / 2;
 
-        PdfPen bottomPen = CloseAssembly();
+        PdfPen bottomPen = GetBottomBorder();
         double bottomLineWidth = bottomPen == null ? 0 : bottomPen.Width / 2;
 
-        PdfPen leftPen = PrintProject();
+        PdfPen leftPen = GetLeftBorder();
         double leftLineWidth = leftPen == null ? 0 : leftPen.Width / 2;
 
         // Only the left and right half widths limit the content width.
@@ -253,7 +253,7 @@ namespace Mivoza.Pdf.FlowDocument
     /// piece and the second is empty. Otherwise, including the case of an exact fit, the first
     /// piece is empty and the content moves to the second.
     /// </summary>
-    internal override PdfFlowTableCell[] UncheckFile(double width, double height)
+    internal override PdfFlowTableCell[] SplitCell(double width, double height)
     {
       PdfFlowTableFormXObjectCell cell0 = null;
       PdfFlowTableFormXObjectCell cell1 = this;
@@ -299,7 +299,7 @@ namespace Mivoza.Pdf.FlowDocument
       return cells;
     }
 
-    internal override void FindAssistant(PdfGraphics graphics,
+    internal override void Draw(PdfGraphics graphics,
                             int rowIndex,
                             double x,
                             double y,
@@ -307,21 +307,21 @@ namespace Mivoza.Pdf.FlowDocument
                             double height)
     {
       // Background and borders go first so the content is painted over them.
-      EnableGroup(graphics, rowIndex, x, y, width, height);
+      DrawBackground(graphics, rowIndex, x, y, width, height);
 
-      PdfPen topPen = CloneConnection();
+      PdfPen topPen = GetTopBorder();
       double topLineWidth = topPen == null ? 0 : topPen.Width / 2;
 
-      PdfPen rightPen = ConnectPath();
+      PdfPen rightPen = GetRightBorder();
       double rightLineWidth = rightPen == null ? 0 : rightPen.Width / 2;
 
-      PdfPen bottomPen = CloseAssembly();
+      PdfPen bottomPen = GetBottomBorder();
       double bottomLineWidth = bottomPen == null ? 0 : bottomPen.Width / 2;
 
-      PdfPen leftPen = PrintProject();
+      PdfPen leftPen = GetLeftBorder();
       double leftLineWidth = leftPen == null ? 0 : leftPen.Width / 2;
 
-      DetachStream(graphics, topPen, rightPen, bottomPen, leftPen, x, y, width, height);
+      DrawBorders(graphics, topPen, rightPen, bottomPen, leftPen, x, y, width, height);
 
       // Near alignment keeps these start positions; only Center and Far replace them.
       double formXObjectX = x + InnerMargins.Left + leftLineWidth;

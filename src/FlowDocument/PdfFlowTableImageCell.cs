@@ -183,7 +183,7 @@ namespace Mivoza.Pdf.FlowDocument
       }
     }
 
-    internal override PdfFlowTableCell InsertOutline()
+    internal override PdfFlowTableCell CloneCell()
     {
       return new PdfFlowTableImageCell(this);
     }
@@ -193,7 +193,7 @@ namespace Mivoza.Pdf.FlowDocument
     /// </summary>
     internal override PdfFlowTableCell ProcessDomain()
     {
-      PdfFlowTableImageCell cell = InsertOutline() as PdfFlowTableImageCell;
+      PdfFlowTableImageCell cell = CloneCell() as PdfFlowTableImageCell;
 
       cell.m_content = null;
 
@@ -215,16 +215,16 @@ namespace Mivoza.Pdf.FlowDocument
         widthForCellHeight = width;
         cellHeight = 0;
 
-        PdfPen topPen = CloneConnection();
+        PdfPen topPen = GetTopBorder();
         double topLineWidth = topPen == null ? 0 : topPen.Width / 2;
 
-        PdfPen rightPen = ConnectPath();
+        PdfPen rightPen = GetRightBorder();
         double rightLineWidth = rightPen == null ? 0 : rightPen.Width / 2;
 
-        PdfPen bottomPen = CloseAssembly();
+        PdfPen bottomPen = GetBottomBorder();
         double bottomLineWidth = bottomPen == null ? 0 : bottomPen.Width / 2;
 
-        PdfPen leftPen = PrintProject();
+        PdfPen leftPen = GetLeftBorder();
         double leftLineWidth = leftPen == null ? 0 : leftPen.Width / 2;
 
         // Only the left and right half widths reduce the image width.
@@ -245,7 +245,7 @@ namespace Mivoza.Pdf.FlowDocument
     /// the first piece; otherwise, including an exact fit, the first piece is empty and the image
     /// moves to the second.
     /// </summary>
-    internal override PdfFlowTableCell[] UncheckFile(double width, double height)
+    internal override PdfFlowTableCell[] SplitCell(double width, double height)
     {
       PdfFlowTableImageCell cell0 = null;
       PdfFlowTableImageCell cell1 = this;
@@ -290,7 +290,7 @@ namespace Mivoza.Pdf.FlowDocument
       return cells;
     }
 
-    internal override void FindAssistant(PdfGraphics graphics,
+    internal override void Draw(PdfGraphics graphics,
                             int rowIndex,
                             double x,
                             double y,
@@ -298,21 +298,21 @@ namespace Mivoza.Pdf.FlowDocument
                             double height)
     {
       // Background and borders first, so the image is drawn on top.
-      EnableGroup(graphics, rowIndex, x, y, width, height);
+      DrawBackground(graphics, rowIndex, x, y, width, height);
 
-      PdfPen topPen = CloneConnection();
+      PdfPen topPen = GetTopBorder();
       double topLineWidth = topPen == null ? 0 : topPen.Width / 2;
 
-      PdfPen rightPen = ConnectPath();
+      PdfPen rightPen = GetRightBorder();
       double rightLineWidth = rightPen == null ? 0 : rightPen.Width / 2;
 
-      PdfPen bottomPen = CloseAssembly();
+      PdfPen bottomPen = GetBottomBorder();
       double bottomLineWidth = bottomPen == null ? 0 : bottomPen.Width / 2;
 
-      PdfPen leftPen = PrintProject();
+      PdfPen leftPen = GetLeftBorder();
       double leftLineWidth = leftPen == null ? 0 : leftPen.Width / 2;
 
-      DetachStream(graphics, topPen, rightPen, bottomPen, leftPen, x, y, width, height);
+      DrawBorders(graphics, topPen, rightPen, bottomPen, leftPen, x, y, width, height);
 
       double imageX = x + InnerMargins.Left + leftLineWidth;
       double imageY = y + InnerMargins.Top + topLineWidth;

@@ -135,7 +135,7 @@ namespace Mivoza.Pdf.FlowDocument
       {
         if (m_cells[i] != null)
         {
-          row.Cells.Add(m_cells[i].InsertOutline());
+          row.Cells.Add(m_cells[i].CloneCell());
         }
         else
         {

@@ -139,14 +139,14 @@ namespace Mivoza.Pdf.FlowDocument
       }
     }
 
-    internal override PdfFlowTableCell InsertOutline()
+    internal override PdfFlowTableCell CloneCell()
     {
       return new PdfFlowTableStringCell(this);
     }
 
     internal override PdfFlowTableCell ProcessDomain()
     {
-      PdfFlowTableStringCell cell = InsertOutline() as PdfFlowTableStringCell;
+      PdfFlowTableStringCell cell = CloneCell() as PdfFlowTableStringCell;
 
       // Empty rather than null, so Draw still runs its text path.
       cell.m_content = "";
@@ -168,16 +168,16 @@ namespace Mivoza.Pdf.FlowDocument
         widthForCellHeight = width;
         cellHeight = 0;
 
-        PdfPen topPen = CloneConnection();
+        PdfPen topPen = GetTopBorder();
         double topLineWidth = topPen == null ? 0 : topPen.Width / 2;
 
-        PdfPen rightPen = ConnectPath();
+        PdfPen rightPen = GetRightBorder();
         double rightLineWidth = rightPen == null ? 0 : rightPen.Width / 2;
 
-        PdfPen bottomPen = CloseAssembly();
+        PdfPen bottomPen = GetBottomBorder();
         double bottomLineWidth = bottomPen == null ? 0 : bottomPen.Width / 2;
 
-        PdfPen leftPen = PrintProject();
+        PdfPen leftPen = GetLeftBorder();
         double leftLineWidth = leftPen == null ? 0 : leftPen.Width / 2;
 
         // With no text or no font, the height comes from the base class.
@@ -210,7 +210,7 @@ namespace Mivoza.Pdf.FlowDocument
       return cellHeight;
     }
 
-    internal override PdfFlowTableCell[] UncheckFile(double width, double height)
+    internal override PdfFlowTableCell[] SplitCell(double width, double height)
     {
       PdfFlowTableStringCell cell0 = null;
       PdfFlowTableStringCell cell1 = this;
@@ -219,13 +219,13 @@ namespace Mivoza.Pdf.FlowDocument
       // picture.
       if (m_multiline)
       {
-        PdfPen topPen = CloneConnection();
+        PdfPen topPen = GetTopBorder();
         double topLineWidth = topPen == null ? 0 : topPen.Width / 2;
 
-        PdfPen leftPen = PrintProject();
+        PdfPen leftPen = GetLeftBorder();
         double leftLineWidth = leftPen == null ? 0 : leftPen.Width / 2;
 
-        PdfPen rightPen = ConnectPath();
+        PdfPen rightPen = GetRightBorder();
         double rightLineWidth = rightPen == null ? 0 : rightPen.Width / 2;
 
         // Only the top margin and top border are taken from the height, because the first piece
@@ -310,28 +310,28 @@ namespace Mivoza.Pdf.FlowDocument
       return cells;
     }
 
-    internal override void FindAssistant(PdfGraphics graphics,
+    internal override void Draw(PdfGraphics graphics,
                             int rowIndex,
                             double x,
                             double y,
                             double width,
                             double height)
     {
-      EnableGroup(graphics, rowIndex, x, y, width, height);
+      DrawBackground(graphics, rowIndex, x, y, width, height);
 
-      PdfPen topPen = CloneConnection();
+      PdfPen topPen = GetTopBorder();
       double topLineWidth = topPen == null ? 0 : topPen.Width / 2;
 
-      PdfPen rightPen = ConnectPath();
+      PdfPen rightPen = GetRightBorder();
       double rightLineWidth = rightPen == null ? 0 : rightPen.Width / 2;
 
-      PdfPen bottomPen = CloseAssembly();
+      PdfPen bottomPen = GetBottomBorder();
       double bottomLineWidth = bottomPen == null ? 0 : bottomPen.Width / 2;
 
-      PdfPen leftPen = PrintProject();
+      PdfPen leftPen = GetLeftBorder();
       double leftLineWidth = leftPen == null ? 0 : leftPen.Width / 2;
 
-      DetachStream(graphics, topPen, rightPen, bottomPen, leftPen, x, y, width, height);
+      DrawBorders(graphics, topPen, rightPen, bottomPen, leftPen, x, y, width, height);
 
       // An empty string still passes this check and is drawn.
       if ((m_content != null) && m_font != null && m_brush != null)

@@ -57,7 +57,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// </summary>
 		/// <param name="contentWidth">The content width.</param>
 		/// <returns>The calulated height of content for given width.</returns>
-		internal override double EnableGroup(double contentWidth)
+		internal override double MeasureHeight(double contentWidth)
 		{
 			// The height is recomputed only when the width differs from the last measured width,
 			// so repeated calls with the same width return the cached value.
@@ -84,7 +84,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <param name="contentWidth">The content width.</param>
 		/// <param name="availableHeight">The available height.</param>
 		/// <returns>The array of PdfFlowContent instances.</returns>
-		internal override PdfFlowContent[] DetachStream(double contentWidth, double availableHeight)
+		internal override PdfFlowContent[] SplitContent(double contentWidth, double availableHeight)
 		{
 			PdfFlowContent[] dataSource = new PdfFlowContent[2];
 			double usedHeight = 0;

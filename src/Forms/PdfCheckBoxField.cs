@@ -37,7 +37,7 @@ namespace Mivoza.Pdf.Forms
 
 			// add appearance
 			var n = new PdfCosDictionary();
-			n[PdfNames.Yes] = PdfCosNull.AttachAssistant;
+			n[PdfNames.Yes] = PdfCosNull.Instance;
 			var ap = new PdfCosDictionary();
 			ap[PdfNames.N] = n;
 			CloneCondition[PdfNames.AP] = ap;

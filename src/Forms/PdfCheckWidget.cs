@@ -190,7 +190,7 @@ namespace Mivoza.Pdf.Forms
             {
                 // A missing AS entry reads as Off, so a widget without a stored state is reported
                 // as unchecked.
-                return this.AddPackage.ConnectPath(PdfNames.AS, PdfNames.Off);
+                return this.AddPackage.GetStringOrDefault(PdfNames.AS, PdfNames.Off);
             }
 
             set
@@ -202,7 +202,7 @@ namespace Mivoza.Pdf.Forms
 
                     // V is rewritten only when the widget dictionary already holds a V of its own;
                     // a widget whose value lives on a parent is left unchanged here.
-                    if (this.AddPackage.ConnectPath(PdfNames.V, "") != "")
+                    if (this.AddPackage.GetStringOrDefault(PdfNames.V, "") != "")
                     {
                         this.AddPackage[PdfNames.V] = new PdfCosName(value);
                     }
@@ -226,7 +226,7 @@ namespace Mivoza.Pdf.Forms
                 PdfCosDictionary mkDictionary = this.AddPackage[PdfNames.MK] as PdfCosDictionary;
                 if (mkDictionary != null)
                 {
-                    string bcheck = mkDictionary.ConnectPath(PdfNames.CA, "");
+                    string bcheck = mkDictionary.GetStringOrDefault(PdfNames.CA, "");
                     if (bcheck == checkCheck)
                     {
                         checkStyle = PdfCheckStyle.Check;
@@ -313,7 +313,7 @@ namespace Mivoza.Pdf.Forms
                 }
 
                 //rebuild appearance.
-                this.CopyQueue();
+                this.BuildAppearance();
             }
         }
 
@@ -357,7 +357,7 @@ namespace Mivoza.Pdf.Forms
                             // being lost.
                             PdfCosObject cosObject = apNormalDictionary[oldStateName];
 
-                            apNormalDictionary.PrintProject(oldStateName);
+                            apNormalDictionary.RemoveKey(oldStateName);
                             apNormalDictionary["/" + this.exportValue] = cosObject;
                         }
                     }
@@ -430,7 +430,7 @@ namespace Mivoza.Pdf.Forms
                             // V is cleared only when it currently names this widget's state.
                             // Unchecking a widget that was not the selected one leaves another
                             // widget's value in place.
-                            if (fieldDictionary.ConnectPath(PdfNames.V, "") == widget.CloseProcess)
+                            if (fieldDictionary.GetStringOrDefault(PdfNames.V, "") == widget.CloseProcess)
                             {
                                 fieldDictionary[PdfNames.V] = PdfNames.Off;
                             }
@@ -613,10 +613,10 @@ namespace Mivoza.Pdf.Forms
                     {
                         // Setting a null appearance removes its state entry. An empty N, R or D
                         // dictionary is removed as well, so no empty template is left.
-                        apTemplateDictionary.PrintProject(stateName);
+                        apTemplateDictionary.RemoveKey(stateName);
                         if (apTemplateDictionary.Count == 0)
                         {
-                            appearance.PrintProject(templateName);
+                            appearance.RemoveKey(templateName);
                         }
                     }
                 }
@@ -630,7 +630,7 @@ namespace Mivoza.Pdf.Forms
         /// <summary>
         /// Reads radio button appearances.
         /// </summary>
-        internal override void RebuildRegistry()
+        internal override void LoadAppearance()
         {
             PdfCosDictionary appearance = this.AddPackage[PdfNames.AP] as PdfCosDictionary;
             if (appearance != null)
@@ -652,7 +652,7 @@ namespace Mivoza.Pdf.Forms
                                 this.uncheckedNormalAppearance = new PdfAnnotationAppearance(apformXobject);
                                 // Appearances read from the file have their outline flag turned
                                 // off.
-                                this.uncheckedNormalAppearance.ContentStreamContainer.InsertOutline = false;
+                                this.uncheckedNormalAppearance.ContentStreamContainer.IsModified = false;
                             }
                         }
                         else
@@ -661,7 +661,7 @@ namespace Mivoza.Pdf.Forms
                             if (apformXobject != null)
                             {
                                 this.appearance = new PdfAnnotationAppearance(apformXobject);
-                                this.appearance.ContentStreamContainer.InsertOutline = false;
+                                this.appearance.ContentStreamContainer.IsModified = false;
                             }
                         }
                     }
@@ -680,7 +680,7 @@ namespace Mivoza.Pdf.Forms
                             if (apformXobject != null)
                             {
                                 this.uncheckedRolloverAppearance = new PdfAnnotationAppearance(apformXobject);
-                                this.uncheckedRolloverAppearance.ContentStreamContainer.InsertOutline = false;
+                                this.uncheckedRolloverAppearance.ContentStreamContainer.IsModified = false;
                             }
                         }
                         else
@@ -689,7 +689,7 @@ namespace Mivoza.Pdf.Forms
                             if (apformXobject != null)
                             {
                                 this.checkedRolloverAppearance = new PdfAnnotationAppearance(apformXobject);
-                                this.checkedRolloverAppearance.ContentStreamContainer.InsertOutline = false;
+                                this.checkedRolloverAppearance.ContentStreamContainer.IsModified = false;
                             }
                         }
                     }
@@ -708,7 +708,7 @@ namespace Mivoza.Pdf.Forms
                             if (apformXobject != null)
                             {
                                 this.uncheckedDownAppearance = new PdfAnnotationAppearance(apformXobject);
-                                this.uncheckedDownAppearance.ContentStreamContainer.InsertOutline = false;
+                                this.uncheckedDownAppearance.ContentStreamContainer.IsModified = false;
                             }
                         }
                         else
@@ -717,7 +717,7 @@ namespace Mivoza.Pdf.Forms
                             if (apformXobject != null)
                             {
                                 this.checkedDownAppearance = new PdfAnnotationAppearance(apformXobject);
-                                this.checkedDownAppearance.ContentStreamContainer.InsertOutline = false;
+                                this.checkedDownAppearance.ContentStreamContainer.IsModified = false;
                             }
                         }
                     }
@@ -728,7 +728,7 @@ namespace Mivoza.Pdf.Forms
         /// <summary>
         /// Rebuilds appearance.
         /// </summary>
-        internal override void CopyQueue()
+        internal override void BuildAppearance()
         {
             // Nothing is regenerated when the widget rectangle fails this check on CloseConfig;
             // any appearances already stored are kept.

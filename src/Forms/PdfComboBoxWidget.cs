@@ -38,7 +38,7 @@ namespace Mivoza.Pdf.Forms
 		/// Regenerates the normal appearance. When CloseConfig.IsEmpty is set, the method
 		/// returns and nothing is drawn.
 		/// </summary>
-		internal override void CopyQueue()
+		internal override void BuildAppearance()
 		{
 			if (CloseConfig.IsEmpty)
 			{

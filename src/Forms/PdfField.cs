@@ -51,7 +51,7 @@ namespace Mivoza.Pdf.Forms
 
             while (true)
             {
-               string id = parent.ConnectPath("/T", "");   // get name of parent
+               string id = parent.GetStringOrDefault("/T", "");   // get name of parent
                // The first node is always included even with an empty /T; a nameless ancestor
                // above it ends the walk.
                if (id == "" && !first)
@@ -134,7 +134,7 @@ namespace Mivoza.Pdf.Forms
       /// </summary>
       internal int SplitCommand
       {
-         get { return this.createContext.CloneConnection("/Ff", 0); }
+         get { return this.createContext.GetIntegerOrDefault("/Ff", 0); }
          set { this.createContext[PdfNames.Ff] = new PdfCosNumber(value); }
       }
 
@@ -212,7 +212,7 @@ namespace Mivoza.Pdf.Forms
 
       public virtual string AlternateName
       {
-         get { return this.createContext.ConnectPath("/TU", null); }
+         get { return this.createContext.GetStringOrDefault("/TU", null); }
          set
          {
             if (value != this.AlternateName)
@@ -231,7 +231,7 @@ namespace Mivoza.Pdf.Forms
 
       public string MappingName
       {
-         get { return this.createContext.ConnectPath("/TM", null); }
+         get { return this.createContext.GetStringOrDefault("/TM", null); }
          set
          {
             if (value != this.MappingName)
@@ -363,7 +363,7 @@ namespace Mivoza.Pdf.Forms
 
       protected virtual object GetFieldValue()
       {
-         return this.createContext.ConnectPath("/V", "");
+         return this.createContext.GetStringOrDefault("/V", "");
       }
 
       protected virtual void SetFieldValue(object value)
@@ -382,7 +382,7 @@ namespace Mivoza.Pdf.Forms
 
       internal void EnableContext()
       {
-         if (this.createContext.ConnectPath(PdfNames.Subtype, "") == "/Widget")
+         if (this.createContext.GetStringOrDefault(PdfNames.Subtype, "") == "/Widget")
          {
             // check if merged with widget && resolve inheritable attributes
             int index = -1;
@@ -435,7 +435,7 @@ namespace Mivoza.Pdf.Forms
       /// </summary>
       internal void QuoteForm()
       {
-         string type = this.createContext.ConnectPath("/Subtype", "");
+         string type = this.createContext.GetStringOrDefault("/Subtype", "");
          if (type == "/Widget")
          {
             // merged field
@@ -555,7 +555,7 @@ namespace Mivoza.Pdf.Forms
                this.CloneCondition[PdfNames.AA] = aa;
             }
 
-            aa[type] = action.CloneDialog;
+            aa[type] = action.CosDictionary;
          }
          else      // remove action
          {

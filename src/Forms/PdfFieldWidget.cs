@@ -54,7 +54,7 @@ namespace Mivoza.Pdf.Forms
 
             // Only widgets loaded from an existing dictionary read their focus and blur actions
             // back; a widget built with the parameterless constructor starts with none.
-            BuildWindow();
+            LoadActions();
         }
 
         /// <summary>
@@ -109,7 +109,7 @@ namespace Mivoza.Pdf.Forms
                 if (characteristics != null)
                 {
                     // Returns null when the entry is absent, which leaves the colour null.
-                    PdfCosArray colorArray = characteristics.EnableGroup(XmlFileSite.SaveToolbox(176822), null);
+                    PdfCosArray colorArray = characteristics.GetArrayOrDefault(XmlFileSite.SaveToolbox(176822), null);
 
                     if (colorArray != null)
                     {
@@ -185,7 +185,7 @@ namespace Mivoza.Pdf.Forms
                 }
 
                 // The appearance is refreshed even when the colour is cleared.
-                CopyQueue();
+                BuildAppearance();
             }
         }
 
@@ -204,7 +204,7 @@ namespace Mivoza.Pdf.Forms
 
                 if (borderStyle != null)
                 {
-                    width = borderStyle.ShowProject(XmlFileSite.SaveToolbox(1827), 1);
+                    width = borderStyle.GetNumberOrDefault(XmlFileSite.SaveToolbox(1827), 1);
                 }
 
                 return width;
@@ -236,7 +236,7 @@ namespace Mivoza.Pdf.Forms
                     }
 
                     borderStyle[PdfNames.W] = new PdfCosNumber(value);
-                    CopyQueue();
+                    BuildAppearance();
                 }
             }
         }
@@ -255,7 +255,7 @@ namespace Mivoza.Pdf.Forms
                 if (characteristics != null)
                 {
                     // Same decoding as BorderColor, applied to the background entry.
-                    PdfCosArray colorArray = characteristics.EnableGroup(XmlFileSite.SaveToolbox(176836), null);
+                    PdfCosArray colorArray = characteristics.GetArrayOrDefault(XmlFileSite.SaveToolbox(176836), null);
 
                     if (colorArray != null)
                     {
@@ -326,7 +326,7 @@ namespace Mivoza.Pdf.Forms
                     }
                 }
 
-                CopyQueue();
+                BuildAppearance();
             }
         }
 
@@ -440,7 +440,7 @@ namespace Mivoza.Pdf.Forms
                 // setting the colour keeps the font.
                 ReduceDevice(font, value);
 
-                CopyQueue();
+                BuildAppearance();
             }
         }
 
@@ -457,7 +457,7 @@ namespace Mivoza.Pdf.Forms
 
                 if (characteristics != null)
                 {
-                    rotation = characteristics.CloneConnection(XmlFileSite.SaveToolbox(14009), 0);
+                    rotation = characteristics.GetIntegerOrDefault(XmlFileSite.SaveToolbox(14009), 0);
                 }
 
                 return rotation;
@@ -484,7 +484,7 @@ namespace Mivoza.Pdf.Forms
                     }
 
                     characteristics[PdfNames.R] = new PdfCosNumber(value);
-                    CopyQueue();
+                    BuildAppearance();
                 }
             }
         }
@@ -513,7 +513,7 @@ namespace Mivoza.Pdf.Forms
                 // is rewritten, so changing the font keeps the colour.
                 ReduceDevice(font, TextColor);
 
-                CopyQueue();
+                BuildAppearance();
             }
         }
 
@@ -711,9 +711,9 @@ namespace Mivoza.Pdf.Forms
         /// <summary>
         /// Restores the widget font from its default appearance string.
         /// </summary>
-        internal override void RebuildRegistry()
+        internal override void LoadAppearance()
         {
-            base.RebuildRegistry();
+            base.LoadAppearance();
 
             string fontResourcename = string.Empty;
             double fontSize = 0d;
@@ -764,9 +764,9 @@ namespace Mivoza.Pdf.Forms
         /// <summary>
         /// Loads the widget focus and blur actions.
         /// </summary>
-        internal override void BuildWindow()
+        internal override void LoadActions()
         {
-            base.BuildWindow();
+            base.LoadActions();
 
             PdfCosDictionary additionalActions = AddPackage[PdfNames.AA] as PdfCosDictionary;
 

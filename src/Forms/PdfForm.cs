@@ -121,7 +121,7 @@ namespace Mivoza.Pdf.Forms
 		{
 			get
 			{
-				return m_AcroFormDictionary.CloseAssembly(XmlFileSite.SaveToolbox(180971), false);
+				return m_AcroFormDictionary.GetBooleanOrDefault(XmlFileSite.SaveToolbox(180971), false);
 			}
 			set
 			{
@@ -171,12 +171,12 @@ namespace Mivoza.Pdf.Forms
 					for (int i = 0; i < nodes.Count; ++i)
 					{
 						bool found = false;
-						string fullName = nodes[i].ConnectPath(XmlFileSite.SaveToolbox(198), "");
+						string fullName = nodes[i].GetStringOrDefault(XmlFileSite.SaveToolbox(198), "");
 						
 						for (int j = 0; j < fields.Length; ++j)
 						{
 							PdfCosDictionary currentParent = fields[j] as PdfCosDictionary;
-							string currentFullName = currentParent.ConnectPath(XmlFileSite.SaveToolbox(198), "");
+							string currentFullName = currentParent.GetStringOrDefault(XmlFileSite.SaveToolbox(198), "");
 							
 							if (currentFullName == fullName)
 							{
@@ -301,7 +301,7 @@ namespace Mivoza.Pdf.Forms
 				{
 					dict[PdfNames.Parent] = m_AcroFormDictionary;
 
-					dict.InsertOutline = false;
+					dict.IsModified = false;
 				}
 			}
 			
@@ -379,7 +379,7 @@ namespace Mivoza.Pdf.Forms
 
 				if (field != null)
 				{
-					field.InsertOutline = InsertOutline;
+					field.IsModified = InsertOutline;
 
 					PdfCosArray kids = field[PdfNames.Kids] as PdfCosArray;
 					if (kids != null)
@@ -395,7 +395,7 @@ namespace Mivoza.Pdf.Forms
 						PdfCosDictionary n = ap[PdfNames.N] as PdfCosDictionary;
 						if (n != null)
 						{
-							n.InsertOutline = InsertOutline;
+							n.IsModified = InsertOutline;
 							n.ProcessDomain(InsertOutline);
 						}
 					}
@@ -607,7 +607,7 @@ namespace Mivoza.Pdf.Forms
 				}
 			}
 			
-			catalogDictionary.QuoteForm(fileWriter, 1L);
+			catalogDictionary.Write(fileWriter, 1L);
 
 			TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(226102));
 			stream.Flush();
@@ -698,8 +698,8 @@ namespace Mivoza.Pdf.Forms
 		
 		private void GenXFDFField(System.Xml.XmlWriter xfdf, PdfCosDictionary cosField)
 		{
-			string partialName = cosField.ConnectPath(XmlFileSite.SaveToolbox(198), "");
-			string value = cosField.ConnectPath(XmlFileSite.SaveToolbox(168), "");
+			string partialName = cosField.GetStringOrDefault(XmlFileSite.SaveToolbox(198), "");
+			string value = cosField.GetStringOrDefault(XmlFileSite.SaveToolbox(168), "");
 			PdfCosArray fields = cosField[PdfNames.Kids] as PdfCosArray;
 			
 			// Unnamed nodes are still written when they have kids, so their subtree is not lost.
@@ -769,8 +769,8 @@ namespace Mivoza.Pdf.Forms
 
 		void GenXmlField (System.Xml.XmlWriter xml, PdfCosDictionary cosField)
 		{
-			string partialName = cosField.ConnectPath(XmlFileSite.SaveToolbox(198), "");
-			string value = cosField.ConnectPath(XmlFileSite.SaveToolbox(168), "");
+			string partialName = cosField.GetStringOrDefault(XmlFileSite.SaveToolbox(198), "");
+			string value = cosField.GetStringOrDefault(XmlFileSite.SaveToolbox(168), "");
 			PdfCosArray fields = cosField[PdfNames.Kids] as PdfCosArray;
 			
 			if (partialName != "")

@@ -40,7 +40,7 @@ namespace Mivoza.Pdf.Forms
         /// <summary>
         /// Copies the queue.
         /// </summary>
-        internal override void CopyQueue()
+        internal override void BuildAppearance()
         {
             // Skip building the appearance when this flag is set on the rectangle, so an existing
             // appearance stays as it is.

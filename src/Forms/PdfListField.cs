@@ -114,7 +114,7 @@ namespace Mivoza.Pdf.Forms
 
 					for (int i = 0; i < Widgets.Count; i++)
 					{
-						Widgets[i].CopyQueue();
+						Widgets[i].BuildAppearance();
 					}
 				}
 			}
@@ -253,7 +253,7 @@ namespace Mivoza.Pdf.Forms
 		/// </summary>
 		protected internal void PopulateField()
 		{
-			string selectedValue = CloneCondition.ConnectPath(XmlFileSite.SaveToolbox(168), null);
+			string selectedValue = CloneCondition.GetStringOrDefault(XmlFileSite.SaveToolbox(168), null);
 			edit = (SplitCommand & 262144) == 262144;
 
 			variableMap.DetachMenu = true;

@@ -183,7 +183,7 @@ namespace Mivoza.Pdf.Forms
 					}
 				}
 
-				CopyQueue();
+				BuildAppearance();
 			}
 		}
 
@@ -226,7 +226,7 @@ namespace Mivoza.Pdf.Forms
 						}
 					}
 
-					CopyQueue();
+					BuildAppearance();
 				}
 			}
 		}
@@ -242,7 +242,7 @@ namespace Mivoza.Pdf.Forms
 				if (iconSize != value)
 				{
 					iconSize = value;
-					CopyQueue();
+					BuildAppearance();
 				}
 			}
 		}
@@ -258,7 +258,7 @@ namespace Mivoza.Pdf.Forms
 				{
 					// A missing /TP entry reads as 0, and NoIcon is also the result when /MK is
 					// absent.
-					iconLayout = (PdfPushButtonIconLayout)MKDictionary.CloneConnection(PdfNames.TP, 0);
+					iconLayout = (PdfPushButtonIconLayout)MKDictionary.GetIntegerOrDefault(PdfNames.TP, 0);
 				}
 
 				return iconLayout;
@@ -277,7 +277,7 @@ namespace Mivoza.Pdf.Forms
 					}
 					MKDictionary[PdfNames.TP] = new PdfCosNumber((int)value);
 
-					CopyQueue();
+					BuildAppearance();
 				}
 			}
 		}
@@ -290,14 +290,14 @@ namespace Mivoza.Pdf.Forms
 			get
 			{
 				// Without a /Q entry the alignment reads as 1.
-				return (PdfStringHorizontalAlign)AddPackage.CloneConnection(PdfNames.Q, 1);
+				return (PdfStringHorizontalAlign)AddPackage.GetIntegerOrDefault(PdfNames.Q, 1);
 			}
 			set
 			{
 				if (value != Align)
 				{
 					AddPackage[PdfNames.Q] = new PdfCosNumber((int)value);
-					CopyQueue();
+					BuildAppearance();
 				}
 			}
 		}
@@ -313,9 +313,9 @@ namespace Mivoza.Pdf.Forms
 		/// Rebuilds the cached appearance and icon objects from the /AP and /MK entries already in
 		/// the dictionary, so they match what a loaded file holds.
 		/// </summary>
-		internal override void RebuildRegistry()
+		internal override void LoadAppearance()
 		{
-			base.RebuildRegistry();
+			base.LoadAppearance();
 
 			PdfCosDictionary APDictionary = AddPackage[PdfNames.AP] as PdfCosDictionary;
 			if (APDictionary != null)
@@ -350,7 +350,7 @@ namespace Mivoza.Pdf.Forms
 			}
 		}
 
-		internal override void CopyQueue()
+		internal override void BuildAppearance()
 		{
 			// A widget with an empty rectangle gets no appearance; property setters then change
 			// only the dictionary.

@@ -31,7 +31,7 @@ namespace Mivoza.Pdf.Forms
 			PdfCosDictionary optionsDictionary = new PdfCosDictionary();
 			// The normal appearance sub-dictionary names a Yes state with a null entry; the real
 			// stream comes from CheckedStateNormalAppearance below.
-			optionsDictionary[PdfNames.Yes] = PdfCosNull.AttachAssistant;
+			optionsDictionary[PdfNames.Yes] = PdfCosNull.Instance;
 
 			PdfCosDictionary appearanceDictionary = new PdfCosDictionary();
 			appearanceDictionary[PdfNames.N] = optionsDictionary;

@@ -149,7 +149,7 @@ namespace Mivoza.Pdf.Forms
 				return;
 			}
 
-			signWidget.CopyQueue();
+			signWidget.BuildAppearance();
 		}
 
 	}

@@ -32,7 +32,7 @@ namespace Mivoza.Pdf.Forms
 			get { return this.Field as PdfSignatureField; }
 		}
 
-		internal override void CopyQueue()
+		internal override void BuildAppearance()
 		{
 			if (this.SignatureField.Signature == null)
 			{

@@ -361,7 +361,7 @@ namespace Mivoza.Pdf.Forms
 				// Every widget rebuilds its appearance so that all of them show the new value.
 				for (int i = 0; i < this.Widgets.Count; i++)
 				{
-					this.Widgets[i].CopyQueue();
+					this.Widgets[i].BuildAppearance();
 				}
 
 			}

@@ -41,7 +41,7 @@ namespace Mivoza.Pdf.Forms
 		{
 			get
 			{
-				return (PdfStringHorizontalAlign)AddPackage.CloneConnection(XmlFileSite.SaveToolbox(182087), 0);
+				return (PdfStringHorizontalAlign)AddPackage.GetIntegerOrDefault(XmlFileSite.SaveToolbox(182087), 0);
 			}
 
 			set
@@ -49,7 +49,7 @@ namespace Mivoza.Pdf.Forms
 				if (value != Align)
 				{
 					AddPackage[PdfNames.Q] = new PdfCosNumber((int)value);
-					CopyQueue();
+					BuildAppearance();
 				}
 			}
 		}
@@ -59,7 +59,7 @@ namespace Mivoza.Pdf.Forms
 		/// the rectangle reports OrderPlugin, and stops after the border and comb lines when no
 		/// font is set.
 		/// </summary>
-		internal override void CopyQueue()
+		internal override void BuildAppearance()
 		{
 			if (CloseConfig.IsEmpty)
 			{

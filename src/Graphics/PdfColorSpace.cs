@@ -321,7 +321,7 @@ namespace Mivoza.Pdf.Graphics
             {
                 var dictionary = UnregisterDisk[1] as PdfCosDictionary;
                 // A missing Gamma entry reads as 1.0.
-                return dictionary.ShowProject(XmlFileSite.SaveToolbox(179508), 1.0f);
+                return dictionary.GetNumberOrDefault(XmlFileSite.SaveToolbox(179508), 1.0f);
             }
             set
             {

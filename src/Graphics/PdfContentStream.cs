@@ -123,8 +123,8 @@ namespace Mivoza.Pdf.Graphics
 			// created here, so a dictionary is written as a direct dictionary after the tag.
 			MenuItemConverter writer = new MenuItemConverter(0, _graphics.ShowDatabase.InternalStream, new RegistryTable(), false);
 
-			tag.QuoteForm(writer, 0);
-			properties.QuoteForm(writer, 0);
+			tag.Write(writer, 0);
+			properties.Write(writer, 0);
 
 			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.BeginMarkedContentWithPropertyList);
 		}
@@ -281,8 +281,8 @@ namespace Mivoza.Pdf.Graphics
 			// BeginMarkedContentWithPropertyList.
 			MenuItemConverter writer = new MenuItemConverter(0, _graphics.ShowDatabase.InternalStream, new RegistryTable(), false);
 
-			tag.QuoteForm(writer, 0);
-			properties.QuoteForm(writer, 0);
+			tag.Write(writer, 0);
+			properties.Write(writer, 0);
 
 			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.DefineMarkedContentPointWithPropertyList);
 		}
@@ -716,7 +716,7 @@ namespace Mivoza.Pdf.Graphics
 
 			MenuItemConverter writer = new MenuItemConverter(0, _graphics.ShowDatabase.InternalStream, new RegistryTable(), false);
 
-			text.QuoteForm(writer, 0);
+			text.Write(writer, 0);
 
 			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.ShowText);
 		}
@@ -733,7 +733,7 @@ namespace Mivoza.Pdf.Graphics
 
 			MenuItemConverter writer = new MenuItemConverter(0, _graphics.ShowDatabase.InternalStream, new RegistryTable(), false);
 
-			textArray.QuoteForm(writer, 0);
+			textArray.Write(writer, 0);
 
 			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.ShowTextArray);
 		}

@@ -39,20 +39,20 @@ namespace Mivoza.Pdf.Graphics
 		public bool StrokeOverprint
 		{
 			// A missing entry reads as false.
-			get { return this.optionsSet.CloseAssembly(XmlFileSite.SaveToolbox(340), false); }
+			get { return this.optionsSet.GetBooleanOrDefault(XmlFileSite.SaveToolbox(340), false); }
 			set { this.optionsSet[PdfNames.OP] = new PdfCosBoolean(value); }
 		}
 
 		public bool FillOverprint
 		{
-			get { return this.optionsSet.CloseAssembly(XmlFileSite.SaveToolbox(181284), false); }
+			get { return this.optionsSet.GetBooleanOrDefault(XmlFileSite.SaveToolbox(181284), false); }
 			set { this.optionsSet[PdfNames.op] = new PdfCosBoolean(value); }
 		}
 
 		public int OverprintMode
 		{
 			// A missing entry reads as 0.
-			get { return this.optionsSet.CloneConnection(XmlFileSite.SaveToolbox(181291), 0); }
+			get { return this.optionsSet.GetIntegerOrDefault(XmlFileSite.SaveToolbox(181291), 0); }
 			set { this.optionsSet[PdfNames.OPM] = new PdfCosNumber(value); }
 		}
 
@@ -63,7 +63,7 @@ namespace Mivoza.Pdf.Graphics
 				// Any stored name that matches none of the cases below, including a missing entry,
 				// reads back as None.
 				PdfBlendMode result = PdfBlendMode.None;
-				string blendMode = this.optionsSet.ConnectPath(XmlFileSite.SaveToolbox(177090), XmlFileSite.SaveToolbox(488));
+				string blendMode = this.optionsSet.GetStringOrDefault(XmlFileSite.SaveToolbox(177090), XmlFileSite.SaveToolbox(488));
 				if (blendMode == XmlFileSite.SaveToolbox(35653))
 				{
 					result = PdfBlendMode.Normal;
@@ -148,7 +148,7 @@ namespace Mivoza.Pdf.Graphics
 
 		public double StrokeAlpha
 		{
-			get { return this.optionsSet.ShowProject(XmlFileSite.SaveToolbox(2916), 1.0); }
+			get { return this.optionsSet.GetNumberOrDefault(XmlFileSite.SaveToolbox(2916), 1.0); }
 			set
 			{
 				if (value == -1)
@@ -172,7 +172,7 @@ namespace Mivoza.Pdf.Graphics
 
 		public double FillAlpha
 		{
-			get { return this.optionsSet.ShowProject(XmlFileSite.SaveToolbox(177196), 1.0); }
+			get { return this.optionsSet.GetNumberOrDefault(XmlFileSite.SaveToolbox(177196), 1.0); }
 			set
 			{
 				// A value of -1 removes the fill opacity entry, so reading it again gives 1.0;

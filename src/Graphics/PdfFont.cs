@@ -149,7 +149,7 @@ namespace Mivoza.Pdf.Graphics
 			{
 				// This throws if no font dictionary has been set; an absent entry yields an empty
 				// string.
-				return fontDictionary.ConnectPath(XmlFileSite.SaveToolbox(176767), "");
+				return fontDictionary.GetStringOrDefault(XmlFileSite.SaveToolbox(176767), "");
 			}
 		}
 
@@ -286,7 +286,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 
 			string textArray = XmlFileSite.SaveToolbox(146731) + text + XmlFileSite.SaveToolbox(146734);
-			return PageService.ChangePciture.SelectClient(textArray);
+			return PageService.ChangePciture.Encode(textArray);
 		}
 
 		internal virtual string ListPath(string text)
@@ -448,8 +448,8 @@ namespace Mivoza.Pdf.Graphics
 		internal static PdfFont UncheckFile(PdfCosDictionary dictionary)
 		{
 			PdfFont retFont = null;
-			string type = dictionary.ConnectPath(XmlFileSite.SaveToolbox(471), "");
-			string name = dictionary.ConnectPath(XmlFileSite.SaveToolbox(176767), "");
+			string type = dictionary.GetStringOrDefault(XmlFileSite.SaveToolbox(471), "");
+			string name = dictionary.GetStringOrDefault(XmlFileSite.SaveToolbox(176767), "");
 
 			if (type == XmlFileSite.SaveToolbox(184104))
 			{
@@ -491,13 +491,13 @@ namespace Mivoza.Pdf.Graphics
 				}
 				else
 				{
-					PdfCosArray descendantFontsArr = dictionary.EnableGroup(XmlFileSite.SaveToolbox(178291), null) as PdfCosArray;
+					PdfCosArray descendantFontsArr = dictionary.GetArrayOrDefault(XmlFileSite.SaveToolbox(178291), null) as PdfCosArray;
 					if (descendantFontsArr != null)
 					{
 						// Only the first descendant font decides the type; if it is not a
 						// dictionary, the next line throws.
 						PdfCosDictionary descendantFont = descendantFontsArr[0] as PdfCosDictionary;
-						type = descendantFont.ConnectPath(XmlFileSite.SaveToolbox(471), "");
+						type = descendantFont.GetStringOrDefault(XmlFileSite.SaveToolbox(471), "");
 						if (type == XmlFileSite.SaveToolbox(177424))
 						{
 							retFont = new PdfTrueTypeFont(dictionary, false);

@@ -520,7 +520,7 @@ namespace Mivoza.Pdf.Graphics
 
             if (this._fontDictionary != null)
             {
-                fontID = this._fontDictionary.ConnectPath(Pcl.XmlFileSite.SaveToolbox(176767), "");
+                fontID = this._fontDictionary.GetStringOrDefault(Pcl.XmlFileSite.SaveToolbox(176767), "");
 
                 int sepInd = fontID.IndexOf(Pcl.XmlFileSite.SaveToolbox(164103));
 

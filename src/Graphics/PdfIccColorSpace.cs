@@ -24,7 +24,7 @@ namespace Mivoza.Pdf.Graphics {
 			// If the alternate is missing or unreadable, N picks a device space. Any N other than
 			// 1, 3 or 4 leaves it null, and the conversions then fail.
 			if (alternateColorSpace == null) {
-				int n = costStream.CloneConnection(PdfNames.N, 0);
+				int n = costStream.GetIntegerOrDefault(PdfNames.N, 0);
 				switch (n) {
 					case 1:
 						alternateColorSpace = new PdfGrayColorSpace();
@@ -109,7 +109,7 @@ namespace Mivoza.Pdf.Graphics {
 				PdfCosStream costStream = costArray[1] as PdfCosStream;
 
 				// Returns 0 when N is absent.
-				return costStream.CloneConnection(PdfNames.N, 0);
+				return costStream.GetIntegerOrDefault(PdfNames.N, 0);
 			}
 
 			set {

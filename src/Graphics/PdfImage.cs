@@ -505,7 +505,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return m_moduleObject.CloneConnection(PdfNames.Width, 0);
+                return m_moduleObject.GetIntegerOrDefault(PdfNames.Width, 0);
             }
             // The base image ignores assignment; only the format subclasses store a width and
             // height.
@@ -522,7 +522,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return m_moduleObject.CloneConnection(PdfNames.Height, 0);
+                return m_moduleObject.GetIntegerOrDefault(PdfNames.Height, 0);
             }
             set
             {
@@ -577,7 +577,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return SplitSelection.CloneConnection(PdfNames.BitsPerComponent, 0);
+                return SplitSelection.GetIntegerOrDefault(PdfNames.BitsPerComponent, 0);
             }
             set
             {
@@ -780,7 +780,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return SplitSelection.CloneConnection(PdfNames.Width, 0);
+                return SplitSelection.GetIntegerOrDefault(PdfNames.Width, 0);
             }
             set
             {
@@ -799,7 +799,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return SplitSelection.CloneConnection(PdfNames.Height, 0);
+                return SplitSelection.GetIntegerOrDefault(PdfNames.Height, 0);
             }
             set
             {
@@ -916,7 +916,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return SplitSelection.CloneConnection(PdfNames.Width, 0);
+                return SplitSelection.GetIntegerOrDefault(PdfNames.Width, 0);
             }
             set
             {
@@ -935,7 +935,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return SplitSelection.CloneConnection(PdfNames.Height, 0);
+                return SplitSelection.GetIntegerOrDefault(PdfNames.Height, 0);
             }
             set
             {
@@ -993,7 +993,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return SplitSelection.CloneConnection(PdfNames.Width, 0);
+                return SplitSelection.GetIntegerOrDefault(PdfNames.Width, 0);
             }
             set
             {
@@ -1012,7 +1012,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return SplitSelection.CloneConnection(PdfNames.Height, 0);
+                return SplitSelection.GetIntegerOrDefault(PdfNames.Height, 0);
             }
             set
             {

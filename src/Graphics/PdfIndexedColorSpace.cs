@@ -116,7 +116,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return this.ColorSpace.UncheckFile(2) + 1;
+                return this.ColorSpace.GetElementAsInteger(2) + 1;
             }
             set
             {
@@ -139,7 +139,7 @@ namespace Mivoza.Pdf.Graphics
 
                 // The table is read decoded, so filtered tables come back as raw component bytes.
                 var codec = stream.DecodedStream as PdfBlockStream;
-                return codec.UncheckDatabase();
+                return codec.ToArray();
             }
             set
             {

@@ -117,7 +117,7 @@ namespace Mivoza.Pdf.Graphics
 
             // adjust cropbox according to page rotation and set resulting cropbox size and matrix
 
-            var rotate = parameters.CloneConnection( PdfNames.Rotate, 0 );
+            var rotate = parameters.GetIntegerOrDefault( PdfNames.Rotate, 0 );
 
             switch ( rotate )
             {
@@ -185,7 +185,7 @@ namespace Mivoza.Pdf.Graphics
             get
             {
                 // Returns 0 when no Width was stored.
-                return this.contentStreamContainer.ShowProject( PdfNames.Width, 0.0 );
+                return this.contentStreamContainer.GetNumberOrDefault( PdfNames.Width, 0.0 );
             }
         }
 
@@ -196,7 +196,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return this.contentStreamContainer.ShowProject( PdfNames.Height, 0.0 );
+                return this.contentStreamContainer.GetNumberOrDefault( PdfNames.Height, 0.0 );
             }
         }
 

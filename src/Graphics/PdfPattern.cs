@@ -34,7 +34,7 @@ namespace Mivoza.Pdf.Graphics
 		internal static PdfPattern OrderPlugin(Mivoza.Pdf.Core.Cos.PdfCosDictionary patternDictionary)
 		{
 			PdfPattern pattern = null;
-			int patternType = patternDictionary.CloneConnection(Mivoza.Pdf.Core.PdfNames.PatternType, 0);
+			int patternType = patternDictionary.GetIntegerOrDefault(Mivoza.Pdf.Core.PdfNames.PatternType, 0);
 			PdfFormXObject container;
 			int paintType;
 			switch (patternType)
@@ -43,7 +43,7 @@ namespace Mivoza.Pdf.Graphics
 					// If the dictionary is not a stream, the cast yields null and that null is
 					// passed on to the form XObject.
 					container = new PdfFormXObject(patternDictionary as Mivoza.Pdf.Core.Cos.PdfCosStream);
-					paintType = patternDictionary.CloneConnection(Mivoza.Pdf.Core.PdfNames.PaintType, 0);
+					paintType = patternDictionary.GetIntegerOrDefault(Mivoza.Pdf.Core.PdfNames.PaintType, 0);
 					switch (paintType)
 					{
 						case 1:
@@ -146,7 +146,7 @@ namespace Mivoza.Pdf.Graphics
 		public double XStep
 		{
 			// Reads 0 when the key is absent.
-			get { return patternContainer.ContentStreamContainer.ShowProject(XmlFileSite.SaveToolbox(184757), 0.00d); }
+			get { return patternContainer.ContentStreamContainer.GetNumberOrDefault(XmlFileSite.SaveToolbox(184757), 0.00d); }
 			set { patternContainer.ContentStreamContainer[PdfNames.XStep] = new Mivoza.Pdf.Core.Cos.PdfCosNumber(value); }
 		}
 
@@ -155,7 +155,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public double YStep
 		{
-			get { return patternContainer.ContentStreamContainer.ShowProject(XmlFileSite.SaveToolbox(184807), 0.00d); }
+			get { return patternContainer.ContentStreamContainer.GetNumberOrDefault(XmlFileSite.SaveToolbox(184807), 0.00d); }
 			set { patternContainer.ContentStreamContainer[PdfNames.YStep] = new Mivoza.Pdf.Core.Cos.PdfCosNumber(value); }
 		}
 

@@ -63,7 +63,7 @@ namespace Mivoza.Pdf.Graphics
 			get
 			{
 				// Reads the Width entry from the image dictionary and returns 0 when it is absent.
-				return SplitSelection.CloneConnection(PdfNames.Width, 0);
+				return SplitSelection.GetIntegerOrDefault(PdfNames.Width, 0);
 			}
 			set
 			{
@@ -85,7 +85,7 @@ namespace Mivoza.Pdf.Graphics
 			get
 			{
 				// Reads the Height entry and returns 0 when it is absent.
-				return SplitSelection.CloneConnection(PdfNames.Height, 0);
+				return SplitSelection.GetIntegerOrDefault(PdfNames.Height, 0);
 			}
 			set
 			{

@@ -159,7 +159,7 @@ namespace Mivoza.Pdf.Graphics
 		{
 			PdfFontMetrics toReturn = null;
 
-			string fontname = attrs.ConnectPath(XmlFileSite.SaveToolbox(176767), "");
+			string fontname = attrs.GetStringOrDefault(XmlFileSite.SaveToolbox(176767), "");
 
 			PdfCosDictionary descriptor = null;
 
@@ -199,9 +199,9 @@ namespace Mivoza.Pdf.Graphics
 				{
 					// Missing descriptor entries fall back to 750 ascent, -250 descent and 750 cap
 					// height.
-					double ascent = descriptor.ShowProject(XmlFileSite.SaveToolbox(176640), 750);
-					double descent = descriptor.ShowProject(XmlFileSite.SaveToolbox(178324), -250);
-					double capHeight = descriptor.ShowProject(XmlFileSite.SaveToolbox(177235), 750);
+					double ascent = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(176640), 750);
+					double descent = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(178324), -250);
+					double capHeight = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(177235), 750);
 
 					var metrics = new ReferenceToken(fontname, ascent, descent, 0, capHeight, 0, 0, 0, 0, 0, new double[4]);
 					// Widths are always 256 entries, one per single-byte code.
@@ -210,12 +210,12 @@ namespace Mivoza.Pdf.Graphics
 					int[] toFill = MemoryScope.managerInstance[0];
 					PdfCosArray widthsArray = attrs[PdfNames.Widths] as PdfCosArray;
 					if (widthsArray != null)
-						toFill = widthsArray.FindAssistant();
+						toFill = widthsArray.ToIntegerArray();
 
 					// FirstChar defaults to 0 and LastChar to 255 when absent, covering the whole
 					// byte range.
-					int firstChar = attrs.CloneConnection(XmlFileSite.SaveToolbox(179048), 0);
-					int lastChar = attrs.CloneConnection(XmlFileSite.SaveToolbox(180363), 255);
+					int firstChar = attrs.GetIntegerOrDefault(XmlFileSite.SaveToolbox(179048), 0);
+					int lastChar = attrs.GetIntegerOrDefault(XmlFileSite.SaveToolbox(180363), 255);
 
 					// Codes outside FirstChar..LastChar get 500. Inside the range, codes past the
 					// end of the widths array reuse its last entry. Example: FirstChar 32 with 3
@@ -241,13 +241,13 @@ namespace Mivoza.Pdf.Graphics
 				attrs = descArray[0] as PdfCosDictionary;
 				descriptor = attrs[PdfNames.FontDescriptor] as PdfCosDictionary;
 
-				double ascent = descriptor.ShowProject(XmlFileSite.SaveToolbox(176640), 750);
-				double descent = descriptor.ShowProject(XmlFileSite.SaveToolbox(178324), -250);
-				double capHeight = descriptor.ShowProject(XmlFileSite.SaveToolbox(177235), 750);
+				double ascent = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(176640), 750);
+				double descent = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(178324), -250);
+				double capHeight = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(177235), 750);
 
 				var metrics = new ContextStack(fontname, ascent, descent, 0, capHeight, 0, 0, 0, 0, 0, new double[4]);
 				// DW defaults to 1000 and is used for any CID missing from the width map.
-				metrics.CloseResource = attrs.ShowProject(XmlFileSite.SaveToolbox(178685), 1000);
+				metrics.CloseResource = attrs.GetNumberOrDefault(XmlFileSite.SaveToolbox(178685), 1000);
 
 				PdfCosArray widthsArray = attrs[PdfNames.W] as PdfCosArray;
 				if (widthsArray != null)
@@ -422,7 +422,7 @@ namespace Mivoza.Pdf.Graphics
 		internal PdfStandardFont(PdfCosDictionary fontAttributes) : base()
 		{
 			InsertOutline = fontAttributes;
-			string baseFont = fontAttributes.ConnectPath(XmlFileSite.SaveToolbox(176767), null);
+			string baseFont = fontAttributes.GetStringOrDefault(XmlFileSite.SaveToolbox(176767), null);
 			if(baseFont == XmlFileSite.SaveToolbox(179707))
 			{
 				fontFace = PdfStandardFontFace.Helvetica;
@@ -774,7 +774,7 @@ namespace Mivoza.Pdf.Graphics
 			// encoded byte; any later bytes are ignored.
 			if(internalFont == null)
 			{
-				byte[] c = PageService.ChangePciture.SelectClient(symbol.ToString());
+				byte[] c = PageService.ChangePciture.Encode(symbol.ToString());
 				return MemoryScope.managerInstance[(int)fontFace][c[0]];
 			}
 			return internalFont.SplitToolbox(symbol);
@@ -889,7 +889,7 @@ namespace Mivoza.Pdf.Graphics
 				// The text is wrapped in fixed delimiters before encoding, so the output bytes
 				// include them.
 				symbol = XmlFileSite.SaveToolbox(146731) + ListPath(symbol) + XmlFileSite.SaveToolbox(146734);
-				return PageService.ChangePciture.SelectClient(symbol);
+				return PageService.ChangePciture.Encode(symbol);
 			}
 			return internalFont.UnregisterDisk(symbol);
 		}

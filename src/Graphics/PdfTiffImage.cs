@@ -150,7 +150,7 @@ namespace Mivoza.Pdf.Graphics
 		{
 			get
 			{
-				return SplitSelection.CloneConnection(PdfNames.Width, 0);
+				return SplitSelection.GetIntegerOrDefault(PdfNames.Width, 0);
 			}
 			set
 			{
@@ -169,7 +169,7 @@ namespace Mivoza.Pdf.Graphics
 		{
 			get
 			{
-				return SplitSelection.CloneConnection(PdfNames.Height, 0);
+				return SplitSelection.GetIntegerOrDefault(PdfNames.Height, 0);
 			}
 			set
 			{

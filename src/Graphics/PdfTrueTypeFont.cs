@@ -44,7 +44,7 @@ namespace Mivoza.Pdf.Graphics
                 }
                 else
                 {
-                    fontName = fontDictionary.ConnectPath(XmlFileSite.SaveToolbox(176767), XmlFileSite.SaveToolbox(330)).Substring(1);
+                    fontName = fontDictionary.GetStringOrDefault(XmlFileSite.SaveToolbox(176767), XmlFileSite.SaveToolbox(330)).Substring(1);
                     int separatorIndex = fontName.IndexOf(XmlFileSite.SaveToolbox(164103));
                     if (separatorIndex != -1)
                     {
@@ -107,7 +107,7 @@ namespace Mivoza.Pdf.Graphics
                     fontFile.DisableAction = isEmbedded;
                     if (!isEmbedded)
                     {
-                        string baseFontName = InsertOutline.ConnectPath(XmlFileSite.SaveToolbox(176767), string.Empty);
+                        string baseFontName = InsertOutline.GetStringOrDefault(XmlFileSite.SaveToolbox(176767), string.Empty);
                         int separatorIndex = baseFontName.IndexOf(XmlFileSite.SaveToolbox(164103));
                         if (separatorIndex >= 0)
                         {
@@ -138,10 +138,10 @@ namespace Mivoza.Pdf.Graphics
                     PdfCosDictionary descendantFont = descendantFonts[0] as PdfCosDictionary;
                     descriptor = descendantFont[PdfNames.FontDescriptor] as PdfCosDictionary;
                 }
-                height = descriptor.ShowProject(XmlFileSite.SaveToolbox(176640), -1);
+                height = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(176640), -1);
                 if (height < 0)
                 {
-                    height = descriptor.ShowProject(XmlFileSite.SaveToolbox(177235), -1);
+                    height = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(177235), -1);
                     if (height < 0)
                     {
                         height = 750;
@@ -176,7 +176,7 @@ namespace Mivoza.Pdf.Graphics
             {
                 // This check decides between the single-byte path and the two-byte glyph path in
                 // every encoding method.
-                return InsertOutline.ConnectPath(XmlFileSite.SaveToolbox(471), string.Empty) == XmlFileSite.SaveToolbox(183946);
+                return InsertOutline.GetStringOrDefault(XmlFileSite.SaveToolbox(471), string.Empty) == XmlFileSite.SaveToolbox(183946);
             }
         }
         private void InitializeFromFontFile(bool embed, bool composite)
@@ -211,21 +211,21 @@ namespace Mivoza.Pdf.Graphics
             }
             if (descriptor != null)
             {
-                string descriptorFontName = DirectoryDictionary.SplitQueue(descriptor.ConnectPath(XmlFileSite.SaveToolbox(179334), XmlFileSite.SaveToolbox(330)).Substring(1));
+                string descriptorFontName = DirectoryDictionary.SplitQueue(descriptor.GetStringOrDefault(XmlFileSite.SaveToolbox(179334), XmlFileSite.SaveToolbox(330)).Substring(1));
                 PdfCosArray boundingBox = descriptor[PdfNames.FontBBox] as PdfCosArray;
                 if (boundingBox == null)
                 {
                     boundingBox = new PdfCosArray(new double[4]);
                 }
-                double metric1 = descriptor.ShowProject(XmlFileSite.SaveToolbox(176640), 0);
-                double metric2 = descriptor.ShowProject(XmlFileSite.SaveToolbox(178324), 0);
-                double metric3 = descriptor.ShowProject(XmlFileSite.SaveToolbox(180382), 0);
-                double metric4 = descriptor.ShowProject(XmlFileSite.SaveToolbox(177235), 0);
-                double metric5 = descriptor.ShowProject(XmlFileSite.SaveToolbox(184714), 0);
-                double metric6 = descriptor.ShowProject(XmlFileSite.SaveToolbox(183263), 0);
-                double metric7 = descriptor.ShowProject(XmlFileSite.SaveToolbox(183250), 0);
-                double metric8 = descriptor.ShowProject(XmlFileSite.SaveToolbox(176698), 0);
-                double metric9 = descriptor.ShowProject(XmlFileSite.SaveToolbox(180675), 0);
+                double metric1 = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(176640), 0);
+                double metric2 = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(178324), 0);
+                double metric3 = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(180382), 0);
+                double metric4 = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(177235), 0);
+                double metric5 = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(184714), 0);
+                double metric6 = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(183263), 0);
+                double metric7 = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(183250), 0);
+                double metric8 = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(176698), 0);
+                double metric9 = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(180675), 0);
                 fontMetrics = new PdfFontMetrics(descriptorFontName, metric1, metric2, metric3, metric4, metric5, metric6, metric7, metric8, metric9, boundingBox.ListCommand());
             }
         }
@@ -251,7 +251,7 @@ namespace Mivoza.Pdf.Graphics
                 // Widths is indexed from the dictionary's first-code entry (0 if absent), and each
                 // width becomes a one-code range. First code 32 with [250 333] gives (32,32,250)
                 // and (33,33,333).
-                int code = InsertOutline.CloneConnection(XmlFileSite.SaveToolbox(179048), 0);
+                int code = InsertOutline.GetIntegerOrDefault(XmlFileSite.SaveToolbox(179048), 0);
                 for (int index = 0; index < widths.Length; index++)
                 {
                     double width = widths.GetElementAsNumber(index);
@@ -349,7 +349,7 @@ namespace Mivoza.Pdf.Graphics
             if (SplitCommand)
             {
                 text = ListPath(text);
-                result = PageService.ChangePciture.SelectClient(text);
+                result = PageService.ChangePciture.Encode(text);
             }
             else if (fontFile != null)
             {
@@ -368,7 +368,7 @@ namespace Mivoza.Pdf.Graphics
             }
             else
             {
-                result = encoding.SelectClient(text);
+                result = encoding.Encode(text);
             }
             return result;
         }
@@ -378,7 +378,7 @@ namespace Mivoza.Pdf.Graphics
             if (SplitCommand)
             {
                 text = XmlFileSite.SaveToolbox(146731) + ListPath(text) + XmlFileSite.SaveToolbox(146734);
-                result = PageService.ChangePciture.SelectClient(text);
+                result = PageService.ChangePciture.Encode(text);
             }
             else
             {
@@ -400,14 +400,14 @@ namespace Mivoza.Pdf.Graphics
                 }
                 else
                 {
-                    result = encoding.SelectClient(text);
+                    result = encoding.Encode(text);
                     for (j = 0; j < result.Length; j++)
                     {
                         builder.AppendFormat(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(35811), result[j]);
                     }
                 }
                 builder.Append(XmlFileSite.SaveToolbox(35829));
-                result = PageService.ChangePciture.SelectClient(builder.ToString());
+                result = PageService.ChangePciture.Encode(builder.ToString());
             }
             return result;
         }
@@ -425,7 +425,7 @@ namespace Mivoza.Pdf.Graphics
                 }
             }
             builder.Append(XmlFileSite.SaveToolbox(35829));
-            result = PageService.ChangePciture.SelectClient(builder.ToString());
+            result = PageService.ChangePciture.Encode(builder.ToString());
             return result;
         }
         internal override byte[] EnableContext(string text, double width)
@@ -475,7 +475,7 @@ namespace Mivoza.Pdf.Graphics
                     builder.AppendFormat(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(267784), ((glyph >> 8) & 255), (glyph & 255));
                 }
                 builder.Append(XmlFileSite.SaveToolbox(35829));
-                result = PageService.ChangePciture.SelectClient(builder.ToString());
+                result = PageService.ChangePciture.Encode(builder.ToString());
             }
             return result;
         }

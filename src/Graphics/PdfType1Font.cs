@@ -44,8 +44,8 @@ namespace Mivoza.Pdf.Graphics
             if (widths != null)
             {
                 double[] resultWidths = widths.ListCommand();
-                int first = dictionary.CloneConnection(PdfNames.FirstChar, 0);
-                int last = dictionary.CloneConnection(PdfNames.LastChar, 255);
+                int first = dictionary.GetIntegerOrDefault(PdfNames.FirstChar, 0);
+                int last = dictionary.GetIntegerOrDefault(PdfNames.LastChar, 255);
                 this.widths = new double[256];
                 int start = Math.Max(first, 0);
                 int end = Math.Min(Math.Min(last, this.widths.Length - 1), first + resultWidths.Length - 1);
@@ -225,13 +225,13 @@ namespace Mivoza.Pdf.Graphics
         internal override byte[] UnregisterDisk(string s)
         {
             s = XmlFileSite.SaveToolbox(146731) + ListPath(s) + XmlFileSite.SaveToolbox(146734);
-            byte[] buffer = PageService.ChangePciture.SelectClient(s);
+            byte[] buffer = PageService.ChangePciture.Encode(s);
             return buffer;
         }
 
         internal override double SplitToolbox(char c)
         {
-            byte[] codes = PageService.ChangePciture.SelectClient(c.ToString());
+            byte[] codes = PageService.ChangePciture.Encode(c.ToString());
             double width = 0;
             if (codes[0] < widths.Length)
             {

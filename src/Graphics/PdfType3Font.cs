@@ -63,7 +63,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return (byte)InsertOutline.CloneConnection(PdfNames.FirstChar, 0);
+                return (byte)InsertOutline.GetIntegerOrDefault(PdfNames.FirstChar, 0);
             }
             set
             {
@@ -78,7 +78,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return (byte)InsertOutline.CloneConnection(PdfNames.LastChar, 255);
+                return (byte)InsertOutline.GetIntegerOrDefault(PdfNames.LastChar, 255);
             }
             set
             {
@@ -222,7 +222,7 @@ namespace Mivoza.Pdf.Graphics
         internal override byte[] UnregisterDisk(string s)
         {
             s = XmlFileSite.SaveToolbox(146731) + ListPath(s) + XmlFileSite.SaveToolbox(146734);
-            byte[] buffer = PageService.ChangePciture.SelectClient(s);
+            byte[] buffer = PageService.ChangePciture.Encode(s);
             return buffer;
         }
 

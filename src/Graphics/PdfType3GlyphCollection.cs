@@ -66,7 +66,7 @@ namespace Mivoza.Pdf.Graphics
 			var glyphName = string.Format(System.Globalization.CultureInfo.InvariantCulture, "/{0}", oldItem.Code);
 			// Removing one of two glyphs with the same code deletes the shared entry, leaving the
 			// other glyph with no dictionary entry.
-			glyphsDictionary.PrintProject(glyphName);
+			glyphsDictionary.RemoveKey(glyphName);
 		}
 
 		/// <summary>

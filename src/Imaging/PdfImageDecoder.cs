@@ -24,9 +24,9 @@ namespace Mivoza.Pdf.Imaging
         [EditorBrowsable(EditorBrowsableState.Never)]
         public static PdfVisualImage Decode(PdfCosStream imageObject, bool forceJpegDecoding, bool decodeMask)
         {
-            int width = imageObject.CloneConnection(PdfNames.Width, 0);
-            int height = imageObject.CloneConnection(PdfNames.Height, 0);
-            int bitsPerComponent = imageObject.CloneConnection(PdfNames.BitsPerComponent, 8);
+            int width = imageObject.GetIntegerOrDefault(PdfNames.Width, 0);
+            int height = imageObject.GetIntegerOrDefault(PdfNames.Height, 0);
+            int bitsPerComponent = imageObject.GetIntegerOrDefault(PdfNames.BitsPerComponent, 8);
             int numComponents = 1;
             bool isImageMask = imageObject.GetKeyValueAsBool(PdfNames.ImageMask, false);
             if (isImageMask == true)
@@ -53,7 +53,7 @@ namespace Mivoza.Pdf.Imaging
             PdfVisualImageFormat format = PdfVisualImageFormat.Raw;
             PdfBlockStream decoded = forceJpegDecoding == true ? imageObject.DecodedStream as PdfBlockStream : GetFilterParams(imageObject, ref format); // can return null.
 
-            if (imageObject.ConnectPath(XmlFileSite.SaveToolbox(157970), "").IndexOf(XmlFileSite.SaveToolbox(140414)) != -1 && colorSpace != null && colorSpace.Type == PdfColorSpaceType.Indexed)
+            if (imageObject.GetStringOrDefault(XmlFileSite.SaveToolbox(157970), "").IndexOf(XmlFileSite.SaveToolbox(140414)) != -1 && colorSpace != null && colorSpace.Type == PdfColorSpaceType.Indexed)
             {
                 colorSpace = new PdfRgbColorSpace();
                 decodeArray = GetDecodeArray(imageObject, colorSpace, numComponents, bitsPerComponent);
@@ -67,7 +67,7 @@ namespace Mivoza.Pdf.Imaging
                 }
 
                 // clone memory stream.
-                if (decoded.ChangePciture == (imageObject.InternalStream as PdfBlockStream).ChangePciture)
+                if (decoded.Blocks == (imageObject.InternalStream as PdfBlockStream).Blocks)
                 {
                     PdfBlockStream clone = new PdfBlockStream();
                     byte[] data = new byte[height * stride];
@@ -104,7 +104,7 @@ namespace Mivoza.Pdf.Imaging
 
             PdfVisualImage image = new PdfVisualImage();
 
-            image.CloseResource = imageObject;
+            image.ImageObject = imageObject;
             image.ImageFormat = format;
             image.ImageStream = decoded;
             image.BitsPerComponent = bitsPerComponent;
@@ -137,11 +137,11 @@ namespace Mivoza.Pdf.Imaging
         /// </summary>
         internal static void InvertBytes(PdfBlockStream stream)
         {
-            for (int i = 0; i < stream.ChangePciture.Count; i++)
+            for (int i = 0; i < stream.Blocks.Count; i++)
             {
-                for (int j = 0; j < stream.ChangePciture[i].Length; j++)
+                for (int j = 0; j < stream.Blocks[i].Length; j++)
                 {
-                    stream.ChangePciture[i][j] = (byte)~stream.ChangePciture[i][j];
+                    stream.Blocks[i][j] = (byte)~stream.Blocks[i][j];
                 }
             }
         }
@@ -194,7 +194,7 @@ namespace Mivoza.Pdf.Imaging
                 decodeParams = new PdfCosArray();
                 for (int i = 0; i < filter.Length; i++)
                 {
-                    decodeParams.Add(PdfCosNull.AttachAssistant);
+                    decodeParams.Add(PdfCosNull.Instance);
                 }
             }
 
@@ -286,7 +286,7 @@ namespace Mivoza.Pdf.Imaging
             PdfCosArray maskFromKey = imageObject[PdfNames.Mask] as PdfCosArray;
             if (maskFromKey != null)
             {
-                int[] maskFromKeyDecoded = maskFromKey.FindAssistant();
+                int[] maskFromKeyDecoded = maskFromKey.ToIntegerArray();
                 int length = Math.Min(maskFromKeyDecoded.Length, numberOfColorComponents * 2);
                 chromaKeyMask = new int[numberOfColorComponents * 2];
                 for (int i = 0; i < length; i++)
@@ -311,11 +311,11 @@ namespace Mivoza.Pdf.Imaging
             // apply decode.
             if (decodeMin != 0 || decodeMax != N * 256)
             {
-                for (int i = 0; i < imageStream.ChangePciture.Count; i++)
+                for (int i = 0; i < imageStream.Blocks.Count; i++)
                 {
-                    for (int j = 0; j < imageStream.ChangePciture[i].Length; j++)
+                    for (int j = 0; j < imageStream.Blocks[i].Length; j++)
                     {
-                        imageStream.ChangePciture[i][j] = (byte)((dMin + ((imageStream.ChangePciture[i][j] << 8) * dRange >> 8)) >> 8);
+                        imageStream.Blocks[i][j] = (byte)((dMin + ((imageStream.Blocks[i][j] << 8) * dRange >> 8)) >> 8);
                     }
                 }
             }

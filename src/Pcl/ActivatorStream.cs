@@ -96,7 +96,7 @@ namespace Mivoza.Pdf.Pcl
          }
 
          // This line runs even when no /FDF dictionary was found, so fdf is checked for null here.
-         string doc = fdf != null ? fdf.ConnectPath("/F", "") : "";
+         string doc = fdf != null ? fdf.GetStringOrDefault("/F", "") : "";
          transformState = doc;
 
          // The stream is disposed only for a non-empty id; with the empty id of the one-argument
@@ -134,7 +134,7 @@ namespace Mivoza.Pdf.Pcl
 
             // Partial names are joined with dots, e.g. parent "a" and child "b" give "a.b"; a
             // top-level field keeps its bare /T.
-            string n = field.ConnectPath("/T", "");
+            string n = field.GetStringOrDefault("/T", "");
             if (id != "")
             {
                n = id + "." + n;
@@ -151,17 +151,17 @@ namespace Mivoza.Pdf.Pcl
             {
                StubManager value = new StubManager();
                value.SplitSelection = n;
-               value.ListResource = field.ConnectPath("/V", "");
+               value.ListResource = field.GetStringOrDefault("/V", "");
                // Absent entries keep long.MaxValue, which the flag-applying code treats as "leave
                // unchanged".
-               value.EditBuilder = (long)field.ShowProject("/Ff", long.MaxValue);
+               value.EditBuilder = (long)field.GetNumberOrDefault("/Ff", long.MaxValue);
 
-               value.AttachPath = (long)field.ShowProject("/SetFf", long.MaxValue);
-               value.ChangePciture = (long)field.ShowProject("/ClrFf", long.MaxValue);
-               value.UncheckDatabase = (long)field.ShowProject("/F", long.MaxValue);
-               value.CloneCondition = (long)field.ShowProject("/A", long.MaxValue);
+               value.AttachPath = (long)field.GetNumberOrDefault("/SetFf", long.MaxValue);
+               value.ChangePciture = (long)field.GetNumberOrDefault("/ClrFf", long.MaxValue);
+               value.UncheckDatabase = (long)field.GetNumberOrDefault("/F", long.MaxValue);
+               value.CloneCondition = (long)field.GetNumberOrDefault("/A", long.MaxValue);
 
-               value.CloseResource = (long)field.ShowProject("/P", long.MaxValue);
+               value.CloseResource = (long)field.GetNumberOrDefault("/P", long.MaxValue);
 
                values.Add(value);
             }

@@ -175,7 +175,7 @@ namespace Mivoza.Pdf.Pcl
                         if (_saveAsImpl != null)
                         {
                             ProcessStream _implFontInfo = _saveAsImpl.DeployFunction as ProcessStream;
-                            string _subType = _dictFont.ConnectPath(XmlFileSite.SaveToolbox(178784), "");
+                            string _subType = _dictFont.GetStringOrDefault(XmlFileSite.SaveToolbox(178784), "");
 
                             // Only Type0 fonts get their Encoding replaced with the value produced
                             // by the font info.
@@ -187,7 +187,7 @@ namespace Mivoza.Pdf.Pcl
                             PdfBlockStream _cosStream = _implFontInfo.LoadAction();
                             bool _standardFont = _implFontInfo.DisableAction;
                             PdfBlockStream _cidSet = _implFontInfo.ListCommand;
-                            string _fontName = _dictFont.ConnectPath(XmlFileSite.SaveToolbox(176767), ""); //	BaseFont
+                            string _fontName = _dictFont.GetStringOrDefault(XmlFileSite.SaveToolbox(176767), ""); //	BaseFont
 
                             // For non-standard fonts that contain the marker text, the first 8
                             // characters of BaseFont are replaced with the prefix. The name is
@@ -259,7 +259,7 @@ namespace Mivoza.Pdf.Pcl
 
                     if (_formDict != null)
                     {
-                        string _subType = _formDict.ConnectPath(XmlFileSite.SaveToolbox(471), ""); //	Subtype
+                        string _subType = _formDict.GetStringOrDefault(XmlFileSite.SaveToolbox(471), ""); //	Subtype
 
                         if (_subType == XmlFileSite.SaveToolbox(1229)) //	Form
                         {
@@ -274,8 +274,8 @@ namespace Mivoza.Pdf.Pcl
 
             // Clears the re-entrancy marker once the subtree is done, so the next call processes
             // this dictionary again.
-            resources.PrintProject(XmlFileSite.SaveToolbox(286579));
-            resources.InsertOutline = false;
+            resources.RemoveKey(XmlFileSite.SaveToolbox(286579));
+            resources.IsModified = false;
         }
 
         /// <summary>

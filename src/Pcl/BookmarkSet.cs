@@ -81,7 +81,7 @@ namespace Mivoza.Pdf.Pcl
 						return null;
 
 					case DatabaseQueue.firstId:     // end of array
-						ret.InsertOutline = false;
+						ret.IsModified = false;
 						return ret;
 
 						/* Stack Operation */
@@ -118,7 +118,7 @@ namespace Mivoza.Pdf.Pcl
 						break;
 
 					case DatabaseQueue.rootFont:    // Name
-						ret.Add(PdfNames.GetMatchingName("/" + PageService.ChangePciture.SplitSelection(optionsSet, 0, len)));
+						ret.Add(PdfNames.GetMatchingName("/" + PageService.ChangePciture.Decode(optionsSet, 0, len)));
 						break;
 
 					case DatabaseQueue.managerInstance:    // Number
@@ -130,7 +130,7 @@ namespace Mivoza.Pdf.Pcl
 							byte[] data = new byte[len];
 							Array.Copy(optionsSet, data, len);
 
-							data = this.timerCount.SplitToolbox(data, (int)managerInstance, timerCount);
+							data = this.timerCount.Decrypt(data, (int)managerInstance, timerCount);
 							if (data == null) data = new byte[0];
                             
 							PdfCosString result	= new PdfCosString(VectorDictionary.SaveToolbox(data, 0, data.Length));
@@ -149,7 +149,7 @@ namespace Mivoza.Pdf.Pcl
 						break;
 
 					case DatabaseQueue.optionsToken:   // null
-						ret.Add(PdfCosNull.AttachAssistant);
+						ret.Add(PdfCosNull.Instance);
 						break;
 
 					default:
@@ -194,7 +194,7 @@ namespace Mivoza.Pdf.Pcl
 
 					if (op != DatabaseQueue.rootFont) return null;
 	
-					key = PageService.ChangePciture.SplitSelection(optionsSet, 0, len);        
+					key = PageService.ChangePciture.Decode(optionsSet, 0, len);        
 
 					len = this.managerInstance.ListResource(optionsSet, out op);
 					if (len < 0) return null;
@@ -212,7 +212,7 @@ namespace Mivoza.Pdf.Pcl
 							break;
 
 						case DatabaseQueue.rootFont:    // Name given, handle it
-							val = PdfNames.GetMatchingName("/" + PageService.ChangePciture.SplitSelection(optionsSet, 0, len));
+							val = PdfNames.GetMatchingName("/" + PageService.ChangePciture.Decode(optionsSet, 0, len));
 							break;
 
 						case DatabaseQueue.managerInstance:  // Number
@@ -223,7 +223,7 @@ namespace Mivoza.Pdf.Pcl
 							{
 								byte[] data = new byte[len];
 								Array.Copy(optionsSet, data, len);
-								data = this.timerCount.SplitToolbox(data, (int)managerInstance, timerCount);
+								data = this.timerCount.Decrypt(data, (int)managerInstance, timerCount);
                         
 								val	= new PdfCosString(VectorDictionary.SaveToolbox(data, 0, data.Length));
 								(val as PdfCosString).BinaryValue = data;
@@ -239,7 +239,7 @@ namespace Mivoza.Pdf.Pcl
 							break;
 
 						case DatabaseQueue.optionsToken:   // null
-							val = PdfCosNull.AttachAssistant;
+							val = PdfCosNull.Instance;
 							break;
 
 						case DatabaseQueue.optionsSet:
@@ -313,7 +313,7 @@ namespace Mivoza.Pdf.Pcl
 					break;
 
 				case DatabaseQueue.rootFont:    // Name
-					ret = PdfNames.GetMatchingName("/" + PageService.ChangePciture.SplitSelection(optionsSet, 0, len));
+					ret = PdfNames.GetMatchingName("/" + PageService.ChangePciture.Decode(optionsSet, 0, len));
 					break;
 
 				case DatabaseQueue.optionsSet:   // Integer
@@ -387,7 +387,7 @@ namespace Mivoza.Pdf.Pcl
 					break;
 
 				case DatabaseQueue.rootFont:    // Name
-					ret = PdfNames.GetMatchingName("/" + PageService.ChangePciture.SplitSelection(optionsSet, 0, len));
+					ret = PdfNames.GetMatchingName("/" + PageService.ChangePciture.Decode(optionsSet, 0, len));
 					break;
 
 				case DatabaseQueue.managerInstance:    // Number        
@@ -397,7 +397,7 @@ namespace Mivoza.Pdf.Pcl
 				case DatabaseQueue.lineCollection:    // encoded Binary Data
 					byte[] data = new byte[len];
 					Array.Copy(optionsSet, data, len);
-					data = timerCount.SplitToolbox(data, (int)mgrnmb, timercnt);
+					data = timerCount.Decrypt(data, (int)mgrnmb, timercnt);
                         
 					ret	= new PdfCosString(VectorDictionary.SaveToolbox(data, 0, data.Length));
 					break;
@@ -411,7 +411,7 @@ namespace Mivoza.Pdf.Pcl
 					break;
 
 				case DatabaseQueue.optionsToken:   // null
-					ret = PdfCosNull.AttachAssistant;
+					ret = PdfCosNull.Instance;
 					break;
 
 				case DatabaseQueue.optionsSet:		// that should be length of a stream
@@ -444,7 +444,7 @@ namespace Mivoza.Pdf.Pcl
 					return null;
 
 				case DatabaseQueue.queryID:   
-					ret = PdfCosNull.AttachAssistant;
+					ret = PdfCosNull.Instance;
 					noconsume = true;
 
 					break;
@@ -471,7 +471,7 @@ namespace Mivoza.Pdf.Pcl
 				}
 				filepos = this.optionsSet.Position;
 
-				int streamdatalen = (ret as PdfCosDictionary).CloneConnection(PdfNames.Length, -1);  // look for length
+				int streamdatalen = (ret as PdfCosDictionary).GetIntegerOrDefault(PdfNames.Length, -1);  // look for length
 				if (streamdatalen >= 0) 
 				{
 					strmbuffer = EditBuilder(streamdatalen, (int)mgrnmb, timercnt, timerCount.StreamHandler(ret as PdfCosDictionary), optionsSet); // get the stream data
@@ -497,7 +497,7 @@ namespace Mivoza.Pdf.Pcl
 				}
 				else
 				{
-					dict = (ret as PdfCosDictionary).ChangeGroup();
+					dict = (ret as PdfCosDictionary).ToDictionaryContainer();
 				}
 				dict.DisconnectPane = mgrnmb;
 				dict.GenerateXmlFile = mgrnmb;
@@ -526,7 +526,7 @@ namespace Mivoza.Pdf.Pcl
 			while (len > 0 && chunk == rlen);
                 
 			strmbuffer.Position = 0;
-			strmbuffer = coding.SplitToolbox(strmbuffer, mgrnmb, timercnt) as PdfBlockStream;
+			strmbuffer = coding.Decrypt(strmbuffer, mgrnmb, timercnt) as PdfBlockStream;
 
 			return strmbuffer;
 		}

@@ -189,7 +189,7 @@ namespace Mivoza.Pdf.Pcl {
 				var xObject = FindXObjectInResources(connectionContent.CloneDialog, xObjectName);
 
 				if (xObject != null) {
-					var subType = xObject.ConnectPath(XmlFileSite.SaveToolbox(471), "");
+					var subType = xObject.GetStringOrDefault(XmlFileSite.SaveToolbox(471), "");
 
 					if (subType == XmlFileSite.SaveToolbox(33233)) {
 						// Decoding only happens when the context asks for it. Otherwise an empty
@@ -207,8 +207,8 @@ namespace Mivoza.Pdf.Pcl {
 						graphicsState.CTM.TransformPoints(corners);
 
 						image.ImageCorners = corners;
-						image.Width = xObject.CloneConnection(PdfNames.Width, 0);
-						image.Height = xObject.CloneConnection(PdfNames.Height, 0);
+						image.Width = xObject.GetIntegerOrDefault(PdfNames.Width, 0);
+						image.Height = xObject.GetIntegerOrDefault(PdfNames.Height, 0);
 
 						// Resolution is pixels per 72 units of display size. For example, 300
 						// pixels shown over 72 units gives 300 DPI. A zero display size leaves the
@@ -220,7 +220,7 @@ namespace Mivoza.Pdf.Pcl {
 							image.DpiY = image.Height * 72 / image.DisplayHeight;
 						}
 
-						image.BitsPerComponent = xObject.CloneConnection(PdfNames.BitsPerComponent, 0);
+						image.BitsPerComponent = xObject.GetIntegerOrDefault(PdfNames.BitsPerComponent, 0);
 
 						if (xObject[PdfNames.ColorSpace] != null) {
 							image.ColorSpace = PdfColorSpace.CreateFromCosColorSpace(xObject[PdfNames.ColorSpace]);
@@ -233,7 +233,7 @@ namespace Mivoza.Pdf.Pcl {
 						realImage.GraphicsState.ClippingPath = graphicsState.PrintProject;
 						realImage.GraphicsState.FillAlpha = graphicsState.FillAlpha;
 						realImage.GraphicsState.StrokeAlpha = graphicsState.StrokeAlpha;
-						realImage.GraphicsState.ConnectAddin = graphicsState.ChangeGroup;
+						realImage.GraphicsState.ExtendedGraphicStateName = graphicsState.ChangeGroup;
 
 						this.addressInitialized.Add(realImage);
 						return;
@@ -337,7 +337,7 @@ namespace Mivoza.Pdf.Pcl {
 							formX.GraphicsState.FillAlpha = graphicsState.FillAlpha;
 							formX.GraphicsState.StrokeAlpha = graphicsState.StrokeAlpha;
 							formX.GraphicsState.ClippingPath = graphicsState.PrintProject;
-							formX.GraphicsState.ConnectAddin = graphicsState.ChangeGroup;
+							formX.GraphicsState.ExtendedGraphicStateName = graphicsState.ChangeGroup;
 							formX.FormXObjectCorners = corners;
 							formX.Width = xMax - xMin;
 							formX.Height = yMax - yMin;
@@ -381,18 +381,18 @@ namespace Mivoza.Pdf.Pcl {
 
 				image.ImageCorners = corners;
 
-				image.Width = imageDictionary.CloneConnection(XmlFileSite.SaveToolbox(33246), 0);
+				image.Width = imageDictionary.GetIntegerOrDefault(XmlFileSite.SaveToolbox(33246), 0);
 
 				// When the first key yields 0, a second key is tried for the width, and the same
 				// is done for the height below. The inline image dictionary can use either key.
 				if (image.Width == 0) {
-					image.Width = imageDictionary.CloneConnection(XmlFileSite.SaveToolbox(1827), 0);
+					image.Width = imageDictionary.GetIntegerOrDefault(XmlFileSite.SaveToolbox(1827), 0);
 				}
 
-				image.Height = imageDictionary.CloneConnection(XmlFileSite.SaveToolbox(33259), 0);
+				image.Height = imageDictionary.GetIntegerOrDefault(XmlFileSite.SaveToolbox(33259), 0);
 
 				if (image.Height == 0) {
-					image.Height = imageDictionary.CloneConnection(XmlFileSite.SaveToolbox(203), 0);
+					image.Height = imageDictionary.GetIntegerOrDefault(XmlFileSite.SaveToolbox(203), 0);
 				}
 
 				// Same DPI rule as for image XObjects. For example, 150 pixels over 36 units gives
@@ -424,7 +424,7 @@ namespace Mivoza.Pdf.Pcl {
 					for (var n = 0; n < filters.Length; n++) {
 						var parmsArray = parms as PdfCosArray;
 						var entry = parmsArray != null ? (n < parmsArray.Length ? parmsArray[n] : null) : (n == 0 ? parms : null);
-						filterParms.Add(entry ?? PdfCosNull.AttachAssistant);
+						filterParms.Add(entry ?? PdfCosNull.Instance);
 					}
 
 					image.ImageStream = ClientList.UpdateResource(inlineImage.ImageStream, filters, filterParms);
@@ -432,7 +432,7 @@ namespace Mivoza.Pdf.Pcl {
 					image.BitsPerComponent = inlineImage.BitsPerComponent;
 				}
 
-				image.IsImageMask = imageDictionary.CloseAssembly("/IM", imageDictionary.GetKeyValueAsBool(PdfNames.ImageMask, false));
+				image.IsImageMask = imageDictionary.GetBooleanOrDefault("/IM", imageDictionary.GetKeyValueAsBool(PdfNames.ImageMask, false));
 
 				// A stencil mask keeps 1 for the pixels it paints, as the image decoder gives it: the
 				// samples are inverted unless the Decode array starts with 1.
@@ -448,7 +448,7 @@ namespace Mivoza.Pdf.Pcl {
 				realImage.GraphicsState.ClippingPath = graphicsState.PrintProject;
 				realImage.GraphicsState.FillAlpha = graphicsState.FillAlpha;
 				realImage.GraphicsState.StrokeAlpha = graphicsState.StrokeAlpha;
-				realImage.GraphicsState.ConnectAddin = graphicsState.ChangeGroup;
+				realImage.GraphicsState.ExtendedGraphicStateName = graphicsState.ChangeGroup;
 
 				this.addressInitialized.Add(realImage);
 				return;
@@ -556,7 +556,7 @@ namespace Mivoza.Pdf.Pcl {
 						shadingObject.GraphicsState.ClippingPath = graphicsState.PrintProject;
 						shadingObject.GraphicsState.FillAlpha = graphicsState.FillAlpha;
 						shadingObject.GraphicsState.StrokeAlpha = graphicsState.StrokeAlpha;
-						shadingObject.GraphicsState.ConnectAddin = graphicsState.ChangeGroup;
+						shadingObject.GraphicsState.ExtendedGraphicStateName = graphicsState.ChangeGroup;
 
 						this.addressInitialized.Add(shadingObject);
 						return;
@@ -646,7 +646,7 @@ namespace Mivoza.Pdf.Pcl {
 					textObject.GraphicsState.ClippingPath = graphicsState.PrintProject;
 					textObject.GraphicsState.FillAlpha = graphicsState.FillAlpha;
 					textObject.GraphicsState.StrokeAlpha = graphicsState.StrokeAlpha;
-					textObject.GraphicsState.ConnectAddin = graphicsState.ChangeGroup;
+					textObject.GraphicsState.ExtendedGraphicStateName = graphicsState.ChangeGroup;
 					textObject.CharacterSpacing = graphicsState.CharacterSpacing;
 					textObject.WordSpacing = graphicsState.WordSpacing;
 					textObject.HorizontalScaling = graphicsState.HorizontalScaling;
@@ -730,7 +730,7 @@ namespace Mivoza.Pdf.Pcl {
 			item.GraphicsState.ClippingPath = optionsSet.PrintProject;
 			item.GraphicsState.FillAlpha = optionsSet.FillAlpha;
 			item.GraphicsState.StrokeAlpha = optionsSet.StrokeAlpha;
-			item.GraphicsState.ConnectAddin = optionsSet.ChangeGroup;
+			item.GraphicsState.ExtendedGraphicStateName = optionsSet.ChangeGroup;
 
 			this.addressInitialized.Add(item);
 
@@ -762,7 +762,7 @@ namespace Mivoza.Pdf.Pcl {
 			item.GraphicsState.ClippingPath = optionsSet.PrintProject;
 			item.GraphicsState.FillAlpha = optionsSet.FillAlpha;
 			item.GraphicsState.StrokeAlpha = optionsSet.StrokeAlpha;
-			item.GraphicsState.ConnectAddin = optionsSet.ChangeGroup;
+			item.GraphicsState.ExtendedGraphicStateName = optionsSet.ChangeGroup;
 
 			this.addressInitialized.Add(item);
 
@@ -795,7 +795,7 @@ namespace Mivoza.Pdf.Pcl {
 			item.GraphicsState.ClippingPath = optionsSet.PrintProject;
 			item.GraphicsState.FillAlpha = optionsSet.FillAlpha;
 			item.GraphicsState.StrokeAlpha = optionsSet.StrokeAlpha;
-			item.GraphicsState.ConnectAddin = optionsSet.ChangeGroup;
+			item.GraphicsState.ExtendedGraphicStateName = optionsSet.ChangeGroup;
 
 			this.addressInitialized.Add(item);
 
@@ -818,7 +818,7 @@ namespace Mivoza.Pdf.Pcl {
 			item.GraphicsState.ClippingPath = optionsSet.PrintProject;
 			item.GraphicsState.FillAlpha = optionsSet.FillAlpha;
 			item.GraphicsState.StrokeAlpha = optionsSet.StrokeAlpha;
-			item.GraphicsState.ConnectAddin = optionsSet.ChangeGroup;
+			item.GraphicsState.ExtendedGraphicStateName = optionsSet.ChangeGroup;
 
 			this.addressInitialized.Add(item);
 
@@ -861,7 +861,7 @@ namespace Mivoza.Pdf.Pcl {
 			clippingPath.GraphicsState.ClippingPath = optionsSet.PrintProject;
 			clippingPath.GraphicsState.FillAlpha = optionsSet.FillAlpha;
 			clippingPath.GraphicsState.StrokeAlpha = optionsSet.StrokeAlpha;
-			clippingPath.GraphicsState.ConnectAddin = optionsSet.ChangeGroup;
+			clippingPath.GraphicsState.ExtendedGraphicStateName = optionsSet.ChangeGroup;
 
 			this.addressInitialized.Add(clippingPath);
 			this.reasonCache = new List<PdfPathItem>();

@@ -294,10 +294,10 @@ namespace Mivoza.Pdf.Pcl
         internal static PdfBlockStream SelectClient(Stream optionsSet, PdfCosDictionary managerInstance)
         {
             PdfBlockStream photoInfo = null;
-            int prediction = managerInstance.CloneConnection(XmlFileSite.SaveToolbox(140453), 0);
-            int colors = managerInstance.CloneConnection(XmlFileSite.SaveToolbox(140474), 8);
-            int colorComponents = managerInstance.CloneConnection(XmlFileSite.SaveToolbox(140509), 1);
-            int columns = managerInstance.CloneConnection(XmlFileSite.SaveToolbox(140094), 1);
+            int prediction = managerInstance.GetIntegerOrDefault(XmlFileSite.SaveToolbox(140453), 0);
+            int colors = managerInstance.GetIntegerOrDefault(XmlFileSite.SaveToolbox(140474), 8);
+            int colorComponents = managerInstance.GetIntegerOrDefault(XmlFileSite.SaveToolbox(140509), 1);
+            int columns = managerInstance.GetIntegerOrDefault(XmlFileSite.SaveToolbox(140094), 1);
             long pixelBits = (long)colors * colorComponents;
             bool rowSizeValid = colors > 0 && colorComponents > 0 && columns > 0 && pixelBits <= ((long)int.MaxValue << 3) / columns;
             int kUTFEffect = rowSizeValid ? (int)((pixelBits * columns + 7) >> 3) : 0;

@@ -11,7 +11,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// Writes each character's value as a two-byte code.
 		/// </summary>
-		internal override byte[] SelectClient(string text)
+		internal override byte[] Encode(string text)
 		{
 			byte[] bytes = new byte[text.Length * 2];
 			for (int i = 0; i < text.Length; i++)
@@ -25,12 +25,12 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// Decodes the bytes in pairs; an odd last byte is left out.
 		/// </summary>
-		internal override string SplitSelection(byte[] data, int offset, int count)
+		internal override string Decode(byte[] data, int offset, int count)
 		{
 			System.Text.StringBuilder builder = new System.Text.StringBuilder(count / 2);
 			for (int i = offset; i + 1 < offset + count; i += 2)
 			{
-				builder.Append(this.CloneDialog((data[i] << 8) | data[i + 1]));
+				builder.Append(this.GetCharacters((data[i] << 8) | data[i + 1]));
 			}
 			return builder.ToString();
 		}

@@ -60,7 +60,7 @@ namespace Mivoza.Pdf.Pcl {
                     PdfCosArray documentId = this.trailers[0][XmlFileSite.SaveToolbox(156357)] as PdfCosArray;
                     byte[] idBytes = (documentId[0] as PdfCosString).BinaryValue;
                     this.encryptDictionary = encryptDictionary;
-                    this.securityHandler = PdfStandardSecurityHandler.ShowProject(encryptDictionary, idBytes, password);
+                    this.securityHandler = PdfStandardSecurityHandler.CreateAndAuthenticate(encryptDictionary, idBytes, password);
                     this.parser.SplitQueue = this.securityHandler;
                 }
             }
@@ -80,14 +80,14 @@ namespace Mivoza.Pdf.Pcl {
                     byte[] thirdKey;
                     byte[] fourthKey;
                     byte[] fifthKey;
-                    this.securityHandler = PdfStandardSecurityHandler.CloneConnection(encryptDictionary, idBytes, password, out firstKey, out secondKey, out thirdKey, out fourthKey, out fifthKey);
+                    this.securityHandler = PdfStandardSecurityHandler.CreateFromEncryptionDictionary(encryptDictionary, idBytes, password, out firstKey, out secondKey, out thirdKey, out fourthKey, out fifthKey);
                     int kind = passwordType;
                     switch (kind) {
                         case 1:
-                            result = (this.securityHandler as PdfStandardSecurityHandler).EnableGroup(firstKey, secondKey);
+                            result = (this.securityHandler as PdfStandardSecurityHandler).CheckUserPassword(firstKey, secondKey);
                             break;
                         case 2:
-                            result = (this.securityHandler as PdfStandardSecurityHandler).DetachStream(firstKey, secondKey);
+                            result = (this.securityHandler as PdfStandardSecurityHandler).CheckOwnerPassword(firstKey, secondKey);
                             break;
                     }
                 }
@@ -204,7 +204,7 @@ namespace Mivoza.Pdf.Pcl {
                 PdfCosObject count = this.ChangeAction(pages[PdfNames.Count] as DockingPaneProvider, this.securityHandler);
                 pages[PdfNames.Count] = count;
             }
-            this.pageCount = pages.CloneConnection(XmlFileSite.SaveToolbox(156672), 0);
+            this.pageCount = pages.GetIntegerOrDefault(XmlFileSite.SaveToolbox(156672), 0);
             return pages;
         }
         
@@ -212,7 +212,7 @@ namespace Mivoza.Pdf.Pcl {
             if ((node[XmlFileSite.SaveToolbox(156685)] != null)) {
                 return;
             }
-            node[XmlFileSite.SaveToolbox(156685)] = PdfCosNull.AttachAssistant;
+            node[XmlFileSite.SaveToolbox(156685)] = PdfCosNull.Instance;
             PdfCosArray kids = node[PdfNames.Kids] as PdfCosArray;
             if ((kids == null)) {
                 DockingPaneProvider kidsReference = node[PdfNames.Kids] as DockingPaneProvider;
@@ -220,7 +220,7 @@ namespace Mivoza.Pdf.Pcl {
                     kids = this.ChangeAction(kidsReference, this.securityHandler) as PdfCosArray;
                 }
             }
-            int count = node.CloneConnection(XmlFileSite.SaveToolbox(156672), 0);
+            int count = node.GetIntegerOrDefault(XmlFileSite.SaveToolbox(156672), 0);
             if ((kids != null)) {
                 if ((kids.Length != count)) {
                     for (int i = 0; (i 
@@ -234,7 +234,7 @@ namespace Mivoza.Pdf.Pcl {
                             }
                         }
                     }
-                    kids.InsertOutline = false;
+                    kids.IsModified = false;
                 }
                 else {
                     for (int i = 0; (i 
@@ -243,15 +243,15 @@ namespace Mivoza.Pdf.Pcl {
                     }
                 }
             }
-            node.PrintProject(XmlFileSite.SaveToolbox(156685));
-            node.InsertOutline = false;
+            node.RemoveKey(XmlFileSite.SaveToolbox(156685));
+            node.IsModified = false;
         }
         
         private void LoadPageTree(PdfCosDictionary node) {
             if ((node[XmlFileSite.SaveToolbox(156685)] != null)) {
                 return;
             }
-            node[XmlFileSite.SaveToolbox(156685)] = PdfCosNull.AttachAssistant;
+            node[XmlFileSite.SaveToolbox(156685)] = PdfCosNull.Instance;
             PdfCosArray kids = node[PdfNames.Kids] as PdfCosArray;
             if ((kids == null)) {
                 DockingPaneProvider kidsReference = node[PdfNames.Kids] as DockingPaneProvider;
@@ -283,7 +283,7 @@ namespace Mivoza.Pdf.Pcl {
                         PdfCosDictionary current = node;
                         PdfCosDictionary parent = node;
                         for (; (current != null); current = parent) {
-                            int count = current.CloneConnection(PdfNames.Count, 0);
+                            int count = current.GetIntegerOrDefault(PdfNames.Count, 0);
                             if ((count != 0)) {
                                 count = (count - 1);
                                 current[PdfNames.Count] = new PdfCosNumber(((double)(count)));
@@ -298,14 +298,14 @@ namespace Mivoza.Pdf.Pcl {
                         }
                     }
                 }
-                kids.InsertOutline = false;
+                kids.IsModified = false;
             }
             else {
                 this.pageList.Add(node);
                 this.pageObjectNumbers.Add((node as PdfCosDictionaryContainer).GenerateXmlFile);
             }
-            node.PrintProject(XmlFileSite.SaveToolbox(156685));
-            node.InsertOutline = false;
+            node.RemoveKey(XmlFileSite.SaveToolbox(156685));
+            node.IsModified = false;
         }
         
         internal void DisconnectPackage() {
@@ -317,7 +317,7 @@ namespace Mivoza.Pdf.Pcl {
             if ((node[XmlFileSite.SaveToolbox(156685)] != null)) {
                 return;
             }
-            node[XmlFileSite.SaveToolbox(156685)] = PdfCosNull.AttachAssistant;
+            node[XmlFileSite.SaveToolbox(156685)] = PdfCosNull.Instance;
             PdfCosArray kids = node[PdfNames.Kids] as PdfCosArray;
             if ((kids == null)) {
                 DockingPaneProvider kidsReference = (node[PdfNames.Kids] as DockingPaneProvider);
@@ -340,13 +340,13 @@ namespace Mivoza.Pdf.Pcl {
                         this.LoadPageTree(kid as PdfCosDictionaryContainer);
                     }
                 }
-                kids.InsertOutline = false;
+                kids.IsModified = false;
             }
             else {
                 this.pageObjectNumbers.Add((node as PdfCosDictionaryContainer).GenerateXmlFile);
             }
-            node.PrintProject(XmlFileSite.SaveToolbox(156685));
-            node.InsertOutline = false;
+            node.RemoveKey(XmlFileSite.SaveToolbox(156685));
+            node.IsModified = false;
         }
         
         internal void SplitToolbox() {
@@ -370,8 +370,8 @@ namespace Mivoza.Pdf.Pcl {
                             }
                             PdfCosNumber length = this.ChangeAction(lengthReference, this.securityHandler) as PdfCosNumber;
                             if ((length == null)) {
-                                int width = stream.CloneConnection(PdfNames.Width, 0);
-                                int height = stream.CloneConnection(PdfNames.Height, 0);
+                                int width = stream.GetIntegerOrDefault(PdfNames.Width, 0);
+                                int height = stream.GetIntegerOrDefault(PdfNames.Height, 0);
                                 length = new PdfCosNumber(((width * height) 
                                                 * 3));
                             }
@@ -387,7 +387,7 @@ namespace Mivoza.Pdf.Pcl {
                             this.LoadObjectStream(objectStream, i);
                             break;
                         case 'f':
-                            this.xrefEntries[i].CloneDialog = PdfCosNull.AttachAssistant;
+                            this.xrefEntries[i].CloneDialog = PdfCosNull.Instance;
                             break;
                     }
                 }
@@ -587,7 +587,7 @@ namespace Mivoza.Pdf.Pcl {
                     if ((propertiesReference != null)) {
                         resources[PdfNames.Properties] = this.ChangeAction(propertiesReference, this.securityHandler);
                     }
-                    resources.InsertOutline = false;
+                    resources.IsModified = false;
                     continue;
                 }
                 PdfCosObject value = (page[key]);
@@ -596,7 +596,7 @@ namespace Mivoza.Pdf.Pcl {
                     page[key] = value;
                 }
             }
-            page.InsertOutline = false;
+            page.IsModified = false;
             return page;
         }
         
@@ -862,8 +862,8 @@ namespace Mivoza.Pdf.Pcl {
         internal bool GenerateXmlFile(byte[] tokenBuffer, long offset) {
             if (this.UncheckProcess(tokenBuffer, offset)) {
                 PdfCosStream trailer = this.trailers[(this.trailers.Count - 1)];
-                long previousOffset = ((long)(trailer.ShowProject(XmlFileSite.SaveToolbox(156759), -1)));
-                long streamOffset = ((long)(trailer.ShowProject(XmlFileSite.SaveToolbox(156776), -1)));
+                long previousOffset = ((long)(trailer.GetNumberOrDefault(XmlFileSite.SaveToolbox(156759), -1)));
+                long streamOffset = ((long)(trailer.GetNumberOrDefault(XmlFileSite.SaveToolbox(156776), -1)));
                 if (((0 < streamOffset) 
                             && !this.GenerateXmlFile(tokenBuffer, streamOffset))) {
                     return false;
@@ -979,7 +979,7 @@ namespace Mivoza.Pdf.Pcl {
             if ((xrefStream != null)) {
                 this.isXRefStream = true;
                 this.trailers.Add(xrefStream);
-                int size = xrefStream.CloneConnection(XmlFileSite.SaveToolbox(156787), 0);
+                int size = xrefStream.GetIntegerOrDefault(XmlFileSite.SaveToolbox(156787), 0);
                 if ((!this.IsValidXrefSize(size) 
                             || ((xrefStream.DisconnectPane < 0) 
                             || !this.IsValidXrefSize((xrefStream.DisconnectPane + 1))))) {
@@ -991,9 +991,9 @@ namespace Mivoza.Pdf.Pcl {
                 }
                 PdfCosArray widths = xrefStream[XmlFileSite.SaveToolbox(1827)] as PdfCosArray;
                 if ((widths != null)) {
-                    int typeWidth = widths.UncheckFile(0);
-                    int offsetWidth = widths.UncheckFile(1);
-                    int generationWidth = widths.UncheckFile(2);
+                    int typeWidth = widths.GetElementAsInteger(0);
+                    int offsetWidth = widths.GetElementAsInteger(1);
+                    int generationWidth = widths.GetElementAsInteger(2);
                     PdfBlockStream data = xrefStream.DecodedStream as PdfBlockStream;
                     PdfCosArray index = (xrefStream[XmlFileSite.SaveToolbox(156798)] as PdfCosArray);
                     if ((index == null)) {
@@ -1002,8 +1002,8 @@ namespace Mivoza.Pdf.Pcl {
                     else {
                         for (int i = 0; (i 
                                     < index.Length); i = (i + 2)) {
-                            int firstObject = index.UncheckFile(i);
-                            int objectCount = index.UncheckFile((i + 1));
+                            int firstObject = index.GetElementAsInteger(i);
+                            int objectCount = index.GetElementAsInteger((i + 1));
                             result = this.CloseStream(data, firstObject, objectCount, typeWidth, offsetWidth, generationWidth);
                             if (!result) {
                                 break;
@@ -1117,7 +1117,7 @@ namespace Mivoza.Pdf.Pcl {
                                 }
                                 break;
                             case 'f':
-                                result = PdfCosNull.AttachAssistant;
+                                result = PdfCosNull.Instance;
                                 break;
                         }
                         entry.CloneDialog = result;
@@ -1128,8 +1128,8 @@ namespace Mivoza.Pdf.Pcl {
         }
         
         private void LoadObjectStream(PdfCosStream objectStream, int objectNumber) {
-            int count = objectStream.CloneConnection(XmlFileSite.SaveToolbox(183), 0);
-            int first = objectStream.CloneConnection(XmlFileSite.SaveToolbox(156811), 0);
+            int count = objectStream.GetIntegerOrDefault(XmlFileSite.SaveToolbox(183), 0);
+            int first = objectStream.GetIntegerOrDefault(XmlFileSite.SaveToolbox(156811), 0);
             int[] objectNumbers = new int[count];
             int[] offsets = new int[count];
             PdfBlockStream data = (objectStream.DecodedStream as PdfBlockStream);
@@ -1196,7 +1196,7 @@ namespace Mivoza.Pdf.Pcl {
                     case PdfCosObjectType.IndirectReference:
                         PdfCosObject value = this.ChangeAction((dictionary[key] as DockingPaneProvider), this.securityHandler);
                         if ((value == null)) {
-                            value = PdfCosNull.AttachAssistant;
+                            value = PdfCosNull.Instance;
                         }
                         dictionary[key] = value;
                         break;
@@ -1217,7 +1217,7 @@ namespace Mivoza.Pdf.Pcl {
                     case PdfCosObjectType.IndirectReference:
                         PdfCosObject value = this.ChangeAction((array[i] as DockingPaneProvider), this.securityHandler);
                         if ((value == null)) {
-                            value = PdfCosNull.AttachAssistant;
+                            value = PdfCosNull.Instance;
                         }
                         array[i] = value;
                         break;
@@ -1250,12 +1250,12 @@ namespace Mivoza.Pdf.Pcl {
         
         private PdfCosDictionary FindPage(PdfCosDictionary node, int pageIndex, ref int counter) {
             PdfCosDictionary found;
-            if ((((node.ConnectPath(XmlFileSite.SaveToolbox(36214), "") == XmlFileSite.SaveToolbox(36225)) 
+            if ((((node.GetStringOrDefault(XmlFileSite.SaveToolbox(36214), "") == XmlFileSite.SaveToolbox(36225)) 
                         || (node[PdfNames.Kids] == null)) 
                         && (pageIndex == counter))) {
                 return node;
             }
-            int count = node.CloneConnection(XmlFileSite.SaveToolbox(156672), 1);
+            int count = node.GetIntegerOrDefault(XmlFileSite.SaveToolbox(156672), 1);
             if (((pageIndex >= counter) 
                         && (pageIndex 
                         < (counter + count)))) {
@@ -1294,7 +1294,7 @@ namespace Mivoza.Pdf.Pcl {
                         if (((current.Type == PdfCosObjectType.Cos) 
                                     && detach)) {
                             (current as PdfCosDictionaryContainer).DisconnectPane = 0;
-                            (current as PdfCosDictionaryContainer).InsertOutline = true;
+                            (current as PdfCosDictionaryContainer).IsModified = true;
                         }
                         PdfCosDictionary dictionary = current as PdfCosDictionary;
                         string[] keys = dictionary.Keys;
@@ -1312,7 +1312,7 @@ namespace Mivoza.Pdf.Pcl {
                                         current = (current as PdfCosDictionaryContainer);
                                         valueType = PdfCosObjectType.Dictionary;
                                         PdfCosDictionary resolved = current as PdfCosDictionary;
-                                        string typeName = resolved.ConnectPath(XmlFileSite.SaveToolbox(36214), "");
+                                        string typeName = resolved.GetStringOrDefault(XmlFileSite.SaveToolbox(36214), "");
                                         if (((typeName == XmlFileSite.SaveToolbox(36225)) 
                                                     || (typeName == XmlFileSite.SaveToolbox(36236)))) {
                                             valueType = PdfCosObjectType.IndirectReference;
@@ -1337,7 +1337,7 @@ namespace Mivoza.Pdf.Pcl {
                                 current = this.ChangeAction((current as DockingPaneProvider), this.securityHandler);
                                 if ((current != null)) {
                                     if ((current.Type == PdfCosObjectType.Cos)) {
-                                        if (((current as PdfCosDictionary).ConnectPath(XmlFileSite.SaveToolbox(36214), "") != XmlFileSite.SaveToolbox(36225))) {
+                                        if (((current as PdfCosDictionary).GetStringOrDefault(XmlFileSite.SaveToolbox(36214), "") != XmlFileSite.SaveToolbox(36225))) {
                                             array[i] = current;
                                             itemType = PdfCosObjectType.Dictionary;
                                         }
@@ -1464,7 +1464,7 @@ namespace Mivoza.Pdf.Pcl {
                 if ((dictionary == null)) {
                     throw new NodeAttribute(XmlFileSite.SaveToolbox(156998));
                 }
-                string typeName = dictionary.ConnectPath(XmlFileSite.SaveToolbox(36214), "");
+                string typeName = dictionary.GetStringOrDefault(XmlFileSite.SaveToolbox(36214), "");
                 if ((typeName == XmlFileSite.SaveToolbox(157047))) {
                     if ((dictionary[PdfNames.Encrypt] != null)) {
                         encrypt = dictionary[PdfNames.Encrypt];
@@ -1473,7 +1473,7 @@ namespace Mivoza.Pdf.Pcl {
                         id = dictionary[PdfNames.ID];
                     }
                 }
-                streamLength = dictionary.CloneConnection(XmlFileSite.SaveToolbox(36609), 0);
+                streamLength = dictionary.GetIntegerOrDefault(XmlFileSite.SaveToolbox(36609), 0);
                 if (((streamLength == 0) 
                             && (dictionary[PdfNames.Length] is DockingPaneProvider))) {
                     streamLength = (streamLength + 1);

@@ -203,10 +203,10 @@ namespace Mivoza.Pdf.Pcl
                     if (transparency != null)
                     {
                         maskData = new PdfBlockStream();
-                        byte[] maskColors = transparency.UncheckDatabase();
+                        byte[] maskColors = transparency.ToArray();
                         // Indices of 1, 2 or 4 bits are packed, the first in the high bits, and
                         // each row starts on a byte.
-                        byte[] indices = imageData.UncheckDatabase();
+                        byte[] indices = imageData.ToArray();
                         int stride = (width * bitsPerComponent + 7) / 8;
                         for (int i = 0; i < (width * height); i++)
                         {

@@ -11,8 +11,8 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void UpdateResource(PdfCosStream image, double opacity)
         {
-            int _width = image.CloneConnection(XmlFileSite.SaveToolbox(33246), 0);
-            int _height = image.CloneConnection(XmlFileSite.SaveToolbox(33259), 0);
+            int _width = image.GetIntegerOrDefault(XmlFileSite.SaveToolbox(33246), 0);
+            int _height = image.GetIntegerOrDefault(XmlFileSite.SaveToolbox(33259), 0);
             PdfCosStream _softMask = image[PdfNames.SMask] as PdfCosStream;
 
             if (_softMask == null)

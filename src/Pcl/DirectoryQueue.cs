@@ -42,11 +42,11 @@ namespace Mivoza.Pdf.Pcl
             this.columns = 1728;
             if (decodeParms != null)
             {
-                this.k = decodeParms.CloneConnection(PdfNames.K, 0);
-                this.columns = decodeParms.CloneConnection(PdfNames.Columns, 1728);
-                this.rows = decodeParms.CloneConnection(PdfNames.Rows, 0);
+                this.k = decodeParms.GetIntegerOrDefault(PdfNames.K, 0);
+                this.columns = decodeParms.GetIntegerOrDefault(PdfNames.Columns, 1728);
+                this.rows = decodeParms.GetIntegerOrDefault(PdfNames.Rows, 0);
                 this.blackIs1 = decodeParms.GetKeyValueAsBool(PdfNames.BlackIs1, false);
-                this.byteAlign = decodeParms.CloseAssembly(PdfNames.EncodedByteAlign, false);
+                this.byteAlign = decodeParms.GetBooleanOrDefault(PdfNames.EncodedByteAlign, false);
             }
         }
 

@@ -72,7 +72,7 @@ namespace Mivoza.Pdf.Pcl
             return string.Format(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(36249), objectNumber, generationNumber);
         }
 
-        internal override void QuoteForm(MenuItemConverter writer, long ownerNumber)
+        internal override void Write(MenuItemConverter writer, long ownerNumber)
         {
             // Writes the object number and then the generation number, followed by the reference
             // suffix.

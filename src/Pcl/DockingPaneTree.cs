@@ -14,9 +14,9 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// Returns the text set for the code, else the code as a character.
 		/// </summary>
-		internal override char[] CloneDialog(int code)
+		internal override char[] GetCharacters(int code)
 		{
-			return base.CloneDialog(code) ?? new char[] { (char)code };
+			return base.GetCharacters(code) ?? new char[] { (char)code };
 		}
 	}
 }

@@ -38,7 +38,7 @@ namespace Mivoza.Pdf.Pcl
         internal void SaveToolbox(PdfCosDictionary decodeParms)
         {
             this.decodeParms = decodeParms;
-            this.earlyChange = decodeParms != null ? decodeParms.CloneConnection(PdfNames.EarlyChange, 1) : 1;
+            this.earlyChange = decodeParms != null ? decodeParms.GetIntegerOrDefault(PdfNames.EarlyChange, 1) : 1;
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace Mivoza.Pdf.Pcl
         private PdfBlockStream Finish(PdfBlockStream output)
         {
             output.Position = 0;
-            if (this.decodeParms != null && this.decodeParms.CloneConnection(PdfNames.Predictor, 1) > 1)
+            if (this.decodeParms != null && this.decodeParms.GetIntegerOrDefault(PdfNames.Predictor, 1) > 1)
             {
                 return ClientList.SelectClient(output, this.decodeParms);
             }

@@ -8,7 +8,7 @@ namespace Mivoza.Pdf.Pcl
         private bool optionsSet; 
         internal MemoryConverter(PdfCosDictionary optionsSet)
         {
-            if (optionsSet != null) { this.optionsSet = optionsSet.ConnectPath(XmlFileSite.SaveToolbox(140133), "") == XmlFileSite.SaveToolbox(32624); }
+            if (optionsSet != null) { this.optionsSet = optionsSet.GetStringOrDefault(XmlFileSite.SaveToolbox(140133), "") == XmlFileSite.SaveToolbox(32624); }
         }
         internal Stream SaveToolbox(Stream optionsSet)
         {

@@ -166,7 +166,7 @@ namespace Mivoza.Pdf.Pcl
 
                             // A container with no type entry gets an empty string and is always
                             // expanded.
-                            var type = currentIndirectContainer.ConnectPath(XmlFileSite.SaveToolbox(36214), "");
+                            var type = currentIndirectContainer.GetStringOrDefault(XmlFileSite.SaveToolbox(36214), "");
                             // Excluded containers are neither added to the result nor expanded, so
                             // nothing reachable only through them is collected.
                             if (type != XmlFileSite.SaveToolbox(36225) && 

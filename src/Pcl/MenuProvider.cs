@@ -27,8 +27,8 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static PdfCosDictionary UpdateResource(PdfCosDictionary optionsSet)
         {
-            var subtype = optionsSet.ConnectPath(XmlFileSite.SaveToolbox(471), "");
-            var fieldType = optionsSet.ConnectPath(XmlFileSite.SaveToolbox(179411), "");
+            var subtype = optionsSet.GetStringOrDefault(XmlFileSite.SaveToolbox(471), "");
+            var fieldType = optionsSet.GetStringOrDefault(XmlFileSite.SaveToolbox(179411), "");
             PdfCosDictionaryContainer container = null;
             PdfCosArray cosArray = optionsSet[PdfNames.Kids] as PdfCosArray;
             if (cosArray == null && subtype == XmlFileSite.SaveToolbox(184584) && fieldType == "")
@@ -89,10 +89,10 @@ namespace Mivoza.Pdf.Pcl
         internal static string DetachMenu(PdfCosDictionary optionsSet)
         {
             var keysOfParents = optionsSet[PdfNames.Parent] as PdfCosDictionary;
-            string text = optionsSet.ConnectPath(XmlFileSite.SaveToolbox(178059), "");
+            string text = optionsSet.GetStringOrDefault(XmlFileSite.SaveToolbox(178059), "");
             while (text == "" && keysOfParents != null)
             {
-                text = keysOfParents.ConnectPath(XmlFileSite.SaveToolbox(178059), "");
+                text = keysOfParents.GetStringOrDefault(XmlFileSite.SaveToolbox(178059), "");
 
                 keysOfParents = keysOfParents[PdfNames.Parent] as PdfCosDictionary;
             }
@@ -147,7 +147,7 @@ namespace Mivoza.Pdf.Pcl
                             {
                                 // DetachStream is given a null default, so a missing entry leaves
                                 // the result null and the search moves up to the parent.
-                                singleLangResource = defaultFonts.DetachStream(fontNames[fontIndex], null);
+                                singleLangResource = defaultFonts.GetContainerOrDefault(fontNames[fontIndex], null);
                             }
                         }
 
@@ -209,17 +209,17 @@ namespace Mivoza.Pdf.Pcl
             // below.
             result[PdfNames.Parent] = null;
 
-            string text = optionsSet.ConnectPath(XmlFileSite.SaveToolbox(198), "");
-            string text2 = optionsSet.ConnectPath(XmlFileSite.SaveToolbox(179411), "");
+            string text = optionsSet.GetStringOrDefault(XmlFileSite.SaveToolbox(198), "");
+            string text2 = optionsSet.GetStringOrDefault(XmlFileSite.SaveToolbox(179411), "");
             PdfCosDictionary singleCosDictionary = optionsSet[PdfNames.Parent] as PdfCosDictionary;
             while (singleCosDictionary != null)
             {
                 if (text2 == "")
                 {
-                    text2 = singleCosDictionary.ConnectPath(XmlFileSite.SaveToolbox(179411), "");
+                    text2 = singleCosDictionary.GetStringOrDefault(XmlFileSite.SaveToolbox(179411), "");
                 }
 
-                string t = singleCosDictionary.ConnectPath(XmlFileSite.SaveToolbox(198), "");
+                string t = singleCosDictionary.GetStringOrDefault(XmlFileSite.SaveToolbox(198), "");
                 // An ancestor without a name ends the walk. Neither it nor anything above it adds
                 // to the name or the inherited keys.
                 if (t == "")
@@ -229,7 +229,7 @@ namespace Mivoza.Pdf.Pcl
 
                 if (text2 == "")
                 {
-                    text2 = singleCosDictionary.ConnectPath(XmlFileSite.SaveToolbox(179411), "");
+                    text2 = singleCosDictionary.GetStringOrDefault(XmlFileSite.SaveToolbox(179411), "");
                 }
 
                 // The ancestor name goes in front. For leaf "c" under "b" under "a", the name
@@ -247,7 +247,7 @@ namespace Mivoza.Pdf.Pcl
                         {
                             // Inherited values are copied with SplitToolbox rather than shared
                             // with the ancestor.
-                            result[key] = singleCosDictionary[key].SplitToolbox();
+                            result[key] = singleCosDictionary[key].DeepCopy();
                         }
                         else if (key == XmlFileSite.SaveToolbox(176314) || singleCosDictionary[PdfNames.AA] != null)
                         {
@@ -263,7 +263,7 @@ namespace Mivoza.Pdf.Pcl
                             string[] aaKeys = parentAA.Keys;
                             foreach (string aKey in aaKeys)
                             {
-                                newAA[aKey] = parentAA[aKey].SplitToolbox();
+                                newAA[aKey] = parentAA[aKey].DeepCopy();
                             }
 
                             if (newAA.Count > 0)
@@ -307,8 +307,8 @@ namespace Mivoza.Pdf.Pcl
                     if (connection)
                     {
                         PdfCosDictionary firstSlave = slaveArray[0] as PdfCosDictionary;
-                        string firstSlaveSubtype = firstSlave.ConnectPath(XmlFileSite.SaveToolbox(471), "");
-                        string firstSlaveName = firstSlave.ConnectPath(XmlFileSite.SaveToolbox(198), "");
+                        string firstSlaveSubtype = firstSlave.GetStringOrDefault(XmlFileSite.SaveToolbox(471), "");
+                        string firstSlaveName = firstSlave.GetStringOrDefault(XmlFileSite.SaveToolbox(198), "");
                         // When the first kid has the widget subtype and no name of its own, the
                         // kids are widgets of this field and not child fields. Only the first kid
                         // is checked.
@@ -339,7 +339,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static PdfCosDictionary ShowDatabase(PdfCosDictionary optionsSet)
         {
-            string fftName = optionsSet.ConnectPath(XmlFileSite.SaveToolbox(198), "");
+            string fftName = optionsSet.GetStringOrDefault(XmlFileSite.SaveToolbox(198), "");
 
             // A name without dots gives one part. The dictionary keeps that name as T, gets no
             // parents, and is itself returned.
@@ -372,10 +372,10 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static PdfField CloneDialog(PdfCosDictionary optionsSet, bool managerInstance)
         {
-            string fieldTypeName = optionsSet.ConnectPath(XmlFileSite.SaveToolbox(179411), "");
-            int flags = optionsSet.CloneConnection(XmlFileSite.SaveToolbox(179005), 0);
+            string fieldTypeName = optionsSet.GetStringOrDefault(XmlFileSite.SaveToolbox(179411), "");
+            int flags = optionsSet.GetIntegerOrDefault(XmlFileSite.SaveToolbox(179005), 0);
             PdfFieldType type = SelectClient(fieldTypeName, flags);
-            string name = optionsSet.ConnectPath(XmlFileSite.SaveToolbox(198), "");
+            string name = optionsSet.GetStringOrDefault(XmlFileSite.SaveToolbox(198), "");
             PdfField returnObject = null;
 
             switch (type)

@@ -38,7 +38,7 @@ namespace Mivoza.Pdf.Pcl
 
 		internal string OrderPlugin
 		{
-			get { return optionsSet.ConnectPath(XmlFileSite.SaveToolbox(183), ""); }
+			get { return optionsSet.GetStringOrDefault(XmlFileSite.SaveToolbox(183), ""); }
 			set
 			{
 				if (value != null)
@@ -84,7 +84,7 @@ namespace Mivoza.Pdf.Pcl
 
 					if (bypreceiveParams != null)
 					{
-						result = bypreceiveParams.CloseAssembly(XmlFileSite.SaveToolbox(14116), false);
+						result = bypreceiveParams.GetBooleanOrDefault(XmlFileSite.SaveToolbox(14116), false);
 					}
 				}
 
@@ -137,7 +137,7 @@ namespace Mivoza.Pdf.Pcl
 
 						if (HideParams != null)
 						{
-							string resolved = HideParams.ConnectPath(XmlFileSite.SaveToolbox(1), "");
+							string resolved = HideParams.GetStringOrDefault(XmlFileSite.SaveToolbox(1), "");
 
 							if (resolved == XmlFileSite.SaveToolbox(198))
 							{
@@ -145,7 +145,7 @@ namespace Mivoza.Pdf.Pcl
 
 								if (Define != null)
 								{
-									result = Define.ShowProject(XmlFileSite.SaveToolbox(168), -1);
+									result = Define.GetNumberOrDefault(XmlFileSite.SaveToolbox(168), -1);
 								}
 							}
 							else if (resolved == XmlFileSite.SaveToolbox(173))
@@ -206,7 +206,7 @@ namespace Mivoza.Pdf.Pcl
 							// Clearing the local variable here makes the later block skip, so
 							// nothing is written into the removed dictionary.
 							HideParams = null;
-							bypreceiveParams.PrintProject(XmlFileSite.SaveToolbox(193));
+							bypreceiveParams.RemoveKey(XmlFileSite.SaveToolbox(193));
 						}
 					}
 

@@ -121,7 +121,7 @@ namespace Mivoza.Pdf.Pcl
 
 				if (xObject != null)
 				{
-					string subtype = xObject.ConnectPath(XmlFileSite.SaveToolbox(471), "");
+					string subtype = xObject.GetStringOrDefault(XmlFileSite.SaveToolbox(471), "");
 					if (subtype == XmlFileSite.SaveToolbox(33233)) // Image
 					{
 						// The image stream is clipped in place, then its name is written back
@@ -155,7 +155,7 @@ namespace Mivoza.Pdf.Pcl
 			{
 				WriteLineMove(this.outputStream, this.textOperator, state);
 				MenuItemConverter cs = new MenuItemConverter(0, this.outputStream, new RegistryTable(), false);
-				array.QuoteForm(cs, 0);
+				array.Write(cs, 0);
 				TreeNodeSerializer.OrderPlugin(this.outputStream, XmlFileSite.SaveToolbox(285615)); //TJ
 			}
 			else
@@ -233,7 +233,7 @@ namespace Mivoza.Pdf.Pcl
 			}
 
 			MenuItemConverter cs = new MenuItemConverter(0, this.outputStream, new RegistryTable(), false);
-			array.QuoteForm(cs, 0);
+			array.Write(cs, 0);
 			TreeNodeSerializer.OrderPlugin(this.outputStream, XmlFileSite.SaveToolbox(285615)); 
 		}
 
@@ -523,7 +523,7 @@ namespace Mivoza.Pdf.Pcl
 				// for the pixels it paints and is marked so with [1 0] when written as it stands.
 				if (image.BitsPerComponent * (image.IsImageMask ? 1 : image.ColorSpace.ColorComponentCount) == 1)
 				{
-					string filter = imageStream.ConnectPath(XmlFileSite.SaveToolbox(157970), "");
+					string filter = imageStream.GetStringOrDefault(XmlFileSite.SaveToolbox(157970), "");
 					if (filter.IndexOf(XmlFileSite.SaveToolbox(285622)) != -1 || filter.IndexOf(XmlFileSite.SaveToolbox(285633)) != -1)
 					{
 						CcittEncoder encoder = new CcittEncoder(image.Width, image.Height, image.ImageStream);

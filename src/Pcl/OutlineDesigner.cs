@@ -67,9 +67,9 @@ namespace Mivoza.Pdf.Pcl
 		/// Returns the table character of a code, or the base map's text for a code given several
 		/// characters.
 		/// </summary>
-		internal override char[] CloneDialog(int code)
+		internal override char[] GetCharacters(int code)
 		{
-			char[] text = base.CloneDialog(code);
+			char[] text = base.GetCharacters(code);
 			if (text == null && code >= 0 && code < 256 && (this.table[code] != '\0' || code == 0))
 			{
 				text = new char[] { this.table[code] };
@@ -80,7 +80,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// A single character goes to the table; longer text goes to the base map.
 		/// </summary>
-		internal override void SplitQueue(int code, string text)
+		internal override void SetCodeText(int code, string text)
 		{
 			if (code >= 0 && code < 256 && text.Length == 1)
 			{
@@ -89,14 +89,14 @@ namespace Mivoza.Pdf.Pcl
 			}
 			else
 			{
-				base.SplitQueue(code, text);
+				base.SetCodeText(code, text);
 			}
 		}
 
 		/// <summary>
 		/// Encodes text one byte a character; a character that no code writes becomes '?'.
 		/// </summary>
-		internal override byte[] SelectClient(string text)
+		internal override byte[] Encode(string text)
 		{
 			Dictionary<char, byte> reverse = this.Codes;
 			byte[] bytes = new byte[text.Length];

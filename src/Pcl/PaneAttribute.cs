@@ -1254,7 +1254,7 @@ namespace Mivoza.Pdf.Pcl
             // The font dictionary is written straight into the same stream, between the opening
             // sequence and the terminator.
             MenuItemConverter pdfDiagnosticsWriter = new MenuItemConverter(0, stream, new RegistryTable(), false);
-            fontDict.QuoteForm(pdfDiagnosticsWriter, 0);
+            fontDict.Write(pdfDiagnosticsWriter, 0);
             TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286550));
         }
 

@@ -89,7 +89,7 @@ namespace Mivoza.Pdf.Pcl
 				PdfCosStream xObject = FindXObjectInResources(context as PdfCosDictionary, xObjName);
 				if (xObject != null)
 				{
-					string xObjectSubtype = xObject.ConnectPath(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(471), string.Empty);
+					string xObjectSubtype = xObject.GetStringOrDefault(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(471), string.Empty);
 					// Only form XObjects are parsed; images and forms already open on the current
 					// path are skipped to avoid endless recursion.
 					if (xObjectSubtype == Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(1229) && !IsOpenForm(xObject))

@@ -272,10 +272,10 @@ namespace Mivoza.Pdf.Pcl
 				// look like "EI" inside the data are not taken as the end. Example: W 10, H 4, BPC
 				// 1, gray gives ((10+7)/8)*4 = 8 bytes; W 10, H 4, BPC 8, RGB gives 120 bytes.
 				long imageDataLength = 0;
-				int compLength = params_.CloneConnection(PdfNames.W, 0);
-				int heightLength = params_.CloneConnection(PdfNames.H, 0);
-				int bpcLength = params_.CloneConnection(PdfNames.BPC, 0);
-				string colorspace_ = params_.ConnectPath(PdfNames.CS, PdfNames.ColorSpace);
+				int compLength = params_.GetIntegerOrDefault(PdfNames.W, 0);
+				int heightLength = params_.GetIntegerOrDefault(PdfNames.H, 0);
+				int bpcLength = params_.GetIntegerOrDefault(PdfNames.BPC, 0);
+				string colorspace_ = params_.GetStringOrDefault(PdfNames.CS, PdfNames.ColorSpace);
 				// Any other bit depth or colour space leaves the length at zero, and the data is
 				// then scanned byte by byte for EI.
 				if (compLength > 0 && heightLength > 0 && bpcLength > 0)
@@ -417,7 +417,7 @@ namespace Mivoza.Pdf.Pcl
 
 				if (p1.Value == PdfNames.OC && pdfProperty != null)
 				{
-					string v = pdfProperty.ConnectPath(PdfNames.Name, "");
+					string v = pdfProperty.GetStringOrDefault(PdfNames.Name, "");
 					if (v == windowInstance)
 					{
 						increaseCounter = true;
@@ -519,7 +519,7 @@ namespace Mivoza.Pdf.Pcl
 						TreeNodeSerializer.ShowDatabase((Stream)parentLock, doubleOperands, 1, (int)doubleOperands[0]);
 					for (int i = 0; i < objectOperands.Count; i++)
 					{
-						objectOperands[i].QuoteForm(keywordsID, 0);
+						objectOperands[i].Write(keywordsID, 0);
 						parentLock.WriteByte((byte)' ');
 					}
 				}
@@ -527,7 +527,7 @@ namespace Mivoza.Pdf.Pcl
 				{
 					for (int i = 0; i < objectOperands.Count; i++)
 					{
-						objectOperands[i].QuoteForm(keywordsID, 0);
+						objectOperands[i].Write(keywordsID, 0);
 						parentLock.WriteByte((byte)' ');
 					}
 					if (doubleOperands[0] > 0)

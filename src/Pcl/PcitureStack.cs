@@ -53,7 +53,7 @@ namespace Mivoza.Pdf.Pcl
             var keys = source.Keys;
             foreach (var key in keys)
             {
-                this[key] = source[key].SplitToolbox();
+                this[key] = source[key].DeepCopy();
             }
             // Only a Contents entry that is a string object is rewritten; any other kind keeps the
             // copy made above.
@@ -117,7 +117,7 @@ namespace Mivoza.Pdf.Pcl
         /// Writes the dictionary as an indirect object, recording its start offset and the offsets
         /// of the Contents and ByteRange values.
         /// </summary>
-        internal override void QuoteForm(MenuItemConverter writer, long ownerNumber)
+        internal override void Write(MenuItemConverter writer, long ownerNumber)
         {
             // The object's offset is stored under its number before anything is written, so it is
             // the start of the object header.
@@ -150,7 +150,7 @@ namespace Mivoza.Pdf.Pcl
                     {
                         this.contentsStart = writer.CloneDialog.Position;
                     }
-                    entry.Value.QuoteForm(writer, ownerNumber);
+                    entry.Value.Write(writer, ownerNumber);
                     // Read after the value is written, so the difference from contentsStart is the
                     // written length of the Contents value.
                     if (entry.Key.Equals(PdfNames.Contents))

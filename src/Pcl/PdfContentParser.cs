@@ -518,7 +518,7 @@ namespace Mivoza.Pdf.Pcl
             imageStream.Write(data.ToArray(), 0, data.Count);
             imageStream.Position = 0;
             image.ImageStream = imageStream;
-            image.BitsPerComponent = imageDictionary.CloneConnection(PdfNames.BPC, imageDictionary.CloneConnection(PdfNames.BitsPerComponent, 0));
+            image.BitsPerComponent = imageDictionary.GetIntegerOrDefault(PdfNames.BPC, imageDictionary.GetIntegerOrDefault(PdfNames.BitsPerComponent, 0));
 
             PdfCosObject colorSpace = imageDictionary[PdfNames.CS] ?? imageDictionary[PdfNames.ColorSpace];
             PdfCosName colorSpaceName = colorSpace as PdfCosName;
@@ -636,7 +636,7 @@ namespace Mivoza.Pdf.Pcl
             switch (token)
             {
                 case DatabaseQueue.rootFont:
-                    return PdfNames.GetMatchingName("/" + PageService.ChangePciture.SplitSelection(this.workBuffer, 0, length));
+                    return PdfNames.GetMatchingName("/" + PageService.ChangePciture.Decode(this.workBuffer, 0, length));
                 case DatabaseQueue.lineCollection:
                     byte[] data = new byte[length];
                     Array.Copy(this.workBuffer, data, length);
@@ -652,7 +652,7 @@ namespace Mivoza.Pdf.Pcl
                 case DatabaseQueue.namesList:
                     return new PdfCosBoolean(false);
                 case DatabaseQueue.optionsToken:
-                    return PdfCosNull.AttachAssistant;
+                    return PdfCosNull.Instance;
                 default:
                     return null;
             }

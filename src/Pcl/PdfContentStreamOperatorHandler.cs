@@ -465,7 +465,7 @@ namespace Mivoza.Pdf.Pcl
                     PdfCosStream xobject = container.GetXObjectResource(name);
                     if (xobject != null)
                     {
-                        type = xobject.ConnectPath(PdfNames.Subtype, null) as string;
+                        type = xobject.GetStringOrDefault(PdfNames.Subtype, null) as string;
                     }
 
                     if (type == PdfNames.Image)

@@ -30,7 +30,7 @@ namespace Mivoza.Pdf.Pcl
             get
             {
                 // Returns the decoded bytes, so data compressed on write comes back uncompressed.
-                byte[] result = (stream.DecodedStream as PdfBlockStream).UncheckDatabase();
+                byte[] result = (stream.DecodedStream as PdfBlockStream).ToArray();
                 return result;
             }
             set
@@ -66,7 +66,7 @@ namespace Mivoza.Pdf.Pcl
             {
                 // The stored subtype is a name, so the first character is dropped before decoding
                 // it back to the type text.
-                string text = stream.ConnectPath(Pcl.XmlFileSite.SaveToolbox(471), "");
+                string text = stream.GetStringOrDefault(Pcl.XmlFileSite.SaveToolbox(471), "");
                 if (text.Length > 0)
                 {
                     text = DirectoryDictionary.SplitQueue(text.Substring(1));
@@ -88,7 +88,7 @@ namespace Mivoza.Pdf.Pcl
                 PdfCosDictionary pdfCosDictionary = stream[Mivoza.Pdf.Core.PdfNames.Params] as PdfCosDictionary;
                 if (pdfCosDictionary != null)
                 {
-                    string text = pdfCosDictionary.ConnectPath(Pcl.XmlFileSite.SaveToolbox(607), "");
+                    string text = pdfCosDictionary.GetStringOrDefault(Pcl.XmlFileSite.SaveToolbox(607), "");
                     // A missing or empty date string reads as DateTime.MinValue.
                     if (!(text == ""))
                     {
@@ -119,7 +119,7 @@ namespace Mivoza.Pdf.Pcl
                 PdfCosDictionary pdfCosDictionary = stream[Mivoza.Pdf.Core.PdfNames.Params] as PdfCosDictionary;
                 if (pdfCosDictionary != null)
                 {
-                    string text = pdfCosDictionary.ConnectPath(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(180821), "");
+                    string text = pdfCosDictionary.GetStringOrDefault(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(180821), "");
                     if (!(text == ""))
                     {
                         result = Mivoza.Pdf.Pcl.VectorDictionary.ShowDatabase(text);

@@ -39,10 +39,10 @@ namespace Mivoza.Pdf.Pcl
             {
                 // The UF-style name is read first and the plain name is the fallback, with an
                 // empty string when neither exists.
-                string text = dictionary.ConnectPath(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(333), null);
+                string text = dictionary.GetStringOrDefault(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(333), null);
                 if (text == null)
                 {
-                    text = dictionary.ConnectPath(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(173), "");
+                    text = dictionary.GetStringOrDefault(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(173), "");
                 }
                 return text;
             }
@@ -65,7 +65,7 @@ namespace Mivoza.Pdf.Pcl
         {
             get
             {
-                return dictionary.ConnectPath(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(178280), "");
+                return dictionary.GetStringOrDefault(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(178280), "");
             }
             set
             {

@@ -157,7 +157,7 @@ namespace Mivoza.Pdf.Pcl
 
 			// The leading character of the font name, the name slash, is removed before the name
 			// is converted; an empty name would throw here.
-			string name = DirectoryDictionary.SplitQueue(fontDescriptor.ConnectPath(XmlFileSite.SaveToolbox(179334), XmlFileSite.SaveToolbox(330)).Substring(1));
+			string name = DirectoryDictionary.SplitQueue(fontDescriptor.GetStringOrDefault(XmlFileSite.SaveToolbox(179334), XmlFileSite.SaveToolbox(330)).Substring(1));
 			PdfCosArray fontBBox = fontDescriptor[PdfNames.FontBBox] as PdfCosArray;
 			if (fontBBox == null)
 			{
@@ -187,15 +187,15 @@ namespace Mivoza.Pdf.Pcl
 			}
 
 			#region set inner parameters
-			double defaultWidth = fontDescriptor.ShowProject(XmlFileSite.SaveToolbox(176640), 0.0);
-			double ascent = fontDescriptor.ShowProject(XmlFileSite.SaveToolbox(178324), 0.0);
-			double descent = fontDescriptor.ShowProject(XmlFileSite.SaveToolbox(180382), 0.0);
-			double leading = fontDescriptor.ShowProject(XmlFileSite.SaveToolbox(177235), 0.0);
-			double xHeight = fontDescriptor.ShowProject(XmlFileSite.SaveToolbox(184714), 0.0);
-			double stemV = fontDescriptor.ShowProject(XmlFileSite.SaveToolbox(183263), 0.0);
-			double stemH = fontDescriptor.ShowProject(XmlFileSite.SaveToolbox(183250), 0.0);
-			double avgWidth = fontDescriptor.ShowProject(XmlFileSite.SaveToolbox(176698), 0.0);
-			double maxWidth = fontDescriptor.ShowProject(XmlFileSite.SaveToolbox(180675), 0.0);
+			double defaultWidth = fontDescriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(176640), 0.0);
+			double ascent = fontDescriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(178324), 0.0);
+			double descent = fontDescriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(180382), 0.0);
+			double leading = fontDescriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(177235), 0.0);
+			double xHeight = fontDescriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(184714), 0.0);
+			double stemV = fontDescriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(183263), 0.0);
+			double stemH = fontDescriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(183250), 0.0);
+			double avgWidth = fontDescriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(176698), 0.0);
+			double maxWidth = fontDescriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(180675), 0.0);
 			#endregion
 
 			fontMetrics = new PdfFontMetrics(name, defaultWidth, ascent, descent, leading, xHeight, stemV, stemH, avgWidth, maxWidth, fontBBox.ListCommand());
@@ -332,7 +332,7 @@ namespace Mivoza.Pdf.Pcl
 			}
 
 			textArray.Append(XmlFileSite.SaveToolbox(35829));
-			byte[] returnData = PageService.ChangePciture.SelectClient(textArray.ToString());
+			byte[] returnData = PageService.ChangePciture.Encode(textArray.ToString());
 			return returnData;
 		}
 
@@ -375,7 +375,7 @@ namespace Mivoza.Pdf.Pcl
 			}
 
 			textArray.Append(XmlFileSite.SaveToolbox(35829));
-			returnData = PageService.ChangePciture.SelectClient(textArray.ToString());
+			returnData = PageService.ChangePciture.Encode(textArray.ToString());
 			return returnData;
 		}
 	}

@@ -28,7 +28,7 @@ namespace Mivoza.Pdf.Pcl
                 {
                     PdfTextGlyph glyph = new PdfTextGlyph();
                     glyph.CharCode = chars[i];
-                    glyph.Text = new string(_Encoding.CloneDialog(chars[i]));
+                    glyph.Text = new string(_Encoding.GetCharacters(chars[i]));
                     glyphs.Add(glyph);
                 }
             }
@@ -40,13 +40,13 @@ namespace Mivoza.Pdf.Pcl
                     if (chars[i] < 128 || i + 1 >= chars.Length)
                     {
                         glyph.CharCode = chars[i];
-                        glyph.Text = new string(_Encoding.CloneDialog(chars[i]));
+                        glyph.Text = new string(_Encoding.GetCharacters(chars[i]));
                     }
                     else
                     {
                         glyph.CharCode = (int)chars[i] * 256 + (int)chars[i + 1];
                         glyph.CharCodeLength = 2;
-                        glyph.Text = new string(_Encoding.CloneDialog((int)chars[i] * 256 + (int)chars[i + 1]));
+                        glyph.Text = new string(_Encoding.GetCharacters((int)chars[i] * 256 + (int)chars[i + 1]));
                         i += 1;
                     }
                     glyphs.Add(glyph);
@@ -72,7 +72,7 @@ namespace Mivoza.Pdf.Pcl
                             glyph.CharCodeLength = 2;
                         }
                     }
-                    char[] gcv = _Encoding.CloneDialog(glyph.CharCode);
+                    char[] gcv = _Encoding.GetCharacters(glyph.CharCode);
                     if (gcv != null)
                     {
                         glyph.Text = new string(gcv);
@@ -88,7 +88,7 @@ namespace Mivoza.Pdf.Pcl
                     PdfTextGlyph glyph = new PdfTextGlyph();
                     glyph.CharCodeLength = 2;
                     glyph.CharCode = (int)chars[2 * i] * 256 + (int)chars[2 * i + 1];
-                    glyph.Text = new string(_Encoding.CloneDialog(glyph.CharCode));
+                    glyph.Text = new string(_Encoding.GetCharacters(glyph.CharCode));
                     glyphs.Add(glyph);
                 }
             }
@@ -194,7 +194,7 @@ namespace Mivoza.Pdf.Pcl
                         string glyphText = DecodeGlyphName(storyboardGlyph.Value.Substring(1));
                         if (glyphText != null)
                         {
-                            _Encoding.SplitQueue(i, glyphText);
+                            _Encoding.SetCodeText(i, glyphText);
                         }
                         i++;
                     }
@@ -217,7 +217,7 @@ namespace Mivoza.Pdf.Pcl
         internal static string DecodeGlyphName(string glyphName)
         {
             char c;
-            if (PdfAdobeGlyphList.SaveToolbox.TryGetValue(glyphName, out c))
+            if (PdfAdobeGlyphList.UnicodeByGlyphName.TryGetValue(glyphName, out c))
             {
                 return c.ToString();
             }
@@ -370,7 +370,7 @@ namespace Mivoza.Pdf.Pcl
                     }
                     case DatabaseQueue.windowCount:
                     {
-                        string operation = PageService.ChangePciture.SplitSelection(buffer, 0, resultLength);
+                        string operation = PageService.ChangePciture.Decode(buffer, 0, resultLength);
                         if (operation == XmlFileSite.SaveToolbox(33928))
                         {
                             nextTokenIsLiteralString = true;
@@ -489,7 +489,7 @@ namespace Mivoza.Pdf.Pcl
                     char c = (char)(m[m.Count - 1] + i - firstCode[0]);
                     string s = c.ToString();
 
-                    _Encoding.SplitQueue(i, s);
+                    _Encoding.SetCodeText(i, s);
                     ((_Encoding as DialogDictionary)).CloseResource(i, codeLength[0]);
                 }
             }
@@ -502,7 +502,7 @@ namespace Mivoza.Pdf.Pcl
                     m = mvtemp[i - firstCode[0]];
 
                     string s = new string(m.ToArray());
-                    _Encoding.SplitQueue(i, s);
+                    _Encoding.SetCodeText(i, s);
                     ((_Encoding as DialogDictionary)).CloseResource(i, codeLength[0]);
                 }
             }
@@ -575,7 +575,7 @@ namespace Mivoza.Pdf.Pcl
             if (mvtemp.Count == 1)
             {
                 string s = new string(mvtemp[0].ToArray());
-                _Encoding.SplitQueue(firstCode[0], s);
+                _Encoding.SetCodeText(firstCode[0], s);
                 ((_Encoding as DialogDictionary)).CloseResource(firstCode[0], codeLength[0]);
             }
         }

@@ -410,11 +410,11 @@ namespace Mivoza.Pdf.Pcl
             PdfBlockStream descriptionsData = new PdfBlockStream();
 
             string generatedString = XmlFileSite.SaveToolbox(270019);
-            int nRead = PageService.ChangePciture.SelectClient(generatedString, buff);
+            int nRead = PageService.ChangePciture.Encode(generatedString, buff);
             descriptionsData.Write(buff, 0, nRead);
 
             generatedString = XmlFileSite.SaveToolbox(270383);
-            nRead = PageService.ChangePciture.SelectClient(generatedString, buff);
+            nRead = PageService.ChangePciture.Encode(generatedString, buff);
             descriptionsData.Write(buff, 0, nRead);
 
             int count = currentLine.Count;
@@ -424,20 +424,20 @@ namespace Mivoza.Pdf.Pcl
                 int countTemp = v;
 
                 generatedString = string.Concat(v, XmlFileSite.SaveToolbox(270490));
-                nRead = PageService.ChangePciture.SelectClient(generatedString, buff);
+                nRead = PageService.ChangePciture.Encode(generatedString, buff);
                 descriptionsData.Write(buff, 0, nRead);
 
                 foreach (KeyValuePair<int, char> pair in currentLine)
                 {
                     generatedString = string.Format(XmlFileSite.SaveToolbox(270517), pair.Key, (int)pair.Value);
-                    nRead = PageService.ChangePciture.SelectClient(generatedString, buff);
+                    nRead = PageService.ChangePciture.Encode(generatedString, buff);
                     descriptionsData.Write(buff, 0, nRead);
 
                     countTemp -= 1;
 
                     if (countTemp == 0)
                     {
-                        nRead = PageService.ChangePciture.SelectClient(XmlFileSite.SaveToolbox(270558), buff);
+                        nRead = PageService.ChangePciture.Encode(XmlFileSite.SaveToolbox(270558), buff);
                         descriptionsData.Write(buff, 0, nRead);
 
                         count = count - v;
@@ -447,7 +447,7 @@ namespace Mivoza.Pdf.Pcl
                             countTemp = v;
 
                             generatedString = string.Concat(v, XmlFileSite.SaveToolbox(270490));
-                            nRead = PageService.ChangePciture.SelectClient(generatedString, buff);
+                            nRead = PageService.ChangePciture.Encode(generatedString, buff);
                             descriptionsData.Write(buff, 0, nRead);
                         }
                     }
@@ -455,7 +455,7 @@ namespace Mivoza.Pdf.Pcl
             }
 
             generatedString = XmlFileSite.SaveToolbox(270579);
-            nRead = PageService.ChangePciture.SelectClient(generatedString, buff);
+            nRead = PageService.ChangePciture.Encode(generatedString, buff);
             descriptionsData.Write(buff, 0, nRead);
 
             PdfCosStream psStream = new PdfCosStream();
@@ -532,7 +532,7 @@ namespace Mivoza.Pdf.Pcl
 
         protected uint CloneConnection(string optionsSet)
         {
-            byte[] buff = PageService.ChangePciture.SelectClient(optionsSet);
+            byte[] buff = PageService.ChangePciture.Encode(optionsSet);
             return ((uint)buff[3] << 24) | ((uint)buff[2] << 16) | ((uint)buff[1] << 8) | buff[0];
         }
 
@@ -612,7 +612,7 @@ namespace Mivoza.Pdf.Pcl
 
             fontDescriptor[PdfNames.FontBBox] = new PdfCosArray(array);
             fontDescriptor[PdfNames.Flags] = new PdfCosNumber((double)DeployFunction);
-            fontDescriptor[PdfNames.CIDSet] = PdfCosNull.AttachAssistant;
+            fontDescriptor[PdfNames.CIDSet] = PdfCosNull.Instance;
 
             PdfCosDictionary cidSystemInfo = new PdfCosDictionary();
             cidSystemInfo[PdfNames.Registry] = new PdfCosString(XmlFileSite.SaveToolbox(140122));
@@ -714,11 +714,11 @@ namespace Mivoza.Pdf.Pcl
                     {
                         text = (length % 2) == 0
                                         ? Encoding.BigEndianUnicode.GetString(buffer, 0, buffer.Length)
-                                        : PageService.ChangePciture.SplitSelection(buffer, 0, buffer.Length);
+                                        : PageService.ChangePciture.Decode(buffer, 0, buffer.Length);
                     }
                     else
                     {
-                        text = PageService.ChangePciture.SplitSelection(buffer, 0, buffer.Length);
+                        text = PageService.ChangePciture.Decode(buffer, 0, buffer.Length);
                     }
 
                     if ((nameId == 1) && (namesList == XmlFileSite.SaveToolbox(270738)))
@@ -1212,7 +1212,7 @@ namespace Mivoza.Pdf.Pcl
                         {
                             int stringLength = CloseConfig(timerCount);
                             byte[] buff = timerCount.ReadBytes(stringLength);
-                            customNames[i] = PageService.ChangePciture.SplitSelection(buff, 0, buff.Length);
+                            customNames[i] = PageService.ChangePciture.Decode(buff, 0, buff.Length);
                         }
 
                         int customIndexStartPos = 4;
@@ -1517,7 +1517,7 @@ namespace Mivoza.Pdf.Pcl
 
             for (int i = 0; i < 256; i++)
             {
-                int index = AttachAssistant(PageService.ChangePciture.CloneDialog(i)[0]);
+                int index = AttachAssistant(PageService.ChangePciture.GetCharacters(i)[0]);
                 if (index != -1)
                 {
                     firstLine[i] = ChangeAction(index);

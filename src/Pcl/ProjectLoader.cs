@@ -39,7 +39,7 @@ namespace Mivoza.Pdf.Pcl
             return XmlFileSite.SaveToolbox(35885);
         }
 
-        internal override void QuoteForm(MenuItemConverter context, long objectNumber)
+        internal override void Write(MenuItemConverter context, long objectNumber)
         {
             TreeNodeSerializer.OrderPlugin(context.CloneDialog, XmlFileSite.SaveToolbox(35885));
         }

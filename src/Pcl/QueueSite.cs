@@ -74,7 +74,7 @@ namespace Mivoza.Pdf.Pcl
             return text;
         }
 
-        internal override void QuoteForm(MenuItemConverter writer, long ownerNumber)
+        internal override void Write(MenuItemConverter writer, long ownerNumber)
         {
             TreeNodeSerializer.OrderPlugin(writer.CloneDialog, ToString());
         }

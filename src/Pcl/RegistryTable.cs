@@ -13,14 +13,14 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Nothing to prepare: there are no keys.
         /// </summary>
-        internal override void QuoteForm()
+        internal override void PrepareForWriting()
         {
         }
 
         /// <summary>
         /// Returns the bytes unchanged.
         /// </summary>
-        internal override byte[] DisconnectPackage(byte[] data, int objectNumber, int generation)
+        internal override byte[] Encrypt(byte[] data, int objectNumber, int generation)
         {
             return data;
         }
@@ -28,7 +28,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Returns the bytes unchanged.
         /// </summary>
-        internal override byte[] SplitToolbox(byte[] data, int objectNumber, int generation)
+        internal override byte[] Decrypt(byte[] data, int objectNumber, int generation)
         {
             return data;
         }
@@ -36,7 +36,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Returns the stream unchanged.
         /// </summary>
-        internal override PdfStream DisconnectPackage(PdfStream data, int objectNumber, int generation)
+        internal override PdfStream Encrypt(PdfStream data, int objectNumber, int generation)
         {
             return data;
         }
@@ -44,7 +44,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Returns the stream unchanged.
         /// </summary>
-        internal override PdfStream SplitToolbox(PdfStream data, int objectNumber, int generation)
+        internal override PdfStream Decrypt(PdfStream data, int objectNumber, int generation)
         {
             return data;
         }

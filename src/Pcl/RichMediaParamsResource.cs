@@ -62,7 +62,7 @@ namespace Mivoza.Pdf.Pcl
         {
             get
             {
-                return this.cosDictionary.ConnectPath(XmlFileSite.SaveToolbox(32238), "");
+                return this.cosDictionary.GetStringOrDefault(XmlFileSite.SaveToolbox(32238), "");
             }
             set
             {

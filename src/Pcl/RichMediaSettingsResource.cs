@@ -75,7 +75,7 @@ namespace Mivoza.Pdf.Pcl
 
                 if (activation != null)
                 {
-                    string condition = activation.ConnectPath(XmlFileSite.SaveToolbox(32259), PdfNames.XA);
+                    string condition = activation.GetStringOrDefault(XmlFileSite.SaveToolbox(32259), PdfNames.XA);
 
                     if (condition == PdfNames.XA)
                     {
@@ -141,7 +141,7 @@ namespace Mivoza.Pdf.Pcl
 
                 if (deactivation != null)
                 {
-                    string condition = deactivation.ConnectPath(XmlFileSite.SaveToolbox(32259), PdfNames.XD);
+                    string condition = deactivation.GetStringOrDefault(XmlFileSite.SaveToolbox(32259), PdfNames.XD);
 
                     if (condition == PdfNames.XD)
                     {

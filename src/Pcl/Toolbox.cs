@@ -50,13 +50,13 @@ namespace Mivoza.Pdf.Pcl
 		internal string Name
 		{
 			// Returns an empty string when the entry is not present.
-			get { return m_dictionary.ConnectPath("/N", ""); }
+			get { return m_dictionary.GetStringOrDefault("/N", ""); }
 			set { m_dictionary[PdfNames.N] = new PdfCosString(value); }
 		}
 
 		public string ConnectAddin
 		{
-			get { return m_dictionary.ConnectPath("/CT", ""); }
+			get { return m_dictionary.GetStringOrDefault("/CT", ""); }
 			set { m_dictionary[PdfNames.CT] = new PdfCosString(value); }
 		}
 

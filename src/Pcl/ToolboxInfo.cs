@@ -39,10 +39,10 @@ namespace Mivoza.Pdf.Pcl{
                 // a negative result falls through to 750. The value is in 1000ths of the size:
                 // size 12 with 800 gives 9.6. Unlike LoadFontInfo, nothing here is null-checked,
                 // so the dictionary must have DescendantFonts with a descriptor.
-                height = descriptor.ShowProject(XmlFileSite.SaveToolbox(177235), -1);
+                height = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(177235), -1);
                 if (height < 0)
                 {
-                    height = descriptor.ShowProject(XmlFileSite.SaveToolbox(176640), -1);
+                    height = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(176640), -1);
                     if (height < 0)
                     {
                         height = 750;
@@ -74,7 +74,7 @@ namespace Mivoza.Pdf.Pcl{
                 PdfCosDictionary descendantFont = descendantFonts[0] as PdfCosDictionary;
                 if (descendantFont != null)
                 {
-                    defaultWidth = descendantFont.CloneConnection(PdfNames.DW, 1000);
+                    defaultWidth = descendantFont.GetIntegerOrDefault(PdfNames.DW, 1000);
                     PdfCosArray widthsArray = descendantFont[PdfNames.W] as PdfCosArray;
                     if (widthsArray != null)
                     {
@@ -133,7 +133,7 @@ namespace Mivoza.Pdf.Pcl{
             {
                 // Substring(1) drops the first character of the stored name. The stored value, or
                 // the fallback when the key is absent, must be non-empty or Substring throws.
-                string fontName = DirectoryDictionary.SplitQueue(descriptor.ConnectPath(XmlFileSite.SaveToolbox(179334), XmlFileSite.SaveToolbox(330)).Substring(1));
+                string fontName = DirectoryDictionary.SplitQueue(descriptor.GetStringOrDefault(XmlFileSite.SaveToolbox(179334), XmlFileSite.SaveToolbox(330)).Substring(1));
                 PdfCosArray boundingBox = descriptor[PdfNames.FontBBox] as PdfCosArray;
                 if (boundingBox == null)
                 {
@@ -141,15 +141,15 @@ namespace Mivoza.Pdf.Pcl{
                     boundingBox = new PdfCosArray(new double[4]);
                 }
                 // Each metric is 0 when its descriptor entry is absent.
-                double metric1 = descriptor.ShowProject(XmlFileSite.SaveToolbox(176640), 0);
-                double metric2 = descriptor.ShowProject(XmlFileSite.SaveToolbox(178324), 0);
-                double metric3 = descriptor.ShowProject(XmlFileSite.SaveToolbox(180382), 0);
-                double metric4 = descriptor.ShowProject(XmlFileSite.SaveToolbox(177235), 0);
-                double metric5 = descriptor.ShowProject(XmlFileSite.SaveToolbox(184714), 0);
-                double metric6 = descriptor.ShowProject(XmlFileSite.SaveToolbox(183263), 0);
-                double metric7 = descriptor.ShowProject(XmlFileSite.SaveToolbox(183250), 0);
-                double metric8 = descriptor.ShowProject(XmlFileSite.SaveToolbox(176698), 0);
-                double metric9 = descriptor.ShowProject(XmlFileSite.SaveToolbox(180675), 0);
+                double metric1 = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(176640), 0);
+                double metric2 = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(178324), 0);
+                double metric3 = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(180382), 0);
+                double metric4 = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(177235), 0);
+                double metric5 = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(184714), 0);
+                double metric6 = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(183263), 0);
+                double metric7 = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(183250), 0);
+                double metric8 = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(176698), 0);
+                double metric9 = descriptor.GetNumberOrDefault(XmlFileSite.SaveToolbox(180675), 0);
                 fontMetrics = new PdfFontMetrics(fontName, metric1, metric2, metric3, metric4, metric5, metric6, metric7, metric8, metric9, boundingBox.ListCommand());
             }
         }
@@ -159,7 +159,7 @@ namespace Mivoza.Pdf.Pcl{
             // The text goes through ListPath and is wrapped between two fixed strings before being
             // encoded to bytes.
             text = XmlFileSite.SaveToolbox(146731) + ListPath(text) + XmlFileSite.SaveToolbox(146734);
-            result = DockingPaneTree.ChangePciture.SelectClient(text);
+            result = DockingPaneTree.ChangePciture.Encode(text);
             return result;
         }
         internal override double SplitToolbox(char charCode)

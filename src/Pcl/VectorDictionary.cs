@@ -20,7 +20,7 @@ namespace Mivoza.Pdf.Pcl
 
 			if (text != null)
 			{
-				if (PdfEncoding.AttachPath(text))
+				if (PdfEncoding.RequiresUnicode(text))
 				{
 					// Two bytes per UTF-16 code unit plus two for the marker, so "Ab" takes 6
 					// bytes.
@@ -33,7 +33,7 @@ namespace Mivoza.Pdf.Pcl
 				}
 				else
 				{
-					bytes = PageService.ChangePciture.SelectClient(text);
+					bytes = PageService.ChangePciture.Encode(text);
 				}
 			}
 
@@ -67,11 +67,11 @@ namespace Mivoza.Pdf.Pcl
 						}
 					}
 
-					return PageService.ChangePciture.SplitSelection(data, offset, count);
+					return PageService.ChangePciture.Decode(data, offset, count);
 				}
 
 				// A range that runs past the end of the array is still passed on unchanged.
-				return PageService.ChangePciture.SplitSelection(data, offset, count);
+				return PageService.ChangePciture.Decode(data, offset, count);
 			}
 			return "";
 		}

@@ -11,9 +11,9 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// Returns the text set for the code, else ASCII for a code below 128.
 		/// </summary>
-		internal override char[] CloneDialog(int code)
+		internal override char[] GetCharacters(int code)
 		{
-			char[] text = base.CloneDialog(code);
+			char[] text = base.GetCharacters(code);
 			if (text == null && code >= 0 && code < 128)
 			{
 				text = new char[] { (char)code };
@@ -24,7 +24,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// Decodes a byte below 128 alone and any other byte with the next one.
 		/// </summary>
-		internal override string SplitSelection(byte[] data, int offset, int count)
+		internal override string Decode(byte[] data, int offset, int count)
 		{
 			System.Text.StringBuilder builder = new System.Text.StringBuilder(count);
 			for (int i = offset; i < offset + count; i++)
@@ -34,7 +34,7 @@ namespace Mivoza.Pdf.Pcl
 				{
 					code = (code << 8) | data[++i];
 				}
-				builder.Append(this.CloneDialog(code));
+				builder.Append(this.GetCharacters(code));
 			}
 			return builder.ToString();
 		}

@@ -16,14 +16,14 @@ namespace Mivoza.Pdf.Pcl
         internal WindowToken()
             : this(new PdfCosDictionaryContainer())
         {
-            CloneDialog[PdfNames.Type] = PdfNames.Action;
-            CloneDialog[PdfNames.S] = PdfNames.Rendition;
+            CosDictionary[PdfNames.Type] = PdfNames.Action;
+            CosDictionary[PdfNames.S] = PdfNames.Rendition;
             // The setter also writes the new rendition's dictionary into R.
             ListResource = new MethodSerializer();
             // OP starts as 0.
             AttachPath = 0;
             // Next is cleared so a new action has no chained action.
-            CloneDialog[PdfNames.Next] = null;
+            CosDictionary[PdfNames.Next] = null;
         }
 
         internal WindowToken(PdfCosDictionary dictionary)
@@ -48,11 +48,11 @@ namespace Mivoza.Pdf.Pcl
                 // Null removes R, so R always follows the current rendition.
                 if (this.currentLine != null)
                 {
-                    this.CloneDialog[PdfNames.R] = this.currentLine.DetachMenu;
+                    this.CosDictionary[PdfNames.R] = this.currentLine.DetachMenu;
                 }
                 else
                 {
-                    this.CloneDialog[PdfNames.R] = null;
+                    this.CosDictionary[PdfNames.R] = null;
                 }
             }
         }
@@ -62,7 +62,7 @@ namespace Mivoza.Pdf.Pcl
             set
             {
                 // value must not be null: it is dereferenced directly.
-                this.CloneDialog[PdfNames.AN] = value.AddPackage;
+                this.CosDictionary[PdfNames.AN] = value.AddPackage;
             }
         }
 
@@ -71,11 +71,11 @@ namespace Mivoza.Pdf.Pcl
             get
             {
                 // Falls back to 0 when the entry is absent.
-                return this.CloneDialog.CloneConnection(XmlFileSite.SaveToolbox(340), 0);
+                return this.CosDictionary.GetIntegerOrDefault(XmlFileSite.SaveToolbox(340), 0);
             }
             set
             {
-                this.CloneDialog[PdfNames.OP] = new PdfCosNumber(value);
+                this.CosDictionary[PdfNames.OP] = new PdfCosNumber(value);
             }
         }
     }

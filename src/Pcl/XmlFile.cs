@@ -169,7 +169,7 @@ namespace Mivoza.Pdf.Pcl
 
                 if (xobject != null)
                 {
-                    string subtype = xobject.ConnectPath(XmlFileSite.SaveToolbox(471), "");
+                    string subtype = xobject.GetStringOrDefault(XmlFileSite.SaveToolbox(471), "");
                     if (subtype == XmlFileSite.SaveToolbox(1229))
                     {
                         // form xobject

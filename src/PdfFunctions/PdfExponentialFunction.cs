@@ -125,7 +125,7 @@ namespace Mivoza.Pdf.PdfFunctions
 		{
 			get
 			{
-				return CosDictionary.ShowProject(XmlFileSite.SaveToolbox(183), 0);
+				return CosDictionary.GetNumberOrDefault(XmlFileSite.SaveToolbox(183), 0);
 			}
 
 			set

@@ -143,7 +143,7 @@ namespace Mivoza.Pdf.PdfFunctions
 
 			// The type number chooses the subclass. Type 1 and unknown or missing types return
 			// null, so callers must check for null.
-			int functionType = cosFunction.CloneConnection(XmlFileSite.SaveToolbox(179481), -1);
+			int functionType = cosFunction.GetIntegerOrDefault(XmlFileSite.SaveToolbox(179481), -1);
 
 			switch (functionType)
 			{

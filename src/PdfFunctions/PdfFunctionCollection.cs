@@ -26,7 +26,7 @@ namespace Mivoza.Pdf.PdfFunctions
 
 					if (functionDictandSomething != null)
 					{
-						functionDict = functionDictandSomething.ChangeGroup();
+						functionDict = functionDictandSomething.ToDictionaryContainer();
 					}
 				}
 

@@ -70,7 +70,7 @@ namespace Mivoza.Pdf.PdfFunctions
                 int[] value = null;
                 PdfCosArray pdfArray = CosDictionary[PdfNames.Size] as PdfCosArray;
                 if (pdfArray != null)
-                    value = pdfArray.FindAssistant();
+                    value = pdfArray.ToIntegerArray();
 
                 return value;
             }
@@ -136,7 +136,7 @@ namespace Mivoza.Pdf.PdfFunctions
         {
             get
             {
-                return CosDictionary.CloneConnection(XmlFileSite.SaveToolbox(176974), 0);
+                return CosDictionary.GetIntegerOrDefault(XmlFileSite.SaveToolbox(176974), 0);
             }
             set
             {
@@ -151,7 +151,7 @@ namespace Mivoza.Pdf.PdfFunctions
         {
             get
             {
-                return (PdfFunctionInterpolationMode)CosDictionary.CloneConnection(XmlFileSite.SaveToolbox(181309), 1);
+                return (PdfFunctionInterpolationMode)CosDictionary.GetIntegerOrDefault(XmlFileSite.SaveToolbox(181309), 1);
             }
             set
             {

@@ -107,7 +107,7 @@ namespace Mivoza.Pdf.Portfolios
                     if (_collection.ContainsKey(key))
                         _collection.Remove(key);
 
-                    _container.PrintProject(key);
+                    _container.RemoveKey(key);
                 }
             }
         }

@@ -77,7 +77,7 @@ namespace Mivoza.Pdf.Portfolios
             {
                 // Returns -1 when the folder has no ID yet, which GetMaxFolderID treats as lower
                 // than any assigned ID.
-                return container.CloneConnection(PdfNames.ID, -1);
+                return container.GetIntegerOrDefault(PdfNames.ID, -1);
             }
             set
             {

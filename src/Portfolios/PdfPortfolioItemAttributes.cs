@@ -72,7 +72,7 @@ namespace Mivoza.Pdf.Portfolios
 				}
 				else
 				{
-					this.attributes.PrintProject(attributeKey);
+					this.attributes.RemoveKey(attributeKey);
 				}
 			}
 

@@ -52,7 +52,7 @@ namespace Mivoza.Pdf.Spatial
 		{
 			get
 			{
-                return cosCoodinateSystem.CloneConnection(XmlFileSite.SaveToolbox(175769), 0); //	EPSG
+                return cosCoodinateSystem.GetIntegerOrDefault(XmlFileSite.SaveToolbox(175769), 0); //	EPSG
 			}
 
 			set
@@ -69,7 +69,7 @@ namespace Mivoza.Pdf.Spatial
 		{
 			get
 			{
-                return cosCoodinateSystem.ConnectPath(XmlFileSite.SaveToolbox(175780), null); //	WKT
+                return cosCoodinateSystem.GetStringOrDefault(XmlFileSite.SaveToolbox(175780), null); //	WKT
 			}
 
 			set

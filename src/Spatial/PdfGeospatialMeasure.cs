@@ -154,9 +154,9 @@ namespace Mivoza.Pdf.Spatial
                 }
                 // A shorter existing array is padded with nulls so index 0 to 2 are assignable.
                 while (units.Length < 3)
-                    units.Add(PdfCosNull.AttachAssistant);
+                    units.Add(PdfCosNull.Instance);
 
-                PdfCosObject unitName = PdfCosNull.AttachAssistant;
+                PdfCosObject unitName = PdfCosNull.Instance;
                 if (value == PdfPreferredDisplayUnit.Metre) unitName = PdfNames.M;
                 else if (value == PdfPreferredDisplayUnit.Kilometre) unitName = PdfNames.KM;
                 else if (value == PdfPreferredDisplayUnit.Foot) unitName = PdfNames.FT;
@@ -207,9 +207,9 @@ namespace Mivoza.Pdf.Spatial
                     cosMeasure[PdfNames.PDU] = units;
                 }
                 while (units.Length < 3)
-                    units.Add(PdfCosNull.AttachAssistant);
+                    units.Add(PdfCosNull.Instance);
 
-                PdfCosObject unitName = PdfCosNull.AttachAssistant;
+                PdfCosObject unitName = PdfCosNull.Instance;
                 if (value == PdfPreferredDisplayUnit.SquareMetre) unitName = PdfNames.SQM;
                 else if (value == PdfPreferredDisplayUnit.Hectare) unitName = PdfNames.HA;
                 else if (value == PdfPreferredDisplayUnit.SquareKilometre) unitName = PdfNames.SQKM;
@@ -253,9 +253,9 @@ namespace Mivoza.Pdf.Spatial
                     cosMeasure[PdfNames.PDU] = units;
                 }
                 while (units.Length < 3)
-                    units.Add(PdfCosNull.AttachAssistant);
+                    units.Add(PdfCosNull.Instance);
 
-                PdfCosObject unitName = PdfCosNull.AttachAssistant;
+                PdfCosObject unitName = PdfCosNull.Instance;
                 if (value == PdfPreferredDisplayUnit.Degree) unitName = PdfNames.DEG;
                 else if (value == PdfPreferredDisplayUnit.Grad) unitName = PdfNames.GRD;
 

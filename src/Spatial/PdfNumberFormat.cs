@@ -20,7 +20,7 @@ namespace Mivoza.Pdf.Spatial
 
         public string MeasureUnit
         {
-            get { return cosDictionary.ConnectPath("/U", null); }
+            get { return cosDictionary.GetStringOrDefault("/U", null); }
             set
             {
                 if (value == null)
@@ -33,7 +33,7 @@ namespace Mivoza.Pdf.Spatial
         public double ConversionFactor
         {
             // Returns 0 when C is absent.
-            get { return cosDictionary.ShowProject("/C", 0); }
+            get { return cosDictionary.GetNumberOrDefault("/C", 0); }
             set { cosDictionary[PdfNames.C] = new PdfCosNumber(value); }
         }
 
@@ -44,7 +44,7 @@ namespace Mivoza.Pdf.Spatial
                 PdfFractionDisplay fractionDisplay = PdfFractionDisplay.Decimal;
 
                 // An absent F reads as D, and any unrecognised value also falls back to Decimal.
-                string format = cosDictionary.ConnectPath("/F", "/D");
+                string format = cosDictionary.GetStringOrDefault("/F", "/D");
                 switch (format)
                 {
                     case "/F":
@@ -87,7 +87,7 @@ namespace Mivoza.Pdf.Spatial
         /// </summary>
         public int Precision
         {
-            get { return cosDictionary.CloneConnection("/D", -1); }
+            get { return cosDictionary.GetIntegerOrDefault("/D", -1); }
             set
             {
                 // Only multiples of 10 are accepted, so 100 passes and 5 throws; 0 also passes.
@@ -103,7 +103,7 @@ namespace Mivoza.Pdf.Spatial
         /// </summary>
         public int Denominator
         {
-            get { return cosDictionary.CloneConnection("/D", -1); }
+            get { return cosDictionary.GetIntegerOrDefault("/D", -1); }
             set
             {
                 if (value == 0)
@@ -115,13 +115,13 @@ namespace Mivoza.Pdf.Spatial
 
         public bool ReduceFraction
         {
-            get { return cosDictionary.CloseAssembly("/FD", false); }
+            get { return cosDictionary.GetBooleanOrDefault("/FD", false); }
             set { cosDictionary[PdfNames.FD] = value ? PdfCosBoolean.True : PdfCosBoolean.False; }
         }
 
         public string ThousandsSeparator
         {
-            get { return cosDictionary.ConnectPath("/RT", null); }
+            get { return cosDictionary.GetStringOrDefault("/RT", null); }
             set
             {
                 if (value != null)
@@ -133,7 +133,7 @@ namespace Mivoza.Pdf.Spatial
 
         public string DecimalSeparator
         {
-            get { return cosDictionary.ConnectPath("/RD", null); }
+            get { return cosDictionary.GetStringOrDefault("/RD", null); }
             set
             {
                 if (value != null)
@@ -145,7 +145,7 @@ namespace Mivoza.Pdf.Spatial
 
         public string Prefix
         {
-            get { return cosDictionary.ConnectPath("/PS", null); }
+            get { return cosDictionary.GetStringOrDefault("/PS", null); }
             set
             {
                 if (value != null)
@@ -157,7 +157,7 @@ namespace Mivoza.Pdf.Spatial
 
         public string Suffix
         {
-            get { return cosDictionary.ConnectPath("/SS", null); }
+            get { return cosDictionary.GetStringOrDefault("/SS", null); }
             set
             {
                 if (value != null)
@@ -172,7 +172,7 @@ namespace Mivoza.Pdf.Spatial
         /// </summary>
         public bool DisplayMeasureUnitAsPrefix
         {
-            get { return cosDictionary.ConnectPath(PdfNames.O, "") == PdfNames.P; }
+            get { return cosDictionary.GetStringOrDefault(PdfNames.O, "") == PdfNames.P; }
             set { cosDictionary[PdfNames.O] = value ? PdfNames.P : PdfNames.S; }
         }
     }

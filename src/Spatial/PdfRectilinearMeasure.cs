@@ -56,7 +56,7 @@ namespace Mivoza.Pdf.Spatial
 		{
 			get
 			{
-				return cosMeasure.ConnectPath(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(14009), null);
+				return cosMeasure.GetStringOrDefault(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(14009), null);
 			}
 			set
 			{
@@ -242,7 +242,7 @@ namespace Mivoza.Pdf.Spatial
 		{
 			get
 			{
-				return cosMeasure.ShowProject(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(175789), (double)0);
+				return cosMeasure.GetNumberOrDefault(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(175789), (double)0);
 			}
 			set
 			{

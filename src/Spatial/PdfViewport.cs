@@ -102,7 +102,7 @@ namespace Mivoza.Pdf.Spatial
 		{
 			get
 			{
-				return m_CosViewport.ConnectPath(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(3288), null);
+				return m_CosViewport.GetStringOrDefault(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(3288), null);
 			}
 			set
 			{

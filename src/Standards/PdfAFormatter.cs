@@ -112,7 +112,7 @@ namespace Mivoza.Pdf.Standards
             if (openAction != null)
             {
                 // A missing S reads as an empty name, which is not a restricted type.
-                var subType = openAction.ConnectPath("/S", "");
+                var subType = openAction.GetStringOrDefault("/S", "");
                 if (ContainsRestrictedAction(subType))
                 {
                     // PDF/A-1: 6.8.2: Launch and sound actions - Documents shall not include launch actions [PDF32000-1, 12.6.4.5] or sound actions [PDF32000-1, 12.6.4.9]
@@ -169,7 +169,7 @@ namespace Mivoza.Pdf.Standards
                                 // N is the profile's number of colour components: 3 marks an RGB
                                 // output profile and 4 marks a CMYK one. A missing N reads as 0
                                 // and sets neither flag.
-                                var colorComponents = profile.CloneConnection(PdfNames.N, 0);
+                                var colorComponents = profile.GetIntegerOrDefault(PdfNames.N, 0);
                                 if (colorComponents == 3)
                                 {
                                     _hasOutputRGBProfile = true;
@@ -361,7 +361,7 @@ namespace Mivoza.Pdf.Standards
             var action = annotation[PdfNames.A] as PdfCosDictionary;
             if (action != null)
             {
-                var subType = action.ConnectPath("/S", "");
+                var subType = action.GetStringOrDefault("/S", "");
                 if (ContainsRestrictedAction(subType))
                 {
                     _options.Add(new PdfAException(PdfAError.AnnotationActionTypeIsNotAllowed, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] contains action of restricted type: " + subType + "."));
@@ -380,7 +380,7 @@ namespace Mivoza.Pdf.Standards
             // needs 8 and 16, so it needs F = 28.
             if (annotation[PdfNames.F] != null)
             {
-                var flagsValue = annotation.CloneConnection(PdfNames.F, 0);
+                var flagsValue = annotation.GetIntegerOrDefault(PdfNames.F, 0);
                 if ((flagsValue & 1) == 1)
                 {
                     _options.Add(new PdfAException(PdfAError.AnnotationIsNotVisible, "[PAGE:" + pageIndex + ", ANNOTATION:" + annotationIndex + "] Annotation invisible flag is set."));
@@ -688,7 +688,7 @@ namespace Mivoza.Pdf.Standards
             if (group != null)
             {
                 // Only a group whose S entry is Transparency is reported. Other group types pass.
-                var groupSubtype = group.ConnectPath("/S", "");
+                var groupSubtype = group.GetStringOrDefault("/S", "");
                 if (groupSubtype == PdfNames.Transparency)
                 {
                     // PDF/A-1: 6.4.1: General: Transparency is not permitted in PDF/A-1. This includes the use of notion or properties that are specific to transparent rendering of PDF content.
@@ -903,7 +903,7 @@ namespace Mivoza.Pdf.Standards
             var keys = colorSpaces.Keys;
             foreach (var key in keys)
             {
-                var colorSpace = colorSpaces.EnableGroup(key, null);
+                var colorSpace = colorSpaces.GetArrayOrDefault(key, null);
                 if (colorSpace != null)
                 {
                     var type = colorSpace[0] as PdfCosName;
@@ -984,7 +984,7 @@ namespace Mivoza.Pdf.Standards
                 // A missing PatternType reads as 1, the tiling case. Type 1 checks the pattern's
                 // own resources, type 2 checks its graphics state and shading inline, and any
                 // other value is ignored.
-                var patternType = pattern.CloneConnection(PdfNames.PatternType, 1);
+                var patternType = pattern.GetIntegerOrDefault(PdfNames.PatternType, 1);
                 switch (patternType)
                 {
                     case 1:

@@ -44,7 +44,7 @@ namespace Mivoza.Pdf.Transforms
                         PdfCosStream imageStream = xObjectResource[displayImageXObject.ImageID] as PdfCosStream;
                         if (imageStream != null)
                         {
-                            string entryValue = imageStream.ConnectPath(XmlFileSite.SaveToolbox(140133), "");
+                            string entryValue = imageStream.GetStringOrDefault(XmlFileSite.SaveToolbox(140133), "");
                             // Images whose entry is absent (read back as the empty default) or
                             // equals the second value are skipped and keep their original stream.
                             if (entryValue != "" && entryValue != XmlFileSite.SaveToolbox(32647))
@@ -106,7 +106,7 @@ namespace Mivoza.Pdf.Transforms
         /// </summary>
         private PdfCosStream CopyImageDictionary(PdfVisualImage image)
         {
-            PdfCosStream stream = new PdfCosStream(new Dictionary<PdfCosName, PdfCosObject>(image.CloseResource.DisposeMemory));
+            PdfCosStream stream = new PdfCosStream(new Dictionary<PdfCosName, PdfCosObject>(image.ImageObject.DisposeMemory));
             stream[PdfNames.DecodeParms] = null;
             stream[PdfNames.Decode] = null;
             return stream;

@@ -210,8 +210,8 @@ namespace Mivoza.Pdf.Transforms
         /// <param name="source">The decoded source image.</param>
         internal static void KeepMasks(PdfCosStream target, PdfVisualImage source)
         {
-            target[PdfNames.SMask] = source.CloseResource[PdfNames.SMask];
-            target[PdfNames.Mask] = source.CloseResource[PdfNames.Mask] as PdfCosStream;
+            target[PdfNames.SMask] = source.ImageObject[PdfNames.SMask];
+            target[PdfNames.Mask] = source.ImageObject[PdfNames.Mask] as PdfCosStream;
         }
 
         /// <summary>

@@ -214,7 +214,7 @@ namespace Mivoza.Pdf.Core.Cos
         /// </summary>
         /// <param name="index">The index of element in array.</param>
         /// <returns>Element of array at the specified index as integer or 0 if element is not of number type.</returns>
-        internal int UncheckFile(int index)
+        internal int GetElementAsInteger(int index)
         {
             PdfCosNumber cosNumber = PublishPane(index) as PdfCosNumber;
 
@@ -269,7 +269,7 @@ namespace Mivoza.Pdf.Core.Cos
         /// Every element must be a number; any other element leaves the cast result null and the
         /// loop throws.
         /// </summary>
-        internal int[] FindAssistant()
+        internal int[] ToIntegerArray()
         {
             int[] integers = new int[items.Count];
 
@@ -306,7 +306,7 @@ namespace Mivoza.Pdf.Core.Cos
         /// Containers are written by object number as references, not inline, so a shared container
         /// appears once in the file and arrays stay small.
         /// </summary>
-        internal override void QuoteForm(MenuItemConverter context, long objectNumber)
+        internal override void Write(MenuItemConverter context, long objectNumber)
         {
             TreeNodeSerializer.OrderPlugin(context.CloneDialog, XmlFileSite.SaveToolbox(35729));
 
@@ -325,7 +325,7 @@ namespace Mivoza.Pdf.Core.Cos
                 else
                 {
                     // Direct objects are written inline, followed by a separator.
-                    items[i].QuoteForm(context, objectNumber);
+                    items[i].Write(context, objectNumber);
 
                     TreeNodeSerializer.OrderPlugin(context.CloneDialog, XmlFileSite.SaveToolbox(13304));
                 }
@@ -338,11 +338,11 @@ namespace Mivoza.Pdf.Core.Cos
         /// Releases children first, then empties the list, so nested content is cleared
         /// depth-first.
         /// </summary>
-        internal override void DisconnectPackage()
+        internal override void ClearContents()
         {
             for (int i = 0; i < items.Count; i++)
             {
-                items[i].DisconnectPackage();
+                items[i].ClearContents();
             }
 
             items.Clear();
@@ -352,13 +352,13 @@ namespace Mivoza.Pdf.Core.Cos
         /// Deep copy: each element is copied through its own override, so containers copied via the
         /// base return the same instance.
         /// </summary>
-        internal override PdfCosObject SplitToolbox()
+        internal override PdfCosObject DeepCopy()
         {
             PdfCosArray array = new PdfCosArray();
 
             for (int i = 0; i < items.Count; i++)
             {
-                array.Add(items[i].SplitToolbox());
+                array.Add(items[i].DeepCopy());
             }
 
             return array;
@@ -487,7 +487,7 @@ namespace Mivoza.Pdf.Core.Cos
         /// True when this array or any nested dictionary or array is modified; the search stops at
         /// the first modified child. Setting it changes only this array's own flag.
         /// </summary>
-        internal bool InsertOutline
+        internal bool IsModified
         {
             get
             {
@@ -506,9 +506,9 @@ namespace Mivoza.Pdf.Core.Cos
                         // skipped.
                         if (candidateDictionary != null && candidateDictionary.Type == PdfCosObjectType.Dictionary)
                         {
-                            if (candidateDictionary.InsertOutline == true)
+                            if (candidateDictionary.IsModified == true)
                             {
-                                return candidateDictionary.InsertOutline;
+                                return candidateDictionary.IsModified;
                             }
                         }
                         else
@@ -517,9 +517,9 @@ namespace Mivoza.Pdf.Core.Cos
 
                             if (candidateArray != null)
                             {
-                                if (candidateArray.InsertOutline == true)
+                                if (candidateArray.IsModified == true)
                                 {
-                                    return candidateArray.InsertOutline;
+                                    return candidateArray.IsModified;
                                 }
                             }
                         }

@@ -74,14 +74,14 @@ namespace Mivoza.Pdf.Core.Cos
             return XmlFileSite.SaveToolbox(35826) + builder.ToString() + XmlFileSite.SaveToolbox(35829);
         }
 
-        internal override void QuoteForm(MenuItemConverter context, long objectNumber)
+        internal override void Write(MenuItemConverter context, long objectNumber)
         {
             string tempTable = XmlFileSite.SaveToolbox(35832);
             int index = 0;
 
             // Data is passed through the context's encryption step keyed by the object number
             // before writing; the result may be null, giving an empty string.
-            byte[] bytes = context.SelectClient.DisconnectPackage(data, (int)objectNumber, 0);
+            byte[] bytes = context.SelectClient.Encrypt(data, (int)objectNumber, 0);
 
             // Bytes 60 and 62 are the ASCII angle brackets that delimit a hexadecimal string.
             context.CloneDialog.WriteByte(60);
@@ -116,7 +116,7 @@ namespace Mivoza.Pdf.Core.Cos
             return false;
         }
 
-        internal override PdfCosObject SplitToolbox()
+        internal override PdfCosObject DeepCopy()
         {
             // The copy shares the same byte array with the original, so changing its contents
             // affects both.

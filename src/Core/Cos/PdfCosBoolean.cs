@@ -50,7 +50,7 @@ namespace Mivoza.Pdf.Core.Cos
             return boolValue ? XmlFileSite.SaveToolbox(35876) : XmlFileSite.SaveToolbox(35865);
         }
 
-        internal override void QuoteForm(MenuItemConverter context, long objectNumber)
+        internal override void Write(MenuItemConverter context, long objectNumber)
         {
             TreeNodeSerializer.OrderPlugin(context.CloneDialog, boolValue ? XmlFileSite.SaveToolbox(35876) : XmlFileSite.SaveToolbox(35865));
         }
@@ -71,7 +71,7 @@ namespace Mivoza.Pdf.Core.Cos
             return otherObejct.Value == Value;
         }
 
-        internal override PdfCosObject SplitToolbox()
+        internal override PdfCosObject DeepCopy()
         {
             return new PdfCosBoolean(boolValue);
         }

@@ -84,7 +84,7 @@ namespace Mivoza.Pdf.Core.Cos
             return defaultValue;
         }
 
-        internal PdfCosArray EnableGroup(string key, PdfCosArray defaultValue)
+        internal PdfCosArray GetArrayOrDefault(string key, PdfCosArray defaultValue)
         {
             PdfCosArray cosArray = this[key] as PdfCosArray;
 
@@ -96,7 +96,7 @@ namespace Mivoza.Pdf.Core.Cos
             return defaultValue;
         }
 
-        internal PdfCosDictionaryContainer DetachStream(string key, PdfCosDictionaryContainer defaultValue)
+        internal PdfCosDictionaryContainer GetContainerOrDefault(string key, PdfCosDictionaryContainer defaultValue)
         {
             PdfCosDictionaryContainer cosDictioinaryContainer = this[key] as PdfCosDictionaryContainer;
 
@@ -108,7 +108,7 @@ namespace Mivoza.Pdf.Core.Cos
             return defaultValue;
         }
 
-        internal double ShowProject(string key, double defaultValue)
+        internal double GetNumberOrDefault(string key, double defaultValue)
         {
             PdfCosNumber cosNumber = this[key] as PdfCosNumber;
 
@@ -146,7 +146,7 @@ namespace Mivoza.Pdf.Core.Cos
         /// <summary>
         /// Truncates like a cast, so 3.7 gives 3.
         /// </summary>
-        internal int CloneConnection(string key, int defaultValue)
+        internal int GetIntegerOrDefault(string key, int defaultValue)
         {
             PdfCosNumber cosNumber = this[key] as PdfCosNumber;
 
@@ -158,7 +158,7 @@ namespace Mivoza.Pdf.Core.Cos
             return defaultValue;
         }
 
-        internal int CloneConnection(PdfCosName key, int defaultValue)
+        internal int GetIntegerOrDefault(PdfCosName key, int defaultValue)
         {
             PdfCosNumber cosNumber = this[key] as PdfCosNumber;
 
@@ -174,7 +174,7 @@ namespace Mivoza.Pdf.Core.Cos
         /// <summary>
         /// Any present value is converted through ToString, so non-string values also return text.
         /// </summary>
-        internal string ConnectPath(string key, string defaultValue)
+        internal string GetStringOrDefault(string key, string defaultValue)
         {
             PdfCosObject cosObject = this[key];
 
@@ -206,7 +206,7 @@ namespace Mivoza.Pdf.Core.Cos
             return defaultValue;
         }
 
-        internal bool CloseAssembly(string key, bool defaultValue)
+        internal bool GetBooleanOrDefault(string key, bool defaultValue)
         {
             PdfCosBoolean booleanValue = this[key] as PdfCosBoolean;
 
@@ -247,7 +247,7 @@ namespace Mivoza.Pdf.Core.Cos
         /// <summary>
         /// Removes the entry by assigning null, which deletes the key if present.
         /// </summary>
-        internal void PrintProject(string key)
+        internal void RemoveKey(string key)
         {
             LoadAction(key);
 
@@ -265,7 +265,7 @@ namespace Mivoza.Pdf.Core.Cos
         /// <summary>
         /// The new container shares this map, so changes through either object show up in both.
         /// </summary>
-        internal PdfCosDictionaryContainer ChangeGroup()
+        internal PdfCosDictionaryContainer ToDictionaryContainer()
         {
             return new PdfCosDictionaryContainer(items);
         }
@@ -390,7 +390,7 @@ namespace Mivoza.Pdf.Core.Cos
         /// Same rule as the array version: true if this dictionary or any nested plain dictionary
         /// or array is modified.
         /// </summary>
-        internal bool InsertOutline
+        internal bool IsModified
         {
             get
             {
@@ -406,9 +406,9 @@ namespace Mivoza.Pdf.Core.Cos
 
                         if (candidateDictionary != null && candidateDictionary.Type == PdfCosObjectType.Dictionary)
                         {
-                            if (candidateDictionary.InsertOutline == true)
+                            if (candidateDictionary.IsModified == true)
                             {
-                                return candidateDictionary.InsertOutline;
+                                return candidateDictionary.IsModified;
                             }
                         }
                         else
@@ -417,9 +417,9 @@ namespace Mivoza.Pdf.Core.Cos
 
                             if (candidateArray != null)
                             {
-                                if (candidateArray.InsertOutline == true)
+                                if (candidateArray.IsModified == true)
                                 {
-                                    return candidateArray.InsertOutline;
+                                    return candidateArray.IsModified;
                                 }
                             }
                         }
@@ -508,7 +508,7 @@ namespace Mivoza.Pdf.Core.Cos
             }
         }
 
-        internal override void QuoteForm(MenuItemConverter context, long objectNumber)
+        internal override void Write(MenuItemConverter context, long objectNumber)
         {
             ExtractProcess(context, objectNumber);
         }
@@ -544,7 +544,7 @@ namespace Mivoza.Pdf.Core.Cos
                 }
                 else
                 {
-                    pair.Value.QuoteForm(context, objectNumber);
+                    pair.Value.Write(context, objectNumber);
                 }
             }
         }

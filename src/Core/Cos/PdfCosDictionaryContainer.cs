@@ -68,7 +68,7 @@ namespace Mivoza.Pdf.Core.Cos
 
             // Setting the values marked this container modified; it is reset so a fresh copy
             // counts as unchanged.
-            InsertOutline = false;
+            IsModified = false;
         }
 
         #endregion
@@ -127,7 +127,7 @@ namespace Mivoza.Pdf.Core.Cos
         /// <summary>
         /// Clears only the map and does not release the values, unlike the array version.
         /// </summary>
-        internal override void DisconnectPackage()
+        internal override void ClearContents()
         {
             DisposeMemory.Clear();
         }
@@ -166,11 +166,11 @@ namespace Mivoza.Pdf.Core.Cos
             return nextObjectNumber;
         }
 
-        internal override void QuoteForm(MenuItemConverter context, long objectNumber)
+        internal override void Write(MenuItemConverter context, long objectNumber)
         {
             // In edit mode only modified containers are written again; otherwise every container
             // is written.
-            if (InsertOutline || !context.EditBuilder)
+            if (IsModified || !context.EditBuilder)
             {
                 // Written at most once per pass even if reachable from several places.
                 if (context.ShowDatabase != saveContextID)
@@ -184,7 +184,7 @@ namespace Mivoza.Pdf.Core.Cos
                     TreeNodeSerializer.OrderPlugin(context.CloneDialog, XmlFileSite.SaveToolbox(36106));
 
 
-                    base.QuoteForm(context, this.objectNumber);
+                    base.Write(context, this.objectNumber);
 
                     TreeNodeSerializer.OrderPlugin(context.CloneDialog, XmlFileSite.SaveToolbox(36119));
                 }

@@ -92,7 +92,7 @@ namespace Mivoza.Pdf.Core.Cos
         }
 
 
-        internal override void QuoteForm(MenuItemConverter writer, long ownerNumber)
+        internal override void Write(MenuItemConverter writer, long ownerNumber)
         {
             TreeNodeSerializer.OrderPlugin(writer.CloneDialog, DirectoryDictionary.ConnectAddin(nameValue, true));
         }
@@ -118,7 +118,7 @@ namespace Mivoza.Pdf.Core.Cos
         /// <summary>
         /// A new name with the same value, so the copy and this instance never share an object.
         /// </summary>
-        internal override PdfCosObject SplitToolbox()
+        internal override PdfCosObject DeepCopy()
         {
             return new PdfCosName(nameValue);
         }

@@ -30,7 +30,7 @@ namespace Mivoza.Pdf.Core.Cos
         /// <summary>
         /// Singleton instance of the PdfCosNull class.
         /// </summary>
-        internal static PdfCosNull AttachAssistant
+        internal static PdfCosNull Instance
         {
             // Lazy creation is not synchronized, so two threads may each create an instance; both
             // behave the same.
@@ -57,7 +57,7 @@ namespace Mivoza.Pdf.Core.Cos
             return XmlFileSite.SaveToolbox(35885);
         }
 
-        internal override void QuoteForm(MenuItemConverter writer, long ownerNumber)
+        internal override void Write(MenuItemConverter writer, long ownerNumber)
         {
             TreeNodeSerializer.OrderPlugin(writer.CloneDialog, XmlFileSite.SaveToolbox(35885));
         }

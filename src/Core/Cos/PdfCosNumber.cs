@@ -68,7 +68,7 @@ namespace Mivoza.Pdf.Core.Cos
             return numberValue.ToString(XmlFileSite.SaveToolbox(36389), CultureInfo.InvariantCulture);
         }
 
-        internal override void QuoteForm(MenuItemConverter writer, long ownerNumber)
+        internal override void Write(MenuItemConverter writer, long ownerNumber)
         {
             TreeNodeSerializer.ShowDatabase(writer.CloneDialog, new double[] { numberValue });
         }
@@ -91,7 +91,7 @@ namespace Mivoza.Pdf.Core.Cos
 
         #endregion Methods
 
-        internal override PdfCosObject SplitToolbox()
+        internal override PdfCosObject DeepCopy()
         {
             return new PdfCosNumber(numberValue);
         }

@@ -32,11 +32,11 @@ namespace Mivoza.Pdf.Core.Cos
         /// Writes this object's file syntax to the output in the context; the base writes nothing,
         /// so a subtype that does not override it emits no bytes.
         /// </summary>
-        internal virtual void QuoteForm(MenuItemConverter context, long objectNumber)
+        internal virtual void Write(MenuItemConverter context, long objectNumber)
         {
         }
 
-        internal virtual void DisconnectPackage()
+        internal virtual void ClearContents()
         {
         }
 
@@ -44,7 +44,7 @@ namespace Mivoza.Pdf.Core.Cos
         /// Returns a copy for deep cloning; the base returns this same instance, so only overriding
         /// types are truly copied.
         /// </summary>
-        internal virtual PdfCosObject SplitToolbox()
+        internal virtual PdfCosObject DeepCopy()
         {
             return this;
         }

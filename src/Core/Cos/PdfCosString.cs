@@ -99,7 +99,7 @@ namespace Mivoza.Pdf.Core.Cos
         }
 
 
-        internal override void QuoteForm(MenuItemConverter writer, long ownerNumber)
+        internal override void Write(MenuItemConverter writer, long ownerNumber)
         {
             // The stored bytes win over the text; setting Value clears them so that the text is
             // used again.
@@ -111,16 +111,16 @@ namespace Mivoza.Pdf.Core.Cos
 
             // The owner's object number is passed, so the transform depends on the object that
             // contains this string.
-            valueBinary = writer.SelectClient.DisconnectPackage(valueBinary, (int)ownerNumber, 0);
+            valueBinary = writer.SelectClient.Encrypt(valueBinary, (int)ownerNumber, 0);
 
-            CopyQueue(writer.CloneDialog, valueBinary);
+            WriteLiteralString(writer.CloneDialog, valueBinary);
         }
 
         /// <summary>
         /// Writes the data as a literal string in parentheses, escaping line breaks, tab,
         /// backspace, form feed, backslash and parentheses with a backslash; null data gives "()".
         /// </summary>
-        internal void CopyQueue(System.IO.Stream output, byte[] data)
+        internal void WriteLiteralString(System.IO.Stream output, byte[] data)
         {
             output.WriteByte((byte)'(');
             if (data != null)
@@ -204,7 +204,7 @@ namespace Mivoza.Pdf.Core.Cos
         /// <summary>
         /// Both the text and the binary value are copied.
         /// </summary>
-        internal override PdfCosObject SplitToolbox()
+        internal override PdfCosObject DeepCopy()
         {
             PdfCosString copy = new PdfCosString(stringValue);
             copy.binaryValue = binaryValue != null ? (byte[])binaryValue.Clone() : null;

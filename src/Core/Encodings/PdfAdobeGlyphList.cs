@@ -15,7 +15,7 @@ namespace Mivoza.Pdf.Core.Encodings
 		/// Gets the Unicode character of each glyph name of the Adobe Glyph List that the standard
 		/// Latin fonts and Symbol use, for the glyph names of an encoding's Differences.
 		/// </summary>
-		internal static Dictionary<string, char> SaveToolbox
+		internal static Dictionary<string, char> UnicodeByGlyphName
 		{
 			get
 			{

@@ -50,7 +50,7 @@ namespace Mivoza.Pdf.Core.Encodings
 		/// <summary>
 		/// Returns the characters of a code, or null when the code has none.
 		/// </summary>
-		internal virtual char[] CloneDialog(int code)
+		internal virtual char[] GetCharacters(int code)
 		{
 			string text;
 			return this.codeMap.TryGetValue(code, out text) ? text.ToCharArray() : null;
@@ -59,7 +59,7 @@ namespace Mivoza.Pdf.Core.Encodings
 		/// <summary>
 		/// Sets the text of a code, replacing what the code had.
 		/// </summary>
-		internal virtual void SplitQueue(int code, string text)
+		internal virtual void SetCodeText(int code, string text)
 		{
 			this.codeMap[code] = text;
 		}
@@ -71,13 +71,13 @@ namespace Mivoza.Pdf.Core.Encodings
 		/// <param name="text">The text the code stands for.</param>
 		public void Add(int code, string text)
 		{
-			this.SplitQueue(code, text);
+			this.SetCodeText(code, text);
 		}
 
 		/// <summary>
 		/// Encodes text, one byte a character; a character that no code maps to becomes '?'.
 		/// </summary>
-		internal virtual byte[] SelectClient(string text)
+		internal virtual byte[] Encode(string text)
 		{
 			byte[] bytes = new byte[text.Length];
 			for (int i = 0; i < text.Length; i++)
@@ -98,9 +98,9 @@ namespace Mivoza.Pdf.Core.Encodings
 		/// <summary>
 		/// Encodes text into buffer and returns the number of bytes written.
 		/// </summary>
-		internal int SelectClient(string text, byte[] buffer)
+		internal int Encode(string text, byte[] buffer)
 		{
-			byte[] bytes = this.SelectClient(text);
+			byte[] bytes = this.Encode(text);
 			System.Array.Copy(bytes, buffer, bytes.Length);
 			return bytes.Length;
 		}
@@ -108,20 +108,20 @@ namespace Mivoza.Pdf.Core.Encodings
 		/// <summary>
 		/// Decodes all of the bytes.
 		/// </summary>
-		internal string SplitSelection(byte[] data)
+		internal string Decode(byte[] data)
 		{
-			return this.SplitSelection(data, 0, data.Length);
+			return this.Decode(data, 0, data.Length);
 		}
 
 		/// <summary>
 		/// Decodes count bytes from offset, one byte a code; codes without text are left out.
 		/// </summary>
-		internal virtual string SplitSelection(byte[] data, int offset, int count)
+		internal virtual string Decode(byte[] data, int offset, int count)
 		{
 			System.Text.StringBuilder builder = new System.Text.StringBuilder(count);
 			for (int i = offset; i < offset + count; i++)
 			{
-				builder.Append(this.CloneDialog(data[i]));
+				builder.Append(this.GetCharacters(data[i]));
 			}
 			return builder.ToString();
 		}
@@ -150,7 +150,7 @@ namespace Mivoza.Pdf.Core.Encodings
 		/// Tells whether the text holds a character that WinAnsiEncoding cannot write, so that it
 		/// must be written as UTF-16.
 		/// </summary>
-		internal static bool AttachPath(string text)
+		internal static bool RequiresUnicode(string text)
 		{
 			for (int i = 0; i < text.Length; i++)
 			{

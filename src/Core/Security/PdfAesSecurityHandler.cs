@@ -51,11 +51,11 @@ namespace Mivoza.Pdf.Core.Security
         /// owner password (algorithms 8, 9 and 10); shorter keys follow the RC4 revisions.
         /// </summary>
         /// <param name="ownerEntry">The O entry read from a file, or null when writing.</param>
-        internal override void InsertOutline(byte[] ownerEntry)
+        internal override void ComputeKeys(byte[] ownerEntry)
         {
             if (KeySize != 256)
             {
-                base.InsertOutline(ownerEntry);
+                base.ComputeKeys(ownerEntry);
                 return;
             }
             ProcessDomain = enhancedValidation ? 6 : 5;
@@ -67,7 +67,7 @@ namespace Mivoza.Pdf.Core.Security
             ownerKey = NewKeyEntry(owner, userKey);
             ownerEncryptedKey = WrapKey(true, PasswordHash(owner, ownerKey, 40, userKey), fileKey);
             byte[] permissions = NewBytes(16);
-            BitConverter.GetBytes((int)UncheckFile).CopyTo(permissions, 0);
+            BitConverter.GetBytes((int)Permissions).CopyTo(permissions, 0);
             permissions[4] = permissions[5] = permissions[6] = permissions[7] = 0xFF;
             permissions[8] = (byte)(EncryptMetadata ? 'T' : 'F');
             permissions[9] = (byte)'a';
@@ -87,7 +87,7 @@ namespace Mivoza.Pdf.Core.Security
         /// <param name="o">The O entry.</param>
         /// <param name="oe">The OE entry.</param>
         /// <param name="perms">The Perms entry.</param>
-        internal void ChangeGroup(bool isUser, byte[] u, byte[] ue, byte[] o, byte[] oe, byte[] perms)
+        internal void RecoverFileKey(bool isUser, byte[] u, byte[] ue, byte[] o, byte[] oe, byte[] perms)
         {
             if (isUser)
             {
@@ -104,7 +104,7 @@ namespace Mivoza.Pdf.Core.Security
                 byte[] permissions = WrapKey(false, fileKey, perms);
                 if (permissions[9] == 'a' && permissions[10] == 'd' && permissions[11] == 'b')
                 {
-                    UncheckFile = BitConverter.ToInt32(permissions, 0);
+                    Permissions = BitConverter.ToInt32(permissions, 0);
                 }
             }
         }
@@ -112,7 +112,7 @@ namespace Mivoza.Pdf.Core.Security
         /// <summary>
         /// Encrypts the bytes of a string with the key of its object.
         /// </summary>
-        internal override byte[] DisconnectPackage(byte[] data, int objectNumber, int generation)
+        internal override byte[] Encrypt(byte[] data, int objectNumber, int generation)
         {
             return data == null ? null : Crypt(true, data, objectNumber, generation);
         }
@@ -120,7 +120,7 @@ namespace Mivoza.Pdf.Core.Security
         /// <summary>
         /// Decrypts the bytes of a string with the key of its object.
         /// </summary>
-        internal override byte[] SplitToolbox(byte[] data, int objectNumber, int generation)
+        internal override byte[] Decrypt(byte[] data, int objectNumber, int generation)
         {
             return data == null ? null : Crypt(false, data, objectNumber, generation);
         }

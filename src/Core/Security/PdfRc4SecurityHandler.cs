@@ -18,7 +18,7 @@ namespace Mivoza.Pdf.Core.Security
         /// <summary>
         /// Encrypts the bytes of a string with the key of its object.
         /// </summary>
-        internal override byte[] DisconnectPackage(byte[] data, int objectNumber, int generation)
+        internal override byte[] Encrypt(byte[] data, int objectNumber, int generation)
         {
             return this.Crypt(data, objectNumber, generation);
         }
@@ -26,7 +26,7 @@ namespace Mivoza.Pdf.Core.Security
         /// <summary>
         /// Decrypts the bytes of a string with the key of its object.
         /// </summary>
-        internal override byte[] SplitToolbox(byte[] data, int objectNumber, int generation)
+        internal override byte[] Decrypt(byte[] data, int objectNumber, int generation)
         {
             return this.Crypt(data, objectNumber, generation);
         }

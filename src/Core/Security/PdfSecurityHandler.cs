@@ -12,7 +12,7 @@ namespace Mivoza.Pdf.Core.Security
         /// <summary>
         /// Prepares the handler for writing: derives the keys from the passwords and permissions.
         /// </summary>
-        internal abstract void QuoteForm();
+        internal abstract void PrepareForWriting();
 
         /// <summary>
         /// Encrypts the bytes of a string that belongs to the given object.
@@ -21,7 +21,7 @@ namespace Mivoza.Pdf.Core.Security
         /// <param name="objectNumber">The number of the object that holds the string.</param>
         /// <param name="generation">The generation number of that object.</param>
         /// <returns>The encrypted bytes.</returns>
-        internal abstract byte[] DisconnectPackage(byte[] data, int objectNumber, int generation);
+        internal abstract byte[] Encrypt(byte[] data, int objectNumber, int generation);
 
         /// <summary>
         /// Decrypts the bytes of a string that belongs to the given object.
@@ -30,7 +30,7 @@ namespace Mivoza.Pdf.Core.Security
         /// <param name="objectNumber">The number of the object that holds the string.</param>
         /// <param name="generation">The generation number of that object.</param>
         /// <returns>The plain bytes.</returns>
-        internal abstract byte[] SplitToolbox(byte[] data, int objectNumber, int generation);
+        internal abstract byte[] Decrypt(byte[] data, int objectNumber, int generation);
 
         /// <summary>
         /// Encrypts the data of a stream object, read from its current position.
@@ -39,7 +39,7 @@ namespace Mivoza.Pdf.Core.Security
         /// <param name="objectNumber">The number of the stream object.</param>
         /// <param name="generation">The generation number of the stream object.</param>
         /// <returns>The encrypted stream data.</returns>
-        internal abstract PdfStream DisconnectPackage(PdfStream data, int objectNumber, int generation);
+        internal abstract PdfStream Encrypt(PdfStream data, int objectNumber, int generation);
 
         /// <summary>
         /// Decrypts the data of a stream object, read from its current position.
@@ -48,7 +48,7 @@ namespace Mivoza.Pdf.Core.Security
         /// <param name="objectNumber">The number of the stream object.</param>
         /// <param name="generation">The generation number of the stream object.</param>
         /// <returns>The plain stream data.</returns>
-        internal abstract PdfStream SplitToolbox(PdfStream data, int objectNumber, int generation);
+        internal abstract PdfStream Decrypt(PdfStream data, int objectNumber, int generation);
 
         /// <summary>
         /// Gives the handler that encrypts or decrypts the data of a stream.

@@ -59,7 +59,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         set
         {
             managerInstance = value;
-            windowInstance = managerInstance != null ? PageService.ChangePciture.SelectClient(managerInstance) : null;
+            windowInstance = managerInstance != null ? PageService.ChangePciture.Encode(managerInstance) : null;
         }
     }
 
@@ -263,7 +263,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         }
     }
 
-    internal long UncheckFile
+    internal long Permissions
     {
         get
         {
@@ -275,7 +275,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         }
     }
 
-    internal byte[] FindAssistant
+    internal byte[] DocumentId
     {
         get
         {
@@ -296,12 +296,12 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         optionsSet = true;
     }
 
-    internal override void QuoteForm()
+    internal override void PrepareForWriting()
     {
-        InsertOutline(null);
+        ComputeKeys(null);
     }
 
-    internal virtual void InsertOutline(byte[] optionsSet)
+    internal virtual void ComputeKeys(byte[] optionsSet)
     {
         logAvailable = new ConnectionQueue();
         ListCommand();
@@ -332,7 +332,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
                 Array.Copy(optionsToken, 0, parentId, managerInstance.Length, 32 - windowInstance.Length);
             }
         }
-        byte[] array = !string.IsNullOrEmpty(timerCount) ? PageService.ChangePciture.SelectClient(timerCount) : windowInstance;
+        byte[] array = !string.IsNullOrEmpty(timerCount) ? PageService.ChangePciture.Encode(timerCount) : windowInstance;
         if (array == null || array.Length == 0)
         {
             Array.Copy(optionsToken, 0, windowCount, 0, 32);
@@ -351,7 +351,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         MemoryStream memoryStream = new MemoryStream();
         memoryStream.Write(parentId, 0, parentId.Length);
         memoryStream.Write(ownerKey, 0, ownerKey.Length);
-        long num = UncheckFile;
+        long num = Permissions;
         byte[] array = new byte[4];
         array[0] = (byte)num;
         array[1] = (byte)(num >> 8);
@@ -507,7 +507,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         }
     }
 
-    internal bool EnableGroup(byte[] optionsSet, byte[] managerInstance)
+    internal bool CheckUserPassword(byte[] optionsSet, byte[] managerInstance)
     {
         bool result = true;
         if (optionsSet == null)
@@ -536,7 +536,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
             {
                 return false;
             }
-            InsertOutline(managerInstance);
+            ComputeKeys(managerInstance);
             int num2 = (handlerSet != 128 && namesList != 3) ? 32 : 16;
             if (optionsSet.Length < num2)
             {
@@ -554,7 +554,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         return result;
     }
 
-    internal bool DetachStream(byte[] optionsSet, byte[] managerInstance)
+    internal bool CheckOwnerPassword(byte[] optionsSet, byte[] managerInstance)
     {
         if (handlerSet == 256)
         {
@@ -612,7 +612,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
             }
         }
         windowInstance = array9;
-        return EnableGroup(optionsSet, managerInstance);
+        return CheckUserPassword(optionsSet, managerInstance);
     }
 
     /// <summary>
@@ -711,12 +711,12 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         return k;
     }
 
-    internal override byte[] DisconnectPackage(byte[] optionsSet, int managerInstance, int timerCount)
+    internal override byte[] Encrypt(byte[] optionsSet, int managerInstance, int timerCount)
     {
         return optionsSet;
     }
 
-    internal override byte[] SplitToolbox(byte[] optionsSet, int managerInstance, int timerCount)
+    internal override byte[] Decrypt(byte[] optionsSet, int managerInstance, int timerCount)
     {
         return optionsSet;
     }
@@ -724,17 +724,17 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
     /// <summary>
     /// Encrypts the data of a stream with the key of its object, through the overload for bytes.
     /// </summary>
-    internal override PdfStream DisconnectPackage(PdfStream optionsSet, int managerInstance, int timerCount)
+    internal override PdfStream Encrypt(PdfStream optionsSet, int managerInstance, int timerCount)
     {
-        return ToStream(DisconnectPackage(ReadAll(optionsSet), managerInstance, timerCount));
+        return ToStream(Encrypt(ReadAll(optionsSet), managerInstance, timerCount));
     }
 
     /// <summary>
     /// Decrypts the data of a stream with the key of its object, through the overload for bytes.
     /// </summary>
-    internal override PdfStream SplitToolbox(PdfStream optionsSet, int managerInstance, int timerCount)
+    internal override PdfStream Decrypt(PdfStream optionsSet, int managerInstance, int timerCount)
     {
-        return ToStream(SplitToolbox(ReadAll(optionsSet), managerInstance, timerCount));
+        return ToStream(Decrypt(ReadAll(optionsSet), managerInstance, timerCount));
     }
 
     internal override PdfCosDictionaryContainer DisableAction()
@@ -744,7 +744,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         pdfCosDictionary[XmlFileSite.SaveToolbox(36609)] = new PdfCosNumber((double)handlerSet);
         pdfCosDictionary[XmlFileSite.SaveToolbox(1676)] = new PdfCosString(ownerKey);
         pdfCosDictionary[XmlFileSite.SaveToolbox(452)] = new PdfCosString(userKey);
-        pdfCosDictionary[XmlFileSite.SaveToolbox(188)] = new PdfCosNumber((double)(int)UncheckFile);
+        pdfCosDictionary[XmlFileSite.SaveToolbox(188)] = new PdfCosNumber((double)(int)Permissions);
         PdfCosDictionaryContainer result = new PdfCosDictionaryContainer(pdfCosDictionary);
         return result;
     }
@@ -794,7 +794,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         return new RegistryTable();
     }
 
-    internal static PdfSecurityHandler ShowProject(PdfCosDictionaryContainer optionsSet, byte[] managerInstance, string timerCount)
+    internal static PdfSecurityHandler CreateAndAuthenticate(PdfCosDictionaryContainer optionsSet, byte[] managerInstance, string timerCount)
     {
         if (optionsSet == null)
         {
@@ -805,11 +805,11 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         byte[] previousManager;
         byte[] currentLine;
         byte[] queryID;
-        PdfStandardSecurityHandler pdfStandardSecurityHandler = CloneConnection(optionsSet, managerInstance, timerCount, out handlerSet, out namesList, out previousManager, out currentLine, out queryID);
-        bool flag = pdfStandardSecurityHandler.EnableGroup(handlerSet, namesList);
+        PdfStandardSecurityHandler pdfStandardSecurityHandler = CreateFromEncryptionDictionary(optionsSet, managerInstance, timerCount, out handlerSet, out namesList, out previousManager, out currentLine, out queryID);
+        bool flag = pdfStandardSecurityHandler.CheckUserPassword(handlerSet, namesList);
         if (!flag)
         {
-            bool flag2 = pdfStandardSecurityHandler.DetachStream(handlerSet, namesList);
+            bool flag2 = pdfStandardSecurityHandler.CheckOwnerPassword(handlerSet, namesList);
             if (!flag2)
             {
                 throw new ClientDictionary(XmlFileSite.SaveToolbox(158004));
@@ -817,26 +817,26 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         }
         if (pdfStandardSecurityHandler.KeySize == 256)
         {
-            (pdfStandardSecurityHandler as PdfAesSecurityHandler).ChangeGroup(flag, handlerSet, previousManager, namesList, currentLine, queryID);
+            (pdfStandardSecurityHandler as PdfAesSecurityHandler).RecoverFileKey(flag, handlerSet, previousManager, namesList, currentLine, queryID);
         }
         return pdfStandardSecurityHandler;
     }
 
-    internal static PdfStandardSecurityHandler CloneConnection(PdfCosDictionaryContainer optionsSet, byte[] managerInstance, string timerCount, out byte[] handlerSet, out byte[] namesList, out byte[] previousManager, out byte[] currentLine, out byte[] queryID)
+    internal static PdfStandardSecurityHandler CreateFromEncryptionDictionary(PdfCosDictionaryContainer optionsSet, byte[] managerInstance, string timerCount, out byte[] handlerSet, out byte[] namesList, out byte[] previousManager, out byte[] currentLine, out byte[] queryID)
     {
-        string text = optionsSet.ConnectPath(XmlFileSite.SaveToolbox(157970), "");
+        string text = optionsSet.GetStringOrDefault(XmlFileSite.SaveToolbox(157970), "");
         if (text != XmlFileSite.SaveToolbox(157985))
         {
             throw new TextFileTree(XmlFileSite.SaveToolbox(158091));
         }
-        int num = optionsSet.CloneConnection(XmlFileSite.SaveToolbox(168), -1);
-        int num2 = optionsSet.CloneConnection(XmlFileSite.SaveToolbox(14009), -1);
+        int num = optionsSet.GetIntegerOrDefault(XmlFileSite.SaveToolbox(168), -1);
+        int num2 = optionsSet.GetIntegerOrDefault(XmlFileSite.SaveToolbox(14009), -1);
         if ((num != 1 || num2 != 2) && (num != 1 || num2 != 3) && (num != 2 || num2 != 3) && (num != 2 || num2 != 2) && (num != 5 || num2 != 5) && (num != 5 || num2 != 6) && (num != 4 || num2 != 4))
         {
             throw new TextFileTree(XmlFileSite.SaveToolbox(158144));
         }
-        long num3 = (long)optionsSet.ShowProject(XmlFileSite.SaveToolbox(188), -1.0);
-        int num4 = optionsSet.CloneConnection(XmlFileSite.SaveToolbox(36609), -1);
+        long num3 = (long)optionsSet.GetNumberOrDefault(XmlFileSite.SaveToolbox(188), -1.0);
+        int num4 = optionsSet.GetIntegerOrDefault(XmlFileSite.SaveToolbox(36609), -1);
         handlerSet = optionsSet.TestConnection(XmlFileSite.SaveToolbox(452), null);
         if (handlerSet == null)
         {
@@ -849,14 +849,14 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         PdfStandardSecurityHandler pdfStandardSecurityHandler = null;
         if ((num == 4 && num2 == 4) || (num == 5 && num2 == 6) || (num == 5 && num2 == 5))
         {
-            string text2 = optionsSet.ConnectPath(XmlFileSite.SaveToolbox(158265), "");
+            string text2 = optionsSet.GetStringOrDefault(XmlFileSite.SaveToolbox(158265), "");
             PdfCosDictionary pdfCosDictionary = optionsSet[PdfNames.CF] as PdfCosDictionary;
             if (pdfCosDictionary != null)
             {
                 PdfCosDictionary pdfCosDictionary2 = pdfCosDictionary[text2] as PdfCosDictionary;
                 if (pdfCosDictionary2 != null)
                 {
-                    string text3 = pdfCosDictionary2.ConnectPath(XmlFileSite.SaveToolbox(158276), "");
+                    string text3 = pdfCosDictionary2.GetStringOrDefault(XmlFileSite.SaveToolbox(158276), "");
                     if (text3 == XmlFileSite.SaveToolbox(158285) || text3 == XmlFileSite.SaveToolbox(158298))
                     {
                         pdfStandardSecurityHandler = new PdfAesSecurityHandler();
@@ -875,17 +875,17 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
             {
                 pdfStandardSecurityHandler = num == 5 ? (PdfStandardSecurityHandler)new PdfAesSecurityHandler { UseEnhancedPasswordValidation = num2 == 6 } : new PdfRc4SecurityHandler();
             }
-            pdfStandardSecurityHandler.EncryptMetadata = optionsSet.CloseAssembly(XmlFileSite.SaveToolbox(158311), true);
+            pdfStandardSecurityHandler.EncryptMetadata = optionsSet.GetBooleanOrDefault(XmlFileSite.SaveToolbox(158311), true);
         }
         else
         {
             pdfStandardSecurityHandler = new PdfRc4SecurityHandler();
         }
-        pdfStandardSecurityHandler.UncheckFile = num3;
+        pdfStandardSecurityHandler.Permissions = num3;
         pdfStandardSecurityHandler.ProcessDomain = num2;
         pdfStandardSecurityHandler.UserPassword = timerCount;
         pdfStandardSecurityHandler.OwnerPassword = timerCount;
-        pdfStandardSecurityHandler.FindAssistant = managerInstance;
+        pdfStandardSecurityHandler.DocumentId = managerInstance;
         if (num == 1)
         {
             pdfStandardSecurityHandler.KeySize = 40;

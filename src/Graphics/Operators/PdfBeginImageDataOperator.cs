@@ -110,7 +110,7 @@ namespace Mivoza.Pdf.Graphics.Operators
                     }
                     else
                     {
-                        entry.Value.QuoteForm(serializer, 0);
+                        entry.Value.Write(serializer, 0);
                     }
                     // Each key/value pair ends on its own line, so the next key never runs into
                     // the previous value.

@@ -104,7 +104,7 @@ namespace Mivoza.Pdf.Graphics.Operators
                 // of adding them to the document's object table.
                 MenuItemConverter serializer = new MenuItemConverter(0, stream, new RegistryTable(), false);
 
-                properties.QuoteForm(serializer, 0);
+                properties.Write(serializer, 0);
 
                 stream.WriteByte((byte)32);
             }

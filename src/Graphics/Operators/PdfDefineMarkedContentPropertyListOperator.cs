@@ -103,7 +103,7 @@ namespace Mivoza.Pdf.Graphics.Operators
                 // indirect objects.
                 MenuItemConverter serializer = new MenuItemConverter(0, stream, new RegistryTable(), false);
 
-                properties.QuoteForm(serializer, 0);
+                properties.Write(serializer, 0);
 
                 stream.WriteByte((byte)32);
             }

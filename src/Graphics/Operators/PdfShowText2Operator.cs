@@ -71,7 +71,7 @@ namespace Mivoza.Pdf.Graphics.Operators
                         // Raw bytes take precedence over the string value, so a string built from
                         // binary data is written unchanged.
                         byte[] buffer = str.BinaryValue != null ? str.BinaryValue : VectorDictionary.UpdateResource(str.Value);
-                        str.CopyQueue(stream, buffer);
+                        str.WriteLiteralString(stream, buffer);
                     }
                 }
 

@@ -58,7 +58,7 @@ namespace Mivoza.Pdf.Graphics.Operators
                 // through the conversion.
                 byte[] buffer = text.BinaryValue != null ? text.BinaryValue : VectorDictionary.UpdateResource(text.Value);
 
-                text.CopyQueue(stream, buffer);
+                text.WriteLiteralString(stream, buffer);
                 base.AttachQueue(stream);
             }
         }

@@ -94,7 +94,7 @@ namespace Mivoza.Pdf.Graphics.Operators
                 // Raw bytes are used as they stand. Only the text value is converted.
                 byte[] buffer = text.BinaryValue != null ? text.BinaryValue : VectorDictionary.UpdateResource(text.Value);
                 
-                text.CopyQueue(stream, buffer);
+                text.WriteLiteralString(stream, buffer);
                 base.AttachQueue(stream);
             }
         }

@@ -57,7 +57,7 @@ namespace Mivoza.Pdf.Graphics.Operators
                 // Binary content takes precedence over the text value.
                 byte[] buffer = text.BinaryValue != null ? text.BinaryValue : VectorDictionary.UpdateResource(text.Value);
                 
-                text.CopyQueue(stream, buffer);
+                text.WriteLiteralString(stream, buffer);
                 base.AttachQueue(stream);
             }
         }

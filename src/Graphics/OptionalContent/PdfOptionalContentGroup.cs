@@ -76,7 +76,7 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
             // Returns null when the dictionary has no name entry.
             get
             {
-                return dictionary.ConnectPath(XmlFileSite.SaveToolbox(3288), null);
+                return dictionary.GetStringOrDefault(XmlFileSite.SaveToolbox(3288), null);
             }
             set
             {
@@ -139,7 +139,7 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
 
                     if (view != null)
                     {
-                        String state = view.ConnectPath(XmlFileSite.SaveToolbox(184488), System.String.Empty);
+                        String state = view.GetStringOrDefault(XmlFileSite.SaveToolbox(184488), System.String.Empty);
                         if (state == (XmlFileSite.SaveToolbox(181233)))
                         {
                             result = PdfOptionalContentGroupVisibilityState.AlwaysVisible;
@@ -215,7 +215,7 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
 
                     if (print != null)
                     {
-                        String state = print.ConnectPath(XmlFileSite.SaveToolbox(181988), System.String.Empty);
+                        String state = print.GetStringOrDefault(XmlFileSite.SaveToolbox(181988), System.String.Empty);
                         if (state == (XmlFileSite.SaveToolbox(181233)))
                         {
                             result = PdfOptionalContentGroupPrintState.AlwaysPrint;
@@ -284,7 +284,7 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
 
                     if (print != null)
                     {
-                        String state = print.ConnectPath(XmlFileSite.SaveToolbox(178908), System.String.Empty);
+                        String state = print.GetStringOrDefault(XmlFileSite.SaveToolbox(178908), System.String.Empty);
                         if (state == (XmlFileSite.SaveToolbox(181233)))
                         {
                             result = PdfOptionalContentGroupExportState.AlwaysExport;

@@ -16,7 +16,7 @@ namespace Mivoza.Pdf.Tests.Content
             provider.Prefix = prefix;
             provider.Suffix = suffix;
 
-            Assert.Equal(expected, provider.SplitQueue(pageIndex));
+            Assert.Equal(expected, provider.GetBatesNumber(pageIndex));
         }
     }
 }

@@ -205,7 +205,7 @@ namespace Mivoza.Pdf.Tests.Content
 
             copy.HandleOperator(PdfContentStreamOperatorType.ShowText4, new double[] { 2, 2, 0.5 }, new List<PdfCosObject> { new PdfCosString("x") });
 
-            Assert.Equal("2 0.5 (x) \" ", Encoding.Latin1.GetString(output.UncheckDatabase()));
+            Assert.Equal("2 0.5 (x) \" ", Encoding.Latin1.GetString(output.ToArray()));
         }
 
         [Fact]

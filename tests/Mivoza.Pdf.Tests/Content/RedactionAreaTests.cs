@@ -71,7 +71,7 @@ namespace Mivoza.Pdf.Tests.Content
             parser.ParseContent(input, true, true);
 
             // The dictionary and data go with BI, and EI stays apart from the array after it.
-            Assert.Equal("q BI ID \u0001\u0002 EI\n[(A) -500] TJ Q", Encoding.Latin1.GetString(parser.ListServer.UncheckDatabase()));
+            Assert.Equal("q BI ID \u0001\u0002 EI\n[(A) -500] TJ Q", Encoding.Latin1.GetString(parser.ListServer.ToArray()));
         }
 
         // A cut string is written as a TJ array, which neither moves to the next line nor sets
@@ -89,7 +89,7 @@ namespace Mivoza.Pdf.Tests.Content
 
             OptionsService.WriteLineMove(output, op, state);
 
-            Assert.Equal(expected, Encoding.Latin1.GetString(output.UncheckDatabase()));
+            Assert.Equal(expected, Encoding.Latin1.GetString(output.ToArray()));
         }
 
         [Fact]
@@ -139,7 +139,7 @@ namespace Mivoza.Pdf.Tests.Content
             image.ListPath(7, -1, 0);
             image.EnableContext(8, 2, 12, 5);
 
-            Assert.Equal(new byte[] { 0xFE, 0xFF, 0xE3, 0xFF, 0xFF, 0x3F }, data.UncheckDatabase());
+            Assert.Equal(new byte[] { 0xFE, 0xFF, 0xE3, 0xFF, 0xFF, 0x3F }, data.ToArray());
         }
     }
 }

@@ -16,11 +16,11 @@ namespace Mivoza.Pdf.Tests.Core
         [Fact]
         public void WrittenStringIsReadBackWithTheKeyOfItsObject()
         {
-            PdfRc4SecurityHandler handler = new PdfRc4SecurityHandler { FindAssistant = Enumerable.Range(0, 16).Select(i => (byte)i).ToArray() };
-            handler.InsertOutline(null);
+            PdfRc4SecurityHandler handler = new PdfRc4SecurityHandler { DocumentId = Enumerable.Range(0, 16).Select(i => (byte)i).ToArray() };
+            handler.ComputeKeys(null);
 
             MemoryStream output = new MemoryStream();
-            new PdfCosString(Text).QuoteForm(new MenuItemConverter(1, output, handler, false), 5);
+            new PdfCosString(Text).Write(new MenuItemConverter(1, output, handler, false), 5);
             byte[] written = output.ToArray();
 
             Assert.DoesNotContain("Secret", Encoding.ASCII.GetString(written));
@@ -33,12 +33,12 @@ namespace Mivoza.Pdf.Tests.Core
         [Fact]
         public void CopyOfABinaryStringIsWrittenWithItsBytes()
         {
-            PdfRc4SecurityHandler handler = new PdfRc4SecurityHandler { FindAssistant = Enumerable.Range(0, 16).Select(i => (byte)i).ToArray() };
-            handler.InsertOutline(null);
-            PdfCosObject copy = new PdfCosString(Encoding.ASCII.GetBytes(Text)).SplitToolbox();
+            PdfRc4SecurityHandler handler = new PdfRc4SecurityHandler { DocumentId = Enumerable.Range(0, 16).Select(i => (byte)i).ToArray() };
+            handler.ComputeKeys(null);
+            PdfCosObject copy = new PdfCosString(Encoding.ASCII.GetBytes(Text)).DeepCopy();
 
             MemoryStream output = new MemoryStream();
-            copy.QuoteForm(new MenuItemConverter(1, output, handler, false), 5);
+            copy.Write(new MenuItemConverter(1, output, handler, false), 5);
 
             Assert.Equal(Text, Read(output.ToArray(), "5 0 obj ", handler));
         }

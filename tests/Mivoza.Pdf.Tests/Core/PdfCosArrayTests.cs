@@ -9,12 +9,12 @@ namespace Mivoza.Pdf.Tests.Core
         public void ClearingAnUnchangedArrayMarksItModifiedForAnIncrementalSave()
         {
             PdfCosArray array = new PdfCosArray(1, 2);
-            array.InsertOutline = false;
+            array.IsModified = false;
 
             array.Clear();
 
             Assert.Equal(0, array.Length);
-            Assert.True(array.InsertOutline);
+            Assert.True(array.IsModified);
         }
     }
 }

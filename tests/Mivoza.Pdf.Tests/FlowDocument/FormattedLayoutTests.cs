@@ -234,7 +234,7 @@ namespace Mivoza.Pdf.Tests.FlowDocument
             first.SpacingAfter = 4;
             PdfFlowTextContent text = new PdfFlowTextContent(Content(first, Paragraph("dddd eeee ffff")));
 
-            PdfFlowContent[] parts = text.DetachStream(50, 40);
+            PdfFlowContent[] parts = text.SplitContent(50, 40);
 
             Assert.Equal(40, ((PdfFlowTextContent)parts[0]).ShowProject.Height, 9);
             Assert.Equal("ffff", ((PdfFlowTextContent)parts[1]).ShowProject.ToString());

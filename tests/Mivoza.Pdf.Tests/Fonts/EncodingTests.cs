@@ -19,13 +19,13 @@ namespace Mivoza.Pdf.Tests.Fonts
         [InlineData(0xE9, '\u00E9')]
         public void WinAnsiDecodesCodes(int code, char expected)
         {
-            Assert.Equal(expected.ToString(), PageService.ChangePciture.SplitSelection(new[] { (byte)code }));
+            Assert.Equal(expected.ToString(), PageService.ChangePciture.Decode(new[] { (byte)code }));
         }
 
         [Fact]
         public void WinAnsiEncodesTypographicCharactersAndReplacesUnknownOnes()
         {
-            Assert.Equal(new byte[] { 0x80, 0x97, 0x41, (byte)'?' }, PageService.ChangePciture.SelectClient("\u20AC\u2014A\u4E2D"));
+            Assert.Equal(new byte[] { 0x80, 0x97, 0x41, (byte)'?' }, PageService.ChangePciture.Encode("\u20AC\u2014A\u4E2D"));
         }
 
         [Fact]
@@ -36,7 +36,7 @@ namespace Mivoza.Pdf.Tests.Fonts
             {
                 all[i] = (byte)i;
             }
-            Assert.Equal(all, PageService.ChangePciture.SelectClient(PageService.ChangePciture.SplitSelection(all)));
+            Assert.Equal(all, PageService.ChangePciture.Encode(PageService.ChangePciture.Decode(all)));
         }
 
         [Theory]
@@ -45,7 +45,7 @@ namespace Mivoza.Pdf.Tests.Fonts
         [InlineData(0xDE, "\uFB01")]
         public void MacRomanDecodesUpperHalf(int code, string expected)
         {
-            Assert.Equal(expected, new string(ActivatorInvoker.ChangePciture.CloneDialog(code)));
+            Assert.Equal(expected, new string(ActivatorInvoker.ChangePciture.GetCharacters(code)));
         }
 
         [Theory]
@@ -56,41 +56,41 @@ namespace Mivoza.Pdf.Tests.Fonts
         [InlineData(0xFB, "\u00DF")]
         public void StandardEncodingDecodesCodes(int code, string expected)
         {
-            Assert.Equal(expected, new string(SymbolCollection.ChangePciture.CloneDialog(code)));
+            Assert.Equal(expected, new string(SymbolCollection.ChangePciture.GetCharacters(code)));
         }
 
         [Fact]
         public void StandardEncodingHasNoTextForUnusedCodes()
         {
-            Assert.Null(SymbolCollection.ChangePciture.CloneDialog(0x80));
-            Assert.Null(SymbolCollection.ChangePciture.CloneDialog(0xA0));
+            Assert.Null(SymbolCollection.ChangePciture.GetCharacters(0x80));
+            Assert.Null(SymbolCollection.ChangePciture.GetCharacters(0xA0));
         }
 
         [Fact]
         public void DifferencesOverrideACopyAndKeepLigatures()
         {
             PageService encoding = new PageService();
-            encoding.SplitQueue(0x41, "\u00DF");
-            encoding.SplitQueue(0x42, "fi");
-            Assert.Equal("\u00DFfiC", encoding.SplitSelection(new byte[] { 0x41, 0x42, 0x43 }));
-            Assert.Equal(new byte[] { 0x41 }, encoding.SelectClient("\u00DF"));
-            Assert.Equal("A", PageService.ChangePciture.SplitSelection(new byte[] { 0x41 }));
+            encoding.SetCodeText(0x41, "\u00DF");
+            encoding.SetCodeText(0x42, "fi");
+            Assert.Equal("\u00DFfiC", encoding.Decode(new byte[] { 0x41, 0x42, 0x43 }));
+            Assert.Equal(new byte[] { 0x41 }, encoding.Encode("\u00DF"));
+            Assert.Equal("A", PageService.ChangePciture.Decode(new byte[] { 0x41 }));
         }
 
         [Fact]
         public void Ucs2EncodingWritesTwoBytesPerCharacter()
         {
-            byte[] bytes = DockingPaneTree.ChangePciture.SelectClient("A\u00E9\u4E2D");
+            byte[] bytes = DockingPaneTree.ChangePciture.Encode("A\u00E9\u4E2D");
             Assert.Equal(new byte[] { 0x00, 0x41, 0x00, 0xE9, 0x4E, 0x2D }, bytes);
-            Assert.Equal("A\u00E9\u4E2D", DockingPaneTree.ChangePciture.SplitSelection(bytes));
+            Assert.Equal("A\u00E9\u4E2D", DockingPaneTree.ChangePciture.Decode(bytes));
         }
 
         [Fact]
         public void IdentityEncodingHasTextOnlyWhereSet()
         {
             ConnectionContext encoding = new ConnectionContext();
-            encoding.SplitQueue(0x0102, "x");
-            Assert.Equal("x", encoding.SplitSelection(new byte[] { 0x01, 0x02, 0x00, 0x41 }));
+            encoding.SetCodeText(0x0102, "x");
+            Assert.Equal("x", encoding.Decode(new byte[] { 0x01, 0x02, 0x00, 0x41 }));
         }
 
         [Theory]
@@ -99,7 +99,7 @@ namespace Mivoza.Pdf.Tests.Fonts
         [InlineData("\u0100", true)]
         public void TextNeedsUtf16OnlyOutsideWinAnsi(string text, bool expected)
         {
-            Assert.Equal(expected, PdfEncoding.AttachPath(text));
+            Assert.Equal(expected, PdfEncoding.RequiresUnicode(text));
         }
 
         [Fact]
@@ -117,7 +117,7 @@ namespace Mivoza.Pdf.Tests.Fonts
         [InlineData("alpha", '\u03B1')]
         public void GlyphNamesGiveUnicode(string name, char expected)
         {
-            Assert.Equal(expected, PdfAdobeGlyphList.SaveToolbox[name]);
+            Assert.Equal(expected, PdfAdobeGlyphList.UnicodeByGlyphName[name]);
         }
 
         // A name the glyph list lacks gives the code point it carries; a surrogate is no character.

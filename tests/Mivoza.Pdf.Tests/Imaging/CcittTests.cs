@@ -16,7 +16,7 @@ namespace Mivoza.Pdf.Tests.Imaging
             // 8 all-white rows: each is one V0 code "1"; EOFB is two EOLs, 000000000001 twice.
             byte[] image = new byte[FaxWidth / 8 * 8];
 
-            byte[] coded = new CcittEncoder(FaxWidth, 8, new MemoryStream(image)).Encode().UncheckDatabase();
+            byte[] coded = new CcittEncoder(FaxWidth, 8, new MemoryStream(image)).Encode().ToArray();
 
             Assert.Equal(new byte[] { 0xFF, 0x00, 0x10, 0x01 }, coded);
         }
@@ -29,7 +29,7 @@ namespace Mivoza.Pdf.Tests.Imaging
             byte[] row = new byte[FaxWidth / 8];
             row[0] = 0xC0;
 
-            byte[] coded = new CcittEncoder(FaxWidth, 1, new MemoryStream(row)).Encode().UncheckDatabase();
+            byte[] coded = new CcittEncoder(FaxWidth, 1, new MemoryStream(row)).Encode().ToArray();
 
             Assert.Equal(new byte[] { 0x26, 0xBC, 0x00, 0x40, 0x04 }, coded);
         }
@@ -41,7 +41,7 @@ namespace Mivoza.Pdf.Tests.Imaging
             // 2 is white under it (H 001, white 16 101010, black 0 0000110111), then EOFB.
             byte[] image = { 0x00, 0x3F, 0x00, 0x00 };
 
-            byte[] coded = new CcittEncoder(16, 2, new MemoryStream(image)).Encode().UncheckDatabase();
+            byte[] coded = new CcittEncoder(16, 2, new MemoryStream(image)).Encode().ToArray();
 
             Assert.Equal(new byte[] { 0x27, 0x23, 0x50, 0x6E, 0x00, 0x20, 0x02 }, coded);
         }
@@ -53,7 +53,7 @@ namespace Mivoza.Pdf.Tests.Imaging
             // 1728 + 0). Without parameters K is 0, Columns 1728 and black comes out as 0.
             byte[] coded = { 0x35, 0xD8, 0x33, 0x4D, 0x9A, 0x80 };
 
-            byte[] rows = new DirectoryQueue(null).DisconnectPane(new MemoryStream(coded)).UncheckDatabase();
+            byte[] rows = new DirectoryQueue(null).DisconnectPane(new MemoryStream(coded)).ToArray();
 
             Assert.Equal(2 * FaxWidth / 8, rows.Length);
             Assert.Equal(0x3F, rows[0]);
@@ -70,7 +70,7 @@ namespace Mivoza.Pdf.Tests.Imaging
             DirectoryQueue decoder = new DirectoryQueue(null);
             typeof(DirectoryQueue).GetField("byteAlign", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(decoder, true);
 
-            byte[] rows = decoder.DisconnectPane(new MemoryStream(coded)).UncheckDatabase();
+            byte[] rows = decoder.DisconnectPane(new MemoryStream(coded)).ToArray();
 
             Assert.Equal(2 * FaxWidth / 8, rows.Length);
             Assert.Equal(0xF9, rows[FaxWidth / 8 + 1]);

@@ -21,7 +21,7 @@ namespace Mivoza.Pdf.Tests.Imaging
 
             PdfBlockStream decoded = new LineScope(null).DetachMenu(new MemoryStream(coded));
 
-            Assert.Equal("ABABABA", Encoding.ASCII.GetString(decoded.UncheckDatabase()));
+            Assert.Equal("ABABABA", Encoding.ASCII.GetString(decoded.ToArray()));
         }
 
         [Fact]
@@ -54,7 +54,7 @@ namespace Mivoza.Pdf.Tests.Imaging
 
             PdfBlockStream pixels = ClientList.EditBuilder(new MemoryStream(passes), 2, 2, 1);
 
-            Assert.Equal(new byte[] { 10, 20, 30, 35 }, pixels.UncheckDatabase());
+            Assert.Equal(new byte[] { 10, 20, 30, 35 }, pixels.ToArray());
         }
 
         [Theory]
@@ -70,7 +70,7 @@ namespace Mivoza.Pdf.Tests.Imaging
 
             PdfBlockStream pixels = ClientList.EditBuilder(new MemoryStream(passes), 1, 4, 1);
 
-            Assert.Equal(new byte[] { 10, 20, 30, 40 }, pixels.UncheckDatabase());
+            Assert.Equal(new byte[] { 10, 20, 30, 40 }, pixels.ToArray());
         }
 
         [Fact]
@@ -96,7 +96,7 @@ namespace Mivoza.Pdf.Tests.Imaging
 
             Stream samples = new MemoryConverter(null).SaveToolbox(new MemoryStream(marked));
 
-            Assert.Equal(new byte[] { 200, 200, 200 }, ((PdfBlockStream)samples).UncheckDatabase()[..3]);
+            Assert.Equal(new byte[] { 200, 200, 200 }, ((PdfBlockStream)samples).ToArray()[..3]);
         }
 
         /// <summary>
@@ -159,7 +159,7 @@ namespace Mivoza.Pdf.Tests.Imaging
 
             PdfBlockStream samples = new ProjectToken().OrderPlugin(new MemoryStream(codestream.ToArray()));
 
-            Assert.Equal(expected, samples.UncheckDatabase());
+            Assert.Equal(expected, samples.ToArray());
         }
 
         [Fact]
@@ -174,7 +174,7 @@ namespace Mivoza.Pdf.Tests.Imaging
 
             PdfBlockStream rows = new RegistryHelper(null).SaveToolbox(new MemoryStream(jbig2.ToArray()));
 
-            Assert.Equal(new byte[] { 0x3F, 0xC0 }, rows.UncheckDatabase());
+            Assert.Equal(new byte[] { 0x3F, 0xC0 }, rows.ToArray());
         }
 
         /// <summary>

@@ -73,66 +73,66 @@ namespace Mivoza.Pdf.Tests.Security
                 u = Rc4(fileKey.Select(b => (byte)(b ^ i)).ToArray(), u);
             }
 
-            Rc4Probe writer = new Rc4Probe { KeySize = keySize, EncryptMetadata = true, FindAssistant = Id };
-            writer.InsertOutline(null);
+            Rc4Probe writer = new Rc4Probe { KeySize = keySize, EncryptMetadata = true, DocumentId = Id };
+            writer.ComputeKeys(null);
             Assert.Equal(o, writer.O);
             Assert.Equal(u, writer.U.Take(u.Length).ToArray());
 
             // Algorithm 1: the object key of object 7, generation 0, then RC4.
             byte[] objectKey = Md5(fileKey, new byte[] { 7, 0, 0, 0, 0 }).Take(Math.Min(n + 5, 16)).ToArray();
-            byte[] cipher = writer.DisconnectPackage(Plain, 7, 0);
+            byte[] cipher = writer.Encrypt(Plain, 7, 0);
             Assert.Equal(Rc4(objectKey, Plain), cipher);
 
             // A reader given O and U accepts the empty user and owner passwords and decrypts.
-            PdfRc4SecurityHandler reader = new PdfRc4SecurityHandler { KeySize = keySize, FindAssistant = Id };
-            Assert.True(reader.DetachStream(writer.U, writer.O));
-            Assert.True(reader.EnableGroup(writer.U, writer.O));
-            PdfStream stream = reader.SplitToolbox(writer.DisconnectPackage(ToStream(Plain), 7, 0), 7, 0);
+            PdfRc4SecurityHandler reader = new PdfRc4SecurityHandler { KeySize = keySize, DocumentId = Id };
+            Assert.True(reader.CheckOwnerPassword(writer.U, writer.O));
+            Assert.True(reader.CheckUserPassword(writer.U, writer.O));
+            PdfStream stream = reader.Decrypt(writer.Encrypt(ToStream(Plain), 7, 0), 7, 0);
             Assert.Equal(Plain, ReadAll(stream));
         }
 
         [Fact]
         public void Rc4RoundTripsWithUserAndOwnerPasswords()
         {
-            Rc4Probe writer = new Rc4Probe { FindAssistant = Id, UserPassword = "user", OwnerPassword = "owner" };
-            writer.InsertOutline(null);
+            Rc4Probe writer = new Rc4Probe { DocumentId = Id, UserPassword = "user", OwnerPassword = "owner" };
+            writer.ComputeKeys(null);
             byte[] paddedUser = Concat(Encoding.ASCII.GetBytes("user"), Pad.Take(28).ToArray());
-            byte[] cipher = writer.DisconnectPackage(Plain, 7, 0);
+            byte[] cipher = writer.Encrypt(Plain, 7, 0);
             Assert.Equal(Rc4(ObjectKey(Md5(paddedUser, writer.O, AllPermissions, Id), 7, new byte[0]), Plain), cipher);
 
-            PdfRc4SecurityHandler user = new PdfRc4SecurityHandler { FindAssistant = Id, UserPassword = "user" };
-            Assert.True(user.EnableGroup(writer.U, writer.O));
-            Assert.Equal(Plain, user.SplitToolbox(cipher, 7, 0));
+            PdfRc4SecurityHandler user = new PdfRc4SecurityHandler { DocumentId = Id, UserPassword = "user" };
+            Assert.True(user.CheckUserPassword(writer.U, writer.O));
+            Assert.Equal(Plain, user.Decrypt(cipher, 7, 0));
 
-            PdfRc4SecurityHandler owner = new PdfRc4SecurityHandler { FindAssistant = Id, OwnerPassword = "owner" };
-            Assert.True(owner.DetachStream(writer.U, writer.O));
-            Assert.Equal(Plain, owner.SplitToolbox(cipher, 7, 0));
+            PdfRc4SecurityHandler owner = new PdfRc4SecurityHandler { DocumentId = Id, OwnerPassword = "owner" };
+            Assert.True(owner.CheckOwnerPassword(writer.U, writer.O));
+            Assert.Equal(Plain, owner.Decrypt(cipher, 7, 0));
 
-            Assert.False(new PdfRc4SecurityHandler { FindAssistant = Id, UserPassword = "owner" }.EnableGroup(writer.U, writer.O));
+            Assert.False(new PdfRc4SecurityHandler { DocumentId = Id, UserPassword = "owner" }.CheckUserPassword(writer.U, writer.O));
         }
 
         [Fact]
         public void AUserPasswordAloneAlsoKeysTheOwnerEntry()
         {
-            Rc4Probe rc4 = new Rc4Probe { FindAssistant = Id, UserPassword = "secret" };
-            rc4.InsertOutline(null);
-            Assert.False(new PdfRc4SecurityHandler { FindAssistant = Id }.DetachStream(rc4.U, rc4.O));
-            Assert.True(new PdfRc4SecurityHandler { FindAssistant = Id, OwnerPassword = "secret" }.DetachStream(rc4.U, rc4.O));
+            Rc4Probe rc4 = new Rc4Probe { DocumentId = Id, UserPassword = "secret" };
+            rc4.ComputeKeys(null);
+            Assert.False(new PdfRc4SecurityHandler { DocumentId = Id }.CheckOwnerPassword(rc4.U, rc4.O));
+            Assert.True(new PdfRc4SecurityHandler { DocumentId = Id, OwnerPassword = "secret" }.CheckOwnerPassword(rc4.U, rc4.O));
 
             AesProbe aes = new AesProbe { KeySize = 256, UserPassword = "secret" };
-            aes.InsertOutline(null);
-            Assert.False(new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = 5 }.DetachStream(aes.U, aes.O));
-            Assert.True(new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = 5, OwnerPassword = "secret" }.DetachStream(aes.U, aes.O));
+            aes.ComputeKeys(null);
+            Assert.False(new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = 5 }.CheckOwnerPassword(aes.U, aes.O));
+            Assert.True(new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = 5, OwnerPassword = "secret" }.CheckOwnerPassword(aes.U, aes.O));
         }
 
         [Fact]
         public void PlainMetadataTakesA128BitKeyWithTheRevision4Step()
         {
             // Version 4 revision 4 has no 40-bit key; its file key hashes FF FF FF FF after the ID.
-            Rc4Probe writer = new Rc4Probe { KeySize = 40, EncryptMetadata = false, FindAssistant = Id };
-            writer.InsertOutline(null);
+            Rc4Probe writer = new Rc4Probe { KeySize = 40, EncryptMetadata = false, DocumentId = Id };
+            writer.ComputeKeys(null);
             byte[] fileKey = Md5(Pad, writer.O, AllPermissions, Id, new byte[] { 0xFF, 0xFF, 0xFF, 0xFF });
-            Assert.Equal(Rc4(ObjectKey(fileKey, 7, new byte[0]), Plain), writer.DisconnectPackage(Plain, 7, 0));
+            Assert.Equal(Rc4(ObjectKey(fileKey, 7, new byte[0]), Plain), writer.Encrypt(Plain, 7, 0));
         }
 
         [Fact]
@@ -150,30 +150,30 @@ namespace Mivoza.Pdf.Tests.Security
                 EnableDocumentAssembly = false
             };
             // Printing (bit 3) alone: bits 1, 2, 4 to 6 and 9 to 12 clear, the others set.
-            Assert.Equal(-3900, (int)handler.UncheckFile);
+            Assert.Equal(-3900, (int)handler.Permissions);
         }
 
         [Fact]
         public void Aes128StringsAreStandardCbcAfterARandomIv()
         {
-            AesProbe writer = new AesProbe { FindAssistant = Id };
-            writer.InsertOutline(null);
+            AesProbe writer = new AesProbe { DocumentId = Id };
+            writer.ComputeKeys(null);
             byte[] objectKey = ObjectKey(Md5(Pad, writer.O, AllPermissions, Id), 9, Encoding.ASCII.GetBytes("sAlT"));
-            PdfAesSecurityHandler reader = new PdfAesSecurityHandler { FindAssistant = Id };
-            Assert.True(reader.EnableGroup(writer.U, writer.O));
+            PdfAesSecurityHandler reader = new PdfAesSecurityHandler { DocumentId = Id };
+            Assert.True(reader.CheckUserPassword(writer.U, writer.O));
 
-            byte[] cipher = writer.DisconnectPackage(Plain, 9, 0);
-            Assert.NotEqual(cipher.Take(16), writer.DisconnectPackage(Plain, 9, 0).Take(16));
+            byte[] cipher = writer.Encrypt(Plain, 9, 0);
+            Assert.NotEqual(cipher.Take(16), writer.Encrypt(Plain, 9, 0).Take(16));
             using (Aes aes = Aes.Create())
             {
                 aes.Key = objectKey;
                 Assert.Equal(Plain, aes.DecryptCbc(cipher.AsSpan(16), cipher.AsSpan(0, 16)));
                 byte[] iv = Enumerable.Repeat((byte)3, 16).ToArray();
-                Assert.Equal(Plain, reader.SplitToolbox(Concat(iv, aes.EncryptCbc(Plain, iv)), 9, 0));
+                Assert.Equal(Plain, reader.Decrypt(Concat(iv, aes.EncryptCbc(Plain, iv)), 9, 0));
 
                 // A last block whose padding bytes disagree is dropped; the blocks before it stay.
                 byte[] badPadding = Concat(Plain.Take(16).ToArray(), Enumerable.Repeat((byte)1, 15).ToArray(), new byte[] { 2 });
-                Assert.Equal(Plain.Take(16), reader.SplitToolbox(Concat(iv, aes.EncryptCbc(badPadding, iv, PaddingMode.None)), 9, 0));
+                Assert.Equal(Plain.Take(16), reader.Decrypt(Concat(iv, aes.EncryptCbc(badPadding, iv, PaddingMode.None)), 9, 0));
             }
         }
 
@@ -204,33 +204,33 @@ namespace Mivoza.Pdf.Tests.Security
             }
 
             PdfAesSecurityHandler user = new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = revision };
-            Assert.True(user.EnableGroup(u, o));
-            user.ChangeGroup(true, u, ue, o, oe, perms);
-            Assert.Equal(-3904, user.UncheckFile);
-            Assert.Equal(Plain, user.SplitToolbox(cipher, 3, 0));
+            Assert.True(user.CheckUserPassword(u, o));
+            user.RecoverFileKey(true, u, ue, o, oe, perms);
+            Assert.Equal(-3904, user.Permissions);
+            Assert.Equal(Plain, user.Decrypt(cipher, 3, 0));
 
             PdfAesSecurityHandler ownerReader = new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = revision, OwnerPassword = "Öwner" };
-            Assert.True(ownerReader.DetachStream(u, o));
-            ownerReader.ChangeGroup(false, u, ue, o, oe, perms);
-            Assert.Equal(Plain, ownerReader.SplitToolbox(cipher, 3, 0));
+            Assert.True(ownerReader.CheckOwnerPassword(u, o));
+            ownerReader.RecoverFileKey(false, u, ue, o, oe, perms);
+            Assert.Equal(Plain, ownerReader.Decrypt(cipher, 3, 0));
 
             PdfAesSecurityHandler wrong = new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = revision, OwnerPassword = "Owner" };
-            Assert.False(wrong.DetachStream(u, o));
+            Assert.False(wrong.CheckOwnerPassword(u, o));
         }
 
         [Fact]
         public void Aes256WriterMakesEntriesOfAlgorithm2B()
         {
             AesProbe writer = new AesProbe { KeySize = 256, UseEnhancedPasswordValidation = true, OwnerPassword = "owner" };
-            writer.InsertOutline(null);
+            writer.ComputeKeys(null);
             byte[] u = writer.U;
             byte[] o = writer.O;
             Assert.Equal(Hash(6, new byte[0], u.Skip(32).Take(8).ToArray(), null), u.Take(32).ToArray());
             Assert.Equal(Hash(6, Encoding.UTF8.GetBytes("owner"), o.Skip(32).Take(8).ToArray(), u), o.Take(32).ToArray());
 
             PdfAesSecurityHandler reader = new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = 6, OwnerPassword = "owner" };
-            Assert.True(reader.EnableGroup(u, o));
-            Assert.True(reader.DetachStream(u, o));
+            Assert.True(reader.CheckUserPassword(u, o));
+            Assert.True(reader.CheckOwnerPassword(u, o));
         }
 
         [Theory]
