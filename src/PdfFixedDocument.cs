@@ -282,7 +282,7 @@ namespace Mivoza.Pdf
                             {
                                 // The comparison is by reference to the same object, not by name,
                                 // so two groups that share a name are still told apart.
-                                if (optionalContentProperties.OptionalContentGroups[jx].ConnectAddin == innerPdfCosOCG)
+                                if (optionalContentProperties.OptionalContentGroups[jx].CosDictionary == innerPdfCosOCG)
                                 {
                                     currentTreeNode = new PdfOptionalContentDisplayTreeNode(optionalContentProperties.OptionalContentGroups[jx]);
                                     node.Nodes.Add(currentTreeNode);
@@ -1385,17 +1385,17 @@ namespace Mivoza.Pdf
                     // Off; they become the View, Print and Export usage application entries.
                     if (optionalContentProperties.OptionalContentGroups[ix].VisibilityState != PdfOptionalContentGroupVisibilityState.VisibleWhenOn)
                     {
-                        ON.Add(optionalContentProperties.OptionalContentGroups[ix].ConnectAddin);
+                        ON.Add(optionalContentProperties.OptionalContentGroups[ix].CosDictionary);
                     }
 
                     if (optionalContentProperties.OptionalContentGroups[ix].PrintState != PdfOptionalContentGroupPrintState.PrintWhenVisible)
                     {
-                        OFF.Add(optionalContentProperties.OptionalContentGroups[ix].ConnectAddin);
+                        OFF.Add(optionalContentProperties.OptionalContentGroups[ix].CosDictionary);
                     }
 
                     if (optionalContentProperties.OptionalContentGroups[ix].ExportState != PdfOptionalContentGroupExportState.ExportWhenVisible)
                     {
-                        LOCKED.Add(optionalContentProperties.OptionalContentGroups[ix].ConnectAddin);
+                        LOCKED.Add(optionalContentProperties.OptionalContentGroups[ix].CosDictionary);
                     }
                 }
 
@@ -1403,7 +1403,7 @@ namespace Mivoza.Pdf
 
                 // Order is rebuilt from the display tree each time, so edits to the tree appear in
                 // the saved file.
-                defaultConfiguration[PdfNames.Order] = optionalContentProperties.DisplayTree.Nodes.UpdateResource();
+                defaultConfiguration[PdfNames.Order] = optionalContentProperties.DisplayTree.Nodes.ToOrderArray();
 
                 PdfCosArray usageApplicationArray = null;
 
@@ -1996,7 +1996,7 @@ namespace Mivoza.Pdf
                         {
                             // IsLoading is set while groups already in the file are added to the
                             // page, and cleared once they all are.
-                            pages[ix].OptionalContentGroups.SaveToolbox = true;
+                            pages[ix].OptionalContentGroups.Editable = true;
 
                             string[] keys = properties.Keys;
 
@@ -2022,7 +2022,7 @@ namespace Mivoza.Pdf
                                 }
                             }
 
-                            pages[ix].OptionalContentGroups.SaveToolbox = false;
+                            pages[ix].OptionalContentGroups.Editable = false;
                         }
                     }
                 }

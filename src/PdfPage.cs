@@ -49,7 +49,7 @@ namespace Mivoza.Pdf
             if (createFields)
             {
                 m_Fields = new PdfFieldCollection(null);
-                m_Fields.ConnectAddin = this;
+                m_Fields.Page = this;
             }
 
             var viewportCosArray = cosDictionaryContainer[PdfNames.VP] as PdfCosArray;
@@ -76,21 +76,21 @@ namespace Mivoza.Pdf
             var contentsArray = new PdfCosArray();
             this.ContentStreamContainer[PdfNames.Contents] = contentsArray;
 
-            contentsArray.Add(m_ForegroundGraphics.CloneCondition);
+            contentsArray.Add(m_ForegroundGraphics.VisualStream);
             contentsArray.Add(m_ForegroundGraphics.ShowDatabase);
-            contentsArray.Add(m_ForegroundGraphics.CloseResource);
+            contentsArray.Add(m_ForegroundGraphics.PrintStream);
 
             this.MediaBox = new PdfStandardRectangle(0, 0, 612, 792); // 8.5 x 11 inches
 
             // No CropBox exists yet on a new page, so the graphics are set up from the default
             // MediaBox.
-            m_ForegroundGraphics.BuildDrive(m_CropBox != null ? m_CropBox : m_MediaBox);
+            m_ForegroundGraphics.RebuildVisualStream(m_CropBox != null ? m_CropBox : m_MediaBox);
 
             m_Graphics = m_ForegroundGraphics;
 
             m_Annotations = new PdfAnnotationCollection(this);
             m_Fields = new PdfFieldCollection(null);
-            m_Fields.ConnectAddin = this;
+            m_Fields.Page = this;
 
             m_OptionalContentGroups = new PdfOptionalContentGroupCollection();
         }
@@ -205,7 +205,7 @@ namespace Mivoza.Pdf
                 {
                     // The flag is held true while groups are added from the existing resources and
                     // reset when loading is done.
-                    m_OptionalContentGroups.SaveToolbox = true;
+                    m_OptionalContentGroups.Editable = true;
 
                     var keys = properties.Keys;
 
@@ -273,7 +273,7 @@ namespace Mivoza.Pdf
                         }
                     }
 
-                    m_OptionalContentGroups.SaveToolbox = false;
+                    m_OptionalContentGroups.Editable = false;
                 }
             }
         }
@@ -350,19 +350,19 @@ namespace Mivoza.Pdf
             // Background streams take indexes 0 to 2, ahead of the q stream, so they draw beneath
             // the existing content. Final order: background trio, q, original content, Q,
             // foreground trio.
-            pageContentsArray.Insert(0, m_BackgoundGraphics.CloneCondition);
+            pageContentsArray.Insert(0, m_BackgoundGraphics.VisualStream);
             pageContentsArray.Insert(1, m_BackgoundGraphics.ShowDatabase);
-            pageContentsArray.Insert(2, m_BackgoundGraphics.CloseResource);
+            pageContentsArray.Insert(2, m_BackgoundGraphics.PrintStream);
 
             // Foreground streams are appended after the Q stream, so they draw over the existing
             // content in a clean graphics state.
-            pageContentsArray.Add(m_ForegroundGraphics.CloneCondition);
+            pageContentsArray.Add(m_ForegroundGraphics.VisualStream);
             pageContentsArray.Add(m_ForegroundGraphics.ShowDatabase);
-            pageContentsArray.Add(m_ForegroundGraphics.CloseResource);
+            pageContentsArray.Add(m_ForegroundGraphics.PrintStream);
 
-            m_BackgoundGraphics.BuildDrive(m_CropBox != null ? m_CropBox : m_MediaBox);
+            m_BackgoundGraphics.RebuildVisualStream(m_CropBox != null ? m_CropBox : m_MediaBox);
 
-            m_ForegroundGraphics.BuildDrive(m_CropBox != null ? m_CropBox : m_MediaBox);
+            m_ForegroundGraphics.RebuildVisualStream(m_CropBox != null ? m_CropBox : m_MediaBox);
 
             m_Graphics = m_ForegroundGraphics;
         }
@@ -395,7 +395,7 @@ namespace Mivoza.Pdf
                         // Widgets are first matched against form fields, when fields are loaded.
                         // When no field claims the widget, it is loaded as a plain annotation
                         // instead, so every array entry still produces one annotation.
-                        annotation = m_Fields.SplitSelection(widgetCosDictionary);
+                        annotation = m_Fields.FindWidget(widgetCosDictionary);
                     }
 
                     if (annotation == null)
@@ -634,12 +634,12 @@ namespace Mivoza.Pdf
                 {
                     if (m_ForegroundGraphics != null)
                     {
-                        m_ForegroundGraphics.BuildDrive(m_MediaBox);
+                        m_ForegroundGraphics.RebuildVisualStream(m_MediaBox);
                     }
 
                     if (m_BackgoundGraphics != null)
                     {
-                        m_BackgoundGraphics.BuildDrive(m_MediaBox);
+                        m_BackgoundGraphics.RebuildVisualStream(m_MediaBox);
                     }
                 }
             }
@@ -673,12 +673,12 @@ namespace Mivoza.Pdf
 
                 if (m_ForegroundGraphics != null)
                 {
-                    m_ForegroundGraphics.BuildDrive(m_CropBox != null ? m_CropBox : m_MediaBox);
+                    m_ForegroundGraphics.RebuildVisualStream(m_CropBox != null ? m_CropBox : m_MediaBox);
                 }
 
                 if (m_BackgoundGraphics != null)
                 {
-                    m_BackgoundGraphics.BuildDrive(m_CropBox != null ? m_CropBox : m_MediaBox);
+                    m_BackgoundGraphics.RebuildVisualStream(m_CropBox != null ? m_CropBox : m_MediaBox);
                 }
             }
         }
@@ -933,12 +933,12 @@ namespace Mivoza.Pdf
 
                             if (m_BackgoundGraphics != null)
                             {
-                                m_BackgoundGraphics.BuildDrive(m_CropBox != null ? m_CropBox : m_MediaBox);
+                                m_BackgoundGraphics.RebuildVisualStream(m_CropBox != null ? m_CropBox : m_MediaBox);
                             }
 
                             if (m_ForegroundGraphics != null)
                             {
-                                m_ForegroundGraphics.BuildDrive(m_CropBox != null ? m_CropBox : m_MediaBox);
+                                m_ForegroundGraphics.RebuildVisualStream(m_CropBox != null ? m_CropBox : m_MediaBox);
                             }
                         }
 

@@ -103,8 +103,8 @@ namespace Mivoza.Pdf
                         PdfField joined = page.Fields.JoinForm(field);
                         if (joined != field)
                         {
-                            page.Fields.ShowDatabase(field);
-                            page.Fields.SelectClient(i, joined);
+                            page.Fields.RemoveFromList(field);
+                            page.Fields.InsertIntoList(i, joined);
                         }
                     }
                 }
@@ -206,7 +206,7 @@ namespace Mivoza.Pdf
                 }
                 else
                 {
-                    form.Fields.ShowDatabase(field);
+                    form.Fields.RemoveFromList(field);
                     form.UpdateAcroForm(field);
                 }
             }

@@ -288,14 +288,14 @@ namespace Mivoza.Pdf.Annotations
             // width is positive.
             if (this.BorderColor != null && borderWidth > 0.0)
             {
-                int newLength = this.BorderColor.BuildDrive(doubleBuffer, 0);
+                int newLength = this.BorderColor.CopyComponents(doubleBuffer, 0);
                 TreeNodeSerializer.DetachMenu(appearanceStream.InternalStream, doubleBuffer, 0, newLength, true);
                 operatorIndex = 2;
             }
 
             if (this.InteriorColor != null)
             {
-                int newLength = this.InteriorColor.BuildDrive(doubleBuffer, 0);
+                int newLength = this.InteriorColor.CopyComponents(doubleBuffer, 0);
                 TreeNodeSerializer.DetachMenu(appearanceStream.InternalStream, doubleBuffer, 0, newLength, false);
                 operatorIndex = operatorIndex + 1;
             }

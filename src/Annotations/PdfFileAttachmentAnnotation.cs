@@ -132,7 +132,7 @@ namespace Mivoza.Pdf.Annotations
 
 			// OutlineColor always returns a colour (black when unset), so this call has a value to
 			// use.
-			int index = OutlineColor.BuildDrive(doubleBuffer, 0);
+			int index = OutlineColor.CopyComponents(doubleBuffer, 0);
 
 			//stroke command
 			TreeNodeSerializer.DetachMenu(stream.InternalStream, doubleBuffer, 0, index, true);
@@ -140,7 +140,7 @@ namespace Mivoza.Pdf.Annotations
 			//fill command
 			if (InteriorColor != null)
 			{
-				index = InteriorColor.BuildDrive(doubleBuffer, 0);
+				index = InteriorColor.CopyComponents(doubleBuffer, 0);
 				TreeNodeSerializer.DetachMenu(stream.InternalStream, doubleBuffer, 0, index, false);
 			}
 
@@ -153,7 +153,7 @@ namespace Mivoza.Pdf.Annotations
 						// The paperclip is drawn with the outline colour used both as a fill and
 						// then as a stroke, before the interior colour is set again for the last
 						// part.
-						index = OutlineColor.BuildDrive(doubleBuffer, 0);
+						index = OutlineColor.CopyComponents(doubleBuffer, 0);
 						TreeNodeSerializer.OrderPlugin(stream.InternalStream, paperclipCommandsStart);
 						TreeNodeSerializer.DetachMenu(stream.InternalStream, doubleBuffer, 0, index, false);
 						TreeNodeSerializer.OrderPlugin(stream.InternalStream, paperclipCommandsMiddle);
@@ -161,7 +161,7 @@ namespace Mivoza.Pdf.Annotations
 						
 						if (InteriorColor != null)
 						{
-							index = InteriorColor.BuildDrive(doubleBuffer, 0);
+							index = InteriorColor.CopyComponents(doubleBuffer, 0);
 							TreeNodeSerializer.DetachMenu(stream.InternalStream, doubleBuffer, 0, index, false);
 						}
 
@@ -182,7 +182,7 @@ namespace Mivoza.Pdf.Annotations
 					{
 						// The tag uses the outline colour as its fill for the part that follows
 						// the start commands.
-						index = OutlineColor.BuildDrive(doubleBuffer, 0);
+						index = OutlineColor.CopyComponents(doubleBuffer, 0);
 						TreeNodeSerializer.OrderPlugin(stream.InternalStream, tagCommandsStart);
 						TreeNodeSerializer.DetachMenu(stream.InternalStream, doubleBuffer, 0, index, false);
 						TreeNodeSerializer.OrderPlugin(stream.InternalStream, tagCommandsEnd);

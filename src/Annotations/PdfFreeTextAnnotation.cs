@@ -424,7 +424,7 @@ namespace Mivoza.Pdf.Annotations
             }
 
             NormalAppearance = new PdfAnnotationAppearance(width, height);
-            NormalAppearance.Graphics.ConnectAddin();
+            NormalAppearance.Graphics.ClearContent();
             PdfCosArray matrix = ClearDatabase();
             appearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
             PdfCosDictionary streamResourceDictionary = appearance.ContentStreamContainer[PdfNames.Resources] as PdfCosDictionary;
@@ -577,7 +577,7 @@ namespace Mivoza.Pdf.Annotations
                 PaneAttribute.DisableAction(targetAppearance.Graphics.ShowDatabase.InternalStream, borderColor.ColorSpace.EditBuilder);
                 // The colour components are written into the shared doubleBuffer before being
                 // passed on with their count.
-                int strokeBytesCount = borderColor.BuildDrive(doubleBuffer, 0);
+                int strokeBytesCount = borderColor.CopyComponents(doubleBuffer, 0);
                 PaneAttribute.ProcessDomain(targetAppearance.Graphics.ShowDatabase.InternalStream, borderColor.ColorSpace, doubleBuffer, 0, strokeBytesCount);
                 PaneAttribute.UncheckDatabase(targetAppearance.Graphics.ShowDatabase.InternalStream, borderWidth);
                 PaneAttribute.ListCommand(targetAppearance.Graphics.ShowDatabase.InternalStream);
@@ -597,7 +597,7 @@ namespace Mivoza.Pdf.Annotations
             PaneAttribute.CloseAssembly(targetAppearance.Graphics.ShowDatabase.InternalStream, 0, height);
             PaneAttribute.CloneConnection(targetAppearance.Graphics.ShowDatabase.InternalStream);
             PaneAttribute.InsertOutline(targetAppearance.Graphics.ShowDatabase.InternalStream, color.ColorSpace.EditBuilder);
-            int fillBytesCount = color.BuildDrive(doubleBuffer, 0);
+            int fillBytesCount = color.CopyComponents(doubleBuffer, 0);
             PaneAttribute.UncheckFile(targetAppearance.Graphics.ShowDatabase.InternalStream, color.ColorSpace, doubleBuffer, 0, fillBytesCount);
             PaneAttribute.DeployFunction(targetAppearance.Graphics.ShowDatabase.InternalStream);
         }

@@ -393,7 +393,7 @@ namespace Mivoza.Pdf.Annotations
 			// Matrix are still written.
 			if (this.InkColor != null && inkWidth > 0)
 			{
-				int length = this.InkColor.BuildDrive(this.doubleBuffer, 0);
+				int length = this.InkColor.CopyComponents(this.doubleBuffer, 0);
 
 				// set line color.
 

@@ -541,14 +541,14 @@ namespace Mivoza.Pdf.Annotations
             // colour behaves like no line colour.
             if (LineColor != null && linewidth > 0)
             {
-                int bufferLengthInitial = LineColor.BuildDrive(doubleBuffer, 0);
+                int bufferLengthInitial = LineColor.CopyComponents(doubleBuffer, 0);
                 TreeNodeSerializer.DetachMenu(streamDictionary.InternalStream, doubleBuffer, 0, bufferLengthInitial, true);
                 colorState = 2;
             }
 
             if (InteriorColor != null)
             {
-                int pos2 = InteriorColor.BuildDrive(doubleBuffer, 0);
+                int pos2 = InteriorColor.CopyComponents(doubleBuffer, 0);
                 TreeNodeSerializer.DetachMenu(streamDictionary.InternalStream, doubleBuffer, 0, pos2, false);
                 ++colorState;
             }

@@ -338,7 +338,7 @@ namespace Mivoza.Pdf.Annotations
 			// empty stream.
 			if (BorderColor != null && w > 0)
 			{
-				var cDoubleCount = BorderColor.BuildDrive(doubleBuffer, 0);
+				var cDoubleCount = BorderColor.CopyComponents(doubleBuffer, 0);
 				TreeNodeSerializer.DetachMenu(appearanceCosStream.InternalStream, doubleBuffer, 0, cDoubleCount, true);
 				TreeNodeSerializer.ShowDatabase(appearanceCosStream.InternalStream, new[] { w });
 				TreeNodeSerializer.OrderPlugin(appearanceCosStream.InternalStream, "w\n");

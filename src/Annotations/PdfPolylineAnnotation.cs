@@ -349,13 +349,13 @@ namespace Mivoza.Pdf.Annotations
             // A width of 0 disables stroking even when a line colour is set.
             if (this.LineColor != null && borderStrokeWidth > 0)
             {
-                int clen = LineColor.BuildDrive(this.doubleBuffer, 0);
+                int clen = LineColor.CopyComponents(this.doubleBuffer, 0);
                 TreeNodeSerializer.DetachMenu(drive.InternalStream, this.doubleBuffer, 0, clen, true);
                 strokeFlag = 2;
             }
             if (this.InteriorColor != null)
             {
-                int clen = InteriorColor.BuildDrive(this.doubleBuffer, 0);
+                int clen = InteriorColor.CopyComponents(this.doubleBuffer, 0);
                 TreeNodeSerializer.DetachMenu(drive.InternalStream, this.doubleBuffer, 0, clen, false);
                 strokeFlag++;
             }

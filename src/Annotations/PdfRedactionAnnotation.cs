@@ -311,7 +311,7 @@ namespace Mivoza.Pdf.Annotations
             // the rectangle path is painted with no operator text.
             if ((BorderColor != null) && (width2 > 0))
             {//border
-                int bytes = BorderColor.BuildDrive(doubleBuffer, 0);
+                int bytes = BorderColor.CopyComponents(doubleBuffer, 0);
 
                 TreeNodeSerializer.DetachMenu(normalAp.InternalStream, doubleBuffer, 0, bytes, true);
                 o = 2;
@@ -400,7 +400,7 @@ namespace Mivoza.Pdf.Annotations
                 int o2 = 0;
                 if (OverlayInteriorColor != null)
                 {//interior (c operator)
-                    int bytes = OverlayInteriorColor.BuildDrive(doubleBuffer, 0);
+                    int bytes = OverlayInteriorColor.CopyComponents(doubleBuffer, 0);
 
                     TreeNodeSerializer.DetachMenu(normalAp.InternalStream, doubleBuffer, 0, bytes, false);
                     o2++;

@@ -120,7 +120,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 int bufferLength;
 
-                bufferLength = this.Color.BuildDrive(doubleBuffer, 0);
+                bufferLength = this.Color.CopyComponents(doubleBuffer, 0);
 
                 TreeNodeSerializer.DetachMenu(appearanceStreamContainer.InternalStream, doubleBuffer, 0, bufferLength, false);
 

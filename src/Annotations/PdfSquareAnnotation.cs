@@ -352,7 +352,7 @@ namespace Mivoza.Pdf.Annotations
                 // A border of width 0 sets no stroke colour and is not stroked.
                 if (borderWidth > 0)
                 {
-                    int strokeColorCount = this.BorderColor.BuildDrive(doubleBuffer, 0);
+                    int strokeColorCount = this.BorderColor.CopyComponents(doubleBuffer, 0);
                     TreeNodeSerializer.DetachMenu(normalAppearanceStream.InternalStream, doubleBuffer, 0, strokeColorCount, true);
                     fillStrokeIndex = 2;
                 }
@@ -360,7 +360,7 @@ namespace Mivoza.Pdf.Annotations
 
             if (this.InteriorColor != null)
             {
-                int fillColorCount = this.InteriorColor.BuildDrive(doubleBuffer, 0);
+                int fillColorCount = this.InteriorColor.CopyComponents(doubleBuffer, 0);
                 TreeNodeSerializer.DetachMenu(normalAppearanceStream.InternalStream, doubleBuffer, 0, fillColorCount, false);
                 fillStrokeIndex++;
             }

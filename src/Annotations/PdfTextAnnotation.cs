@@ -124,13 +124,13 @@ namespace Mivoza.Pdf.Annotations
 			TreeNodeSerializer.OrderPlugin(normalAppearance.InternalStream, resourceName);
 			// The outline color is always written, with true as the last argument. OutlineColor
 			// never returns null, since it falls back to black.
-			int bufferLength = OutlineColor.BuildDrive(doubleBuffer, 0);
+			int bufferLength = OutlineColor.CopyComponents(doubleBuffer, 0);
 			TreeNodeSerializer.DetachMenu(normalAppearance.InternalStream, doubleBuffer, 0, bufferLength, true);
             // The fill color is written, with false as the last argument, only when the C entry
             // holds 1, 3 or 4 components.
             if (InteriorColor != null)
             {
-				bufferLength = InteriorColor.BuildDrive(doubleBuffer, 0);
+				bufferLength = InteriorColor.CopyComponents(doubleBuffer, 0);
 				TreeNodeSerializer.DetachMenu(normalAppearance.InternalStream, doubleBuffer, 0, bufferLength, false);
             }
 

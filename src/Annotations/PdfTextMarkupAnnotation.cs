@@ -202,7 +202,7 @@ namespace Mivoza.Pdf.Annotations
 			{
 				// The color components are written into doubleBuffer; the returned count tells the
 				// stream writer how many to emit.
-				int colorComponentCount = textMarkupColor.BuildDrive(doubleBuffer, 0);
+				int colorComponentCount = textMarkupColor.CopyComponents(doubleBuffer, 0);
 				switch (TextMarkupType)
 				{
 					case PdfTextMarkupAnnotationType.Highlight:

@@ -659,9 +659,9 @@ namespace Mivoza.Pdf.FlowDocument
 
             // Clones the first block's formatting so the number prefix looks like the heading
             // text. The heading paragraph must have at least one block.
-            PdfFormattedTextBlock tocEntryTextBlock = new PdfFormattedTextBlock(headingFlowContent.ShowProject.Paragraphs[0].Blocks[0] as PdfFormattedTextBlock);
+            PdfFormattedTextBlock tocEntryTextBlock = new PdfFormattedTextBlock(headingFlowContent.FormattedContent.Paragraphs[0].Blocks[0] as PdfFormattedTextBlock);
             tocEntryTextBlock.Text = headingFlowContent.ChapterPath + Characters.HorizontalBar;
-            headingFlowContent.ShowProject.Paragraphs[0].Blocks.Insert(0, tocEntryTextBlock);
+            headingFlowContent.FormattedContent.Paragraphs[0].Blocks.Insert(0, tocEntryTextBlock);
         }
 
 
@@ -741,7 +741,7 @@ namespace Mivoza.Pdf.FlowDocument
                         PdfGoToAction action = new PdfGoToAction();
                         action.Destination = destLink;
 
-                        PdfFormattedTextBlock headingPdfTextBlock = new PdfFormattedTextBlock(m_headingList[i].ShowProject.ToString(), tocSettings.ContentsTextFont);
+                        PdfFormattedTextBlock headingPdfTextBlock = new PdfFormattedTextBlock(m_headingList[i].FormattedContent.ToString(), tocSettings.ContentsTextFont);
                         headingPdfTextBlock.TextColor = tocSettings.ContentsTextColor;
                         headingPdfTextBlock.Action = action;
 

@@ -59,7 +59,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// Clone constructor.
 		/// </summary>
 		internal PdfFlowHeadingContent(PdfFlowHeadingContent source)
-			: base(new PdfFormattedContent(source.ShowProject))
+			: base(new PdfFormattedContent(source.FormattedContent))
 		{
 			// The formatted content is copied, but the number array, the parent and the page are
 			// shared with the source.

@@ -272,7 +272,7 @@ namespace Mivoza.Pdf.FlowDocument
 			    firstPart.Border = _border;
 				for (int r = 0; r <= _firstValidRowIndex; r++)
 				{
-					firstPart.Rows.Add(_virtualRows[r].ConnectAddin());
+					firstPart.Rows.Add(_virtualRows[r].CloneCells());
 				}
 
 				PdfFlowTableContent secondPart = new PdfFlowTableContent(_columns);
@@ -281,7 +281,7 @@ namespace Mivoza.Pdf.FlowDocument
 			    secondPart.Border = _border;
 				for (int t = _firstValidRowIndex + 1; t < _virtualRows.Count; t++)
 				{
-					secondPart.Rows.Add(_virtualRows[t].ConnectAddin());
+					secondPart.Rows.Add(_virtualRows[t].CloneCells());
 				}
 
 				result[0] = firstPart;
@@ -356,7 +356,7 @@ namespace Mivoza.Pdf.FlowDocument
 					// height. Otherwise the whole row moves to the next part.
 					if (rem > _virtualRows[e].MinHeight)
 					{
-						PdfFlowTableRow[] splittedParts = CloseStream(_virtualRows[e], rem);
+						PdfFlowTableRow[] splittedParts = SplitRow(_virtualRows[e], rem);
 						if (splittedParts[0] != null)
 						{
 							_rowHeight[e] = rem;
@@ -878,7 +878,7 @@ namespace Mivoza.Pdf.FlowDocument
 					{
 						// The span starts on an earlier row, so that row is replaced by a copy,
 						// and only the copy receives the first part of the cell.
-						PdfFlowTableRow subRow = _virtualRows[spanInfo._row].ConnectAddin();
+						PdfFlowTableRow subRow = _virtualRows[spanInfo._row].CloneCells();
 						int _2i = _virtualRows[spanInfo._row].Cells.IndexOf(spanInfo._cell);
 						_virtualRows[spanInfo._row] = subRow;
 						subRow.Cells[_2i] = newSpanInfoCells[0];
@@ -963,7 +963,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// are kept whole in the first row and left out of the second. The result is {null, row}
 		/// when no cell actually split.
 		/// </summary>
-		internal PdfFlowTableRow[] CloseStream(PdfFlowTableRow row, double height)
+		internal PdfFlowTableRow[] SplitRow(PdfFlowTableRow row, double height)
 		{
 			PdfFlowTableRow newFirstRow = new PdfFlowTableRow();
 			PdfFlowTableRow newSecondRow = new PdfFlowTableRow();

@@ -127,7 +127,7 @@ namespace Mivoza.Pdf.FlowDocument
     /// Only cells are copied, and the copy has no Table. Null slots are kept as null so the cells
     /// stay at the same column positions.
     /// </summary>
-    internal virtual PdfFlowTableRow ConnectAddin()
+    internal virtual PdfFlowTableRow CloneCells()
     {
       PdfFlowTableRow row = new PdfFlowTableRow();
 

@@ -13,7 +13,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Gets the output formatted content.
 		/// </summary>
-		internal PdfFormattedContent ShowProject
+		internal PdfFormattedContent FormattedContent
 		{
 			get
 			{

@@ -41,7 +41,7 @@ namespace Mivoza.Pdf.Forms
             }
 
             base.InsertItem(index, newItem);
-            cos.Insert(index, newItem.CloneCondition);
+            cos.Insert(index, newItem.FieldDictionary);
          }
       }
 
@@ -56,7 +56,7 @@ namespace Mivoza.Pdf.Forms
             this.updateResource.AcroFormDictionary[PdfNames.CO] = cos;
          }
 
-         cos[index] = newItem.CloneCondition;
+         cos[index] = newItem.FieldDictionary;
       }
 
       protected override void RemoveItem(int index)

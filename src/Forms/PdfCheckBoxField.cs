@@ -16,37 +16,37 @@ namespace Mivoza.Pdf.Forms
 			// set properties
 			Type = PdfFieldType.CheckBox;
 
-			CloneCondition[PdfNames.FT] = PdfNames.Btn;
+			FieldDictionary[PdfNames.FT] = PdfNames.Btn;
 			
 				// create widget dictionary
-				CloneCondition[PdfNames.Type] = PdfNames.Annot;
-				CloneCondition[PdfNames.Subtype] = PdfNames.Widget;
-				CloneCondition[PdfNames.H] = PdfNames.I;
-				CloneCondition[PdfNames.AS] = PdfNames.Off;
-				CloneCondition[PdfNames.V] = PdfNames.Off;
+				FieldDictionary[PdfNames.Type] = PdfNames.Annot;
+				FieldDictionary[PdfNames.Subtype] = PdfNames.Widget;
+				FieldDictionary[PdfNames.H] = PdfNames.I;
+				FieldDictionary[PdfNames.AS] = PdfNames.Off;
+				FieldDictionary[PdfNames.V] = PdfNames.Off;
 				// A 1x1 placeholder rectangle, matching the 1x1 appearance streams created below.
-				CloneCondition[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
-				CloneCondition[PdfNames.F] = new PdfCosNumber(4);
-				CloneCondition[PdfNames.T] = new PdfCosString(name);
+				FieldDictionary[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+				FieldDictionary[PdfNames.F] = new PdfCosNumber(4);
+				FieldDictionary[PdfNames.T] = new PdfCosString(name);
 
 				// add border
 				var bs = new PdfCosDictionary();
 				bs[PdfNames.S] = PdfNames.S; // Style: Solid
 				bs[PdfNames.W] = new PdfCosNumber(1); // Width: 1 point
-				CloneCondition[PdfNames.BS] = bs;
+				FieldDictionary[PdfNames.BS] = bs;
 
 			// add appearance
 			var n = new PdfCosDictionary();
 			n[PdfNames.Yes] = PdfCosNull.Instance;
 			var ap = new PdfCosDictionary();
 			ap[PdfNames.N] = n;
-			CloneCondition[PdfNames.AP] = ap;
+			FieldDictionary[PdfNames.AP] = ap;
 
 			// save field dictionary
-			CloseResource = MenuProvider.ShowDatabase(CloneCondition);
+			RootDictionary = MenuProvider.ShowDatabase(FieldDictionary);
 
 			// quote form
-			QuoteForm();
+			CreateWidgets();
 
             Widgets[0].Font = new PdfStandardFont(PdfStandardFontFace.Helvetica, 10); // default font
             Widgets[0].TextColor = new PdfRgbColor(0, 0, 0); // black
@@ -63,7 +63,7 @@ namespace Mivoza.Pdf.Forms
 			Type = PdfFieldType.CheckBox;
 
 			// cos dictionary
-			CloneCondition			= fieldDictionary;
+			FieldDictionary			= fieldDictionary;
 
 			// add field to documents field dictionary
 			if(register)
@@ -71,11 +71,11 @@ namespace Mivoza.Pdf.Forms
 				name = fieldName;
 
 				// save field dictionary
-				CloseResource			= MenuProvider.ShowDatabase(CloneCondition);
+				RootDictionary			= MenuProvider.ShowDatabase(FieldDictionary);
 			}
 
             // quote form
-            QuoteForm();
+            CreateWidgets();
 
 		}
 
@@ -153,7 +153,7 @@ namespace Mivoza.Pdf.Forms
 			}
 		}
 
-		internal override void AttachPath(StubManager field)
+		internal override void ImportFdfField(StubManager field)
 		{
 			// ReadOnly is lifted so Value can be written during import, then restored afterwards,
 			// so the import never changes the field's own flag.
@@ -172,10 +172,10 @@ namespace Mivoza.Pdf.Forms
 
 			ReadOnly = readOnly;
 
-			base.AttachPath(field);
+			base.ImportFdfField(field);
 		}
 
-		internal override void ChangePciture(XfaFieldValue fdfTemplate1)
+		internal override void ImportXfdfField(XfaFieldValue fdfTemplate1)
 		{
 			// Same pattern as the import above: the saved ReadOnly flag is put back after Value is
 			// assigned.

@@ -395,7 +395,7 @@ namespace Mivoza.Pdf.Forms
             {
                 // check if field dictionary must be modified.
 
-                PdfCosDictionary fieldDictionary = this.Field.CloneCondition;
+                PdfCosDictionary fieldDictionary = this.Field.FieldDictionary;
 
                 if (value == true)
                 {
@@ -753,7 +753,7 @@ namespace Mivoza.Pdf.Forms
                 // add normal appearance.
                 this.CheckedStateNormalAppearance = new PdfAnnotationAppearance(width, height);
 
-                this.CheckedStateNormalAppearance.Graphics.ConnectAddin();
+                this.CheckedStateNormalAppearance.Graphics.ClearContent();
 
                 // add matrix.
                 PdfCosArray matrix = ClearDatabase();
@@ -766,7 +766,7 @@ namespace Mivoza.Pdf.Forms
                 // add normal appearance for off.
                 this.UncheckedStateNormalAppearance = new PdfAnnotationAppearance(width, height);
 
-                this.UncheckedStateNormalAppearance.Graphics.ConnectAddin();
+                this.UncheckedStateNormalAppearance.Graphics.ClearContent();
 
                 this.uncheckedNormalAppearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
 
@@ -816,7 +816,7 @@ namespace Mivoza.Pdf.Forms
             {
                 // The colour is written as both stroke and fill, so marks drawn by stroking
                 // (Cross) and by filling (Circle, Diamond, Square) use the same colour.
-                int componentCount = color.BuildDrive(doubleBuffer, 0);
+                int componentCount = color.CopyComponents(doubleBuffer, 0);
 
                 PaneAttribute.InsertOutline(annotationAppearance.Graphics.ShowDatabase.InternalStream, color.ColorSpace.EditBuilder);
                 PaneAttribute.UncheckFile(annotationAppearance.Graphics.ShowDatabase.InternalStream, color.ColorSpace, doubleBuffer, 0, componentCount);

@@ -22,26 +22,26 @@ namespace Mivoza.Pdf.Forms
 			ListPath(name);
 			Type = PdfFieldType.ComboBox;
 
-			CloneCondition[PdfNames.FT] = PdfNames.Ch;
+			FieldDictionary[PdfNames.FT] = PdfNames.Ch;
 			// 131072 is the Ff bit that marks a choice field as a combo box rather than a list
 			// box.
-			CloneCondition[PdfNames.Ff] = new PdfCosNumber(131072);
-			CloneCondition[PdfNames.Type] = PdfNames.Annot;
-			CloneCondition[PdfNames.Subtype] = PdfNames.Widget;
-			CloneCondition[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
-			CloneCondition[PdfNames.F] = new PdfCosNumber(4);
-			CloneCondition[PdfNames.T] = new PdfCosString(name);
-			CloneCondition[PdfNames.Opt] = new PdfCosArray();
+			FieldDictionary[PdfNames.Ff] = new PdfCosNumber(131072);
+			FieldDictionary[PdfNames.Type] = PdfNames.Annot;
+			FieldDictionary[PdfNames.Subtype] = PdfNames.Widget;
+			FieldDictionary[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+			FieldDictionary[PdfNames.F] = new PdfCosNumber(4);
+			FieldDictionary[PdfNames.T] = new PdfCosString(name);
+			FieldDictionary[PdfNames.Opt] = new PdfCosArray();
 
 			PdfCosDictionary borderStyle = new PdfCosDictionary();
 			borderStyle[PdfNames.S] = PdfNames.S;
 			borderStyle[PdfNames.W] = new PdfCosNumber(1);
 
-			CloneCondition[PdfNames.BS] = borderStyle;
+			FieldDictionary[PdfNames.BS] = borderStyle;
 
-			CloseResource = MenuProvider.ShowDatabase(CloneCondition);
+			RootDictionary = MenuProvider.ShowDatabase(FieldDictionary);
 
-			QuoteForm();
+			CreateWidgets();
 
 			// The default widget font is 10 pt Helvetica in black.
 			Widgets[0].Font = new PdfStandardFont(PdfStandardFontFace.Helvetica, 10);
@@ -64,15 +64,15 @@ namespace Mivoza.Pdf.Forms
 				dictionary[PdfNames.Opt] = options;
 			}
 
-			CloneCondition = dictionary;
+			FieldDictionary = dictionary;
 
 			if (assignName)
 			{
 				name = fieldName;
-				CloseResource = MenuProvider.ShowDatabase(CloneCondition);
+				RootDictionary = MenuProvider.ShowDatabase(FieldDictionary);
 			}
 
-			QuoteForm();
+			CreateWidgets();
 
 			PopulateField();
 		}
@@ -145,14 +145,14 @@ namespace Mivoza.Pdf.Forms
 		/// Applies the incoming value first, while ReadOnly is lifted, and then copies the flag
 		/// bits from EditBuilder.
 		/// </summary>
-		internal override void AttachPath(StubManager source)
+		internal override void ImportFdfField(StubManager source)
 		{
 			bool readOnly = ReadOnly;
 			ReadOnly = false;
 			ProcessDomain = source.ListResource;
 			ReadOnly = readOnly;
 
-			base.AttachPath(source);
+			base.ImportFdfField(source);
 
 			if (source.EditBuilder != long.MaxValue)
 			{

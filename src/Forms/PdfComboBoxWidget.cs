@@ -61,7 +61,7 @@ namespace Mivoza.Pdf.Forms
 
 			NormalAppearance = new PdfAnnotationAppearance(width, height);
 
-			NormalAppearance.Graphics.ConnectAddin();
+			NormalAppearance.Graphics.ClearContent();
 			PdfCosArray matrix = ClearDatabase();
 			appearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
 

@@ -35,7 +35,7 @@ namespace Mivoza.Pdf.Forms
       /// Setting the dictionary recomputes the full name by walking /Parent links upward, e.g. leaf
       /// "x" under "b" under "a" gives "a.b.x".
       /// </summary>
-      internal PdfCosDictionary CloneCondition
+      internal PdfCosDictionary FieldDictionary
       {
          get { return this.createContext; }
          set
@@ -81,11 +81,11 @@ namespace Mivoza.Pdf.Forms
             }
 
             this.name = n;
-            this.SplitToolbox();
+            this.LoadAdditionalActions();
          }
       }
 
-      internal PdfCosDictionary CloseResource
+      internal PdfCosDictionary RootDictionary
       {
          get { return this.cosDictionary; }
          set { this.cosDictionary = value; }
@@ -95,7 +95,7 @@ namespace Mivoza.Pdf.Forms
       /// Chain of dictionaries from the topmost non-root ancestor down to this field; the walk
       /// stops at a node holding /Fields, which is not included.
       /// </summary>
-      internal List<PdfCosDictionary> BuildDrive
+      internal List<PdfCosDictionary> DictionaryPath
       {
          get
          {
@@ -178,19 +178,19 @@ namespace Mivoza.Pdf.Forms
             {
                if (this.Form.Fields[value] != null)
                {
-                  this.Form.Fields.ShowDatabase(this);
+                  this.Form.Fields.RemoveFromList(this);
 
                   // remove from pages too
                   for (int i = 0; i < this.Form.Document.Pages.Count; i++)
                   {
-                     this.Form.Document.Pages[i].Fields.ShowDatabase(this);
+                     this.Form.Document.Pages[i].Fields.RemoveFromList(this);
                   }
                }
 
                this.Form.UpdateAcroForm(this);
             }
 
-            this.CloneCondition[PdfNames.T] = new PdfCosString(value);
+            this.FieldDictionary[PdfNames.T] = new PdfCosString(value);
 
             this.cosDictionary = MenuProvider.ShowDatabase(this.createContext);
 
@@ -433,13 +433,13 @@ namespace Mivoza.Pdf.Forms
       /// A dictionary that is itself a /Widget is one merged field and widget; otherwise each /Kids
       /// entry becomes a widget.
       /// </summary>
-      internal void QuoteForm()
+      internal void CreateWidgets()
       {
          string type = this.createContext.GetStringOrDefault("/Subtype", "");
          if (type == "/Widget")
          {
             // merged field
-            PdfFieldWidget w = this.DisconnectPackage(this.createContext);
+            PdfFieldWidget w = this.CreateWidget(this.createContext);
             this.widgets.Add(w);
          }
          else
@@ -451,7 +451,7 @@ namespace Mivoza.Pdf.Forms
                for (int i = 0; i < kids.Length; i++)
                {
                   PdfCosDictionary kid = kids[i] as PdfCosDictionary;
-                  PdfFieldWidget w = this.DisconnectPackage(kid);
+                  PdfFieldWidget w = this.CreateWidget(kid);
                   this.widgets.Add(w);
                }
             }
@@ -462,7 +462,7 @@ namespace Mivoza.Pdf.Forms
       /// Widget class follows the field type, so fieldType must be set before widgets are built; an
       /// unlisted type yields null.
       /// </summary>
-      private PdfFieldWidget DisconnectPackage(PdfCosDictionary acroDictionary)
+      private PdfFieldWidget CreateWidget(PdfCosDictionary acroDictionary)
       {
          PdfFieldWidget w = null;
          switch (this.fieldType)
@@ -496,9 +496,9 @@ namespace Mivoza.Pdf.Forms
          return w;
       }
 
-      private void SplitToolbox()
+      private void LoadAdditionalActions()
       {
-         PdfCosDictionary aa = this.CloneCondition[PdfNames.AA] as PdfCosDictionary;
+         PdfCosDictionary aa = this.FieldDictionary[PdfNames.AA] as PdfCosDictionary;
          if (aa != null)
          {
             PdfCosDictionary action = aa[PdfNames.C] as PdfCosDictionary;
@@ -548,24 +548,24 @@ namespace Mivoza.Pdf.Forms
       {
          if (action != null)    // add action
          {
-            PdfCosDictionary aa = this.CloneCondition[PdfNames.AA] as PdfCosDictionary;
+            PdfCosDictionary aa = this.FieldDictionary[PdfNames.AA] as PdfCosDictionary;
             if (aa == null)
             {
                aa = new PdfCosDictionary();
-               this.CloneCondition[PdfNames.AA] = aa;
+               this.FieldDictionary[PdfNames.AA] = aa;
             }
 
             aa[type] = action.CosDictionary;
          }
          else      // remove action
          {
-            PdfCosDictionary aa = this.CloneCondition[PdfNames.AA] as PdfCosDictionary;
+            PdfCosDictionary aa = this.FieldDictionary[PdfNames.AA] as PdfCosDictionary;
             if (aa != null)
             {
                aa[type] = null;
                if (aa.Count == 0)
                {
-                  this.CloneCondition[PdfNames.AA] = null;
+                  this.FieldDictionary[PdfNames.AA] = null;
                }
             }
          }
@@ -575,7 +575,7 @@ namespace Mivoza.Pdf.Forms
       /// Flag values replace the existing ones when present; without them, the SetFf mask sets the
       /// flags it names and the ClrFf mask clears those it names.
       /// </summary>
-      internal virtual void AttachPath(StubManager value)
+      internal virtual void ImportFdfField(StubManager value)
       {
          if (value.EditBuilder != long.MaxValue)
          {
@@ -611,12 +611,12 @@ namespace Mivoza.Pdf.Forms
          return flag;
       }
 
-      internal virtual void ChangePciture(XfaFieldValue value)
+      internal virtual void ImportXfdfField(XfaFieldValue value)
       {
          this.Value = value.Value;
       }
 
-      internal virtual void UncheckDatabase(string value)
+      internal virtual void ImportXmlValue(string value)
       {
          this.Value = value;
       }

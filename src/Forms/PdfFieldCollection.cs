@@ -55,7 +55,7 @@ namespace Mivoza.Pdf.Forms
 			}
 		}
 
-		internal PdfPage ConnectAddin
+		internal PdfPage Page
 		{
 			get
 			{
@@ -75,7 +75,7 @@ namespace Mivoza.Pdf.Forms
 		/// Adds a field to the form-level list, registering it with the form. Page collections
 		/// reject this call, and names already present are not added again.
 		/// </summary>
-		internal void SplitQueue(PdfField field)
+		internal void AddToForm(PdfField field)
 		{
 			if (page != null)
 			{
@@ -165,7 +165,7 @@ namespace Mivoza.Pdf.Forms
 				return existing;
 			}
 
-			page.Document.Form.Fields.SplitQueue(newItem);
+			page.Document.Form.Fields.AddToForm(newItem);
 			return newItem;
 		}
 
@@ -235,7 +235,7 @@ namespace Mivoza.Pdf.Forms
 		/// These internal helpers change the list directly, without the page and form side effects
 		/// of the overrides.
 		/// </summary>
-		internal void ShowDatabase(PdfField field)
+		internal void RemoveFromList(PdfField field)
 		{
 			int index = IndexOf(field);
 
@@ -245,7 +245,7 @@ namespace Mivoza.Pdf.Forms
 			}
 		}
 
-		internal void CloneDialog(PdfField field)
+		internal void AddToList(PdfField field)
 		{
 			int index = IndexOf(field);
 
@@ -255,7 +255,7 @@ namespace Mivoza.Pdf.Forms
 			}
 		}
 
-		internal void SelectClient(int index, PdfField field)
+		internal void InsertIntoList(int index, PdfField field)
 		{
 			if (IndexOf(field) == -1)
 			{
@@ -263,7 +263,7 @@ namespace Mivoza.Pdf.Forms
 			}
 		}
 
-		internal PdfFieldWidget SplitSelection(PdfCosDictionary dictionary)
+		internal PdfFieldWidget FindWidget(PdfCosDictionary dictionary)
 		{
 			for (int i = 0; i < Count; i++)
 			{

@@ -800,7 +800,7 @@ namespace Mivoza.Pdf.Forms
             {
                 // The component count returned decides which colour operator format is used. Any
                 // other count leaves out the colour part.
-                int componentCount = textColor.BuildDrive(doubleBuffer, 0);
+                int componentCount = textColor.CopyComponents(doubleBuffer, 0);
                 switch (componentCount)
                 {
                     case 1:
@@ -877,7 +877,7 @@ namespace Mivoza.Pdf.Forms
                 // colour in its own space.
                 PaneAttribute.InsertOutline(appearance.Graphics.ShowDatabase.InternalStream, backgroundColor.ColorSpace.EditBuilder);
 
-                int componentCount = backgroundColor.BuildDrive(doubleBuffer, 0);
+                int componentCount = backgroundColor.CopyComponents(doubleBuffer, 0);
                 PaneAttribute.UncheckFile(appearance.Graphics.ShowDatabase.InternalStream, backgroundColor.ColorSpace, doubleBuffer, 0, componentCount);
 
                 PaneAttribute.DeployFunction(appearance.Graphics.ShowDatabase.InternalStream);
@@ -916,7 +916,7 @@ namespace Mivoza.Pdf.Forms
 
                 PaneAttribute.DisableAction(appearance.Graphics.ShowDatabase.InternalStream, borderColor.ColorSpace.EditBuilder);
 
-                int componentCount = borderColor.BuildDrive(doubleBuffer, 0);
+                int componentCount = borderColor.CopyComponents(doubleBuffer, 0);
                 PaneAttribute.ProcessDomain(appearance.Graphics.ShowDatabase.InternalStream, borderColor.ColorSpace, doubleBuffer, 0, componentCount);
 
                 PaneAttribute.UncheckDatabase(appearance.Graphics.ShowDatabase.InternalStream, borderWidth);

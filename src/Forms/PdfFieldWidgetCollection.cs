@@ -73,12 +73,12 @@ namespace Mivoza.Pdf.Forms
 					throw new ArgumentException(XmlFileSite.SaveToolbox(225830));
 				}
 
-				PdfCosArray kids = field.CloneCondition[PdfNames.Kids] as PdfCosArray;
+				PdfCosArray kids = field.FieldDictionary[PdfNames.Kids] as PdfCosArray;
 
 				if (kids != null && kids.IndexOf(newItem.AddPackage) == -1)
 				{
 					kids.Add(newItem.AddPackage);
-					newItem.AddPackage[PdfNames.Parent] = field.CloneCondition;
+					newItem.AddPackage[PdfNames.Parent] = field.FieldDictionary;
 				}
 			}
 
@@ -86,15 +86,15 @@ namespace Mivoza.Pdf.Forms
 			{
 				// A widget with its own dictionary is linked into the field's Kids array and
 				// points back to the field through Parent.
-				if (newItem.AddPackage != field.CloneCondition)
+				if (newItem.AddPackage != field.FieldDictionary)
 				{
 					field.EnableContext();
-					PdfCosArray kids = field.CloneCondition[PdfNames.Kids] as PdfCosArray;
+					PdfCosArray kids = field.FieldDictionary[PdfNames.Kids] as PdfCosArray;
 
 					if (kids.IndexOf(newItem.AddPackage) == -1)
 					{
 						kids.Add(newItem.AddPackage);
-						newItem.AddPackage[PdfNames.Parent] = field.CloneCondition;
+						newItem.AddPackage[PdfNames.Parent] = field.FieldDictionary;
 					}
 				}
 
@@ -127,7 +127,7 @@ namespace Mivoza.Pdf.Forms
 			widget.Field.EnableContext();
 			widget.Field = null;
 
-			PdfCosArray kids = field.CloneCondition[PdfNames.Kids] as PdfCosArray;
+			PdfCosArray kids = field.FieldDictionary[PdfNames.Kids] as PdfCosArray;
 			kids.Remove(widget.AddPackage);
 			widget.AddPackage[PdfNames.Parent] = null;
 

@@ -159,7 +159,7 @@ namespace Mivoza.Pdf.Forms
 				
 				PdfCosArray fields = m_AcroFormDictionary[PdfNames.Fields] as PdfCosArray;
 
-				List<PdfCosDictionary> nodes = field.BuildDrive;
+				List<PdfCosDictionary> nodes = field.DictionaryPath;
 				
 				// When the root node is already in Fields, the field is taken as present and
 				// nothing is added.
@@ -238,7 +238,7 @@ namespace Mivoza.Pdf.Forms
 		/// </summary>
 		internal void UpdateAcroForm (PdfField field)
 		{
-			PdfCosDictionary dic = field.CloneCondition;
+			PdfCosDictionary dic = field.FieldDictionary;
 			
 			PdfCosDictionary parent = dic[PdfNames.Parent] as PdfCosDictionary;
 
@@ -340,7 +340,7 @@ namespace Mivoza.Pdf.Forms
 					
 					if (widgetPageIndex >= 0)
 					{
-						m_Document.Pages[widgetPageIndex].Fields.CloneDialog(field);
+						m_Document.Pages[widgetPageIndex].Fields.AddToList(field);
 						field.Widgets[j].Page = m_Document.Pages[widgetPageIndex];
 					}
 				}
@@ -445,7 +445,7 @@ namespace Mivoza.Pdf.Forms
 				{
 					try
 					{
-						field.AttachPath(fdfField);
+						field.ImportFdfField(fdfField);
 					}
 					catch
 					{
@@ -468,7 +468,7 @@ namespace Mivoza.Pdf.Forms
 					{
 						try
 						{
-							field.ChangePciture(fields[i]);
+							field.ImportXfdfField(fields[i]);
 						}
 						catch
 						{
@@ -533,7 +533,7 @@ namespace Mivoza.Pdf.Forms
 				{
 					try
 					{
-						field.UncheckDatabase(value);
+						field.ImportXmlValue(value);
 					}
 					catch
 					{

@@ -23,23 +23,23 @@ namespace Mivoza.Pdf.Forms
 			
 			Type = PdfFieldType.ListBox;
 			
-			CloneCondition[PdfNames.FT] = PdfNames.Ch;
-			CloneCondition[PdfNames.Type] = PdfNames.Annot;
-			CloneCondition[PdfNames.Subtype] = PdfNames.Widget;
-			CloneCondition[PdfNames.Rect] = new PdfCosArray(new double[]{0, 0, 1, 1});
+			FieldDictionary[PdfNames.FT] = PdfNames.Ch;
+			FieldDictionary[PdfNames.Type] = PdfNames.Annot;
+			FieldDictionary[PdfNames.Subtype] = PdfNames.Widget;
+			FieldDictionary[PdfNames.Rect] = new PdfCosArray(new double[]{0, 0, 1, 1});
 			// Sets the print flag, which is bit 3 of the annotation flags.
-			CloneCondition[PdfNames.F] = new PdfCosNumber(4);
-			CloneCondition[PdfNames.T] = new PdfCosString(name);
-			CloneCondition[PdfNames.Opt] = new PdfCosArray();
+			FieldDictionary[PdfNames.F] = new PdfCosNumber(4);
+			FieldDictionary[PdfNames.T] = new PdfCosString(name);
+			FieldDictionary[PdfNames.Opt] = new PdfCosArray();
 			
 			PdfCosDictionary dict = new PdfCosDictionary();
 			dict[PdfNames.S] = PdfNames.S;
 			dict[PdfNames.W] = new PdfCosNumber(1);
-			CloneCondition[PdfNames.BS] = dict;
+			FieldDictionary[PdfNames.BS] = dict;
 			
-			CloseResource = MenuProvider.ShowDatabase(CloneCondition);
+			RootDictionary = MenuProvider.ShowDatabase(FieldDictionary);
 			
-			QuoteForm();
+			CreateWidgets();
 			
 			Widgets[0].Font = new Mivoza.Pdf.Graphics.PdfStandardFont(Graphics.PdfStandardFontFace.Helvetica, 10);
 			Widgets[0].TextColor = new Graphics.PdfRgbColor(0, 0, 0);
@@ -64,15 +64,15 @@ namespace Mivoza.Pdf.Forms
 				fieldDictionary[PdfNames.Opt] = Opt;
 			}
 
-			CloneCondition = fieldDictionary;
+			FieldDictionary = fieldDictionary;
 			
 			if (createFormObject)
 			{
 				name = fieldFullName;
-				CloseResource = MenuProvider.ShowDatabase(CloneCondition);
+				RootDictionary = MenuProvider.ShowDatabase(FieldDictionary);
 			}
 			
-			QuoteForm();
+			CreateWidgets();
 			
 			PopulateField();
 		}
@@ -80,7 +80,7 @@ namespace Mivoza.Pdf.Forms
 		
 		#region Internal Methods
 		
-		internal override void AttachPath(StubManager fdfField)
+		internal override void ImportFdfField(StubManager fdfField)
 		{
 			// ReadOnly is lifted for a moment so the options can be replaced, then restored before
 			// the base class sets the value.
@@ -91,7 +91,7 @@ namespace Mivoza.Pdf.Forms
 
 			ReadOnly = existingReadOnlyValue;
 
-			base.AttachPath(fdfField);
+			base.ImportFdfField(fdfField);
 
 			// Int64.MaxValue marks a flag value that is absent. Bit 0x80000 maps to Sort and bit
 			// 0x4000000 maps to CommitOnSelectionChange.

@@ -70,7 +70,7 @@ namespace Mivoza.Pdf.Forms
             }
 
             base.NormalAppearance = new PdfAnnotationAppearance(width, height);
-            base.NormalAppearance.Graphics.ConnectAddin();
+            base.NormalAppearance.Graphics.ClearContent();
             PdfCosArray matrix = ClearDatabase();
             appearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
 

@@ -146,7 +146,7 @@ namespace Mivoza.Pdf.Forms
 					indexArray = new PdfCosArray(indices);
 				}
 
-				CloneCondition[PdfNames.I] = indexArray;
+				FieldDictionary[PdfNames.I] = indexArray;
 			}
 		}
 
@@ -253,12 +253,12 @@ namespace Mivoza.Pdf.Forms
 		/// </summary>
 		protected internal void PopulateField()
 		{
-			string selectedValue = CloneCondition.GetStringOrDefault(XmlFileSite.SaveToolbox(168), null);
+			string selectedValue = FieldDictionary.GetStringOrDefault(XmlFileSite.SaveToolbox(168), null);
 			edit = (SplitCommand & 262144) == 262144;
 
-			variableMap.DetachMenu = true;
+			variableMap.DisableFieldUpdate = true;
 
-			PdfCosArray options = CloneCondition[PdfNames.Opt] as PdfCosArray;
+			PdfCosArray options = FieldDictionary[PdfNames.Opt] as PdfCosArray;
 
 			if (options != null)
 			{
@@ -336,7 +336,7 @@ namespace Mivoza.Pdf.Forms
 				}
 			}
 
-			variableMap.DetachMenu = false;
+			variableMap.DisableFieldUpdate = false;
 		}
 
 		/// <summary>
@@ -363,7 +363,7 @@ namespace Mivoza.Pdf.Forms
 		/// ReadOnly is lifted temporarily because the ProcessDomain setter ignores writes while the
 		/// field is read-only.
 		/// </summary>
-		internal override void ChangePciture(XfaFieldValue source)
+		internal override void ImportXfdfField(XfaFieldValue source)
 		{
 			bool readOnly = ReadOnly;
 			ReadOnly = false;

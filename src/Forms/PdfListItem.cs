@@ -37,7 +37,7 @@ namespace Mivoza.Pdf.Forms
         /// <param name="name">The name.</param>
         /// <param name="value">The value.</param>
         /// <returns>PdfListItem.</returns>
-        internal static PdfListItem DetachMenu(string name, string value)
+        internal static PdfListItem Create(string name, string value)
         {
             return new PdfListItem(name, value);
         }

@@ -32,7 +32,7 @@ namespace Mivoza.Pdf.Forms
         /// Gets or sets a value indicating whether [disable field update].
         /// </summary>
         /// <value><c>true</c> if [disable field update]; otherwise, <c>false</c>.</value>
-        internal bool DetachMenu
+        internal bool DisableFieldUpdate
         {
             get { return noUpdate; }
             set { noUpdate = value; }
@@ -49,7 +49,7 @@ namespace Mivoza.Pdf.Forms
             {
                 // The Opt array must already exist on the field. Each entry is stored as a pair of
                 // export value then display name.
-                var options = resourceSet.CloneCondition[PdfNames.Opt] as PdfCosArray;
+                var options = resourceSet.FieldDictionary[PdfNames.Opt] as PdfCosArray;
 
                 var item = new PdfCosArray();
 
@@ -72,7 +72,7 @@ namespace Mivoza.Pdf.Forms
         {
             if (!noUpdate)
             {
-                var options = resourceSet.CloneCondition[PdfNames.Opt] as PdfCosArray;
+                var options = resourceSet.FieldDictionary[PdfNames.Opt] as PdfCosArray;
 
                 var item = new PdfCosArray();
 
@@ -93,7 +93,7 @@ namespace Mivoza.Pdf.Forms
         {
             if (!noUpdate)
             {
-                var options = resourceSet.CloneCondition[PdfNames.Opt] as PdfCosArray;
+                var options = resourceSet.FieldDictionary[PdfNames.Opt] as PdfCosArray;
 
                 options.RemoveAt(index);
             }
@@ -109,7 +109,7 @@ namespace Mivoza.Pdf.Forms
             // Clearing empties Opt unless DetachMenu is set.
             if (!noUpdate)
             {
-                var options = resourceSet.CloneCondition[PdfNames.Opt] as PdfCosArray;
+                var options = resourceSet.FieldDictionary[PdfNames.Opt] as PdfCosArray;
 
                 options.Clear();
             }

@@ -22,28 +22,28 @@ namespace Mivoza.Pdf.Forms
             Type = PdfFieldType.PushButton;
 
             // This marks the field as a button.
-            CloneCondition[PdfNames.FT] = PdfNames.Btn;
+            FieldDictionary[PdfNames.FT] = PdfNames.Btn;
 
             // Value 65536 is bit 17 of the field flags, which marks a button as a push button
             // rather than a check box or radio button.
-            CloneCondition[PdfNames.Ff] = new PdfCosNumber(65536);
+            FieldDictionary[PdfNames.Ff] = new PdfCosNumber(65536);
 
             // The field and its single widget share one dictionary, so the annotation keys are set
             // here too.
-            CloneCondition[PdfNames.Type] = PdfNames.Annot;
+            FieldDictionary[PdfNames.Type] = PdfNames.Annot;
 
-            CloneCondition[PdfNames.Subtype] = PdfNames.Widget;
+            FieldDictionary[PdfNames.Subtype] = PdfNames.Widget;
 
             // When clicked, the button's area is shown inverted.
-            CloneCondition[PdfNames.H] = PdfNames.I;
+            FieldDictionary[PdfNames.H] = PdfNames.I;
 
             // This 1 x 1 rectangle at the origin is the starting size until bounds are assigned.
-            CloneCondition[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+            FieldDictionary[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
 
             // Annotation flag 4 means the button is printed.
-            CloneCondition[PdfNames.F] = new PdfCosNumber(4);
+            FieldDictionary[PdfNames.F] = new PdfCosNumber(4);
 
-            CloneCondition[PdfNames.T] = new PdfCosString(name);
+            FieldDictionary[PdfNames.T] = new PdfCosString(name);
 
             // The border is solid and 1 unit wide.
             var bs = new PdfCosDictionary();
@@ -52,11 +52,11 @@ namespace Mivoza.Pdf.Forms
 
             bs[PdfNames.W] = new PdfCosNumber(1);
 
-            CloneCondition[PdfNames.BS] = bs;
+            FieldDictionary[PdfNames.BS] = bs;
 
-            CloseResource = MenuProvider.ShowDatabase(CloneCondition);
+            RootDictionary = MenuProvider.ShowDatabase(FieldDictionary);
 
-            QuoteForm();
+            CreateWidgets();
 
             // Every new button starts with 10-point Helvetica in black.
             Widgets[0].Font = new PdfStandardFont(PdfStandardFontFace.Helvetica, 10);
@@ -74,7 +74,7 @@ namespace Mivoza.Pdf.Forms
         {
             Type = PdfFieldType.PushButton;
 
-            CloneCondition = appDict;
+            FieldDictionary = appDict;
 
             // Only newly created fields take the name and a resource. Fields loaded from a
             // document keep what their dictionary already holds.
@@ -82,10 +82,10 @@ namespace Mivoza.Pdf.Forms
             {
                 this.name = name;
 
-                CloseResource = MenuProvider.ShowDatabase(CloneCondition);
+                RootDictionary = MenuProvider.ShowDatabase(FieldDictionary);
             }
 	
-            QuoteForm();
+            CreateWidgets();
         }
 
         /// <summary>

@@ -373,7 +373,7 @@ namespace Mivoza.Pdf.Forms
 			}
 
 			NormalAppearance = new PdfAnnotationAppearance(controlWidth, controlHeight);
-			NormalAppearance.Graphics.ConnectAddin();
+			NormalAppearance.Graphics.ClearContent();
 
 			PdfCosArray matrix = ClearDatabase();
 			// The matrix must be set after NormalAppearance is replaced, since the new appearance

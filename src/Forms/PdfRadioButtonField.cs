@@ -26,13 +26,13 @@ namespace Mivoza.Pdf.Forms
 			ListPath(name);
 			Type = PdfFieldType.RadioButton;
 
-			CloneCondition[PdfNames.FT] = PdfNames.Btn;
-			CloneCondition[PdfNames.T] = new PdfCosString(name);
+			FieldDictionary[PdfNames.FT] = PdfNames.Btn;
+			FieldDictionary[PdfNames.T] = new PdfCosString(name);
 			// A new group starts with value Off, meaning no option is chosen.
-			CloneCondition[PdfNames.V] = PdfNames.Off;
-			CloneCondition[PdfNames.Kids] = new PdfCosArray();
-			CloneCondition[PdfNames.Ff] = new PdfCosNumber(1 << 15);
-			CloseResource = MenuProvider.ShowDatabase(CloneCondition);
+			FieldDictionary[PdfNames.V] = PdfNames.Off;
+			FieldDictionary[PdfNames.Kids] = new PdfCosArray();
+			FieldDictionary[PdfNames.Ff] = new PdfCosNumber(1 << 15);
+			RootDictionary = MenuProvider.ShowDatabase(FieldDictionary);
 		}
 
 		internal PdfRadioButtonField(string name, PdfCosDictionary dictionary, bool initializeWidgets)
@@ -41,15 +41,15 @@ namespace Mivoza.Pdf.Forms
 		{
 			ListPath(name);
 			Type = PdfFieldType.RadioButton;
-			CloneCondition = dictionary;
+			FieldDictionary = dictionary;
 
 			if (initializeWidgets)
 			{
 				this.name = name;
-				CloseResource = MenuProvider.ShowDatabase(CloneCondition);
+				RootDictionary = MenuProvider.ShowDatabase(FieldDictionary);
 			}
 
-			this.QuoteForm();
+			this.CreateWidgets();
 		}
 
 		/// <summary>
@@ -261,7 +261,7 @@ namespace Mivoza.Pdf.Forms
 
 		#region private
 
-		internal override void AttachPath(StubManager formValues)
+		internal override void ImportFdfField(StubManager formValues)
 		{
 			#region set value
 			bool readOnly = this.ReadOnly;
@@ -278,7 +278,7 @@ namespace Mivoza.Pdf.Forms
 			this.ReadOnly = readOnly;
 			#endregion set value
 
-			base.AttachPath(formValues);
+			base.ImportFdfField(formValues);
 
 			// A full flags value overrides the set and clear masks, which are only read when
 			// EditBuilder is absent, marked by long.MaxValue.
@@ -294,7 +294,7 @@ namespace Mivoza.Pdf.Forms
 			}
 		}
 
-		internal override void ChangePciture(XfaFieldValue environment)
+		internal override void ImportXfdfField(XfaFieldValue environment)
 		{
 			bool readOnly = this.ReadOnly;
 			this.ReadOnly = false;

@@ -30,24 +30,24 @@ namespace Mivoza.Pdf.Forms
 
             this.Type = PdfFieldType.Signature;
 
-			CloneCondition[PdfNames.FT] = PdfNames.Sig;
-			CloneCondition[PdfNames.T] = new PdfCosString(name);
-			CloneCondition[PdfNames.Type] = PdfNames.Annot;
-			CloneCondition[PdfNames.Subtype] = PdfNames.Widget;			
-			CloneCondition[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
-			CloneCondition[PdfNames.F] = new PdfCosNumber(4);
+			FieldDictionary[PdfNames.FT] = PdfNames.Sig;
+			FieldDictionary[PdfNames.T] = new PdfCosString(name);
+			FieldDictionary[PdfNames.Type] = PdfNames.Annot;
+			FieldDictionary[PdfNames.Subtype] = PdfNames.Widget;			
+			FieldDictionary[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+			FieldDictionary[PdfNames.F] = new PdfCosNumber(4);
 
 			PdfCosDictionary _bsDictionary = new PdfCosDictionary();
 			_bsDictionary[PdfNames.S] = PdfNames.S;
 			_bsDictionary[PdfNames.W] = new PdfCosNumber(1);
 
-			CloneCondition[PdfNames.BS] = _bsDictionary;
+			FieldDictionary[PdfNames.BS] = _bsDictionary;
 
 			// The dictionary is registered before QuoteForm builds the widget that CreateAppearance
 			// later reads as Widgets[0].
-			this.CloseResource = MenuProvider.ShowDatabase(this.CloneCondition);
+			this.RootDictionary = MenuProvider.ShowDatabase(this.FieldDictionary);
 
-			this.QuoteForm();
+			this.CreateWidgets();
 		}
 
 		/// <summary>
@@ -58,9 +58,9 @@ namespace Mivoza.Pdf.Forms
 		{
 			this.Type = PdfFieldType.Signature;
 
-			this.CloneCondition = annotDictionary;
+			this.FieldDictionary = annotDictionary;
 
-			PdfCosDictionary lockDictionary = this.CloneCondition[PdfNames.Lock] as PdfCosDictionary;
+			PdfCosDictionary lockDictionary = this.FieldDictionary[PdfNames.Lock] as PdfCosDictionary;
 			if (lockDictionary != null)
 			{
 				this.m_lockAction = new PdfSignatureLockFieldAction(lockDictionary);
@@ -69,17 +69,17 @@ namespace Mivoza.Pdf.Forms
 			// The widget is rebuilt from the dictionary only when the field is read on merge.
 			if (isReadOnMerge)
 			{
-				this.CloseResource = MenuProvider.ShowDatabase(this.CloneCondition);
+				this.RootDictionary = MenuProvider.ShowDatabase(this.FieldDictionary);
 			}
 
 
-			PdfCosDictionary vDictionary = CloneCondition[PdfNames.V] as PdfCosDictionary;
+			PdfCosDictionary vDictionary = FieldDictionary[PdfNames.V] as PdfCosDictionary;
 			if (vDictionary != null)
 			{
 				this.m_signature = new PdfDigitalSignature(vDictionary); 
 			}
 
-			this.QuoteForm();
+			this.CreateWidgets();
 		}
 
 	#endregion Constructor/Destructor
@@ -97,11 +97,11 @@ namespace Mivoza.Pdf.Forms
 				{
 					// Setting null removes the signature value and also clears the appearance
 					// through CreateAppearance.
-					this.CloneCondition[PdfNames.V] = null;
+					this.FieldDictionary[PdfNames.V] = null;
 				}
 				else
 				{
-					this.CloneCondition[PdfNames.V] = this.m_signature.AssignedDictionary;
+					this.FieldDictionary[PdfNames.V] = this.m_signature.AssignedDictionary;
 				}
 
 				CreateAppearance();
@@ -121,11 +121,11 @@ namespace Mivoza.Pdf.Forms
 				{
 					// Changes to the lock action update only the dictionary; the appearance is not
 					// rebuilt.
-					this.CloneCondition[PdfNames.Lock] = null;
+					this.FieldDictionary[PdfNames.Lock] = null;
 				}
 				else
 				{
-					this.CloneCondition[PdfNames.Lock] = this.m_lockAction.Dictionary ;
+					this.FieldDictionary[PdfNames.Lock] = this.m_lockAction.Dictionary ;
 				}
 
 				

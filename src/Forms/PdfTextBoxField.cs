@@ -24,18 +24,18 @@ namespace Mivoza.Pdf.Forms
 	
             this.Type = PdfFieldType.TextBox;
 
-			CloneCondition[PdfNames.FT] = PdfNames.Tx;
-			CloneCondition[PdfNames.Type] = PdfNames.Annot;
-			CloneCondition[PdfNames.Subtype] = PdfNames.Widget;			
-			CloneCondition[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
-			CloneCondition[PdfNames.F] = new PdfCosNumber(4);
-			CloneCondition[PdfNames.T] = new PdfCosString(name);
+			FieldDictionary[PdfNames.FT] = PdfNames.Tx;
+			FieldDictionary[PdfNames.Type] = PdfNames.Annot;
+			FieldDictionary[PdfNames.Subtype] = PdfNames.Widget;			
+			FieldDictionary[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+			FieldDictionary[PdfNames.F] = new PdfCosNumber(4);
+			FieldDictionary[PdfNames.T] = new PdfCosString(name);
 
 			PdfCosDictionary _bsDictionary = new PdfCosDictionary();
 			_bsDictionary[PdfNames.S] = PdfNames.S;
 			_bsDictionary[PdfNames.W] = new PdfCosNumber(1);
 
-			CloneCondition[PdfNames.BS] = _bsDictionary;
+			FieldDictionary[PdfNames.BS] = _bsDictionary;
 
 
 			// New text boxes scroll by default.
@@ -45,9 +45,9 @@ namespace Mivoza.Pdf.Forms
 
 			// The dictionary is registered before QuoteForm builds Widgets[0], which takes the font
 			// and colour defaults below.
-			this.CloseResource = MenuProvider.ShowDatabase(this.CloneCondition);
+			this.RootDictionary = MenuProvider.ShowDatabase(this.FieldDictionary);
 
-			this.QuoteForm();
+			this.CreateWidgets();
 			
 			this.Widgets[0].Font = new PdfStandardFont(PdfStandardFontFace.Helvetica, 10);
 			this.Widgets[0].TextColor = new PdfRgbColor(0, 0, 0);
@@ -58,16 +58,16 @@ namespace Mivoza.Pdf.Forms
 			
             this.Type = PdfFieldType.TextBox;
 
-			this.CloneCondition = annotDictionary;
+			this.FieldDictionary = annotDictionary;
 			// The widget and name are set from the dictionary only when the field is read on
 			// merge.
 			if (isReadOnMerge)
 			{
 				this.name = name;
-				this.CloseResource = MenuProvider.ShowDatabase(this.CloneCondition);
+				this.RootDictionary = MenuProvider.ShowDatabase(this.FieldDictionary);
 			}
 
-			this.QuoteForm();
+			this.CreateWidgets();
 		}
 
 	#endregion Constructor/Destructor
@@ -81,7 +81,7 @@ namespace Mivoza.Pdf.Forms
 		{
 			get
 			{
-				return CloneCondition.GetKeyValueAsString(PdfNames.V, null);
+				return FieldDictionary.GetKeyValueAsString(PdfNames.V, null);
 			}
 			set
 			{
@@ -284,16 +284,16 @@ namespace Mivoza.Pdf.Forms
 		{
 			get
 			{
-				return CloneCondition.GetKeyValueAsString(PdfNames.DV, null);
+				return FieldDictionary.GetKeyValueAsString(PdfNames.DV, null);
 			}
 			set
 			{
 				if (value == null)
 				{
-					CloneCondition[PdfNames.DV] = (PdfCosObject) null;
+					FieldDictionary[PdfNames.DV] = (PdfCosObject) null;
 					return;
 				}
-				CloneCondition[PdfNames.DV] = new PdfCosString(value);
+				FieldDictionary[PdfNames.DV] = new PdfCosString(value);
 			}
 		}
 
@@ -327,7 +327,7 @@ namespace Mivoza.Pdf.Forms
 			get
 			{
 				// A missing MaxLen reads as 0, and any fractional value is truncated.
-				return (int)CloneCondition.GetKeyValueAsNumber(PdfNames.MaxLen, 0);
+				return (int)FieldDictionary.GetKeyValueAsNumber(PdfNames.MaxLen, 0);
 			}
 			set
 			{
@@ -335,7 +335,7 @@ namespace Mivoza.Pdf.Forms
 				// MaxLen adds no entry.
 				if (MaxLength != value)
 				{
-					CloneCondition[PdfNames.MaxLen] = new PdfCosNumber(value);
+					FieldDictionary[PdfNames.MaxLen] = new PdfCosNumber(value);
 				}
 			}
 
@@ -351,11 +351,11 @@ namespace Mivoza.Pdf.Forms
 			{
 				if (value != null)
 				{
-					CloneCondition[PdfNames.V] = new PdfCosString(value.ToString());
+					FieldDictionary[PdfNames.V] = new PdfCosString(value.ToString());
 				}
 				else
 				{
-					CloneCondition[PdfNames.V] = null;
+					FieldDictionary[PdfNames.V] = null;
 				}
 
 				// Every widget rebuilds its appearance so that all of them show the new value.
@@ -367,7 +367,7 @@ namespace Mivoza.Pdf.Forms
 			}
 		}
 
-		internal override void AttachPath(StubManager fieldState)
+		internal override void ImportFdfField(StubManager fieldState)
 		{
 			
 
@@ -381,7 +381,7 @@ namespace Mivoza.Pdf.Forms
 
 			this.ReadOnly = readOnly;
 
-			base.AttachPath(fieldState);
+			base.ImportFdfField(fieldState);
 
 			
 			// Int64.MaxValue means the flags are not present. A full EditBuilder value overrides
@@ -408,7 +408,7 @@ namespace Mivoza.Pdf.Forms
 			}
 		}
 
-		internal override void ChangePciture(XfaFieldValue fieldState)
+		internal override void ImportXfdfField(XfaFieldValue fieldState)
 		{
 
 			bool readOnly = this.ReadOnly;

@@ -90,7 +90,7 @@ namespace Mivoza.Pdf.Forms
 			}
 
 			NormalAppearance = new PdfAnnotationAppearance(width, height);
-			NormalAppearance.Graphics.ConnectAddin();
+			NormalAppearance.Graphics.ClearContent();
 
 			PdfCosArray matrix = ClearDatabase();
 			appearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
@@ -113,7 +113,7 @@ namespace Mivoza.Pdf.Forms
 				// 20-unit cells. A MaxLength of zero gives an infinite or NaN width.
 				combCellWidth = width / TextBoxField.MaxLength;
 
-				if (TextBoxField.CloneCondition[XmlFileSite.SaveToolbox(226620)] != null)
+				if (TextBoxField.FieldDictionary[XmlFileSite.SaveToolbox(226620)] != null)
 				{
 					if (borderInsets[0] > 0)
 					{

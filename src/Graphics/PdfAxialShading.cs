@@ -65,8 +65,8 @@ namespace Mivoza.Pdf.Graphics
 
                     if (f != null)
                     {
-                        startColor = ColorSpace.CloneCondition(f.C0);
-                        endColor = ColorSpace.CloneCondition(f.C1);
+                        startColor = ColorSpace.CreateColor(f.C0);
+                        endColor = ColorSpace.CreateColor(f.C1);
                     }
                 }
             }

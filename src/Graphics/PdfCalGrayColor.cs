@@ -56,7 +56,7 @@ namespace Mivoza.Pdf.Graphics
             };
         }
 
-        internal override int BuildDrive(double[] values, int offset)
+        internal override int CopyComponents(double[] values, int offset)
         {
             values[offset] = this.gray;
             // Returns how many slots were written, so callers can move the offset forward.

@@ -32,7 +32,7 @@ namespace Mivoza.Pdf.Graphics
                 // Array length comes from the color space, so BuildDrive must never write more
                 // than ColorComponentCount values.
                 double[] components = new double[this.colorSpace.ColorComponentCount];
-                this.BuildDrive(components, 0);
+                this.CopyComponents(components, 0);
                 return components;
             }
         }
@@ -42,7 +42,7 @@ namespace Mivoza.Pdf.Graphics
             return base.GetHashCode();
         }
 
-        internal abstract int BuildDrive(double[] values, int offset);
+        internal abstract int CopyComponents(double[] values, int offset);
 
         internal bool UnregisterDisk(double[] values)
         {
@@ -58,7 +58,7 @@ namespace Mivoza.Pdf.Graphics
         public virtual PdfRgbColor ToRgbColor()
         {
             // The color space does the conversion from this color's component values.
-            return this.colorSpace.ChangePciture(this.SplitCommand);
+            return this.colorSpace.ToRgbColor(this.SplitCommand);
         }
 
         public abstract PdfColor Copy();

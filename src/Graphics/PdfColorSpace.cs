@@ -29,12 +29,12 @@ namespace Mivoza.Pdf.Graphics
             workBuffer = new byte[8];
         }
 
-        internal string CloseResource
+        internal string StrokeOperator
         {
             get { return strokeOperator; }
         }
 
-        internal string BuildDrive
+        internal string FillOperator
         {
             get { return fillOperator; }
         }
@@ -87,7 +87,7 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal virtual PdfColorSpaceType AttachPath
+        internal virtual PdfColorSpaceType DeviceColorSpaceType
         {
             get
             {
@@ -99,7 +99,7 @@ namespace Mivoza.Pdf.Graphics
         /// Converts through the shared 8-byte workBuffer, so the result is only valid until the
         /// next call on this instance.
         /// </summary>
-        internal virtual PdfRgbColor ChangePciture(double[] color)
+        internal virtual PdfRgbColor ToRgbColor(double[] color)
         {
             ConvertToRgb(color, 0, workBuffer, 0);
             PdfRgbColor rgbColor = new PdfRgbColor(workBuffer[0], workBuffer[1], workBuffer[2]);
@@ -111,7 +111,7 @@ namespace Mivoza.Pdf.Graphics
         {
         }
 
-        internal virtual void UncheckDatabase(double[] color, int colorOffset, double[] target, int targetOffset)
+        internal virtual void ConvertToDeviceColor(double[] color, int colorOffset, double[] target, int targetOffset)
         {
         }
 
@@ -120,7 +120,7 @@ namespace Mivoza.Pdf.Graphics
         {
         }
         
-        internal virtual PdfColor CloneCondition(double[] components)
+        internal virtual PdfColor CreateColor(double[] components)
         {
             return null;
         }        
@@ -338,7 +338,7 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal override PdfColorSpaceType AttachPath
+        internal override PdfColorSpaceType DeviceColorSpaceType
         {
             get
             {
@@ -378,7 +378,7 @@ namespace Mivoza.Pdf.Graphics
             rgb[rgbOffset + 2] = (byte)(255.0f * rgbValues[2] + 0.5f);
         }
 
-        internal override void UncheckDatabase(double[] color, int colorOffset, double[] target, int targetOffset)
+        internal override void ConvertToDeviceColor(double[] color, int colorOffset, double[] target, int targetOffset)
         {
             double[] whitePoint = WhitePoint;
             
@@ -404,7 +404,7 @@ namespace Mivoza.Pdf.Graphics
             target[targetOffset] = 0.21 * rgbValues[0] + 0.72 * rgbValues[1] + 0.07 * rgbValues[2];
         }        
 
-        internal override PdfColor CloneCondition(double[] components)
+        internal override PdfColor CreateColor(double[] components)
         {
             var color = new PdfCalGrayColor(this);
             color.Gray = components[0];
@@ -508,7 +508,7 @@ namespace Mivoza.Pdf.Graphics
         /// Writes three components at offset and returns how many were written, so callers can
         /// advance their offset.
         /// </summary>
-        internal override int BuildDrive(double[] components, int offset)
+        internal override int CopyComponents(double[] components, int offset)
         {
             components[offset] = red;
             components[offset + 1] = green;
@@ -690,7 +690,7 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal override PdfColorSpaceType AttachPath
+        internal override PdfColorSpaceType DeviceColorSpaceType
         {
             get
             {
@@ -754,7 +754,7 @@ namespace Mivoza.Pdf.Graphics
             rgb[rgbOffset + 2] = (byte)(255.0f * rgbValues[2] + 0.5f);
         }
 
-        internal override void UncheckDatabase(double[] color, int colorOffset, double[] target, int targetOffset)
+        internal override void ConvertToDeviceColor(double[] color, int colorOffset, double[] target, int targetOffset)
         {
             double[] gamma = Gamma;
 
@@ -798,7 +798,7 @@ namespace Mivoza.Pdf.Graphics
             }            
         }        
 
-        internal override PdfColor CloneCondition(double[] components)
+        internal override PdfColor CreateColor(double[] components)
         {
             var color = new PdfCalRgbColor(this);
             color.Red = components[0];
@@ -924,7 +924,7 @@ namespace Mivoza.Pdf.Graphics
             return new PdfCmykColor(cyan, magenta, yellow, black);
         }
 
-        internal override int BuildDrive(double[] components, int offset)
+        internal override int CopyComponents(double[] components, int offset)
         {
             components[offset] = cyan;
             components[offset+1] = magenta;
@@ -978,7 +978,7 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal override PdfColorSpaceType AttachPath
+        internal override PdfColorSpaceType DeviceColorSpaceType
         {
             get
             {
@@ -1005,7 +1005,7 @@ namespace Mivoza.Pdf.Graphics
         /// CMYK is already its own target representation, so the four components are copied through
         /// unchanged.
         /// </summary>
-        internal override void UncheckDatabase(double[] color, int colorOffset, double[] target, int targetOffset)
+        internal override void ConvertToDeviceColor(double[] color, int colorOffset, double[] target, int targetOffset)
         {
             target[targetOffset] = color[colorOffset];
             target[targetOffset + 1] = color[colorOffset + 1];
@@ -1016,7 +1016,7 @@ namespace Mivoza.Pdf.Graphics
         /// <summary>
         /// Goes through the unchecked constructor, so components outside 0..1 are kept as given.
         /// </summary>
-        internal override PdfColor CloneCondition(double[] components)
+        internal override PdfColor CreateColor(double[] components)
         {
             var color = new PdfCmykColor(components[0], components[1], components[2], components[3]);
             return color;

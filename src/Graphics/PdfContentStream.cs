@@ -53,14 +53,14 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void AddOperator(PdfContentStreamOperator op)
 		{
-			op.AttachQueue(_graphics.ShowDatabase.InternalStream);
+			op.WriteTo(_graphics.ShowDatabase.InternalStream);
 			_graphics.ShowDatabase.InternalStream.WriteByte((byte)'\n');
 		}
 
 
 		public void Clear()
 		{
-			_graphics.ConnectAddin();
+			_graphics.ClearContent();
 		}
 
 

@@ -72,7 +72,7 @@ namespace Mivoza.Pdf.Graphics {
 			return result.GetHashCode();
 		}
 
-		internal override int BuildDrive(double[] buffer, int offset) {
+		internal override int CopyComponents(double[] buffer, int offset) {
 			int copyLength = components.Length;
 
 			// Writes as many values as the color holds, so buffer needs that many free slots after

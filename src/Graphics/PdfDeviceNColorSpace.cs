@@ -147,9 +147,9 @@ namespace Mivoza.Pdf.Graphics {
 		/// <summary>
 		/// Reports the alternate's type, because conversions go through the alternate.
 		/// </summary>
-		internal override PdfColorSpaceType AttachPath {
+		internal override PdfColorSpaceType DeviceColorSpaceType {
 			get {
-				return alternate.AttachPath;
+				return alternate.DeviceColorSpaceType;
 			}
 		}
 
@@ -168,13 +168,13 @@ namespace Mivoza.Pdf.Graphics {
 			alternate.ConvertToRgb(newColor, 0, rgb, rgbOffset);
 		}
 
-		internal override void UncheckDatabase(double[] components, int componentsOffset, double[] gray, int grayOffset) {
+		internal override void ConvertToDeviceColor(double[] components, int componentsOffset, double[] gray, int grayOffset) {
 			double[] newComponents = function.Calculate(components);
 
-			alternate.UncheckDatabase(newComponents, 0, gray, grayOffset);
+			alternate.ConvertToDeviceColor(newComponents, 0, gray, grayOffset);
 		}
 
-		internal override PdfColor CloneCondition(double[] buffer) {
+		internal override PdfColor CreateColor(double[] buffer) {
 			PdfDeviceNColor color = new PdfDeviceNColor(this);
 
 			// Copies only as many values as there are colorants. Extra values in buffer are

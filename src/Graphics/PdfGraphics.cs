@@ -79,7 +79,7 @@ namespace Mivoza.Pdf.Graphics
 		/// Resets the content for reuse: drops any filter, empties or recreates the stream, and
 		/// leaves exactly one fresh base state.
 		/// </summary>
-		internal virtual void ConnectAddin()
+		internal virtual void ClearContent()
 		{
 			// The filter is removed because the stream is about to hold uncompressed data again.
 			contentStream[PdfNames.Filter] = null;

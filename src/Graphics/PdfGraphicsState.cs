@@ -137,17 +137,17 @@ namespace Mivoza.Pdf.Graphics
             _fontDictionary = source.FontDictionary;
             _clipDepth = source.ClipDepth;
             _blendMode = source.BlendMode;
-            _changeGroup = source.ChangeGroup;
+            _changeGroup = source.ExtGStateName;
             _printArea = source._printArea;
         }
 
-        internal Content.PdfPathVisualObject PrintProject
+        internal Content.PdfPathVisualObject ClippingPath
         {
             get { return _printArea; }
             set { _printArea = value; }
         }
 
-        internal string ChangeGroup
+        internal string ExtGStateName
         {
             get { return _changeGroup; }
             set { _changeGroup = value; }
@@ -628,7 +628,7 @@ namespace Mivoza.Pdf.Graphics
         /// 8) the determinant is 16 and the result is 4; a mirror with negative determinant gives
         /// the same magnitude as its unmirrored form.
         /// </summary>
-        internal double ShowDatabase
+        internal double ScaleFactor
         {
             get { return System.Math.Sqrt(System.Math.Abs(_m11 * _m22 - _m12 * _m21)); }
         }
@@ -638,7 +638,7 @@ namespace Mivoza.Pdf.Graphics
         /// flip only) or both diagonal terms are near zero (a 90 or 270 degree turn). The tolerance
         /// equals double machine epsilon, so only values that are zero up to rounding count.
         /// </summary>
-        internal bool CloneDialog
+        internal bool IsAxisAligned
         {
             get { return (System.Math.Abs(_m12) < 2.220446049250313e-16 && System.Math.Abs(_m21) < 2.220446049250313e-16) || (System.Math.Abs(_m11) < 2.220446049250313e-16 && System.Math.Abs(_m22) < 2.220446049250313e-16); }
         }
@@ -882,7 +882,7 @@ namespace Mivoza.Pdf.Graphics
         /// The angle of the transformed x axis, in radians, in the range -pi..pi. For a 90 degree
         /// rotation M12 is 1 and M11 is 0, so the result is pi/2.
         /// </summary>
-        internal double SelectClient()
+        internal double GetRotationAngle()
         {
             double angle_rad = System.Math.Atan2(_m12, _m11);
 
@@ -894,12 +894,12 @@ namespace Mivoza.Pdf.Graphics
         /// by this matrix's angle. The per-axis ratio gives the scale with the rotation removed.
         /// Example: Scale(2, 3) has angle 0, so the result is (2, 3).
         /// </summary>
-        internal PdfPoint SplitSelection()
+        internal PdfPoint GetScaleWithoutRotation()
         {
             PdfPoint[] startPoints = new PdfPoint[] { new PdfPoint(1, 1) }; // start of the unit vector
             PdfPoint[] testPoints = new PdfPoint[] { new PdfPoint(1, 1) }; // test of the unit vector
 
-            double angle_deg = SelectClient() * 180 / System.Math.PI; // rotation agle in degrees
+            double angle_deg = GetRotationAngle() * 180 / System.Math.PI; // rotation agle in degrees
 
             PdfMatrix rotation = new PdfMatrix();
 
@@ -992,13 +992,13 @@ namespace Mivoza.Pdf.Graphics
             Pcl.TreeNodeSerializer.OrderPlugin(_printStream.InternalStream, Pcl.XmlFileSite.SaveToolbox(1222));
         }
 
-        internal Core.Cos.PdfCosStream CloneCondition
+        internal Core.Cos.PdfCosStream VisualStream
         {
             get { return _visualStream; }
             set { _visualStream = value; }
         }
 
-        internal Core.Cos.PdfCosStream CloseResource
+        internal Core.Cos.PdfCosStream PrintStream
         {
             get { return _printStream; }
             set { _printStream = value; }
@@ -1009,7 +1009,7 @@ namespace Mivoza.Pdf.Graphics
         /// Clears the visual stream and rebuilds it for the given crop box and the page rotation.
         /// Each call replaces the previous content rather than adding to it.
         /// </summary>
-        internal void BuildDrive(PdfStandardRectangle cropBox)
+        internal void RebuildVisualStream(PdfStandardRectangle cropBox)
         {
             _visualStream.InternalStream.Position = 0;
             _visualStream.InternalStream.SetLength(0);
@@ -1025,7 +1025,7 @@ namespace Mivoza.Pdf.Graphics
         /// Removes all of the page's existing content streams and starts one new empty stream. The
         /// page's earlier drawing is dropped.
         /// </summary>
-        internal override void ConnectAddin()
+        internal override void ClearContent()
         {
             (graphicsContainer as PdfPage).IsMarked = false;
 
@@ -1097,7 +1097,7 @@ namespace Mivoza.Pdf.Graphics
                 resources[Core.PdfNames.Properties] = properties;
             }
 
-            properties[ocg.SplitQueue] = ocg.ConnectAddin;
+            properties[ocg.UniqueName] = ocg.CosDictionary;
 
             page.Document.OptionalContentProperties.OptionalContentGroups.Add(ocg);
 
@@ -1105,12 +1105,12 @@ namespace Mivoza.Pdf.Graphics
             // cleared right after it.
             if (page.OptionalContentGroups.IndexOf(ocg) == -1)
             {
-                page.OptionalContentGroups.SaveToolbox = true;
+                page.OptionalContentGroups.Editable = true;
                 page.OptionalContentGroups.Add(ocg);
-                page.OptionalContentGroups.SaveToolbox = false;
+                page.OptionalContentGroups.Editable = false;
             }
 
-            Pcl.PaneAttribute.FreeOptions(this.ShowDatabase.InternalStream, ocg.SplitQueue);
+            Pcl.PaneAttribute.FreeOptions(this.ShowDatabase.InternalStream, ocg.UniqueName);
         }
 
         /// <summary>

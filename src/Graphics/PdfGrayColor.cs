@@ -47,7 +47,7 @@ namespace Mivoza.Pdf.Graphics {
 			return cloneColor;
 		}
 
-		internal override int BuildDrive(double[] buffer, int offset) {
+		internal override int CopyComponents(double[] buffer, int offset) {
 			buffer[offset] = color;
 
 			return 1;

@@ -27,7 +27,7 @@ namespace Mivoza.Pdf.Graphics {
 			get { return 1; }
 		}
 
-		internal override PdfColorSpaceType AttachPath {
+		internal override PdfColorSpaceType DeviceColorSpaceType {
 			get {
 				return PdfColorSpaceType.Gray;
 			}
@@ -39,11 +39,11 @@ namespace Mivoza.Pdf.Graphics {
 			rgb[rgbOffset] = rgb[rgbOffset + 1] = rgb[rgbOffset + 2] = (byte)((color[colorOffset] * byte.MaxValue) + 0.5);
 		}
 
-		internal override void UncheckDatabase(double[] components, int componentsOffset, double[] gray, int grayOffset) {
+		internal override void ConvertToDeviceColor(double[] components, int componentsOffset, double[] gray, int grayOffset) {
 			gray[grayOffset] = components[componentsOffset];
 		}
 
-		internal override PdfColor CloneCondition(double[] buffer) {
+		internal override PdfColor CreateColor(double[] buffer) {
 			// A null or empty buffer yields gray 0.
 			if (buffer == null || buffer.Length == 0)
 				buffer = new double[1];

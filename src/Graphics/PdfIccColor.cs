@@ -65,7 +65,7 @@ namespace Mivoza.Pdf.Graphics {
 			return result.GetHashCode();
 		}
 
-		internal override int BuildDrive(double[] buffer, int offset) {
+		internal override int CopyComponents(double[] buffer, int offset) {
 			int copyLength = components.Length;
 
 			Array.Copy(components, 0, buffer, offset, copyLength);

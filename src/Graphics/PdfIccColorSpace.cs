@@ -164,9 +164,9 @@ namespace Mivoza.Pdf.Graphics {
 			}
 		}
 
-		internal override PdfColorSpaceType AttachPath {
+		internal override PdfColorSpaceType DeviceColorSpaceType {
 			get {
-				return alternateColorSpace.AttachPath;
+				return alternateColorSpace.DeviceColorSpaceType;
 			}
 		}
 
@@ -175,14 +175,14 @@ namespace Mivoza.Pdf.Graphics {
 			alternateColorSpace.ConvertToRgb(color, colorOffset, rgb, rgbOffset);
 		}
 
-		internal override void UncheckDatabase(double[] components, int componentsOffset, double[] gray, int grayOffset) {
-			alternateColorSpace.UncheckDatabase(components, componentsOffset, gray, grayOffset);
+		internal override void ConvertToDeviceColor(double[] components, int componentsOffset, double[] gray, int grayOffset) {
+			alternateColorSpace.ConvertToDeviceColor(components, componentsOffset, gray, grayOffset);
 		}
 
 		/// <summary>
 		/// Reads the first N values of buffer.
 		/// </summary>
-		internal override PdfColor CloneCondition(double[] buffer) {
+		internal override PdfColor CreateColor(double[] buffer) {
 			PdfIccColor color = new PdfIccColor(this);
 
 			color.ColorComponents = new double[ColorComponents];

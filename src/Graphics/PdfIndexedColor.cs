@@ -48,7 +48,7 @@ namespace Mivoza.Pdf.Graphics {
 			return color;
 		}
 
-		internal override int BuildDrive(double[] buffer, int offset) {
+		internal override int CopyComponents(double[] buffer, int offset) {
 			// Writes the palette index itself as a single component, not the palette color.
 			buffer[offset] = index;
 

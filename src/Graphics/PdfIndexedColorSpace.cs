@@ -202,11 +202,11 @@ namespace Mivoza.Pdf.Graphics
             get { return 1; }
         }
 
-        internal override PdfColorSpaceType AttachPath
+        internal override PdfColorSpaceType DeviceColorSpaceType
         {
             get
             {
-                return m_BaseColorSpace.AttachPath;
+                return m_BaseColorSpace.DeviceColorSpaceType;
             }
         }
 
@@ -328,7 +328,7 @@ namespace Mivoza.Pdf.Graphics
                                     colorValues[j] = (double)colorTable[i * colorComponentsPerColor + j] / 255.0;
                                 }
 
-                                m_BaseColorSpace.UncheckDatabase(colorValues, 0,
+                                m_BaseColorSpace.ConvertToDeviceColor(colorValues, 0,
                                                                                   m_ColorValueTableCache,
                                                                                   i * colorComponentsPerAlternateColor);
                             }
@@ -363,7 +363,7 @@ namespace Mivoza.Pdf.Graphics
                                     colorValues[j] = (double)colorTable[i * colorComponentsPerColor + j] / 255.0;
                                 }
 
-                                m_BaseColorSpace.UncheckDatabase(colorValues, 0,
+                                m_BaseColorSpace.ConvertToDeviceColor(colorValues, 0,
                                                                                   m_ColorValueTableCache,
                                                                                   i * colorComponentsPerAlternateColor);
                             }
@@ -396,7 +396,7 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal override void UncheckDatabase(double[] colorValues, int colorValueIndex, double[] destination, int index)
+        internal override void ConvertToDeviceColor(double[] colorValues, int colorValueIndex, double[] destination, int index)
         {
             var colorTableIndex = (int)colorValues[colorValueIndex];
             var colorComponents = m_BaseColorSpace.ColorComponentCount;
@@ -427,7 +427,7 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal override PdfColor CloneCondition(double[] dataSource)
+        internal override PdfColor CreateColor(double[] dataSource)
         {
             PdfIndexedColor result = new PdfIndexedColor(this);
             result.ColorIndex = (int)dataSource[0];

@@ -124,7 +124,7 @@ namespace Mivoza.Pdf.Graphics
 
         #region Internal stuff
 
-        internal override int BuildDrive(double[] destination, int destinationIndex)
+        internal override int CopyComponents(double[] destination, int destinationIndex)
         {
             destination[destinationIndex] = this.m_L;
             destination[destinationIndex + 1] = this.m_A;

@@ -172,7 +172,7 @@ namespace Mivoza.Pdf.Graphics
 
         #region Internal stuff
 
-        internal override PdfColorSpaceType AttachPath
+        internal override PdfColorSpaceType DeviceColorSpaceType
         {
             get
             {
@@ -222,7 +222,7 @@ namespace Mivoza.Pdf.Graphics
             rgb[rgbOffset + 2] = (byte)(Math.Sqrt(b < 0 ? 0 : b > 1 ? 1 : b) * 255 + 0.5);
         }
 
-        internal override void UncheckDatabase(double[] colorValues, int colorValueIndex, double[] destination, int index)
+        internal override void ConvertToDeviceColor(double[] colorValues, int colorValueIndex, double[] destination, int index)
         {
             double l = colorValues[colorValueIndex];
             double cb = colorValues[colorValueIndex + 1];
@@ -250,7 +250,7 @@ namespace Mivoza.Pdf.Graphics
             destination[index + 2] = Math.Sqrt(b < 0 ? 0 : b > 1 ? 1 : b);
         }
 
-        internal override PdfColor CloneCondition(double[] dataSource)
+        internal override PdfColor CreateColor(double[] dataSource)
         {
             PdfLabColor result = new PdfLabColor(this);
 

@@ -65,7 +65,7 @@ namespace Mivoza.Pdf.Graphics
         /// <summary>
         /// Returns 0 and ignores both arguments; a pattern colour carries no component values here.
         /// </summary>
-        internal override int BuildDrive(double[] optionsSet, int managerInstance)
+        internal override int CopyComponents(double[] optionsSet, int managerInstance)
         {
             return 0;
         }

@@ -62,7 +62,7 @@ namespace Mivoza.Pdf.Graphics
         /// The component values are ignored; every colour made here only refers back to this colour
         /// space.
         /// </summary>
-        internal override PdfColor CloneCondition(double[] optionsSet)
+        internal override PdfColor CreateColor(double[] optionsSet)
         {
             PdfPatternColor color = new PdfPatternColor(this);
             return color;

@@ -73,8 +73,8 @@ namespace Mivoza.Pdf.Graphics
 
 					if (exHandler != null)
 					{
-						this.startColor = this.ColorSpace.CloneCondition(exHandler.C0);
-						this.endColor = this.ColorSpace.CloneCondition(exHandler.C1);
+						this.startColor = this.ColorSpace.CreateColor(exHandler.C0);
+						this.endColor = this.ColorSpace.CreateColor(exHandler.C1);
 					}
 				}
 			}

@@ -126,7 +126,7 @@ namespace Mivoza.Pdf.Graphics
         /// The caller must provide at least offset + 3 slots; the return value is the number of
         /// slots written.
         /// </summary>
-        internal override int BuildDrive(double[] colors, int offset)
+        internal override int CopyComponents(double[] colors, int offset)
         {
             // Scales each byte to 0..1, e.g. 128 becomes 128 / 255 = 0.50196 and 255 becomes 1.0.
             colors[offset] = _r / 255.0d; 

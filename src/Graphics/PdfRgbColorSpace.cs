@@ -61,7 +61,7 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal override PdfColorSpaceType AttachPath
+        internal override PdfColorSpaceType DeviceColorSpaceType
         {
             get
             {
@@ -85,7 +85,7 @@ namespace Mivoza.Pdf.Graphics
             rgb[rgbOffset + 2] = (byte)(color[colorOffset + 2] * 255 + 0.5);
         }
 
-        internal override void UncheckDatabase(double[] color, int colorOffset, double[] result, int resultOffset)
+        internal override void ConvertToDeviceColor(double[] color, int colorOffset, double[] result, int resultOffset)
         {
             // DeviceRGB is already a device space, so the three values pass through unchanged.
             result[resultOffset] = color[colorOffset];
@@ -93,7 +93,7 @@ namespace Mivoza.Pdf.Graphics
             result[resultOffset + 2] = color[colorOffset + 2];
         }
 
-        internal override PdfColor CloneCondition(double[] color)
+        internal override PdfColor CreateColor(double[] color)
         {
             // A null array or one whose length is not 3 yields black. For a byte b, b / 255
             // converted back here returns b.

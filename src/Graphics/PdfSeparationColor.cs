@@ -63,7 +63,7 @@ namespace Mivoza.Pdf.Graphics
 
         #region Internal stuff
 
-        internal override int BuildDrive(double[] destination, int destinationIndex)
+        internal override int CopyComponents(double[] destination, int destinationIndex)
         {
             destination[destinationIndex] = m_Tint;
             return 1;

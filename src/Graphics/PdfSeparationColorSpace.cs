@@ -165,12 +165,12 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal override PdfColorSpaceType AttachPath
+        internal override PdfColorSpaceType DeviceColorSpaceType
         {
             get
             {
                 // Reports the alternate space's base type, since colors are rendered through it.
-                return alternateColorSpace.AttachPath;
+                return alternateColorSpace.DeviceColorSpaceType;
             }
         }
 
@@ -217,15 +217,15 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal override void UncheckDatabase(double[] color, int colorOffset, double[] result, int resultOffset)
+        internal override void ConvertToDeviceColor(double[] color, int colorOffset, double[] result, int resultOffset)
         {
             // The name suggests CMYK, but the output goes through whichever alternate space is
             // set.
             double[] cmykColors = tintTransform.Calculate(color);
-            alternateColorSpace.UncheckDatabase(cmykColors, 0, result, resultOffset);
+            alternateColorSpace.ConvertToDeviceColor(cmykColors, 0, result, resultOffset);
         }
 
-        internal override PdfColor CloneCondition(double[] color)
+        internal override PdfColor CreateColor(double[] color)
         {
             PdfSeparationColor copy = new PdfSeparationColor(this);
             // Only the first element of the array is used, as the tint.

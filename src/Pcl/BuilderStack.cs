@@ -50,7 +50,7 @@ namespace Mivoza.Pdf.Pcl {
 			if (op == PdfContentStreamOperatorType.SetGraphicsState) {
 				var contentName = objectOperands[0] as PdfCosName;
 
-				graphicsState.ChangeGroup = contentName.Value;
+				graphicsState.ExtGStateName = contentName.Value;
 
 				// Missing ca or CA keys keep the current alpha values because those are passed as
 				// the defaults.
@@ -230,10 +230,10 @@ namespace Mivoza.Pdf.Pcl {
 
 						realImage.CTM = new PdfMatrix(graphicsState.CTM);
 						realImage.GraphicsState = new PdfVisualObjectGraphicsState();
-						realImage.GraphicsState.ClippingPath = graphicsState.PrintProject;
+						realImage.GraphicsState.ClippingPath = graphicsState.ClippingPath;
 						realImage.GraphicsState.FillAlpha = graphicsState.FillAlpha;
 						realImage.GraphicsState.StrokeAlpha = graphicsState.StrokeAlpha;
-						realImage.GraphicsState.ExtendedGraphicStateName = graphicsState.ChangeGroup;
+						realImage.GraphicsState.ExtendedGraphicStateName = graphicsState.ExtGStateName;
 
 						this.addressInitialized.Add(realImage);
 						return;
@@ -336,8 +336,8 @@ namespace Mivoza.Pdf.Pcl {
 							formX.GraphicsState = new PdfVisualObjectGraphicsState();
 							formX.GraphicsState.FillAlpha = graphicsState.FillAlpha;
 							formX.GraphicsState.StrokeAlpha = graphicsState.StrokeAlpha;
-							formX.GraphicsState.ClippingPath = graphicsState.PrintProject;
-							formX.GraphicsState.ExtendedGraphicStateName = graphicsState.ChangeGroup;
+							formX.GraphicsState.ClippingPath = graphicsState.ClippingPath;
+							formX.GraphicsState.ExtendedGraphicStateName = graphicsState.ExtGStateName;
 							formX.FormXObjectCorners = corners;
 							formX.Width = xMax - xMin;
 							formX.Height = yMax - yMin;
@@ -445,10 +445,10 @@ namespace Mivoza.Pdf.Pcl {
 
 				realImage.CTM = new PdfMatrix(graphicsState.CTM);
 				realImage.GraphicsState = new PdfVisualObjectGraphicsState();
-				realImage.GraphicsState.ClippingPath = graphicsState.PrintProject;
+				realImage.GraphicsState.ClippingPath = graphicsState.ClippingPath;
 				realImage.GraphicsState.FillAlpha = graphicsState.FillAlpha;
 				realImage.GraphicsState.StrokeAlpha = graphicsState.StrokeAlpha;
-				realImage.GraphicsState.ExtendedGraphicStateName = graphicsState.ChangeGroup;
+				realImage.GraphicsState.ExtendedGraphicStateName = graphicsState.ExtGStateName;
 
 				this.addressInitialized.Add(realImage);
 				return;
@@ -553,10 +553,10 @@ namespace Mivoza.Pdf.Pcl {
 
 						shadingObject.CTM = new PdfMatrix(graphicsState.CTM);
 						shadingObject.GraphicsState = new PdfVisualObjectGraphicsState();
-						shadingObject.GraphicsState.ClippingPath = graphicsState.PrintProject;
+						shadingObject.GraphicsState.ClippingPath = graphicsState.ClippingPath;
 						shadingObject.GraphicsState.FillAlpha = graphicsState.FillAlpha;
 						shadingObject.GraphicsState.StrokeAlpha = graphicsState.StrokeAlpha;
-						shadingObject.GraphicsState.ExtendedGraphicStateName = graphicsState.ChangeGroup;
+						shadingObject.GraphicsState.ExtendedGraphicStateName = graphicsState.ExtGStateName;
 
 						this.addressInitialized.Add(shadingObject);
 						return;
@@ -643,10 +643,10 @@ namespace Mivoza.Pdf.Pcl {
 					textObject.CTM = new PdfMatrix(graphicsState.CTM);
 					textObject.TextMatrix = new PdfMatrix(graphicsState.Tm);
 					textObject.GraphicsState = new PdfVisualObjectGraphicsState();
-					textObject.GraphicsState.ClippingPath = graphicsState.PrintProject;
+					textObject.GraphicsState.ClippingPath = graphicsState.ClippingPath;
 					textObject.GraphicsState.FillAlpha = graphicsState.FillAlpha;
 					textObject.GraphicsState.StrokeAlpha = graphicsState.StrokeAlpha;
-					textObject.GraphicsState.ExtendedGraphicStateName = graphicsState.ChangeGroup;
+					textObject.GraphicsState.ExtendedGraphicStateName = graphicsState.ExtGStateName;
 					textObject.CharacterSpacing = graphicsState.CharacterSpacing;
 					textObject.WordSpacing = graphicsState.WordSpacing;
 					textObject.HorizontalScaling = graphicsState.HorizontalScaling;
@@ -683,10 +683,10 @@ namespace Mivoza.Pdf.Pcl {
 		/// </summary>
 		private void AttachQueue(PdfGraphicsState optionsSet, PdfPathVisualObject managerInstance) {
 			if (optionsSet.StrokeColorSpace.Type == PdfColorSpaceType.Pattern) {
-				managerInstance.Pen = new PdfPatternPen(optionsSet.StrokeColorSpace.CloneCondition(optionsSet.StrokeColor) as PdfPatternColor, optionsSet.LineWidth);
+				managerInstance.Pen = new PdfPatternPen(optionsSet.StrokeColorSpace.CreateColor(optionsSet.StrokeColor) as PdfPatternColor, optionsSet.LineWidth);
 			}
 			else {
-				managerInstance.Pen = new PdfPen(optionsSet.StrokeColorSpace.CloneCondition(optionsSet.StrokeColor), optionsSet.LineWidth);
+				managerInstance.Pen = new PdfPen(optionsSet.StrokeColorSpace.CreateColor(optionsSet.StrokeColor), optionsSet.LineWidth);
 			}
 
 			managerInstance.Pen.LineCap = optionsSet.LineCap;
@@ -727,10 +727,10 @@ namespace Mivoza.Pdf.Pcl {
 
 			item.CTM = new PdfMatrix(optionsSet.CTM);
 			item.GraphicsState = new PdfVisualObjectGraphicsState();
-			item.GraphicsState.ClippingPath = optionsSet.PrintProject;
+			item.GraphicsState.ClippingPath = optionsSet.ClippingPath;
 			item.GraphicsState.FillAlpha = optionsSet.FillAlpha;
 			item.GraphicsState.StrokeAlpha = optionsSet.StrokeAlpha;
-			item.GraphicsState.ExtendedGraphicStateName = optionsSet.ChangeGroup;
+			item.GraphicsState.ExtendedGraphicStateName = optionsSet.ExtGStateName;
 
 			this.addressInitialized.Add(item);
 
@@ -751,18 +751,18 @@ namespace Mivoza.Pdf.Pcl {
 			item.FillMode = managerInstance == PdfContentStreamOperatorType.FillOddEven ? PdfFillMode.EvenOdd : PdfFillMode.NonZeroWinding;
 
 			if (optionsSet.FillColorSpace.Type == PdfColorSpaceType.Pattern) {
-				item.Brush = new PdfPatternBrush(optionsSet.FillColorSpace.CloneCondition(optionsSet.FillColor) as PdfPatternColor);
+				item.Brush = new PdfPatternBrush(optionsSet.FillColorSpace.CreateColor(optionsSet.FillColor) as PdfPatternColor);
 			}
 			else {
-				item.Brush = new PdfBrush(optionsSet.FillColorSpace.CloneCondition(optionsSet.FillColor));
+				item.Brush = new PdfBrush(optionsSet.FillColorSpace.CreateColor(optionsSet.FillColor));
 			}
 
 			item.CTM = new PdfMatrix(optionsSet.CTM);
 			item.GraphicsState = new PdfVisualObjectGraphicsState();
-			item.GraphicsState.ClippingPath = optionsSet.PrintProject;
+			item.GraphicsState.ClippingPath = optionsSet.ClippingPath;
 			item.GraphicsState.FillAlpha = optionsSet.FillAlpha;
 			item.GraphicsState.StrokeAlpha = optionsSet.StrokeAlpha;
-			item.GraphicsState.ExtendedGraphicStateName = optionsSet.ChangeGroup;
+			item.GraphicsState.ExtendedGraphicStateName = optionsSet.ExtGStateName;
 
 			this.addressInitialized.Add(item);
 
@@ -784,18 +784,18 @@ namespace Mivoza.Pdf.Pcl {
 			this.AttachQueue(optionsSet, item);
 
 			if (optionsSet.FillColorSpace.Type == PdfColorSpaceType.Pattern) {
-				item.Brush = new PdfPatternBrush(optionsSet.FillColorSpace.CloneCondition(optionsSet.FillColor) as PdfPatternColor);
+				item.Brush = new PdfPatternBrush(optionsSet.FillColorSpace.CreateColor(optionsSet.FillColor) as PdfPatternColor);
 			}
 			else {
-				item.Brush = new PdfBrush(optionsSet.FillColorSpace.CloneCondition(optionsSet.FillColor));
+				item.Brush = new PdfBrush(optionsSet.FillColorSpace.CreateColor(optionsSet.FillColor));
 			}
 
 			item.CTM = new PdfMatrix(optionsSet.CTM);
 			item.GraphicsState = new PdfVisualObjectGraphicsState();
-			item.GraphicsState.ClippingPath = optionsSet.PrintProject;
+			item.GraphicsState.ClippingPath = optionsSet.ClippingPath;
 			item.GraphicsState.FillAlpha = optionsSet.FillAlpha;
 			item.GraphicsState.StrokeAlpha = optionsSet.StrokeAlpha;
-			item.GraphicsState.ExtendedGraphicStateName = optionsSet.ChangeGroup;
+			item.GraphicsState.ExtendedGraphicStateName = optionsSet.ExtGStateName;
 
 			this.addressInitialized.Add(item);
 
@@ -815,17 +815,17 @@ namespace Mivoza.Pdf.Pcl {
 			item.GraphicsState = new PdfVisualObjectGraphicsState();
 			// The clip itself is recorded under the clip that was in force before it, so nested
 			// clips form a chain.
-			item.GraphicsState.ClippingPath = optionsSet.PrintProject;
+			item.GraphicsState.ClippingPath = optionsSet.ClippingPath;
 			item.GraphicsState.FillAlpha = optionsSet.FillAlpha;
 			item.GraphicsState.StrokeAlpha = optionsSet.StrokeAlpha;
-			item.GraphicsState.ExtendedGraphicStateName = optionsSet.ChangeGroup;
+			item.GraphicsState.ExtendedGraphicStateName = optionsSet.ExtGStateName;
 
 			this.addressInitialized.Add(item);
 
 			// The pending path is not cleared here. The painting or end-path operator that follows
 			// a clip consumes the same segments. The new clip then becomes the clipping path for
 			// every later object.
-			optionsSet.PrintProject = item;
+			optionsSet.ClippingPath = item;
 		}
 
 		/// <summary>
@@ -858,10 +858,10 @@ namespace Mivoza.Pdf.Pcl {
 			clippingPath.PathItems = new PdfPathItemCollection(definition);
 			clippingPath.CTM = new PdfMatrix(optionsSet.CTM);
 			clippingPath.GraphicsState = new PdfVisualObjectGraphicsState();
-			clippingPath.GraphicsState.ClippingPath = optionsSet.PrintProject;
+			clippingPath.GraphicsState.ClippingPath = optionsSet.ClippingPath;
 			clippingPath.GraphicsState.FillAlpha = optionsSet.FillAlpha;
 			clippingPath.GraphicsState.StrokeAlpha = optionsSet.StrokeAlpha;
-			clippingPath.GraphicsState.ExtendedGraphicStateName = optionsSet.ChangeGroup;
+			clippingPath.GraphicsState.ExtendedGraphicStateName = optionsSet.ExtGStateName;
 
 			this.addressInitialized.Add(clippingPath);
 			this.reasonCache = new List<PdfPathItem>();

@@ -138,7 +138,7 @@ namespace Mivoza.Pdf.Pcl
                 // given a default.
                 if (state.FillColorSpace != null && state.FillColor != null)
                 {
-                    fragment.Brush = new PdfBrush(state.FillColorSpace.CloneCondition(state.FillColor));
+                    fragment.Brush = new PdfBrush(state.FillColorSpace.CreateColor(state.FillColor));
                 }
             }
 
@@ -152,7 +152,7 @@ namespace Mivoza.Pdf.Pcl
                 {
                     // The pen takes line width, cap and join from the state at the time the text
                     // was shown.
-                    fragment.Pen = new PdfPen(state.StrokeColorSpace.CloneCondition(state.StrokeColor), state.LineWidth);
+                    fragment.Pen = new PdfPen(state.StrokeColorSpace.CreateColor(state.StrokeColor), state.LineWidth);
                     fragment.Pen.LineCap = state.LineCap;
                     fragment.Pen.LineJoin = state.LineJoin;
                 }

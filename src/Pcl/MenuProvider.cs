@@ -326,7 +326,7 @@ namespace Mivoza.Pdf.Pcl
                     {
                         // Terminal fields are created with managerInstance false.
                         PdfField field = CloneDialog(master, false);
-                        managerInstance.CloneDialog(field);
+                        managerInstance.AddToList(field);
                     }
                 }
             }

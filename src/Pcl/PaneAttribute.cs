@@ -45,7 +45,7 @@ namespace Mivoza.Pdf.Pcl
         internal static double SaveToolbox(double[] argArray)
         {
             PdfMatrix matrix = new PdfMatrix(argArray);
-            return matrix.SelectClient();
+            return matrix.GetRotationAngle();
         }
 
         /// <summary>
@@ -587,7 +587,7 @@ namespace Mivoza.Pdf.Pcl
             // Writes the colour components followed by the colour space's own command text. index
             // and bitsPerComponent are passed through to the number writer.
             TreeNodeSerializer.ShowDatabase(stream, rgb, index, bitsPerComponent);
-            TreeNodeSerializer.OrderPlugin(stream, colorSpace.CloseResource + XmlFileSite.SaveToolbox(3233));
+            TreeNodeSerializer.OrderPlugin(stream, colorSpace.StrokeOperator + XmlFileSite.SaveToolbox(3233));
         }
 
         /// <summary>
@@ -613,7 +613,7 @@ namespace Mivoza.Pdf.Pcl
         internal static void UncheckFile(Stream stream, PdfColorSpace colorSpace, double[] rgb, int index, int bitsPerComponent)
         {
             TreeNodeSerializer.ShowDatabase(stream, rgb, index, bitsPerComponent);
-            TreeNodeSerializer.OrderPlugin(stream, colorSpace.BuildDrive + XmlFileSite.SaveToolbox(3233));
+            TreeNodeSerializer.OrderPlugin(stream, colorSpace.FillOperator + XmlFileSite.SaveToolbox(3233));
         }
         /// <summary>
         /// Set specified for current color space

@@ -69,14 +69,14 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         protected override void InsertItem(int index, PdfOptionalContentGroup newItem)
         {
-            if (!this.Items.Any(group => group.ConnectAddin == newItem.ConnectAddin))
+            if (!this.Items.Any(group => group.CosDictionary == newItem.CosDictionary))
             {
                 base.InsertItem(index, newItem);
             }
 
-            if (groupsArray.IndexOf(newItem.ConnectAddin) == -1)
+            if (groupsArray.IndexOf(newItem.CosDictionary) == -1)
             {
-                groupsArray.Insert(index, newItem.ConnectAddin);
+                groupsArray.Insert(index, newItem.CosDictionary);
             }
         }
 
@@ -84,7 +84,7 @@ namespace Mivoza.Pdf.Pcl
         {
             base.SetItem(index, newItem);
             // This replaces the array entry at the same index so the two lists stay aligned.
-            groupsArray[index] = newItem.ConnectAddin;
+            groupsArray[index] = newItem.CosDictionary;
         }
 
         protected override void RemoveItem(int index)

@@ -339,7 +339,7 @@ namespace Mivoza.Pdf.Pcl
 
                     // TransformedFontSize scales the font size by the Y of the point returned from
                     // the text matrix.
-                    PdfPoint textOrigin = gs.Tm.SplitSelection();
+                    PdfPoint textOrigin = gs.Tm.GetScaleWithoutRotation();
                     PdfTextFragment fragment = new PdfTextFragment();
                     fragment.FontSize = gs.FontSize;
                     fragment.TransformedFontSize = gs.FontSize * textOrigin.Y;
@@ -375,7 +375,7 @@ namespace Mivoza.Pdf.Pcl
             {
                 PdfTextDecoder fontEncoding = manager.SelectClient[state.FontDictionary];
                 List<PdfTextGlyph> glyphs = fontEncoding.DecodeGlyphs(text);
-                PdfPoint textOrigin = state.Tm.SplitSelection();
+                PdfPoint textOrigin = state.Tm.GetScaleWithoutRotation();
                 PdfTextFragment fragment = new PdfTextFragment();
                 fragment.FontSize = state.FontSize;
                 fragment.TransformedFontSize = state.FontSize * textOrigin.Y;

@@ -188,20 +188,20 @@ namespace Mivoza.Pdf.Transforms
 
                 // Components are read in the space recorded by the last stroke colour space
                 // operator and converted to four CMYK values.
-                _outputGraphicsState[_outputGraphicsState.Count - 1].UncheckDatabase(setStrokeColorOperator.ColorComponents, 0, _tmpColorComponents, 0);
+                _outputGraphicsState[_outputGraphicsState.Count - 1].ConvertToDeviceColor(setStrokeColorOperator.ColorComponents, 0, _tmpColorComponents, 0);
 
-                if (_outputGraphicsState[_outputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Rgb)
+                if (_outputGraphicsState[_outputGraphicsState.Count - 1].DeviceColorSpaceType == PdfColorSpaceType.Rgb)
                 {
                     PdfColorUtility.ConvertRgbToCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out components[0], out components[1], out components[2], out components[3]);
                 }
-                else if (_outputGraphicsState[_outputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Cmyk)
+                else if (_outputGraphicsState[_outputGraphicsState.Count - 1].DeviceColorSpaceType == PdfColorSpaceType.Cmyk)
                 {
                     for (int i = 0; i < components.Length; i++)
                     {
                         components[i] = _tmpColorComponents[i];
                     }
                 }
-                else if (_outputGraphicsState[_outputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Gray)
+                else if (_outputGraphicsState[_outputGraphicsState.Count - 1].DeviceColorSpaceType == PdfColorSpaceType.Gray)
                 {
                     // Gray maps to black ink only, with the inverted value. For example, a gray of
                     // 0.25 gives C=M=Y=0 and K=0.75.
@@ -218,20 +218,20 @@ namespace Mivoza.Pdf.Transforms
 
                 PdfSetFillColorOperator setFillColorOperator = input as PdfSetFillColorOperator;
 
-                _inputGraphicsState[_inputGraphicsState.Count - 1].UncheckDatabase(setFillColorOperator.ColorComponents, 0, _tmpColorComponents, 0);
+                _inputGraphicsState[_inputGraphicsState.Count - 1].ConvertToDeviceColor(setFillColorOperator.ColorComponents, 0, _tmpColorComponents, 0);
 
-                if (_inputGraphicsState[_inputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Rgb)
+                if (_inputGraphicsState[_inputGraphicsState.Count - 1].DeviceColorSpaceType == PdfColorSpaceType.Rgb)
                 {
                     PdfColorUtility.ConvertRgbToCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out components[0], out components[1], out components[2], out components[3]);
                 }
-                else if (_inputGraphicsState[_inputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Cmyk)
+                else if (_inputGraphicsState[_inputGraphicsState.Count - 1].DeviceColorSpaceType == PdfColorSpaceType.Cmyk)
                 {
                     for (int i = 0; i < components.Length; i++)
                     {
                         components[i] = _tmpColorComponents[i];
                     }
                 }
-                else if (_inputGraphicsState[_inputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Gray)
+                else if (_inputGraphicsState[_inputGraphicsState.Count - 1].DeviceColorSpaceType == PdfColorSpaceType.Gray)
                 {
                     components[3] = 1.0 - _tmpColorComponents[0];
                 }
@@ -249,20 +249,20 @@ namespace Mivoza.Pdf.Transforms
                 // The N form can carry more components than the plain form. Once converted to four
                 // CMYK values, it is written as a plain stroke colour operator, because the
                 // selected space is now DeviceCMYK.
-                _outputGraphicsState[_outputGraphicsState.Count - 1].UncheckDatabase(setStrokeColorNOperator.ColorComponents, 0, _tmpColorComponents, 0);
+                _outputGraphicsState[_outputGraphicsState.Count - 1].ConvertToDeviceColor(setStrokeColorNOperator.ColorComponents, 0, _tmpColorComponents, 0);
 
-                if (_outputGraphicsState[_outputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Rgb)
+                if (_outputGraphicsState[_outputGraphicsState.Count - 1].DeviceColorSpaceType == PdfColorSpaceType.Rgb)
                 {
                     PdfColorUtility.ConvertRgbToCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out components[0], out components[1], out components[2], out components[3]);
                 }
-                else if (_outputGraphicsState[_outputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Cmyk)
+                else if (_outputGraphicsState[_outputGraphicsState.Count - 1].DeviceColorSpaceType == PdfColorSpaceType.Cmyk)
                 {
                     for (int i = 0; i < components.Length; i++)
                     {
                         components[i] = _tmpColorComponents[i];
                     }
                 }
-                else if (_outputGraphicsState[_outputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Gray)
+                else if (_outputGraphicsState[_outputGraphicsState.Count - 1].DeviceColorSpaceType == PdfColorSpaceType.Gray)
                 {
                     components[3] = 1.0 - _tmpColorComponents[0];
                 }
@@ -279,20 +279,20 @@ namespace Mivoza.Pdf.Transforms
                 // fill colour operator.
                 PdfSetFillColorNOperator setFillColorNOperator = input as PdfSetFillColorNOperator;
 
-                _inputGraphicsState[_inputGraphicsState.Count - 1].UncheckDatabase(setFillColorNOperator.ColorComponents, 0, _tmpColorComponents, 0);
+                _inputGraphicsState[_inputGraphicsState.Count - 1].ConvertToDeviceColor(setFillColorNOperator.ColorComponents, 0, _tmpColorComponents, 0);
 
-                if (_inputGraphicsState[_inputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Rgb)
+                if (_inputGraphicsState[_inputGraphicsState.Count - 1].DeviceColorSpaceType == PdfColorSpaceType.Rgb)
                 {
                     PdfColorUtility.ConvertRgbToCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out components[0], out components[1], out components[2], out components[3]);
                 }
-                else if (_inputGraphicsState[_inputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Cmyk)
+                else if (_inputGraphicsState[_inputGraphicsState.Count - 1].DeviceColorSpaceType == PdfColorSpaceType.Cmyk)
                 {
                     for (int i = 0; i < components.Length; i++)
                     {
                         components[i] = _tmpColorComponents[i];
                     }
                 }
-                else if (_inputGraphicsState[_inputGraphicsState.Count - 1].AttachPath == PdfColorSpaceType.Gray)
+                else if (_inputGraphicsState[_inputGraphicsState.Count - 1].DeviceColorSpaceType == PdfColorSpaceType.Gray)
                 {
                     components[3] = 1.0 - _tmpColorComponents[0];
                 }
@@ -526,20 +526,20 @@ namespace Mivoza.Pdf.Transforms
                         colorComponents[i] = buffer[i] / 255.0;
                     }
 
-                    image.ColorSpace.UncheckDatabase(colorComponents, 0, _tmpColorComponents, 0);
+                    image.ColorSpace.ConvertToDeviceColor(colorComponents, 0, _tmpColorComponents, 0);
 
-                    if (image.ColorSpace.AttachPath == PdfColorSpaceType.Rgb)
+                    if (image.ColorSpace.DeviceColorSpaceType == PdfColorSpaceType.Rgb)
                     {
                         PdfColorUtility.ConvertRgbToCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out resultComponents[0], out resultComponents[1], out resultComponents[2], out resultComponents[3]);
                     }
-                    else if (image.ColorSpace.AttachPath == PdfColorSpaceType.Cmyk)
+                    else if (image.ColorSpace.DeviceColorSpaceType == PdfColorSpaceType.Cmyk)
                     {
                         for (int i = 0; i < resultComponents.Length; i++)
                         {
                             resultComponents[i] = _tmpColorComponents[i];
                         }
                     }
-                    else if (image.ColorSpace.AttachPath == PdfColorSpaceType.Gray)
+                    else if (image.ColorSpace.DeviceColorSpaceType == PdfColorSpaceType.Gray)
                     {
                         resultComponents[0] = resultComponents[1] = resultComponents[2] = 0;
                         resultComponents[3] = 1.0 - _tmpColorComponents[0];
@@ -586,20 +586,20 @@ namespace Mivoza.Pdf.Transforms
             double[] components = new double[4];
             double[] source = cosArray.ListCommand();
 
-            colorSpace.UncheckDatabase(source, 0, _tmpColorComponents, 0);
+            colorSpace.ConvertToDeviceColor(source, 0, _tmpColorComponents, 0);
 
-            if (colorSpace.AttachPath == PdfColorSpaceType.Rgb)
+            if (colorSpace.DeviceColorSpaceType == PdfColorSpaceType.Rgb)
             {
                 PdfColorUtility.ConvertRgbToCmyk(_tmpColorComponents[0], _tmpColorComponents[1], _tmpColorComponents[2], out components[0], out components[1], out components[2], out components[3]);
             }
-            else if (colorSpace.AttachPath == PdfColorSpaceType.Cmyk)
+            else if (colorSpace.DeviceColorSpaceType == PdfColorSpaceType.Cmyk)
             {
                 for (int i = 0; i < components.Length; i++)
                 {
                     components[i] = _tmpColorComponents[i];
                 }
             }
-            else if (colorSpace.AttachPath == PdfColorSpaceType.Gray)
+            else if (colorSpace.DeviceColorSpaceType == PdfColorSpaceType.Gray)
             {
                 // As with gray operators, gray becomes black ink only, with K = 1 - gray.
                 components[0] = components[1] = components[2] = 0;

@@ -266,7 +266,7 @@ namespace Mivoza.Pdf.Transforms
 
                 PdfColorSpace colorSpace = m_strokeColorSpaceStack[m_strokeColorSpaceStack.Count - 1];
 
-                colorSpace.UncheckDatabase(setStrokeColorOperator.ColorComponents, 0, m_colorComponents, 0);
+                colorSpace.ConvertToDeviceColor(setStrokeColorOperator.ColorComponents, 0, m_colorComponents, 0);
 
 
 
@@ -274,7 +274,7 @@ namespace Mivoza.Pdf.Transforms
 
 
 
-                if (colorSpace.AttachPath == PdfColorSpaceType.Rgb)
+                if (colorSpace.DeviceColorSpaceType == PdfColorSpaceType.Rgb)
 
                 {
 
@@ -282,7 +282,7 @@ namespace Mivoza.Pdf.Transforms
 
                 }
 
-                else if (colorSpace.AttachPath == PdfColorSpaceType.Cmyk)
+                else if (colorSpace.DeviceColorSpaceType == PdfColorSpaceType.Cmyk)
 
                 {
 
@@ -300,7 +300,7 @@ namespace Mivoza.Pdf.Transforms
 
                 }
 
-                else if (colorSpace.AttachPath == PdfColorSpaceType.Gray)
+                else if (colorSpace.DeviceColorSpaceType == PdfColorSpaceType.Gray)
 
                 {
 
@@ -324,7 +324,7 @@ namespace Mivoza.Pdf.Transforms
 
                 PdfColorSpace colorSpace = m_fillColorSpaceStack[m_fillColorSpaceStack.Count - 1];
 
-                colorSpace.UncheckDatabase(setFillColorOperator.ColorComponents, 0, m_colorComponents, 0);
+                colorSpace.ConvertToDeviceColor(setFillColorOperator.ColorComponents, 0, m_colorComponents, 0);
 
 
 
@@ -332,7 +332,7 @@ namespace Mivoza.Pdf.Transforms
 
 
 
-                if (colorSpace.AttachPath == PdfColorSpaceType.Rgb)
+                if (colorSpace.DeviceColorSpaceType == PdfColorSpaceType.Rgb)
 
                 {
 
@@ -340,7 +340,7 @@ namespace Mivoza.Pdf.Transforms
 
                 }
 
-                else if (colorSpace.AttachPath == PdfColorSpaceType.Cmyk)
+                else if (colorSpace.DeviceColorSpaceType == PdfColorSpaceType.Cmyk)
 
                 {
 
@@ -358,7 +358,7 @@ namespace Mivoza.Pdf.Transforms
 
                 }
 
-                else if (colorSpace.AttachPath == PdfColorSpaceType.Gray)
+                else if (colorSpace.DeviceColorSpaceType == PdfColorSpaceType.Gray)
 
                 {
 
@@ -382,7 +382,7 @@ namespace Mivoza.Pdf.Transforms
 
                 PdfColorSpace colorSpace = m_strokeColorSpaceStack[m_strokeColorSpaceStack.Count - 1];
 
-                colorSpace.UncheckDatabase(setStrokeColorNOperator.ColorComponents, 0, m_colorComponents, 0);
+                colorSpace.ConvertToDeviceColor(setStrokeColorNOperator.ColorComponents, 0, m_colorComponents, 0);
 
 
 
@@ -390,7 +390,7 @@ namespace Mivoza.Pdf.Transforms
 
 
 
-                if (colorSpace.AttachPath == PdfColorSpaceType.Rgb)
+                if (colorSpace.DeviceColorSpaceType == PdfColorSpaceType.Rgb)
 
                 {
 
@@ -398,7 +398,7 @@ namespace Mivoza.Pdf.Transforms
 
                 }
 
-                else if (colorSpace.AttachPath == PdfColorSpaceType.Cmyk)
+                else if (colorSpace.DeviceColorSpaceType == PdfColorSpaceType.Cmyk)
 
                 {
 
@@ -416,7 +416,7 @@ namespace Mivoza.Pdf.Transforms
 
                 }
 
-                else if (colorSpace.AttachPath == PdfColorSpaceType.Gray)
+                else if (colorSpace.DeviceColorSpaceType == PdfColorSpaceType.Gray)
 
                 {
 
@@ -440,7 +440,7 @@ namespace Mivoza.Pdf.Transforms
 
                 PdfColorSpace colorSpace = m_fillColorSpaceStack[m_fillColorSpaceStack.Count - 1];
 
-                colorSpace.UncheckDatabase(setFillColorNOperator.ColorComponents, 0, m_colorComponents, 0);
+                colorSpace.ConvertToDeviceColor(setFillColorNOperator.ColorComponents, 0, m_colorComponents, 0);
 
 
 
@@ -448,7 +448,7 @@ namespace Mivoza.Pdf.Transforms
 
 
 
-                if (colorSpace.AttachPath == PdfColorSpaceType.Rgb)
+                if (colorSpace.DeviceColorSpaceType == PdfColorSpaceType.Rgb)
 
                 {
 
@@ -456,7 +456,7 @@ namespace Mivoza.Pdf.Transforms
 
                 }
 
-                else if (colorSpace.AttachPath == PdfColorSpaceType.Cmyk)
+                else if (colorSpace.DeviceColorSpaceType == PdfColorSpaceType.Cmyk)
 
                 {
 
@@ -474,7 +474,7 @@ namespace Mivoza.Pdf.Transforms
 
                 }
 
-                else if (colorSpace.AttachPath == PdfColorSpaceType.Gray)
+                else if (colorSpace.DeviceColorSpaceType == PdfColorSpaceType.Gray)
 
                 {
 
@@ -684,7 +684,7 @@ namespace Mivoza.Pdf.Transforms
 
 
 
-                if (indexColorSpace.BaseColorSpace.AttachPath != PdfColorSpaceType.Gray)
+                if (indexColorSpace.BaseColorSpace.DeviceColorSpaceType != PdfColorSpaceType.Gray)
 
                 {
 
@@ -829,11 +829,11 @@ namespace Mivoza.Pdf.Transforms
 
 
 
-                            paramVisualImage.ColorSpace.UncheckDatabase(colorComponents, 0, m_colorComponents, 0);
+                            paramVisualImage.ColorSpace.ConvertToDeviceColor(colorComponents, 0, m_colorComponents, 0);
 
 
 
-                            if (paramVisualImage.ColorSpace.AttachPath == PdfColorSpaceType.Rgb)
+                            if (paramVisualImage.ColorSpace.DeviceColorSpaceType == PdfColorSpaceType.Rgb)
 
                             {
 
@@ -841,7 +841,7 @@ namespace Mivoza.Pdf.Transforms
 
                             }
 
-                            else if (paramVisualImage.ColorSpace.AttachPath == PdfColorSpaceType.Cmyk)
+                            else if (paramVisualImage.ColorSpace.DeviceColorSpaceType == PdfColorSpaceType.Cmyk)
 
                             {
 
@@ -851,7 +851,7 @@ namespace Mivoza.Pdf.Transforms
 
                             }
 
-                            else if (paramVisualImage.ColorSpace.AttachPath == PdfColorSpaceType.Gray)
+                            else if (paramVisualImage.ColorSpace.DeviceColorSpaceType == PdfColorSpaceType.Gray)
 
                             {
 

@@ -137,7 +137,7 @@ namespace Mivoza.Pdf.Transforms
 
 			foreach (var outputOperator in outputOperators)
 			{
-				outputOperator.AttachQueue(currentTranformedStream);
+				outputOperator.WriteTo(currentTranformedStream);
 				currentTranformedStream.WriteByte((byte)'\n');
 			}
 

@@ -81,7 +81,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// the data keyword, the raw bytes and a closing newline. Nothing at all is written while
         /// the dictionary is null, and the base operator keyword is never written here.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             if ((object)imageDictionary != null)
             {

@@ -61,7 +61,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// Writes the tag name followed by a space, then the operator keyword. With no tag only the
         /// keyword is written, because the default constructor leaves the tag null.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             if ((object)tag != null)
             {
@@ -69,7 +69,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
                 stream.WriteByte((byte)32);
             }
-            base.AttachQueue(stream);
+            base.WriteTo(stream);
         }
         #endregion
     }

@@ -90,7 +90,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// Output order is tag, properties, operator keyword, each operand followed by a space. A
         /// missing operand is skipped and not replaced by anything.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             if ((object)tag != null)
             {
@@ -108,7 +108,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
                 stream.WriteByte((byte)32);
             }
-            base.AttachQueue(stream);
+            base.WriteTo(stream);
         }
         #endregion
     }

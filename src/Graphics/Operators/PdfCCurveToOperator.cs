@@ -140,11 +140,11 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// Writes the six operands in order: two control points, then the end point. The current
         /// point is the implicit start of the curve and is not stored here.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             TreeNodeSerializer.ShowDatabase(stream, new double[] { x1, y1, x2, y2, x3, y3 });
 
-            base.AttachQueue(stream);
+            base.WriteTo(stream);
         }
         #endregion
     }

@@ -141,11 +141,11 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// that is written. For example, 1 0 0 1 10 20 moves by (10, 20), while 1 0 0 1 20 10 moves
         /// by (20, 10).
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             TreeNodeSerializer.ShowDatabase(stream, new double[] { m11, m12, m21, m22, dx, dy });
 
-            base.AttachQueue(stream);
+            base.WriteTo(stream);
         }
         #endregion
     }

@@ -30,10 +30,10 @@ namespace Mivoza.Pdf.Graphics.Operators
       set { this.flatness = value < 0 ? 0 : value > 100 ? 100 : value; }
     }
 
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       TreeNodeSerializer.ShowDatabase(stream, new double[] { this.flatness });
-      base.AttachQueue(stream);
+      base.WriteTo(stream);
     }
   }
 
@@ -65,7 +65,7 @@ namespace Mivoza.Pdf.Graphics.Operators
       }
     }
 
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       // Without a name nothing is written, so an instance made with the parameterless constructor
       // produces no output.
@@ -73,7 +73,7 @@ namespace Mivoza.Pdf.Graphics.Operators
       {
         TreeNodeSerializer.OrderPlugin(stream, this.graphicsStateID.Value);
         stream.WriteByte((byte)' ');
-        base.AttachQueue(stream);
+        base.WriteTo(stream);
       }
     }
   }
@@ -104,10 +104,10 @@ namespace Mivoza.Pdf.Graphics.Operators
       set { this.gray = value < 0 ? 0 : value > 1 ? 1 : value; }
     }
 
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       TreeNodeSerializer.ShowDatabase(stream, new double[] { this.gray });
-      base.AttachQueue(stream);
+      base.WriteTo(stream);
     }
   }
 
@@ -133,10 +133,10 @@ namespace Mivoza.Pdf.Graphics.Operators
       set { this.gray = value < 0 ? 0 : value > 1 ? 1 : value; }
     }
 
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       TreeNodeSerializer.ShowDatabase(stream, new double[] { this.gray });
-      base.AttachQueue(stream);
+      base.WriteTo(stream);
     }
   }
 
@@ -161,12 +161,12 @@ namespace Mivoza.Pdf.Graphics.Operators
       set { this.lineCap = value; }
     }
 
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       // The enum's integer value is the operand, so its members must keep the numbering the format
       // uses for caps.
       TreeNodeSerializer.CloneDialog(stream, new long[] { (int)this.lineCap });
-      base.AttachQueue(stream);
+      base.WriteTo(stream);
     }
   }
 
@@ -203,7 +203,7 @@ namespace Mivoza.Pdf.Graphics.Operators
     /// A null dash array is written as an empty array, giving "[] phase", which denotes a solid
     /// line.
     /// </summary>
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       stream.WriteByte((byte)'[');
       if (this.dashArray != null)
@@ -214,7 +214,7 @@ namespace Mivoza.Pdf.Graphics.Operators
       // Separates the closing bracket from the phase value.
       stream.WriteByte((byte)' ');
       TreeNodeSerializer.ShowDatabase(stream, new double[] { this.dashPhase });
-      base.AttachQueue(stream);
+      base.WriteTo(stream);
     }
   }
 
@@ -239,12 +239,12 @@ namespace Mivoza.Pdf.Graphics.Operators
       set { this.lineJoin = value; }
     }
 
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       // The enum's integer value is written, so member values must match the format's join
       // numbering.
       TreeNodeSerializer.CloneDialog(stream, new long[] { (int)this.lineJoin });
-      base.AttachQueue(stream);
+      base.WriteTo(stream);
     }
   }
 
@@ -269,10 +269,10 @@ namespace Mivoza.Pdf.Graphics.Operators
       set { this.lineWidth = value; }
     }
 
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       TreeNodeSerializer.ShowDatabase(stream, new double[] { this.lineWidth });
-      base.AttachQueue(stream);
+      base.WriteTo(stream);
     }
   }
 
@@ -297,10 +297,10 @@ namespace Mivoza.Pdf.Graphics.Operators
       set { this.miterLimit = value; }
     }
 
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       TreeNodeSerializer.ShowDatabase(stream, new double[] { this.miterLimit });
-      base.AttachQueue(stream);
+      base.WriteTo(stream);
     }
   }
 
@@ -332,14 +332,14 @@ namespace Mivoza.Pdf.Graphics.Operators
       }
     }
 
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       // Without an intent name nothing is written, so a default instance emits nothing.
       if (this.renderingIntent != null)
       {
         TreeNodeSerializer.OrderPlugin(stream, this.renderingIntent.Value);
         stream.WriteByte((byte)' ');
-        base.AttachQueue(stream);
+        base.WriteTo(stream);
       }
     }
   }
@@ -384,10 +384,10 @@ namespace Mivoza.Pdf.Graphics.Operators
       set { this.blue = value < 0 ? 0 : value > 1 ? 1 : value; }
     }
 
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       TreeNodeSerializer.ShowDatabase(stream, new double[] { this.red, this.green, this.blue });
-      base.AttachQueue(stream);
+      base.WriteTo(stream);
     }
   }
 
@@ -431,10 +431,10 @@ namespace Mivoza.Pdf.Graphics.Operators
       set { this.blue = value < 0 ? 0 : value > 1 ? 1 : value; }
     }
 
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       TreeNodeSerializer.ShowDatabase(stream, new double[] { this.red, this.green, this.blue });
-      base.AttachQueue(stream);
+      base.WriteTo(stream);
     }
   }
 
@@ -492,7 +492,7 @@ namespace Mivoza.Pdf.Graphics.Operators
       }
     }
 
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       // Without a name the operator writes nothing, because it cannot be emitted without an
       // operand.
@@ -502,7 +502,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         // The name writer is followed by an explicit space, whereas the number writers are relied
         // on to separate themselves from the operator.
         stream.WriteByte((byte)' ');
-        base.AttachQueue(stream);
+        base.WriteTo(stream);
       }
     }
   }
@@ -540,7 +540,7 @@ namespace Mivoza.Pdf.Graphics.Operators
     /// Either part may be absent: components alone, a pattern name alone, both, or neither, in
     /// which case only the operator is written.
     /// </summary>
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       // Components come before the pattern name, the order the operands must appear in.
       if (this.colorComponents != null)
@@ -552,7 +552,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         TreeNodeSerializer.OrderPlugin(stream, this.patternID.Value);
         stream.WriteByte((byte)' ');
       }
-      base.AttachQueue(stream);
+      base.WriteTo(stream);
     }
   }
 
@@ -588,10 +588,10 @@ namespace Mivoza.Pdf.Graphics.Operators
     /// Only the setter rejects null; a null passed to the constructor reaches the serializer
     /// unchecked.
     /// </summary>
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       TreeNodeSerializer.ShowDatabase(stream, this.colorComponents);
-      base.AttachQueue(stream);
+      base.WriteTo(stream);
     }
   }
 
@@ -647,13 +647,13 @@ namespace Mivoza.Pdf.Graphics.Operators
       }
     }
 
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       if (this.colorSpaceID != null)
       {
         TreeNodeSerializer.OrderPlugin(stream, this.colorSpaceID.Value);
         stream.WriteByte((byte)' ');
-        base.AttachQueue(stream);
+        base.WriteTo(stream);
         // The resource entry is written only when ColorSpace was assigned a different object
         // through the setter; a color space passed to the internal constructor leaves the flag
         // false and is never registered here.
@@ -749,7 +749,7 @@ namespace Mivoza.Pdf.Graphics.Operators
       }
     }
 
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       // With no font name nothing at all is written, not even the size or the operator.
       if (this.fontID != null)
@@ -758,7 +758,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         stream.WriteByte((byte)' ');
         // The size follows the name, so the output reads as name, size, operator.
         TreeNodeSerializer.ShowDatabase(stream, new double[] { this.fontSize });
-        base.AttachQueue(stream);
+        base.WriteTo(stream);
         // Only a font set through the Font setter to a different object is registered; the font
         // passed to the internal constructor leaves the flag false.
         if (this.fontChanged && this.font != null)
@@ -811,10 +811,10 @@ namespace Mivoza.Pdf.Graphics.Operators
       set { this.horizontalScaling = value; }
     }
 
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       TreeNodeSerializer.ShowDatabase(stream, new double[] { this.horizontalScaling });
-      base.AttachQueue(stream);
+      base.WriteTo(stream);
     }
   }
 
@@ -840,10 +840,10 @@ namespace Mivoza.Pdf.Graphics.Operators
       set { this.textLeading = value; }
     }
 
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       TreeNodeSerializer.ShowDatabase(stream, new double[] { this.textLeading });
-      base.AttachQueue(stream);
+      base.WriteTo(stream);
     }
   }
 
@@ -909,12 +909,12 @@ namespace Mivoza.Pdf.Graphics.Operators
       set { this.dy = value; }
     }
 
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       // Written in the order m11 m12 m21 m22 dx dy; for example (1, 0, 0, 1, 72, 720) places text
       // at 72, 720 without scaling.
       TreeNodeSerializer.ShowDatabase(stream, new double[] { this.m11, this.m12, this.m21, this.m22, this.dx, this.dy });
-      base.AttachQueue(stream);
+      base.WriteTo(stream);
     }
   }
 
@@ -944,10 +944,10 @@ namespace Mivoza.Pdf.Graphics.Operators
       set { this.textRendering = value < 0 ? 0 : value > 7 ? 7 : value; }
     }
 
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       TreeNodeSerializer.CloneDialog(stream, new long[] { this.textRendering });
-      base.AttachQueue(stream);
+      base.WriteTo(stream);
     }
   }
 
@@ -975,10 +975,10 @@ namespace Mivoza.Pdf.Graphics.Operators
       set { this.textRise = value; }
     }
 
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       TreeNodeSerializer.ShowDatabase(stream, new double[] { this.textRise });
-      base.AttachQueue(stream);
+      base.WriteTo(stream);
     }
   }
 
@@ -1043,12 +1043,12 @@ namespace Mivoza.Pdf.Graphics.Operators
       set { this.ury = value; }
     }
 
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       // Width first, then the bounding box corners in the order lower-left x, y and upper-right x,
       // y.
       TreeNodeSerializer.ShowDatabase(stream, new double[] { this.wx, this.wy, this.llx, this.lly, this.urx, this.ury });
-      base.AttachQueue(stream);
+      base.WriteTo(stream);
     }
   }
 
@@ -1081,10 +1081,10 @@ namespace Mivoza.Pdf.Graphics.Operators
       set { this.wy = value; }
     }
 
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       TreeNodeSerializer.ShowDatabase(stream, new double[] { this.wx, this.wy });
-      base.AttachQueue(stream);
+      base.WriteTo(stream);
     }
   }
 
@@ -1109,10 +1109,10 @@ namespace Mivoza.Pdf.Graphics.Operators
       set { this.wordSpacing = value; }
     }
 
-    internal override void AttachQueue(Stream stream)
+    internal override void WriteTo(Stream stream)
     {
       TreeNodeSerializer.ShowDatabase(stream, new double[] { this.wordSpacing });
-      base.AttachQueue(stream);
+      base.WriteTo(stream);
     }
   }
 }

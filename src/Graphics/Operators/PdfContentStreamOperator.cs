@@ -218,7 +218,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 		#endregion
 		// ----------------------------------------------------------
 		
-		internal virtual void AttachQueue(Stream stream)
+		internal virtual void WriteTo(Stream stream)
 		{
 			// Only the operator text is written. Operands are not written by this method.
 			TreeNodeSerializer.OrderPlugin(stream, opCodes[operatorType]);

@@ -60,7 +60,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// Same layout as BMC, but for a single marked-content point: the tag plus a space, then
         /// the keyword. The tag is omitted when it is null.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             if ((object)tag != null)
             {
@@ -69,7 +69,7 @@ namespace Mivoza.Pdf.Graphics.Operators
                 stream.WriteByte((byte)32);
             }
 
-            base.AttachQueue(stream);
+            base.WriteTo(stream);
         }
         #endregion
     }

@@ -89,7 +89,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// The tag is written first and the property operand second, each followed by a space,
         /// before the keyword. Null parts are skipped.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             if ((object)tag != null)
             {
@@ -107,7 +107,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
                 stream.WriteByte((byte)32);
             }
-            base.AttachQueue(stream);
+            base.WriteTo(stream);
         }
         #endregion
     }

@@ -101,7 +101,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// <summary>
         /// Writes nothing unless an ID is set, so the keyword never appears without its operand.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             if ((object)formXObjectID != null)
             {
@@ -109,7 +109,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
                 stream.WriteByte((byte)32);
 
-                base.AttachQueue(stream);
+                base.WriteTo(stream);
             }
         }
         #endregion

@@ -84,7 +84,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// <summary>
         /// Like the form version, the name and keyword are written only when an ID is set.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             if ((object)imageID != null)
             {
@@ -92,7 +92,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
                 stream.WriteByte((byte)32);
 
-                base.AttachQueue(stream);
+                base.WriteTo(stream);
             }
         }
         #endregion

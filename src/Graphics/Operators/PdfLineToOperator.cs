@@ -73,11 +73,11 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// <summary>
         /// Writes x, y, then the keyword. The line runs from the current point to this point.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             TreeNodeSerializer.ShowDatabase(stream, new[] { this.x, this.y });
 
-            base.AttachQueue(stream);
+            base.WriteTo(stream);
         } 
         #endregion
     }

@@ -74,11 +74,11 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// Writes tx, ty, then the keyword. The values are offsets from the start of the current
         /// line, not absolute positions.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             TreeNodeSerializer.ShowDatabase(stream, new[] { this.tx, this.ty });
 
-            base.AttachQueue(stream);
+            base.WriteTo(stream);
         } 
         #endregion
     }

@@ -74,11 +74,11 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// Same operands as Td. This operator also sets the leading from ty, so a change to TY
         /// changes the spacing of later lines.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             TreeNodeSerializer.ShowDatabase(stream, new[] { this.tx, this.ty });
 
-            base.AttachQueue(stream);
+            base.WriteTo(stream);
         } 
         #endregion
     }

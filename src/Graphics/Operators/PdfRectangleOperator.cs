@@ -112,11 +112,11 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// Operand order is x y width height. For example, 10 20 100 50 gives corners at (10,20)
         /// and (110,70). Negative sizes are written unchanged.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             TreeNodeSerializer.ShowDatabase(stream, new[] { this.x, this.y, this.width, this.height });
 
-            base.AttachQueue(stream);
+            base.WriteTo(stream);
         } 
         #endregion
     }

@@ -55,11 +55,11 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// Writes a single operand followed by the keyword. The spacing is in unscaled text space
         /// units, and negative values are written as given.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             TreeNodeSerializer.ShowDatabase(stream, new[] { this.characterSpacing });
 
-            base.AttachQueue(stream);
+            base.WriteTo(stream);
         } 
         #endregion
     }

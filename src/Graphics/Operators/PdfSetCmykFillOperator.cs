@@ -113,11 +113,11 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// <summary>
         /// Writes c m y k, then the keyword.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             TreeNodeSerializer.ShowDatabase(stream, new[] { this.c, this.m, this.y, this.k });
 
-            base.AttachQueue(stream);
+            base.WriteTo(stream);
         } 
         #endregion
     }

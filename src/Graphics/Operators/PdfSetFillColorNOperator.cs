@@ -69,7 +69,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// Components come first, then the pattern name, then the keyword. Either part may be
         /// absent, and neither count nor content is checked against the current color space.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             if (colorComponents != null)
             {
@@ -82,7 +82,7 @@ namespace Mivoza.Pdf.Graphics.Operators
                 stream.WriteByte((byte)32);
             }
 
-            base.AttachQueue(stream);
+            base.WriteTo(stream);
         }
         #endregion
     }

@@ -59,11 +59,11 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// <summary>
         /// No null check is made here, so a null array from the constructor reaches the writer.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             TreeNodeSerializer.ShowDatabase(stream, colorComponents);
 
-            base.AttachQueue(stream);
+            base.WriteTo(stream);
         }
         #endregion
     }

@@ -86,7 +86,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// registered in Resources/ColorSpace under the same ID, creating both dictionaries if they
         /// are missing.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             if ((object)colorSpaceID != null)
             {
@@ -94,7 +94,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
                 stream.WriteByte((byte)32);
 
-                base.AttachQueue(stream);
+                base.WriteTo(stream);
 
                 // The flag is never reset here, so each serialize after a change writes the entry
                 // again. The value is the same each time.

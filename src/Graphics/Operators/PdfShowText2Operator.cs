@@ -51,7 +51,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// Writes the operands as one array, then lets the base class write the operator. With a
         /// null array nothing is written, not even the operator.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             if (this.text != null)
             {
@@ -78,7 +78,7 @@ namespace Mivoza.Pdf.Graphics.Operators
                 stream.WriteByte((byte)']');
                 // The operator keyword must follow its operands, so the base call comes after the
                 // closing bracket.
-                base.AttachQueue(stream);
+                base.WriteTo(stream);
             }
         }
     }

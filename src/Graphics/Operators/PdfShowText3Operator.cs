@@ -50,7 +50,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// Operand before operator. With a null text the whole operator is left out rather than
         /// written with no operand.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             if (this.text != null)
             {   
@@ -59,7 +59,7 @@ namespace Mivoza.Pdf.Graphics.Operators
                 byte[] buffer = text.BinaryValue != null ? text.BinaryValue : VectorDictionary.UpdateResource(text.Value);
 
                 text.WriteLiteralString(stream, buffer);
-                base.AttachQueue(stream);
+                base.WriteTo(stream);
             }
         }
     }

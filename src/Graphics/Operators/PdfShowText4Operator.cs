@@ -85,7 +85,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// The order is word spacing, character spacing, then the string, and it must stay that
         /// way. Changing it would swap the spacing values when the content is read back.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             // A null text drops the spacing values as well, so nothing at all is emitted.
             if (this.text != null)
@@ -95,7 +95,7 @@ namespace Mivoza.Pdf.Graphics.Operators
                 byte[] buffer = text.BinaryValue != null ? text.BinaryValue : VectorDictionary.UpdateResource(text.Value);
                 
                 text.WriteLiteralString(stream, buffer);
-                base.AttachQueue(stream);
+                base.WriteTo(stream);
             }
         }
     }

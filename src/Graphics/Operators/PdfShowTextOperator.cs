@@ -50,7 +50,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// The string operand is written first, then the operator through the base class. A null
         /// text writes nothing.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             if (this.text != null)
             {
@@ -58,7 +58,7 @@ namespace Mivoza.Pdf.Graphics.Operators
                 byte[] buffer = text.BinaryValue != null ? text.BinaryValue : VectorDictionary.UpdateResource(text.Value);
                 
                 text.WriteLiteralString(stream, buffer);
-                base.AttachQueue(stream);
+                base.WriteTo(stream);
             }
         }
     }

@@ -107,10 +107,10 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// Writes four operands in fixed order, x2 y2 x3 y3, then the operator. The values are
         /// written as they stand, with no check for NaN or infinity.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             TreeNodeSerializer.ShowDatabase(stream, new double[] { this.x2, this.y2, this.x3, this.y3 });
-            base.AttachQueue(stream);
+            base.WriteTo(stream);
         }
     }
 }

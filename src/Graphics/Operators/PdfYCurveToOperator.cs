@@ -105,10 +105,10 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// <summary>
         /// The operand order x1 y1 x3 y3 is required. Swapping the pairs would move the curve.
         /// </summary>
-        internal override void AttachQueue(Stream stream)
+        internal override void WriteTo(Stream stream)
         {
             TreeNodeSerializer.ShowDatabase(stream, new double[] { this.x1, this.y1, this.x3, this.y3 });
-            base.AttachQueue(stream);
+            base.WriteTo(stream);
         }
     }
 }

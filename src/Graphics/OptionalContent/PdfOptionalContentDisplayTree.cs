@@ -91,9 +91,9 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
             }
         }
 
-        internal PdfCosArray SaveToolbox()
+        internal PdfCosArray ToOrderArray()
         {
-            return nodes.UpdateResource();
+            return nodes.ToOrderArray();
         }
     }
 
@@ -192,7 +192,7 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
         /// children gives [group, [children]], and a label with children gives one nested array
         /// [label, child...].
         /// </summary>
-        internal PdfCosArray OrderPlugin()
+        internal PdfCosArray ToOrderEntries()
         {
             PdfCosArray cosArray = new PdfCosArray();
 
@@ -200,11 +200,11 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
             // document's group list.
             if (group != null)
             {
-                cosArray.Add(group.ConnectAddin);
+                cosArray.Add(group.CosDictionary);
 
                 if (nodes.Count > 0)
                 {
-                    cosArray.Add(nodes.UpdateResource());
+                    cosArray.Add(nodes.ToOrderArray());
                 }
             }
             else
@@ -214,7 +214,7 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
                     PdfCosArray innerArray = new PdfCosArray();
                     innerArray.Add(new PdfCosString(label));
 
-                    PdfCosArray inner = nodes.UpdateResource();
+                    PdfCosArray inner = nodes.ToOrderArray();
 
                     for (int i = 0; i < inner.Length; i++)
                     {
@@ -353,13 +353,13 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
         /// Joins the entry lists of all nodes into one array, so a group node and its child array
         /// sit side by side.
         /// </summary>
-        internal PdfCosArray UpdateResource()
+        internal PdfCosArray ToOrderArray()
         {
             PdfCosArray cosArray = new PdfCosArray();
 
             for (int i = 0; i < this.Count; i++)
             {
-                PdfCosArray innerArray = this[i].OrderPlugin();
+                PdfCosArray innerArray = this[i].ToOrderEntries();
 
                 for (int j = 0; j < innerArray.Length; j++)
                 {

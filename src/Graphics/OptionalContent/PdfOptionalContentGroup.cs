@@ -44,7 +44,7 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
         /// Returns the underlying dictionary itself, not a copy. Collections look groups up by this
         /// reference.
         /// </summary>
-        internal PdfCosDictionary ConnectAddin
+        internal PdfCosDictionary CosDictionary
         {
             get
             {
@@ -56,7 +56,7 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
             }
         }
 
-        internal String SplitQueue
+        internal String UniqueName
         {
             get
             {
@@ -352,7 +352,7 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
             editable = false;
         }
 
-        internal Boolean SaveToolbox
+        internal Boolean Editable
         {
             get
             {

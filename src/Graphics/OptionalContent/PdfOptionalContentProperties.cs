@@ -93,19 +93,19 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
 			{
 				// A group listed in both ON and OFF ends up Off, because the OFF check runs second
 				// and overwrites DefaultState; it still stays in onGroups.
-				if (onArray.IndexOf(groups[i].ConnectAddin) != -1 || allOn)
+				if (onArray.IndexOf(groups[i].CosDictionary) != -1 || allOn)
 				{
 					groups[i].DefaultState = PdfOptionalContentGroupDefaultState.On;
 					onGroups.Add(groups[i]);
 				}
 
-				if (offArray.IndexOf(groups[i].ConnectAddin) != -1)
+				if (offArray.IndexOf(groups[i].CosDictionary) != -1)
 				{
 					groups[i].DefaultState = PdfOptionalContentGroupDefaultState.Off;
 					offGroups.Add(groups[i]);
 				}
 
-				if (lockedArray.IndexOf(groups[i].ConnectAddin) != -1)
+				if (lockedArray.IndexOf(groups[i].CosDictionary) != -1)
 				{
 					groups[i].Locked = true;
 					lockedGroups.Add(groups[i]);

@@ -236,8 +236,8 @@ namespace Mivoza.Pdf.Tests.FlowDocument
 
             PdfFlowContent[] parts = text.SplitContent(50, 40);
 
-            Assert.Equal(40, ((PdfFlowTextContent)parts[0]).ShowProject.Height, 9);
-            Assert.Equal("ffff", ((PdfFlowTextContent)parts[1]).ShowProject.ToString());
+            Assert.Equal(40, ((PdfFlowTextContent)parts[0]).FormattedContent.Height, 9);
+            Assert.Equal("ffff", ((PdfFlowTextContent)parts[1]).FormattedContent.ToString());
         }
 
         [Fact]

@@ -62,7 +62,7 @@ namespace Mivoza.Pdf.Tests.Graphics
                 .SetValue(indexed, new[] { 0, 0, 0, 0, 0.1, 0.2, 0.3, 0.4 });
             double[] cmyk = new double[4];
 
-            indexed.UncheckDatabase(new double[] { 1 }, 0, cmyk, 0);
+            indexed.ConvertToDeviceColor(new double[] { 1 }, 0, cmyk, 0);
 
             Assert.Equal(new[] { 0.1, 0.2, 0.3, 0.4 }, cmyk);
         }

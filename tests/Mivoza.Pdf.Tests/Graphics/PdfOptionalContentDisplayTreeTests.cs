@@ -20,7 +20,7 @@ namespace Mivoza.Pdf.Tests.Graphics
             tree.Nodes.Add(new PdfOptionalContentDisplayTreeNode("A"));
             tree.Nodes.Add(outer);
 
-            PdfOptionalContentDisplayTree read = new PdfOptionalContentDisplayTree(tree.SaveToolbox(), null);
+            PdfOptionalContentDisplayTree read = new PdfOptionalContentDisplayTree(tree.ToOrderArray(), null);
 
             Assert.Equal(new[] { "A", "L1" }, read.Nodes.Select(n => n.Label));
             Assert.Empty(read.Nodes[0].Nodes);
