@@ -185,7 +185,7 @@ namespace Mivoza.Pdf
             // Matches the font dictionary by reference, so one font object gets exactly one F key.
             foreach (KeyValuePair<PdfCosName, PdfCosObject> font in properties.DisposeMemory)
             {
-                if (font.Value == value.InsertOutline)
+                if (font.Value == value.FontDictionary)
                 {
                     identifier = font.Key.Value;
                     break;
@@ -202,7 +202,7 @@ namespace Mivoza.Pdf
                     identifierindex++;
                     identifier = String.Format(CultureInfo.InvariantCulture, "/F{0}", identifierindex);
                 }
-                properties[identifier] = value.InsertOutline;
+                properties[identifier] = value.FontDictionary;
             }
 
             return identifier;
@@ -275,7 +275,7 @@ namespace Mivoza.Pdf
             // Matches the pattern dictionary by reference to reuse its existing key.
             foreach (KeyValuePair<PdfCosName, PdfCosObject> pattern in properties.DisposeMemory)
             {
-                if (pattern.Value == value.DetachMenu)
+                if (pattern.Value == value.PatternDictionary)
                 {
                     identifier = pattern.Key.Value;
                     break;
@@ -292,7 +292,7 @@ namespace Mivoza.Pdf
                     identifierindex++;
                     identifier = String.Format(CultureInfo.InvariantCulture, "/Pa{0}", identifierindex);
                 }
-                properties[identifier] = value.DetachMenu;
+                properties[identifier] = value.PatternDictionary;
             }
 
             return identifier;

@@ -1184,7 +1184,7 @@ namespace Mivoza.Pdf
 
                             if (fieldDefaultResources != null)
                             {
-                                resources = AssemblyStack.SplitQueue(resources, fieldDefaultResources);
+                                resources = AssemblyStack.MergeResources(resources, fieldDefaultResources);
                             }
                         }
                     }

@@ -134,7 +134,7 @@ namespace Mivoza.Pdf
                 // stored as is to avoid compression overhead.
                 if (stream.Length > 32L)
                 {
-                    stream = ClientList.CloneDialog(stream);
+                    stream = ClientList.CompressFlate(stream);
                     pdfCosStream[Mivoza.Pdf.Core.PdfNames.Filter] = Mivoza.Pdf.Core.PdfNames.FlateDecode;
                 }
                 else

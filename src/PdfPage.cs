@@ -77,7 +77,7 @@ namespace Mivoza.Pdf
             this.ContentStreamContainer[PdfNames.Contents] = contentsArray;
 
             contentsArray.Add(m_ForegroundGraphics.VisualStream);
-            contentsArray.Add(m_ForegroundGraphics.ShowDatabase);
+            contentsArray.Add(m_ForegroundGraphics.ContentStream);
             contentsArray.Add(m_ForegroundGraphics.PrintStream);
 
             this.MediaBox = new PdfStandardRectangle(0, 0, 612, 792); // 8.5 x 11 inches
@@ -324,8 +324,8 @@ namespace Mivoza.Pdf
             m_ForegroundGraphics = new PdfPageGraphics(this);
             // Color spaces are cleared on the foreground state because it follows the Q restore
             // and must not assume any color space set earlier in the content.
-            m_ForegroundGraphics.CloneDialog.StrokeColorSpace = null;
-            m_ForegroundGraphics.CloneDialog.FillColorSpace = null;
+            m_ForegroundGraphics.CurrentState.StrokeColorSpace = null;
+            m_ForegroundGraphics.CurrentState.FillColorSpace = null;
 
             var cachingStream = new PdfCosStream();
             cachingStream.InternalStream = new PdfBlockStream();
@@ -351,13 +351,13 @@ namespace Mivoza.Pdf
             // the existing content. Final order: background trio, q, original content, Q,
             // foreground trio.
             pageContentsArray.Insert(0, m_BackgoundGraphics.VisualStream);
-            pageContentsArray.Insert(1, m_BackgoundGraphics.ShowDatabase);
+            pageContentsArray.Insert(1, m_BackgoundGraphics.ContentStream);
             pageContentsArray.Insert(2, m_BackgoundGraphics.PrintStream);
 
             // Foreground streams are appended after the Q stream, so they draw over the existing
             // content in a clean graphics state.
             pageContentsArray.Add(m_ForegroundGraphics.VisualStream);
-            pageContentsArray.Add(m_ForegroundGraphics.ShowDatabase);
+            pageContentsArray.Add(m_ForegroundGraphics.ContentStream);
             pageContentsArray.Add(m_ForegroundGraphics.PrintStream);
 
             m_BackgoundGraphics.RebuildVisualStream(m_CropBox != null ? m_CropBox : m_MediaBox);
@@ -490,7 +490,7 @@ namespace Mivoza.Pdf
 
             if (pageResources != null)
             {
-                AssemblyStack.ConnectAddin(pageResources);
+                AssemblyStack.EmbedFonts(pageResources);
             }
 
             if (m_Annotations != null)
@@ -504,18 +504,18 @@ namespace Mivoza.Pdf
 
         internal override void PrepareContent()
         {
-            PaneAttribute.QuoteForm(m_Graphics.ShowDatabase.InternalStream);
+            PaneAttribute.QuoteForm(m_Graphics.ContentStream.InternalStream);
         }
 
         internal override void CompleteContent()
         {
-            PaneAttribute.ListPath(m_Graphics.ShowDatabase.InternalStream);
+            PaneAttribute.ListPath(m_Graphics.ContentStream.InternalStream);
 
             // The CropBox takes priority over the MediaBox as the visible area used together with
             // the rotation.
             var pageTransform = m_CropBox != null ? m_CropBox : m_MediaBox;
 
-            PaneAttribute.ChangePciture(m_Graphics.ShowDatabase.InternalStream, pageTransform.LLX, pageTransform.LLY, pageTransform.URX, pageTransform.URY, Rotation);
+            PaneAttribute.ChangePciture(m_Graphics.ContentStream.InternalStream, pageTransform.LLX, pageTransform.LLY, pageTransform.URX, pageTransform.URY, Rotation);
         }
 
         private void RemoveFormXObjects(PdfCosDictionary pageResourcesCos)
@@ -1219,7 +1219,7 @@ namespace Mivoza.Pdf
         {
             // The rotation and visible-area offset are removed here, for example when mapping a
             // point from the rotated on-screen view back to unrotated page coordinates.
-            return AssemblyStack.SaveToolbox(point, this);
+            return AssemblyStack.ConvertVisualPointToStandardPoint(point, this);
         }
 
         /// <summary>
@@ -1229,7 +1229,7 @@ namespace Mivoza.Pdf
         {
             // This is the reverse of the visual-to-standard conversion: it applies the rotation
             // and the offset of the visible area.
-            return AssemblyStack.UpdateResource(point, this);
+            return AssemblyStack.ConvertStandardPointToVisualPoint(point, this);
         }
 
         #endregion Public Instance Methods

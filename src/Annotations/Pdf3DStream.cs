@@ -89,7 +89,7 @@ namespace Mivoza.Pdf.Annotations
                     throw new ArgumentNullException("value", "Value can not be null.");
                 }
 
-                (optionsSet as PdfCosStream).InternalStream = ClientList.CloneDialog(new MemoryStream(value));
+                (optionsSet as PdfCosStream).InternalStream = ClientList.CompressFlate(new MemoryStream(value));
                 // Marks the data as Flate-compressed.
                 optionsSet[PdfNames.Filter] = PdfNames.FlateDecode;
             }

@@ -281,7 +281,7 @@ namespace Mivoza.Pdf.Annotations
 					{
 						// A visual rectangle set before the page was known can only be turned into
 						// the page-space /Rect now, because the conversion needs the page.
-						this.CloseConfig = AssemblyStack.OrderPlugin(this.visualRectangle, this.page);
+						this.CloseConfig = AssemblyStack.ConvertVisualRectangleToStandardRectangle(this.visualRectangle, this.page);
 					}
 
 					// The annotation takes on the page rotation only when it has no /Rotate entry
@@ -661,7 +661,7 @@ namespace Mivoza.Pdf.Annotations
 				}
 				else
 				{
-					return AssemblyStack.DetachMenu(this.CloseConfig, this.Page);
+					return AssemblyStack.ConvertStandardRectangleToVisualRectangle(this.CloseConfig, this.Page);
 				}
 			}
 
@@ -672,7 +672,7 @@ namespace Mivoza.Pdf.Annotations
 				// setter runs.
 				if (this.page != null)
 				{
-					this.CloseConfig = AssemblyStack.OrderPlugin(value, this.page);
+					this.CloseConfig = AssemblyStack.ConvertVisualRectangleToStandardRectangle(value, this.page);
 				}
 			}
 		}
@@ -1153,7 +1153,7 @@ namespace Mivoza.Pdf.Annotations
 				PdfCosDictionary resourceDictionary = cosDictionary[PdfNames.Resources] as PdfCosDictionary;
 				if (resourceDictionary != null)
 				{
-					AssemblyStack.ConnectAddin(resourceDictionary);
+					AssemblyStack.EmbedFonts(resourceDictionary);
 				}
 			}
 			else
@@ -1172,7 +1172,7 @@ namespace Mivoza.Pdf.Annotations
 						PdfCosDictionary resourceDictionary = itemCos[PdfNames.Resources] as PdfCosDictionary;
 						if (resourceDictionary != null)
 						{
-							AssemblyStack.ConnectAddin(resourceDictionary);
+							AssemblyStack.EmbedFonts(resourceDictionary);
 						}
 					}
 				}

@@ -340,7 +340,7 @@ namespace Mivoza.Pdf.Annotations
 
             // The content is compressed, and the Filter entry is set to match so readers decode
             // it.
-            appearanceStream.InternalStream = ClientList.CloneDialog(appearanceStream.InternalStream);
+            appearanceStream.InternalStream = ClientList.CompressFlate(appearanceStream.InternalStream);
             appearanceStream[PdfNames.Filter] = PdfNames.FlateDecode;
 
             PdfCosDictionary apDictionary = new PdfCosDictionary();

@@ -192,7 +192,7 @@ namespace Mivoza.Pdf.Annotations
 
 			// The content is compressed after it has all been written, and Filter is set to match
 			// so readers can decode it.
-			stream.InternalStream = ClientList.CloneDialog(stream.InternalStream);
+			stream.InternalStream = ClientList.CompressFlate(stream.InternalStream);
 			stream[PdfNames.Filter] = PdfNames.FlateDecode;
 
 			//create appearance dictionary
@@ -483,7 +483,7 @@ namespace Mivoza.Pdf.Annotations
 							// conversion to page coordinates needs that page.
 							if (page != null)
 							{
-								PdfStandardRectangle argRect = AssemblyStack.OrderPlugin(rect, page);
+								PdfStandardRectangle argRect = AssemblyStack.ConvertVisualRectangleToStandardRectangle(rect, page);
 								AddPackage[PdfNames.Rect] = argRect.Coordinates;
 							}
 						}

@@ -327,7 +327,7 @@ namespace Mivoza.Pdf.Annotations
                 {
                     // The font is replaced only when a matching resource entry is found, so an
                     // unknown name keeps the previous font, which may be null.
-                    font = PdfFont.UncheckFile(fontResourceDictionary);
+                    font = PdfFont.CreateFromFontDictionary(fontResourceDictionary);
                     if (font != null)
                     {
                         font.Size = fontSize;
@@ -354,7 +354,7 @@ namespace Mivoza.Pdf.Annotations
                 }
 
                 PdfCosDictionary fontResources = new PdfCosDictionary();
-                fontResources[textFont.ProcessDomain] = textFont.InsertOutline;
+                fontResources[textFont.ProcessDomain] = textFont.FontDictionary;
                 resourceDictionary[PdfNames.Font] = fontResources;
             }
         }
@@ -454,15 +454,15 @@ namespace Mivoza.Pdf.Annotations
                 PdfCosDictionary extGStateDictionary = new PdfCosDictionary();
                 extGStateDictionary["/GS1"] = externalGraphicsStateDictionary;
                 streamResourceDictionary[PdfNames.ExtGState] = extGStateDictionary;
-                TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, "q /GS1 gs\n");
+                TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, "q /GS1 gs\n");
             }
 
             // The border comes back as top, right, bottom, left widths, all zero when there is no
             // border colour or the width is 0. The clip rectangle below is inset by them; with
             // width 200, height 50 and border 1 it is 1, 1, 198, 48.
             double[] borderWidths = DrawBorder(appearance, false);
-            PaneAttribute.ExtractProcess(appearance.Graphics.ShowDatabase.InternalStream, borderWidths[0], borderWidths[1], width - borderWidths[0] - borderWidths[2], height - borderWidths[1] - borderWidths[3], 0);
-            PaneAttribute.DisconnectPackage(appearance.Graphics.ShowDatabase.InternalStream);
+            PaneAttribute.ExtractProcess(appearance.Graphics.ContentStream.InternalStream, borderWidths[0], borderWidths[1], width - borderWidths[0] - borderWidths[2], height - borderWidths[1] - borderWidths[3], 0);
+            PaneAttribute.DisconnectPackage(appearance.Graphics.ContentStream.InternalStream);
 
             PdfColor interiorColor = InteriorColor;
             if (interiorColor != null)
@@ -486,7 +486,7 @@ namespace Mivoza.Pdf.Annotations
 
             PdfCosDictionary fontResources = new PdfCosDictionary();
             resourceDictionary[PdfNames.Font] = fontResources;
-            fontResources[font.ProcessDomain] = font.InsertOutline;
+            fontResources[font.ProcessDomain] = font.FontDictionary;
 
             string commandContent = BuildDefaultAppearance(font, TextColor);
             AddPackage[PdfNames.DA] = new PdfCosString(commandContent);
@@ -498,7 +498,7 @@ namespace Mivoza.Pdf.Annotations
             PdfFont captionFont = MenuProvider.SplitSelection(font, text, null);
             if (captionFont != font)
             {
-                captionFont.QuoteForm(text);
+                captionFont.UpdateTextSubset(text);
             }
 
             PdfCosDictionary streamFontResources = streamResourceDictionary[PdfNames.Font] as PdfCosDictionary;
@@ -508,11 +508,11 @@ namespace Mivoza.Pdf.Annotations
                 streamResourceDictionary[PdfNames.Font] = streamFontResources;
             }
 
-            streamFontResources[captionFont.ProcessDomain] = captionFont.InsertOutline;
-            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, "q BT ");
+            streamFontResources[captionFont.ProcessDomain] = captionFont.FontDictionary;
+            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, "q BT ");
             string fontCommand = BuildDefaultAppearance(captionFont, TextColor);
-            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, fontCommand);
-            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, "\n");
+            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, fontCommand);
+            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, "\n");
             List<string> outputLines = null;
             // The float literal widens to a double of about 1.2000000477, not exactly 1.2.
             const double lineSpacing = 1.2f;
@@ -538,16 +538,16 @@ namespace Mivoza.Pdf.Annotations
                 // The left inset is twice the border width but at least 2; a 1 unit border gives
                 // 2, a 3 unit border gives 6.
                 lastLineHeight = System.Math.Max(borderWidths[0] * 2, 2);
-                TreeNodeSerializer.ShowDatabase(appearance.Graphics.ShowDatabase.InternalStream, new double[] { lastLineHeight - totalLineHeights, ty });
-                TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, "Td ");
+                TreeNodeSerializer.ShowDatabase(appearance.Graphics.ContentStream.InternalStream, new double[] { lastLineHeight - totalLineHeights, ty });
+                TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, "Td ");
                 byte[] codeBytes = captionFont.UnregisterDisk(outputLines[i].TrimEnd(new char[] { '\r', '\n' }));
-                appearance.Graphics.ShowDatabase.InternalStream.Write(codeBytes, 0, codeBytes.Length);
-                TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, "Tj ");
+                appearance.Graphics.ContentStream.InternalStream.Write(codeBytes, 0, codeBytes.Length);
+                TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, "Tj ");
                 totalLineHeights = lastLineHeight;
                 ty = -(captionFont.Size * lineSpacing);
             }
 
-            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, " ET Q");
+            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, " ET Q");
 
             appearance.Graphics.CompressAndClose();
         }
@@ -569,18 +569,18 @@ namespace Mivoza.Pdf.Annotations
             {
                 double width = targetAppearance.Width;
                 double height = targetAppearance.Height;
-                PaneAttribute.ConnectPath(targetAppearance.Graphics.ShowDatabase.InternalStream, borderWidth / 2, borderWidth / 2);
-                PaneAttribute.CloseAssembly(targetAppearance.Graphics.ShowDatabase.InternalStream, width - borderWidth / 2, borderWidth / 2);
-                PaneAttribute.CloseAssembly(targetAppearance.Graphics.ShowDatabase.InternalStream, width - borderWidth / 2, height - borderWidth / 2);
-                PaneAttribute.CloseAssembly(targetAppearance.Graphics.ShowDatabase.InternalStream, borderWidth / 2, height - borderWidth / 2);
-                PaneAttribute.CloneConnection(targetAppearance.Graphics.ShowDatabase.InternalStream);
-                PaneAttribute.DisableAction(targetAppearance.Graphics.ShowDatabase.InternalStream, borderColor.ColorSpace.EditBuilder);
+                PaneAttribute.ConnectPath(targetAppearance.Graphics.ContentStream.InternalStream, borderWidth / 2, borderWidth / 2);
+                PaneAttribute.CloseAssembly(targetAppearance.Graphics.ContentStream.InternalStream, width - borderWidth / 2, borderWidth / 2);
+                PaneAttribute.CloseAssembly(targetAppearance.Graphics.ContentStream.InternalStream, width - borderWidth / 2, height - borderWidth / 2);
+                PaneAttribute.CloseAssembly(targetAppearance.Graphics.ContentStream.InternalStream, borderWidth / 2, height - borderWidth / 2);
+                PaneAttribute.CloneConnection(targetAppearance.Graphics.ContentStream.InternalStream);
+                PaneAttribute.DisableAction(targetAppearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace.EditBuilder);
                 // The colour components are written into the shared doubleBuffer before being
                 // passed on with their count.
                 int strokeBytesCount = borderColor.CopyComponents(doubleBuffer, 0);
-                PaneAttribute.ProcessDomain(targetAppearance.Graphics.ShowDatabase.InternalStream, borderColor.ColorSpace, doubleBuffer, 0, strokeBytesCount);
-                PaneAttribute.UncheckDatabase(targetAppearance.Graphics.ShowDatabase.InternalStream, borderWidth);
-                PaneAttribute.ListCommand(targetAppearance.Graphics.ShowDatabase.InternalStream);
+                PaneAttribute.ProcessDomain(targetAppearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace, doubleBuffer, 0, strokeBytesCount);
+                PaneAttribute.UncheckDatabase(targetAppearance.Graphics.ContentStream.InternalStream, borderWidth);
+                PaneAttribute.ListCommand(targetAppearance.Graphics.ContentStream.InternalStream);
                 topBorderWidth = rightBorderWidth = bottomBorderWidth = leftBorderWidth = borderWidth;
             }
 
@@ -591,15 +591,15 @@ namespace Mivoza.Pdf.Annotations
         {
             double width = targetAppearance.Width;
             double height = targetAppearance.Height;
-            PaneAttribute.ConnectPath(targetAppearance.Graphics.ShowDatabase.InternalStream, 0, 0);
-            PaneAttribute.CloseAssembly(targetAppearance.Graphics.ShowDatabase.InternalStream, width, 0);
-            PaneAttribute.CloseAssembly(targetAppearance.Graphics.ShowDatabase.InternalStream, width, height);
-            PaneAttribute.CloseAssembly(targetAppearance.Graphics.ShowDatabase.InternalStream, 0, height);
-            PaneAttribute.CloneConnection(targetAppearance.Graphics.ShowDatabase.InternalStream);
-            PaneAttribute.InsertOutline(targetAppearance.Graphics.ShowDatabase.InternalStream, color.ColorSpace.EditBuilder);
+            PaneAttribute.ConnectPath(targetAppearance.Graphics.ContentStream.InternalStream, 0, 0);
+            PaneAttribute.CloseAssembly(targetAppearance.Graphics.ContentStream.InternalStream, width, 0);
+            PaneAttribute.CloseAssembly(targetAppearance.Graphics.ContentStream.InternalStream, width, height);
+            PaneAttribute.CloseAssembly(targetAppearance.Graphics.ContentStream.InternalStream, 0, height);
+            PaneAttribute.CloneConnection(targetAppearance.Graphics.ContentStream.InternalStream);
+            PaneAttribute.InsertOutline(targetAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace.EditBuilder);
             int fillBytesCount = color.CopyComponents(doubleBuffer, 0);
-            PaneAttribute.UncheckFile(targetAppearance.Graphics.ShowDatabase.InternalStream, color.ColorSpace, doubleBuffer, 0, fillBytesCount);
-            PaneAttribute.DeployFunction(targetAppearance.Graphics.ShowDatabase.InternalStream);
+            PaneAttribute.UncheckFile(targetAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace, doubleBuffer, 0, fillBytesCount);
+            PaneAttribute.DeployFunction(targetAppearance.Graphics.ContentStream.InternalStream);
         }
     }
 }

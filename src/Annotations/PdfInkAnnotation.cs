@@ -64,7 +64,7 @@ namespace Mivoza.Pdf.Annotations
 
 								if (this.Page != null)
 								{
-									points[p][i] = AssemblyStack.UpdateResource(new PdfPoint(x, y), this.Page);
+									points[p][i] = AssemblyStack.ConvertStandardPointToVisualPoint(new PdfPoint(x, y), this.Page);
 								}
 								else
 								{
@@ -125,7 +125,7 @@ namespace Mivoza.Pdf.Annotations
 								// Points are given in visual coordinates and converted to PDF page
 								// space for storage, so the setter needs Page. The getter applies
 								// the reverse mapping when a page is present.
-								PdfPoint point = AssemblyStack.SaveToolbox(value[p][i], this.Page);
+								PdfPoint point = AssemblyStack.ConvertVisualPointToStandardPoint(value[p][i], this.Page);
 
 								path.Add(new PdfCosNumber(point.X));
 								path.Add(new PdfCosNumber(point.Y));
@@ -458,7 +458,7 @@ namespace Mivoza.Pdf.Annotations
 
 			// Compression replaces the stream only after all operators are written, and Filter is
 			// set to match.
-			appearanceStream.InternalStream = ClientList.CloneDialog(appearanceStream.InternalStream);
+			appearanceStream.InternalStream = ClientList.CompressFlate(appearanceStream.InternalStream);
 			appearanceStream[PdfNames.Filter] = PdfNames.FlateDecode;
 
 			// define the annotation apperance stream.

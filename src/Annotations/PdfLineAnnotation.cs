@@ -359,7 +359,7 @@ namespace Mivoza.Pdf.Annotations
                     // the point is converted to the page's visible orientation before it is
                     // returned.
                     if (Page != null)
-                        startPoint = AssemblyStack.UpdateResource(startPoint, Page);
+                        startPoint = AssemblyStack.ConvertStandardPointToVisualPoint(startPoint, Page);
                 }
                 return startPoint;
             }
@@ -385,7 +385,7 @@ namespace Mivoza.Pdf.Annotations
 
                 // The incoming point is converted into the stored coordinate space before it is
                 // written to L.
-                value = AssemblyStack.SaveToolbox(value, Page);
+                value = AssemblyStack.ConvertVisualPointToStandardPoint(value, Page);
 
                 array[0] = new PdfCosNumber(value.X);
                 array[1] = new PdfCosNumber(value.Y);
@@ -421,7 +421,7 @@ namespace Mivoza.Pdf.Annotations
                     endPoint.Y = array.GetElementAsNumber(3);
                     // The same page conversion is applied as for StartPoint.
                     if (Page != null)
-                        endPoint = AssemblyStack.UpdateResource(endPoint, Page);
+                        endPoint = AssemblyStack.ConvertStandardPointToVisualPoint(endPoint, Page);
                 }
                 return endPoint;
             }
@@ -445,7 +445,7 @@ namespace Mivoza.Pdf.Annotations
 
                 // The conversion happens before storing, so that Rect and L share one coordinate
                 // space.
-                value = AssemblyStack.SaveToolbox(value, Page);
+                value = AssemblyStack.ConvertVisualPointToStandardPoint(value, Page);
 
                 array[2] = new PdfCosNumber(value.X);
                 array[3] = new PdfCosNumber(value.Y);
@@ -582,7 +582,7 @@ namespace Mivoza.Pdf.Annotations
                 TreeNodeSerializer.OrderPlugin(streamDictionary.InternalStream, "l " + colorOperators[colorState]);
             }
 
-            streamDictionary.InternalStream = ClientList.CloneDialog(streamDictionary.InternalStream);
+            streamDictionary.InternalStream = ClientList.CompressFlate(streamDictionary.InternalStream);
             // The Filter is declared after the data passes through ClientList.CloneDialog. It must
             // match how that call encodes the stream.
             streamDictionary[PdfNames.Filter] = PdfNames.FlateDecode;

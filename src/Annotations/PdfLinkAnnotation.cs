@@ -351,7 +351,7 @@ namespace Mivoza.Pdf.Annotations
 
 			// The Filter entry must be set together with the encoding, or readers would treat the
 			// compressed bytes as raw content.
-			appearanceCosStream.InternalStream = ClientList.CloneDialog(appearanceCosStream.InternalStream);
+			appearanceCosStream.InternalStream = ClientList.CompressFlate(appearanceCosStream.InternalStream);
 			appearanceCosStream[PdfNames.Filter] = PdfNames.FlateDecode;
 
 			var cosDic = new PdfCosDictionary();

@@ -60,7 +60,7 @@ namespace Mivoza.Pdf.Annotations
                         {
                             // Stored vertices are converted into the page's unit system when a
                             // page is attached; otherwise they are returned unchanged.
-                            rslt[i] = AssemblyStack.UpdateResource(new PdfPoint(x, y), Page);
+                            rslt[i] = AssemblyStack.ConvertStandardPointToVisualPoint(new PdfPoint(x, y), Page);
                         }
                         else
                         {
@@ -101,7 +101,7 @@ namespace Mivoza.Pdf.Annotations
                     // value.Length.
                     if (value[i] != null)
                     {
-                        PdfPoint pt = AssemblyStack.SaveToolbox(value[i], Page);
+                        PdfPoint pt = AssemblyStack.ConvertVisualPointToStandardPoint(value[i], Page);
                         verticiesArr.Add(new PdfCosNumber(pt.X));
                         verticiesArr.Add(new PdfCosNumber(pt.Y));
                         if (pt.X < minX)
@@ -399,7 +399,7 @@ namespace Mivoza.Pdf.Annotations
             }
             TreeNodeSerializer.OrderPlugin(drive.InternalStream, " Q");
             // The content is compressed, and the Filter entry is set to FlateDecode to match.
-            drive.InternalStream = ClientList.CloneDialog(drive.InternalStream);
+            drive.InternalStream = ClientList.CompressFlate(drive.InternalStream);
             drive[PdfNames.Filter] = filterCosName;
             PdfCosDictionary ap = new PdfCosDictionary();
             ap[PdfNames.N] = drive;

@@ -330,7 +330,7 @@ namespace Mivoza.Pdf.Annotations
             TreeNodeSerializer.OrderPlugin(normalAp.InternalStream, drawOperator[o] + "\n");
             // The content is replaced by its compressed form, which matches the FlateDecode filter
             // set next.
-            normalAp.InternalStream = ClientList.CloneDialog(normalAp.InternalStream);
+            normalAp.InternalStream = ClientList.CompressFlate(normalAp.InternalStream);
             normalAp[PdfNames.Filter] = PdfNames.FlateDecode;
             PdfCosDictionary rect2 = new PdfCosDictionary();
             rect2[PdfNames.N] = normalAp;
@@ -412,7 +412,7 @@ namespace Mivoza.Pdf.Annotations
                 TreeNodeSerializer.OrderPlugin(normalAp.InternalStream, "re\n");
                 TreeNodeSerializer.OrderPlugin(normalAp.InternalStream, drawOperator[o2] + "\n");
             }
-            normalAp.InternalStream = ClientList.CloneDialog(normalAp.InternalStream);
+            normalAp.InternalStream = ClientList.CompressFlate(normalAp.InternalStream);
             normalAp[PdfNames.Filter] = PdfNames.FlateDecode;
             return normalAp;
         }

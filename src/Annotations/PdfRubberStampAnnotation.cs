@@ -45,7 +45,7 @@ namespace Mivoza.Pdf.Annotations
             PdfStandardFont font = new PdfStandardFont(PdfStandardFontFace.HelveticaBold, 10.0);
             // The inner form is sized to the label's own bounds, so the label is later scaled to
             // fit the frame rather than clipped.
-            PdfFormXObject formXObject = new PdfFormXObject(font.DisconnectPackage(stampName), font.Size);
+            PdfFormXObject formXObject = new PdfFormXObject(font.GetTextWidth(stampName), font.Size);
 
             PdfStringAppearanceOptions pdfAppearanceOptions = new PdfStringAppearanceOptions();
             pdfAppearanceOptions.Font = font;
@@ -146,7 +146,7 @@ namespace Mivoza.Pdf.Annotations
 
                 // Filter must be set together with the compressed data, or readers would take the
                 // compressed bytes as raw content.
-                appearanceStreamContainer.InternalStream = ClientList.CloneDialog(appearanceStreamContainer.InternalStream);
+                appearanceStreamContainer.InternalStream = ClientList.CompressFlate(appearanceStreamContainer.InternalStream);
                 appearanceStreamContainer[PdfNames.Filter] = PdfNames.FlateDecode;
             }
 

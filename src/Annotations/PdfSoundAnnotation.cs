@@ -309,7 +309,7 @@ namespace Mivoza.Pdf.Annotations
 
                             if (base.page != null)
                             {
-                                PdfStandardRectangle bounds = AssemblyStack.OrderPlugin(rect, base.page);
+                                PdfStandardRectangle bounds = AssemblyStack.ConvertVisualRectangleToStandardRectangle(rect, base.page);
                                 this.cosDictionary[PdfNames.Rect] = bounds.Coordinates;
                             }
                         }
@@ -499,7 +499,7 @@ namespace Mivoza.Pdf.Annotations
 
                 // The payload is stored compressed. The Filter entry must name FlateDecode so that
                 // readers inflate it before playing.
-                this.stream.InternalStream = ClientList.CloneDialog(soundMemoryStream);
+                this.stream.InternalStream = ClientList.CompressFlate(soundMemoryStream);
                 this.stream[PdfNames.Filter] = PdfNames.FlateDecode;
 
                 // dispose sound stream.

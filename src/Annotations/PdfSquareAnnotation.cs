@@ -382,7 +382,7 @@ namespace Mivoza.Pdf.Annotations
             TreeNodeSerializer.OrderPlugin(normalAppearanceStream.InternalStream, "re\n");
             TreeNodeSerializer.OrderPlugin(normalAppearanceStream.InternalStream, fillStrokeOperator[fillStrokeIndex] + "\n");
             // compress normal appearance streams
-            normalAppearanceStream.InternalStream = ClientList.CloneDialog(normalAppearanceStream.InternalStream);
+            normalAppearanceStream.InternalStream = ClientList.CompressFlate(normalAppearanceStream.InternalStream);
             // Filter is set after compression so that it describes the bytes actually stored.
             normalAppearanceStream[PdfNames.Filter] = PdfNames.FlateDecode;
 

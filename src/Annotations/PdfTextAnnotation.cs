@@ -200,7 +200,7 @@ namespace Mivoza.Pdf.Annotations
 
             // The stream is replaced before the Filter entry is set. Keep Filter in step with
             // whatever CloneDialog produces.
-            normalAppearance.InternalStream = ClientList.CloneDialog(normalAppearance.InternalStream);
+            normalAppearance.InternalStream = ClientList.CompressFlate(normalAppearance.InternalStream);
             normalAppearance[PdfNames.Filter] = PdfNames.FlateDecode;
 
             PdfCosDictionary appearanceDictionary = new PdfCosDictionary();
@@ -493,7 +493,7 @@ namespace Mivoza.Pdf.Annotations
                             // the in-memory rectangle is resized.
                             if (page != null)
                             {
-								PdfStandardRectangle rect = AssemblyStack.OrderPlugin(visualRectangle, page);
+								PdfStandardRectangle rect = AssemblyStack.ConvertVisualRectangleToStandardRectangle(visualRectangle, page);
 								AddPackage[PdfNames.Rect] = rect.Coordinates;
                             }
                         }

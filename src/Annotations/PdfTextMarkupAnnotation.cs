@@ -247,7 +247,7 @@ namespace Mivoza.Pdf.Annotations
 			}
 			// The finished stream is replaced by its returned copy, and the Filter entry is set to
 			// match before the appearance is stored.
-			appearanceStream.InternalStream = ClientList.CloneDialog(appearanceStream.InternalStream);
+			appearanceStream.InternalStream = ClientList.CompressFlate(appearanceStream.InternalStream);
 			appearanceStream[PdfNames.Filter] = PdfNames.FlateDecode;
 
 			PdfCosDictionary container = new PdfCosDictionary();

@@ -239,7 +239,7 @@ namespace Mivoza.Pdf.Content
 
                                 contentStream = new PdfCosStream();
                                 contentStream[PdfNames.Filter] = PdfNames.FlateDecode;
-                                contentStream.InternalStream = ClientList.CloneDialog(parser.BuildPciture);
+                                contentStream.InternalStream = ClientList.CompressFlate(parser.BuildPciture);
 
                                 for (; bufferedCount > 0; bufferedCount--)
                                 {
@@ -267,7 +267,7 @@ namespace Mivoza.Pdf.Content
                                 // keeps the parsed output uncompressed.
                                 if (contentStream[PdfNames.Filter] != null)
                                 {
-                                    contentStream.InternalStream = ClientList.CloneDialog(parser.BuildPciture);
+                                    contentStream.InternalStream = ClientList.CompressFlate(parser.BuildPciture);
                                 }
                                 else
                                 {

@@ -122,7 +122,7 @@ namespace Mivoza.Pdf.Content
             {
                 var parser = new BuilderStack();
 
-                context.PdfContentExtractorStateGraphicsContext.CloneDialog = this.page.ContentStreamContainer;
+                context.PdfContentExtractorStateGraphicsContext.Resources = this.page.ContentStreamContainer;
                 context.PdfContentExtractorStateGraphicsContext.ListResource = this.encodings;
                 context.PdfContentExtractorStateGraphicsContext.EditBuilder = includeImageData;
                 context.PdfContentExtractorStateGraphicsContext.AttachPath = keepGraphicContainers;
@@ -171,7 +171,7 @@ namespace Mivoza.Pdf.Content
 
                     for ( int j = 0; j < imageVisualObject.Image.ImageCorners.Length; j++ )
                     {
-                        imageVisualObject.Image.ImageCorners[j] = AssemblyStack.UpdateResource( imageVisualObject.Image.ImageCorners[j], this.page );
+                        imageVisualObject.Image.ImageCorners[j] = AssemblyStack.ConvertStandardPointToVisualPoint( imageVisualObject.Image.ImageCorners[j], this.page );
                     }
                 }
                 else if ( visualObjects[i].Type == PdfVisualObjectType.FormXObject )
@@ -180,7 +180,7 @@ namespace Mivoza.Pdf.Content
 
                     for ( int j = 0; j < formXobjectVisualObject.FormXObjectCorners.Length; j++ )
                     {
-                        formXobjectVisualObject.FormXObjectCorners[j] = AssemblyStack.UpdateResource( formXobjectVisualObject.FormXObjectCorners[j], this.page );
+                        formXobjectVisualObject.FormXObjectCorners[j] = AssemblyStack.ConvertStandardPointToVisualPoint( formXobjectVisualObject.FormXObjectCorners[j], this.page );
                     }
 
                     // Nested form objects are converted recursively, so objects at every depth end
@@ -199,7 +199,7 @@ namespace Mivoza.Pdf.Content
 
                         for ( int k = 0; k < glyph.GlyphCorners.Length; k++ )
                         {
-                            glyph.GlyphCorners[k] = AssemblyStack.UpdateResource( glyph.GlyphCorners[k], this.page );
+                            glyph.GlyphCorners[k] = AssemblyStack.ConvertStandardPointToVisualPoint( glyph.GlyphCorners[k], this.page );
                         }
                     }
 
@@ -224,7 +224,7 @@ namespace Mivoza.Pdf.Content
                         {
                             for ( int k = 0; k < pathVisualObject.PathItems[j].Points.Length; k++ )
                             {
-                                pathVisualObject.PathItems[j].Points[k] = AssemblyStack.UpdateResource( pathVisualObject.PathItems[j].Points[k], this.page );
+                                pathVisualObject.PathItems[j].Points[k] = AssemblyStack.ConvertStandardPointToVisualPoint( pathVisualObject.PathItems[j].Points[k], this.page );
                             }
                         }
 
@@ -280,7 +280,7 @@ namespace Mivoza.Pdf.Content
                 {
                     for ( int j = 0; j < parser.RebuildRegistry[i].ImageCorners.Length; j++ )
                     {
-                        parser.RebuildRegistry[i].ImageCorners[j] = AssemblyStack.UpdateResource( parser.RebuildRegistry[i].ImageCorners[j], this.page );
+                        parser.RebuildRegistry[i].ImageCorners[j] = AssemblyStack.ConvertStandardPointToVisualPoint( parser.RebuildRegistry[i].ImageCorners[j], this.page );
                     }
                 }
 
@@ -328,7 +328,7 @@ namespace Mivoza.Pdf.Content
                     PdfCosStream ocgContentsStream = new PdfCosStream();
                     // The collected operator bytes are stored through this call and declared
                     // FlateDecode.
-                    ocgContentsStream.InternalStream = ClientList.CloneDialog( parser.ResolveImage );
+                    ocgContentsStream.InternalStream = ClientList.CompressFlate( parser.ResolveImage );
 
                     ocgContentsStream[PdfNames.Filter] = PdfNames.FlateDecode;
 
@@ -384,7 +384,7 @@ namespace Mivoza.Pdf.Content
             {
                 var parser = new ExtractorType();
 
-                context.PdfExecutionContext.CloneDialog = this.page.ContentStreamContainer;
+                context.PdfExecutionContext.Resources = this.page.ContentStreamContainer;
                 context.PdfExecutionContext.ListResource = this.encodings;
 
                 parser.Context = context.PdfExecutionContext;
@@ -429,7 +429,7 @@ namespace Mivoza.Pdf.Content
 
                         for ( int k = 0; k < glyph.GlyphCorners.Length; k++ )
                         {
-                            AssemblyStack.UpdateResource( glyph.GlyphCorners[k], lowerLeftX, lowerLeftY, upperRightX, upperRightY, pageRotation );
+                            AssemblyStack.ConvertStandardPointToVisualPoint( glyph.GlyphCorners[k], lowerLeftX, lowerLeftY, upperRightX, upperRightY, pageRotation );
                         }
                     }
 

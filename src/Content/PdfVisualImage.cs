@@ -204,7 +204,7 @@ namespace Mivoza.Pdf.Content
                 PngEncoder encoder = new PngEncoder(this.Width, this.Height, data);
                 encoder.BitsPerComponent = bits;
                 encoder.ColorSpaceType = type;
-                encoder.CloneDialog = palette;
+                encoder.Palette = palette;
                 encoder.Encode(stream);
             }
             else if (format == PdfVisualImageSaveFormat.Tiff)

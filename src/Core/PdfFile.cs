@@ -280,7 +280,7 @@ public class PdfFile
         designer.ResolveImage.Position = 0;
 
         PdfCosStream newContent = new PdfCosStream();
-        newContent.InternalStream = ClientList.CloneDialog(designer.ResolveImage);
+        newContent.InternalStream = ClientList.CompressFlate(designer.ResolveImage);
         newContent[PdfNames.Filter] = PdfNames.FlateDecode;
 
         PdfCosDictionary newPageDictionary = new PdfCosDictionary();
@@ -1130,7 +1130,7 @@ public class PdfFile
     // extra slot for it when previousTrailer < 0.
     menu.ListResource = stream.DisableAction(menu, menu.ListResource);
 
-    stream.InternalStream = ClientList.CloneDialog(streamData);
+    stream.InternalStream = ClientList.CompressFlate(streamData);
     stream[PdfNames.Filter] = PdfNames.FlateDecode;
     stream[PdfNames.Type] = PdfNames.XRef;
 

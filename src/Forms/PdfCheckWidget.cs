@@ -818,10 +818,10 @@ namespace Mivoza.Pdf.Forms
                 // (Cross) and by filling (Circle, Diamond, Square) use the same colour.
                 int componentCount = color.CopyComponents(doubleBuffer, 0);
 
-                PaneAttribute.InsertOutline(annotationAppearance.Graphics.ShowDatabase.InternalStream, color.ColorSpace.EditBuilder);
-                PaneAttribute.UncheckFile(annotationAppearance.Graphics.ShowDatabase.InternalStream, color.ColorSpace, doubleBuffer, 0, componentCount);
-                PaneAttribute.DisableAction(annotationAppearance.Graphics.ShowDatabase.InternalStream, color.ColorSpace.EditBuilder);
-                PaneAttribute.ProcessDomain(annotationAppearance.Graphics.ShowDatabase.InternalStream, color.ColorSpace, doubleBuffer, 0, componentCount);
+                PaneAttribute.InsertOutline(annotationAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace.EditBuilder);
+                PaneAttribute.UncheckFile(annotationAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace, doubleBuffer, 0, componentCount);
+                PaneAttribute.DisableAction(annotationAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace.EditBuilder);
+                PaneAttribute.ProcessDomain(annotationAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace, doubleBuffer, 0, componentCount);
 
                 // Unknown matches no case, so it draws no mark at all.
                 switch (this.CheckStyle)
@@ -830,67 +830,67 @@ namespace Mivoza.Pdf.Forms
                         {
                             // The first transform moves the origin to the top-left corner of the
                             // mark area; the second scales the mark box to fit the rectangle.
-                            PaneAttribute.UnregisterDisk(annotationAppearance.Graphics.ShowDatabase.InternalStream, 1, 0, 0, 1, rect.LLX, rect.URY);
+                            PaneAttribute.UnregisterDisk(annotationAppearance.Graphics.ContentStream.InternalStream, 1, 0, 0, 1, rect.LLX, rect.URY);
 
-                            PaneAttribute.UnregisterDisk(annotationAppearance.Graphics.ShowDatabase.InternalStream, rect.Width / 11.83, 0, 0, rect.Height / 11.426, 0, 0);
+                            PaneAttribute.UnregisterDisk(annotationAppearance.Graphics.ContentStream.InternalStream, rect.Width / 11.83, 0, 0, rect.Height / 11.426, 0, 0);
 
-                            PaneAttribute.UnregisterDisk(annotationAppearance.Graphics.ShowDatabase.InternalStream, 1, 0, 0, 1, -1.3007813, 1.4000387);
+                            PaneAttribute.UnregisterDisk(annotationAppearance.Graphics.ContentStream.InternalStream, 1, 0, 0, 1, -1.3007813, 1.4000387);
                             // A y scale of -1 flips the axis back after placing the origin at the
                             // top edge.
-                            PaneAttribute.UnregisterDisk(annotationAppearance.Graphics.ShowDatabase.InternalStream, 1, 0, 0, -1, 0, 0);
+                            PaneAttribute.UnregisterDisk(annotationAppearance.Graphics.ContentStream.InternalStream, 1, 0, 0, -1, 0, 0);
 
-                            FillMark(annotationAppearance.Graphics.ShowDatabase.InternalStream, checkMarkPoints, 1.3007813, 1.4000387, 11.83, 11.426);
+                            FillMark(annotationAppearance.Graphics.ContentStream.InternalStream, checkMarkPoints, 1.3007813, 1.4000387, 11.83, 11.426);
                             break;
                         }
                     case PdfCheckStyle.Circle: 
                         {
                             // Circle, Diamond and Square are filled shapes that fit the inset
                             // rectangle; they are not drawn as glyphs.
-                            PaneAttribute.UncheckProcess(annotationAppearance.Graphics.ShowDatabase.InternalStream, rect.LLX, rect.LLY, rect.Width, rect.Height, 0);
-                            PaneAttribute.DeployFunction(annotationAppearance.Graphics.ShowDatabase.InternalStream);
+                            PaneAttribute.UncheckProcess(annotationAppearance.Graphics.ContentStream.InternalStream, rect.LLX, rect.LLY, rect.Width, rect.Height, 0);
+                            PaneAttribute.DeployFunction(annotationAppearance.Graphics.ContentStream.InternalStream);
                             break;
                         }
                     case PdfCheckStyle.Cross:
                         {
                             // A 1-point line width is used; the two diagonals run from corner to
                             // corner of the inset rectangle.
-                            PaneAttribute.UncheckDatabase(annotationAppearance.Graphics.ShowDatabase.InternalStream, 1);
+                            PaneAttribute.UncheckDatabase(annotationAppearance.Graphics.ContentStream.InternalStream, 1);
 
-                            PaneAttribute.DisposeMemory(annotationAppearance.Graphics.ShowDatabase.InternalStream, rect.LLX, rect.LLY, rect.URX, rect.URY);
-                            PaneAttribute.DisposeMemory(annotationAppearance.Graphics.ShowDatabase.InternalStream, rect.LLX, rect.URY, rect.URX, rect.LLY);
+                            PaneAttribute.DisposeMemory(annotationAppearance.Graphics.ContentStream.InternalStream, rect.LLX, rect.LLY, rect.URX, rect.URY);
+                            PaneAttribute.DisposeMemory(annotationAppearance.Graphics.ContentStream.InternalStream, rect.LLX, rect.URY, rect.URX, rect.LLY);
 
-                            PaneAttribute.ListCommand(annotationAppearance.Graphics.ShowDatabase.InternalStream);
+                            PaneAttribute.ListCommand(annotationAppearance.Graphics.ContentStream.InternalStream);
                             break;
                         }
                     case PdfCheckStyle.Diamond:
                         {
                             // The diamond joins the midpoints of the four sides, starting at the
                             // left edge and going clockwise.
-                            PaneAttribute.ConnectPath(annotationAppearance.Graphics.ShowDatabase.InternalStream, rect.LLX, rect.LLY + rect.Height / 2);
-                            PaneAttribute.CloseAssembly(annotationAppearance.Graphics.ShowDatabase.InternalStream, rect.LLX + rect.Width / 2, rect.URY);
-                            PaneAttribute.CloseAssembly(annotationAppearance.Graphics.ShowDatabase.InternalStream, rect.URX, rect.LLY + rect.Height / 2);
-                            PaneAttribute.CloseAssembly(annotationAppearance.Graphics.ShowDatabase.InternalStream, rect.LLX + rect.Width / 2, rect.LLY);
-                            PaneAttribute.DeployFunction(annotationAppearance.Graphics.ShowDatabase.InternalStream);
+                            PaneAttribute.ConnectPath(annotationAppearance.Graphics.ContentStream.InternalStream, rect.LLX, rect.LLY + rect.Height / 2);
+                            PaneAttribute.CloseAssembly(annotationAppearance.Graphics.ContentStream.InternalStream, rect.LLX + rect.Width / 2, rect.URY);
+                            PaneAttribute.CloseAssembly(annotationAppearance.Graphics.ContentStream.InternalStream, rect.URX, rect.LLY + rect.Height / 2);
+                            PaneAttribute.CloseAssembly(annotationAppearance.Graphics.ContentStream.InternalStream, rect.LLX + rect.Width / 2, rect.LLY);
+                            PaneAttribute.DeployFunction(annotationAppearance.Graphics.ContentStream.InternalStream);
                             break;
                         }
                     case PdfCheckStyle.Square:
                         {
-                            PaneAttribute.ExtractProcess(annotationAppearance.Graphics.ShowDatabase.InternalStream, rect.LLX, rect.LLY, rect.Width, rect.Height, 0);
-                            PaneAttribute.DeployFunction(annotationAppearance.Graphics.ShowDatabase.InternalStream);
+                            PaneAttribute.ExtractProcess(annotationAppearance.Graphics.ContentStream.InternalStream, rect.LLX, rect.LLY, rect.Width, rect.Height, 0);
+                            PaneAttribute.DeployFunction(annotationAppearance.Graphics.ContentStream.InternalStream);
                             break;
                         }
                     case PdfCheckStyle.Star:
                         {
                             // Star is placed with the same sequence of transforms as Check, using
                             // its own scale and offset.
-                            PaneAttribute.UnregisterDisk(annotationAppearance.Graphics.ShowDatabase.InternalStream, 1, 0, 0, 1, rect.LLX, rect.URY);
+                            PaneAttribute.UnregisterDisk(annotationAppearance.Graphics.ContentStream.InternalStream, 1, 0, 0, 1, rect.LLX, rect.URY);
 
-                            PaneAttribute.UnregisterDisk(annotationAppearance.Graphics.ShowDatabase.InternalStream, rect.Width / 11.9, 0, 0, rect.Height / 11.324, 0, 0);
+                            PaneAttribute.UnregisterDisk(annotationAppearance.Graphics.ContentStream.InternalStream, rect.Width / 11.9, 0, 0, rect.Height / 11.324, 0, 0);
 
-                            PaneAttribute.UnregisterDisk(annotationAppearance.Graphics.ShowDatabase.InternalStream, 1, 0, 0, 1,-1.7688802, 3.052578);
-                            PaneAttribute.UnregisterDisk(annotationAppearance.Graphics.ShowDatabase.InternalStream, 1, 0, 0, -1, 0, 0);
+                            PaneAttribute.UnregisterDisk(annotationAppearance.Graphics.ContentStream.InternalStream, 1, 0, 0, 1,-1.7688802, 3.052578);
+                            PaneAttribute.UnregisterDisk(annotationAppearance.Graphics.ContentStream.InternalStream, 1, 0, 0, -1, 0, 0);
 
-                            FillMark(annotationAppearance.Graphics.ShowDatabase.InternalStream, starMarkPoints, 1.7688802, 3.052578, 11.9, 11.324);
+                            FillMark(annotationAppearance.Graphics.ContentStream.InternalStream, starMarkPoints, 1.7688802, 3.052578, 11.9, 11.324);
                             break;
                         }
                 }

@@ -71,8 +71,8 @@ namespace Mivoza.Pdf.Forms
 
 			// The drawn area is inset by the padding on each side. For example, with a width of
 			// 100 and left and right padding of 2 each, the area is 96 wide.
-			PaneAttribute.ExtractProcess(appearance.Graphics.ShowDatabase.InternalStream, padding[0], padding[1], width - padding[0] - padding[2], height - padding[1] - padding[3], 0);
-			PaneAttribute.DisconnectPackage(appearance.Graphics.ShowDatabase.InternalStream);
+			PaneAttribute.ExtractProcess(appearance.Graphics.ContentStream.InternalStream, padding[0], padding[1], width - padding[0] - padding[2], height - padding[1] - padding[3], 0);
+			PaneAttribute.DisconnectPackage(appearance.Graphics.ContentStream.InternalStream);
 
 			// Text is drawn only when there is a font and a selection; otherwise only the
 			// background and border are drawn.
@@ -90,7 +90,7 @@ namespace Mivoza.Pdf.Forms
 				// The DR font dictionary is replaced rather than merged, so it ends up holding
 				// only this widget's font.
 				defaultResources[PdfNames.Font] = fonts;
-				fonts[Font.ProcessDomain] = Font.InsertOutline;
+				fonts[Font.ProcessDomain] = Font.FontDictionary;
 				string defaultAppearance = ResolveImage(Font, TextColor);
 				AddPackage[PdfNames.DA] = new PdfCosString(defaultAppearance);
 
@@ -110,7 +110,7 @@ namespace Mivoza.Pdf.Forms
 					resources[PdfNames.Font] = resourceFonts;
 				}
 
-				resourceFonts[Font.ProcessDomain] = Font.InsertOutline;
+				resourceFonts[Font.ProcessDomain] = Font.FontDictionary;
 
 				PdfCosArray procSet = new PdfCosArray();
 				procSet.Add(PdfNames.PDF);
@@ -120,7 +120,7 @@ namespace Mivoza.Pdf.Forms
 				procSet.Add(PdfNames.ImageI);
 				resources[PdfNames.ProcSet] = procSet;
 
-				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(11630));
+				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11630));
 				string fontAppearance = ResolveImage(Font, TextColor);
 
 				// A size of 0 (auto) is drawn at 10 pt, then restored so that the stored DA string
@@ -132,12 +132,12 @@ namespace Mivoza.Pdf.Forms
 					Font.Size = 0;
 				}
 
-				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, fontAppearance);
-				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(3233));
+				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, fontAppearance);
+				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(3233));
 
 				// The text is centred vertically, e.g. a height of 20 with a font metric of 10
 				// gives y = 5. A negative result falls back to 1.
-				double y = (height - Font.CloseResource) / 2;
+				double y = (height - Font.CapHeight) / 2;
 
 				if (y < 0)
 				{
@@ -146,14 +146,14 @@ namespace Mivoza.Pdf.Forms
 
 				// The left indent is twice the left padding, with a minimum of 2.
 				double x = System.Math.Max(padding[0] * 2, 2);
-				TreeNodeSerializer.ShowDatabase(appearance.Graphics.ShowDatabase.InternalStream, new double[] { x, y });
-				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(11653));
+				TreeNodeSerializer.ShowDatabase(appearance.Graphics.ContentStream.InternalStream, new double[] { x, y });
+				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11653));
 
 				byte[] textBytes = Font.UnregisterDisk(UnregisterComponent.SelectedItem.Name);
-				appearance.Graphics.ShowDatabase.InternalStream.Write(textBytes, 0, textBytes.Length);
+				appearance.Graphics.ContentStream.InternalStream.Write(textBytes, 0, textBytes.Length);
 
-				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(11660));
-				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(11669));
+				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11660));
+				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11669));
 
 				appearance.Graphics.CompressAndClose();
 			}

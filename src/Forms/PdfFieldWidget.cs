@@ -751,7 +751,7 @@ namespace Mivoza.Pdf.Forms
 
                 if (fontsDictionary != null)
                 {
-                    font = PdfFont.UncheckFile(fontsDictionary);
+                    font = PdfFont.CreateFromFontDictionary(fontsDictionary);
 
                     if (font != null)
                     {
@@ -846,7 +846,7 @@ namespace Mivoza.Pdf.Forms
                 // entries from earlier calls are dropped.
                 PdfCosDictionary fontContainer = new PdfCosDictionary();
 
-                fontContainer[fontResource.ProcessDomain] = fontResource.InsertOutline;
+                fontContainer[fontResource.ProcessDomain] = fontResource.FontDictionary;
 
                 resources[PdfNames.Font] = fontContainer;
             }
@@ -867,20 +867,20 @@ namespace Mivoza.Pdf.Forms
                 double appearanceHeight = appearance.Height;
 
                 // The fill covers the whole appearance box, from 0,0 to width,height.
-                PaneAttribute.ConnectPath(appearance.Graphics.ShowDatabase.InternalStream, 0, 0);
-                PaneAttribute.CloseAssembly(appearance.Graphics.ShowDatabase.InternalStream, appearanceWidth, 0);
-                PaneAttribute.CloseAssembly(appearance.Graphics.ShowDatabase.InternalStream, appearanceWidth, appearanceHeight);
-                PaneAttribute.CloseAssembly(appearance.Graphics.ShowDatabase.InternalStream, 0, appearanceHeight);
-                PaneAttribute.CloneConnection(appearance.Graphics.ShowDatabase.InternalStream);
+                PaneAttribute.ConnectPath(appearance.Graphics.ContentStream.InternalStream, 0, 0);
+                PaneAttribute.CloseAssembly(appearance.Graphics.ContentStream.InternalStream, appearanceWidth, 0);
+                PaneAttribute.CloseAssembly(appearance.Graphics.ContentStream.InternalStream, appearanceWidth, appearanceHeight);
+                PaneAttribute.CloseAssembly(appearance.Graphics.ContentStream.InternalStream, 0, appearanceHeight);
+                PaneAttribute.CloneConnection(appearance.Graphics.ContentStream.InternalStream);
 
                 // The colour space is set before the colour components, so the fill uses the
                 // colour in its own space.
-                PaneAttribute.InsertOutline(appearance.Graphics.ShowDatabase.InternalStream, backgroundColor.ColorSpace.EditBuilder);
+                PaneAttribute.InsertOutline(appearance.Graphics.ContentStream.InternalStream, backgroundColor.ColorSpace.EditBuilder);
 
                 int componentCount = backgroundColor.CopyComponents(doubleBuffer, 0);
-                PaneAttribute.UncheckFile(appearance.Graphics.ShowDatabase.InternalStream, backgroundColor.ColorSpace, doubleBuffer, 0, componentCount);
+                PaneAttribute.UncheckFile(appearance.Graphics.ContentStream.InternalStream, backgroundColor.ColorSpace, doubleBuffer, 0, componentCount);
 
-                PaneAttribute.DeployFunction(appearance.Graphics.ShowDatabase.InternalStream);
+                PaneAttribute.DeployFunction(appearance.Graphics.ContentStream.InternalStream);
             }
         }
 
@@ -908,19 +908,19 @@ namespace Mivoza.Pdf.Forms
                 // The stroke is centred on a path inset by half the width, so it stays inside the
                 // box. For example, a width of 2 on a 100 by 20 box gives a path from 1,1 to
                 // 99,19.
-                PaneAttribute.ConnectPath(appearance.Graphics.ShowDatabase.InternalStream, borderWidth / 2, borderWidth / 2);
-                PaneAttribute.CloseAssembly(appearance.Graphics.ShowDatabase.InternalStream, appearanceWidth - (borderWidth / 2), borderWidth / 2);
-                PaneAttribute.CloseAssembly(appearance.Graphics.ShowDatabase.InternalStream, appearanceWidth - (borderWidth / 2), appearanceHeight - (borderWidth / 2));
-                PaneAttribute.CloseAssembly(appearance.Graphics.ShowDatabase.InternalStream, borderWidth / 2, appearanceHeight - (borderWidth / 2));
-                PaneAttribute.CloneConnection(appearance.Graphics.ShowDatabase.InternalStream);
+                PaneAttribute.ConnectPath(appearance.Graphics.ContentStream.InternalStream, borderWidth / 2, borderWidth / 2);
+                PaneAttribute.CloseAssembly(appearance.Graphics.ContentStream.InternalStream, appearanceWidth - (borderWidth / 2), borderWidth / 2);
+                PaneAttribute.CloseAssembly(appearance.Graphics.ContentStream.InternalStream, appearanceWidth - (borderWidth / 2), appearanceHeight - (borderWidth / 2));
+                PaneAttribute.CloseAssembly(appearance.Graphics.ContentStream.InternalStream, borderWidth / 2, appearanceHeight - (borderWidth / 2));
+                PaneAttribute.CloneConnection(appearance.Graphics.ContentStream.InternalStream);
 
-                PaneAttribute.DisableAction(appearance.Graphics.ShowDatabase.InternalStream, borderColor.ColorSpace.EditBuilder);
+                PaneAttribute.DisableAction(appearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace.EditBuilder);
 
                 int componentCount = borderColor.CopyComponents(doubleBuffer, 0);
-                PaneAttribute.ProcessDomain(appearance.Graphics.ShowDatabase.InternalStream, borderColor.ColorSpace, doubleBuffer, 0, componentCount);
+                PaneAttribute.ProcessDomain(appearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace, doubleBuffer, 0, componentCount);
 
-                PaneAttribute.UncheckDatabase(appearance.Graphics.ShowDatabase.InternalStream, borderWidth);
-                PaneAttribute.ListCommand(appearance.Graphics.ShowDatabase.InternalStream);
+                PaneAttribute.UncheckDatabase(appearance.Graphics.ContentStream.InternalStream, borderWidth);
+                PaneAttribute.ListCommand(appearance.Graphics.ContentStream.InternalStream);
 
                 // Content is inset by the full border width on every side, so text drawn later
                 // does not overlap the stroke.

@@ -415,7 +415,7 @@ namespace Mivoza.Pdf.Forms
 		{	
 			if (dataFormat == PdfFormDataFormat.FDF)
 			{
-				ActivatorStream fdfDocument = ActivatorStream.ShowDatabase(stream);
+				ActivatorStream fdfDocument = ActivatorStream.Load(stream);
 				
 				SetFDFValues(fdfDocument);
 			}
@@ -433,9 +433,9 @@ namespace Mivoza.Pdf.Forms
 
 		internal void SetFDFValues(ActivatorStream fdfDocument)
 		{
-			for (int i = 0; i < fdfDocument.ConnectAddin.Count; ++i)
+			for (int i = 0; i < fdfDocument.Fields.Count; ++i)
 			{
-				StubManager fdfField = fdfDocument.ConnectAddin[i];
+				StubManager fdfField = fdfDocument.Fields[i];
 				
 				PdfField field = m_Fields[fdfField.SplitSelection];
 				

@@ -80,10 +80,10 @@ namespace Mivoza.Pdf.Forms
             // below.
             double[] stateCount = FreeOptions(appearance, false);
 
-            PaneAttribute.ExtractProcess(appearance.Graphics.ShowDatabase.InternalStream, stateCount[0], stateCount[1],
+            PaneAttribute.ExtractProcess(appearance.Graphics.ContentStream.InternalStream, stateCount[0], stateCount[1],
                 width - stateCount[0] - stateCount[2], height - stateCount[1] - stateCount[3], 0);
 
-            PaneAttribute.DisconnectPackage(appearance.Graphics.ShowDatabase.InternalStream);
+            PaneAttribute.DisconnectPackage(appearance.Graphics.ContentStream.InternalStream);
 
 	        // Without a font neither the text nor the selection can be laid out, so the appearance
 	        // keeps only its background and border.
@@ -105,7 +105,7 @@ namespace Mivoza.Pdf.Forms
 
             dr[PdfNames.Font] = dict;
 
-            dict[Font.ProcessDomain] = Font.InsertOutline;
+            dict[Font.ProcessDomain] = Font.FontDictionary;
 
             string daString = ResolveImage(Font, TextColor);
 
@@ -129,7 +129,7 @@ namespace Mivoza.Pdf.Forms
                 rs[PdfNames.Font] = fd;
             }
 
-            fd[Font.ProcessDomain] = Font.InsertOutline;
+            fd[Font.ProcessDomain] = Font.FontDictionary;
 
             var ps = new PdfCosArray();
 
@@ -182,7 +182,7 @@ namespace Mivoza.Pdf.Forms
                 }
             }
 
-            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(226283));
+            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(226283));
 
 	        if (FormatNetwork.SelectedIndex != -1)
 	        {
@@ -199,13 +199,13 @@ namespace Mivoza.Pdf.Forms
 		        appearance.Graphics.DrawRectangle(selectionBrush, 0, selectionTop, width, lineHeight);
 	        }
 
-            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(33344));
+            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(33344));
 
             string daFontString = ResolveImage(Font, TextColor);
 
-            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, daFontString);
+            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, daFontString);
 
-            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(3233));
+            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(3233));
 
             double verticalOffset = initialVerticalOffset;
 
@@ -214,15 +214,15 @@ namespace Mivoza.Pdf.Forms
 
             for (int i = startIndex; i <= endIndex; i++)
             {
-                TreeNodeSerializer.ShowDatabase(appearance.Graphics.ShowDatabase.InternalStream, horizontalOffset, verticalOffset);
+                TreeNodeSerializer.ShowDatabase(appearance.Graphics.ContentStream.InternalStream, horizontalOffset, verticalOffset);
 
-                TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(11653));
+                TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11653));
 
                 var content = Font.UnregisterDisk(FormatNetwork.Items[i].Name);
 
-                appearance.Graphics.ShowDatabase.InternalStream.Write(content, 0, content.Length);
+                appearance.Graphics.ContentStream.InternalStream.Write(content, 0, content.Length);
 
-                TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(11660));
+                TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11660));
 
                 // After the first entry, each step moves one line down with no horizontal shift.
                 horizontalOffset = 0;
@@ -230,7 +230,7 @@ namespace Mivoza.Pdf.Forms
                 verticalOffset = -Font.Size*lineSpacingMultiple;
             }
 
-            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(11669));
+            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11669));
 
             appearance.Graphics.CompressAndClose();
         }

@@ -394,8 +394,8 @@ namespace Mivoza.Pdf.Forms
 			// borders holds left, bottom, right and top widths.
 			double[] borders = FreeOptions(destination, false);
 
-			PaneAttribute.ExtractProcess(destination.Graphics.ShowDatabase.InternalStream, borders[0], borders[1], appearanceWidth - borders[0] - borders[2], appearanceHeight - borders[1] - borders[3], 0d);
-			PaneAttribute.DisconnectPackage(destination.Graphics.ShowDatabase.InternalStream);
+			PaneAttribute.ExtractProcess(destination.Graphics.ContentStream.InternalStream, borders[0], borders[1], appearanceWidth - borders[0] - borders[2], appearanceHeight - borders[1] - borders[3], 0d);
+			PaneAttribute.DisconnectPackage(destination.Graphics.ContentStream.InternalStream);
 
 			string caption = this.Caption;
 			// Without a font or caption only the border and clip are written, and the graphics are
@@ -415,7 +415,7 @@ namespace Mivoza.Pdf.Forms
 			// registered before it can encode the caption.
 			if (!object.ReferenceEquals(font, this.Font))
 			{
-				font.QuoteForm(caption);
+				font.UpdateTextSubset(caption);
 			}
 
 			PdfCosDictionary resources = destination.ContentStreamContainer[PdfNames.Resources] as PdfCosDictionary;
@@ -434,7 +434,7 @@ namespace Mivoza.Pdf.Forms
 
 			// The font must be in the appearance resources under the name used by the font
 			// command, or viewers cannot resolve it.
-			fonts[font.ProcessDomain] = font.InsertOutline;
+			fonts[font.ProcessDomain] = font.FontDictionary;
 
 			PdfCosArray procSet = new PdfCosArray();
 			procSet.Add(PdfNames.PDF);
@@ -445,7 +445,7 @@ namespace Mivoza.Pdf.Forms
 
 			resources[PdfNames.ProcSet] = procSet;
 
-			TreeNodeSerializer.OrderPlugin(destination.Graphics.ShowDatabase.InternalStream, "q\n");
+			TreeNodeSerializer.OrderPlugin(destination.Graphics.ContentStream.InternalStream, "q\n");
 
 			string content = ResolveImage(font, this.TextColor);
 			// A font size of 0 means auto size; 10 is used and the command rebuilt so the stream
@@ -458,12 +458,12 @@ namespace Mivoza.Pdf.Forms
 
 			// draw text
 
-			double y = (appearanceHeight - Font.CloseResource) / 2d;
+			double y = (appearanceHeight - Font.CapHeight) / 2d;
 			// A caption taller than the box would get a negative baseline, so it is placed 1 point
 			// above the bottom instead.
 			if (y < 0) y = 1;
 
-			double x = (appearanceWidth - (borders[0] + 2d) - (borders[1] + 2d) - Font.DisconnectPackage(caption)) / 2d;
+			double x = (appearanceWidth - (borders[0] + 2d) - (borders[1] + 2d) - Font.GetTextWidth(caption)) / 2d;
 
 			switch (this.Align)
 			{
@@ -473,11 +473,11 @@ namespace Mivoza.Pdf.Forms
 					break;
 
 				case PdfStringHorizontalAlign.Center:
-					x = (appearanceWidth - Font.DisconnectPackage(caption)) / 2d;
+					x = (appearanceWidth - Font.GetTextWidth(caption)) / 2d;
 					break;
 
 				case PdfStringHorizontalAlign.Right:
-					x = appearanceWidth - (borders[2] + 2d) - Font.DisconnectPackage(caption);
+					x = appearanceWidth - (borders[2] + 2d) - Font.GetTextWidth(caption);
 					break;
 			}
 
@@ -489,17 +489,17 @@ namespace Mivoza.Pdf.Forms
 						// The icon and caption are centred as one block: for a height of 60, text
 						// height 10 and icon height 30, the icon starts at 10 and the caption
 						// baseline at 51.
-						double iconTopY = (appearanceHeight - Font.CloseResource - iconSize.Height) / 2d;
+						double iconTopY = (appearanceHeight - Font.CapHeight - iconSize.Height) / 2d;
 						destination.Graphics.DrawFormXObject(icon, (destination.Width - iconSize.Width) / 2d, iconTopY, iconSize.Width, iconSize.Height);
 
-						y = iconTopY + iconSize.Height + Font.CloseResource + 1d;
+						y = iconTopY + iconSize.Height + Font.CapHeight + 1d;
 						break;
 
 					case PdfPushButtonIconLayout.IconBottom:
-						double iconBottomY = (appearanceHeight - Font.CloseResource - iconSize.Height) / 2d + Font.CloseResource + 1d;
+						double iconBottomY = (appearanceHeight - Font.CapHeight - iconSize.Height) / 2d + Font.CapHeight + 1d;
 						destination.Graphics.DrawFormXObject(icon, (destination.Width - iconSize.Width) / 2d, iconBottomY, iconSize.Width, iconSize.Height);
 
-						y = iconBottomY - Font.CloseResource;
+						y = iconBottomY - Font.CapHeight;
 						break;
 
 					case PdfPushButtonIconLayout.IconLeft:
@@ -532,17 +532,17 @@ namespace Mivoza.Pdf.Forms
 						{
 							case PdfStringHorizontalAlign.Left:
 							case PdfStringHorizontalAlign.Justified:
-								destination.Graphics.DrawFormXObject(icon, x + Font.DisconnectPackage(caption) + 1d, iconY, iconSize.Width, iconSize.Height);
+								destination.Graphics.DrawFormXObject(icon, x + Font.GetTextWidth(caption) + 1d, iconY, iconSize.Width, iconSize.Height);
 								break;
 
 							case PdfStringHorizontalAlign.Center:
 								x -= iconSize.Width / 2d;
-								destination.Graphics.DrawFormXObject(icon, x + Font.DisconnectPackage(caption) + 1d, iconY, iconSize.Width, iconSize.Height);
+								destination.Graphics.DrawFormXObject(icon, x + Font.GetTextWidth(caption) + 1d, iconY, iconSize.Width, iconSize.Height);
 								break;
 
 							case PdfStringHorizontalAlign.Right:
 								x -= iconSize.Width;
-								destination.Graphics.DrawFormXObject(icon, x + Font.DisconnectPackage(caption) + 1d, iconY, iconSize.Width, iconSize.Height);
+								destination.Graphics.DrawFormXObject(icon, x + Font.GetTextWidth(caption) + 1d, iconY, iconSize.Width, iconSize.Height);
 								break;
 						}
 						break;
@@ -558,9 +558,9 @@ namespace Mivoza.Pdf.Forms
 			// the icon.
 			if (IconLayout != PdfPushButtonIconLayout.IconOnly)
 			{
-				WriteCaption(destination.Graphics.ShowDatabase.InternalStream, content, x, y, font.UnregisterDisk(caption));
+				WriteCaption(destination.Graphics.ContentStream.InternalStream, content, x, y, font.UnregisterDisk(caption));
 				// This Q closes the q written before the icon and the caption.
-				TreeNodeSerializer.OrderPlugin(destination.Graphics.ShowDatabase.InternalStream, "Q");
+				TreeNodeSerializer.OrderPlugin(destination.Graphics.ContentStream.InternalStream, "Q");
 			}
 			destination.Graphics.CompressAndClose();
 		}

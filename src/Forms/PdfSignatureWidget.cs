@@ -79,10 +79,10 @@ namespace Mivoza.Pdf.Forms
 			string dt = String.Format(System.Globalization.CultureInfo.InvariantCulture,"Date: {0}", DateTime.Now);
 
 
-			double rWidth = font.DisconnectPackage(reason);
-			double iWidth = font.DisconnectPackage(info);
-			double lWidth = font.DisconnectPackage(location);
-			double dtWidth = font.DisconnectPackage(dt);
+			double rWidth = font.GetTextWidth(reason);
+			double iWidth = font.GetTextWidth(info);
+			double lWidth = font.GetTextWidth(location);
+			double dtWidth = font.GetTextWidth(dt);
 
 
 			double mx = Math.Max(rWidth, iWidth);

@@ -101,9 +101,9 @@ namespace Mivoza.Pdf.Forms
 			// the clip box and text offsets.
 			double[] borderInsets = FreeOptions(appearance, false);
 
-			PaneAttribute.ExtractProcess(appearance.Graphics.ShowDatabase.InternalStream, borderInsets[0], borderInsets[1],
+			PaneAttribute.ExtractProcess(appearance.Graphics.ContentStream.InternalStream, borderInsets[0], borderInsets[1],
 				width - borderInsets[0] - borderInsets[2], height - borderInsets[1] - borderInsets[3], 0);
-			PaneAttribute.DisconnectPackage(appearance.Graphics.ShowDatabase.InternalStream);
+			PaneAttribute.DisconnectPackage(appearance.Graphics.ContentStream.InternalStream);
 
 			double combCellWidth = 0;
 
@@ -146,7 +146,7 @@ namespace Mivoza.Pdf.Forms
 			// listed there.
 			PdfCosDictionary fontRes = new PdfCosDictionary();
 			dr[PdfNames.Font] = fontRes;
-			fontRes[Font.ProcessDomain] = Font.InsertOutline;
+			fontRes[Font.ProcessDomain] = Font.FontDictionary;
 
 			string da = ResolveImage(Font, TextColor);
 
@@ -161,7 +161,7 @@ namespace Mivoza.Pdf.Forms
 
 			if (localFont != Font)
 			{
-				localFont.QuoteForm(text);
+				localFont.UpdateTextSubset(text);
 			}
 
 			PdfCosDictionary resources = appearance.ContentStreamContainer[PdfNames.Resources] as PdfCosDictionary;
@@ -180,7 +180,7 @@ namespace Mivoza.Pdf.Forms
 				resources[PdfNames.Font] = fonts;
 			}
 
-			fonts[localFont.ProcessDomain] = localFont.InsertOutline;
+			fonts[localFont.ProcessDomain] = localFont.FontDictionary;
 
 			PdfCosArray procSet = new PdfCosArray();
 			procSet.Add(PdfNames.PDF);
@@ -190,7 +190,7 @@ namespace Mivoza.Pdf.Forms
 			procSet.Add(PdfNames.ImageI);
 			resources[PdfNames.ProcSet] = procSet;
 
-			TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(11630));
+			TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11630));
 
 			string normalAP = ResolveImage(localFont, TextColor);
 
@@ -206,7 +206,7 @@ namespace Mivoza.Pdf.Forms
 				{
 					if (text != "")
 					{
-						double textWidth = localFont.DisconnectPackage(text);
+						double textWidth = localFont.GetTextWidth(text);
 
 						// Scales from a base size of 10 so the single line fills the width minus 4
 						// units of padding. Text measuring 50 units wide at size 10 in a 104-wide
@@ -233,8 +233,8 @@ namespace Mivoza.Pdf.Forms
 				normalAP = ResolveImage(localFont, TextColor);
 			}
 
-			TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, normalAP);
-			TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(3233));
+			TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, normalAP);
+			TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(3233));
 
 			bool isXfaForm = Field.Form != null ? Field.Form.AcroFormDictionary[PdfNames.XFA] != null : false;
 
@@ -258,7 +258,7 @@ namespace Mivoza.Pdf.Forms
 				}
 				else
 				{
-					startY = height - 1 - localFont.CloseResource;
+					startY = height - 1 - localFont.CapHeight;
 				}
 			}
 			else
@@ -266,7 +266,7 @@ namespace Mivoza.Pdf.Forms
 				lineStrings = new List<string>();
 				lineStrings.Add(text);
 				// A single line is centred vertically within the box.
-				startY = (height - localFont.CloseResource) / 2;
+				startY = (height - localFont.CapHeight) / 2;
 			}
 
 			// Keeps the baseline inside the box when the font is taller than the field.
@@ -295,13 +295,13 @@ namespace Mivoza.Pdf.Forms
 
 						case PdfStringHorizontalAlign.Center:
 							{
-								startX = (width - localFont.DisconnectPackage(lineStrings[i])) / 2;
+								startX = (width - localFont.GetTextWidth(lineStrings[i])) / 2;
 								break;
 							}
 
 						case PdfStringHorizontalAlign.Right:
 							{
-								startX = width - (borderInsets[2] + 2) - localFont.DisconnectPackage(lineStrings[i]);
+								startX = width - (borderInsets[2] + 2) - localFont.GetTextWidth(lineStrings[i]);
 								break;
 							}
 					}
@@ -309,13 +309,13 @@ namespace Mivoza.Pdf.Forms
 					// The text offset is relative to the previous line start. So X is the
 					// difference from prevLineX, and Y is the absolute start only for the first
 					// line.
-					TreeNodeSerializer.ShowDatabase(appearance.Graphics.ShowDatabase.InternalStream, new double[] { startX - prevLineX, tdy });
-					TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(11653));
+					TreeNodeSerializer.ShowDatabase(appearance.Graphics.ContentStream.InternalStream, new double[] { startX - prevLineX, tdy });
+					TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11653));
 
 					byte[] textData = localFont.UnregisterDisk(lineStrings[i].TrimEnd(new char[] { '\r', '\n' }));
-					appearance.Graphics.ShowDatabase.InternalStream.Write(textData, 0, textData.Length);
+					appearance.Graphics.ContentStream.InternalStream.Write(textData, 0, textData.Length);
 
-					TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(11660));
+					TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11660));
 
 					prevLineX = startX;
 					// Every later line moves down by one line height.
@@ -350,7 +350,7 @@ namespace Mivoza.Pdf.Forms
 				{
 					string charString = TextBoxField.Text.Substring(i, 1);
 
-					double charWidth = localFont.DisconnectPackage(charString);
+					double charWidth = localFont.GetTextWidth(charString);
 
 					// Centres each glyph in its own cell. With cell 20, glyph width 8 and index 2,
 					// the X position is 40 + 6 = 46.
@@ -358,13 +358,13 @@ namespace Mivoza.Pdf.Forms
 
 					double tx = tjx - prevX;
 
-					TreeNodeSerializer.ShowDatabase(appearance.Graphics.ShowDatabase.InternalStream, new double[] { tx, tdy });
-					TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(11653));
+					TreeNodeSerializer.ShowDatabase(appearance.Graphics.ContentStream.InternalStream, new double[] { tx, tdy });
+					TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11653));
 
 					byte[] charData = localFont.UnregisterDisk(text.Substring(i, 1));
-					appearance.Graphics.ShowDatabase.InternalStream.Write(charData, 0, charData.Length);
+					appearance.Graphics.ContentStream.InternalStream.Write(charData, 0, charData.Length);
 
-					TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(11660));
+					TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11660));
 
 					prevX = tjx;
 					// The first character sets the baseline height, and the rest stay on that same
@@ -383,7 +383,7 @@ namespace Mivoza.Pdf.Forms
 				}
 			}
 
-			TreeNodeSerializer.OrderPlugin(appearance.Graphics.ShowDatabase.InternalStream, XmlFileSite.SaveToolbox(11669));
+			TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11669));
 
 			appearance.Graphics.CompressAndClose();
 		}

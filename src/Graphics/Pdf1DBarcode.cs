@@ -198,7 +198,7 @@ namespace Mivoza.Pdf.Graphics
 
             if (this.barcodeTextPosition != PdfBarcodeTextPosition.None)
             {
-                textWidth = this.font.DisconnectPackage(text);
+                textWidth = this.font.GetTextWidth(text);
                 textHeight = this.font.Size;
             }
 
@@ -223,11 +223,11 @@ namespace Mivoza.Pdf.Graphics
                 }
             }
 
-            double barX = this.AttachAssistant * this.xDimension;
+            double barX = this.LeftQuietZone * this.xDimension;
 
             for (int i = 0; i < symbols.Length; i++)
             {
-                double symbolWidth = this.CloseStream(symbols[i], barX, barY, barHeight, this.xDimension);
+                double symbolWidth = this.DrawSymbol(symbols[i], barX, barY, barHeight, this.xDimension);
                 // Gap is added after each symbol, including the last, which only moves barX past
                 // the drawn area.
                 barX += symbolWidth + this.intercharacterGapSize * this.xDimension;
@@ -245,7 +245,7 @@ namespace Mivoza.Pdf.Graphics
         /// centred by shifting half of it; bars that would end up zero or negative are skipped.
         /// Returns the width consumed, including spaces.
         /// </summary>
-        internal override double CloseStream(char symbol, double x, double y, double height, double moduleWidth)
+        internal override double DrawSymbol(char symbol, double x, double y, double height, double moduleWidth)
         {
             // The indexer throws for a character missing from colorID.
             OptionsEditor barCode = colorID[symbol];
@@ -266,7 +266,7 @@ namespace Mivoza.Pdf.Graphics
             return x - left - initialX;
         }
 
-        internal virtual double ChangeAction(char symbol)
+        internal virtual double GetSymbolWidth(char symbol)
         {
             OptionsEditor barCode = colorID[symbol];
 
@@ -282,20 +282,20 @@ namespace Mivoza.Pdf.Graphics
         /// </summary>
         protected internal virtual double GetBarcodeWidth()
         {
-            double width = this.AttachAssistant;
+            double width = this.LeftQuietZone;
 
             string symbols = this.GetBarcodeSymbols();
 
             for (int i = 0; i < symbols.Length; i++)
             {
-                width += this.ChangeAction(symbols[i]);
+                width += this.GetSymbolWidth(symbols[i]);
                 if (i != symbols.Length - 1)
                 {
                     width += this.intercharacterGapSize;
                 }
             }
 
-            width += this.BuildPciture;
+            width += this.RightQuietZone;
             return width;
         }
 

@@ -18,7 +18,7 @@ namespace Mivoza.Pdf.Graphics
 
 		internal Mivoza.Pdf.Pcl.DeploymentSite optionsSet;
 
-		internal PdfGraphics ProcessSelection
+		internal PdfGraphics Graphics
 		{
 			get
 			{
@@ -33,7 +33,7 @@ namespace Mivoza.Pdf.Graphics
 		protected double left;
 		internal double managerInstance;
 
-		internal double AttachAssistant
+		internal double LeftQuietZone
 		{
 			get
 			{
@@ -41,7 +41,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 		}
 
-		internal double BuildPciture
+		internal double RightQuietZone
 		{
 			get
 			{
@@ -77,7 +77,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 		}
 
-		internal double CopyQueue
+		internal double Top
 		{
 			get
 			{
@@ -241,7 +241,7 @@ namespace Mivoza.Pdf.Graphics
 		{
 		}
 
-		internal virtual double CloseStream(char character, double left, double top, double width, double height)
+		internal virtual double DrawSymbol(char character, double left, double top, double width, double height)
 		{
 			return 0;
 		}

@@ -103,7 +103,7 @@ namespace Mivoza.Pdf.Graphics
             return null;
         }
 
-        internal override double ChangeAction(char symbol)
+        internal override double GetSymbolWidth(char symbol)
         {
             OptionsEditor lineInstance = colorID[symbol];
             // A symbol missing from the table contributes zero width instead of throwing.
@@ -113,7 +113,7 @@ namespace Mivoza.Pdf.Graphics
             return lineInstance.OrderPlugin(wideToNarrowRatio);
         }
 
-        internal override double CloseStream(char c, double x, double y, double barHeight, double narrowWidth)
+        internal override double DrawSymbol(char c, double x, double y, double barHeight, double narrowWidth)
         {
             OptionsEditor code25DataSet = colorID[c];
 

@@ -34,7 +34,7 @@ namespace Mivoza.Pdf.Graphics
 
 		public void WriteByte(byte b)
 		{
-			_graphics.ShowDatabase.InternalStream.WriteByte(b);
+			_graphics.ContentStream.InternalStream.WriteByte(b);
 		}
 
 
@@ -53,8 +53,8 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void AddOperator(PdfContentStreamOperator op)
 		{
-			op.WriteTo(_graphics.ShowDatabase.InternalStream);
-			_graphics.ShowDatabase.InternalStream.WriteByte((byte)'\n');
+			op.WriteTo(_graphics.ContentStream.InternalStream);
+			_graphics.ContentStream.InternalStream.WriteByte((byte)'\n');
 		}
 
 
@@ -69,7 +69,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void ResetPdfCoordinateSystem()
 		{
-			_graphics.SplitQueue.PrepareContent();
+			_graphics.Container.PrepareContent();
 		}
 
 
@@ -78,13 +78,13 @@ namespace Mivoza.Pdf.Graphics
         /// </summary>
         public void RestoreVisualCoordinateSystem()
 		{
-            _graphics.SplitQueue.CompleteContent();
+            _graphics.Container.CompleteContent();
 		}
 
 
 		public void WriteBytes(byte[] buffer, int offset, int count)
 		{
-			_graphics.ShowDatabase.InternalStream.Write(buffer, offset, count);
+			_graphics.ContentStream.InternalStream.Write(buffer, offset, count);
 		}
 
 
@@ -94,13 +94,13 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void CloseFillNonZeroStroke(PdfFillMode fillMode)
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.CloseFillNonZeroPathAndStroke : PdfGraphicsCommandName.CloseFillEvenOddPathAndStroke);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.CloseFillNonZeroPathAndStroke : PdfGraphicsCommandName.CloseFillEvenOddPathAndStroke);
 		}
 
 
 		public void FillNonZeroStroke(PdfFillMode fillMode)
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.FillNonZeroPathAndStroke : PdfGraphicsCommandName.FillEvenOddPathAndStroke);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.FillNonZeroPathAndStroke : PdfGraphicsCommandName.FillEvenOddPathAndStroke);
 		}
 
 
@@ -121,18 +121,18 @@ namespace Mivoza.Pdf.Graphics
 			// A fresh object table and a writer with no object number are used only to serialize
 			// the tag and the property list inline into the content stream. No indirect object is
 			// created here, so a dictionary is written as a direct dictionary after the tag.
-			MenuItemConverter writer = new MenuItemConverter(0, _graphics.ShowDatabase.InternalStream, new RegistryTable(), false);
+			MenuItemConverter writer = new MenuItemConverter(0, _graphics.ContentStream.InternalStream, new RegistryTable(), false);
 
 			tag.Write(writer, 0);
 			properties.Write(writer, 0);
 
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.BeginMarkedContentWithPropertyList);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.BeginMarkedContentWithPropertyList);
 		}
 
 
 		public void BeginInlineImage()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.BeginInlineImage);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.BeginInlineImage);
 		}
 
 
@@ -147,19 +147,19 @@ namespace Mivoza.Pdf.Graphics
 
 			string name = tag.Value;
 			name = DirectoryDictionary.ConnectAddin(name, true);
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, name + PdfGraphicsCommandName.BeginMarkedContent);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.BeginMarkedContent);
 		}
 
 
 		public void BeginText()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.BeginText);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.BeginText);
 		}
 
 
 		public void BeginCompatibilitySection()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.BeginCompatibilitySection);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.BeginCompatibilitySection);
 		}
 
 
@@ -169,7 +169,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void CCurveTo(double x1, double y1, double x2, double y2, double x3, double y3)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[6]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[6]
 			                                                    {
 				                                                    x1,
 				                                                    y1,
@@ -178,13 +178,13 @@ namespace Mivoza.Pdf.Graphics
 				                                                    x3,
 				                                                    y3
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.CurveTo);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.CurveTo);
 		}
 
 
 		public void ConcatenateMatrix(double a, double b, double c, double d, double e, double f)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[6]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[6]
 			                                                    {
 				                                                    a,
 				                                                    b,
@@ -193,7 +193,7 @@ namespace Mivoza.Pdf.Graphics
 				                                                    e,
 				                                                    f
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.ConcatenateMatrix);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.ConcatenateMatrix);
 		}
 
 
@@ -204,8 +204,8 @@ namespace Mivoza.Pdf.Graphics
 
 			// The colour space is added to the page resources, and the returned resource name is
 			// the operand, not the colour space object itself.
-			string name = _graphics.SplitQueue.AddColorSpaceResource(colorSpace);
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, name + PdfGraphicsCommandName.SetFillColorSpace);
+			string name = _graphics.Container.AddColorSpaceResource(colorSpace);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.SetFillColorSpace);
 		}
 
 
@@ -214,8 +214,8 @@ namespace Mivoza.Pdf.Graphics
 			if (colorSpace == null)
 				throw new ArgumentNullException("colorSpace");
 
-			string name = _graphics.SplitQueue.AddColorSpaceResource(colorSpace);
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, name + PdfGraphicsCommandName.SetStrokeColorSpace);
+			string name = _graphics.Container.AddColorSpaceResource(colorSpace);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.SetStrokeColorSpace);
 		}
 
 
@@ -226,19 +226,19 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void SetLineDashPattern(double dashPhase, double[] dashPattern)
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.BeginLineDashPattern);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.BeginLineDashPattern);
 
 			// Elements are written only when present, so null and an empty array produce the same
 			// output.
 			if (dashPattern != null && dashPattern.Length > 0)
-				TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, dashPattern);
+				TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, dashPattern);
 
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.EndLineDashPattern);
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.EndLineDashPattern);
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    dashPhase
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetLineDashPattern);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetLineDashPattern);
 		}
 
 
@@ -248,8 +248,8 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void ShowImage(PdfImage image)
 		{
-			string name = _graphics.SplitQueue.AddXObjectResource(image.CosDictionary);
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, name + PdfGraphicsCommandName.ShowImage);
+			string name = _graphics.Container.AddXObjectResource(image.CosDictionary);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.ShowImage);
 		}
 
 
@@ -259,8 +259,8 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void ShowFormXObject(PdfFormXObject xObject)
 		{
-			string name = _graphics.SplitQueue.AddXObjectResource(xObject.CosDictionary);
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, name + PdfGraphicsCommandName.ShowImage);
+			string name = _graphics.Container.AddXObjectResource(xObject.CosDictionary);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.ShowImage);
 		}
 
 
@@ -279,36 +279,36 @@ namespace Mivoza.Pdf.Graphics
 
 			// The writer serializes the tag and properties inline, the same way as in
 			// BeginMarkedContentWithPropertyList.
-			MenuItemConverter writer = new MenuItemConverter(0, _graphics.ShowDatabase.InternalStream, new RegistryTable(), false);
+			MenuItemConverter writer = new MenuItemConverter(0, _graphics.ContentStream.InternalStream, new RegistryTable(), false);
 
 			tag.Write(writer, 0);
 			properties.Write(writer, 0);
 
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.DefineMarkedContentPointWithPropertyList);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.DefineMarkedContentPointWithPropertyList);
 		}
 
 
 		public void EndInlineImage()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.EndInlineImage);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.EndInlineImage);
 		}
 
 
 		public void EndMarkedContent()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.EndMarkedContent);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.EndMarkedContent);
 		}
 
 
 		public void EndText()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.EndText);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.EndText);
 		}
 
 
 		public void EndCompatibilitySection()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.EndCompatibilitySection);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.EndCompatibilitySection);
 		}
 
 
@@ -317,7 +317,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void FillPath(PdfFillMode fillMode)
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.FillNonZeroPath : PdfGraphicsCommandName.FillEvenOddPath);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.FillNonZeroPath : PdfGraphicsCommandName.FillEvenOddPath);
 		}
 
 
@@ -326,11 +326,11 @@ namespace Mivoza.Pdf.Graphics
 			// Gray levels are clamped to the range 0 to 1, so -0.5 is written as 0 and 1.7 as 1.
 			g = g < 0 ? 0 : (g > 1 ? 1 : g);
 
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    g
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetGrayFillColor);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetGrayFillColor);
 		}
 
 
@@ -339,11 +339,11 @@ namespace Mivoza.Pdf.Graphics
 			// Same clamp as the fill gray, applied to the stroke gray.
 			g = g < 0 ? 0 : (g > 1 ? 1 : g);
 
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    g
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetGrayStrokeColor);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetGrayStrokeColor);
 		}
 
 
@@ -351,14 +351,14 @@ namespace Mivoza.Pdf.Graphics
 		{
 			// The graphics state is added to the ExtGState resources, and the name the owner gives
 			// it is written before the gs operator.
-			string graphicsStateName = _graphics.SplitQueue.AddGraphicsStateResource(gs);
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, graphicsStateName + PdfGraphicsCommandName.SetExtendedGraphicsState);
+			string graphicsStateName = _graphics.Container.AddGraphicsStateResource(gs);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, graphicsStateName + PdfGraphicsCommandName.SetExtendedGraphicsState);
 		}
 
 
 		public void CloseSubpath()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.CloseSubpath);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.CloseSubpath);
 		}
 
 
@@ -367,17 +367,17 @@ namespace Mivoza.Pdf.Graphics
 			// Flatness is clamped to the range 0 to 100, so 150 is written as 100 and -3 as 0.
 			flatness = flatness < 0 ? 0 : (flatness > 100 ? 100 : flatness);
 
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    flatness
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetFlatnessTolerance);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetFlatnessTolerance);
 		}
 
 
 		public void BeginInlineImageData()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.BeginInlineImageData);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.BeginInlineImageData);
 		}
 
 
@@ -387,11 +387,11 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void SetLineJoin(PdfLineJoin lineJoin)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    (int) lineJoin
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetLineJoin);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetLineJoin);
 		}
 
 
@@ -400,69 +400,69 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void SetLineCap(PdfLineCap lineCap)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    (int) lineCap
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetLineCap);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetLineCap);
 		}
 
 
 		public void SetCmykFillColor(double c, double m, double y, double k)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[4]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[4]
 			                                                    {
 				                                                    c,
 				                                                    m,
 				                                                    y,
 				                                                    k
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetCmykFillColor);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetCmykFillColor);
 		}
 
 
 		public void SetCmykStrokeColor(double c, double m, double y, double k)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[4]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[4]
 			                                                    {
 				                                                    c,
 				                                                    m,
 				                                                    y,
 				                                                    k
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetCmykStrokeColor);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetCmykStrokeColor);
 		}
 
 
 		public void LineTo(double x, double y)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[2]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[2]
 			                                                    {
 				                                                    x,
 				                                                    y
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.LineTo);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.LineTo);
 		}
 
 
 		public void MoveTo(double x, double y)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[2]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[2]
 			                                                    {
 				                                                    x,
 				                                                    y
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.MoveTo);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.MoveTo);
 		}
 
 
 		public void SetMiterLimit(double miterLimit)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    miterLimit
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetMiterLimit);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetMiterLimit);
 		}
 
 
@@ -476,25 +476,25 @@ namespace Mivoza.Pdf.Graphics
 
 			string name = tag.Value;
 			name = DirectoryDictionary.ConnectAddin(name, true);
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, name + PdfGraphicsCommandName.DefineMarkedContentPoint);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.DefineMarkedContentPoint);
 		}
 
 
 		public void EndPath()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.EndPath);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.EndPath);
 		}
 
 
 		public void SaveGraphicsState()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SaveGraphicsState);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SaveGraphicsState);
 		}
 
 
 		public void RestoreGraphicsState()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.RestoreGraphicsState);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.RestoreGraphicsState);
 		}
 
 
@@ -503,64 +503,64 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void Rectangle(double x, double y, double width, double height)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[4]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[4]
 			                                                    {
 				                                                    x,
 				                                                    y,
 				                                                    width,
 				                                                    height
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.Rectangle);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.Rectangle);
 		}
 
 
 		public void SetRgbFillColor(double r, double g, double b)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[3]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[3]
 			                                                    {
 				                                                    r,
 				                                                    g,
 				                                                    b
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetRgbFillColor);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetRgbFillColor);
 		}
 
 
 		public void SetRgbStrokeColor(double r, double g, double b)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[3]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[3]
 			                                                    {
 				                                                    r,
 				                                                    g,
 				                                                    b
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetRgbStrokeColor);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetRgbStrokeColor);
 		}
 
 
 		public void CloseAndStrokePath()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.CloseAndStrokePath);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.CloseAndStrokePath);
 		}
 
 
 		public void StrokePath()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.StrokePath);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.StrokePath);
 		}
 
 
 		public void SetFillColor(double[] color)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, color);
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetFillColor);
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, color);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetFillColor);
 		}
 
 
 		public void SetStrokeColor(double[] color)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, color);
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetStrokeColor);
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, color);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetStrokeColor);
 		}
 
 
@@ -585,18 +585,18 @@ namespace Mivoza.Pdf.Graphics
 		public void SetFillColorN(double[] color, PdfPattern pattern)
 		{
 			if (color != null)
-				TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, color);
+				TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, color);
 
 			if (pattern != null)
 			{
 				// AddPattern registers the pattern in the page resources and returns the name the
 				// page gives it. The trailing space keeps that name apart from the operator that
 				// follows.
-				string name = _graphics.SplitQueue.AddPatternResource(pattern);
-				TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, name + " ");
+				string name = _graphics.Container.AddPatternResource(pattern);
+				TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, name + " ");
 			}
 
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetFillColorUsingColorSpace);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetFillColorUsingColorSpace);
 		}
 
 
@@ -618,17 +618,17 @@ namespace Mivoza.Pdf.Graphics
 		public void SetStrokeColorN(double[] color, PdfPattern pattern)
 		{
 			if (color != null)
-				TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, color);
+				TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, color);
 
 			if (pattern != null)
 			{
 				// The pattern name is written after any numeric components, matching the operand
 				// order the operator expects.
-				string name = _graphics.SplitQueue.AddPatternResource(pattern);
-				TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, name + " ");
+				string name = _graphics.Container.AddPatternResource(pattern);
+				TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, name + " ");
 			}
 
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetStrokeColorUsingColorSpace);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetStrokeColorUsingColorSpace);
 		}
 
 
@@ -641,35 +641,35 @@ namespace Mivoza.Pdf.Graphics
 			if (sh == null)
 				throw new ArgumentNullException("shading");
 
-			string name = _graphics.SplitQueue.AddShadingResource(sh);
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, name + PdfGraphicsCommandName.ShowShading);
+			string name = _graphics.Container.AddShadingResource(sh);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.ShowShading);
 		}
 
 
 		public void MoveToStartOfNextTextLine()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.MoveToStartOfNextTextLine);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.MoveToStartOfNextTextLine);
 		}
 
 
 		public void SetCharacterSpacing(double characterSpacing)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    characterSpacing
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetCharacterSpacing);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetCharacterSpacing);
 		}
 
 
 		public void MoveTextPosition(double tx, double ty)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[2]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[2]
 			                                                    {
 				                                                    tx,
 				                                                    ty
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.MoveTextPosition);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.MoveTextPosition);
 		}
 
 
@@ -678,12 +678,12 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void MoveTextPositionAndSetLeading(double tx, double ty)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[2]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[2]
 			                                                    {
 				                                                    tx,
 				                                                    ty
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.MoveTextPositionAndSetLeading);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.MoveTextPositionAndSetLeading);
 		}
 
 
@@ -694,14 +694,14 @@ namespace Mivoza.Pdf.Graphics
 
 			// The font is referenced by its resource name. The size is written after the name
 			// because the name is the first operand of Tf.
-			string name = _graphics.SplitQueue.AddFontResource(font);
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, name + " ");
+			string name = _graphics.Container.AddFontResource(font);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, name + " ");
 
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    size
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetTextFontAndSize);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetTextFontAndSize);
 		}
 
 
@@ -714,11 +714,11 @@ namespace Mivoza.Pdf.Graphics
 			if (text == null)
 				throw new ArgumentNullException("text");
 
-			MenuItemConverter writer = new MenuItemConverter(0, _graphics.ShowDatabase.InternalStream, new RegistryTable(), false);
+			MenuItemConverter writer = new MenuItemConverter(0, _graphics.ContentStream.InternalStream, new RegistryTable(), false);
 
 			text.Write(writer, 0);
 
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.ShowText);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.ShowText);
 		}
 
 
@@ -731,27 +731,27 @@ namespace Mivoza.Pdf.Graphics
 			if (textArray == null)
 				throw new ArgumentNullException("textArray");
 
-			MenuItemConverter writer = new MenuItemConverter(0, _graphics.ShowDatabase.InternalStream, new RegistryTable(), false);
+			MenuItemConverter writer = new MenuItemConverter(0, _graphics.ContentStream.InternalStream, new RegistryTable(), false);
 
 			textArray.Write(writer, 0);
 
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.ShowTextArray);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.ShowTextArray);
 		}
 
 
 		public void SetTextLeading(double textLeading)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    textLeading
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetTextLeading);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetTextLeading);
 		}
 
 
 		public void SetTextMatrix(double a, double b, double c, double d, double e, double f)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[6]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[6]
 			                                                    {
 				                                                    a,
 				                                                    b,
@@ -760,7 +760,7 @@ namespace Mivoza.Pdf.Graphics
 				                                                    e,
 				                                                    f
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetTextMatrix);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetTextMatrix);
 		}
 
 
@@ -770,41 +770,41 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void SetTextRendering(PdfTextRenderingMode textRenderingMode)
 		{
-			TreeNodeSerializer.CloneDialog(_graphics.ShowDatabase.InternalStream, new long[1]
+			TreeNodeSerializer.CloneDialog(_graphics.ContentStream.InternalStream, new long[1]
 			                                                     {
 				                                                     (int) textRenderingMode
 			                                                     });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetTextRenderingMode);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetTextRenderingMode);
 		}
 
 
 		public void SetTextRise(double textRise)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    textRise
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetTextRise);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetTextRise);
 		}
 
 
 		public void SetWordSpacing(double wordSpacing)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    wordSpacing
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetWordSpacing);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetWordSpacing);
 		}
 
 
 		public void SetTextHorizontalScaling(double horizontalScaling)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    horizontalScaling
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetTextHorizontalScaling);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetTextHorizontalScaling);
 		}
 
 
@@ -814,24 +814,24 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void VCurveTo(double x2, double y2, double x3, double y3)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[4]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[4]
 			                                                    {
 				                                                    x2,
 				                                                    y2,
 				                                                    x3,
 				                                                    y3
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.VCurveTo);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.VCurveTo);
 		}
 
 
 		public void SetLineWidth(double lineWidth)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[1]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    lineWidth
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.SetLineWidth);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetLineWidth);
 		}
 
 
@@ -841,7 +841,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void SetClipPath(PdfFillMode fillMode)
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.SetNonZeroClipPath : PdfGraphicsCommandName.SetEvenOddClipPath);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.SetNonZeroClipPath : PdfGraphicsCommandName.SetEvenOddClipPath);
 		}
 
 
@@ -851,14 +851,14 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void YCurveTo(double x1, double y1, double x3, double y3)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ShowDatabase.InternalStream, new double[4]
+			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[4]
 			                                                    {
 				                                                    x1,
 				                                                    y1,
 				                                                    x3,
 				                                                    y3
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ShowDatabase.InternalStream, PdfGraphicsCommandName.YCurveTo);
+			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.YCurveTo);
 		}
 	}
 }

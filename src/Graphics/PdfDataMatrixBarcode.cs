@@ -123,7 +123,7 @@ namespace Mivoza.Pdf.Graphics
 			// Returns zero when no symbol fits, the case in which Render throws.
 			ReferenceFactory datamatrixPack = this.FindSymbol(drawingCode);
 			if (datamatrixPack != null)
-				widthBoundary = datamatrixPack.SplitSelection * this.xDimension + (this.AttachAssistant + this.BuildPciture) * this.xDimension;
+				widthBoundary = datamatrixPack.SplitSelection * this.xDimension + (this.LeftQuietZone + this.RightQuietZone) * this.xDimension;
 			return widthBoundary;
 		}
 
@@ -229,7 +229,7 @@ namespace Mivoza.Pdf.Graphics
 		{
 			DataMatrixEncoding encoding = this.GetEncoding();
 			OutlineService encoder = this.CreateEncoder(encoding);
-			byte[] encoded = encoder.UpdateResource(this.GetData());
+			byte[] encoded = encoder.EncodeToCodewords(this.GetData());
 			return encoded;
 		}
 
@@ -379,7 +379,7 @@ namespace Mivoza.Pdf.Graphics
 				this.optionsSet.OrderPlugin(startX, startY, this.Width, this.Height, this.backgroundColor);
 
 			// next we need to add quiet zone
-			startX += this.AttachAssistant * this.xDimension;
+			startX += this.LeftQuietZone * this.xDimension;
 			startY += this.DetachFunction * this.xDimension;
 
 			// then we draw the finder pattern around each data region
@@ -415,7 +415,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 
 			 // draw dataCell
-			startX = this.left + this.AttachAssistant * this.xDimension + moduleWidth;
+			startX = this.left + this.LeftQuietZone * this.xDimension + moduleWidth;
 			// Data starts one module in from the quiet zone, past the left solid line and the top
 			// timing row.
 			startY = this.managerInstance + this.DetachFunction * this.xDimension + moduleHeight;

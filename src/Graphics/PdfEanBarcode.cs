@@ -227,19 +227,19 @@ namespace Mivoza.Pdf.Graphics
 				string firstDigit = GetFirstDigit();
 				if (firstDigit.Length > 0)
 				{
-					width = width + font.DisconnectPackage(firstDigit);
+					width = width + font.GetTextWidth(firstDigit);
 				}
 
 				if (separateCheckDigit)
 				{
 					char[] checkDigits = GetCheckSumSymbols();
-					width = width + font.DisconnectPackage(new string(checkDigits));
+					width = width + font.GetTextWidth(new string(checkDigits));
 				}
 				else
 				{
 					if (firstDigit.Length > 0)
 					{
-						width = width + font.DisconnectPackage(firstDigit);
+						width = width + font.GetTextWidth(firstDigit);
 					}
 				}
 			}
@@ -426,7 +426,7 @@ namespace Mivoza.Pdf.Graphics
 
 				// The gap between the main symbol and the supplement, plus the right quiet zone,
 				// are both counted in modules.
-				width = width + supplementGap * xDimension + BuildPciture * xDimension;
+				width = width + supplementGap * xDimension + RightQuietZone * xDimension;
 			}
 
 			return width;
@@ -441,7 +441,7 @@ namespace Mivoza.Pdf.Graphics
 			double textWidth = 0;
 			double textHeight = 0;
 			string barcodeText = GetBarcodeText();
-			textWidth = font.DisconnectPackage(barcodeText);
+			textWidth = font.GetTextWidth(barcodeText);
 			textHeight = font.Size;
 			// Non-embedded text goes through the shared base rendering. Only embedded text needs
 			// the custom layout of guard bars and digits below.
@@ -469,16 +469,16 @@ namespace Mivoza.Pdf.Graphics
 			}
 
 			height = height - (DetachFunction + CloseConfig) * moduleWidth;
-			double firstDigitWidth = font.DisconnectPackage(GetFirstDigit());
+			double firstDigitWidth = font.GetTextWidth(GetFirstDigit());
 			double checkDigitWidth = 0;
 			if (separateCheckDigit)
 			{
 				char[] checkDigits = GetCheckSumSymbols();
-				checkDigitWidth = font.DisconnectPackage(new string(checkDigits));
+				checkDigitWidth = font.GetTextWidth(new string(checkDigits));
 			}
 
 			// Bars start after the space reserved for the first digit and the left quiet zone.
-			double x = firstDigitWidth + AttachAssistant * moduleWidth;
+			double x = firstDigitWidth + LeftQuietZone * moduleWidth;
 			double symbolWidth = 0;
 			double barShortening = 0;
 			double barOffset = 0;
@@ -502,7 +502,7 @@ namespace Mivoza.Pdf.Graphics
 					barOffset = barShortening + textHeight / 2;
 				}
 
-				symbolWidth = CloseStream(symbols[i], x, top + barOffset, barHeight - barShortening, moduleWidth);
+				symbolWidth = DrawSymbol(symbols[i], x, top + barOffset, barHeight - barShortening, moduleWidth);
 				x = x + symbolWidth;
 			}
 
@@ -511,7 +511,7 @@ namespace Mivoza.Pdf.Graphics
 				var firstDigitAlign = barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded ? PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Bottom;
 				
 				optionsSet.ConnectAddin
-					(GetFirstDigit(), font, left + AttachAssistant * moduleWidth, top + textHeight / 2, firstDigitWidth, height - textHeight, firstDigitWidth, PdfStringHorizontalAlign.Left, firstDigitAlign, textColor, null);
+					(GetFirstDigit(), font, left + LeftQuietZone * moduleWidth, top + textHeight / 2, firstDigitWidth, height - textHeight, firstDigitWidth, PdfStringHorizontalAlign.Left, firstDigitAlign, textColor, null);
 			}
 
 
@@ -526,10 +526,10 @@ namespace Mivoza.Pdf.Graphics
 				int firstDigitOffset = firstDigitWidth > 0 ? 1 : 0;
 				double groupWidth = digitModuleCount * moduleWidth * groupEncodeCount;
 				string firstGroup = barcodeText.Substring(firstDigitOffset, groupDisplayCount);
-				textWidth = font.DisconnectPackage(firstGroup);
+				textWidth = font.GetTextWidth(firstGroup);
 
 				optionsSet.
-					ConnectAddin(firstGroup, font, left + AttachAssistant * moduleWidth + firstDigitWidth + guardSpace, top, groupWidth, height, textWidth, textAlign, textColor, null);
+					ConnectAddin(firstGroup, font, left + LeftQuietZone * moduleWidth + firstDigitWidth + guardSpace, top, groupWidth, height, textWidth, textAlign, textColor, null);
 
 				string secondGroup = barcodeText.Substring(groupDisplayCount + firstDigitOffset);
 				if (separateCheckDigit)
@@ -537,10 +537,10 @@ namespace Mivoza.Pdf.Graphics
 					secondGroup = secondGroup.Substring(0, secondGroup.Length - 1);
 				}
 
-				textWidth = font.DisconnectPackage(secondGroup);
+				textWidth = font.GetTextWidth(secondGroup);
 
 				optionsSet.
-				ConnectAddin(secondGroup, font, left + AttachAssistant * moduleWidth + firstDigitWidth + guardSpace + groupWidth + guardSpace + moduleWidth, top, groupWidth, height, textWidth, textAlign, textColor, null);
+				ConnectAddin(secondGroup, font, left + LeftQuietZone * moduleWidth + firstDigitWidth + guardSpace + groupWidth + guardSpace + moduleWidth, top, groupWidth, height, textWidth, textAlign, textColor, null);
 
 			}
 			else
@@ -558,7 +558,7 @@ namespace Mivoza.Pdf.Graphics
 				}
 
 				optionsSet.
-				ConnectAddin(dataText, font, left + AttachAssistant * moduleWidth + firstDigitWidth + 1 + guardSpace, top, textWidth, height, textWidth, textAlign, textColor, null);
+				ConnectAddin(dataText, font, left + LeftQuietZone * moduleWidth + firstDigitWidth + 1 + guardSpace, top, textWidth, height, textWidth, textAlign, textColor, null);
 
 
 			}
@@ -569,16 +569,16 @@ namespace Mivoza.Pdf.Graphics
 				var checkDigitAlign = barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded ? PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Bottom;
 				// The check digit is placed at the right edge of the bars, before the right quiet
 				// zone.
-				double checkDigitOffset = base.GetActualWidth() - (AttachAssistant + BuildPciture) * moduleWidth;
+				double checkDigitOffset = base.GetActualWidth() - (LeftQuietZone + RightQuietZone) * moduleWidth;
 				string checkDigitText = barcodeText.Substring(barcodeText.Length - 1);
 				optionsSet.
-				ConnectAddin(checkDigitText, font, left + AttachAssistant * moduleWidth + firstDigitWidth + checkDigitOffset, top + textHeight / 2, checkDigitWidth, height - textHeight, checkDigitWidth, PdfStringHorizontalAlign.Right, checkDigitAlign, textColor, null);
+				ConnectAddin(checkDigitText, font, left + LeftQuietZone * moduleWidth + firstDigitWidth + checkDigitOffset, top + textHeight / 2, checkDigitWidth, height - textHeight, checkDigitWidth, PdfStringHorizontalAlign.Right, checkDigitAlign, textColor, null);
 			}
 
 			RenderSupplement(height, textHeight);
 		}
 
-		internal override double CloseStream(char symbol, double x, double y, double height, double moduleWidth)
+		internal override double DrawSymbol(char symbol, double x, double y, double height, double moduleWidth)
 		{
 			// For the listed symbols, the first element moves by barWidthAdjustment and each later
 			// boundary alternates direction. With barWidthAdjustment at 0, which is the only value
@@ -698,14 +698,14 @@ namespace Mivoza.Pdf.Graphics
 				string symbols = GetSupplementSymbols();
 				for (int i = 0; i < symbols.Length; i++)
 				{
-					symbolWidth = CloseStream(symbols[i], x, barTop, barHeight, moduleWidth);
+					symbolWidth = DrawSymbol(symbols[i], x, barTop, barHeight, moduleWidth);
 					x = x + symbolWidth;
 				}
 
 				if (supplementTextPosition != PdfBarcodeTextPosition.None)
 				{
 					var textAlign = supplementTextPosition == PdfBarcodeTextPosition.TopEmbedded || supplementTextPosition == PdfBarcodeTextPosition.Top ? PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Bottom;
-					double textWidth = font.DisconnectPackage(supplement);
+					double textWidth = font.GetTextWidth(supplement);
 					optionsSet.ConnectAddin
 										(supplement, font, left + Width - supplementWidth, top, supplementWidth, totalHeight, textWidth, textAlign, textColor, null);
 				}

@@ -25,7 +25,7 @@ namespace Mivoza.Pdf.Graphics
 			this.optionsSet = optionsSet;
 		}
 
-		internal PdfCosDictionaryContainer SaveToolbox
+		internal PdfCosDictionaryContainer DictionaryContainer
 		{
 			get { return this.optionsSet; }
 			set { this.optionsSet = value; }

@@ -100,7 +100,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 		}
 
-		internal PdfCosDictionary InsertOutline
+		internal PdfCosDictionary FontDictionary
 		{
 			get
 			{
@@ -153,7 +153,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 		}
 
-		internal virtual double CloseResource
+		internal virtual double CapHeight
 		{
 			get
 			{
@@ -221,7 +221,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 		}
 
-		internal virtual double BuildDrive
+		internal virtual double LineHeight
 		{
 			get
 			{
@@ -278,7 +278,7 @@ namespace Mivoza.Pdf.Graphics
 				// The slack is spread evenly across the spaces and scaled to text-space units per
 				// 1000 of the font size. For example, width 110, measured 100, 4 spaces and size
 				// 10 give tw = 1000 * 10 / 4 / 10 = 250.
-				tw = 1000.0 * (width - DisconnectPackage(text)) / spaceLength / Size;
+				tw = 1000.0 * (width - GetTextWidth(text)) / spaceLength / Size;
 				string twOp = string.Format(System.Globalization.CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(267658), tw);
 				// Each occurrence of the searched token is replaced by the formatted spacing
 				// operator, so the token must be one the escaping leaves unchanged.
@@ -306,7 +306,7 @@ namespace Mivoza.Pdf.Graphics
 			return builder.ToString();
 		}
 
-		internal virtual void QuoteForm(string text)
+		internal virtual void UpdateTextSubset(string text)
 		{
 		}
 
@@ -378,7 +378,7 @@ namespace Mivoza.Pdf.Graphics
 					nextLineLoop = true;
 				}
 
-				double stWidth = DisconnectPackage(textLine);
+				double stWidth = GetTextWidth(textLine);
 
 				// A word that would overflow ends the line, but never the first word, so every
 				// line makes progress.
@@ -417,14 +417,14 @@ namespace Mivoza.Pdf.Graphics
 			return retLength + spLen;
 		}
 
-		internal virtual double DisconnectPackage(string text)
+		internal virtual double GetTextWidth(string text)
 		{
 			double width = 0.0;
 			if (text != null)
 			{
 				for (int i = 0; i < text.Length; i++)
 				{
-					width += SplitToolbox(text[i]);
+					width += GetCharacterWidth(text[i]);
 				}
 			}
 
@@ -440,12 +440,12 @@ namespace Mivoza.Pdf.Graphics
 			return (width * Size / 1000.0) + addWidth;
 		}
 
-		internal virtual double SplitToolbox(char ch)
+		internal virtual double GetCharacterWidth(char ch)
 		{
 			throw new NotImplementedException();
 		}
 
-		internal static PdfFont UncheckFile(PdfCosDictionary dictionary)
+		internal static PdfFont CreateFromFontDictionary(PdfCosDictionary dictionary)
 		{
 			PdfFont retFont = null;
 			string type = dictionary.GetStringOrDefault(XmlFileSite.SaveToolbox(471), "");

@@ -46,10 +46,10 @@ namespace Mivoza.Pdf.Graphics
       resources[PdfNames.ProcSet] = procSet;
       contentStreamContainer[PdfNames.Resources] = resources;
       graphics = new PdfGraphics(this);
-      graphics.ShowDatabase = contentStreamContainer as
+      graphics.ContentStream = contentStreamContainer as
       PdfCosStream;
-      graphics.ShowDatabase.InternalStream = new PdfBlockStream();
-      PaneAttribute.ChangePciture(graphics.ShowDatabase.InternalStream, 0, 0, width, height, 0);
+      graphics.ContentStream.InternalStream = new PdfBlockStream();
+      PaneAttribute.ChangePciture(graphics.ContentStream.InternalStream, 0, 0, width, height, 0);
     }
 
     /// <summary>
@@ -64,7 +64,7 @@ namespace Mivoza.Pdf.Graphics
     {
       contentStreamContainer[PdfNames.Subtype] = PdfNames.Form;
       graphics = new PdfGraphics(this);
-      graphics.ShowDatabase = contentStreamContainer as
+      graphics.ContentStream = contentStreamContainer as
       PdfCosStream;
       // A form read from an existing stream rebuilds its group wrapper only when a Group
       // dictionary is present; otherwise TransparencyGroup stays null.
@@ -72,7 +72,7 @@ namespace Mivoza.Pdf.Graphics
       PdfCosDictionary;
       if (dict != null)
       {
-        transparencyGroup = PdfGroupXObject.DetachMenu(dict);
+        transparencyGroup = PdfGroupXObject.CreateFromDictionary(dict);
       }
     }
 
@@ -102,10 +102,10 @@ namespace Mivoza.Pdf.Graphics
       resources[PdfNames.ProcSet] = procSet;
       contentStreamContainer[PdfNames.Resources] = resources;
       this.graphics = new PdfGraphics(this);
-      this.graphics.ShowDatabase = contentStreamContainer as
+      this.graphics.ContentStream = contentStreamContainer as
       PdfCosStream;
-      this.graphics.ShowDatabase.InternalStream = new PdfBlockStream();
-      PaneAttribute.ChangePciture(this.graphics.ShowDatabase.InternalStream, 0, 0, formWidth, formHeight, 0);
+      this.graphics.ContentStream.InternalStream = new PdfBlockStream();
+      PaneAttribute.ChangePciture(this.graphics.ContentStream.InternalStream, 0, 0, formWidth, formHeight, 0);
       // The orientation is forced to Landscape while drawing so the transform below is the only
       // correction applied, and is restored afterwards so the caller's image is left as it was.
       image.Orientation = ImageOrientation.Landscape;
@@ -151,8 +151,8 @@ namespace Mivoza.Pdf.Graphics
     {
       // Order matters: translate up by Height first, then mirror the y axis, giving a top-left
       // origin with y growing downward.
-      PaneAttribute.UnregisterDisk(graphics.ShowDatabase.InternalStream, 1, 0, 0, 1, 0, Height);
-      PaneAttribute.UnregisterDisk(graphics.ShowDatabase.InternalStream, 1, 0, 0, -1, 0, 0);
+      PaneAttribute.UnregisterDisk(graphics.ContentStream.InternalStream, 1, 0, 0, 1, 0, Height);
+      PaneAttribute.UnregisterDisk(graphics.ContentStream.InternalStream, 1, 0, 0, -1, 0, 0);
     }
 
 
@@ -168,7 +168,7 @@ namespace Mivoza.Pdf.Graphics
       double lly = box_array.GetElementAsNumber(1);
       double urx = box_array.GetElementAsNumber(2);
       double ury = box_array.GetElementAsNumber(3);
-      PaneAttribute.ChangePciture(graphics.ShowDatabase.InternalStream, llx, lly, urx, ury, 0);
+      PaneAttribute.ChangePciture(graphics.ContentStream.InternalStream, llx, lly, urx, ury, 0);
     }
 
 
@@ -283,7 +283,7 @@ namespace Mivoza.Pdf.Graphics
 
         if (transparencyGroup != null)
         {
-          contentStreamContainer[PdfNames.Group] = transparencyGroup.SaveToolbox;
+          contentStreamContainer[PdfNames.Group] = transparencyGroup.CosDictionary;
         }
         else
         {

@@ -42,7 +42,7 @@ namespace Mivoza.Pdf.Graphics
 			this.contentStream.DetachFunction = true;
 		}
 		
-		internal PdfContentStreamContainer SplitQueue
+		internal PdfContentStreamContainer Container
 		{
 			get
 			{
@@ -50,7 +50,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 		}
 
-		internal PdfCosStream ShowDatabase
+		internal PdfCosStream ContentStream
 		{
 			get
 			{
@@ -67,7 +67,7 @@ namespace Mivoza.Pdf.Graphics
 		/// The current state is the top of the stack, and every pen and brush is applied through
 		/// it.
 		/// </summary>
-		internal PdfGraphicsState CloneDialog
+		internal PdfGraphicsState CurrentState
 		{
 			get
 			{
@@ -122,7 +122,7 @@ namespace Mivoza.Pdf.Graphics
 			if (pen != null)					
 			{
                 // The pen is applied before the geometry, so the stroke uses it.
-                CloneDialog.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
+                CurrentState.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
                 PaneAttribute.DisposeMemory((Stream)contentStream.InternalStream, x1, y1, x2, y2);
                 PaneAttribute.ListCommand((Stream)contentStream.InternalStream);
 			}
@@ -317,8 +317,8 @@ namespace Mivoza.Pdf.Graphics
 			if (pen != null || brush != null)
 			{
                 // Both the pen and the brush are handed on, even when one of them is null.
-                CloneDialog.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
-                CloneDialog.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
+                CurrentState.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
+                CurrentState.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
                 PaneAttribute.ExtractProcess((Stream)contentStream.InternalStream, x, y, width, height, rotation);
 
 				// Both present means stroke and fill. A pen only means stroke, and a brush only
@@ -545,8 +545,8 @@ namespace Mivoza.Pdf.Graphics
 			// The same pen and brush rules as DrawRectangle apply.
 			if (pen != null || brush != null)
 			{
-                CloneDialog.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
-                CloneDialog.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
+                CurrentState.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
+                CurrentState.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
                 PaneAttribute.DisposeSelection((Stream)contentStream.InternalStream, x, y, width, height, ellipseWidth, ellipseHeight, rotation);
 
 				if (pen != null && brush != null)
@@ -676,9 +676,9 @@ namespace Mivoza.Pdf.Graphics
 
 			if (pen != null || brush != null)
 			{
-                CloneDialog.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
-                CloneDialog.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
-                path.CloneDialog.WriteTo((Stream)contentStream.InternalStream);
+                CurrentState.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
+                CurrentState.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
+                path.PathStream.WriteTo((Stream)contentStream.InternalStream);
 
 				if (pen != null && brush != null)
 				{
@@ -883,8 +883,8 @@ namespace Mivoza.Pdf.Graphics
 			// The same pen and brush rules apply to ellipses.
 			if (pen != null || brush != null)
 			{
-                CloneDialog.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
-                CloneDialog.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
+                CurrentState.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
+                CurrentState.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
                 PaneAttribute.UncheckProcess((Stream)contentStream.InternalStream, x, y, width, height, rotation);
 
 				if (pen != null && brush != null)
@@ -1108,8 +1108,8 @@ namespace Mivoza.Pdf.Graphics
 		{
 			if (pen != null || brush != null)
 			{
-                CloneDialog.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
-                CloneDialog.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
+                CurrentState.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
+                CurrentState.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
                 // The last argument, 0, selects arc geometry. Pie uses 1 and chord uses 2 in the
                 // same call.
                 PaneAttribute.DisconnectForm((Stream)contentStream.InternalStream, x, y, width, height, startAngle, sweepAngle, rotation, 0);
@@ -1323,8 +1323,8 @@ namespace Mivoza.Pdf.Graphics
 		{
 			if (pen != null || brush != null)
 			{
-                CloneDialog.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
-                CloneDialog.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
+                CurrentState.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
+                CurrentState.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
                 // Pie uses shape selector 1 in the shared arc writer.
                 PaneAttribute.DisconnectForm((Stream)contentStream.InternalStream, x, y, width, height, startAngle, sweepAngle, rotation, 1);
 
@@ -1537,8 +1537,8 @@ namespace Mivoza.Pdf.Graphics
 		{
 			if (pen != null || brush != null)
 			{
-                CloneDialog.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
-                CloneDialog.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
+                CurrentState.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
+                CurrentState.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
                 // Chord uses shape selector 2 in the shared arc writer.
                 PaneAttribute.DisconnectForm((Stream)contentStream.InternalStream, x, y, width, height, startAngle, sweepAngle, rotation, 2);
 
@@ -1621,7 +1621,7 @@ namespace Mivoza.Pdf.Graphics
 			// A null pen writes nothing.
 			if (pen != null)
 			{
-                CloneDialog.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
+                CurrentState.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
                 PaneAttribute.ReplaceLine((Stream)contentStream.InternalStream, x1, y1, x2, y2, x3, y3, x4, y4);
                 PaneAttribute.ListCommand((Stream)contentStream.InternalStream);
 			}
@@ -1753,7 +1753,7 @@ namespace Mivoza.Pdf.Graphics
 
 			if (image.Orientation == ImageOrientation.Landscape)
 			{
-                string text2 = graphicsContainer.AddXObjectResource(image.SplitSelection);
+                string text2 = graphicsContainer.AddXObjectResource(image.CosStream);
 
 				// Aspect ratio of the source image, width over height. All three branches below
 				// rely on it to derive the missing or limiting side. For example, a 200 by 100
@@ -1966,7 +1966,7 @@ namespace Mivoza.Pdf.Graphics
 
             // The mask's stream is registered with the container to obtain the name used when
             // placing it.
-            PdfCosStream cosstream = stencilMask.DetachMenu() as PdfCosStream;
+            PdfCosStream cosstream = stencilMask.GetCosObject() as PdfCosStream;
 
             string text2 = graphicsContainer.AddXObjectResource(cosstream);
 
@@ -2017,7 +2017,7 @@ namespace Mivoza.Pdf.Graphics
             int num3 = ((flipDirection & PdfFlipDirection.HorizontalFlip) == PdfFlipDirection.HorizontalFlip) ? -1 : 1;
 
             // Only the brush is applied before the mask is placed, and no pen is involved.
-            CloneDialog.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
+            CurrentState.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
             PaneAttribute.ChangeAction((Stream)contentStream.InternalStream, text2, x, y, width, height, rotation, width, height, num2, num3);
 
             return size;
@@ -2183,8 +2183,8 @@ namespace Mivoza.Pdf.Graphics
             // Pen and brush are applied only when at least one is present.
             if (pen != null || brush != null)
             {
-                CloneDialog.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
-                CloneDialog.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
+                CurrentState.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
+                CurrentState.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
             }
 
 			// The font is registered with the container before any text is written, so the name
@@ -2197,14 +2197,14 @@ namespace Mivoza.Pdf.Graphics
 			{
 				// For TrueType fonts, a subset stream stored under the subset key is attached to
 				// the font before the string's characters are passed to it.
-				ProjectLoader projectLoader = font.InsertOutline[SR.SubsetCharacters] as ProjectLoader;
+				ProjectLoader projectLoader = font.FontDictionary[SR.SubsetCharacters] as ProjectLoader;
 
 				if (projectLoader != null)
 				{
 					truefont.TestConnection = projectLoader.DeployFunction as ProcessStream;
 				}
 
-				truefont.QuoteForm(s);
+				truefont.UpdateTextSubset(s);
 			}
 
 			// The font's own rendering mode takes precedence over one derived from pen and brush.
@@ -2228,9 +2228,9 @@ namespace Mivoza.Pdf.Graphics
 
 			if ((font.Underline || font.Strikethrough) && (brush != null || pen != null))
 			{
-				double num = font.DisconnectPackage(SR.UnderlinePosition);
+				double num = font.GetTextWidth(SR.UnderlinePosition);
 
-				double num2 = font.DisconnectPackage(SR.UnderlineThickness);
+				double num2 = font.GetTextWidth(SR.UnderlineThickness);
 
 				// Line thickness for underline and strikethrough is derived from the font's
 				// underline metrics. When position equals thickness, a tenth of it is used;
@@ -2248,7 +2248,7 @@ namespace Mivoza.Pdf.Graphics
 					// The underline sits one line width beyond the baseline y, and its length is
 					// the measured width of the whole string.
 					double num4 = y + lineWidth;
-					double num5 = num3 + font.DisconnectPackage(s);
+					double num5 = num3 + font.GetTextWidth(s);
 					double num6 = y + lineWidth;
 
                     // Both endpoints are rotated about the text origin, so the underline follows
@@ -2265,9 +2265,9 @@ namespace Mivoza.Pdf.Graphics
 					// Strikethrough is offset by half of the font's CloseResource value from y,
 					// then shifted by the line width. It is rotated about the same origin as the
 					// underline.
-					double num4 = y - font.CloseResource / 2.0 + lineWidth;
-					double num5 = num3 + font.DisconnectPackage(s);
-					double num6 = y - font.CloseResource / 2.0 + lineWidth;
+					double num4 = y - font.CapHeight / 2.0 + lineWidth;
+					double num5 = num3 + font.GetTextWidth(s);
+					double num6 = y - font.CapHeight / 2.0 + lineWidth;
 
                     PaneAttribute.UpdateResource(x, y, num3, num4, rotate, out num3, out num4);
                     PaneAttribute.UpdateResource(x, y, num5, num6, rotate, out num5, out num6);
@@ -2302,8 +2302,8 @@ namespace Mivoza.Pdf.Graphics
 			// the text uses whatever colour is already current in the stream.
 			if (((stringAppearanceOptions.Pen != null) && (stringAppearanceOptions.Pen.Color != null)) || ((stringAppearanceOptions.Brush != null) && (stringAppearanceOptions.Brush.Color != null)))
 			{
-				CloneDialog.HideIcon((Stream)contentStream.InternalStream, stringAppearanceOptions.Pen, graphicsContainer);
-				CloneDialog.HideIcon((Stream)contentStream.InternalStream, stringAppearanceOptions.Brush, graphicsContainer);
+				CurrentState.HideIcon((Stream)contentStream.InternalStream, stringAppearanceOptions.Pen, graphicsContainer);
+				CurrentState.HideIcon((Stream)contentStream.InternalStream, stringAppearanceOptions.Brush, graphicsContainer);
 			}
 
 			string text = graphicsContainer.AddFontResource(stringAppearanceOptions.Font);
@@ -2313,14 +2313,14 @@ namespace Mivoza.Pdf.Graphics
 
 			if (trueTypeFont != null)
 			{
-				ProjectLoader projectLoader = stringAppearanceOptions.Font.InsertOutline[SR.SubsetCharacters] as ProjectLoader;
+				ProjectLoader projectLoader = stringAppearanceOptions.Font.FontDictionary[SR.SubsetCharacters] as ProjectLoader;
 
 				if (projectLoader != null)
 				{
 					trueTypeFont.TestConnection = projectLoader.DeployFunction as ProcessStream;
 				}
 
-				trueTypeFont.QuoteForm(s);
+				trueTypeFont.UpdateTextSubset(s);
 			}
 
             // In the formatted path, the mode always comes from pen and brush, and the font's own
@@ -2368,7 +2368,7 @@ namespace Mivoza.Pdf.Graphics
 					string s2 = strlist[i].TrimEnd('\r', '\n', ' ');
 
 					double chofx = 0;
-					double relx = stringAppearanceOptions.Font.DisconnectPackage(s2);
+					double relx = stringAppearanceOptions.Font.GetTextWidth(s2);
 
 					if (stringLayoutOptions.HorizontalAlign == PdfStringHorizontalAlign.Left)
 					{
@@ -2418,7 +2418,7 @@ namespace Mivoza.Pdf.Graphics
 					// offy is negative, so it moves the next line down by the font's line height
 					// plus the spacing adjustment. For example, a height of 12 with an adjustment
 					// of 2 gives an offy of -14.
-					offy = -(stringAppearanceOptions.Font.BuildDrive + (double)stringLayoutOptions.LineSpacingAdjustment);
+					offy = -(stringAppearanceOptions.Font.LineHeight + (double)stringLayoutOptions.LineSpacingAdjustment);
 
 					offx = chofx;
 					// chytemp grows by one line advance per line, because subtracting a negative
@@ -2432,8 +2432,8 @@ namespace Mivoza.Pdf.Graphics
 				// Decoration lines are drawn with DrawLine after the text object is closed.
 				if ((stringAppearanceOptions.Font.Underline || stringAppearanceOptions.Font.Strikethrough) && (stringAppearanceOptions.Brush != null || stringAppearanceOptions.Pen != null))
 				{
-					double num = stringAppearanceOptions.Font.DisconnectPackage(SR.UnderlinePosition);
-					double num1 = stringAppearanceOptions.Font.DisconnectPackage(SR.UnderlineThickness);
+					double num = stringAppearanceOptions.Font.GetTextWidth(SR.UnderlinePosition);
+					double num1 = stringAppearanceOptions.Font.GetTextWidth(SR.UnderlineThickness);
 					// This uses the same thickness rule as the single-line path: a tenth when
 					// position equals thickness, otherwise a third.
 					double lineWidth = (num == num1) ? (num / 10.0) : (num / 3.0);
@@ -2464,9 +2464,9 @@ namespace Mivoza.Pdf.Graphics
 							double num3 = underlineList[i];
 							// The formatted path does not add the line width to the strikethrough
 							// offset, unlike the single-line path.
-							double num4 = underlineList[i + 1] - stringAppearanceOptions.Font.CloseResource / 2.0;
+							double num4 = underlineList[i + 1] - stringAppearanceOptions.Font.CapHeight / 2.0;
 							double num5 = num3 + underlineList[i + 2];
-							double num6 = underlineList[i + 1] - stringAppearanceOptions.Font.CloseResource / 2.0;
+							double num6 = underlineList[i + 1] - stringAppearanceOptions.Font.CapHeight / 2.0;
 
                             PaneAttribute.UpdateResource(dx, dy, num3, num4, stringLayoutOptions.Rotation, out num3, out num4);
                             PaneAttribute.UpdateResource(dx, dy, num5, num6, stringLayoutOptions.Rotation, out num5, out num6);
@@ -2641,7 +2641,7 @@ namespace Mivoza.Pdf.Graphics
 
             // A copy of the current state is pushed so that the transforms below are undone at the
             // matching pop. The push and pop must stay paired around these writes.
-            PdfGraphicsState item = new PdfGraphicsState(CloneDialog);
+            PdfGraphicsState item = new PdfGraphicsState(CurrentState);
 
             graphicsStates.Push(item);
 
@@ -2764,7 +2764,7 @@ namespace Mivoza.Pdf.Graphics
                     }
                     else if (pdfFormattedTextBlock != null && pdfFormattedTextBlock.BackgroundColor != null && pdfFormattedTextBlock.BackgroundColor.Color != null)
                     {
-                        CloneDialog.HideIcon((Stream)contentStream.InternalStream, pdfFormattedTextBlock.BackgroundColor, graphicsContainer);
+                        CurrentState.HideIcon((Stream)contentStream.InternalStream, pdfFormattedTextBlock.BackgroundColor, graphicsContainer);
                         // The rectangle is drawn with negative height, so it extends from the
                         // current line position by one line height in the negative direction.
                         PaneAttribute.ExtractProcess((Stream)contentStream.InternalStream, num, num2, blockWidth, -lines[i].ActualHeight, 0);
@@ -2842,7 +2842,7 @@ namespace Mivoza.Pdf.Graphics
 
                     if (pdfFormattedTextBlock.TextColor != null && pdfFormattedTextBlock.TextColor.Color != null)
                     {
-                        CloneDialog.HideIcon((Stream)contentStream.InternalStream, pdfFormattedTextBlock.TextColor, graphicsContainer);
+                        CurrentState.HideIcon((Stream)contentStream.InternalStream, pdfFormattedTextBlock.TextColor, graphicsContainer);
                     }
 
                     num3 = (int)pdfFormattedTextBlock.Font.TextRenderingMode;
@@ -2863,14 +2863,14 @@ namespace Mivoza.Pdf.Graphics
 
                     if (pdfTrueTypeFont != null)
                     {
-                        ProjectLoader projectLoader = pdfFormattedTextBlock.Font.InsertOutline[SR.SubsetCharacters] as ProjectLoader;
+                        ProjectLoader projectLoader = pdfFormattedTextBlock.Font.FontDictionary[SR.SubsetCharacters] as ProjectLoader;
 
                         if (projectLoader != null)
                         {
                             pdfTrueTypeFont.TestConnection = projectLoader.DeployFunction as ProcessStream;
                         }
 
-                        pdfTrueTypeFont.QuoteForm(pdfFormattedTextBlock.Text);
+                        pdfTrueTypeFont.UpdateTextSubset(pdfFormattedTextBlock.Text);
                     }
 
                     // Font and size are set for each block before its bytes are written.
@@ -2904,7 +2904,7 @@ namespace Mivoza.Pdf.Graphics
                         
                         if (toolboxSite.FillCharacter != 0)
                         {
-                            double width = pdfFormattedTextBlock.Font.DisconnectPackage(toolboxSite.FillCharacter.ToString());
+                            double width = pdfFormattedTextBlock.Font.GetTextWidth(toolboxSite.FillCharacter.ToString());
                             // The fill character is repeated as many whole times as fit in the
                             // gap. For example, a gap of 120 with a character width of 7 gives 17
                             // copies and a lead-in of 120 - 119 = 1.
@@ -2989,15 +2989,15 @@ namespace Mivoza.Pdf.Graphics
                     // colour, because the pen is built from that colour.
                     if (pdfFormattedTextBlock != null && pdfFormattedTextBlock.TextColor != null && pdfFormattedTextBlock.TextColor.Color != null && (pdfFormattedTextBlock.Font.Underline || pdfFormattedTextBlock.Font.Strikethrough))
                     {
-                        double num5 = pdfFormattedTextBlock.Font.DisconnectPackage(SR.UnderlinePosition);
-                        double num6 = pdfFormattedTextBlock.Font.DisconnectPackage(SR.UnderlineThickness);
+                        double num5 = pdfFormattedTextBlock.Font.GetTextWidth(SR.UnderlinePosition);
+                        double num6 = pdfFormattedTextBlock.Font.GetTextWidth(SR.UnderlineThickness);
                         double num7 = (num5 == num6) ? (num5 / 10.0) : (num5 / 3.0);
 
                         // Formatted decorations use three quarters of the derived thickness. For
                         // example, a derived thickness of 10 gives a pen width of 7.5.
                         PdfPen pen = new PdfPen(pdfFormattedTextBlock.TextColor.Color, num7 * 0.75);
 
-                        CloneDialog.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
+                        CurrentState.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
 
                         if (pdfFormattedTextBlock.Font.Underline)
                         {
@@ -3009,8 +3009,8 @@ namespace Mivoza.Pdf.Graphics
 
                         if (pdfFormattedTextBlock.Font.Strikethrough)
                         {
-                            PaneAttribute.ConnectPath((Stream)contentStream.InternalStream, num, num2 - (pdfFormattedTextBlock.Font.CloseResource / 2.0));
-                            PaneAttribute.CloseAssembly((Stream)contentStream.InternalStream, num + num4, num2 - (pdfFormattedTextBlock.Font.CloseResource / 2.0));
+                            PaneAttribute.ConnectPath((Stream)contentStream.InternalStream, num, num2 - (pdfFormattedTextBlock.Font.CapHeight / 2.0));
+                            PaneAttribute.CloseAssembly((Stream)contentStream.InternalStream, num + num4, num2 - (pdfFormattedTextBlock.Font.CapHeight / 2.0));
                         }
 
                         // A single stroke paints both the underline and the strikethrough segments
@@ -3170,7 +3170,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 
             // The path is written first, then the clip operator chosen by fill mode.
-            path.CloneDialog.WriteTo((Stream)contentStream.InternalStream);
+            path.PathStream.WriteTo((Stream)contentStream.InternalStream);
 
 			// Nonzero winding and even-odd use different clip operators.
 			if (fillMode == PdfFillMode.NonZeroWinding)
@@ -3191,7 +3191,7 @@ namespace Mivoza.Pdf.Graphics
 		{
 			// The new state starts as a copy of the current one, so later changes affect only the
 			// copy.
-			PdfGraphicsState graphicsState = new PdfGraphicsState(CloneDialog);
+			PdfGraphicsState graphicsState = new PdfGraphicsState(CurrentState);
 			graphicsStates.Push(graphicsState);
 
             PaneAttribute.ListPath((Stream)contentStream.InternalStream);
@@ -3227,7 +3227,7 @@ namespace Mivoza.Pdf.Graphics
 			// The filter entry and the compressed stream are set together. ConnectAddin later
 			// clears the filter and truncates the stream for reuse.
 			contentStream[PdfNames.Filter] = PdfNames.FlateDecode;
-			contentStream.InternalStream = ClientList.CloneDialog(contentStream.InternalStream);
+			contentStream.InternalStream = ClientList.CompressFlate(contentStream.InternalStream);
 		}
 
 		/// <summary>
@@ -3271,7 +3271,7 @@ namespace Mivoza.Pdf.Graphics
             // This writes a relative matrix, so successive transforms compound; the current state
             // keeps the product, which a pattern drawn in this user space takes as its matrix.
             PaneAttribute.UnregisterDisk((Stream)contentStream.InternalStream, m11, m12, m21, m22, tx, ty);
-            CloneDialog.CTM.Multiply(new PdfMatrix(m11, m12, m21, m22, tx, ty));
+            CurrentState.CTM.Multiply(new PdfMatrix(m11, m12, m21, m22, tx, ty));
 		}
 
 		/// <summary>
@@ -3336,8 +3336,8 @@ namespace Mivoza.Pdf.Graphics
 			// The barcode gets its position and this graphics object, then renders itself through
 			// it.
 			barcode.Reduce = x;
-			barcode.CopyQueue = y;
-			barcode.ProcessSelection = this;
+			barcode.Top = y;
+			barcode.Graphics = this;
 
 			barcode.Render();
 		}
@@ -3527,7 +3527,7 @@ namespace Mivoza.Pdf.Graphics
 
 			// An SVG drawing is rendered into its content only when this flag is not set, so a
 			// drawing already rendered is not rendered again.
-			if (drawing != null && !drawing.PrintProject)
+			if (drawing != null && !drawing.IsRendered)
 			{
 				drawing.RenderSvgDrawing();
 			}

@@ -1037,11 +1037,11 @@ namespace Mivoza.Pdf.Graphics
 
             contentsArray.Clear();
 
-            ShowDatabase = new Core.Cos.PdfCosStream();
-            ShowDatabase.InternalStream = new Core.PdfBlockStream();
-            ShowDatabase.DetachFunction = true;
+            ContentStream = new Core.Cos.PdfCosStream();
+            ContentStream.InternalStream = new Core.PdfBlockStream();
+            ContentStream.DetachFunction = true;
 
-            contentsArray.Add(ShowDatabase);
+            contentsArray.Add(ContentStream);
         }
 
         /// <summary>
@@ -1051,21 +1051,21 @@ namespace Mivoza.Pdf.Graphics
         /// </summary>
         public void Compress()
         {
-            ShowDatabase[Core.PdfNames.Filter] = Core.PdfNames.FlateDecode;
+            ContentStream[Core.PdfNames.Filter] = Core.PdfNames.FlateDecode;
 
-            ShowDatabase.InternalStream = Pcl.ClientList.CloneDialog(ShowDatabase.InternalStream);
+            ContentStream.InternalStream = Pcl.ClientList.CompressFlate(ContentStream.InternalStream);
 
             Core.Cos.PdfCosArray contentArray = (graphicsContainer.ContentStreamContainer[Core.PdfNames.Contents] as Core.Cos.PdfCosArray);
 
             // The stream has to be in Contents: if IndexOf returns -1, the new stream is inserted
             // at index 0, in front of everything else.
-            int pos = contentArray.IndexOf(ShowDatabase);
+            int pos = contentArray.IndexOf(ContentStream);
 
-            ShowDatabase = new Core.Cos.PdfCosStream();
-            ShowDatabase.InternalStream = new Core.PdfBlockStream();
-            ShowDatabase.DetachFunction = true;
+            ContentStream = new Core.Cos.PdfCosStream();
+            ContentStream.InternalStream = new Core.PdfBlockStream();
+            ContentStream.DetachFunction = true;
 
-            contentArray.Insert(pos + 1, ShowDatabase);
+            contentArray.Insert(pos + 1, ContentStream);
         }
 
         /// <summary>
@@ -1110,7 +1110,7 @@ namespace Mivoza.Pdf.Graphics
                 page.OptionalContentGroups.Editable = false;
             }
 
-            Pcl.PaneAttribute.FreeOptions(this.ShowDatabase.InternalStream, ocg.UniqueName);
+            Pcl.PaneAttribute.FreeOptions(this.ContentStream.InternalStream, ocg.UniqueName);
         }
 
         /// <summary>
@@ -1119,7 +1119,7 @@ namespace Mivoza.Pdf.Graphics
         /// </summary>
         public void EndOptionalContentGroup()
         {
-            Pcl.PaneAttribute.AddPackage(this.ShowDatabase.InternalStream);
+            Pcl.PaneAttribute.AddPackage(this.ContentStream.InternalStream);
         }
     }
 }

@@ -49,7 +49,7 @@ namespace Mivoza.Pdf.Graphics
 		#endregion
 		// ----------------------------------------------------------
 
-		internal PdfCosDictionary SaveToolbox
+		internal PdfCosDictionary CosDictionary
 		{
 			get
 			{
@@ -57,7 +57,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 		}
 
-		internal static PdfGroupXObject DetachMenu(PdfCosDictionary dictionary)
+		internal static PdfGroupXObject CreateFromDictionary(PdfCosDictionary dictionary)
 		{
 			// This method picks the wrapper class from the S entry. A dictionary whose S is
 			// missing, or is anything other than Transparency, becomes a plain PdfGroupXObject.

@@ -21,7 +21,7 @@ namespace Mivoza.Pdf.Graphics
         /// <summary>
         /// Gets PDF cos object value.
         /// </summary>
-        internal abstract PdfCosObject DetachMenu();
+        internal abstract PdfCosObject GetCosObject();
 
         #endregion
     }
@@ -95,7 +95,7 @@ namespace Mivoza.Pdf.Graphics
         /// Builds the colour key mask array as interleaved pairs, start and end for each component,
         /// as a PDF colour key mask requires; returns null if either colour is missing.
         /// </summary>
-        internal override PdfCosObject DetachMenu()
+        internal override PdfCosObject GetCosObject()
         {
             PdfCosArray value = null;
             if (m_startColor != null && m_endColor != null)
@@ -176,15 +176,15 @@ namespace Mivoza.Pdf.Graphics
             // The colour space and the ImageMask flag are set on the source image's own stream, so
             // the source image is changed and shares its stream with the mask.
             sourceImage.ColorSpace = new PdfGrayColorSpace();
-            sourceImage.SplitSelection[PdfNames.ImageMask] = new PdfCosBoolean(true);
-            maskObject = sourceImage.SplitSelection;
+            sourceImage.CosStream[PdfNames.ImageMask] = new PdfCosBoolean(true);
+            maskObject = sourceImage.CosStream;
         }
 
         #endregion
 
         #region Internal Methods
 
-        internal override PdfCosObject DetachMenu()
+        internal override PdfCosObject GetCosObject()
         {
             return maskObject;
         }
@@ -228,7 +228,7 @@ namespace Mivoza.Pdf.Graphics
             sourceImage.ColorSpace = new PdfGrayColorSpace();
             // Unlike the stencil mask, no ImageMask flag is set, because this stream is used as a
             // soft mask.
-            maskObject = sourceImage.SplitSelection;
+            maskObject = sourceImage.CosStream;
         }
 
         #endregion
@@ -255,7 +255,7 @@ namespace Mivoza.Pdf.Graphics
 
         #region Internal Properties
 
-        internal PdfCosDictionary DetachMenu
+        internal PdfCosDictionary CosDictionary
         {
             get
             {
@@ -285,7 +285,7 @@ namespace Mivoza.Pdf.Graphics
                 m_image = value;
                 // The dictionary's Image entry is refreshed on every set, so the dictionary always
                 // points at the current image's stream.
-                m_alianObject[PdfNames.Image] = m_image.SplitSelection;
+                m_alianObject[PdfNames.Image] = m_image.CosStream;
             }
         }
 
@@ -333,7 +333,7 @@ namespace Mivoza.Pdf.Graphics
                 
         #region Internal Properties
 
-        internal PdfCosArray SaveToolbox
+        internal PdfCosArray CosArray
         {
             get
             {
@@ -349,10 +349,10 @@ namespace Mivoza.Pdf.Graphics
         {
             // A dictionary already in the list is not inserted again, so adding the same alternate
             // image twice is silently ignored and both lists keep the same count.
-            if (m_alianObject.IndexOf(alternateImage.DetachMenu) == -1)
+            if (m_alianObject.IndexOf(alternateImage.CosDictionary) == -1)
             {
                 base.InsertItem(index, alternateImage);
-                m_alianObject.Insert(index, alternateImage.DetachMenu);
+                m_alianObject.Insert(index, alternateImage.CosDictionary);
             }
         }
 
@@ -361,7 +361,7 @@ namespace Mivoza.Pdf.Graphics
             base.SetItem(index, alternateImage);
             // SetItem does not check for duplicates, so replacing an item can leave the same
             // dictionary in the array twice.
-            m_alianObject[index] = alternateImage.DetachMenu;
+            m_alianObject[index] = alternateImage.CosDictionary;
         }
 
         protected override void RemoveItem(int index)
@@ -370,7 +370,7 @@ namespace Mivoza.Pdf.Graphics
             base.RemoveItem(index);
             // Removing by value rather than by index takes out the first matching dictionary in
             // the array.
-            m_alianObject.Remove(alternateImage.DetachMenu);
+            m_alianObject.Remove(alternateImage.CosDictionary);
         }
 
         protected override void ClearItems()
@@ -406,7 +406,7 @@ namespace Mivoza.Pdf.Graphics
 
         #region Internal Properties
 
-        internal PdfCosStream SplitSelection
+        internal PdfCosStream CosStream
         {
             get
             {
@@ -468,7 +468,7 @@ namespace Mivoza.Pdf.Graphics
         /// <summary>
         /// The counterpart of EditBuilder: height for the listed formats, width for all others.
         /// </summary>
-        internal int AttachPath
+        internal int OrientedHeight
         {
             get
             {
@@ -561,11 +561,11 @@ namespace Mivoza.Pdf.Graphics
                 {
                     // Assigning a colour space also writes it into the image stream, so the stored
                     // field and the stream stay in step.
-                    SplitSelection[PdfNames.ColorSpace] = colorSpace.SplitCommand;
+                    CosStream[PdfNames.ColorSpace] = colorSpace.SplitCommand;
                 }
                 else
                 {
-                    SplitSelection[PdfNames.ColorSpace] = null;
+                    CosStream[PdfNames.ColorSpace] = null;
                 }
             }
         }
@@ -577,7 +577,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return SplitSelection.GetIntegerOrDefault(PdfNames.BitsPerComponent, 0);
+                return CosStream.GetIntegerOrDefault(PdfNames.BitsPerComponent, 0);
             }
             set
             {
@@ -587,7 +587,7 @@ namespace Mivoza.Pdf.Graphics
                 {
                     throw new ArgumentOutOfRangeException(nameof(value));
                 }
-                SplitSelection[PdfNames.BitsPerComponent] = new PdfCosNumber(value);
+                CosStream[PdfNames.BitsPerComponent] = new PdfCosNumber(value);
             }
         }
 
@@ -609,7 +609,7 @@ namespace Mivoza.Pdf.Graphics
                 m_mask = value;
                 if (m_mask != null)
                 {
-                    PdfCosObject maskObject = m_mask.DetachMenu();
+                    PdfCosObject maskObject = m_mask.GetCosObject();
                     if (maskObject != null)
                     {
                         // PdfSoftMask derives from PdfStencilMask, so it must be tested first or
@@ -658,7 +658,7 @@ namespace Mivoza.Pdf.Graphics
                     // The image holds the collection's own array, so later additions to the
                     // collection appear in the image's Alternates entry without setting the
                     // property again.
-                    m_moduleObject[PdfNames.Alternates] = m_alternateImages.SaveToolbox;
+                    m_moduleObject[PdfNames.Alternates] = m_alternateImages.CosArray;
                 }
             }
         }
@@ -747,24 +747,24 @@ namespace Mivoza.Pdf.Graphics
             byte[] buffer = new byte[65536];
             // The whole input is copied into a new block stream in 64 KB chunks, reading until
             // Read returns zero.
-            this.SplitSelection.InternalStream = new PdfBlockStream();
+            this.CosStream.InternalStream = new PdfBlockStream();
 
             int bytesRead = stream.Read(buffer, 0, buffer.Length);
             while (0 < bytesRead)
             {
-                this.SplitSelection.InternalStream.Write(buffer, 0, bytesRead);
+                this.CosStream.InternalStream.Write(buffer, 0, bytesRead);
                 bytesRead = stream.Read(buffer, 0, buffer.Length);
             }
             // The data stays in JPEG 2000 form, which describes its own colour space; the width
             // and height, which every image needs, are taken from its header.
-            SplitSelection[PdfNames.Filter] = PdfNames.JPXDecode;
-            this.SplitSelection.InternalStream.Position = 0;
-            JPXImage header = new ProjectToken().ReadHeader(this.SplitSelection.InternalStream);
+            CosStream[PdfNames.Filter] = PdfNames.JPXDecode;
+            this.CosStream.InternalStream.Position = 0;
+            JPXImage header = new ProjectToken().ReadHeader(this.CosStream.InternalStream);
             this.Width = header.Width;
             this.Height = header.Height;
             // A new GUID gives each image a unique resource name.
             string imageIdentifier = Guid.NewGuid().ToString(XmlFileSite.SaveToolbox(33495)).ToUpper();
-            SplitSelection[PdfNames.Name] = new PdfCosName("/" + imageIdentifier);
+            CosStream[PdfNames.Name] = new PdfCosName("/" + imageIdentifier);
 
             #endregion
         }
@@ -780,7 +780,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return SplitSelection.GetIntegerOrDefault(PdfNames.Width, 0);
+                return CosStream.GetIntegerOrDefault(PdfNames.Width, 0);
             }
             set
             {
@@ -788,7 +788,7 @@ namespace Mivoza.Pdf.Graphics
                 {
                     throw new ArgumentOutOfRangeException(nameof(Width));
                 }
-                SplitSelection[PdfNames.Width] = new PdfCosNumber(value);
+                CosStream[PdfNames.Width] = new PdfCosNumber(value);
             }
         }
 
@@ -799,7 +799,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return SplitSelection.GetIntegerOrDefault(PdfNames.Height, 0);
+                return CosStream.GetIntegerOrDefault(PdfNames.Height, 0);
             }
             set
             {
@@ -807,7 +807,7 @@ namespace Mivoza.Pdf.Graphics
                 {
                     throw new ArgumentOutOfRangeException(nameof(Height));
                 }
-                SplitSelection[PdfNames.Height] = new PdfCosNumber(value);
+                CosStream[PdfNames.Height] = new PdfCosNumber(value);
             }
         }
 
@@ -835,36 +835,36 @@ namespace Mivoza.Pdf.Graphics
             #region Valuables
             // A fresh stream replaces the one from the base constructor, so the Subtype entry must
             // be written again.
-            this.SplitSelection = new PdfCosStream();
-            this.SplitSelection[PdfNames.Subtype] = PdfNames.Image;
+            this.CosStream = new PdfCosStream();
+            this.CosStream[PdfNames.Subtype] = PdfNames.Image;
             PdfBlockStream blockStream = stream as PdfBlockStream;
             if (blockStream != null)
             {
                 // A block stream input is used directly rather than copied, so the image shares
                 // that stream with the caller.
-                this.SplitSelection.InternalStream = blockStream;
+                this.CosStream.InternalStream = blockStream;
             }
             else
             {
                 byte[] buffer = new byte[65536];
-                this.SplitSelection.InternalStream = new PdfBlockStream();
+                this.CosStream.InternalStream = new PdfBlockStream();
                 int bytesRead = stream.Read(buffer, 0, buffer.Length);
                 while (0 < bytesRead)
                 {
-                    this.SplitSelection.InternalStream.Write(buffer, 0, bytesRead);
+                    this.CosStream.InternalStream.Write(buffer, 0, bytesRead);
                     bytesRead = stream.Read(buffer, 0, buffer.Length);
                 }
                 // The copy is rewound because the header parse below reads from this same stream.
-                this.SplitSelection.InternalStream.Position = 0;
+                this.CosStream.InternalStream.Position = 0;
             }
             
-            this.SplitSelection[PdfNames.Filter] = PdfNames.DCTDecode;
+            this.CosStream[PdfNames.Filter] = PdfNames.DCTDecode;
 
             #endregion
 
             #region Valuables
 
-            ControlStream jpeg = new ControlStream(this.SplitSelection.InternalStream);
+            ControlStream jpeg = new ControlStream(this.CosStream.InternalStream);
             jpeg.ExtractView();
             int defaultMinValue = 0;
             int defaultMaxValue = 1;
@@ -881,13 +881,13 @@ namespace Mivoza.Pdf.Graphics
                 decodeArray.Add(new PdfCosNumber(defaultMinValue));
                 decodeArray.Add(new PdfCosNumber(defaultMaxValue));
             }
-            this.SplitSelection[PdfNames.Decode] = decodeArray;
+            this.CosStream[PdfNames.Decode] = decodeArray;
             // Width and height go through the subclass setters, which throw if the parsed size is
             // zero or negative.
             this.ListResource = (ImageFormatNumber)jpeg.ProcessSelection;
             this.Width = jpeg.ReplaceLine;
             this.Height = jpeg.CloseStream;
-            this.SplitSelection[PdfNames.BitsPerComponent] = new PdfCosNumber(8);
+            this.CosStream[PdfNames.BitsPerComponent] = new PdfCosNumber(8);
             // Only 1, 3 and 4 components get a colour space; any other count leaves ColorSpace
             // unset.
             switch (jpeg.ChangeAction)
@@ -916,7 +916,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return SplitSelection.GetIntegerOrDefault(PdfNames.Width, 0);
+                return CosStream.GetIntegerOrDefault(PdfNames.Width, 0);
             }
             set
             {
@@ -924,7 +924,7 @@ namespace Mivoza.Pdf.Graphics
                 {
                     throw new ArgumentOutOfRangeException(nameof(Width));
                 }
-                SplitSelection[PdfNames.Width] = new PdfCosNumber(value);
+                CosStream[PdfNames.Width] = new PdfCosNumber(value);
             }
         }
 
@@ -935,7 +935,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return SplitSelection.GetIntegerOrDefault(PdfNames.Height, 0);
+                return CosStream.GetIntegerOrDefault(PdfNames.Height, 0);
             }
             set
             {
@@ -943,7 +943,7 @@ namespace Mivoza.Pdf.Graphics
                 {
                     throw new ArgumentOutOfRangeException(nameof(Height));
                 }
-                SplitSelection[PdfNames.Height] = new PdfCosNumber(value);
+                CosStream[PdfNames.Height] = new PdfCosNumber(value);
             }
         }
 
@@ -972,12 +972,12 @@ namespace Mivoza.Pdf.Graphics
 
             ConnectionLayout pngDecoder = new ConnectionLayout();
             pngDecoder.CloneDialog(stream);
-            this.SplitSelection = pngDecoder.SelectClient();
+            this.CosStream = pngDecoder.SelectClient();
             string imageIdentifier = Guid.NewGuid().ToString(XmlFileSite.SaveToolbox(33495)).ToUpper();
-            SplitSelection[PdfNames.Name] = new PdfCosName("/" + imageIdentifier);
+            CosStream[PdfNames.Name] = new PdfCosName("/" + imageIdentifier);
             // The field is set directly instead of through the ColorSpace setter, so the colour
             // space entry made by the decoder is kept in the stream as it is.
-            colorSpace = PdfColorSpace.CreateFromCosColorSpace(this.SplitSelection[PdfNames.ColorSpace]);
+            colorSpace = PdfColorSpace.CreateFromCosColorSpace(this.CosStream[PdfNames.ColorSpace]);
 
             #endregion
         }
@@ -993,7 +993,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return SplitSelection.GetIntegerOrDefault(PdfNames.Width, 0);
+                return CosStream.GetIntegerOrDefault(PdfNames.Width, 0);
             }
             set
             {
@@ -1001,7 +1001,7 @@ namespace Mivoza.Pdf.Graphics
                 {
                     throw new ArgumentOutOfRangeException(nameof(Width));
                 }
-                SplitSelection[PdfNames.Width] = new PdfCosNumber(value);
+                CosStream[PdfNames.Width] = new PdfCosNumber(value);
             }
         }
 
@@ -1012,7 +1012,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return SplitSelection.GetIntegerOrDefault(PdfNames.Height, 0);
+                return CosStream.GetIntegerOrDefault(PdfNames.Height, 0);
             }
             set
             {
@@ -1020,7 +1020,7 @@ namespace Mivoza.Pdf.Graphics
                 {
                     throw new ArgumentOutOfRangeException(nameof(Height));
                 }
-                SplitSelection[PdfNames.Height] = new PdfCosNumber(value);
+                CosStream[PdfNames.Height] = new PdfCosNumber(value);
             }
         }
 

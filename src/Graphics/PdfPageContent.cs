@@ -90,7 +90,7 @@ namespace Mivoza.Pdf.Graphics
 
                 // The concatenated bytes are decoded data, so the result is declared FlateDecode
                 // after this call.
-                contentsStream.InternalStream = ClientList.CloneDialog( contentsStream.InternalStream );
+                contentsStream.InternalStream = ClientList.CompressFlate( contentsStream.InternalStream );
 
                 contentsStream[PdfNames.Filter] = PdfNames.FlateDecode;
             }

@@ -38,7 +38,7 @@ namespace Mivoza.Pdf.Graphics
 			maxX = maxY = Double.MinValue;
 		}
 
-		internal PdfBlockStream CloneDialog
+		internal PdfBlockStream PathStream
 		{
 			get
 			{
@@ -46,7 +46,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 		}
 
-		internal PdfPoint SelectClient
+		internal PdfPoint CurrentPoint
 		{
 			get
 			{
@@ -54,7 +54,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 		}
 
-		internal PdfVisualRectangle SplitSelection
+		internal PdfVisualRectangle Bounds
 		{
 			get
 			{
@@ -128,7 +128,7 @@ namespace Mivoza.Pdf.Graphics
 			UpdateBounds(currentPoint.X, currentPoint.Y);
 		}
 
-		internal void AttachPath(double dx, double dy)
+		internal void AddRelativeLineTo(double dx, double dy)
 		{
 			currentPoint.X += dx;
 			currentPoint.Y += dy;
@@ -224,7 +224,7 @@ namespace Mivoza.Pdf.Graphics
 			UpdateBounds(x3, y3);
 		}
 
-		internal void ChangePciture(double dx1, double dy1, double dx2, double dy2, double dx3, double dy3)
+		internal void AddRelativeBezierTo(double dx1, double dy1, double dx2, double dy2, double dx3, double dy3)
 		{
 			AddBezierTo(currentPoint.X + dx1, currentPoint.Y + dy1, currentPoint.X + dx2, currentPoint.Y + dy2, currentPoint.X + dx3, currentPoint.Y +
 				dy3);
@@ -233,7 +233,7 @@ namespace Mivoza.Pdf.Graphics
 		/// <summary>
 		/// Append a cubic Bezier curve to the path. First guiding point is not specified explicitly, it is the reflection of the previous curve's second guiding point or the current point.
 		/// </summary>
-		internal void UncheckDatabase(double x2, double y2, double x3, double y3)
+		internal void AddSmoothBezierTo(double x2, double y2, double x3, double y3)
 		{
 			// If there was no earlier curve, the first control point falls back to the current
 			// point, which gives a curve equivalent to the PDF v form.
@@ -254,12 +254,12 @@ namespace Mivoza.Pdf.Graphics
 			reflectedControlPoint = new PdfPoint(x3 + (x3 - x2), y3 + (y3 - y2));
 		}
 
-		internal void CloneCondition(double dx2, double dy2, double dx3, double dy3)
+		internal void AddRelativeSmoothBezierTo(double dx2, double dy2, double dx3, double dy3)
 		{
-			UncheckDatabase(currentPoint.X + dx2, currentPoint.Y + dy2, currentPoint.X + dx3, currentPoint.Y + dy3);
+			AddSmoothBezierTo(currentPoint.X + dx2, currentPoint.Y + dy2, currentPoint.X + dx3, currentPoint.Y + dy3);
 		}
 		
-		internal void CloseResource(double x1, double y1, double x2, double y2)
+		internal void AddQuadraticCurveTo(double x1, double y1, double x2, double y2)
 		{			
 			// This converts a quadratic curve to a cubic one. Each cubic control point lies 2/3 of
 			// the way from an end point toward the quadratic control point. For example, with
@@ -280,9 +280,9 @@ namespace Mivoza.Pdf.Graphics
 			reflectedControlPoint = new PdfPoint(x2 + (x2 - x1), y2 + (y2 - y1));
 		}
 
-		internal void BuildDrive(double dx1, double dy1, double dx2, double dy2)
+		internal void AddRelativeQuadraticCurveTo(double dx1, double dy1, double dx2, double dy2)
 		{
-			CloseResource(currentPoint.X + dx1, currentPoint.Y + dy1, currentPoint.X + dx2, currentPoint.Y + dy2);
+			AddQuadraticCurveTo(currentPoint.X + dx1, currentPoint.Y + dy1, currentPoint.X + dx2, currentPoint.Y + dy2);
 		}
 
 		internal void SplitCommand(double x, double y)
@@ -291,11 +291,11 @@ namespace Mivoza.Pdf.Graphics
 			// point when no curve came before.
 			if (reflectedControlPoint != null)
 			{
-				CloseResource(reflectedControlPoint.X, reflectedControlPoint.Y, x, y);
+				AddQuadraticCurveTo(reflectedControlPoint.X, reflectedControlPoint.Y, x, y);
 			}
 			else
 			{
-				CloseResource(currentPoint.X, currentPoint.Y, x, y);
+				AddQuadraticCurveTo(currentPoint.X, currentPoint.Y, x, y);
 			}
 		}
 

@@ -20,7 +20,7 @@ namespace Mivoza.Pdf.Graphics
 		#endregion
 		#region Properties
 
-		internal virtual Mivoza.Pdf.Core.Cos.PdfCosDictionaryContainer DetachMenu
+		internal virtual Mivoza.Pdf.Core.Cos.PdfCosDictionaryContainer PatternDictionary
 		{
 			get { return null; }
 		}
@@ -31,7 +31,7 @@ namespace Mivoza.Pdf.Graphics
 		/// Only PatternType 1 (tiling) with PaintType 1 or 2 is recognised; any other type,
 		/// including a missing one read as 0, returns null.
 		/// </summary>
-		internal static PdfPattern OrderPlugin(Mivoza.Pdf.Core.Cos.PdfCosDictionary patternDictionary)
+		internal static PdfPattern CreateFromDictionary(Mivoza.Pdf.Core.Cos.PdfCosDictionary patternDictionary)
 		{
 			PdfPattern pattern = null;
 			int patternType = patternDictionary.GetIntegerOrDefault(Mivoza.Pdf.Core.PdfNames.PatternType, 0);
@@ -110,7 +110,7 @@ namespace Mivoza.Pdf.Graphics
 			set { patternContainer = value; }
 		}
 
-		internal override Mivoza.Pdf.Core.Cos.PdfCosDictionaryContainer DetachMenu
+		internal override Mivoza.Pdf.Core.Cos.PdfCosDictionaryContainer PatternDictionary
 		{
 			// Throws a NullReferenceException if PatternContainer has been set to null.
 			get { return patternContainer.ContentStreamContainer; }
@@ -261,7 +261,7 @@ namespace Mivoza.Pdf.Graphics
 		#endregion
 		#region Properties
 
-		internal override Mivoza.Pdf.Core.Cos.PdfCosDictionaryContainer DetachMenu
+		internal override Mivoza.Pdf.Core.Cos.PdfCosDictionaryContainer PatternDictionary
 		{
 			get { return patternDictionary; }
 		}

@@ -85,7 +85,7 @@ namespace Mivoza.Pdf.Graphics
             colorID['1'] = new PdfWidthInfo((char)0x31, 0x1, new byte[] { 1 });
         }
 
-        internal override double CloseStream(char symbol, double x, double y, double height, double barWidth)
+        internal override double DrawSymbol(char symbol, double x, double y, double height, double barWidth)
         {
             PdfWidthInfo info = (PdfWidthInfo)colorID[symbol];
             double left = x;

@@ -63,7 +63,7 @@ namespace Mivoza.Pdf.Graphics
 			string text = GetBarcodeText();
 			if (barcodeTextPosition != PdfBarcodeTextPosition.None)
 			{
-				textWidth = font.DisconnectPackage(text);
+				textWidth = font.GetTextWidth(text);
 				textHeight = font.Size;
 				// Text takes its font height plus one unit from the bar height, and bars move down
 				// below text placed on top.
@@ -79,10 +79,10 @@ namespace Mivoza.Pdf.Graphics
 				optionsSet.OrderPlugin(left, managerInstance, width, height, backgroundColor);
 			}
 
-			double x = AttachAssistant * xDimension;
+			double x = LeftQuietZone * xDimension;
 			for (int i = 0; i < symbols.Length; i++)
 			{
-				double symbolWidth = CloseStream(symbols[i], x, top, barHeight, xDimension);
+				double symbolWidth = DrawSymbol(symbols[i], x, top, barHeight, xDimension);
 				x = x + symbolWidth + intercharacterGapSize*xDimension;
 			}
 
@@ -96,7 +96,7 @@ namespace Mivoza.Pdf.Graphics
 
 		#endregion
 
-		internal override double CloseStream(char symbol, double x, double y, double height, double moduleWidth)
+		internal override double DrawSymbol(char symbol, double x, double y, double height, double moduleWidth)
 		{
 			// The pattern here encodes bar heights rather than widths, so each value selects a bar
 			// shape.

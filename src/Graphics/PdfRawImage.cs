@@ -40,10 +40,10 @@ namespace Mivoza.Pdf.Graphics
 		{
 			// The image keeps its own copy of the stream returned by ClientList.CloneDialog, not
 			// the caller's stream.
-			SplitSelection.InternalStream = ClientList.CloneDialog(stream);
+			CosStream.InternalStream = ClientList.CompressFlate(stream);
 			// The stream is marked as FlateDecode, so the data written out is expected to be
 			// Flate-compressed.
-			SplitSelection[PdfNames.Filter] = PdfNames.FlateDecode;
+			CosStream[PdfNames.Filter] = PdfNames.FlateDecode;
 		}
 
 		// ----------------------------------------------------------
@@ -63,7 +63,7 @@ namespace Mivoza.Pdf.Graphics
 			get
 			{
 				// Reads the Width entry from the image dictionary and returns 0 when it is absent.
-				return SplitSelection.GetIntegerOrDefault(PdfNames.Width, 0);
+				return CosStream.GetIntegerOrDefault(PdfNames.Width, 0);
 			}
 			set
 			{
@@ -73,7 +73,7 @@ namespace Mivoza.Pdf.Graphics
 				{
 					throw new ArgumentOutOfRangeException("Width", "Image width cannot be less or equal to zero.");
 				}
-				SplitSelection[PdfNames.Width] = new PdfCosNumber((double)value);
+				CosStream[PdfNames.Width] = new PdfCosNumber((double)value);
 			}
 		}
 		
@@ -85,7 +85,7 @@ namespace Mivoza.Pdf.Graphics
 			get
 			{
 				// Reads the Height entry and returns 0 when it is absent.
-				return SplitSelection.GetIntegerOrDefault(PdfNames.Height, 0);
+				return CosStream.GetIntegerOrDefault(PdfNames.Height, 0);
 			}
 			set
 			{
@@ -94,7 +94,7 @@ namespace Mivoza.Pdf.Graphics
 				{
 					throw new ArgumentOutOfRangeException("Height", "Image height cannot be less or equal to zero.");
 				}
-				SplitSelection[PdfNames.Height] = new PdfCosNumber((double)value);
+				CosStream[PdfNames.Height] = new PdfCosNumber((double)value);
 			}
 		}
 		

@@ -144,7 +144,7 @@ namespace Mivoza.Pdf.Graphics
 		/// Base metrics carry no glyph widths, so every code reports width 0; subclasses override
 		/// this.
 		/// </summary>
-		internal virtual int ChangePciture(int code)
+		internal virtual int GetGlyphWidth(int code)
 		{
 			return 0;
 		}
@@ -155,7 +155,7 @@ namespace Mivoza.Pdf.Graphics
 		/// neither, built-in tables are used by base font name. The result stays null when no case
 		/// matches.
 		/// </summary>
-		internal static PdfFontMetrics UncheckDatabase(PdfCosDictionary attrs)
+		internal static PdfFontMetrics CreateFromFontDictionary(PdfCosDictionary attrs)
 		{
 			PdfFontMetrics toReturn = null;
 
@@ -190,7 +190,7 @@ namespace Mivoza.Pdf.Graphics
 						// and the method returns null.
 						var metrics = new ReferenceToken(fontname, MemoryScope.timerCount[index], MemoryScope.handlerSet[index], 0, MemoryScope.namesList[index], MemoryScope.previousManager[index], 0, 0, MemoryScope.currentLine[index], 0,
 							MemoryScope.queryID[index]);
-						metrics.CloneCondition = MemoryScope.managerInstance[index];
+						metrics.Widths = MemoryScope.managerInstance[index];
 
 						toReturn = metrics;
 					}
@@ -205,7 +205,7 @@ namespace Mivoza.Pdf.Graphics
 
 					var metrics = new ReferenceToken(fontname, ascent, descent, 0, capHeight, 0, 0, 0, 0, 0, new double[4]);
 					// Widths are always 256 entries, one per single-byte code.
-					metrics.CloneCondition = new Int32[256];
+					metrics.Widths = new Int32[256];
 
 					int[] toFill = MemoryScope.managerInstance[0];
 					PdfCosArray widthsArray = attrs[PdfNames.Widths] as PdfCosArray;
@@ -220,15 +220,15 @@ namespace Mivoza.Pdf.Graphics
 					// Codes outside FirstChar..LastChar get 500. Inside the range, codes past the
 					// end of the widths array reuse its last entry. Example: FirstChar 32 with 3
 					// widths gives code 40 the third width.
-					for (int i = 0; i < metrics.CloneCondition.Length; i++)
+					for (int i = 0; i < metrics.Widths.Length; i++)
 					{
 						if (i < firstChar || i > lastChar)
 						{
-							metrics.CloneCondition[i] = 500;
+							metrics.Widths[i] = 500;
 						}
 						else
 						{
-							metrics.CloneCondition[i] = (i - firstChar) < toFill.Length ? toFill[i - firstChar] : toFill[toFill.Length - 1];
+							metrics.Widths[i] = (i - firstChar) < toFill.Length ? toFill[i - firstChar] : toFill[toFill.Length - 1];
 						}
 					}
 
@@ -247,7 +247,7 @@ namespace Mivoza.Pdf.Graphics
 
 				var metrics = new ContextStack(fontname, ascent, descent, 0, capHeight, 0, 0, 0, 0, 0, new double[4]);
 				// DW defaults to 1000 and is used for any CID missing from the width map.
-				metrics.CloseResource = attrs.GetNumberOrDefault(XmlFileSite.SaveToolbox(178685), 1000);
+				metrics.DefaultWidth = attrs.GetNumberOrDefault(XmlFileSite.SaveToolbox(178685), 1000);
 
 				PdfCosArray widthsArray = attrs[PdfNames.W] as PdfCosArray;
 				if (widthsArray != null)
@@ -270,7 +270,7 @@ namespace Mivoza.Pdf.Graphics
 									for (int j = 0; j < array.Length; j++)
 									{
 										// Later entries overwrite earlier widths for the same CID.
-										metrics.CloneCondition[key + j] = array[j];
+										metrics.Widths[key + j] = array[j];
 									}
 									i++;
 								}
@@ -290,7 +290,7 @@ namespace Mivoza.Pdf.Graphics
 											double value = widthNumber.Value;
 											for (int j = firstKey; j <= lastKey; j++)
 											{
-												metrics.CloneCondition[j] = value;
+												metrics.Widths[j] = value;
 											}
 											i += 2;
 										}
@@ -338,13 +338,13 @@ namespace Mivoza.Pdf.Pcl
 		#endregion
 
 		#region Internal members
-		internal System.Collections.Generic.Dictionary<int, double> CloneCondition
+		internal System.Collections.Generic.Dictionary<int, double> Widths
 		{
 			get { return widths; }
 			set { widths = value; }
 		}
 
-		internal double CloseResource
+		internal double DefaultWidth
 		{
 			get { return defaultWidth; }
 			set { defaultWidth = value; }
@@ -353,7 +353,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// CIDs missing from the map use the default width, truncated to an integer.
 		/// </summary>
-		internal override int ChangePciture(int code)
+		internal override int GetGlyphWidth(int code)
 		{
 			double value = 0;
 			if (!widths.TryGetValue(code, out value))
@@ -383,7 +383,7 @@ namespace Mivoza.Pdf.Pcl
 		#endregion
 
 		#region Internal members
-		internal int[] CloneCondition
+		internal int[] Widths
 		{
 			get { return widths; }
 			set { widths = value; }
@@ -392,7 +392,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// Codes outside the array, including negatives, return 0 instead of throwing.
 		/// </summary>
-		internal override int ChangePciture(int code)
+		internal override int GetGlyphWidth(int code)
 		{
 			if (code >= 0 && code < widths.Length)
 				return widths[code];
@@ -421,7 +421,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		internal PdfStandardFont(PdfCosDictionary fontAttributes) : base()
 		{
-			InsertOutline = fontAttributes;
+			FontDictionary = fontAttributes;
 			string baseFont = fontAttributes.GetStringOrDefault(XmlFileSite.SaveToolbox(176767), null);
 			if(baseFont == XmlFileSite.SaveToolbox(179707))
 			{
@@ -506,7 +506,7 @@ namespace Mivoza.Pdf.Graphics
 			Strikethrough = false;
 
 			// The dictionary is rebuilt only after the face is set, because it is chosen by face.
-			InsertOutline = DeployFunction();
+			FontDictionary = DeployFunction();
 		}
 
 		/// <summary>
@@ -526,7 +526,7 @@ namespace Mivoza.Pdf.Graphics
 
 			// Replaces any dictionary set by the Bold and Italic setters with one built for the
 			// final face.
-			InsertOutline = DeployFunction();
+			FontDictionary = DeployFunction();
 		}
 		#endregion
 
@@ -544,7 +544,7 @@ namespace Mivoza.Pdf.Graphics
 				if(fontFace != value)
 				{
 					fontFace = value;									
-					InsertOutline = DeployFunction();
+					FontDictionary = DeployFunction();
 				}
 			}
 		}
@@ -768,7 +768,7 @@ namespace Mivoza.Pdf.Graphics
 		}
 
 		#region Protected and internal members
-		internal override double SplitToolbox(char symbol)
+		internal override double GetCharacterWidth(char symbol)
 		{
 			// Without an internal font, a width is read from the face's table using the first
 			// encoded byte; any later bytes are ignored.
@@ -777,10 +777,10 @@ namespace Mivoza.Pdf.Graphics
 				byte[] c = PageService.ChangePciture.Encode(symbol.ToString());
 				return MemoryScope.managerInstance[(int)fontFace][c[0]];
 			}
-			return internalFont.SplitToolbox(symbol);
+			return internalFont.GetCharacterWidth(symbol);
 		}
 
-		internal override double CloseResource
+		internal override double CapHeight
 		{
 			get
 			{
@@ -791,11 +791,11 @@ namespace Mivoza.Pdf.Graphics
 					return Size * MemoryScope.namesList[(int)fontFace] / 1000.0;
 				}
 				internalFont.Size = Size;
-				return internalFont.CloseResource;
+				return internalFont.CapHeight;
 			}
 		}
 	
-		internal override double BuildDrive
+		internal override double LineHeight
 		{
 			get
 			{
@@ -804,7 +804,7 @@ namespace Mivoza.Pdf.Graphics
 					return Size;
 				}
 				internalFont.Size = Size;
-				return internalFont.BuildDrive;
+				return internalFont.LineHeight;
 			}
 		}
 
@@ -847,7 +847,7 @@ namespace Mivoza.Pdf.Graphics
 			else
 			{
 				internalFont = new DialogResolver(fontFace, Size);
-				toReturn = internalFont.InsertOutline as PdfCosDictionaryContainer;
+				toReturn = internalFont.FontDictionary as PdfCosDictionaryContainer;
 
 				encoding = new DockingPaneTree();
 			}

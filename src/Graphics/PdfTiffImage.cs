@@ -135,10 +135,10 @@ namespace Mivoza.Pdf.Graphics
 					}
 					// The whole image dictionary is replaced by the one for the selected frame, so
 					// any Width or Height set earlier is discarded.
-					SplitSelection = frame.CreateImage();
+					CosStream = frame.CreateImage();
 					// The color space is rebuilt from the new frame's dictionary so that it
 					// matches the frame.
-					colorSpace = PdfColorSpace.CreateFromCosColorSpace(SplitSelection[PdfNames.ColorSpace]);
+					colorSpace = PdfColorSpace.CreateFromCosColorSpace(CosStream[PdfNames.ColorSpace]);
 				}
 			}
 		}
@@ -150,7 +150,7 @@ namespace Mivoza.Pdf.Graphics
 		{
 			get
 			{
-				return SplitSelection.GetIntegerOrDefault(PdfNames.Width, 0);
+				return CosStream.GetIntegerOrDefault(PdfNames.Width, 0);
 			}
 			set
 			{
@@ -158,7 +158,7 @@ namespace Mivoza.Pdf.Graphics
 				{
 					throw new ArgumentOutOfRangeException("Width", "Image width cannot be less or equal to zero.");
 				}
-				SplitSelection[PdfNames.Width] = new PdfCosNumber((double)value);
+				CosStream[PdfNames.Width] = new PdfCosNumber((double)value);
 			}
 		}
 		
@@ -169,7 +169,7 @@ namespace Mivoza.Pdf.Graphics
 		{
 			get
 			{
-				return SplitSelection.GetIntegerOrDefault(PdfNames.Height, 0);
+				return CosStream.GetIntegerOrDefault(PdfNames.Height, 0);
 			}
 			set
 			{
@@ -177,7 +177,7 @@ namespace Mivoza.Pdf.Graphics
 				{
 					throw new ArgumentOutOfRangeException("Height", "Image height cannot be less or equal to zero.");
 				}
-				SplitSelection[PdfNames.Height] = new PdfCosNumber((double)value);
+				CosStream[PdfNames.Height] = new PdfCosNumber((double)value);
 			}
 		}
 		

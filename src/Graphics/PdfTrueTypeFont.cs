@@ -29,8 +29,8 @@ namespace Mivoza.Pdf.Graphics
         internal PdfTrueTypeFont(PdfCosDictionary fontDictionary, bool loadFontFile)
             : base()
         {
-            InsertOutline = fontDictionary;
-            PdfCosDictionary descriptor = InsertOutline[PdfNames.FontDescriptor] as PdfCosDictionary;
+            FontDictionary = fontDictionary;
+            PdfCosDictionary descriptor = FontDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
             if (descriptor != null)
             {
                 PdfCosStream fontFileStream = descriptor[PdfNames.FontFile2] as PdfCosStream;
@@ -78,7 +78,7 @@ namespace Mivoza.Pdf.Graphics
         {
             Size = font.Size;
             fontFile = font.TestConnection;
-            InsertOutline = font.InsertOutline;
+            FontDictionary = font.FontDictionary;
             fontMetrics = font.fontMetrics;
         }
         internal PdfTrueTypeFont(Stream stream, int fontIndex, double size, bool embed, bool composite)
@@ -107,19 +107,19 @@ namespace Mivoza.Pdf.Graphics
                     fontFile.DisableAction = isEmbedded;
                     if (!isEmbedded)
                     {
-                        string baseFontName = InsertOutline.GetStringOrDefault(XmlFileSite.SaveToolbox(176767), string.Empty);
+                        string baseFontName = FontDictionary.GetStringOrDefault(XmlFileSite.SaveToolbox(176767), string.Empty);
                         int separatorIndex = baseFontName.IndexOf(XmlFileSite.SaveToolbox(164103));
                         if (separatorIndex >= 0)
                         {
                             baseFontName = XmlFileSite.SaveToolbox(330) + baseFontName.Substring(separatorIndex + 1);
                         }
-                        InsertOutline[PdfNames.BaseFont] = new PdfCosName(baseFontName);
-                        InsertOutline[PdfNames.Name] = new PdfCosName(baseFontName);
+                        FontDictionary[PdfNames.BaseFont] = new PdfCosName(baseFontName);
+                        FontDictionary[PdfNames.Name] = new PdfCosName(baseFontName);
                     }
                 }
             }
         }
-        internal override double CloseResource
+        internal override double CapHeight
         {
             get
             {
@@ -130,11 +130,11 @@ namespace Mivoza.Pdf.Graphics
                 // opposite order from ToolboxInfo.CloseResource.
                 if (SplitCommand)
                 {
-                    descriptor = InsertOutline[PdfNames.FontDescriptor] as PdfCosDictionary;
+                    descriptor = FontDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
                 }
                 else
                 {
-                    PdfCosArray descendantFonts = InsertOutline[PdfNames.DescendantFonts] as PdfCosArray;
+                    PdfCosArray descendantFonts = FontDictionary[PdfNames.DescendantFonts] as PdfCosArray;
                     PdfCosDictionary descendantFont = descendantFonts[0] as PdfCosDictionary;
                     descriptor = descendantFont[PdfNames.FontDescriptor] as PdfCosDictionary;
                 }
@@ -150,7 +150,7 @@ namespace Mivoza.Pdf.Graphics
                 return Size * height / 1000;
             }
         }
-        internal override double BuildDrive
+        internal override double LineHeight
         {
             get
             {
@@ -176,7 +176,7 @@ namespace Mivoza.Pdf.Graphics
             {
                 // This check decides between the single-byte path and the two-byte glyph path in
                 // every encoding method.
-                return InsertOutline.GetStringOrDefault(XmlFileSite.SaveToolbox(471), string.Empty) == XmlFileSite.SaveToolbox(183946);
+                return FontDictionary.GetStringOrDefault(XmlFileSite.SaveToolbox(471), string.Empty) == XmlFileSite.SaveToolbox(183946);
             }
         }
         private void InitializeFromFontFile(bool embed, bool composite)
@@ -188,7 +188,7 @@ namespace Mivoza.Pdf.Graphics
             enableTextCopy = true;
             fontFile.DetachStream();
             fontName = fontFile.SplitToolbox;
-            InsertOutline = fontFile.EnableGroup(embed, composite);
+            FontDictionary = fontFile.EnableGroup(embed, composite);
             LoadFontMetrics();
         }
         private void LoadFontMetrics()
@@ -196,10 +196,10 @@ namespace Mivoza.Pdf.Graphics
             // LoadWidths needs either Widths or a descendant W array. With neither present,
             // descendantWidths stays null and reading its Length throws.
             LoadWidths();
-            PdfCosDictionary descriptor = InsertOutline[PdfNames.FontDescriptor] as PdfCosDictionary;
+            PdfCosDictionary descriptor = FontDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
             if (descriptor == null)
             {
-                PdfCosArray descendantFonts = InsertOutline[PdfNames.DescendantFonts] as PdfCosArray;
+                PdfCosArray descendantFonts = FontDictionary[PdfNames.DescendantFonts] as PdfCosArray;
                 if (descendantFonts != null)
                 {
                     PdfCosDictionary descendantFont = descendantFonts[0] as PdfCosDictionary;
@@ -233,10 +233,10 @@ namespace Mivoza.Pdf.Graphics
         {
             List<ushort> ranges = new List<ushort>();
             PdfCosArray descendantWidths = null;
-            PdfCosArray widths = InsertOutline[PdfNames.Widths] as PdfCosArray;
+            PdfCosArray widths = FontDictionary[PdfNames.Widths] as PdfCosArray;
             if (widths == null)
             {
-                PdfCosArray descendantFonts = InsertOutline[PdfNames.DescendantFonts] as PdfCosArray;
+                PdfCosArray descendantFonts = FontDictionary[PdfNames.DescendantFonts] as PdfCosArray;
                 if (descendantFonts != null)
                 {
                     PdfCosDictionary descendantFont = descendantFonts[0] as PdfCosDictionary;
@@ -251,7 +251,7 @@ namespace Mivoza.Pdf.Graphics
                 // Widths is indexed from the dictionary's first-code entry (0 if absent), and each
                 // width becomes a one-code range. First code 32 with [250 333] gives (32,32,250)
                 // and (33,33,333).
-                int code = InsertOutline.GetIntegerOrDefault(XmlFileSite.SaveToolbox(179048), 0);
+                int code = FontDictionary.GetIntegerOrDefault(XmlFileSite.SaveToolbox(179048), 0);
                 for (int index = 0; index < widths.Length; index++)
                 {
                     double width = widths.GetElementAsNumber(index);
@@ -306,10 +306,10 @@ namespace Mivoza.Pdf.Graphics
             // The clone is built from the same dictionary without loading the program. If this
             // font has no file yet, one is loaded from FontFile2 or from ProcessDomain and kept on
             // this font too.
-            PdfTrueTypeFont clone = new PdfTrueTypeFont(InsertOutline, false);
+            PdfTrueTypeFont clone = new PdfTrueTypeFont(FontDictionary, false);
             if (fontFile == null)
             {
-                PdfCosDictionary descriptor = InsertOutline[PdfNames.FontDescriptor] as PdfCosDictionary;
+                PdfCosDictionary descriptor = FontDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
                 if (descriptor != null)
                 {
                     PdfCosStream fontFileStream = descriptor[PdfNames.FontFile2] as PdfCosStream;
@@ -333,7 +333,7 @@ namespace Mivoza.Pdf.Graphics
                 // The clone gets a fresh dictionary from the font file, with both embed and
                 // composite true. Without a descriptor or file, the clone keeps the parsed
                 // dictionary.
-                clone.InsertOutline = fontFile.EnableGroup(true, true);
+                clone.FontDictionary = fontFile.EnableGroup(true, true);
                 clone.Size = Size;
                 clone.LoadFontMetrics();
             }
@@ -455,7 +455,7 @@ namespace Mivoza.Pdf.Graphics
                     // Spare width is shared across the spaces in 1000ths of the size. Width 100, a
                     // DisconnectPackage result of 88, 3 spaces and size 10 give 1000*12/3/10 =
                     // 400. If the text is wider, the value is negative.
-                    wordSpacing = 1000 * (width - DisconnectPackage(text)) / spaceCount / Size;
+                    wordSpacing = 1000 * (width - GetTextWidth(text)) / spaceCount / Size;
                     spacing = string.Format(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(267813), wordSpacing);
                 }
                 builder = new StringBuilder(XmlFileSite.SaveToolbox(35826));
@@ -486,7 +486,7 @@ namespace Mivoza.Pdf.Graphics
             fontFile.ShowProject(glyphs);
             if (!SplitCommand)
             {
-                PdfCosArray descendantFonts = InsertOutline[PdfNames.DescendantFonts] as PdfCosArray;
+                PdfCosArray descendantFonts = FontDictionary[PdfNames.DescendantFonts] as PdfCosArray;
                 PdfCosDictionary descendantFont = descendantFonts[0] as PdfCosDictionary;
                 PdfCosArray widths = descendantFont[PdfNames.W] as PdfCosArray;
                 for (int i = 0; i < glyphs.Length; i++)
@@ -539,7 +539,7 @@ namespace Mivoza.Pdf.Graphics
                 }
             }
         }
-        internal override void QuoteForm(string text)
+        internal override void UpdateTextSubset(string text)
         {
             List<int> glyphs = new List<int>();
             for (int i = 0; i < text.Length; i++)
@@ -592,13 +592,13 @@ namespace Mivoza.Pdf.Graphics
         public void UpdateCharsSubset(char[] chars)
         {
             string text = new string(chars);
-            QuoteForm(text);
+            UpdateTextSubset(text);
         }
         public void UpdateGlyphsSubset(int[] glyphs)
         {
             CloseAssembly(glyphs);
         }
-        internal override double SplitToolbox(char charCode)
+        internal override double GetCharacterWidth(char charCode)
         {
             double width = 0;
             if (fontFile != null)

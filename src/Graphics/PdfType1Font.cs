@@ -31,14 +31,14 @@ namespace Mivoza.Pdf.Graphics
                 metrics = reader.Read(metricsStream);
             }
 
-            InsertOutline = CreateCosDictionary(metrics, embed ? fontStream : null);
+            FontDictionary = CreateCosDictionary(metrics, embed ? fontStream : null);
 
             LoadFontMetrics();
         }
 
         internal PdfType1Font(PdfCosDictionary dictionary)
         {
-            InsertOutline = dictionary;
+            FontDictionary = dictionary;
 
             PdfCosArray widths = dictionary[PdfNames.Widths] as PdfCosArray;
             if (widths != null)
@@ -121,7 +121,7 @@ namespace Mivoza.Pdf.Graphics
                 PdfBlockStream encryptedStream = PfbFileReader.Read(fontStream, out lengths);
                 PdfCosStream type1FontProgramStream = new PdfCosStream();
 
-                type1FontProgramStream.InternalStream = ClientList.CloneDialog(encryptedStream);
+                type1FontProgramStream.InternalStream = ClientList.CompressFlate(encryptedStream);
                 encryptedStream.Dispose();
                 encryptedStream = null;
                 type1FontProgramStream[PdfNames.Filter] = PdfNames.FlateDecode;
@@ -150,7 +150,7 @@ namespace Mivoza.Pdf.Graphics
 
         private void LoadFontMetrics()
         {
-            PdfCosDictionary fontDescriptorDictionary = InsertOutline[PdfNames.FontDescriptor] as PdfCosDictionary;
+            PdfCosDictionary fontDescriptorDictionary = FontDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
             if (fontDescriptorDictionary != null)
             {
                 string fontName = DirectoryDictionary.SplitQueue(fontDescriptorDictionary.GetKeyValueAsString(PdfNames.FontName, XmlFileSite.SaveToolbox(330)).Substring(1));
@@ -190,12 +190,12 @@ namespace Mivoza.Pdf.Graphics
 
         #region Protected Properties
 
-        internal override double CloseResource
+        internal override double CapHeight
         {
             get
             {
                 double capHeight = 750;
-                PdfCosDictionary fontDescriptorDictionary = InsertOutline[PdfNames.FontDescriptor] as PdfCosDictionary;
+                PdfCosDictionary fontDescriptorDictionary = FontDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
                 capHeight = fontDescriptorDictionary.GetKeyValueAsNumber(PdfNames.CapHeight, -1.0);
                 if (capHeight < 0)
                 {
@@ -209,7 +209,7 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal override double BuildDrive
+        internal override double LineHeight
         {
             get
             {
@@ -229,7 +229,7 @@ namespace Mivoza.Pdf.Graphics
             return buffer;
         }
 
-        internal override double SplitToolbox(char c)
+        internal override double GetCharacterWidth(char c)
         {
             byte[] codes = PageService.ChangePciture.Encode(c.ToString());
             double width = 0;

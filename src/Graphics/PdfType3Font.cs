@@ -30,18 +30,18 @@ namespace Mivoza.Pdf.Graphics
                 name = "Type3Font";
             }
 
-            InsertOutline = new PdfCosDictionaryContainer();
+            FontDictionary = new PdfCosDictionaryContainer();
 
-            InsertOutline[PdfNames.Name] = new PdfCosName(XmlFileSite.SaveToolbox(330) + name);
-            InsertOutline[PdfNames.Type] = PdfNames.Font;
-            InsertOutline[PdfNames.Subtype] = PdfNames.Type3;
-            InsertOutline[PdfNames.FirstChar] = new PdfCosNumber(0);
-            InsertOutline[PdfNames.LastChar] = new PdfCosNumber(255);
-            InsertOutline[PdfNames.Widths] = new PdfCosArray(new double[256]);
+            FontDictionary[PdfNames.Name] = new PdfCosName(XmlFileSite.SaveToolbox(330) + name);
+            FontDictionary[PdfNames.Type] = PdfNames.Font;
+            FontDictionary[PdfNames.Subtype] = PdfNames.Type3;
+            FontDictionary[PdfNames.FirstChar] = new PdfCosNumber(0);
+            FontDictionary[PdfNames.LastChar] = new PdfCosNumber(255);
+            FontDictionary[PdfNames.Widths] = new PdfCosArray(new double[256]);
             FontBBox = new PdfStandardRectangle(0, 0, 0, 0);
             FontMatrix = new PdfMatrix(1, 0, 0, 1, 0, 0);
-            InsertOutline[PdfNames.Encoding] = CreateEncoding();
-            InsertOutline[PdfNames.CharProcs] = new PdfCosDictionaryContainer();
+            FontDictionary[PdfNames.Encoding] = CreateEncoding();
+            FontDictionary[PdfNames.CharProcs] = new PdfCosDictionaryContainer();
             glyphs = new PdfType3GlyphCollection(this);
         }
 
@@ -63,11 +63,11 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return (byte)InsertOutline.GetIntegerOrDefault(PdfNames.FirstChar, 0);
+                return (byte)FontDictionary.GetIntegerOrDefault(PdfNames.FirstChar, 0);
             }
             set
             {
-                InsertOutline[PdfNames.FirstChar] = new PdfCosNumber(value);
+                FontDictionary[PdfNames.FirstChar] = new PdfCosNumber(value);
             }
         }
 
@@ -78,11 +78,11 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return (byte)InsertOutline.GetIntegerOrDefault(PdfNames.LastChar, 255);
+                return (byte)FontDictionary.GetIntegerOrDefault(PdfNames.LastChar, 255);
             }
             set
             {
-                InsertOutline[PdfNames.LastChar] = new PdfCosNumber(value);
+                FontDictionary[PdfNames.LastChar] = new PdfCosNumber(value);
             }
         }
 
@@ -94,7 +94,7 @@ namespace Mivoza.Pdf.Graphics
             get
             {
                 double[] widths = null;
-                PdfCosArray widthsArray = InsertOutline[PdfNames.Widths] as PdfCosArray;
+                PdfCosArray widthsArray = FontDictionary[PdfNames.Widths] as PdfCosArray;
 
                 if (widthsArray != null)
                 {
@@ -110,7 +110,7 @@ namespace Mivoza.Pdf.Graphics
                     throw new ArgumentNullException("value");
                 }
 
-                InsertOutline[PdfNames.Widths] = new PdfCosArray(value);
+                FontDictionary[PdfNames.Widths] = new PdfCosArray(value);
             }
         }
 
@@ -123,7 +123,7 @@ namespace Mivoza.Pdf.Graphics
             {
                 PdfStandardRectangle rectangle = null;
 
-                PdfCosArray array = InsertOutline[PdfNames.FontBBox] as PdfCosArray;
+                PdfCosArray array = FontDictionary[PdfNames.FontBBox] as PdfCosArray;
 
                 if (array != null && array.Length >= 4)
                 {
@@ -139,7 +139,7 @@ namespace Mivoza.Pdf.Graphics
                     throw new ArgumentNullException("value");
                 }
 
-                InsertOutline[PdfNames.FontBBox] = value.Coordinates;
+                FontDictionary[PdfNames.FontBBox] = value.Coordinates;
             }
         }
 
@@ -152,7 +152,7 @@ namespace Mivoza.Pdf.Graphics
             {
                 PdfMatrix matrix = null;
 
-                PdfCosArray array = InsertOutline[PdfNames.FontMatrix] as PdfCosArray;
+                PdfCosArray array = FontDictionary[PdfNames.FontMatrix] as PdfCosArray;
 
                 if (array != null && array.Length >= 6)
                 {
@@ -168,7 +168,7 @@ namespace Mivoza.Pdf.Graphics
                     throw new ArgumentNullException("value");
                 }
                 
-                InsertOutline[PdfNames.FontMatrix] = new PdfCosArray(new double[] { value.M11, value.M12, value.M21, value.M22, value.TX, value.TY });
+                FontDictionary[PdfNames.FontMatrix] = new PdfCosArray(new double[] { value.M11, value.M12, value.M21, value.M22, value.TX, value.TY });
             }
         }
 
@@ -206,7 +206,7 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal override double CloseResource
+        internal override double CapHeight
         {
             get
             {
@@ -214,7 +214,7 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal override double BuildDrive
+        internal override double LineHeight
         {
             get { return Size; }
         }
@@ -226,7 +226,7 @@ namespace Mivoza.Pdf.Graphics
             return buffer;
         }
 
-        internal override double SplitToolbox(char c)
+        internal override double GetCharacterWidth(char c)
         {
             double width = 0;
             int index = (byte)c - FirstChar;

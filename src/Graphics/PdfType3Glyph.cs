@@ -68,32 +68,32 @@ namespace Mivoza.Pdf.Graphics
 			// appends after the d0 or d1 header written below.
 			this.graphics = new PdfGraphics(this);
 
-			this.graphics.ShowDatabase = contentStreamContainer as PdfCosStream;
+			this.graphics.ContentStream = contentStreamContainer as PdfCosStream;
 
 			// A fresh block stream replaces the stream's content, so the glyph operator is the
 			// first thing in it.
-			this.graphics.ShowDatabase.InternalStream = new PdfBlockStream();
+			this.graphics.ContentStream.InternalStream = new PdfBlockStream();
 
 			// d0 gives the advance width (and a zero vertical advance) and lets the glyph set its own colours; d1 adds a
 			// bounding box and requires the glyph to draw without colour operators.
 			if (coloredGlyph)
 			{
-				TreeNodeSerializer.ShowDatabase(this.graphics.ShowDatabase.InternalStream, new double[] { size.Width, 0 });
-				TreeNodeSerializer.OrderPlugin(this.graphics.ShowDatabase.InternalStream, "d0\n");
+				TreeNodeSerializer.ShowDatabase(this.graphics.ContentStream.InternalStream, new double[] { size.Width, 0 });
+				TreeNodeSerializer.OrderPlugin(this.graphics.ContentStream.InternalStream, "d0\n");
 			}
 			else
 			{
 				// Operands for d1 are width, vertical advance (always 0 here), then the box
 				// corners: a 10-wide glyph with an empty box writes "10 0 0 0 0 0 d1" when the
 				// rectangle's corners are zero.
-				TreeNodeSerializer.ShowDatabase(this.graphics.ShowDatabase.InternalStream, new double[] { size.Width, 0, bbox.LLX, bbox.LLY, bbox.URX, bbox.URY });
-				TreeNodeSerializer.OrderPlugin(this.graphics.ShowDatabase.InternalStream, "d1\n");
+				TreeNodeSerializer.ShowDatabase(this.graphics.ContentStream.InternalStream, new double[] { size.Width, 0, bbox.LLX, bbox.LLY, bbox.URX, bbox.URY });
+				TreeNodeSerializer.OrderPlugin(this.graphics.ContentStream.InternalStream, "d1\n");
 			}
 
 			// Clips all later drawing to the box from the origin to width by height, so strokes
 			// outside the glyph size are not shown.
-			PaneAttribute.ExtractProcess(this.graphics.ShowDatabase.InternalStream, 0, 0, size.Width, size.Height, 0);
-			TreeNodeSerializer.OrderPlugin(this.graphics.ShowDatabase.InternalStream, "W\nn\n");
+			PaneAttribute.ExtractProcess(this.graphics.ContentStream.InternalStream, 0, 0, size.Width, size.Height, 0);
+			TreeNodeSerializer.OrderPlugin(this.graphics.ContentStream.InternalStream, "W\nn\n");
 		}
 
 		internal byte Code

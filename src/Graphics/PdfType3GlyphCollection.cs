@@ -20,7 +20,7 @@ namespace Mivoza.Pdf.Graphics
 			// The font dictionary must already hold a CharProcs dictionary; otherwise the field is
 			// null and every later insert or remove throws.
 			this.type3Font = type3Font;
-			this.glyphsDictionary = this.type3Font.InsertOutline[PdfNames.CharProcs] as PdfCosDictionary;
+			this.glyphsDictionary = this.type3Font.FontDictionary[PdfNames.CharProcs] as PdfCosDictionary;
 		}
 
 		/// <summary>

@@ -71,7 +71,7 @@ namespace Mivoza.Pdf.Graphics
             string barcodeText = this.GetBarcodeText();
             if (this.barcodeTextPosition != PdfBarcodeTextPosition.None)
             {
-                row = this.font.DisconnectPackage(barcodeText);
+                row = this.font.GetTextWidth(barcodeText);
                 rect1 = this.font.Size;
             }
             if (this.backgroundColor != null)
@@ -79,7 +79,7 @@ namespace Mivoza.Pdf.Graphics
             double num1 = height - (double) (this.DetachFunction + this.CloseConfig) * this.xDimension;
             if (this.barcodeTextPosition != PdfBarcodeTextPosition.None && (this.barcodeTextPosition == PdfBarcodeTextPosition.Top || this.barcodeTextPosition == PdfBarcodeTextPosition.Bottom) && this.barcodeTextPosition == PdfBarcodeTextPosition.Top)
                 top = top + rect1 + 1.0;
-            double left = this.left + (double) this.AttachAssistant * this.xDimension;
+            double left = this.left + (double) this.LeftQuietZone * this.xDimension;
             for (int index = 0; index < barcodeSymbols.Length; ++index)
             {
                 // Each bar is yDimension long and xDimension thick, then one xDimension space: a

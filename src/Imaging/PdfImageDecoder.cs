@@ -16,7 +16,7 @@ namespace Mivoza.Pdf.Imaging
         {
         }
 
-        internal static PdfVisualImage UpdateResource(PdfCosStream imageObject, bool forceJpegDecoding)
+        internal static PdfVisualImage DecodeWithoutMask(PdfCosStream imageObject, bool forceJpegDecoding)
         {
             return Decode(imageObject, forceJpegDecoding, false);
         }
@@ -206,23 +206,23 @@ namespace Mivoza.Pdf.Imaging
 
                 if (filterName == XmlFileSite.SaveToolbox(140156) || filterName == XmlFileSite.SaveToolbox(140187))
                 {
-                    outputStream = ClientList.DetachMenu(outputStream);
+                    outputStream = ClientList.DecodeHex(outputStream);
                 }
                 else if (filterName == XmlFileSite.SaveToolbox(140196) || filterName == XmlFileSite.SaveToolbox(140225))
                 {
-                    outputStream = ClientList.OrderPlugin(outputStream);
+                    outputStream = ClientList.DecodeBase85(outputStream);
                 }
                 else if (filterName == XmlFileSite.SaveToolbox(283586) || filterName == XmlFileSite.SaveToolbox(283617))
                 {
-                    outputStream = ClientList.SaveToolbox(outputStream);
+                    outputStream = ClientList.DecodeRunLength(outputStream);
                 }
                 else if (filterName == XmlFileSite.SaveToolbox(140274) || filterName == XmlFileSite.SaveToolbox(140299))
                 {
-                    outputStream = ClientList.ShowDatabase(outputStream);
+                    outputStream = ClientList.DecompressFlate(outputStream);
                     PdfCosDictionary filterParams = decodeParams[i] as PdfCosDictionary;
                     if (filterParams != null)
                     {
-                        outputStream = ClientList.SelectClient(outputStream, filterParams);
+                        outputStream = ClientList.DecodePredictor(outputStream, filterParams);
                     }
                 }
                 else if (filterName == XmlFileSite.SaveToolbox(140306) || filterName == XmlFileSite.SaveToolbox(140337))

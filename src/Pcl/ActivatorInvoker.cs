@@ -8,7 +8,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// Shared instance.
 		/// </summary>
-		internal static readonly ActivatorInvoker ChangePciture = new ActivatorInvoker();
+		internal static readonly ActivatorInvoker Instance = new ActivatorInvoker();
 
 		/// <summary>
 		/// Characters of codes 128 to 255.

@@ -18,38 +18,38 @@ namespace Mivoza.Pdf.Pcl
          updateInProgress = new AspectSettings();
       }
 
-      internal string OrderPlugin
+      internal string Id
       {
          get { return lastKnownAction; }
          set { lastKnownAction = value; }
       }
 
-      public AspectSettings ConnectAddin
+      public AspectSettings Fields
       {
          get { return updateInProgress; }
       }
 
-      internal string SplitQueue
+      internal string FileName
       {
          get { return transformState; }
       }
-      internal static ActivatorStream ShowDatabase(Stream documentStream)
+      internal static ActivatorStream Load(Stream documentStream)
       {
-         return ShowDatabase(string.Empty, documentStream);
+         return Load(string.Empty, documentStream);
       }
 
       /// <summary>
       /// When id is non-null, CloneDialog runs even if parsing throws; the exception is still
       /// rethrown.
       /// </summary>
-      internal static ActivatorStream ShowDatabase(string id, Stream documentStream)
+      internal static ActivatorStream Load(string id, Stream documentStream)
       {
          var writer = new ActivatorStream();
-         writer.OrderPlugin = id;
+         writer.Id = id;
 
          try
          {
-            writer.SelectClient(documentStream);
+            writer.Parse(documentStream);
          }
          catch
          {
@@ -75,7 +75,7 @@ namespace Mivoza.Pdf.Pcl
       /// The start position is captured before the parser reads, so the parser can work relative to
       /// where the data begins.
       /// </summary>
-      private void SelectClient(Stream documentStream)
+      private void Parse(Stream documentStream)
       {
          long streamPosition = documentStream.Position;
 
@@ -91,7 +91,7 @@ namespace Mivoza.Pdf.Pcl
             PdfCosArray fields = fdf[PdfNames.Fields] as PdfCosArray;
             if (fields != null)
             {
-               SplitSelection(fields, "", updateInProgress);
+               ReadFields(fields, "", updateInProgress);
             }
          }
 
@@ -107,16 +107,16 @@ namespace Mivoza.Pdf.Pcl
          }
       }
 
-      internal void SplitSelection(PdfCosArray fields, string id, AspectSettings values)
+      internal void ReadFields(PdfCosArray fields, string id, AspectSettings values)
       {
-         SplitSelection(fields, id, values, new List<PdfCosArray>());
+         ReadFields(fields, id, values, new List<PdfCosArray>());
       }
 
       /// <summary>
       /// ancestors holds the arrays currently being walked; an array already on that path is
       /// skipped, so a cyclic /Kids reference cannot recurse forever.
       /// </summary>
-      private void SplitSelection(PdfCosArray fields, string id, AspectSettings values, List<PdfCosArray> ancestors)
+      private void ReadFields(PdfCosArray fields, string id, AspectSettings values, List<PdfCosArray> ancestors)
       {
          foreach (PdfCosArray a in ancestors)
          {
@@ -145,7 +145,7 @@ namespace Mivoza.Pdf.Pcl
             bool hasKids = kids != null && kids.Length != 0;
             if (hasKids)
             {
-               SplitSelection(kids, n, values, ancestors);
+               ReadFields(kids, n, values, ancestors);
             }
             else
             {

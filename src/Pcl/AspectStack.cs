@@ -24,7 +24,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// True for the hexadecimal digits 0-9, A-F and a-f.
         /// </summary>
-        internal static bool SaveToolbox(int character)
+        internal static bool IsHexDigit(int character)
         {
             return (character >= '0' && character <= '9') || (character >= 'A' && character <= 'F') || (character >= 'a' && character <= 'f');
         }
@@ -32,7 +32,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Returns the value of a hexadecimal digit; 0 for any other character.
         /// </summary>
-        internal static int DetachMenu(int character)
+        internal static int GetHexDigitValue(int character)
         {
             if (character >= '0' && character <= '9')
             {
@@ -52,7 +52,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Skips white space and comments, leaving the stream at the first byte of the next token.
         /// </summary>
-        internal void ConnectAddin()
+        internal void SkipWhiteSpaceAndComments()
         {
             int current = stream.Peek();
             while (current != -1)
@@ -84,7 +84,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal int ListResource(byte[] buffer, out DatabaseQueue type)
         {
-            ConnectAddin();
+            SkipWhiteSpaceAndComments();
             int current = stream.Peek();
             if (current == -1)
             {
@@ -229,10 +229,10 @@ namespace Mivoza.Pdf.Pcl
             while (current != -1 && !DirectoryDictionary.DetachMenu(current) && !DirectoryDictionary.OrderPlugin(current) && current != '%')
             {
                 stream.ReadByte();
-                if (current == '#' && SaveToolbox(stream.Peek()))
+                if (current == '#' && IsHexDigit(stream.Peek()))
                 {
-                    int high = DetachMenu(stream.ReadByte());
-                    current = SaveToolbox(stream.Peek()) ? (high << 4) | DetachMenu(stream.ReadByte()) : high;
+                    int high = GetHexDigitValue(stream.ReadByte());
+                    current = IsHexDigit(stream.Peek()) ? (high << 4) | GetHexDigitValue(stream.ReadByte()) : high;
                 }
                 if (length < buffer.Length)
                 {
@@ -250,19 +250,19 @@ namespace Mivoza.Pdf.Pcl
             int current;
             while ((current = stream.ReadByte()) != -1 && current != '>')
             {
-                if (!SaveToolbox(current))
+                if (!IsHexDigit(current))
                 {
                     continue;
                 }
                 if (high < 0)
                 {
-                    high = DetachMenu(current);
+                    high = GetHexDigitValue(current);
                 }
                 else
                 {
                     if (length < buffer.Length)
                     {
-                        buffer[length++] = (byte)((high << 4) | DetachMenu(current));
+                        buffer[length++] = (byte)((high << 4) | GetHexDigitValue(current));
                     }
                     high = -1;
                 }

@@ -12,7 +12,7 @@ namespace Mivoza.Pdf.Pcl
         /// box (or the media box if there is none) and the page rotation applied. The input point
         /// is not modified.
         /// </summary>
-        internal static PdfPoint UpdateResource(PdfPoint point, PdfPage page)
+        internal static PdfPoint ConvertStandardPointToVisualPoint(PdfPoint point, PdfPage page)
         {
             PdfStandardRectangle _cb = page.CropBox;
 
@@ -20,7 +20,7 @@ namespace Mivoza.Pdf.Pcl
                 _cb = page.MediaBox;
 
             PdfPoint _p = new PdfPoint(point.x, point.y);
-            UpdateResource(_p, _cb.LLX, _cb.LLY, _cb.URX, _cb.URY, page.Rotation);
+            ConvertStandardPointToVisualPoint(_p, _cb.LLX, _cb.LLY, _cb.URX, _cb.URY, page.Rotation);
 
             return _p;
         }
@@ -28,7 +28,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Rotations other than 0, ±90, ±180 and ±270 leave both coordinates at 0.
         /// </summary>
-        internal static void UpdateResource(PdfPoint point, double left, double bottom, double right, double top, int rotation)
+        internal static void ConvertStandardPointToVisualPoint(PdfPoint point, double left, double bottom, double right, double top, int rotation)
         {
             double _x = 0;
             double _y = 0;
@@ -68,7 +68,7 @@ namespace Mivoza.Pdf.Pcl
         /// Inverse of UpdateResource: it maps a visual-space point back into page space using the
         /// same box and rotation cases. Each case must stay the mirror of the matching case above.
         /// </summary>
-        internal static PdfPoint SaveToolbox(PdfPoint point, PdfPage page)
+        internal static PdfPoint ConvertVisualPointToStandardPoint(PdfPoint point, PdfPage page)
         {
             double _x = 0;
             double _y = 0;
@@ -118,10 +118,10 @@ namespace Mivoza.Pdf.Pcl
         /// Both corners are transformed separately. Min and Abs normalize the result, because
         /// rotation can swap which corner ends up at the upper left.
         /// </summary>
-        internal static PdfVisualRectangle DetachMenu(PdfStandardRectangle rectangle, PdfPage page)
+        internal static PdfVisualRectangle ConvertStandardRectangleToVisualRectangle(PdfStandardRectangle rectangle, PdfPage page)
         {
-            PdfPoint _ll = UpdateResource(rectangle.LL, page);
-            PdfPoint _ur = UpdateResource(rectangle.UR, page);
+            PdfPoint _ll = ConvertStandardPointToVisualPoint(rectangle.LL, page);
+            PdfPoint _ur = ConvertStandardPointToVisualPoint(rectangle.UR, page);
 
             double _posX = Math.Min(_ll.X, _ur.X);
             double _posY = Math.Min(_ll.Y, _ur.Y);
@@ -137,10 +137,10 @@ namespace Mivoza.Pdf.Pcl
         /// The visual top-left and bottom-right corners become the page-space corners. The result
         /// is not normalized, so after rotation LL may lie above or right of UR.
         /// </summary>
-        internal static PdfStandardRectangle OrderPlugin(PdfVisualRectangle rectangle, PdfPage page)
+        internal static PdfStandardRectangle ConvertVisualRectangleToStandardRectangle(PdfVisualRectangle rectangle, PdfPage page)
         {
-            PdfPoint _ll = SaveToolbox(new PdfPoint(rectangle.Left, rectangle.Top), page);
-            PdfPoint _ur = SaveToolbox(new PdfPoint(rectangle.Left + rectangle.Width, rectangle.Top + rectangle.Height), page);
+            PdfPoint _ll = ConvertVisualPointToStandardPoint(new PdfPoint(rectangle.Left, rectangle.Top), page);
+            PdfPoint _ur = ConvertVisualPointToStandardPoint(new PdfPoint(rectangle.Left + rectangle.Width, rectangle.Top + rectangle.Height), page);
             PdfStandardRectangle _rect = new PdfStandardRectangle(_ll.X, _ll.Y, _ur.X, _ur.Y);
             return _rect;
         }
@@ -150,7 +150,7 @@ namespace Mivoza.Pdf.Pcl
         /// recursion so that shared or cyclic resource dictionaries are processed only once. The
         /// marker is removed at the end.
         /// </summary>
-        internal static void ConnectAddin(PdfCosDictionary resources)
+        internal static void EmbedFonts(PdfCosDictionary resources)
         {
             if (resources[XmlFileSite.SaveToolbox(286579)] != null)
                 return;
@@ -222,7 +222,7 @@ namespace Mivoza.Pdf.Pcl
                                 _dictFontInfo[PdfNames.FontName] = new PdfCosName(_fontName);
 
                                 PdfCosStream _fontFile = new PdfCosStream();
-                                _fontFile.InternalStream = ClientList.CloneDialog(_cosStream);
+                                _fontFile.InternalStream = ClientList.CompressFlate(_cosStream);
                                 _fontFile[PdfNames.Filter] = PdfNames.FlateDecode;
                                 // Length1 records the size of the font data before compression by
                                 // CloneDialog.
@@ -234,7 +234,7 @@ namespace Mivoza.Pdf.Pcl
                                 if (_dictFontInfo[XmlFileSite.SaveToolbox(177451)] != null)
                                 {
                                     PdfCosStream _cid = new PdfCosStream();
-                                    _cid.InternalStream = ClientList.CloneDialog(_cidSet);
+                                    _cid.InternalStream = ClientList.CompressFlate(_cidSet);
                                     _cid[PdfNames.Filter] = PdfNames.FlateDecode;
                                     _dictFontInfo[PdfNames.CIDSet] = _cid;
                                 }
@@ -266,7 +266,7 @@ namespace Mivoza.Pdf.Pcl
                             PdfCosDictionary _formResourceDict = _formDict[PdfNames.Resources] as PdfCosDictionary;
 
                             if (_formResourceDict != null)
-                                ConnectAddin(_formResourceDict);
+                                EmbedFonts(_formResourceDict);
                         }
                     }
                 }
@@ -283,25 +283,25 @@ namespace Mivoza.Pdf.Pcl
         /// applied after the first, so on a name clash its entry wins. ProcSet is always replaced
         /// with a fixed array.
         /// </summary>
-        internal static PdfCosDictionary SplitQueue(PdfCosDictionary firstResources, PdfCosDictionary secondResources)
+        internal static PdfCosDictionary MergeResources(PdfCosDictionary firstResources, PdfCosDictionary secondResources)
         {
             PdfCosDictionary _res = new PdfCosDictionary();
 
-            SplitQueue(XmlFileSite.SaveToolbox(179189), _res, firstResources); //	Properties
-            SplitQueue(XmlFileSite.SaveToolbox(184740), _res, firstResources); //	ExtGState
-            SplitQueue(XmlFileSite.SaveToolbox(178872), _res, firstResources); //	ColorSpace
-            SplitQueue(XmlFileSite.SaveToolbox(183036), _res, firstResources); //	Pattern
-            SplitQueue(XmlFileSite.SaveToolbox(32670), _res, firstResources); //	Shading
-            SplitQueue(XmlFileSite.SaveToolbox(182047), _res, firstResources); //	Font
-            SplitQueue(XmlFileSite.SaveToolbox(140133), _res, firstResources); //	XObject
+            MergeResourceCategory(XmlFileSite.SaveToolbox(179189), _res, firstResources); //	Properties
+            MergeResourceCategory(XmlFileSite.SaveToolbox(184740), _res, firstResources); //	ExtGState
+            MergeResourceCategory(XmlFileSite.SaveToolbox(178872), _res, firstResources); //	ColorSpace
+            MergeResourceCategory(XmlFileSite.SaveToolbox(183036), _res, firstResources); //	Pattern
+            MergeResourceCategory(XmlFileSite.SaveToolbox(32670), _res, firstResources); //	Shading
+            MergeResourceCategory(XmlFileSite.SaveToolbox(182047), _res, firstResources); //	Font
+            MergeResourceCategory(XmlFileSite.SaveToolbox(140133), _res, firstResources); //	XObject
 
-            SplitQueue(XmlFileSite.SaveToolbox(179189), _res, secondResources);
-            SplitQueue(XmlFileSite.SaveToolbox(184740), _res, secondResources);
-            SplitQueue(XmlFileSite.SaveToolbox(178872), _res, secondResources);
-            SplitQueue(XmlFileSite.SaveToolbox(183036), _res, secondResources);
-            SplitQueue(XmlFileSite.SaveToolbox(32670), _res, secondResources);
-            SplitQueue(XmlFileSite.SaveToolbox(182047), _res, secondResources);
-            SplitQueue(XmlFileSite.SaveToolbox(140133), _res, secondResources);
+            MergeResourceCategory(XmlFileSite.SaveToolbox(179189), _res, secondResources);
+            MergeResourceCategory(XmlFileSite.SaveToolbox(184740), _res, secondResources);
+            MergeResourceCategory(XmlFileSite.SaveToolbox(178872), _res, secondResources);
+            MergeResourceCategory(XmlFileSite.SaveToolbox(183036), _res, secondResources);
+            MergeResourceCategory(XmlFileSite.SaveToolbox(32670), _res, secondResources);
+            MergeResourceCategory(XmlFileSite.SaveToolbox(182047), _res, secondResources);
+            MergeResourceCategory(XmlFileSite.SaveToolbox(140133), _res, secondResources);
 
             PdfCosArray _procSet = new PdfCosArray();
 
@@ -319,7 +319,7 @@ namespace Mivoza.Pdf.Pcl
         /// A category that is missing in the source adds nothing. A category that is present
         /// creates the target sub-dictionary even when the source entry is not a dictionary.
         /// </summary>
-        private static void SplitQueue(string resourceType, PdfCosDictionary target, PdfCosDictionary source)
+        private static void MergeResourceCategory(string resourceType, PdfCosDictionary target, PdfCosDictionary source)
         {
             if (source == null || source[resourceType] == null)
                 return;

@@ -25,7 +25,7 @@ namespace Mivoza.Pdf.Pcl
         /// Swapped to a form's resources while that form is parsed and restored afterwards by the
         /// parser.
         /// </summary>
-        internal PdfCosDictionary CloneDialog
+        internal PdfCosDictionary Resources
         {
             get
             {
@@ -42,7 +42,7 @@ namespace Mivoza.Pdf.Pcl
         /// Keyed by the font dictionary object itself, so two equal fonts held in different
         /// dictionaries get separate entries.
         /// </summary>
-        internal Dictionary<PdfCosDictionary, PdfTextDecoder> SelectClient
+        internal Dictionary<PdfCosDictionary, PdfTextDecoder> FontEncodings
         {
             get
             {
@@ -51,7 +51,7 @@ namespace Mivoza.Pdf.Pcl
         }
         private Dictionary<PdfCosDictionary, PdfTextDecoder> fontEncodings;
 
-        internal Dictionary<PdfCosDictionary, PdfFontMetrics> SplitSelection
+        internal Dictionary<PdfCosDictionary, PdfFontMetrics> FontMetrics
         {
             get
             {

@@ -13,7 +13,7 @@ namespace Mivoza.Pdf.Pcl
         }
 
         //the encodation of the data, under the name the barcode calls
-        internal override byte[] UpdateResource(byte[] data)
+        internal override byte[] EncodeToCodewords(byte[] data)
         {
             return Encode(data);
         }

@@ -11,7 +11,7 @@ namespace Mivoza.Pdf.Pcl
         /// Returns the local time zone offset that applies at the given moment, so the result
         /// follows daylight saving rules.
         /// </summary>
-        internal static TimeSpan UpdateResource(DateTime dateTime)
+        internal static TimeSpan GetUtcOffset(DateTime dateTime)
         {
             return TimeZoneInfo.Local.GetUtcOffset(dateTime);
         }

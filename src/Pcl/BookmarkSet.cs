@@ -20,17 +20,17 @@ namespace Mivoza.Pdf.Pcl
 			timerCount = new RegistryTable();
 		}
 
-		internal PdfStream OrderPlugin 
+		internal PdfStream Stream 
 		{
 			get { return optionsSet; }
 		}
 
-		internal AspectStack ConnectAddin 
+		internal AspectStack Tokenizer 
 		{
 			get { return managerInstance; }
 		}
 	
-		internal PdfSecurityHandler SplitQueue
+		internal PdfSecurityHandler SecurityHandler
 		{
 			get 
 			{	
@@ -40,7 +40,7 @@ namespace Mivoza.Pdf.Pcl
 			set { timerCount = value; }
 		}
 				
-		internal PdfCosArray ShowDatabase(byte[] optionsSet, long managerInstance, int timerCount)
+		internal PdfCosArray ParseArray(byte[] optionsSet, long managerInstance, int timerCount)
 		{
 			int param1 = 0;
 			int param2 = 0;
@@ -99,7 +99,7 @@ namespace Mivoza.Pdf.Pcl
 
 					case DatabaseQueue.firstLine: // start PDF array
 						{
-							PdfCosArray ar = ShowDatabase(optionsSet, managerInstance, timerCount);
+							PdfCosArray ar = ParseArray(optionsSet, managerInstance, timerCount);
 
 							if (ar == null) return null;
                             ret.Add(ar);
@@ -109,7 +109,7 @@ namespace Mivoza.Pdf.Pcl
 
 					case DatabaseQueue.parentLock: // start PDF dictionary
 						{
-							PdfCosDictionary dict = CloneDialog(optionsSet, managerInstance, timerCount);
+							PdfCosDictionary dict = ParseDictionary(optionsSet, managerInstance, timerCount);
 							if (dict == null) return null;
 
 							ret.Add(dict);
@@ -161,13 +161,13 @@ namespace Mivoza.Pdf.Pcl
 			return null;
 		}
 
-		internal PdfCosDictionary CloneDialog(byte[] optionsSet, long managerInstance, int timerCount)
+		internal PdfCosDictionary ParseDictionary(byte[] optionsSet, long managerInstance, int timerCount)
 		{
-			Dictionary<PdfCosName, PdfCosObject> dict = SelectClient(optionsSet, managerInstance, timerCount);
+			Dictionary<PdfCosName, PdfCosObject> dict = ParseDictionaryEntries(optionsSet, managerInstance, timerCount);
 			return new PdfCosDictionary(dict);
 		}
 
-		internal Dictionary<PdfCosName, PdfCosObject> SelectClient(byte[] optionsSet, long managerInstance, int timerCount)
+		internal Dictionary<PdfCosName, PdfCosObject> ParseDictionaryEntries(byte[] optionsSet, long managerInstance, int timerCount)
 		{
 			DatabaseQueue op;
 			string key  = null;
@@ -202,12 +202,12 @@ namespace Mivoza.Pdf.Pcl
 					switch (op)
 					{
 						case DatabaseQueue.firstLine: // start of PDF array
-							val = ShowDatabase(optionsSet, managerInstance, timerCount);
+							val = ParseArray(optionsSet, managerInstance, timerCount);
 							if (val == null) return null;
 							break;
 
 						case DatabaseQueue.parentLock: // start PDF dictionary
-							val = CloneDialog(optionsSet, managerInstance, timerCount);
+							val = ParseDictionary(optionsSet, managerInstance, timerCount);
 							if (val == null) return null;
 							break;
 
@@ -288,7 +288,7 @@ namespace Mivoza.Pdf.Pcl
 			return null;
 		}
 
-		internal PdfCosObject SplitSelection(byte[] optionsSet, int managerInstance)
+		internal PdfCosObject ParseObject(byte[] optionsSet, int managerInstance)
 		{
 			DatabaseQueue op;
 			PdfCosObject ret = null;
@@ -300,12 +300,12 @@ namespace Mivoza.Pdf.Pcl
 			switch (op)
 			{
 				case DatabaseQueue.firstLine: // PDF array begin
-					ret = ShowDatabase(optionsSet, 0, 0);
+					ret = ParseArray(optionsSet, 0, 0);
 					if (ret == null) return null;
 					break;
 
 				case DatabaseQueue.parentLock: // PDF dictionary begin
-					Dictionary<PdfCosName, PdfCosObject> dict = SelectClient(optionsSet, 0, 0);
+					Dictionary<PdfCosName, PdfCosObject> dict = ParseDictionaryEntries(optionsSet, 0, 0);
 					if (dict == null) return null;
 					ret = new PdfCosDictionaryContainer(dict);
 					(ret as PdfCosDictionaryContainer).DisconnectPane = managerInstance;
@@ -377,12 +377,12 @@ namespace Mivoza.Pdf.Pcl
 			switch (op)
 			{
 				case DatabaseQueue.firstLine: // start of PDF array
-					ret = ShowDatabase(optionsSet, mgrnmb, timercnt);
+					ret = ParseArray(optionsSet, mgrnmb, timercnt);
 					if (ret == null) return null;
 					break;
 
 				case DatabaseQueue.parentLock: // start PDF dictionary
-					ret = CloneDialog(optionsSet, mgrnmb, timercnt);
+					ret = ParseDictionary(optionsSet, mgrnmb, timercnt);
 					if (ret == null) return null;
 					break;
 

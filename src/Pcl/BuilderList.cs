@@ -24,7 +24,7 @@ namespace Mivoza.Pdf.Pcl
 		/// </param>
 		/// <returns> true bit from underlying array
 		/// </returns>
-		internal int OrderPlugin(int index)
+		internal int GetBit(int index)
 		{
 			if (index < 0 || index >= sizeInBits)
 			{
@@ -36,12 +36,12 @@ namespace Mivoza.Pdf.Pcl
 			return (byteValue >> (7 - (index & 0x07))) & 0x01;
 		}
 		
-		internal int ConnectAddin()
+		internal int GetSizeInBits()
 		{
 			return sizeInBits;
 		}
 		
-		internal int SplitQueue()
+		internal int GetSizeInBytes()
 		{
 			// Rounds up: 9 bits use 2 bytes.
 			return (sizeInBits + 7) >> 3;
@@ -49,7 +49,7 @@ namespace Mivoza.Pdf.Pcl
 		
 		/// <param name="bit">bit to add
 		/// </param>
-		internal void ShowDatabase(int bit)
+		internal void AppendBit(int bit)
 		{
 			if (bit != 0 && bit != 1)
 			{
@@ -73,7 +73,7 @@ namespace Mivoza.Pdf.Pcl
 		/// </param>
 		/// <param name="numBits">the number of bits of value to add
 		/// </param>
-		internal void CloneDialog(int value, int numBits)
+		internal void AppendBits(int value, int numBits)
 		{
 			// Accepts at most 32 bits per call, the width of an int.
 			if (numBits < 0 || numBits > BuilderList.DefaultSize)
@@ -96,7 +96,7 @@ namespace Mivoza.Pdf.Pcl
 				else
 				{
 					int bit = (value >> (numBitsLeft - 1)) & 0x01;
-					ShowDatabase(bit);
+					AppendBit(bit);
 					numBitsLeft--;
 				}
 			}
@@ -106,11 +106,11 @@ namespace Mivoza.Pdf.Pcl
 		///  <summary> Add a BuilderList to the buffer.</summary>
 		/// <param name="bits">is the BuilderList
 		/// </param>
-		internal void SelectClient(BuilderList bits)
+		internal void AppendBitList(BuilderList bits)
 		{
-			for (int i = bits.ConnectAddin(), j = 0; j < i; j++)
+			for (int i = bits.GetSizeInBits(), j = 0; j < i; j++)
 			{
-				ShowDatabase(bits.OrderPlugin(j));
+				AppendBit(bits.GetBit(j));
 			}
 		}
 
@@ -118,7 +118,7 @@ namespace Mivoza.Pdf.Pcl
 		///  <summary> XOR the specified bits into the current bits</summary>
 		/// <param name="other">bits to xor into BuilderList
 		/// </param>
-		internal void SplitSelection(BuilderList other)
+		internal void Xor(BuilderList other)
 		{
 			// The byte count comes from this list; other must have at least that many bytes.
 			for (int sizeInBytes = (sizeInBits + 7) >> 3, i = 0; i < sizeInBytes; i++)
@@ -135,11 +135,11 @@ namespace Mivoza.Pdf.Pcl
 			System.Text.StringBuilder result = new System.Text.StringBuilder(sizeInBits);
 			for (int i = 0; i < sizeInBits; i++)
 			{
-				if (OrderPlugin(i) == 0)
+				if (GetBit(i) == 0)
 				{
 					result.Append('0');
 				}
-				else if (OrderPlugin(i) == 1)
+				else if (GetBit(i) == 1)
 				{
 					result.Append('1');
 				}

@@ -17,7 +17,7 @@ namespace Mivoza.Pdf.Pcl
         /// position block ending at "dataEnd", and a final block that must also end with "dataEnd".
         /// Any missing marker throws.
         /// </summary>
-        internal static DiskLoader UpdateResource(Stream stream)
+        internal static DiskLoader LoadGlyphMap(Stream stream)
         {
             StreamReader sr = new StreamReader(stream, Encoding.UTF8);
 

@@ -37,7 +37,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// The checksum of the data added so far.
         /// </summary>
-        internal int CloneDialog
+        internal int Checksum
         {
             get
             {

@@ -54,7 +54,7 @@ namespace Mivoza.Pdf.Pcl {
 
 				// Missing ca or CA keys keep the current alpha values because those are passed as
 				// the defaults.
-				var extGState = FindExtGStateInResources(connectionContent.CloneDialog, contentName);
+				var extGState = FindExtGStateInResources(connectionContent.Resources, contentName);
 
 				if (extGState != null) {
 					graphicsState.FillAlpha = extGState.GetKeyValueAsNumber(PdfNames.ca, graphicsState.FillAlpha);
@@ -186,7 +186,7 @@ namespace Mivoza.Pdf.Pcl {
 			if (op == PdfContentStreamOperatorType.DisplayXObject) {
 				var xObjectName = objectOperands[0] as PdfCosName;
 
-				var xObject = FindXObjectInResources(connectionContent.CloneDialog, xObjectName);
+				var xObject = FindXObjectInResources(connectionContent.Resources, xObjectName);
 
 				if (xObject != null) {
 					var subType = xObject.GetStringOrDefault(XmlFileSite.SaveToolbox(471), "");
@@ -265,13 +265,13 @@ namespace Mivoza.Pdf.Pcl {
 
 						// The form gets a Parent link to the current resources for the duration of
 						// its parse. It is cleared again at the end.
-						xObject[PdfNames.Parent] = connectionContent.CloneDialog;
+						xObject[PdfNames.Parent] = connectionContent.Resources;
 
 						// The shared context's resources are swapped to the form's own dictionary
 						// so that names inside the form resolve against it. They are put back once
 						// the nested parse returns.
-						var OriginalResources = connectionContent.CloneDialog;
-						connectionContent.CloneDialog = xObject;
+						var OriginalResources = connectionContent.Resources;
+						connectionContent.Resources = xObject;
 
 						formBuilder.Context = connectionContent;
 
@@ -288,7 +288,7 @@ namespace Mivoza.Pdf.Pcl {
 
 						xObject[PdfNames.Parent] = null;
 
-						connectionContent.CloneDialog = OriginalResources;
+						connectionContent.Resources = OriginalResources;
 
 						// In this mode the form's objects are wrapped in one group object that
 						// keeps its own matrix, bounds and transparency group.
@@ -345,7 +345,7 @@ namespace Mivoza.Pdf.Pcl {
 							var group = xObject[PdfNames.Group] as PdfCosDictionary;
 
 							if (group != null) {
-								formX.TransparencyGroup = PdfGroupXObject.DetachMenu(group);
+								formX.TransparencyGroup = PdfGroupXObject.CreateFromDictionary(group);
 							}
 
 							this.addressInitialized.Add(formX);
@@ -367,7 +367,7 @@ namespace Mivoza.Pdf.Pcl {
 			}
 
 			if (op == PdfContentStreamOperatorType.BeginImage) {
-				var imageDictionary = this.optionsSet.CloneDialog(this.workBuffer, 0L, 0);
+				var imageDictionary = this.optionsSet.ParseDictionary(this.workBuffer, 0L, 0);
 
 				var image = new PdfVisualImage();
 
@@ -405,7 +405,7 @@ namespace Mivoza.Pdf.Pcl {
 					image.DpiY = image.Height * 72 / image.DisplayHeight;
 				}
 
-				var inlineImage = HandleInlineImage(new PdfContentStreamContainer(connectionContent.CloneDialog as PdfCosDictionaryContainer), imageDictionary, connectionContent.EditBuilder);
+				var inlineImage = HandleInlineImage(new PdfContentStreamContainer(connectionContent.Resources as PdfCosDictionaryContainer), imageDictionary, connectionContent.EditBuilder);
 
 				// The parser hands on the data as it is encoded; it is decoded here through the
 				// filters, named in full or abbreviated, each with its parameters. If decoding
@@ -427,7 +427,7 @@ namespace Mivoza.Pdf.Pcl {
 						filterParms.Add(entry ?? PdfCosNull.Instance);
 					}
 
-					image.ImageStream = ClientList.UpdateResource(inlineImage.ImageStream, filters, filterParms);
+					image.ImageStream = ClientList.DecodeStream(inlineImage.ImageStream, filters, filterParms);
 					image.ColorSpace = inlineImage.ColorSpace;
 					image.BitsPerComponent = inlineImage.BitsPerComponent;
 				}
@@ -455,12 +455,12 @@ namespace Mivoza.Pdf.Pcl {
 			}
 
 			if (op == PdfContentStreamOperatorType.SetStrokeColorSpace) {
-				this.HandleSetStrokeColorSpace(graphicsState, connectionContent.CloneDialog, objectOperands[0] as PdfCosName);
+				this.HandleSetStrokeColorSpace(graphicsState, connectionContent.Resources, objectOperands[0] as PdfCosName);
 				return;
 			}
 
 			if (op == PdfContentStreamOperatorType.SetFillColorSpace) {
-				this.HandleSetFillColorSpace(graphicsState, connectionContent.CloneDialog, objectOperands[0] as PdfCosName);
+				this.HandleSetFillColorSpace(graphicsState, connectionContent.Resources, objectOperands[0] as PdfCosName);
 				return;
 			}
 
@@ -541,7 +541,7 @@ namespace Mivoza.Pdf.Pcl {
 				if (objectOperands.Count > 0) {
 					var shadingName = objectOperands[0] as PdfCosName;
 
-					var shadingDictionary = FindShadingInResources(connectionContent.CloneDialog, shadingName) as PdfCosDictionaryContainer;
+					var shadingDictionary = FindShadingInResources(connectionContent.Resources, shadingName) as PdfCosDictionaryContainer;
 
 					if (shadingDictionary != null) {
 						var shading = PdfShading.CreateFromDictionary(shadingDictionary);
@@ -681,7 +681,7 @@ namespace Mivoza.Pdf.Pcl {
 		/// Sets the stroke pen from the current stroke colour, width, caps, joins and dash. A
 		/// pattern colour space gets a pattern pen.
 		/// </summary>
-		private void AttachQueue(PdfGraphicsState optionsSet, PdfPathVisualObject managerInstance) {
+		private void SetStrokePen(PdfGraphicsState optionsSet, PdfPathVisualObject managerInstance) {
 			if (optionsSet.StrokeColorSpace.Type == PdfColorSpaceType.Pattern) {
 				managerInstance.Pen = new PdfPatternPen(optionsSet.StrokeColorSpace.CreateColor(optionsSet.StrokeColor) as PdfPatternColor, optionsSet.LineWidth);
 			}
@@ -723,7 +723,7 @@ namespace Mivoza.Pdf.Pcl {
 
 			item.PathItems = new PdfPathItemCollection(definition);
 
-			this.AttachQueue(optionsSet, item);
+			this.SetStrokePen(optionsSet, item);
 
 			item.CTM = new PdfMatrix(optionsSet.CTM);
 			item.GraphicsState = new PdfVisualObjectGraphicsState();
@@ -781,7 +781,7 @@ namespace Mivoza.Pdf.Pcl {
 			// fills.
 			item.FillMode = managerInstance == PdfContentStreamOperatorType.FillEvenOddStroke || managerInstance == PdfContentStreamOperatorType.CloseFillEvenOddStroke ? PdfFillMode.EvenOdd : PdfFillMode.NonZeroWinding;
 
-			this.AttachQueue(optionsSet, item);
+			this.SetStrokePen(optionsSet, item);
 
 			if (optionsSet.FillColorSpace.Type == PdfColorSpaceType.Pattern) {
 				item.Brush = new PdfPatternBrush(optionsSet.FillColorSpace.CreateColor(optionsSet.FillColor) as PdfPatternColor);

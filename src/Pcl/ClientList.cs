@@ -7,11 +7,11 @@ namespace Mivoza.Pdf.Pcl
 {
     class ClientList
     {
-        internal static PdfBlockStream UpdateResource(Stream optionsSet, PdfCosArray managerInstance, PdfCosArray timerCount)
+        internal static PdfBlockStream DecodeStream(Stream optionsSet, PdfCosArray managerInstance, PdfCosArray timerCount)
         {
-            return UpdateResource(optionsSet, managerInstance, timerCount, false);
+            return DecodeStream(optionsSet, managerInstance, timerCount, false);
         }
-        internal static PdfBlockStream UpdateResource(Stream optionsSet, PdfCosArray managerInstance, PdfCosArray timerCount, bool handlerSet)
+        internal static PdfBlockStream DecodeStream(Stream optionsSet, PdfCosArray managerInstance, PdfCosArray timerCount, bool handlerSet)
         {
             Stream filteredStream = optionsSet;
             if (managerInstance != null)
@@ -21,22 +21,22 @@ namespace Mivoza.Pdf.Pcl
                     string name = managerInstance[i].ToString();
                     if (name == XmlFileSite.SaveToolbox(140156) || name == XmlFileSite.SaveToolbox(140187))
                     {
-                        filteredStream = DetachMenu(filteredStream);
+                        filteredStream = DecodeHex(filteredStream);
                     }
                     else if (name == XmlFileSite.SaveToolbox(140196) || name == XmlFileSite.SaveToolbox(140225))
                     {
-                        filteredStream = OrderPlugin(filteredStream);
+                        filteredStream = DecodeBase85(filteredStream);
                     }
                     else if (name == XmlFileSite.SaveToolbox(140234) || name == XmlFileSite.SaveToolbox(140267))
                     {
-                        filteredStream = SaveToolbox(filteredStream);
+                        filteredStream = DecodeRunLength(filteredStream);
                     }
                     else if (name == XmlFileSite.SaveToolbox(140274) || name == XmlFileSite.SaveToolbox(140299))
                     {
-                        if (handlerSet) filteredStream = SplitQueue(filteredStream);
-                        else filteredStream = ShowDatabase(filteredStream);
+                        if (handlerSet) filteredStream = DecompressFlateAndRewind(filteredStream);
+                        else filteredStream = DecompressFlate(filteredStream);
                         PdfCosDictionary decodeParms = timerCount[i] as PdfCosDictionary;
-                        if (decodeParms != null) filteredStream = SelectClient(filteredStream, decodeParms);
+                        if (decodeParms != null) filteredStream = DecodePredictor(filteredStream, decodeParms);
                     }
                     else if (name == XmlFileSite.SaveToolbox(140306) || name == XmlFileSite.SaveToolbox(140337))
                     {
@@ -79,7 +79,7 @@ namespace Mivoza.Pdf.Pcl
             }
             return filteredStream as PdfBlockStream;
         }
-        internal static PdfBlockStream SaveToolbox(Stream optionsSet)
+        internal static PdfBlockStream DecodeRunLength(Stream optionsSet)
         {
             PdfBlockStream outputStream = new PdfBlockStream();
             byte[] inBuffer = new byte[128];
@@ -119,7 +119,7 @@ namespace Mivoza.Pdf.Pcl
             outputStream.Position = 0;
             return outputStream;
         }
-        internal static PdfBlockStream DetachMenu(Stream optionsSet)
+        internal static PdfBlockStream DecodeHex(Stream optionsSet)
         {
             PdfBlockStream outputStream = new PdfBlockStream();
             int num = 0;
@@ -129,16 +129,16 @@ namespace Mivoza.Pdf.Pcl
             {
                 int value = optionsSet.ReadByte();
                 if (value < 0) break;
-                if (AspectStack.SaveToolbox(value))
+                if (AspectStack.IsHexDigit(value))
                 {
                     if (!flag)
                     {
-                        num = AspectStack.DetachMenu(value);
+                        num = AspectStack.GetHexDigitValue(value);
                         flag = true;
                     }
                     else
                     {
-                        num2 = AspectStack.DetachMenu(value);
+                        num2 = AspectStack.GetHexDigitValue(value);
                         num2 = (num << 4) | num2;
                         outputStream.WriteByte((byte)num2);
                         flag = false;
@@ -161,7 +161,7 @@ namespace Mivoza.Pdf.Pcl
             outputStream.Position = 0;
             return outputStream;
         }
-        internal static PdfBlockStream OrderPlugin(Stream optionsSet)
+        internal static PdfBlockStream DecodeBase85(Stream optionsSet)
         {
             PdfBlockStream outputStream = new PdfBlockStream();
             int count = 0;
@@ -234,7 +234,7 @@ namespace Mivoza.Pdf.Pcl
             outputStream.Position = 0;
             return outputStream;
         }
-        private static PdfBlockStream ConnectAddin(Stream optionsSet, PathDictionary managerInstance)
+        private static PdfBlockStream ProcessFlate(Stream optionsSet, PathDictionary managerInstance)
         {
             int bufferSize = 4096;
             Byte[] data = new Byte[bufferSize];
@@ -258,7 +258,7 @@ namespace Mivoza.Pdf.Pcl
             bitmapDataStream.Position = 0;
             return bitmapDataStream;
         }
-        private static PdfBlockStream SplitQueue(Stream optionsSet)
+        private static PdfBlockStream DecompressFlateAndRewind(Stream optionsSet)
         {
             int bufferSize = 4096;
             int size = 0;
@@ -282,16 +282,16 @@ namespace Mivoza.Pdf.Pcl
             bitmapDataStream.Position = 0;
             return bitmapDataStream;
         }
-        internal static PdfBlockStream ShowDatabase(Stream optionsSet)
+        internal static PdfBlockStream DecompressFlate(Stream optionsSet)
         {
-            return ConnectAddin(optionsSet, PathDictionary.managerInstance);
+            return ProcessFlate(optionsSet, PathDictionary.managerInstance);
         }
-        internal static PdfBlockStream CloneDialog(Stream optionsSet)
+        internal static PdfBlockStream CompressFlate(Stream optionsSet)
         {
             optionsSet.Position = 0;
-            return ConnectAddin(optionsSet, PathDictionary.optionsSet);
+            return ProcessFlate(optionsSet, PathDictionary.optionsSet);
         }
-        internal static PdfBlockStream SelectClient(Stream optionsSet, PdfCosDictionary managerInstance)
+        internal static PdfBlockStream DecodePredictor(Stream optionsSet, PdfCosDictionary managerInstance)
         {
             PdfBlockStream photoInfo = null;
             int prediction = managerInstance.GetIntegerOrDefault(XmlFileSite.SaveToolbox(140453), 0);
@@ -318,7 +318,7 @@ namespace Mivoza.Pdf.Pcl
                     break;
                 case 2:
                     if (rowSizeValid)
-                        photoInfo = SplitSelection(optionsSet, kUTFEffect, columns, colorComponents, colors);
+                        photoInfo = DecodeHorizontalPredictor(optionsSet, kUTFEffect, columns, colorComponents, colors);
                     break;
                 case 10:
                 case 11:
@@ -334,7 +334,7 @@ namespace Mivoza.Pdf.Pcl
                 photoInfo.Position = 0;
             return photoInfo;
         }
-        private static PdfBlockStream SplitSelection(Stream optionsSet, int size, int height, int width, int bitsPerPixel)
+        private static PdfBlockStream DecodeHorizontalPredictor(Stream optionsSet, int size, int height, int width, int bitsPerPixel)
         {
             Byte[] buf = new Byte[size];
             Byte[] buf2 = new Byte[size];

@@ -34,13 +34,13 @@ namespace Mivoza.Pdf.Pcl
             var gs = graphicsState.Peek();
             if (op == PdfContentStreamOperatorType.SetStrokeColorSpace)
             {
-                HandleSetStrokeColorSpace(gs, control.CloneDialog, objectOperands[0] as PdfCosName);
+                HandleSetStrokeColorSpace(gs, control.Resources, objectOperands[0] as PdfCosName);
                 return;
             }
 
             if (op == PdfContentStreamOperatorType.SetFillColorSpace)
             {
-                HandleSetFillColorSpace(gs, control.CloneDialog, objectOperands[0] as PdfCosName);
+                HandleSetFillColorSpace(gs, control.Resources, objectOperands[0] as PdfCosName);
                 return;
             }
 

@@ -63,7 +63,7 @@ namespace Mivoza.Pdf.Pcl
 
 		internal static void DetachMenu(string text, PdfFont font, PdfStringHorizontalAlign horizontalAlign, PdfStringVerticalAlign verticalAlign, ref double x, ref double y, double rotation)
 		{
-			double _width = font.DisconnectPackage(text);
+			double _width = font.GetTextWidth(text);
 			DetachMenu(_width, font, horizontalAlign, verticalAlign, ref x, ref y, rotation);
 		}
 
@@ -78,10 +78,10 @@ namespace Mivoza.Pdf.Pcl
 			double _y = 0;
 
 			if (verticalAlign == PdfStringVerticalAlign.Top)
-				_y = font.CloseResource;
+				_y = font.CapHeight;
 
 			if (verticalAlign == PdfStringVerticalAlign.Middle)
-				_y = font.CloseResource / 2;
+				_y = font.CapHeight / 2;
 
 			if (verticalAlign == PdfStringVerticalAlign.Bottom)
 				_y = 0;
@@ -160,7 +160,7 @@ namespace Mivoza.Pdf.Pcl
 
 			if (layout.VerticalAlign == PdfStringVerticalAlign.Top)
 			{
-				firstLineY = appearance.Font.CloseResource;
+				firstLineY = appearance.Font.CapHeight;
 
 				double _curHeight = 0.0;
 
@@ -181,7 +181,7 @@ namespace Mivoza.Pdf.Pcl
 							_curHeight += _lineSpacing;
 
 							if (i > 0)
-								_lineSpacing = appearance.Font.BuildDrive + layout.LineSpacingAdjustment;
+								_lineSpacing = appearance.Font.LineHeight + layout.LineSpacingAdjustment;
 						}
 					}
 				}
@@ -189,7 +189,7 @@ namespace Mivoza.Pdf.Pcl
 
 			if (layout.VerticalAlign == PdfStringVerticalAlign.Middle)
 			{
-				double _height = appearance.Font.CloseResource + (lines.Count - 1) * (_lineSpacing + layout.LineSpacingAdjustment);
+				double _height = appearance.Font.CapHeight + (lines.Count - 1) * (_lineSpacing + layout.LineSpacingAdjustment);
 				double _curHeight = (layout.Height - _height) / 2;
 
 				for (int i = 0; i < lines.Count; i++)
@@ -197,22 +197,22 @@ namespace Mivoza.Pdf.Pcl
 					if (_autoHeight)
 					{
 						if (double.IsNaN(firstLineY))
-							firstLineY = _curHeight + appearance.Font.CloseResource;
+							firstLineY = _curHeight + appearance.Font.CapHeight;
 
 						_lines.Add(lines[i]);
 					}
 					else
 					{
-						if (_curHeight + _lineSpacing > appearance.Font.CloseResource)
+						if (_curHeight + _lineSpacing > appearance.Font.CapHeight)
 						{
 							if (double.IsNaN(firstLineY))
-								firstLineY = _curHeight + appearance.Font.CloseResource;
+								firstLineY = _curHeight + appearance.Font.CapHeight;
 
 							if (_curHeight + _lineSpacing > layout.Height)
 							{
 								// The first line is still kept if its ascent alone fits, even when
 								// a full line step overflows.
-								if (i == 0 && _curHeight + appearance.Font.CloseResource <= layout.Height)
+								if (i == 0 && _curHeight + appearance.Font.CapHeight <= layout.Height)
 									_lines.Add(lines[i]);
 
 								i = lines.Count;
@@ -225,7 +225,7 @@ namespace Mivoza.Pdf.Pcl
 						_curHeight += _lineSpacing;
 
 						if (i > 0)
-							_lineSpacing = appearance.Font.BuildDrive + layout.LineSpacingAdjustment;
+							_lineSpacing = appearance.Font.LineHeight + layout.LineSpacingAdjustment;
 					}
 				}
 			}
@@ -249,7 +249,7 @@ namespace Mivoza.Pdf.Pcl
 					}
 					else
 					{
-						if (_curHeight - appearance.Font.CloseResource > 0)
+						if (_curHeight - appearance.Font.CapHeight > 0)
 						{
 							_lines.Insert(0, lines[i]);
 
@@ -266,7 +266,7 @@ namespace Mivoza.Pdf.Pcl
 						}
 
 						if (i > 0)
-							_lineSpacing = appearance.Font.BuildDrive + layout.LineSpacingAdjustment;
+							_lineSpacing = appearance.Font.LineHeight + layout.LineSpacingAdjustment;
 					}
 				}
 			}

@@ -61,7 +61,7 @@ namespace Mivoza.Pdf.Pcl {
                     byte[] idBytes = (documentId[0] as PdfCosString).BinaryValue;
                     this.encryptDictionary = encryptDictionary;
                     this.securityHandler = PdfStandardSecurityHandler.CreateAndAuthenticate(encryptDictionary, idBytes, password);
-                    this.parser.SplitQueue = this.securityHandler;
+                    this.parser.SecurityHandler = this.securityHandler;
                 }
             }
         }
@@ -908,18 +908,18 @@ namespace Mivoza.Pdf.Pcl {
             DatabaseQueue tokenType;
             int length;
             while (true) {
-                this.parser.ConnectAddin.ConnectAddin();
+                this.parser.Tokenizer.SkipWhiteSpaceAndComments();
                 int next = this.reader.Peek();
                 if (((next < 48) 
                             || (next > 57))) {
                     break;
                 }
-                length = this.parser.ConnectAddin.ListResource(tokenBuffer, out tokenType);
+                length = this.parser.Tokenizer.ListResource(tokenBuffer, out tokenType);
                 if ((tokenType != NumberToken)) {
                     return false;
                 }
                 int firstObject = ((int)(VectorDictionary.OrderPlugin(tokenBuffer, 0, length)));
-                length = this.parser.ConnectAddin.ListResource(tokenBuffer, out tokenType);
+                length = this.parser.Tokenizer.ListResource(tokenBuffer, out tokenType);
                 if ((tokenType != NumberToken)) {
                     return false;
                 }
@@ -932,17 +932,17 @@ namespace Mivoza.Pdf.Pcl {
                 this.EnsureXrefCapacity((firstObject + objectCount));
                 for (int i = firstObject; (i 
                             < (firstObject + objectCount)); i = (i + 1)) {
-                    length = this.parser.ConnectAddin.ListResource(tokenBuffer, out tokenType);
+                    length = this.parser.Tokenizer.ListResource(tokenBuffer, out tokenType);
                     if ((tokenType != NumberToken)) {
                         return false;
                     }
                     long offset = ((long)(VectorDictionary.OrderPlugin(tokenBuffer, 0, length)));
-                    length = this.parser.ConnectAddin.ListResource(tokenBuffer, out tokenType);
+                    length = this.parser.Tokenizer.ListResource(tokenBuffer, out tokenType);
                     if ((tokenType != NumberToken)) {
                         return false;
                     }
                     int generation = ((int)(VectorDictionary.OrderPlugin(tokenBuffer, 0, length)));
-                    length = this.parser.ConnectAddin.ListResource(tokenBuffer, out tokenType);
+                    length = this.parser.Tokenizer.ListResource(tokenBuffer, out tokenType);
                     char entryType = ((char)(tokenBuffer[0]));
                     if (((((offset == 0) 
                                 && (generation == 65535)) 
@@ -956,15 +956,15 @@ namespace Mivoza.Pdf.Pcl {
                     }
                 }
             }
-            length = this.parser.ConnectAddin.ListResource(tokenBuffer, out tokenType);
+            length = this.parser.Tokenizer.ListResource(tokenBuffer, out tokenType);
             if ((tokenType != DatabaseQueue.previousManager)) {
                 return false;
             }
-            length = this.parser.ConnectAddin.ListResource(tokenBuffer, out tokenType);
+            length = this.parser.Tokenizer.ListResource(tokenBuffer, out tokenType);
             if ((tokenType != DatabaseQueue.parentLock)) {
                 return false;
             }
-            PdfCosDictionary trailerDictionary = this.parser.CloneDialog(tokenBuffer, 0, 0);
+            PdfCosDictionary trailerDictionary = this.parser.ParseDictionary(tokenBuffer, 0, 0);
             if ((trailerDictionary == null)) {
                 return false;
             }
@@ -1136,11 +1136,11 @@ namespace Mivoza.Pdf.Pcl {
             BookmarkSet streamParser = new BookmarkSet(data);
             DatabaseQueue tokenType = DatabaseQueue.optionsToken;
             for (int i = 0; (i < count); i = (i + 1)) {
-                int length = streamParser.ConnectAddin.ListResource(this.buffer, out tokenType);
+                int length = streamParser.Tokenizer.ListResource(this.buffer, out tokenType);
                 if ((tokenType == NumberToken)) {
                     objectNumbers[i] = ((int)(VectorDictionary.OrderPlugin(this.buffer, 0, length)));
                 }
-                length = streamParser.ConnectAddin.ListResource(this.buffer, out tokenType);
+                length = streamParser.Tokenizer.ListResource(this.buffer, out tokenType);
                 if ((tokenType == NumberToken)) {
                     offsets[i] = ((int)(VectorDictionary.OrderPlugin(this.buffer, 0, length)));
                 }
@@ -1155,7 +1155,7 @@ namespace Mivoza.Pdf.Pcl {
                     throw new NodeAttribute(string.Format(rangeFormat, rangeArgs));
                 }
                 data.Seek((first + offsets[i]), SeekOrigin.Begin);
-                PdfCosObject value = streamParser.SplitSelection(this.buffer, objectNumbers[i]);
+                PdfCosObject value = streamParser.ParseObject(this.buffer, objectNumbers[i]);
                 if ((value == null)) {
                     string readFormat = XmlFileSite.SaveToolbox(156895);
                     object[] readArgs = new object[] {
@@ -1394,7 +1394,7 @@ namespace Mivoza.Pdf.Pcl {
             PdfCosStream trailer;
             do {
                 tokenStart = this.reader.Position;
-                length = this.parser.ConnectAddin.ListResource(this.buffer, out tokenType);
+                length = this.parser.Tokenizer.ListResource(this.buffer, out tokenType);
                 if ((tokenType == NumberToken)) {
                     objectOffset = lastNumberStart;
                     objectNumber = generation;
@@ -1417,7 +1417,7 @@ namespace Mivoza.Pdf.Pcl {
                     }
                 }
                 if ((tokenType == DatabaseQueue.parentLock)) {
-                    trailerDictionary = this.parser.CloneDialog(this.buffer, 0, 0);
+                    trailerDictionary = this.parser.ParseDictionary(this.buffer, 0, 0);
                     if ((trailerDictionary[PdfNames.Encrypt] != null)) {
                         encrypt = trailerDictionary[PdfNames.Encrypt];
                     }
@@ -1458,9 +1458,9 @@ namespace Mivoza.Pdf.Pcl {
         private void SkipObject(ref PdfCosObject encrypt, ref PdfCosObject id) {
             DatabaseQueue tokenType;
             long streamLength = 0;
-            this.parser.ConnectAddin.ListResource(this.buffer, out tokenType);
+            this.parser.Tokenizer.ListResource(this.buffer, out tokenType);
             if ((tokenType == DatabaseQueue.parentLock)) {
-                PdfCosDictionary dictionary = this.parser.CloneDialog(this.buffer, 0, 0);
+                PdfCosDictionary dictionary = this.parser.ParseDictionary(this.buffer, 0, 0);
                 if ((dictionary == null)) {
                     throw new NodeAttribute(XmlFileSite.SaveToolbox(156998));
                 }
@@ -1482,7 +1482,7 @@ namespace Mivoza.Pdf.Pcl {
             for (; ((tokenType != DatabaseQueue.variableMap) 
                         && ((tokenType != DatabaseQueue.queryID) 
                         && ((tokenType != DatabaseQueue.keywordsID) 
-                        && (tokenType != DatabaseQueue.parentId)))); this.parser.ConnectAddin.ListResource(this.buffer, out tokenType)) {
+                        && (tokenType != DatabaseQueue.parentId)))); this.parser.Tokenizer.ListResource(this.buffer, out tokenType)) {
             }
             if ((tokenType == DatabaseQueue.variableMap)) {
                 int nextByte = this.reader.ReadByte();
@@ -1495,7 +1495,7 @@ namespace Mivoza.Pdf.Pcl {
                 long dataStart = this.reader.Position;
                 if ((streamLength > 0)) {
                     this.reader.Position = (dataStart + streamLength);
-                    this.parser.ConnectAddin.ListResource(this.buffer, out tokenType);
+                    this.parser.Tokenizer.ListResource(this.buffer, out tokenType);
                     if ((tokenType != DatabaseQueue.node)) {
                         this.reader.Position = dataStart;
                         byte[] endStream = new byte[] {

@@ -158,10 +158,10 @@ namespace Mivoza.Pdf.Pcl
             }
 
             imageData.Position = 0;
-            imageData = ClientList.ShowDatabase(imageData);
+            imageData = ClientList.DecompressFlate(imageData);
             if (interlaceMethod == 0)
             {
-                imageData = ClientList.SelectClient(imageData, decodeParams);
+                imageData = ClientList.DecodePredictor(imageData, decodeParams);
             }
             else
             {
@@ -191,7 +191,7 @@ namespace Mivoza.Pdf.Pcl
                     break;
                 case 3:
                     PdfCosStream indexedColorSpace = new PdfCosStream();
-                    indexedColorSpace.InternalStream = ClientList.CloneDialog(palette);
+                    indexedColorSpace.InternalStream = ClientList.CompressFlate(palette);
                     indexedColorSpace[PdfNames.Filter] = PdfNames.FlateDecode;
                     PdfCosArray colorSpace = new PdfCosArray();
                     colorSpace.Add(PdfNames.Indexed);
@@ -238,7 +238,7 @@ namespace Mivoza.Pdf.Pcl
             }
 
             imageStream[PdfNames.Filter] = PdfNames.FlateDecode;
-            imageStream.InternalStream = ClientList.CloneDialog(imageData);
+            imageStream.InternalStream = ClientList.CompressFlate(imageData);
 
             if (maskData != null && maskData.Length > 0)
             {
@@ -249,7 +249,7 @@ namespace Mivoza.Pdf.Pcl
                 softMask[PdfNames.Filter] = PdfNames.FlateDecode;
                 softMask[PdfNames.Subtype] = PdfNames.Image;
                 softMask[PdfNames.ColorSpace] = PdfNames.DeviceGray;
-                softMask.InternalStream = ClientList.CloneDialog(maskData);
+                softMask.InternalStream = ClientList.CompressFlate(maskData);
                 imageStream[PdfNames.SMask] = softMask;
             }
 

@@ -32,7 +32,7 @@ namespace Mivoza.Pdf.Pcl
 
                 // The raw samples are passed through ClientList.CloneDialog before storage, and
                 // the Filter entry declares FlateDecode, so the two must stay consistent.
-                _softMask.InternalStream = ClientList.CloneDialog(_stream);
+                _softMask.InternalStream = ClientList.CompressFlate(_stream);
                 // Length is taken from the stored stream after CloneDialog, not from the raw
                 // sample count.
                 _softMask[PdfNames.Length] = new PdfCosNumber(_softMask.Stream.Length);
@@ -54,7 +54,7 @@ namespace Mivoza.Pdf.Pcl
                         _stream.WriteByte(0);
                 }
 
-                _softMask.InternalStream = ClientList.CloneDialog(_stream);
+                _softMask.InternalStream = ClientList.CompressFlate(_stream);
                 _softMask[PdfNames.Length] = new PdfCosNumber(_softMask.Stream.Length);
             }
         }

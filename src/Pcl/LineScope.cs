@@ -124,7 +124,7 @@ namespace Mivoza.Pdf.Pcl
             output.Position = 0;
             if (this.decodeParms != null && this.decodeParms.GetIntegerOrDefault(PdfNames.Predictor, 1) > 1)
             {
-                return ClientList.SelectClient(output, this.decodeParms);
+                return ClientList.DecodePredictor(output, this.decodeParms);
             }
             return output;
         }

@@ -146,7 +146,7 @@ namespace Mivoza.Pdf.Pcl
 					{
 						PdfCosStream lookup = new PdfCosStream();
 						lookup[PdfNames.Filter] = PdfNames.FlateDecode;
-						lookup.InternalStream = ClientList.CloneDialog(new MemoryStream(m_colorMapByteArray));
+						lookup.InternalStream = ClientList.CompressFlate(new MemoryStream(m_colorMapByteArray));
 						PdfCosArray fields = new PdfCosArray();
 						fields.Add(PdfNames.Indexed);
 						fields.Add(PdfNames.DeviceRGB);
@@ -211,7 +211,7 @@ namespace Mivoza.Pdf.Pcl
 							}
 						}
 						content.Position = 0;
-						image.InternalStream = ClientList.CloneDialog(content);
+						image.InternalStream = ClientList.CompressFlate(content);
 						image[PdfNames.Filter] = PdfNames.FlateDecode;
 						break;
 					}
@@ -220,10 +220,10 @@ namespace Mivoza.Pdf.Pcl
 					{
 						for (int i = 0; i < m_rows.Count; i++)
 						{
-							PdfBlockStream dest = ClientList.ShowDatabase(new MemoryStream(m_rows[i]));
+							PdfBlockStream dest = ClientList.DecompressFlate(new MemoryStream(m_rows[i]));
 							if (predictor == 2)
 							{
-								dest = ClientList.SelectClient(dest, differencing);
+								dest = ClientList.DecodePredictor(dest, differencing);
 							}
 							if (m_extraSamples != null)
 							{
@@ -232,7 +232,7 @@ namespace Mivoza.Pdf.Pcl
 							dest.WriteTo(content);
 						}
 						content.Position = 0;
-						image.InternalStream = ClientList.CloneDialog(content);
+						image.InternalStream = ClientList.CompressFlate(content);
 						image[PdfNames.Filter] = PdfNames.FlateDecode;
 						break;
 					}
@@ -247,7 +247,7 @@ namespace Mivoza.Pdf.Pcl
 							PdfBlockStream dest = decoder.DetachMenu(new MemoryStream(m_rows[i]));
 							if (predictor == 2)
 							{
-								dest = ClientList.SelectClient(dest, differencing);
+								dest = ClientList.DecodePredictor(dest, differencing);
 							}
 							if (m_extraSamples != null)
 							{
@@ -256,7 +256,7 @@ namespace Mivoza.Pdf.Pcl
 							dest.WriteTo(content);
 						}
 						content.Position = 0;
-						image.InternalStream = ClientList.CloneDialog(content);
+						image.InternalStream = ClientList.CompressFlate(content);
 						image[PdfNames.Filter] = PdfNames.FlateDecode;
 						break;
 					}
@@ -321,7 +321,7 @@ namespace Mivoza.Pdf.Pcl
 				mask[PdfNames.Filter] = PdfNames.FlateDecode;
 				mask[PdfNames.Subtype] = PdfNames.Image;
 				mask[PdfNames.ColorSpace] = PdfNames.DeviceGray;
-				mask.InternalStream = ClientList.CloneDialog(alpha);
+				mask.InternalStream = ClientList.CompressFlate(alpha);
 				image[PdfNames.SMask] = mask;
 			}
 			return image;

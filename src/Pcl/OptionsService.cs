@@ -115,7 +115,7 @@ namespace Mivoza.Pdf.Pcl
 			if (op == PdfContentStreamOperatorType.DisplayXObject) // Do
 			{
 				AssistantManager manager = this.context as AssistantManager;
-				PdfCosDictionary resources = manager.CloneDialog;
+				PdfCosDictionary resources = manager.Resources;
 				PdfCosName xObjectName = objectOperands[0] as PdfCosName;
 				PdfCosStream xObject = this.FindXObjectInResources(resources, xObjectName);
 
@@ -227,7 +227,7 @@ namespace Mivoza.Pdf.Pcl
 
 			// As in XmlFile, the adjustments also move the line matrix, so text after this
 			// operator is placed where it is drawn.
-			if (state.FontDictionary != null && manager.SplitSelection.ContainsKey(state.FontDictionary))
+			if (state.FontDictionary != null && manager.FontMetrics.ContainsKey(state.FontDictionary))
 			{
 				MoveLineByAdjustments(state, advance);
 			}
@@ -244,9 +244,9 @@ namespace Mivoza.Pdf.Pcl
 			PdfContentLegacyConverter serializer = manager as PdfContentLegacyConverter;
 			// Only fonts that have a text engine are split. For other fonts the method returns
 			// null and the text is kept.
-			if (manager.SelectClient.ContainsKey(state.FontDictionary)) //don't substitute low permission fonts
+			if (manager.FontEncodings.ContainsKey(state.FontDictionary)) //don't substitute low permission fonts
 			{
-				PdfTextDecoder textEngine = manager.SelectClient[state.FontDictionary];
+				PdfTextDecoder textEngine = manager.FontEncodings[state.FontDictionary];
 				List<PdfTextGlyph> glyphs = textEngine.DecodeGlyphs(bytes);
 
 				for (int j = 0; j < glyphs.Count; j++)
@@ -260,9 +260,9 @@ namespace Mivoza.Pdf.Pcl
 				fragment.FontSize = state.FontSize;
 				fragment.Glyphs = new PdfTextGlyphCollection(glyphs);
 
-				if (manager.SplitSelection.ContainsKey(state.FontDictionary))
+				if (manager.FontMetrics.ContainsKey(state.FontDictionary))
 				{
-					PdfFontMetrics metric = manager.SplitSelection[state.FontDictionary];
+					PdfFontMetrics metric = manager.FontMetrics[state.FontDictionary];
 
 					this.AddCondition(fragment, state, metric);
 
@@ -349,7 +349,7 @@ namespace Mivoza.Pdf.Pcl
 							advance = 0;
 							for (int k = partIndex; k < partIndex + partCount; k++)
 							{
-								advance += metric.ChangePciture(glyphs[k].CharCode) + state.CharacterSpacing * 1000 / state.FontSize;
+								advance += metric.GetGlyphWidth(glyphs[k].CharCode) + state.CharacterSpacing * 1000 / state.FontSize;
 								if (glyphs[k].CharCode == 32 && glyphs[k].Text == XmlFileSite.SaveToolbox(13304))
 									advance += state.WordSpacing * 1000 / state.FontSize;
 							}
@@ -425,7 +425,7 @@ namespace Mivoza.Pdf.Pcl
 					{
 						// Decoded only once, and only when some path overlaps. JPEG 2000 images
 						// return unchanged.
-						image = PdfImageDecoder.UpdateResource(imageStream, true);
+						image = PdfImageDecoder.DecodeWithoutMask(imageStream, true);
 						if (image.ImageFormat == PdfVisualImageFormat.Jpeg2000)
 						{
 							return;
@@ -542,7 +542,7 @@ namespace Mivoza.Pdf.Pcl
 					}
 					else
 					{
-						imageStream.InternalStream = ClientList.CloneDialog(image.ImageStream);
+						imageStream.InternalStream = ClientList.CompressFlate(image.ImageStream);
 
 						imageStream[PdfNames.Filter] = PdfNames.FlateDecode;
 						imageStream[PdfNames.DecodeParms] = null;
@@ -551,7 +551,7 @@ namespace Mivoza.Pdf.Pcl
 				}
 				else
 				{
-					imageStream.InternalStream = ClientList.CloneDialog(image.ImageStream);
+					imageStream.InternalStream = ClientList.CompressFlate(image.ImageStream);
 
 					imageStream[PdfNames.Filter] = PdfNames.FlateDecode;
 					imageStream[PdfNames.DecodeParms] = null;

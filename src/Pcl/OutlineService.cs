@@ -10,6 +10,6 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         /// <param name="data">The data bytes.</param>
         /// <returns>The data codewords.</returns>
-        internal abstract byte[] UpdateResource(byte[] data);
+        internal abstract byte[] EncodeToCodewords(byte[] data);
     }
 }

@@ -128,14 +128,14 @@ namespace Mivoza.Pdf.Pcl
 			}
 			else if (op == PdfContentStreamOperatorType.BeginImage)
 			{
-				optionsSet.CloneDialog(workBuffer, 0L, 0);
+				optionsSet.ParseDictionary(workBuffer, 0L, 0);
 
-				int cur = optionsSet.OrderPlugin.ReadByte();
+				int cur = optionsSet.Stream.ReadByte();
 				// A CR LF pair after ID is consumed as one separator so the data starts at the
 				// right byte.
-				if (cur == '\r' && optionsSet.OrderPlugin.Peek() == '\n')
+				if (cur == '\r' && optionsSet.Stream.Peek() == '\n')
 				{
-					cur = optionsSet.OrderPlugin.ReadByte();
+					cur = optionsSet.Stream.ReadByte();
 				}
 
 				// skip the inline image data up to the EI operator
@@ -144,11 +144,11 @@ namespace Mivoza.Pdf.Pcl
 				{
 					if (cur == 'E')
 					{
-						cur = optionsSet.OrderPlugin.ReadByte();
+						cur = optionsSet.Stream.ReadByte();
 						// EI counts as the end only when followed by the test in DetachMenu and
 						// preceded by a byte that passes it or by '>' or '~', so an "EI" inside
 						// binary image data is skipped.
-						if (cur == 'I' && DirectoryDictionary.DetachMenu(optionsSet.OrderPlugin.Peek()))
+						if (cur == 'I' && DirectoryDictionary.DetachMenu(optionsSet.Stream.Peek()))
 						{
 							if (DirectoryDictionary.DetachMenu(previous) || previous == '>' || previous == '~')
 							{
@@ -158,7 +158,7 @@ namespace Mivoza.Pdf.Pcl
 					}
 
 					previous = cur;
-					cur = optionsSet.OrderPlugin.ReadByte();
+					cur = optionsSet.Stream.ReadByte();
 				}
 			}
 			else if (op == PdfContentStreamOperatorType.SetStrokeColorSpace)

@@ -247,7 +247,7 @@ namespace Mivoza.Pdf.Pcl
 			{
 				// The inline image dictionary is read before anything else; inside the section it
 				// is written back between BI and ID, and the data up to EI follows.
-				PdfCosDictionary params_ = this.optionsSet.CloneDialog(workBuffer, 0L, 0);
+				PdfCosDictionary params_ = this.optionsSet.ParseDictionary(workBuffer, 0L, 0);
 
 				if (windowCount > 0)
 				{
@@ -256,14 +256,14 @@ namespace Mivoza.Pdf.Pcl
 					TreeNodeSerializer.OrderPlugin(parentLock, " ID");
 				}
 
-				int v = this.optionsSet.OrderPlugin.ReadByte();
+				int v = this.optionsSet.Stream.ReadByte();
 				if (windowCount > 0)
 					parentLock.WriteByte((byte)v);
 
 				// A CR LF after ID counts as a single separator and is copied as it stands.
-				if ((char)v == '\r' && ((char)this.optionsSet.OrderPlugin.Peek()) == '\n')
+				if ((char)v == '\r' && ((char)this.optionsSet.Stream.Peek()) == '\n')
 				{
-					v = this.optionsSet.OrderPlugin.ReadByte();
+					v = this.optionsSet.Stream.ReadByte();
 					if (windowCount > 0)
 						parentLock.WriteByte((byte)v);
 				}
@@ -304,7 +304,7 @@ namespace Mivoza.Pdf.Pcl
 					long remaining = imageDataLength;
 					while (remaining > 0)
 					{
-						int read = this.optionsSet.OrderPlugin.Read(imageData, 0, (int)Math.Min(remaining, (long)imageData.Length));
+						int read = this.optionsSet.Stream.Read(imageData, 0, (int)Math.Min(remaining, (long)imageData.Length));
 						if (read <= 0)
 							break;
 						if (windowCount > 0)
@@ -314,7 +314,7 @@ namespace Mivoza.Pdf.Pcl
 				}
 				else
 				{
-					v = this.optionsSet.OrderPlugin.ReadByte();
+					v = this.optionsSet.Stream.ReadByte();
 					if (windowCount > 0)
 						parentLock.WriteByte((byte)v);
 				}
@@ -327,10 +327,10 @@ namespace Mivoza.Pdf.Pcl
 				{
 					if (v == 'E')
 					{
-						v = this.optionsSet.OrderPlugin.ReadByte();
+						v = this.optionsSet.Stream.ReadByte();
 						if (windowCount > 0)
 							parentLock.WriteByte((byte)v);
-						if (v == 'I' && DirectoryDictionary.DetachMenu(this.optionsSet.OrderPlugin.Peek()))
+						if (v == 'I' && DirectoryDictionary.DetachMenu(this.optionsSet.Stream.Peek()))
 						{
 							if (DirectoryDictionary.DetachMenu(v2) || v2 == '>' || v2 == '~')
 							{
@@ -341,7 +341,7 @@ namespace Mivoza.Pdf.Pcl
 						}
 					}
 					v2 = v;
-					v = this.optionsSet.OrderPlugin.ReadByte();
+					v = this.optionsSet.Stream.ReadByte();
 					if (windowCount > 0)
 						parentLock.WriteByte((byte)v);
 				}

@@ -110,7 +110,7 @@ namespace Mivoza.Pdf.Pcl
             this.doubleOperands[0] = 0;
             this.objectOperands.Clear();
 
-            while ((length = this.optionsSet.ConnectAddin.ListResource(this.workBuffer, out token)) >= 0)
+            while ((length = this.optionsSet.Tokenizer.ListResource(this.workBuffer, out token)) >= 0)
             {
                 if (token == DatabaseQueue.optionsSet || token == DatabaseQueue.managerInstance)
                 {
@@ -124,7 +124,7 @@ namespace Mivoza.Pdf.Pcl
                 {
                     // A byte that starts no token is left unread by the reader and passed over
                     // here.
-                    this.optionsSet.OrderPlugin.ReadByte();
+                    this.optionsSet.Stream.ReadByte();
                 }
                 else
                 {
@@ -165,7 +165,7 @@ namespace Mivoza.Pdf.Pcl
         protected void IncludeInlineImage()
         {
             this.HandleInlineImage(null, null, false);
-            this.operatorEndIndex = this.optionsSet.OrderPlugin.Position;
+            this.operatorEndIndex = this.optionsSet.Stream.Position;
         }
 
         /// <summary>
@@ -174,7 +174,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         protected void CopySource(System.IO.Stream output, long start, long end, byte[] buffer)
         {
-            PdfStream source = this.optionsSet.OrderPlugin;
+            PdfStream source = this.optionsSet.Stream;
             source.Position = start;
 
             while (end > start)
@@ -470,10 +470,10 @@ namespace Mivoza.Pdf.Pcl
         {
             if (imageDictionary == null)
             {
-                imageDictionary = this.optionsSet.CloneDialog(this.workBuffer, 0L, 0);
+                imageDictionary = this.optionsSet.ParseDictionary(this.workBuffer, 0L, 0);
             }
 
-            PdfStream stream = this.optionsSet.OrderPlugin;
+            PdfStream stream = this.optionsSet.Stream;
             List<byte> data = new List<byte>();
 
             // One white-space byte separates ID from the data; CR LF counts as one.
@@ -644,9 +644,9 @@ namespace Mivoza.Pdf.Pcl
                     text.BinaryValue = data;
                     return text;
                 case DatabaseQueue.firstLine:
-                    return this.optionsSet.ShowDatabase(this.workBuffer, 0L, 0);
+                    return this.optionsSet.ParseArray(this.workBuffer, 0L, 0);
                 case DatabaseQueue.parentLock:
-                    return this.optionsSet.CloneDialog(this.workBuffer, 0L, 0);
+                    return this.optionsSet.ParseDictionary(this.workBuffer, 0L, 0);
                 case DatabaseQueue.handlerSet:
                     return new PdfCosBoolean(true);
                 case DatabaseQueue.namesList:
@@ -664,7 +664,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         private void DispatchOperator(PdfContentStreamOperatorType op)
         {
-            long keywordEnd = this.optionsSet.OrderPlugin.Position;
+            long keywordEnd = this.optionsSet.Stream.Position;
 
             this.operatorEndIndex = keywordEnd;
             this.inlineImageEnd = -1;
@@ -675,9 +675,9 @@ namespace Mivoza.Pdf.Pcl
             {
                 if (this.inlineImageEnd >= 0)
                 {
-                    this.optionsSet.OrderPlugin.Position = this.inlineImageEnd;
+                    this.optionsSet.Stream.Position = this.inlineImageEnd;
                 }
-                else if (this.optionsSet.OrderPlugin.Position == keywordEnd)
+                else if (this.optionsSet.Stream.Position == keywordEnd)
                 {
                     this.HandleInlineImage(null, null, false);
                 }

@@ -496,13 +496,13 @@ namespace Mivoza.Pdf.Pcl
                         PdfCosDictionary fontDictionary = container.GetFontResource(nameOfFont);
                         if (fontDictionary != null)
                         {
-                            font = PdfFont.UncheckFile(fontDictionary);
+                            font = PdfFont.CreateFromFontDictionary(fontDictionary);
                         }
                     }
                     PdfSetTextFontAndSizeOperator setFontOperator = new PdfSetTextFontAndSizeOperator(nameOfFont, doubleOperands[1], font);
 
                     setFontOperator.Context = context as PdfContentStreamContainer;
-                    currentFontHelper = font != null ? new PdfTextDecoder(font.InsertOutline, null) : null;
+                    currentFontHelper = font != null ? new PdfTextDecoder(font.FontDictionary, null) : null;
                     newOperator = setFontOperator;
                     break;
                 }
@@ -557,7 +557,7 @@ namespace Mivoza.Pdf.Pcl
 
                 case PdfContentStreamOperatorType.BeginImage:
                 {
-                    PdfCosDictionary imageDictionary = (PdfCosDictionary)optionsSet.CloneDialog(workBuffer, 0, 0);
+                    PdfCosDictionary imageDictionary = (PdfCosDictionary)optionsSet.ParseDictionary(workBuffer, 0, 0);
 
                     PdfVisualImage inlineImage = HandleInlineImage(context as PdfContentStreamContainer, imageDictionary, true);
 

@@ -43,7 +43,7 @@ namespace Mivoza.Pdf.Pcl
                 {
                     // Data is always stored compressed with Flate, and the filter entry is set to
                     // match.
-                    stream.InternalStream = ClientList.CloneDialog(new System.IO.MemoryStream(value));
+                    stream.InternalStream = ClientList.CompressFlate(new System.IO.MemoryStream(value));
                     stream[Mivoza.Pdf.Core.PdfNames.Filter] = Mivoza.Pdf.Core.PdfNames.FlateDecode;
                     // DL and the Params Size both hold the uncompressed length, for example 1000
                     // for a 1000-byte file whatever the compressed size.

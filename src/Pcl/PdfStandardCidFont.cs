@@ -26,7 +26,7 @@ namespace Mivoza.Pdf.Pcl
 
 			Size = size;
 
-			InsertOutline = CreateFontDictionary();
+			FontDictionary = CreateFontDictionary();
 
 			LoadFontMetrics();
 		}
@@ -38,7 +38,7 @@ namespace Mivoza.Pdf.Pcl
 
 			Size = size;
 
-			InsertOutline = CreateFontDictionary();
+			FontDictionary = CreateFontDictionary();
 
 			LoadFontMetrics();
 		}
@@ -46,7 +46,7 @@ namespace Mivoza.Pdf.Pcl
 		internal PdfStandardCidFont(PdfCosDictionary dictionary)
 			: base()
 		{
-			InsertOutline = dictionary;
+			FontDictionary = dictionary;
 
 			LoadFontMetrics();
 		}
@@ -64,12 +64,12 @@ namespace Mivoza.Pdf.Pcl
 					fontFace = value;
 					// The dictionary is rebuilt only when the face actually changes; the metrics
 					// loaded at construction are not reloaded here.
-					InsertOutline = CreateFontDictionary();
+					FontDictionary = CreateFontDictionary();
 				}
 			}
 		}
 
-		internal override double SplitToolbox(char ch)
+		internal override double GetCharacterWidth(char ch)
 		{
 			return GetCidWidth(ch);
 		}
@@ -151,7 +151,7 @@ namespace Mivoza.Pdf.Pcl
 
 		void LoadFontMetrics()
 		{
-			PdfCosArray descendantFontsArr = InsertOutline[PdfNames.DescendantFonts] as PdfCosArray;
+			PdfCosArray descendantFontsArr = FontDictionary[PdfNames.DescendantFonts] as PdfCosArray;
 			PdfCosDictionary descendantFont = descendantFontsArr[0] as PdfCosDictionary;
 			PdfCosDictionary fontDescriptor = descendantFont[PdfNames.FontDescriptor] as PdfCosDictionary;
 
@@ -201,7 +201,7 @@ namespace Mivoza.Pdf.Pcl
 			fontMetrics = new PdfFontMetrics(name, defaultWidth, ascent, descent, leading, xHeight, stemV, stemH, avgWidth, maxWidth, fontBBox.ListCommand());
 		}
 
-		internal override double CloseResource
+		internal override double CapHeight
 		{
 			get
 			{
@@ -212,7 +212,7 @@ namespace Mivoza.Pdf.Pcl
 			}
 		}
 
-		internal override double BuildDrive
+		internal override double LineHeight
 		{
 			get
 			{
@@ -268,7 +268,7 @@ namespace Mivoza.Pdf.Pcl
 					break;
 				}
 
-				gWidth = SplitToolbox(text[i]) * Size / 1000.0;
+				gWidth = GetCharacterWidth(text[i]) * Size / 1000.0;
 				if (fittedW + gWidth > width)
 				{
 					// The glyph that overflows is not added, so i stays on it.
@@ -355,7 +355,7 @@ namespace Mivoza.Pdf.Pcl
 			if (spaceLength > 0)
 			{
 				// Here the raw text is measured, since the hex encoding needs no escaping.
-				cursSpaceLen = 1000.0 * (width - DisconnectPackage(text)) / spaceLength / Size;
+				cursSpaceLen = 1000.0 * (width - GetTextWidth(text)) / spaceLength / Size;
 				twOp = string.Format(System.Globalization.CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(267813), cursSpaceLen);
 			}
 

@@ -163,7 +163,7 @@ namespace Mivoza.Pdf.Pcl
             }
             else if (serEncoding.Value == XmlFileSite.SaveToolbox(33669))
             {
-                _Encoding = createNew ? new ActivatorInvoker() : ActivatorInvoker.ChangePciture;
+                _Encoding = createNew ? new ActivatorInvoker() : ActivatorInvoker.Instance;
             }
             else if (serEncoding.Value == XmlFileSite.SaveToolbox(33704) || serEncoding.Value == XmlFileSite.SaveToolbox(33731) || serEncoding.Value == XmlFileSite.SaveToolbox(33758) || serEncoding.Value == XmlFileSite.SaveToolbox(33787) || serEncoding.Value == XmlFileSite.SaveToolbox(33816) || serEncoding.Value == XmlFileSite.SaveToolbox(33845) || serEncoding.Value == XmlFileSite.SaveToolbox(33874) || serEncoding.Value == XmlFileSite.SaveToolbox(33901))
             {
@@ -264,7 +264,7 @@ namespace Mivoza.Pdf.Pcl
 
             while (!blockStart)
             {
-                resultLength = tockenizer.ConnectAddin.ListResource(buffer, out type);
+                resultLength = tockenizer.Tokenizer.ListResource(buffer, out type);
 
                 if (resultLength < 0)
                 {
@@ -305,7 +305,7 @@ namespace Mivoza.Pdf.Pcl
                                 }
                             }
 
-                            resultLength = tockenizer.ConnectAddin.ListResource(buffer, out type);
+                            resultLength = tockenizer.Tokenizer.ListResource(buffer, out type);
                         }
                         while (type != DatabaseQueue.firstId && type != DatabaseQueue.node && type != DatabaseQueue.parentId);
 
@@ -453,7 +453,7 @@ namespace Mivoza.Pdf.Pcl
                 }
                 else if (inHex)
                 {
-                    tempChar = (tempChar << 4) + AspectStack.DetachMenu(data[i]);
+                    tempChar = (tempChar << 4) + AspectStack.GetHexDigitValue(data[i]);
                     tempCount++;
                     if (tempCount == 4)
                     {
@@ -556,7 +556,7 @@ namespace Mivoza.Pdf.Pcl
                 }
                 else if (inHex)
                 {
-                    tempChar = (tempChar << 4) + AspectStack.DetachMenu(data[i]);
+                    tempChar = (tempChar << 4) + AspectStack.GetHexDigitValue(data[i]);
                     tempCount++;
                     if (tempCount == 4)
                     {

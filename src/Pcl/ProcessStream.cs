@@ -460,7 +460,7 @@ namespace Mivoza.Pdf.Pcl
 
             PdfCosStream psStream = new PdfCosStream();
             psStream[PdfNames.Filter] = PdfNames.FlateDecode;
-            psStream.InternalStream = ClientList.CloneDialog(descriptionsData);
+            psStream.InternalStream = ClientList.CompressFlate(descriptionsData);
 
             return psStream;
         }

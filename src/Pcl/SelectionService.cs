@@ -439,8 +439,8 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         private static PdfMatrix GetUserSpaceMatrix(PdfGraphics graphics)
         {
-            PdfMatrix matrix = new PdfMatrix(1, 0, 0, -1, 0, ((PdfFormXObject)graphics.SplitQueue).Height);
-            matrix.Multiply(graphics.CloneDialog.CTM);
+            PdfMatrix matrix = new PdfMatrix(1, 0, 0, -1, 0, ((PdfFormXObject)graphics.Container).Height);
+            matrix.Multiply(graphics.CurrentState.CTM);
             return matrix;
         }
 

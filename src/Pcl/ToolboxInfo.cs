@@ -21,18 +21,18 @@ namespace Mivoza.Pdf.Pcl{
         internal ToolboxInfo(PdfCosDictionary fontDictionary)
             : base()
         {
-            InsertOutline = fontDictionary;
+            FontDictionary = fontDictionary;
             glyphWidths = new Dictionary<int, int>();
             defaultWidth = 1000;
             LoadFontInfo();
         }
-        internal override double CloseResource
+        internal override double CapHeight
         {
             get
             {
                 double height = 750;
                 PdfCosDictionary descriptor = null;
-                PdfCosArray descendantFonts = InsertOutline[PdfNames.DescendantFonts] as PdfCosArray;
+                PdfCosArray descendantFonts = FontDictionary[PdfNames.DescendantFonts] as PdfCosArray;
                 PdfCosDictionary descendantFont = descendantFonts[0] as PdfCosDictionary;
                 descriptor = descendantFont[PdfNames.FontDescriptor] as PdfCosDictionary;
                 // The two descriptor keys are tried in turn, and -1 marks a missing entry, so only
@@ -51,7 +51,7 @@ namespace Mivoza.Pdf.Pcl{
                 return Size * height / 1000;
             }
         }
-        internal override double BuildDrive
+        internal override double LineHeight
         {
             get
             {
@@ -68,7 +68,7 @@ namespace Mivoza.Pdf.Pcl{
         private void LoadFontInfo()
         {
             PdfCosDictionary descriptor = null;
-            PdfCosArray descendantFonts = InsertOutline[PdfNames.DescendantFonts] as PdfCosArray;
+            PdfCosArray descendantFonts = FontDictionary[PdfNames.DescendantFonts] as PdfCosArray;
             if (descendantFonts != null)
             {
                 PdfCosDictionary descendantFont = descendantFonts[0] as PdfCosDictionary;
@@ -162,7 +162,7 @@ namespace Mivoza.Pdf.Pcl{
             result = DockingPaneTree.ChangePciture.Encode(text);
             return result;
         }
-        internal override double SplitToolbox(char charCode)
+        internal override double GetCharacterWidth(char charCode)
         {
             int width = defaultWidth;
             // TryGetValue sets width to 0 on a miss, so the default has to be assigned again here.

@@ -106,7 +106,7 @@ namespace Mivoza.Pdf.Pcl
             // Rewinds so the compression step reads the content from its start.
             cosStream.InternalStream.Position = 0;
 
-            cosStream.InternalStream = ClientList.CloneDialog(cosStream.InternalStream);
+            cosStream.InternalStream = ClientList.CompressFlate(cosStream.InternalStream);
 
             // Filter is set after the stream content has been replaced by its compressed form.
             cosStream[PdfNames.Filter] = PdfNames.FlateDecode;

@@ -153,7 +153,7 @@ namespace Mivoza.Pdf.Pcl
 			}
 
 			string result = date.ToString(XmlFileSite.SaveToolbox(175320), CultureInfo.InvariantCulture);
-			TimeSpan utcOffset = BitmapLayout.UpdateResource(date);
+			TimeSpan utcOffset = BitmapLayout.GetUtcOffset(date);
 			string sign = utcOffset.Ticks < 0 ? XmlFileSite.SaveToolbox(172318) : XmlFileSite.SaveToolbox(164103);
 			// The hours and minutes of the offset are printed without sign because the sign string
 			// already holds it.
@@ -173,7 +173,7 @@ namespace Mivoza.Pdf.Pcl
 
 			// Like ConnectAddin, this format call uses the invariant culture.
 			string result = XmlFileSite.SaveToolbox(175359) + date.ToString(XmlFileSite.SaveToolbox(175364), CultureInfo.InvariantCulture);
-			TimeSpan utcOffset = BitmapLayout.UpdateResource(date);
+			TimeSpan utcOffset = BitmapLayout.GetUtcOffset(date);
 			string sign = utcOffset.Ticks < 0 ? XmlFileSite.SaveToolbox(172318) : XmlFileSite.SaveToolbox(164103);
 			int hours = utcOffset.Hours < 0 ? -utcOffset.Hours : utcOffset.Hours;
 			int minutes = utcOffset.Minutes < 0 ? -utcOffset.Minutes : utcOffset.Minutes;

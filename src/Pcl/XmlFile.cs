@@ -153,7 +153,7 @@ namespace Mivoza.Pdf.Pcl
 
             if (op == PdfContentStreamOperatorType.BeginImage)
             {
-                HandleInlineImage(new PdfContentStreamContainer(control.CloneDialog as PdfCosDictionaryContainer), null, false);
+                HandleInlineImage(new PdfContentStreamContainer(control.Resources as PdfCosDictionaryContainer), null, false);
                 return;
             }
 
@@ -163,7 +163,7 @@ namespace Mivoza.Pdf.Pcl
             {
                 control = context as AssistantManager;
 
-                PdfCosDictionary resources = control.CloneDialog;
+                PdfCosDictionary resources = control.Resources;
                 PdfCosName name = objectOperands[0] as PdfCosName;
                 PdfCosStream xobject = FindXObjectInResources(resources, name);
 
@@ -199,7 +199,7 @@ namespace Mivoza.Pdf.Pcl
 
                         // Name lookups inside the form use the form's own dictionary; the caller's
                         // resources are put back once parsing ends.
-                        control.CloneDialog = xobject;
+                        control.Resources = xobject;
                         scanner.Context = control;
                         openForms.Add(xobject);
                         try
@@ -214,7 +214,7 @@ namespace Mivoza.Pdf.Pcl
                         }
                         xobject[PdfNames.Parent] = null;
 
-                        control.CloneDialog = resources;
+                        control.Resources = resources;
                         // The child's fragments are appended after the ones already collected
                         // here, which keeps page order.
                         for (int i = 0; i < scanner.AddPackage.Count; i++)
@@ -238,26 +238,26 @@ namespace Mivoza.Pdf.Pcl
                 PdfCosName name = objectOperands[0] as PdfCosName;
                 // A missing or non-name operand leaves the font ID empty instead of null.
                 gs.FontDictionaryID = name != null ? name.Value : "";
-                gs.FontDictionary = FindFontInResources(control.CloneDialog, name);
+                gs.FontDictionary = FindFontInResources(control.Resources, name);
 
                 if (gs.FontDictionary != null)
                 {
                     // Encodings and metrics are built once per font dictionary and cached on the
                     // shared manager, so pages and forms using the same font reuse them.
-                    if (!control.SelectClient.ContainsKey(gs.FontDictionary))
+                    if (!control.FontEncodings.ContainsKey(gs.FontDictionary))
                     {
-                        control.SelectClient[gs.FontDictionary] = new PdfTextDecoder(gs.FontDictionary, control.ListResource);
+                        control.FontEncodings[gs.FontDictionary] = new PdfTextDecoder(gs.FontDictionary, control.ListResource);
                     }
 
-                    if (!control.SplitSelection.ContainsKey(gs.FontDictionary))
+                    if (!control.FontMetrics.ContainsKey(gs.FontDictionary))
                     {
-                        PdfFontMetrics fontMetrics = PdfFontMetrics.UncheckDatabase(gs.FontDictionary);
+                        PdfFontMetrics fontMetrics = PdfFontMetrics.CreateFromFontDictionary(gs.FontDictionary);
 
                         // A font without metrics is not cached; its fragments keep their text but
                         // get no glyph boxes or text.
                         if (fontMetrics != null)
                         {
-                            control.SplitSelection[gs.FontDictionary] = fontMetrics;
+                            control.FontMetrics[gs.FontDictionary] = fontMetrics;
                         }
                     }
                 }
@@ -303,10 +303,10 @@ namespace Mivoza.Pdf.Pcl
 
                 // Text in a font without a cached encoding is dropped without producing a
                 // fragment.
-                if (gs.FontDictionary != null && control.SelectClient.ContainsKey(gs.FontDictionary))
+                if (gs.FontDictionary != null && control.FontEncodings.ContainsKey(gs.FontDictionary))
                 {
                     List<PdfTextGlyph> glyphs = new List<PdfTextGlyph>();
-                    PdfTextDecoder fontEncoding = control.SelectClient[gs.FontDictionary];
+                    PdfTextDecoder fontEncoding = control.FontEncodings[gs.FontDictionary];
                     // Running sum of the array's numeric adjustments; each glyph from a later
                     // string has its first corner X set to the sum reached so far, and
                     // AddCondition subtracts that value from its advance.
@@ -349,9 +349,9 @@ namespace Mivoza.Pdf.Pcl
                     childUserData.Add(fragment);
                     ChangeAction(fragment, gs);
 
-                    if (control.SplitSelection.ContainsKey(gs.FontDictionary))
+                    if (control.FontMetrics.ContainsKey(gs.FontDictionary))
                     {
-                        PdfFontMetrics fontMetric = control.SplitSelection[gs.FontDictionary];
+                        PdfFontMetrics fontMetric = control.FontMetrics[gs.FontDictionary];
                         AddCondition(fragment, gs, fontMetric);
                         // The array's adjustments move the line matrix as well.
                         MoveLineByAdjustments(gs, glyphDisplacement);
@@ -371,9 +371,9 @@ namespace Mivoza.Pdf.Pcl
         {
             byte[] text = textString.BinaryValue;
 
-            if (state.FontDictionary != null && manager.SelectClient.ContainsKey(state.FontDictionary))
+            if (state.FontDictionary != null && manager.FontEncodings.ContainsKey(state.FontDictionary))
             {
-                PdfTextDecoder fontEncoding = manager.SelectClient[state.FontDictionary];
+                PdfTextDecoder fontEncoding = manager.FontEncodings[state.FontDictionary];
                 List<PdfTextGlyph> glyphs = fontEncoding.DecodeGlyphs(text);
                 PdfPoint textOrigin = state.Tm.GetScaleWithoutRotation();
                 PdfTextFragment fragment = new PdfTextFragment();
@@ -385,9 +385,9 @@ namespace Mivoza.Pdf.Pcl
                 childUserData.Add(fragment);
                 ChangeAction(fragment, state);
 
-                if (manager.SplitSelection.ContainsKey(state.FontDictionary))
+                if (manager.FontMetrics.ContainsKey(state.FontDictionary))
                 {
-                    PdfFontMetrics fontMetric = manager.SplitSelection[state.FontDictionary];
+                    PdfFontMetrics fontMetric = manager.FontMetrics[state.FontDictionary];
                     AddCondition(fragment, state, fontMetric);
                 }
             }
@@ -434,7 +434,7 @@ namespace Mivoza.Pdf.Pcl
                 corners = glyphs[i].GlyphCorners;
                 // Character spacing is stored in text space, so it is turned into glyph units: 0.5
                 // at size 10 adds 50.
-                w = fontMetrics.ChangePciture(glyphs[i].CharCode) + state.CharacterSpacing * 1000 / state.FontSize;
+                w = fontMetrics.GetGlyphWidth(glyphs[i].CharCode) + state.CharacterSpacing * 1000 / state.FontSize;
 
                 // Word spacing applies only to a single-byte code 32 whose text is that space
                 // string.

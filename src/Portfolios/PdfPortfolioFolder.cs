@@ -205,7 +205,7 @@ namespace Mivoza.Pdf.Portfolios
                     thumbnail = value;
 
                     if (thumbnail != null)
-                        container[PdfNames.Thumb] = thumbnail.SplitSelection;
+                        container[PdfNames.Thumb] = thumbnail.CosStream;
                     else
                         container[PdfNames.Thumb] = null;
                 }

@@ -90,7 +90,7 @@ namespace Mivoza.Pdf.Redaction
 
             // The visual rectangle is converted to page space, because the parser and painting
             // work with that form.
-            PdfStandardRectangle area = AssemblyStack.OrderPlugin(redactionArea, page);
+            PdfStandardRectangle area = AssemblyStack.ConvertVisualRectangleToStandardRectangle(redactionArea, page);
 
             redactionAreas.Add(area);
             redactionColors.Add(redactionColor);
@@ -234,7 +234,7 @@ namespace Mivoza.Pdf.Redaction
 
                                 stream = new PdfCosStream();
                                 stream[PdfNames.Filter] = PdfNames.FlateDecode;
-                                stream.InternalStream = ClientList.CloneDialog(parser.ListServer);
+                                stream.InternalStream = ClientList.CompressFlate(parser.ListServer);
 
                                 // Each removal shifts later entries down, so removing at the same
                                 // index pendingCount times deletes the whole gathered run. For
@@ -268,7 +268,7 @@ namespace Mivoza.Pdf.Redaction
                                 // entry is kept in both cases.
                                 if (stream[PdfNames.Filter] != null)
                                 {
-                                    stream.InternalStream = ClientList.CloneDialog(parser.ListServer);
+                                    stream.InternalStream = ClientList.CompressFlate(parser.ListServer);
                                 }
                                 else
                                 {
@@ -300,7 +300,7 @@ namespace Mivoza.Pdf.Redaction
                 {
                     // The area is converted back to visual coordinates, because the page graphics
                     // draws in that form.
-                    PdfVisualRectangle bounds = AssemblyStack.DetachMenu(areas[areaIndex], this.page);
+                    PdfVisualRectangle bounds = AssemblyStack.ConvertStandardRectangleToVisualRectangle(areas[areaIndex], this.page);
                     brush.Color = colors[areaIndex];
                     this.page.Graphics.DrawRectangle(brush, bounds.Left, bounds.Top, bounds.Width, bounds.Height);
                 }

@@ -49,7 +49,7 @@ namespace Mivoza.Pdf.Transforms
                             // equals the second value are skipped and keep their original stream.
                             if (entryValue != "" && entryValue != XmlFileSite.SaveToolbox(32647))
                             {
-                                PdfVisualImage image = PdfImageDecoder.UpdateResource(imageStream, true);
+                                PdfVisualImage image = PdfImageDecoder.DecodeWithoutMask(imageStream, true);
                                 PdfCosStream grayImageStream = ConvertImage(image);
 
                                 // Only the resource entry is swapped, so every later operator
@@ -85,7 +85,7 @@ namespace Mivoza.Pdf.Transforms
                 sourceStream = CopyImageDictionary(image);
                 sourceStream[PdfNames.Filter] = PdfNames.FlateDecode;
                 sourceStream[PdfNames.ColorSpace] = PdfNames.DeviceGray;
-                sourceStream.InternalStream = ClientList.CloneDialog(image.ImageStream);
+                sourceStream.InternalStream = ClientList.CompressFlate(image.ImageStream);
             }
             else if (image.ColorSpace.Type == PdfColorSpaceType.Indexed)
             {
@@ -175,7 +175,7 @@ namespace Mivoza.Pdf.Transforms
             newImageStream[PdfNames.ColorSpace] = PdfNames.DeviceGray;
             // The output always holds one full byte per pixel, whatever the source depth was.
             newImageStream[PdfNames.BitsPerComponent] = new PdfCosNumber(8);
-            newImageStream.InternalStream = ClientList.CloneDialog(memoryStream);
+            newImageStream.InternalStream = ClientList.CompressFlate(memoryStream);
 
             return newImageStream;
         }
@@ -203,7 +203,7 @@ namespace Mivoza.Pdf.Transforms
             outputStream[PdfNames.ColorSpace] = indexedGrayColorSpace.SplitCommand;
             // The index samples are copied as they are, because only the palette changed and each
             // index still points to the same entry.
-            outputStream.InternalStream = ClientList.CloneDialog(image.ImageStream);
+            outputStream.InternalStream = ClientList.CompressFlate(image.ImageStream);
 
             return outputStream;
         }
@@ -243,7 +243,7 @@ namespace Mivoza.Pdf.Transforms
             newImageStream[PdfNames.Filter] = PdfNames.FlateDecode;
             newImageStream[PdfNames.ColorSpace] = PdfNames.DeviceGray;
             newImageStream[PdfNames.BitsPerComponent] = new PdfCosNumber(8);
-            newImageStream.InternalStream = ClientList.CloneDialog(memoryStream);
+            newImageStream.InternalStream = ClientList.CompressFlate(memoryStream);
 
             return newImageStream;
         }

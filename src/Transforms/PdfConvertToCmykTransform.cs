@@ -462,7 +462,7 @@ namespace Mivoza.Pdf.Transforms
             else
             {
 
-                PdfVisualImage image = PdfImageDecoder.UpdateResource(imageStream, true);
+                PdfVisualImage image = PdfImageDecoder.DecodeWithoutMask(imageStream, true);
 
                 // Only 8-bit samples can be converted; any other depth keeps the image as it is.
                 if (image.BitsPerComponent != 8)
@@ -570,7 +570,7 @@ namespace Mivoza.Pdf.Transforms
             // with width and height taken from the source.
             result[PdfNames.ColorSpace] = PdfNames.DeviceCMYK;
             result[PdfNames.BitsPerComponent] = new PdfCosNumber(8);
-            result.InternalStream = ClientList.CloneDialog(imageStream);
+            result.InternalStream = ClientList.CompressFlate(imageStream);
 
             return result;
 

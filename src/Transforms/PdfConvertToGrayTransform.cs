@@ -726,7 +726,7 @@ namespace Mivoza.Pdf.Transforms
 
             {
 
-                PdfVisualImage visualImage = PdfImageDecoder.UpdateResource(xobjectStream, true);
+                PdfVisualImage visualImage = PdfImageDecoder.DecodeWithoutMask(xobjectStream, true);
 
 
 
@@ -895,7 +895,7 @@ namespace Mivoza.Pdf.Transforms
 
 
 
-            xobjectStream.InternalStream = ClientList.CloneDialog(bs);
+            xobjectStream.InternalStream = ClientList.CompressFlate(bs);
 
 
 

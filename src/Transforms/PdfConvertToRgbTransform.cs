@@ -305,7 +305,7 @@ namespace Mivoza.Pdf.Transforms
 			{
 				// Every other space is decoded and its samples are rewritten as a new RGB image
 				// stream.
-				PdfVisualImage visualImage = PdfImageDecoder.UpdateResource(imageStream, true);
+				PdfVisualImage visualImage = PdfImageDecoder.DecodeWithoutMask(imageStream, true);
 				// Only 8-bit samples can be converted; any other depth keeps the image as it is.
 				if (visualImage.BitsPerComponent == 8)
 				{
@@ -353,7 +353,7 @@ namespace Mivoza.Pdf.Transforms
 			newImageDictionary[PdfNames.Filter] = PdfNames.FlateDecode;
 			newImageDictionary[PdfNames.ColorSpace] = PdfNames.DeviceRGB;
 			newImageDictionary[PdfNames.BitsPerComponent] = new PdfCosNumber(8);
-			newImageDictionary.InternalStream = ClientList.CloneDialog(stream);
+			newImageDictionary.InternalStream = ClientList.CompressFlate(stream);
 			return newImageDictionary;
 		}
 	}

@@ -103,7 +103,7 @@ namespace Mivoza.Pdf.Transforms
 
 			if (newStream.Length > 16)
 			{
-				newStream = ClientList.CloneDialog(newStream);
+				newStream = ClientList.CompressFlate(newStream);
 
 				flateDecode = PdfNames.FlateDecode;
 			}

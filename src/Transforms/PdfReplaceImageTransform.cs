@@ -52,7 +52,7 @@ namespace Mivoza.Pdf.Transforms
 						PdfCosStream xObjectStream = xObjects[displayXobjectOperator.ImageID] as PdfCosStream;
 						// OldImage is null unless DecodeOldImage is set, and also null when the
 						// named XObject is not a stream.
-						PdfVisualImage oldImage = xObjectStream != null ? this.mustDecodeFlag ? PdfImageDecoder.UpdateResource(xObjectStream, true) : null : null;
+						PdfVisualImage oldImage = xObjectStream != null ? this.mustDecodeFlag ? PdfImageDecoder.DecodeWithoutMask(xObjectStream, true) : null : null;
 						if (this.ReplaceImage != null)
 						{
 							PdfReplaceImageEventArgs eventArgs = new PdfReplaceImageEventArgs(oldImage, displayXobjectOperator.ImageID);
@@ -65,7 +65,7 @@ namespace Mivoza.Pdf.Transforms
 								{
 									// Under a new ID the old XObject entry stays in the resource
 									// dictionary.
-									xObjects[eventArgs.NewImageID] = eventArgs.NewImage.SplitSelection;
+									xObjects[eventArgs.NewImageID] = eventArgs.NewImage.CosStream;
 									input = new PdfDisplayImageXObjectOperator(eventArgs.NewImageID);
 								}
 								else if (!Equals(eventArgs.NewImageID, displayXobjectOperator.ImageID))

@@ -194,7 +194,7 @@ namespace Mivoza.Pdf.Core.Cos
                 {
                     internalDecodedStream.Position = internalStream.Position;
                 }
-                PdfBlockStream decodedStream = ClientList.UpdateResource(internalDecodedStream, filterArray, paramsArray, isObjectStream);
+                PdfBlockStream decodedStream = ClientList.DecodeStream(internalDecodedStream, filterArray, paramsArray, isObjectStream);
 
                 if (isObjectStream)
                 {

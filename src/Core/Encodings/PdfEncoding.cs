@@ -135,7 +135,7 @@ namespace Mivoza.Pdf.Core.Encodings
 			switch (encodingName)
 			{
 				case "/MacRomanEncoding":
-					return ActivatorInvoker.ChangePciture;
+					return ActivatorInvoker.Instance;
 				case "/StandardEncoding":
 					return SymbolCollection.ChangePciture;
 				case "/Identity-H":

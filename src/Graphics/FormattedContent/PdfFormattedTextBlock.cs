@@ -82,7 +82,7 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
                     return 0;
                 }
 
-                return font.BuildDrive;
+                return font.LineHeight;
             }
         }
 
@@ -95,7 +95,7 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
                     return 0;
                 }
 
-                return this.font.DisconnectPackage(this.text);               
+                return this.font.GetTextWidth(this.text);               
             }
         }
 

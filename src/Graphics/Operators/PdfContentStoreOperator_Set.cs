@@ -783,7 +783,7 @@ namespace Mivoza.Pdf.Graphics.Operators
             }
             // Keyed by the name just written to the stream; an earlier entry under the same name
             // is overwritten.
-            fonts[this.fontID] = this.font.InsertOutline;
+            fonts[this.fontID] = this.font.FontDictionary;
           }
         }
       }

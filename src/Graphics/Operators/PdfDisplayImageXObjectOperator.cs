@@ -74,7 +74,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
                 if (image == null)
                 {
-                    image = PdfImageDecoder.UpdateResource(imageData, false);
+                    image = PdfImageDecoder.DecodeWithoutMask(imageData, false);
                 }
                 return image;
             }

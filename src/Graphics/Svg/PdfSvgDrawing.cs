@@ -30,7 +30,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			this.LoadSvg(stream);
 		}
 
-		internal bool PrintProject
+		internal bool IsRendered
 		{
 			get { return this.isRendered; }
 		}
@@ -179,8 +179,8 @@ namespace Mivoza.Pdf.Graphics.Svg
 				PdfCosArray boundingBox = new PdfCosArray(new double[] { 0, 0, width, height });
 				this.contentStreamContainer[PdfNames.BBox] = boundingBox;
 
-				this.Graphics.ShowDatabase.InternalStream = new PdfBlockStream();
-				PaneAttribute.ChangePciture(this.Graphics.ShowDatabase.InternalStream, 0, 0, width, height, 0);
+				this.Graphics.ContentStream.InternalStream = new PdfBlockStream();
+				PaneAttribute.ChangePciture(this.Graphics.ContentStream.InternalStream, 0, 0, width, height, 0);
 
 				PdfGraphics targetGraphics = this.Graphics;
 
@@ -798,7 +798,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			PdfPen pen = null;
 			PdfBrush brush = null;
 
-			SelectionService.GetPenAndBrush(graphics, element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), path.SplitSelection, out pen, out brush);
+			SelectionService.GetPenAndBrush(graphics, element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), path.Bounds, out pen, out brush);
 
 			graphics.DrawPath(pen, brush, path);
 		}
@@ -835,7 +835,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			PdfPen pen = null;
 			PdfBrush brush = null;
 
-			SelectionService.GetPenAndBrush(graphics, element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), path.SplitSelection, out pen, out brush);
+			SelectionService.GetPenAndBrush(graphics, element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), path.Bounds, out pen, out brush);
 
 			graphics.DrawPath(pen, brush, path);
 		}
@@ -854,7 +854,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			double divisor = 1;
 			bool hasDecimalPoint = false;
 			// The start of the current subpath, where Z leaves the current point.
-			PdfPoint subpathStart = new PdfPoint(path.SelectClient.X, path.SelectClient.Y);
+			PdfPoint subpathStart = new PdfPoint(path.CurrentPoint.X, path.CurrentPoint.Y);
 
 			// Completes the number in progress: its value is appended to the buffer and the
 			// number, sign, divisor and decimal point start over.
@@ -910,8 +910,8 @@ namespace Mivoza.Pdf.Graphics.Svg
 					// into the default case and are dropped.
 					command = new char();
 					path.CloseSubpath();
-					path.SelectClient.X = subpathStart.X;
-					path.SelectClient.Y = subpathStart.Y;
+					path.CurrentPoint.X = subpathStart.X;
+					path.CurrentPoint.Y = subpathStart.Y;
 				}
 
 				if (pathData[i] == ' ' || pathData[i] == ',' || pathData[i] == '\t' || pathData[i] == '\n' || pathData[i] == '\r')
@@ -1015,12 +1015,12 @@ namespace Mivoza.Pdf.Graphics.Svg
 						if (i == 0)
 						{
 							path.EditBuilder(values[i], values[i + 1]);
-							subpathStart.X = path.SelectClient.X;
-							subpathStart.Y = path.SelectClient.Y;
+							subpathStart.X = path.CurrentPoint.X;
+							subpathStart.Y = path.CurrentPoint.Y;
 						}
 						else
 						{
-							path.AttachPath(values[i], values[i + 1]);
+							path.AddRelativeLineTo(values[i], values[i + 1]);
 						}
 					}
 					break;
@@ -1033,32 +1033,32 @@ namespace Mivoza.Pdf.Graphics.Svg
 				case 'l':
 					for (int i = 0; i < count - 1; i += 2)
 					{
-						path.AttachPath(values[i], values[i + 1]);
+						path.AddRelativeLineTo(values[i], values[i + 1]);
 					}
 					break;
 				case 'H':
 					// H and V keep the current point's other coordinate.
 					for (int i = 0; i < count; i++)
 					{
-						path.AddLineTo(values[i], path.SelectClient.Y);
+						path.AddLineTo(values[i], path.CurrentPoint.Y);
 					}
 					break;
 				case 'h':
 					for (int i = 0; i < count; i++)
 					{
-						path.AttachPath(values[i], 0);
+						path.AddRelativeLineTo(values[i], 0);
 					}
 					break;
 				case 'V':
 					for (int i = 0; i < count; i++)
 					{
-						path.AddLineTo(path.SelectClient.X, values[i]);
+						path.AddLineTo(path.CurrentPoint.X, values[i]);
 					}
 					break;
 				case 'v':
 					for (int i = 0; i < count; i++)
 					{
-						path.AttachPath(0, values[i]);
+						path.AddRelativeLineTo(0, values[i]);
 					}
 					break;
 				case 'C':
@@ -1071,31 +1071,31 @@ namespace Mivoza.Pdf.Graphics.Svg
 				case 'c':
 					for (int i = 0; i < count - 5; i += 6)
 					{
-						path.ChangePciture(values[i], values[i + 1], values[i + 2], values[i + 3], values[i + 4], values[i + 5]);
+						path.AddRelativeBezierTo(values[i], values[i + 1], values[i + 2], values[i + 3], values[i + 4], values[i + 5]);
 					}
 					break;
 				case 'S':
 					for (int i = 0; i < count - 3; i += 4)
 					{
-						path.UncheckDatabase(values[i], values[i + 1], values[i + 2], values[i + 3]);
+						path.AddSmoothBezierTo(values[i], values[i + 1], values[i + 2], values[i + 3]);
 					}
 					break;
 				case 's':
 					for (int i = 0; i < count - 3; i += 4)
 					{
-						path.CloneCondition(values[i], values[i + 1], values[i + 2], values[i + 3]);
+						path.AddRelativeSmoothBezierTo(values[i], values[i + 1], values[i + 2], values[i + 3]);
 					}
 					break;
 				case 'Q':
 					for (int i = 0; i < count - 3; i += 4)
 					{
-						path.CloseResource(values[i], values[i + 1], values[i + 2], values[i + 3]);
+						path.AddQuadraticCurveTo(values[i], values[i + 1], values[i + 2], values[i + 3]);
 					}
 					break;
 				case 'q':
 					for (int i = 0; i < count - 3; i += 4)
 					{
-						path.BuildDrive(values[i], values[i + 1], values[i + 2], values[i + 3]);
+						path.AddRelativeQuadraticCurveTo(values[i], values[i + 1], values[i + 2], values[i + 3]);
 					}
 					break;
 				case 'T':
@@ -1137,7 +1137,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 							// The returned array's indices 0 and 1 are used as radii, 2 and 3 as
 							// the centre, and 4 and 5 as angles, so the box passed next is the
 							// centre minus the radii with a size of twice the radii.
-							double[] arc = SelectionService.ComputeArc(path.SelectClient, endPoint, radiusX, radiusY, rotation, largeArc, sweep);
+							double[] arc = SelectionService.ComputeArc(path.CurrentPoint, endPoint, radiusX, radiusY, rotation, largeArc, sweep);
 							double arcX = arc[2] - arc[0];
 							double arcY = arc[3] - arc[1];
 
@@ -1187,7 +1187,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 						if (radiusX == 0 || radiusY == 0)
 						{
-							path.AttachPath(endX, endY);
+							path.AddRelativeLineTo(endX, endY);
 						}
 						else
 						{
@@ -1195,10 +1195,10 @@ namespace Mivoza.Pdf.Graphics.Svg
 							// A relative arc end point is made absolute from the path's current
 							// point before the arc is solved. The arc itself is then emitted in
 							// absolute coordinates.
-							endPoint.X = path.SelectClient.X + endPoint.X;
-							endPoint.Y = path.SelectClient.Y + endPoint.Y;
+							endPoint.X = path.CurrentPoint.X + endPoint.X;
+							endPoint.Y = path.CurrentPoint.Y + endPoint.Y;
 
-							double[] arc = SelectionService.ComputeArc(path.SelectClient, endPoint, radiusX, radiusY, rotation, largeArc, sweep);
+							double[] arc = SelectionService.ComputeArc(path.CurrentPoint, endPoint, radiusX, radiusY, rotation, largeArc, sweep);
 
 							double arcX = arc[2] - arc[0];
 							double arcY = arc[3] - arc[1];
@@ -1361,7 +1361,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 				PdfPen pen = null;
 				PdfBrush brush = null;
 
-				SelectionService.GetPenAndBrush(graphics, span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(x, y, font.DisconnectPackage(span.Text), fontSize), out pen, out brush);
+				SelectionService.GetPenAndBrush(graphics, span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(x, y, font.GetTextWidth(span.Text), fontSize), out pen, out brush);
 
 				PdfStringLayoutOptions layout = new PdfStringLayoutOptions();
 				layout.X = x;
@@ -1377,7 +1377,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 				// The measured width includes the same suffix that was drawn, so the next span
 				// starts after it.
-				double textWidth = font.DisconnectPackage(span.Text + XmlFileSite.SaveToolbox(13304));
+				double textWidth = font.GetTextWidth(span.Text + XmlFileSite.SaveToolbox(13304));
 
 				spanSize.Width = offsetX + textWidth;
 				spanSize.Height = offsetY;

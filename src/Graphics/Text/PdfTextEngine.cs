@@ -25,7 +25,7 @@ namespace Mivoza.Pdf.Graphics.Text
 
             PdfSize size = new PdfSize();
 
-            size.Width = font.DisconnectPackage(s);
+            size.Width = font.GetTextWidth(s);
             size.Height = font.Size;
 
             return size;
@@ -57,7 +57,7 @@ namespace Mivoza.Pdf.Graphics.Text
             {
                 string raw = stringLines[i];
                 string line = raw.TrimEnd(' ', '\r', '\n', '\t');
-                PdfTextLine l = new PdfTextLine(line, new PdfVisualRectangle(0, 0, font.DisconnectPackage(line), font.Size));
+                PdfTextLine l = new PdfTextLine(line, new PdfVisualRectangle(0, 0, font.GetTextWidth(line), font.Size));
                 lines.Add(l);
             }
 
@@ -76,7 +76,7 @@ namespace Mivoza.Pdf.Graphics.Text
             double height = 0;
             for (int i = 0; i < lineCount; i++)
             {
-                height += i < 2 ? font.Size : font.BuildDrive;
+                height += i < 2 ? font.Size : font.LineHeight;
             }
 
             return height;
@@ -106,7 +106,7 @@ namespace Mivoza.Pdf.Graphics.Text
             int lineCount = 0;
             for (double used = font.Size; lineCount < lines.Count && used <= height; lineCount++)
             {
-                used += lineCount < 1 ? font.Size : font.BuildDrive;
+                used += lineCount < 1 ? font.Size : font.LineHeight;
             }
 
             StringBuilder sb = new StringBuilder();

@@ -30,7 +30,7 @@ namespace Mivoza.Pdf.Imaging.Png
             this.bitsPerComponent = 8;
         }
 
-        internal byte[] CloneDialog
+        internal byte[] Palette
         {
             get
             {
@@ -100,7 +100,7 @@ namespace Mivoza.Pdf.Imaging.Png
             {
                 crc.ListResource(data, 0, data.Length);
             }
-            int crcValue = crc.CloneDialog;
+            int crcValue = crc.Checksum;
             output.WriteByte((byte)(crcValue >> 24 & 255));
             output.WriteByte((byte)(crcValue >> 16 & 255));
             output.WriteByte((byte)(crcValue >> 8 & 255));
@@ -119,7 +119,7 @@ namespace Mivoza.Pdf.Imaging.Png
                 input.Read(buffer, 0, buffer.Length);
                 stream.Write(buffer, 0, buffer.Length);
             }
-            stream = ClientList.CloneDialog(stream);
+            stream = ClientList.CompressFlate(stream);
             var length = stream.Length;
             output.WriteByte((byte)(length >> 24 & 255L));
             output.WriteByte((byte)(length >> 16 & 255L));
@@ -144,7 +144,7 @@ namespace Mivoza.Pdf.Imaging.Png
                 crc.ListResource(array, 0, num);
                 num = stream.Read(array, 0, minChunkSize);
             }
-            int crcValue = crc.CloneDialog;
+            int crcValue = crc.Checksum;
             output.WriteByte((byte)(crcValue >> 24 & 255));
             output.WriteByte((byte)(crcValue >> 16 & 255));
             output.WriteByte((byte)(crcValue >> 8 & 255));

@@ -56,7 +56,7 @@ namespace Mivoza.Pdf.Tests.Annotations
         {
             PdfPoint point = new PdfPoint(100, 700);
 
-            AssemblyStack.UpdateResource(point, 0, 0, 612, 792, rotation);
+            AssemblyStack.ConvertStandardPointToVisualPoint(point, 0, 0, 612, 792, rotation);
 
             Assert.Equal(x, point.X);
             Assert.Equal(y, point.Y);

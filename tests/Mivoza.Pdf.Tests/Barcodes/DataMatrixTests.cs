@@ -16,7 +16,7 @@ namespace Mivoza.Pdf.Tests.Barcodes
             // ISO/IEC 16022 encodes "123456" in a 10 x 10 symbol as 142 164 186 with the check
             // words 114 25 5 88 102.
             OutlineService encoder = new DriveManager();
-            byte[] data = encoder.UpdateResource(Bytes("123456"));
+            byte[] data = encoder.EncodeToCodewords(Bytes("123456"));
 
             Assert.Equal(new byte[] { 142, 164, 186 }, data);
             byte[] check = TextFileSet.SaveToolbox(data, 5, 256, 301);
@@ -29,7 +29,7 @@ namespace Mivoza.Pdf.Tests.Barcodes
             // "12345": pairs 12 and 34 as 130 plus their value, then '5' (53) plus 1.
             OutlineService encoder = new DriveManager();
 
-            Assert.Equal(new byte[] { 142, 164, 54 }, encoder.UpdateResource(Bytes("12345")));
+            Assert.Equal(new byte[] { 142, 164, 54 }, encoder.EncodeToCodewords(Bytes("12345")));
         }
 
         [Fact]
@@ -37,7 +37,7 @@ namespace Mivoza.Pdf.Tests.Barcodes
         {
             OutlineService encoder = new FormStack();
 
-            Assert.Equal(new byte[] { 66, 99, 235, 73 }, encoder.UpdateResource(new byte[] { (byte)'A', (byte)'b', 200 }));
+            Assert.Equal(new byte[] { 66, 99, 235, 73 }, encoder.EncodeToCodewords(new byte[] { (byte)'A', (byte)'b', 200 }));
         }
 
         [Fact]
@@ -47,7 +47,7 @@ namespace Mivoza.Pdf.Tests.Barcodes
             // position 4: 98 + 87 = 185.
             OutlineService encoder = new MethodAttribute();
 
-            Assert.Equal(new byte[] { 231, 46, 34, 185 }, encoder.UpdateResource(Bytes("ab")));
+            Assert.Equal(new byte[] { 231, 46, 34, 185 }, encoder.EncodeToCodewords(Bytes("ab")));
         }
 
         [Fact]

@@ -102,16 +102,16 @@ namespace Mivoza.Pdf.Tests.Content
         {
             // The graphics object is made bare, as its constructor reads the string table.
             var graphics = (PdfGraphics)RuntimeHelpers.GetUninitializedObject(typeof(PdfGraphics));
-            graphics.ShowDatabase = new PdfCosStream();
-            graphics.ShowDatabase.InternalStream = new PdfBlockStream();
+            graphics.ContentStream = new PdfCosStream();
+            graphics.ContentStream.InternalStream = new PdfBlockStream();
             var content = new PdfContentStream(graphics);
             content.AddOperator(new PdfMoveToOperator(10, 20));
             content.AddOperator(new PdfLineToOperator(30, 40));
             content.AddOperator(new PdfLineToOperator(50, 60));
 
             var parser = new Recorder();
-            graphics.ShowDatabase.InternalStream.Position = 0;
-            parser.ParseContent(graphics.ShowDatabase.InternalStream, false, false);
+            graphics.ContentStream.InternalStream.Position = 0;
+            parser.ParseContent(graphics.ContentStream.InternalStream, false, false);
 
             Assert.Equal(new[] { PdfContentStreamOperatorType.MoveTo, PdfContentStreamOperatorType.LineTo, PdfContentStreamOperatorType.LineTo }, parser.Operators);
             Assert.Equal(new[] { 50.0, 60 }, parser.Numbers[2]);
@@ -170,8 +170,8 @@ namespace Mivoza.Pdf.Tests.Content
             state.CTM = new PdfMatrix(1, 0, 0, 1, 100, 200);
 
             var metrics = new ReferenceToken("F", 800, -200, 0, 0, 0, 0, 0, 0, 0, new double[] { 0, 0, 0, 0 });
-            metrics.CloneCondition[65] = 500;
-            metrics.CloneCondition[66] = 600;
+            metrics.Widths[65] = 500;
+            metrics.Widths[66] = 600;
 
             var fragment = new PdfTextFragment();
             fragment.FontSize = 10;

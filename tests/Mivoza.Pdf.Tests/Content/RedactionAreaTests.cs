@@ -102,7 +102,7 @@ namespace Mivoza.Pdf.Tests.Content
             state.Tlm = new PdfMatrix(12, 0, 0, 12, 0, 0);
             state.FontDictionary = new PdfCosDictionary();
             var metrics = new ReferenceToken("F", 800, -200, 0, 0, 0, 0, 0, 0, 0, new double[] { 0, 0, 0, 0 });
-            metrics.CloneCondition[65] = metrics.CloneCondition[66] = metrics.CloneCondition[67] = 500;
+            metrics.Widths[65] = metrics.Widths[66] = metrics.Widths[67] = 500;
             var encoding = new PdfEncoding("/Custom");
             encoding.Add(0x41, "A");
             encoding.Add(0x42, "B");
@@ -110,8 +110,8 @@ namespace Mivoza.Pdf.Tests.Content
             var decoder = (PdfTextDecoder)RuntimeHelpers.GetUninitializedObject(typeof(PdfTextDecoder));
             typeof(PdfTextDecoder).GetField("_Encoding", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(decoder, encoding);
             var manager = new PdfContentLegacyConverter(new PdfCosDictionary());
-            manager.SelectClient[state.FontDictionary] = decoder;
-            manager.SplitSelection[state.FontDictionary] = metrics;
+            manager.FontEncodings[state.FontDictionary] = decoder;
+            manager.FontMetrics[state.FontDictionary] = metrics;
             manager.RedactionAreas.Add(new PdfStandardRectangle(8, 2, 10, 4));
             var text = new PdfCosString();
             text.BinaryValue = Encoding.Latin1.GetBytes("ABC");

@@ -54,7 +54,7 @@ namespace Mivoza.Pdf.Tests.Core
             input.Position = 0;
 
             BookmarkSet parser = new BookmarkSet(input);
-            parser.SplitQueue = handler;
+            parser.SecurityHandler = handler;
             return (parser.ListResource(new byte[256]) as PdfCosString).Value;
         }
     }

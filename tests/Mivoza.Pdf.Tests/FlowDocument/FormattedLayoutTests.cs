@@ -13,12 +13,12 @@ namespace Mivoza.Pdf.Tests.FlowDocument
         // sizes high. It is made without its constructor, which reads the string table.
         private class FixedFont : PdfFont
         {
-            internal override double SplitToolbox(char ch)
+            internal override double GetCharacterWidth(char ch)
             {
                 return ch == ' ' ? 250 : 500;
             }
 
-            internal override double BuildDrive
+            internal override double LineHeight
             {
                 get { return Size * 1.2; }
             }

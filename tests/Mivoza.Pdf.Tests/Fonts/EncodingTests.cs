@@ -45,7 +45,7 @@ namespace Mivoza.Pdf.Tests.Fonts
         [InlineData(0xDE, "\uFB01")]
         public void MacRomanDecodesUpperHalf(int code, string expected)
         {
-            Assert.Equal(expected, new string(ActivatorInvoker.ChangePciture.GetCharacters(code)));
+            Assert.Equal(expected, new string(ActivatorInvoker.Instance.GetCharacters(code)));
         }
 
         [Theory]
@@ -105,7 +105,7 @@ namespace Mivoza.Pdf.Tests.Fonts
         [Fact]
         public void EncodingNamesSelectTheSharedTables()
         {
-            Assert.Same(ActivatorInvoker.ChangePciture, PdfEncoding.ListResource("/MacRomanEncoding"));
+            Assert.Same(ActivatorInvoker.Instance, PdfEncoding.ListResource("/MacRomanEncoding"));
             Assert.Same(SymbolCollection.ChangePciture, PdfEncoding.ListResource("/StandardEncoding"));
             Assert.Same(PageService.ChangePciture, PdfEncoding.ListResource("/WinAnsiEncoding"));
             Assert.IsType<ConnectionContext>(PdfEncoding.ListResource("/Identity-H"));

@@ -25,7 +25,7 @@ namespace Mivoza.Pdf.Tests.Fonts
         [InlineData(8, "a b!", 10, 24)]
         public void StringWidthsFollowTheAfmWidths(int face, string text, double size, double expected)
         {
-            Assert.Equal(expected, Font(face, size).DisconnectPackage(text), 6);
+            Assert.Equal(expected, Font(face, size).GetTextWidth(text), 6);
         }
 
         // Courier 10: every character is 6 wide.

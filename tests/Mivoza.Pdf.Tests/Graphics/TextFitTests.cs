@@ -15,17 +15,17 @@ namespace Mivoza.Pdf.Tests.Graphics
         {
             public double Factor;
 
-            internal override double SplitToolbox(char ch)
+            internal override double GetCharacterWidth(char ch)
             {
                 return 500;
             }
 
-            internal override double BuildDrive
+            internal override double LineHeight
             {
                 get { return Size * Factor; }
             }
 
-            internal override double CloseResource
+            internal override double CapHeight
             {
                 get { return Size; }
             }

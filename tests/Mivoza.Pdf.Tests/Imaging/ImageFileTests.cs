@@ -20,7 +20,7 @@ namespace Mivoza.Pdf.Tests.Imaging
 
             crc.ListResource(type, 0, type.Length);
 
-            Assert.Equal(unchecked((int)0xAE426082), crc.CloneDialog);
+            Assert.Equal(unchecked((int)0xAE426082), crc.Checksum);
         }
 
         [Theory]
