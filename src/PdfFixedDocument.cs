@@ -211,7 +211,7 @@ namespace Mivoza.Pdf
             // optional content properties; if it has none, the inserted file's order is dropped.
             if (optionalContentProperties != null)
             {
-                var inData = inputFile.FileReader.ConnectPath;
+                var inData = inputFile.FileReader.OptionalContentProperties;
 
                 if (inData != null)
                 {
@@ -1554,7 +1554,7 @@ namespace Mivoza.Pdf
             // EndSave are included.
             pdfFile.EndWrite(package, id);
 
-            AddCondition(package.CloneDialog, false);
+            AddCondition(package.OutputStream, false);
         }
 
         /// <summary>

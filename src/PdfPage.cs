@@ -233,7 +233,7 @@ namespace Mivoza.Pdf
                                     {
                                         var reference = onArray[index] as DockingPaneProvider;
 
-                                        if (reference != null && reference.ProcessSelection == property.GenerateXmlFile)
+                                        if (reference != null && reference.ObjectNumber == property.GenerateXmlFile)
                                         {
                                             group.DefaultState = PdfOptionalContentGroupDefaultState.On;
                                         }
@@ -250,7 +250,7 @@ namespace Mivoza.Pdf
                                     {
                                         var reference = offArray[index] as DockingPaneProvider;
 
-                                        if (reference != null && reference.ProcessSelection == property.GenerateXmlFile)
+                                        if (reference != null && reference.ObjectNumber == property.GenerateXmlFile)
                                         {
                                             group.DefaultState = PdfOptionalContentGroupDefaultState.Off;
                                         }
@@ -263,7 +263,7 @@ namespace Mivoza.Pdf
                                     {
                                         var reference = lockedArray[index] as DockingPaneProvider;
 
-                                        if (reference != null && reference.ProcessSelection == property.GenerateXmlFile)
+                                        if (reference != null && reference.ObjectNumber == property.GenerateXmlFile)
                                         {
                                             group.Locked = true;
                                         }
@@ -416,11 +416,11 @@ namespace Mivoza.Pdf
 
                 if (widgetType == "/Widget")
                 {
-                    var fieldDictionary = MenuProvider.ConnectAddin(m_Annotations[index].AddPackage);
+                    var fieldDictionary = MenuProvider.CreateStandaloneField(m_Annotations[index].AddPackage);
 
                     if (fieldDictionary != null)
                     {
-                        var field = MenuProvider.CloneDialog(fieldDictionary, true);
+                        var field = MenuProvider.CreateField(fieldDictionary, true);
 
                         // The widget is replaced in place by the field's first widget, so the
                         // annotation index and count stay the same while the loop runs.
@@ -1016,7 +1016,7 @@ namespace Mivoza.Pdf
             // The page and every object it depends on are collected and written in two passes. The
             // first pass assigns offsets starting at the current write position, then the writer
             // is resized to the last offset before the objects are written.
-            var savedObjects = m_Document.NativeFile.ListResource.ChangeAction(contentStreamContainer);
+            var savedObjects = m_Document.NativeFile.ListResource.CollectPageObjects(contentStreamContainer);
 
             var updateOffset = m_Document.Package.ListResource;
 
@@ -1025,7 +1025,7 @@ namespace Mivoza.Pdf
                 updateOffset = key.Key.DisableAction(m_Document.Package, updateOffset);
             }
 
-            m_Document.Package.AttachPath(updateOffset - 1);
+            m_Document.Package.ResizeOffsets(updateOffset - 1);
 
             {
                 PdfCosName typeCos = null;
@@ -1109,7 +1109,7 @@ namespace Mivoza.Pdf
                         {
                             // Each XObject is collected together with the objects it depends on. A
                             // shared dependency can be collected more than once.
-                            var xObjectDependencies = m_Document.NativeFile.ListResource.ChangeAction(xObjectCos);
+                            var xObjectDependencies = m_Document.NativeFile.ListResource.CollectPageObjects(xObjectCos);
 
                             foreach (var dependency in xObjectDependencies)
                             {
@@ -1129,7 +1129,7 @@ namespace Mivoza.Pdf
                         updateOffset = objectsToSave[index].DisableAction(m_Document.Package, updateOffset);
                     }
 
-                    m_Document.Package.AttachPath(updateOffset - 1);
+                    m_Document.Package.ResizeOffsets(updateOffset - 1);
 
                     {
                         for (var index = 0; index < objectsToSave.Count; index++)
@@ -1194,7 +1194,7 @@ namespace Mivoza.Pdf
                 }
             }
 
-            m_Document.Package.AttachPath(updateOffset - 1);
+            m_Document.Package.ResizeOffsets(updateOffset - 1);
 
             for (var index = 0; index < contentsCosArray.Length; index++)
             {

@@ -39,9 +39,9 @@ namespace Mivoza.Pdf
             ConnectionDesigner parser = document.NativeFile.FileReader;
             if (parser != null)
             {
-                for (int i = 0; i < parser.ChangeGroup.Count; i++)
+                for (int i = 0; i < parser.PageList.Count; i++)
                 {
-                    var pageDictionary = parser.ChangeGroup[i] as PdfCosDictionaryContainer;
+                    var pageDictionary = parser.PageList[i] as PdfCosDictionaryContainer;
                     if (pageDictionary != null)
                     {
                         var page = new PdfPage(pageDictionary, createGraphics, createAnnotations, createFields);

@@ -216,7 +216,7 @@ namespace Mivoza.Pdf.Annotations
 				// The first character is removed because it is the name prefix; the rest is then
 				// decoded.
 				path = path.Substring(1); //remove prefix
-				return DirectoryDictionary.SplitQueue(path);
+				return DirectoryDictionary.UnescapeName(path);
 			}
 			set
 			{
@@ -236,7 +236,7 @@ namespace Mivoza.Pdf.Annotations
 					}
 					else
 					{
-						AddPackage[PdfNames.Name] = new PdfCosName("/" + DirectoryDictionary.ConnectAddin(value));
+						AddPackage[PdfNames.Name] = new PdfCosName("/" + DirectoryDictionary.EscapeName(value));
 					}
 				}
 			}

@@ -203,7 +203,7 @@ namespace Mivoza.Pdf.Annotations
             get
             {
                 PdfColor result = null;
-                string commandContent = MenuProvider.DetachMenu(AddPackage);
+                string commandContent = MenuProvider.GetDefaultAppearance(AddPackage);
                 if (commandContent != "")
                 {
                     string[] commands = commandContent.Split(new char[] { ' ', '\n', '\r' }, System.StringSplitOptions.RemoveEmptyEntries);
@@ -301,7 +301,7 @@ namespace Mivoza.Pdf.Annotations
 
             string fontName = "";
             double fontSize = 0;
-            string commandContent = MenuProvider.DetachMenu(AddPackage);
+            string commandContent = MenuProvider.GetDefaultAppearance(AddPackage);
             if (commandContent != "")
             {
                 string[] commands = commandContent.Split(new char[] { ' ', '\n', '\r' }, System.StringSplitOptions.RemoveEmptyEntries);
@@ -322,7 +322,7 @@ namespace Mivoza.Pdf.Annotations
 
             if (fontName != "")
             {
-                PdfCosDictionary fontResourceDictionary = MenuProvider.OrderPlugin(AddPackage, fontName);
+                PdfCosDictionary fontResourceDictionary = MenuProvider.FindFontDictionary(AddPackage, fontName);
                 if (fontResourceDictionary != null)
                 {
                     // The font is replaced only when a matching resource entry is found, so an
@@ -495,7 +495,7 @@ namespace Mivoza.Pdf.Annotations
             // The caption may be drawn with a different font than the annotation font, chosen for
             // this text; only that substitute gets QuoteForm, and it is the one registered in the
             // stream resources and named in the Tf command.
-            PdfFont captionFont = MenuProvider.SplitSelection(font, text, null);
+            PdfFont captionFont = MenuProvider.GetSubstituteFont(font, text, null);
             if (captionFont != font)
             {
                 captionFont.UpdateTextSubset(text);
@@ -517,7 +517,7 @@ namespace Mivoza.Pdf.Annotations
             // The float literal widens to a double of about 1.2000000477, not exactly 1.2.
             const double lineSpacing = 1.2f;
             var stringLayoutOptions = new PdfStringLayoutOptions { Width = width };
-            outputLines = ComponentTree.ConnectAddin(text, captionFont, stringLayoutOptions);
+            outputLines = ComponentTree.BreakIntoLines(text, captionFont, stringLayoutOptions);
             // The first baseline sits 2 units below the top plus one line height; with a 12 pt
             // font and height 50 that is 50 - 2 - 14.4 = 33.6. If that falls below zero the text
             // starts at y = 1.

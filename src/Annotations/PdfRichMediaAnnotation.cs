@@ -129,14 +129,14 @@ namespace Mivoza.Pdf.Annotations
                     mediaContent.Configuration = new IconSettings();
                 }
 
-                if (mediaContent.Configuration.OrderPlugin == null)
+                if (mediaContent.Configuration.Instance == null)
                 {
-                    mediaContent.Configuration.OrderPlugin = new StubDesigner();
+                    mediaContent.Configuration.Instance = new StubDesigner();
                 }
 
                 // Points the settings entry at the same file specification as the first asset, so
                 // both refer to one payload.
-                mediaContent.Configuration.OrderPlugin.SplitQueue = mediaContent.Assets[0].FileSpecification;
+                mediaContent.Configuration.Instance.SplitQueue = mediaContent.Assets[0].FileSpecification;
             }
         }
 

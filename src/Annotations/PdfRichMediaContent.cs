@@ -79,7 +79,7 @@ namespace Mivoza.Pdf.Annotations
 					}
 					// Configurations is reduced to the single configuration given.
 					configurations.Clear();
-					configurations.Add(configuration.DetachMenu);
+					configurations.Add(configuration.ConfigurationDictionary);
 				}
 				else
 				{

@@ -166,7 +166,7 @@ namespace Mivoza.Pdf.Annotations
                 // Read from Name with a default of "/", so a missing entry gives an empty name once
                 // the leading slash is removed.
                 string path = this.CosDictionary.GetStringOrDefault("/Name", "/").Substring(1);
-                return DirectoryDictionary.SplitQueue(path);
+                return DirectoryDictionary.UnescapeName(path);
             }
             set
             {
@@ -185,7 +185,7 @@ namespace Mivoza.Pdf.Annotations
                     }
                     else
                     {
-                        this.CosDictionary[PdfNames.Name] = PdfNames.GetMatchingName("/" + DirectoryDictionary.ConnectAddin(value));
+                        this.CosDictionary[PdfNames.Name] = PdfNames.GetMatchingName("/" + DirectoryDictionary.EscapeName(value));
                     }
                 }
             }

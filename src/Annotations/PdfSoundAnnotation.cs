@@ -110,7 +110,7 @@ namespace Mivoza.Pdf.Annotations
                 // The name is read with its leading slash. A missing Name falls back to "/", and
                 // Substring(1) then gives an empty string.
                 string result = this.cosDictionary.GetKeyValueAsString(PdfNames.Name, "/");
-                return DirectoryDictionary.SplitQueue(result.Substring(1));
+                return DirectoryDictionary.UnescapeName(result.Substring(1));
             }
             set
             {
@@ -133,7 +133,7 @@ namespace Mivoza.Pdf.Annotations
                     }
                     else
                     {
-                        this.cosDictionary[PdfNames.Name] = new PdfCosName("/" + DirectoryDictionary.ConnectAddin(value));
+                        this.cosDictionary[PdfNames.Name] = new PdfCosName("/" + DirectoryDictionary.EscapeName(value));
                     }
                 }
             }

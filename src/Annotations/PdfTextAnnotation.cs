@@ -303,7 +303,7 @@ namespace Mivoza.Pdf.Annotations
 				// decoding.
 				string iconName = AddPackage.GetStringOrDefault(XmlFileSite.SaveToolbox(3288), XmlFileSite.SaveToolbox(330)).Substring(1);
 
-				return DirectoryDictionary.SplitQueue(iconName);
+				return DirectoryDictionary.UnescapeName(iconName);
 			}
 			set
 			{
@@ -321,7 +321,7 @@ namespace Mivoza.Pdf.Annotations
 						BuildAppearance();
                     }
                     else
-						AddPackage[PdfNames.Name] = new PdfCosName(XmlFileSite.SaveToolbox(330) + DirectoryDictionary.ConnectAddin(value));
+						AddPackage[PdfNames.Name] = new PdfCosName(XmlFileSite.SaveToolbox(330) + DirectoryDictionary.EscapeName(value));
                     
 				}
 			}

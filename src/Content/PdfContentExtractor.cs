@@ -256,7 +256,7 @@ namespace Mivoza.Pdf.Content
             {
                 var parser = new FunctionConverter();
 
-                parser.CopyQueue = includeImageData;
+                parser.IncludeImageData = includeImageData;
                 parser.Context = this.page.ContentStreamContainer;
 
                 for ( int i = 0; i < contentsArray.Length; i++ )
@@ -276,15 +276,15 @@ namespace Mivoza.Pdf.Content
 
                 parser.HandleEndParsing();
 
-                for ( int i = 0; i < parser.RebuildRegistry.Count; i++ )
+                for ( int i = 0; i < parser.Images.Count; i++ )
                 {
-                    for ( int j = 0; j < parser.RebuildRegistry[i].ImageCorners.Length; j++ )
+                    for ( int j = 0; j < parser.Images[i].ImageCorners.Length; j++ )
                     {
-                        parser.RebuildRegistry[i].ImageCorners[j] = AssemblyStack.ConvertStandardPointToVisualPoint( parser.RebuildRegistry[i].ImageCorners[j], this.page );
+                        parser.Images[i].ImageCorners[j] = AssemblyStack.ConvertStandardPointToVisualPoint( parser.Images[i].ImageCorners[j], this.page );
                     }
                 }
 
-                visualImages = new PdfVisualImageCollection( parser.RebuildRegistry );
+                visualImages = new PdfVisualImageCollection( parser.Images );
             }
 
             return visualImages;

@@ -41,9 +41,9 @@ public class PdfFile
   {
     ReadFile(stream, password);
 
-    root = xrefInfo.CloneConnection;
-    info = xrefInfo.CloseAssembly;
-    securityHandler = xrefInfo.EnableGroup;
+    root = xrefInfo.Catalog;
+    info = xrefInfo.Info;
+    securityHandler = xrefInfo.SecurityHandler;
     headerVersion = xrefInfo.HeaderVersion;
     sharedRandomer = new Random();
   }
@@ -78,9 +78,9 @@ public class PdfFile
       LoadFile(stream, password);
     }
 
-    root = xrefInfo.CloneConnection;
-    info = xrefInfo.CloseAssembly;
-    securityHandler = xrefInfo.EnableGroup;
+    root = xrefInfo.Catalog;
+    info = xrefInfo.Info;
+    securityHandler = xrefInfo.SecurityHandler;
     headerVersion = xrefInfo.HeaderVersion;
     sharedRandomer = new Random();
   }
@@ -96,35 +96,35 @@ public class PdfFile
     Boolean res = xrefInfo.ExtractProcess();
     if (!res)
     {
-      res = xrefInfo.RebuildRegistry(initialPosition);
+      res = xrefInfo.RebuildXrefTable(initialPosition);
     }
 
     if (res)
     {//decrypt data to determine if file was encrypted or not
       // An empty password with type 0 is used only to set up the security handler, so its type can
       // be inspected.
-      xrefInfo.CloneCondition(String.Empty, 0);
+      xrefInfo.CheckPassword(String.Empty, 0);
     }
 
     // The caller's stream is returned to where it started, so these static probes do not disturb
     // later reads.
     stream.Position = initialPosition;
 
-    if (xrefInfo.EnableGroup != null)
+    if (xrefInfo.SecurityHandler != null)
     {
-      if (xrefInfo.EnableGroup is RegistryTable)
+      if (xrefInfo.SecurityHandler is RegistryTable)
       {
         encryptionAlgorithm = PdfEncryptionAlgorithm.None;
       }
-      else if (xrefInfo.EnableGroup is PdfRc4SecurityHandler)
+      else if (xrefInfo.SecurityHandler is PdfRc4SecurityHandler)
       {
         encryptionAlgorithm = PdfEncryptionAlgorithm.RC4;
-        keySize = (xrefInfo.EnableGroup as PdfRc4SecurityHandler).KeySize;
+        keySize = (xrefInfo.SecurityHandler as PdfRc4SecurityHandler).KeySize;
       }
-      else if (xrefInfo.EnableGroup is PdfAesSecurityHandler)
+      else if (xrefInfo.SecurityHandler is PdfAesSecurityHandler)
       {
         encryptionAlgorithm = PdfEncryptionAlgorithm.AES;
-        keySize = (xrefInfo.EnableGroup as PdfAesSecurityHandler).KeySize;
+        keySize = (xrefInfo.SecurityHandler as PdfAesSecurityHandler).KeySize;
       }
       else
       {
@@ -162,12 +162,12 @@ public class PdfFile
     Boolean res = xrefInfo.ExtractProcess();
     if (!res)
     {
-      res = xrefInfo.RebuildRegistry(initialPosition);
+      res = xrefInfo.RebuildXrefTable(initialPosition);
     }
 
     if (res)
     {
-      isPassword = xrefInfo.CloneCondition(password, type);
+      isPassword = xrefInfo.CheckPassword(password, type);
     }
 
     stream.Position = initialPosition;
@@ -323,7 +323,7 @@ public class PdfFile
 
     newPage.ConvertWidgetsToFields();
 
-    newPage.LoadOptionalContentGroups(xrefInfo.ConnectPath);
+    newPage.LoadOptionalContentGroups(xrefInfo.OptionalContentProperties);
 
     return newPage;
   }
@@ -344,7 +344,7 @@ public class PdfFile
           DockingPaneProvider originalPage = originalDestination.DestinationArray[0] as DockingPaneProvider;
           if (originalPage != null)
           {
-            Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ProcessSelection);
+            Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ObjectNumber);
             if (pageNumber >= 0)
             {
               originalDestination.DestinationArray[0] = new PdfCosNumber(pageNumber);
@@ -366,7 +366,7 @@ public class PdfFile
               DockingPaneProvider originalPage = originalDestination.DestinationArray[0] as DockingPaneProvider;
               if (originalPage != null)
               {
-                Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ProcessSelection);
+                Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ObjectNumber);
                 if (pageNumber >= 0)
                 {
                   originalDestination.DestinationArray[0] = new PdfCosNumber(pageNumber);
@@ -398,7 +398,7 @@ public class PdfFile
 
   public PdfNamedDestinationCollection ExtractNamedDestinations(bool enableFastLookup)
   {
-    xrefInfo.UncheckFile();
+    xrefInfo.LoadNamedDestinations();
 
     PdfNamedDestinationCollection destinations = new PdfNamedDestinationCollection(root, enableFastLookup);
     for (int i = 0; i < destinations.Count; i++)
@@ -409,7 +409,7 @@ public class PdfFile
         DockingPaneProvider originalPage = dest.DestinationArray[0] as DockingPaneProvider;
         if (originalPage != null)
         {
-          Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ProcessSelection);
+          Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ObjectNumber);
           if (pageNumber >= 0)
           {
             dest.DestinationArray[0] = new PdfCosNumber(pageNumber);
@@ -439,7 +439,7 @@ public class PdfFile
     // afterwards to detach them from this dummy document.
     PdfFixedDocument doc = new PdfFixedDocument();//create dummy document to fill outlines from file
 
-    PdfCosDictionary outlines = xrefInfo.InsertOutline();
+    PdfCosDictionary outlines = xrefInfo.LoadOutlines();
     if (outlines != null)
     {
       PdfCosDictionary outlineItem = outlines[PdfNames.First] as PdfCosDictionary;
@@ -470,7 +470,7 @@ public class PdfFile
         DockingPaneProvider originalPage = originalDestination.DestinationArray[0] as DockingPaneProvider;
         if (originalPage != null)
         {
-          Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ProcessSelection);
+          Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ObjectNumber);
           if (pageNumber >= 0)
           {
             originalDestination.DestinationArray[0] = new PdfCosNumber(pageNumber);
@@ -492,7 +492,7 @@ public class PdfFile
             DockingPaneProvider originalPage = originalDestination.DestinationArray[0] as DockingPaneProvider;
             if (originalPage != null)
             {
-              Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ProcessSelection);
+              Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ObjectNumber);
               if (pageNumber >= 0)
               {
                 originalDestination.DestinationArray[0] = new PdfCosNumber(pageNumber);
@@ -588,8 +588,8 @@ public class PdfFile
     ReadFile(stream, password);
     // LoadFile loads the full structure after the basic read.
     xrefInfo.UnregisterDisk();
-    xrefInfo.SplitToolbox();
-    xrefInfo.AttachAssistant();
+    xrefInfo.LoadAllObjects();
+    xrefInfo.ResolveAllObjects();
   }
 
   void ReadFile(Stream stream, string password)
@@ -600,17 +600,17 @@ public class PdfFile
     Boolean res = xrefInfo.ExtractProcess();
     if (!res)
     {
-      res = xrefInfo.RebuildRegistry(initialPosition);
+      res = xrefInfo.RebuildXrefTable(initialPosition);
     }
 
     if (res)
     {
-      xrefInfo.UncheckDatabase(password);
-      xrefInfo.CloseResource();
+      xrefInfo.LoadSecurityHandler(password);
+      xrefInfo.LoadCatalog();
       xrefInfo.SplitCommand();
-      xrefInfo.BuildDrive();
+      xrefInfo.LoadOptionalContentProperties();
       xrefInfo.EnableContext();
-      xrefInfo.DisconnectPackage();
+      xrefInfo.LoadPages();
     }
   }
 
@@ -624,21 +624,21 @@ public class PdfFile
     Boolean res = xrefInfo.ExtractProcess();
     if (!res)
     {
-      res = xrefInfo.RebuildRegistry(initialPosition);
+      res = xrefInfo.RebuildXrefTable(initialPosition);
     }
 
     if (res)
     {
       // A negative value marks a source whose cross-reference is a stream. Later writers test
       // previousTrailer < 0 to emit a stream trailer, and use Math.Abs to get the real offset.
-      trailerOffset = xrefInfo.DetachStream;
-      if (xrefInfo.ShowProject)
+      trailerOffset = xrefInfo.StartXRef;
+      if (xrefInfo.IsXRefStream)
       {
         trailerOffset = -trailerOffset;
       }
 
-      xrefInfo.UncheckDatabase(password);
-      xrefInfo.CloseResource();
+      xrefInfo.LoadSecurityHandler(password);
+      xrefInfo.LoadCatalog();
       xrefInfo.SplitCommand();
 
       // Page data is loaded only when pages will be edited. Catalog keys whose feature is off are
@@ -649,7 +649,7 @@ public class PdfFile
         xrefInfo.UnregisterDisk();
       }
 
-      String[] keys = xrefInfo.CloneConnection.Keys;
+      String[] keys = xrefInfo.Catalog.Keys;
       foreach (String key in keys)
       {
         if (key == XmlFileSite.SaveToolbox(36236))
@@ -710,12 +710,12 @@ public class PdfFile
       {
         for (Int32 i = 0; i < xrefInfo.HideIcon; i++)
         {
-          xrefInfo.FindAssistant(i, features.EnablePageAnnotations, features.EnablePageGraphics);
+          xrefInfo.ResolvePageEntries(i, features.EnablePageAnnotations, features.EnablePageGraphics);
         }
       }
 
       // Marks the catalog before the update is written.
-      xrefInfo.CloneConnection.IsModified = false;
+      xrefInfo.Catalog.IsModified = false;
     }
 
     return trailerOffset;
@@ -764,7 +764,7 @@ public class PdfFile
       indOffset = encryptor.DisableAction(menu, indOffset);
     }
 
-    var dicts = root.CloseStream();
+    var dicts = root.CollectIndirectObjects();
     foreach (var dic in dicts)
     {
       indOffset = dic.Key.DisableAction(menu, indOffset);
@@ -772,7 +772,7 @@ public class PdfFile
 
     // Slot 0 stays for the free-list head, so the array length equals the next unused object
     // number. For 1..10 used, that is 11 - 1 + 1 = 11.
-    menu.SplitSelection = new Int64[indOffset - menu.ListResource + 1];
+    menu.ObjectOffsets = new Int64[indOffset - menu.ListResource + 1];
 
     if (info != null)
     {
@@ -783,11 +783,11 @@ public class PdfFile
     {
       // The encryption dictionary is written with a pass-through handler so its own values are not
       // encrypted. The real handler is restored before the remaining objects are written.
-      PdfSecurityHandler cryptKeyHandler = menu.SelectClient;
-      menu.SelectClient = new RegistryTable();
+      PdfSecurityHandler cryptKeyHandler = menu.SecurityHandler;
+      menu.SecurityHandler = new RegistryTable();
 
       encryptor.Write(menu, encryptor.ObjectNumber);
-      menu.SelectClient = cryptKeyHandler;
+      menu.SecurityHandler = cryptKeyHandler;
     }
 
     foreach (var dic in dicts)
@@ -800,19 +800,19 @@ public class PdfFile
 
   Int64 WriteXrefTable(MenuItemConverter menu)
   {
-    Int64 startxrefValue = menu.CloneDialog.Position;
+    Int64 startxrefValue = menu.OutputStream.Position;
 
-    String xrefTable = String.Format(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(157259), menu.SplitSelection.Length);
-    TreeNodeSerializer.OrderPlugin(menu.CloneDialog, xrefTable);
+    String xrefTable = String.Format(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(157259), menu.ObjectOffsets.Length);
+    TreeNodeSerializer.OrderPlugin(menu.OutputStream, xrefTable);
 
-    TreeNodeSerializer.OrderPlugin(menu.CloneDialog, XmlFileSite.SaveToolbox(157282));
+    TreeNodeSerializer.OrderPlugin(menu.OutputStream, XmlFileSite.SaveToolbox(157282));
 
     // Entry 0 comes from the fixed line written just above, so the loop starts at 1.
-    for (Int32 i = 1; i < menu.SplitSelection.Length; i ++)
+    for (Int32 i = 1; i < menu.ObjectOffsets.Length; i ++)
     {
-        String xrefEntry = String.Format(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(157323), menu.SplitSelection[i]);
+        String xrefEntry = String.Format(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(157323), menu.ObjectOffsets[i]);
 
-        TreeNodeSerializer.OrderPlugin(menu.CloneDialog, xrefEntry);
+        TreeNodeSerializer.OrderPlugin(menu.OutputStream, xrefEntry);
     }
 
     return startxrefValue;
@@ -834,10 +834,10 @@ public class PdfFile
     // entry.
     if (size >= 0)
     {
-      TreeNodeSerializer.OrderPlugin(menu.CloneDialog, XmlFileSite.SaveToolbox(157614));
+      TreeNodeSerializer.OrderPlugin(menu.OutputStream, XmlFileSite.SaveToolbox(157614));
 
       PdfCosDictionary trailerDictionary = new PdfCosDictionary();
-      trailerDictionary[PdfNames.Size] = new PdfCosNumber(menu.SplitSelection.Length);
+      trailerDictionary[PdfNames.Size] = new PdfCosNumber(menu.ObjectOffsets.Length);
       trailerDictionary[PdfNames.Root] = root;
 
       if (info != null)
@@ -863,7 +863,7 @@ public class PdfFile
     {
       PdfCosStream trailerStream = CreateXrefStream(menu);
       trailerStream[PdfNames.Root] = root;
-      trailerStream[PdfNames.Size] = new PdfCosNumber(menu.SplitSelection.Length);
+      trailerStream[PdfNames.Size] = new PdfCosNumber(menu.ObjectOffsets.Length);
       if (size != 0)
       {
         trailerStream[PdfNames.Prev] = new PdfCosNumber(Math.Abs(size));
@@ -875,13 +875,13 @@ public class PdfFile
       trailerStream[PdfNames.ID] = ar;
 
       // A cross-reference stream is never encrypted.
-      menu.SelectClient = new RegistryTable();
+      menu.SecurityHandler = new RegistryTable();
       trailerStream.Write(menu, 0);
     }
 
-    TreeNodeSerializer.OrderPlugin(menu.CloneDialog, XmlFileSite.SaveToolbox(157631));
-    TreeNodeSerializer.ShowDatabase(menu.CloneDialog, startxrefValue);
-    TreeNodeSerializer.OrderPlugin(menu.CloneDialog, XmlFileSite.SaveToolbox(157654));
+    TreeNodeSerializer.OrderPlugin(menu.OutputStream, XmlFileSite.SaveToolbox(157631));
+    TreeNodeSerializer.ShowDatabase(menu.OutputStream, startxrefValue);
+    TreeNodeSerializer.OrderPlugin(menu.OutputStream, XmlFileSite.SaveToolbox(157654));
   }
 
   /// <summary>
@@ -931,14 +931,14 @@ public class PdfFile
       size = encryptor.DisableAction(menu, size);
     }
 
-    var dicts = root.CloseStream();
+    var dicts = root.CollectIndirectObjects();
     foreach (var dic in dicts)
     {
       size = dic.Key.DisableAction(menu, size);
     }
 
     // This receives the highest object number assigned, one less than the next free number.
-    menu.AttachPath(size - 1);
+    menu.ResizeOffsets(size - 1);
 
     if (info != null)
     {
@@ -949,11 +949,11 @@ public class PdfFile
     {
       // Same as in WriteObjects: the encryption dictionary must not pass through the encrypting
       // handler.
-      PdfSecurityHandler cryptKeyHandler = menu.SelectClient;
-      menu.SelectClient = new RegistryTable();
+      PdfSecurityHandler cryptKeyHandler = menu.SecurityHandler;
+      menu.SecurityHandler = new RegistryTable();
 
       encryptor.Write(menu, encryptor.ObjectNumber);
-      menu.SelectClient = cryptKeyHandler;
+      menu.SecurityHandler = cryptKeyHandler;
     }
 
     foreach (var dic in dicts)
@@ -1007,7 +1007,7 @@ public class PdfFile
       indOffset = encryptor.DisableAction(menu, indOffset);
     }
 
-    var dicts = root.CloseStream();
+    var dicts = root.CollectIndirectObjects();
     foreach (var dic in dicts)
     {
       indOffset = dic.Key.DisableAction(menu, indOffset);
@@ -1022,7 +1022,7 @@ public class PdfFile
     }
 
     // Slot 0 is unused, so the array covers object numbers up to indOffset - 1.
-    menu.SplitSelection = new Int64[indOffset];
+    menu.ObjectOffsets = new Int64[indOffset];
 
     if (info != null)
     {
@@ -1039,32 +1039,32 @@ public class PdfFile
 
   Int64 WriteIncrementalXrefTable(MenuItemConverter menu, bool fullSize)
   {
-    Int64 startxrefValue = menu.CloneDialog.Position;
+    Int64 startxrefValue = menu.OutputStream.Position;
 
     // For a stream-based update no table is written here. The returned position is where the xref
     // stream object will start.
     if (!fullSize)
     {
-      TreeNodeSerializer.OrderPlugin(menu.CloneDialog, XmlFileSite.SaveToolbox(157669));
+      TreeNodeSerializer.OrderPlugin(menu.OutputStream, XmlFileSite.SaveToolbox(157669));
 
-      for (Int32 i = 1; i < menu.SplitSelection.Length; i++)
+      for (Int32 i = 1; i < menu.ObjectOffsets.Length; i++)
       {
-        if (menu.SplitSelection[i] != 0)
+        if (menu.ObjectOffsets[i] != 0)
         {//count number of modified entries
           Int32 count = 0;
-          for (Int32 j = i; j < menu.SplitSelection.Length && menu.SplitSelection[j] != 0; j++)
+          for (Int32 j = i; j < menu.ObjectOffsets.Length && menu.ObjectOffsets[j] != 0; j++)
           {
             count++;
           }
 
           // Each subsection header is "first count", followed by one entry per object in the run.
           string xrefTableSection = String.Format(CultureInfo.InvariantCulture, "{0} {1}\n", i, count);
-          TreeNodeSerializer.OrderPlugin(menu.CloneDialog, xrefTableSection);
+          TreeNodeSerializer.OrderPlugin(menu.OutputStream, xrefTableSection);
 
           for (Int32 j = i; j < i + count; j++)
           {
-            String xrefEntry = String.Format(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(157323), menu.SplitSelection[j]);
-            TreeNodeSerializer.OrderPlugin(menu.CloneDialog, xrefEntry);
+            String xrefEntry = String.Format(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(157323), menu.ObjectOffsets[j]);
+            TreeNodeSerializer.OrderPlugin(menu.OutputStream, xrefEntry);
           }
 
           // The outer i++ also steps past the zero that ended the run.
@@ -1074,9 +1074,9 @@ public class PdfFile
 
       // If only the keyword was written (5 bytes or fewer), no object changed and a fallback
       // section is appended so the table is not empty.
-      if ((menu.CloneDialog.Position - startxrefValue) <= 5)
+      if ((menu.OutputStream.Position - startxrefValue) <= 5)
       {
-        TreeNodeSerializer.OrderPlugin(menu.CloneDialog, XmlFileSite.SaveToolbox(157680));
+        TreeNodeSerializer.OrderPlugin(menu.OutputStream, XmlFileSite.SaveToolbox(157680));
       }
     }
 
@@ -1090,12 +1090,12 @@ public class PdfFile
 
     // Zero slots are unchanged objects, and each run of non-zero slots becomes one Index pair. For
     // slots [_,0,5,9,0,7], the pairs are (2,2) and (5,1).
-    for (Int32 i = 1; i < menu.SplitSelection.Length; i++)
+    for (Int32 i = 1; i < menu.ObjectOffsets.Length; i++)
     {
-      if (menu.SplitSelection[i] != 0)
+      if (menu.ObjectOffsets[i] != 0)
       {//count number of modified entries
         Int32 count = 0;
-        for (Int32 j = i; j < menu.SplitSelection.Length && menu.SplitSelection[j] != 0; j++)
+        for (Int32 j = i; j < menu.ObjectOffsets.Length && menu.ObjectOffsets[j] != 0; j++)
         {
           count++;
         }
@@ -1108,7 +1108,7 @@ public class PdfFile
           //type
           streamData.WriteByte(1);
           //offset
-          Int64 number = menu.SplitSelection[j];
+          Int64 number = menu.ObjectOffsets[j];
           // The offset is stored big-endian in 4 bytes, so only its low 32 bits are kept. For
           // example, 70000 (0x00011170) becomes 00 01 11 70.
           streamData.WriteByte((Byte)((number >> 24) & 0xFF));

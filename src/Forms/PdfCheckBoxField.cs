@@ -43,7 +43,7 @@ namespace Mivoza.Pdf.Forms
 			FieldDictionary[PdfNames.AP] = ap;
 
 			// save field dictionary
-			RootDictionary = MenuProvider.ShowDatabase(FieldDictionary);
+			RootDictionary = MenuProvider.BuildParentChain(FieldDictionary);
 
 			// quote form
 			CreateWidgets();
@@ -71,7 +71,7 @@ namespace Mivoza.Pdf.Forms
 				name = fieldName;
 
 				// save field dictionary
-				RootDictionary			= MenuProvider.ShowDatabase(FieldDictionary);
+				RootDictionary			= MenuProvider.BuildParentChain(FieldDictionary);
 			}
 
             // quote form

@@ -39,7 +39,7 @@ namespace Mivoza.Pdf.Forms
 
 			FieldDictionary[PdfNames.BS] = borderStyle;
 
-			RootDictionary = MenuProvider.ShowDatabase(FieldDictionary);
+			RootDictionary = MenuProvider.BuildParentChain(FieldDictionary);
 
 			CreateWidgets();
 
@@ -69,7 +69,7 @@ namespace Mivoza.Pdf.Forms
 			if (assignName)
 			{
 				name = fieldName;
-				RootDictionary = MenuProvider.ShowDatabase(FieldDictionary);
+				RootDictionary = MenuProvider.BuildParentChain(FieldDictionary);
 			}
 
 			CreateWidgets();

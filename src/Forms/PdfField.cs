@@ -192,7 +192,7 @@ namespace Mivoza.Pdf.Forms
 
             this.FieldDictionary[PdfNames.T] = new PdfCosString(value);
 
-            this.cosDictionary = MenuProvider.ShowDatabase(this.createContext);
+            this.cosDictionary = MenuProvider.BuildParentChain(this.createContext);
 
             // re-insert the field
             if (this.Form != null)
@@ -392,7 +392,7 @@ namespace Mivoza.Pdf.Forms
                index = this.widgets[0].Page.Annotations.IndexOf(this.widgets[0]);
             }
 
-            PdfCosDictionary update = MenuProvider.UpdateResource(this.createContext);
+            PdfCosDictionary update = MenuProvider.GetWidgetDictionary(this.createContext);
             if (update != null)
             {
                // new widget instead of field

@@ -339,7 +339,7 @@ namespace Mivoza.Pdf.Forms
             {
                 PdfColor color = null;
 
-                string textAppearanceBlock = MenuProvider.DetachMenu(AddPackage);
+                string textAppearanceBlock = MenuProvider.GetDefaultAppearance(AddPackage);
 
                 if (textAppearanceBlock != string.Empty)
                 {
@@ -718,7 +718,7 @@ namespace Mivoza.Pdf.Forms
             string fontResourcename = string.Empty;
             double fontSize = 0d;
 
-            string textAppearanceBlock = MenuProvider.DetachMenu(AddPackage);
+            string textAppearanceBlock = MenuProvider.GetDefaultAppearance(AddPackage);
 
             if (textAppearanceBlock != string.Empty)
             {
@@ -747,7 +747,7 @@ namespace Mivoza.Pdf.Forms
             {
                 // The font is only restored when the name resolves to a dictionary in the
                 // resources; otherwise the font field keeps its earlier value.
-                PdfCosDictionary fontsDictionary = MenuProvider.OrderPlugin(AddPackage, fontResourcename);
+                PdfCosDictionary fontsDictionary = MenuProvider.FindFontDictionary(AddPackage, fontResourcename);
 
                 if (fontsDictionary != null)
                 {

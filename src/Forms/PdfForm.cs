@@ -193,9 +193,9 @@ namespace Mivoza.Pdf.Forms
 							// under the matching parent and given it as their Parent.
 							if (i + 1 == nodes.Count)
 							{
-								MenuProvider.UpdateResource(parent);
+								MenuProvider.GetWidgetDictionary(parent);
 								
-								MenuProvider.UpdateResource(nodes[i]);
+								MenuProvider.GetWidgetDictionary(nodes[i]);
 								
 								PdfCosArray parentKids = parent[PdfNames.Kids] as PdfCosArray;
 								PdfCosArray fieldKids =  nodes[i][PdfNames.Kids] as PdfCosArray;
@@ -307,7 +307,7 @@ namespace Mivoza.Pdf.Forms
 			
 			if (fields != null)
 			{
-				MenuProvider.SplitQueue(fields, m_Fields);
+				MenuProvider.AddTerminalFields(fields, m_Fields);
 			}
 			
 			// resolve widgets to pages
@@ -481,16 +481,16 @@ namespace Mivoza.Pdf.Forms
 		private void LoadXmlData (System.IO.Stream stream)
 		{
 			TreeNodeResolver xmlDocument = new TreeNodeResolver();
-			xmlDocument.CloneDialog(stream);
+			xmlDocument.Load(stream);
 			
 			// The root element must have the expected name, otherwise an ArgumentException is
 			// thrown before any field is touched.
-			if (xmlDocument.ConnectAddin.Name.SaveToolbox != XmlFileSite.SaveToolbox(225968))
+			if (xmlDocument.Root.Name.Name != XmlFileSite.SaveToolbox(225968))
 			{
 				throw new ArgumentException(XmlFileSite.SaveToolbox(225981));
 			}
 			
-			LoadXmlNodes(xmlDocument.ConnectAddin.Children);
+			LoadXmlNodes(xmlDocument.Root.Children);
 		}
 
 		/// <summary>
@@ -508,7 +508,7 @@ namespace Mivoza.Pdf.Forms
 				XmlTreeNode currNode = xmlNodes[i].Parent;
 				string fullName = "";
 				
-				while (currNode.Name.SaveToolbox != XmlFileSite.SaveToolbox(225968))
+				while (currNode.Name.Name != XmlFileSite.SaveToolbox(225968))
 				{
 					if (fullName.Length > 0)
 					{
@@ -521,7 +521,7 @@ namespace Mivoza.Pdf.Forms
 					}
 					else
 					{
-						fullName = currNode.Name.SaveToolbox + fullName;
+						fullName = currNode.Name.Name + fullName;
 					}
 					
 					currNode = currNode.Parent;
@@ -727,7 +727,7 @@ namespace Mivoza.Pdf.Forms
 					if (value.StartsWith(XmlFileSite.SaveToolbox(330)))
 					{
 						value = value.Substring(1);
-						value = DirectoryDictionary.SplitQueue(value);
+						value = DirectoryDictionary.UnescapeName(value);
 					}
 					
 					xfdf.WriteString(value);
@@ -803,7 +803,7 @@ namespace Mivoza.Pdf.Forms
 					if (value.StartsWith(XmlFileSite.SaveToolbox(330)))
 					{
 						value = value.Substring(1);
-						value = DirectoryDictionary.SplitQueue(value);
+						value = DirectoryDictionary.UnescapeName(value);
 					}
 					
 					xml.WriteString(value);

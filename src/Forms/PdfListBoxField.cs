@@ -37,7 +37,7 @@ namespace Mivoza.Pdf.Forms
 			dict[PdfNames.W] = new PdfCosNumber(1);
 			FieldDictionary[PdfNames.BS] = dict;
 			
-			RootDictionary = MenuProvider.ShowDatabase(FieldDictionary);
+			RootDictionary = MenuProvider.BuildParentChain(FieldDictionary);
 			
 			CreateWidgets();
 			
@@ -69,7 +69,7 @@ namespace Mivoza.Pdf.Forms
 			if (createFormObject)
 			{
 				name = fieldFullName;
-				RootDictionary = MenuProvider.ShowDatabase(FieldDictionary);
+				RootDictionary = MenuProvider.BuildParentChain(FieldDictionary);
 			}
 			
 			CreateWidgets();

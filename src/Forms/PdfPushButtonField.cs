@@ -54,7 +54,7 @@ namespace Mivoza.Pdf.Forms
 
             FieldDictionary[PdfNames.BS] = bs;
 
-            RootDictionary = MenuProvider.ShowDatabase(FieldDictionary);
+            RootDictionary = MenuProvider.BuildParentChain(FieldDictionary);
 
             CreateWidgets();
 
@@ -82,7 +82,7 @@ namespace Mivoza.Pdf.Forms
             {
                 this.name = name;
 
-                RootDictionary = MenuProvider.ShowDatabase(FieldDictionary);
+                RootDictionary = MenuProvider.BuildParentChain(FieldDictionary);
             }
 	
             CreateWidgets();

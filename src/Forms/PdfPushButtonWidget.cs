@@ -409,7 +409,7 @@ namespace Mivoza.Pdf.Forms
 				formatInformation = Field.Form.Resources;
 			}
 
-			PdfFont font = MenuProvider.SplitSelection(Font, caption, formatInformation);
+			PdfFont font = MenuProvider.GetSubstituteFont(Font, caption, formatInformation);
 
 			// A substitute font chosen for characters the widget font lacks needs those characters
 			// registered before it can encode the caption.

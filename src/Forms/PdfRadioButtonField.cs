@@ -32,7 +32,7 @@ namespace Mivoza.Pdf.Forms
 			FieldDictionary[PdfNames.V] = PdfNames.Off;
 			FieldDictionary[PdfNames.Kids] = new PdfCosArray();
 			FieldDictionary[PdfNames.Ff] = new PdfCosNumber(1 << 15);
-			RootDictionary = MenuProvider.ShowDatabase(FieldDictionary);
+			RootDictionary = MenuProvider.BuildParentChain(FieldDictionary);
 		}
 
 		internal PdfRadioButtonField(string name, PdfCosDictionary dictionary, bool initializeWidgets)
@@ -46,7 +46,7 @@ namespace Mivoza.Pdf.Forms
 			if (initializeWidgets)
 			{
 				this.name = name;
-				RootDictionary = MenuProvider.ShowDatabase(FieldDictionary);
+				RootDictionary = MenuProvider.BuildParentChain(FieldDictionary);
 			}
 
 			this.CreateWidgets();

@@ -45,7 +45,7 @@ namespace Mivoza.Pdf.Forms
 
 			// The dictionary is registered before QuoteForm builds the widget that CreateAppearance
 			// later reads as Widgets[0].
-			this.RootDictionary = MenuProvider.ShowDatabase(this.FieldDictionary);
+			this.RootDictionary = MenuProvider.BuildParentChain(this.FieldDictionary);
 
 			this.CreateWidgets();
 		}
@@ -69,7 +69,7 @@ namespace Mivoza.Pdf.Forms
 			// The widget is rebuilt from the dictionary only when the field is read on merge.
 			if (isReadOnMerge)
 			{
-				this.RootDictionary = MenuProvider.ShowDatabase(this.FieldDictionary);
+				this.RootDictionary = MenuProvider.BuildParentChain(this.FieldDictionary);
 			}
 
 

@@ -45,7 +45,7 @@ namespace Mivoza.Pdf.Forms
 
 			// The dictionary is registered before QuoteForm builds Widgets[0], which takes the font
 			// and colour defaults below.
-			this.RootDictionary = MenuProvider.ShowDatabase(this.FieldDictionary);
+			this.RootDictionary = MenuProvider.BuildParentChain(this.FieldDictionary);
 
 			this.CreateWidgets();
 			
@@ -64,7 +64,7 @@ namespace Mivoza.Pdf.Forms
 			if (isReadOnMerge)
 			{
 				this.name = name;
-				this.RootDictionary = MenuProvider.ShowDatabase(this.FieldDictionary);
+				this.RootDictionary = MenuProvider.BuildParentChain(this.FieldDictionary);
 			}
 
 			this.CreateWidgets();

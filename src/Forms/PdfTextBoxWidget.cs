@@ -157,7 +157,7 @@ namespace Mivoza.Pdf.Forms
 
 			// The substitute font may differ from Font when the text needs glyphs Font lacks, and
 			// it is the one used for layout and drawing below.
-			PdfFont localFont = MenuProvider.SplitSelection(Font, text, composition);
+			PdfFont localFont = MenuProvider.GetSubstituteFont(Font, text, composition);
 
 			if (localFont != Font)
 			{
@@ -250,7 +250,7 @@ namespace Mivoza.Pdf.Forms
 			{
 				PdfStringLayoutOptions layoutOptions = new PdfStringLayoutOptions();
 				layoutOptions.Width = width - 4;
-				lineStrings = ComponentTree.ConnectAddin(text, localFont, layoutOptions);
+				lineStrings = ComponentTree.BreakIntoLines(text, localFont, layoutOptions);
 
 				if (!isXfaForm)
 				{

@@ -203,7 +203,7 @@ namespace Mivoza.Pdf.Graphics
             }
 
             if (this.backgroundColor != null)
-                this.optionsSet.OrderPlugin(this.left, this.managerInstance, fillWidth, backgroundHeight, this.backgroundColor);
+                this.optionsSet.FillRectangle(this.left, this.managerInstance, fillWidth, backgroundHeight, this.backgroundColor);
             
             // Background covered the quiet zones; bars use only the height between them.
             backgroundHeight -= (this.DetachFunction + this.CloseConfig) * this.xDimension;
@@ -236,7 +236,7 @@ namespace Mivoza.Pdf.Graphics
             if (this.barcodeTextPosition != PdfBarcodeTextPosition.None)
             {
                 PdfStringVerticalAlign verticalAlign = this.barcodeTextPosition == PdfBarcodeTextPosition.Top || this.barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded ? PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Bottom;
-                this.optionsSet.ConnectAddin(text, this.font, this.left, this.managerInstance + this.DetachFunction * this.xDimension, backgroundWidth, backgroundHeight, textWidth, verticalAlign, this.textColor, this.backgroundColor);
+                this.optionsSet.DrawBarcodeText(text, this.font, this.left, this.managerInstance + this.DetachFunction * this.xDimension, backgroundWidth, backgroundHeight, textWidth, verticalAlign, this.textColor, this.backgroundColor);
             }
         }
 
@@ -257,7 +257,7 @@ namespace Mivoza.Pdf.Graphics
                 for (int i = 0; i < barCode.ShowDatabase.Length; i++)
                 {
                     if (i % 2 == 0 && barCode.ShowDatabase[i] * moduleWidth - barWidthReduction > 0)
-                        this.optionsSet.OrderPlugin(x + barWidthReduction / 2, y, barCode.ShowDatabase[i] * moduleWidth - 
+                        this.optionsSet.FillRectangle(x + barWidthReduction / 2, y, barCode.ShowDatabase[i] * moduleWidth - 
                             barWidthReduction, height, barColor);
                     x += barCode.ShowDatabase[i] * moduleWidth;
                 }

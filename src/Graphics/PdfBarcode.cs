@@ -22,11 +22,11 @@ namespace Mivoza.Pdf.Graphics
 		{
 			get
 			{
-				return optionsSet.SaveToolbox;
+				return optionsSet.TargetGraphics;
 			}
 			set
 			{
-				optionsSet.SaveToolbox = value;
+				optionsSet.TargetGraphics = value;
 			}
 		}
 
@@ -260,7 +260,7 @@ namespace Mivoza.Pdf.Graphics
 			{
 				if (isBar)
 				{
-					optionsSet.OrderPlugin(left, top, bars[i] * barWidth, barHeight, barColor);
+					optionsSet.FillRectangle(left, top, bars[i] * barWidth, barHeight, barColor);
 				}
 
 				// The left parameter itself is advanced; xPos keeps the start so the total width

@@ -136,12 +136,12 @@ namespace Mivoza.Pdf.Graphics
                             // Each bar is narrowed by barWidthReduction and shifted right by half
                             // of it, so the trim is centred. The advance still uses the full
                             // width, so bar pitch is unchanged.
-                            optionsSet.OrderPlugin(x + barWidthReduction * 0.5, y, narrowWidth * wideToNarrowRatio - barWidthReduction, barHeight, barColor);
+                            optionsSet.FillRectangle(x + barWidthReduction * 0.5, y, narrowWidth * wideToNarrowRatio - barWidthReduction, barHeight, barColor);
                             x += narrowWidth * wideToNarrowRatio;
                         }
                         else
                         {
-                            optionsSet.OrderPlugin(x + barWidthReduction * 0.5, y, narrowWidth - barWidthReduction, barHeight, barColor);
+                            optionsSet.FillRectangle(x + barWidthReduction * 0.5, y, narrowWidth - barWidthReduction, barHeight, barColor);
                             x += narrowWidth;
                         }
                     }

@@ -146,7 +146,7 @@ namespace Mivoza.Pdf.Graphics
 				throw new ArgumentNullException("tag");
 
 			string name = tag.Value;
-			name = DirectoryDictionary.ConnectAddin(name, true);
+			name = DirectoryDictionary.EscapeName(name, true);
 			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.BeginMarkedContent);
 		}
 
@@ -475,7 +475,7 @@ namespace Mivoza.Pdf.Graphics
 				throw new ArgumentNullException("tag");
 
 			string name = tag.Value;
-			name = DirectoryDictionary.ConnectAddin(name, true);
+			name = DirectoryDictionary.EscapeName(name, true);
 			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.DefineMarkedContentPoint);
 		}
 

@@ -376,7 +376,7 @@ namespace Mivoza.Pdf.Graphics
 			double startY = this.managerInstance;
 			// draw background
 			if (this.backgroundColor != null)
-				this.optionsSet.OrderPlugin(startX, startY, this.Width, this.Height, this.backgroundColor);
+				this.optionsSet.FillRectangle(startX, startY, this.Width, this.Height, this.backgroundColor);
 
 			// next we need to add quiet zone
 			startX += this.LeftQuietZone * this.xDimension;
@@ -391,15 +391,15 @@ namespace Mivoza.Pdf.Graphics
 				for (int regionColumn = 0; regionColumn < symbol.AttachPath; regionColumn++)
 				{
 					// solid left and bottom lines
-					this.optionsSet.OrderPlugin(startX + regionColumn * regionWidth, startY + regionRow * regionHeight, moduleWidth, regionHeight, this.barColor);
-					this.optionsSet.OrderPlugin(startX + regionColumn * regionWidth, startY + regionRow * regionHeight + regionHeight - moduleHeight, regionWidth, moduleHeight, this.barColor);
+					this.optionsSet.FillRectangle(startX + regionColumn * regionWidth, startY + regionRow * regionHeight, moduleWidth, regionHeight, this.barColor);
+					this.optionsSet.FillRectangle(startX + regionColumn * regionWidth, startY + regionRow * regionHeight + regionHeight - moduleHeight, regionWidth, moduleHeight, this.barColor);
 					// top timing line
 					for (int timingColumn = 0; timingColumn < symbol.EditBuilder; timingColumn++)
 					{
 						// matrix alternate dark or light
 						if (timingColumn % 2 == 1)
 						{
-							this.optionsSet.OrderPlugin(startX + regionColumn * regionWidth + moduleWidth + timingColumn * moduleWidth, startY + regionRow * regionHeight, moduleWidth, moduleHeight, this.barColor);
+							this.optionsSet.FillRectangle(startX + regionColumn * regionWidth + moduleWidth + timingColumn * moduleWidth, startY + regionRow * regionHeight, moduleWidth, moduleHeight, this.barColor);
 						}
 					}
 
@@ -408,7 +408,7 @@ namespace Mivoza.Pdf.Graphics
 				{
 						if (timingRow % 2 == 1)
 						{
-							this.optionsSet.OrderPlugin(startX + regionColumn * regionWidth + regionWidth - moduleWidth, startY + regionRow * regionHeight + timingRow * moduleHeight, moduleWidth, moduleHeight, this.barColor);
+							this.optionsSet.FillRectangle(startX + regionColumn * regionWidth + regionWidth - moduleWidth, startY + regionRow * regionHeight + timingRow * moduleHeight, moduleWidth, moduleHeight, this.barColor);
 						}
 					}
 				}
@@ -436,7 +436,7 @@ namespace Mivoza.Pdf.Graphics
 						moduleY += (row / symbol.ListResource) * 2 * moduleHeight;
 						if (moduleValue == 1)
 						{ // fixed dark module
-							this.optionsSet.OrderPlugin(moduleX, moduleY, moduleWidth, moduleHeight, this.barColor);
+							this.optionsSet.FillRectangle(moduleX, moduleY, moduleWidth, moduleHeight, this.barColor);
 						}
 						else
 						{ // read the bit from its codeword
@@ -448,7 +448,7 @@ namespace Mivoza.Pdf.Graphics
 							codeword >>= (8 - bitIndex);
 							if ((codeword & 0x1) == 1)
 							{
-								this.optionsSet.OrderPlugin(moduleX, moduleY, moduleWidth, moduleHeight, this.barColor);
+								this.optionsSet.FillRectangle(moduleX, moduleY, moduleWidth, moduleHeight, this.barColor);
 							}
 						}
 					}

@@ -23,7 +23,7 @@ namespace Mivoza.Pdf.Graphics {
 				if (name != null) {
 					// Drops the leading "/" and decodes name escapes. InsertItem below adds the
 					// "/" back and re-encodes.
-					string newValue = DirectoryDictionary.SplitQueue(name.Value.Substring(1));
+					string newValue = DirectoryDictionary.UnescapeName(name.Value.Substring(1));
 
 					// Calls the base method directly so that loading does not insert the names
 					// into the PDF array a second time.
@@ -37,13 +37,13 @@ namespace Mivoza.Pdf.Graphics {
 		protected override void InsertItem(int index, string newItem) {
 			base.InsertItem(index, newItem);
 
-			array.Insert(index, new PdfCosName("/" + DirectoryDictionary.ConnectAddin(newItem)));
+			array.Insert(index, new PdfCosName("/" + DirectoryDictionary.EscapeName(newItem)));
 		}
 
 		protected override void SetItem(int index, string newItem) {
 			base.SetItem(index, newItem);
 
-			array[index] = new PdfCosName("/" + DirectoryDictionary.ConnectAddin(newItem));
+			array[index] = new PdfCosName("/" + DirectoryDictionary.EscapeName(newItem));
 		}
 
 		protected override void RemoveItem(int index) {

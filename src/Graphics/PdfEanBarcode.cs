@@ -465,7 +465,7 @@ namespace Mivoza.Pdf.Graphics
 			double top = managerInstance + DetachFunction * moduleWidth;
 			if (backgroundColor != null)
 			{
-				optionsSet.OrderPlugin(left, managerInstance, width, height, backgroundColor);
+				optionsSet.FillRectangle(left, managerInstance, width, height, backgroundColor);
 			}
 
 			height = height - (DetachFunction + CloseConfig) * moduleWidth;
@@ -510,7 +510,7 @@ namespace Mivoza.Pdf.Graphics
 			{
 				var firstDigitAlign = barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded ? PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Bottom;
 				
-				optionsSet.ConnectAddin
+				optionsSet.DrawBarcodeText
 					(GetFirstDigit(), font, left + LeftQuietZone * moduleWidth, top + textHeight / 2, firstDigitWidth, height - textHeight, firstDigitWidth, PdfStringHorizontalAlign.Left, firstDigitAlign, textColor, null);
 			}
 
@@ -529,7 +529,7 @@ namespace Mivoza.Pdf.Graphics
 				textWidth = font.GetTextWidth(firstGroup);
 
 				optionsSet.
-					ConnectAddin(firstGroup, font, left + LeftQuietZone * moduleWidth + firstDigitWidth + guardSpace, top, groupWidth, height, textWidth, textAlign, textColor, null);
+					DrawBarcodeText(firstGroup, font, left + LeftQuietZone * moduleWidth + firstDigitWidth + guardSpace, top, groupWidth, height, textWidth, textAlign, textColor, null);
 
 				string secondGroup = barcodeText.Substring(groupDisplayCount + firstDigitOffset);
 				if (separateCheckDigit)
@@ -540,7 +540,7 @@ namespace Mivoza.Pdf.Graphics
 				textWidth = font.GetTextWidth(secondGroup);
 
 				optionsSet.
-				ConnectAddin(secondGroup, font, left + LeftQuietZone * moduleWidth + firstDigitWidth + guardSpace + groupWidth + guardSpace + moduleWidth, top, groupWidth, height, textWidth, textAlign, textColor, null);
+				DrawBarcodeText(secondGroup, font, left + LeftQuietZone * moduleWidth + firstDigitWidth + guardSpace + groupWidth + guardSpace + moduleWidth, top, groupWidth, height, textWidth, textAlign, textColor, null);
 
 			}
 			else
@@ -558,7 +558,7 @@ namespace Mivoza.Pdf.Graphics
 				}
 
 				optionsSet.
-				ConnectAddin(dataText, font, left + LeftQuietZone * moduleWidth + firstDigitWidth + 1 + guardSpace, top, textWidth, height, textWidth, textAlign, textColor, null);
+				DrawBarcodeText(dataText, font, left + LeftQuietZone * moduleWidth + firstDigitWidth + 1 + guardSpace, top, textWidth, height, textWidth, textAlign, textColor, null);
 
 
 			}
@@ -572,7 +572,7 @@ namespace Mivoza.Pdf.Graphics
 				double checkDigitOffset = base.GetActualWidth() - (LeftQuietZone + RightQuietZone) * moduleWidth;
 				string checkDigitText = barcodeText.Substring(barcodeText.Length - 1);
 				optionsSet.
-				ConnectAddin(checkDigitText, font, left + LeftQuietZone * moduleWidth + firstDigitWidth + checkDigitOffset, top + textHeight / 2, checkDigitWidth, height - textHeight, checkDigitWidth, PdfStringHorizontalAlign.Right, checkDigitAlign, textColor, null);
+				DrawBarcodeText(checkDigitText, font, left + LeftQuietZone * moduleWidth + firstDigitWidth + checkDigitOffset, top + textHeight / 2, checkDigitWidth, height - textHeight, checkDigitWidth, PdfStringHorizontalAlign.Right, checkDigitAlign, textColor, null);
 			}
 
 			RenderSupplement(height, textHeight);
@@ -654,7 +654,7 @@ namespace Mivoza.Pdf.Graphics
 					// skipped.
 					if (i % 2 == 0 && pattern.ShowDatabase[i] * moduleWidth - barWidthReduction > 0)
 					{
-						optionsSet.OrderPlugin(x + barWidthReduction / 2, y, pattern.ShowDatabase[i] * moduleWidth - barWidthReduction - delta, height, barColor);
+						optionsSet.FillRectangle(x + barWidthReduction / 2, y, pattern.ShowDatabase[i] * moduleWidth - barWidthReduction - delta, height, barColor);
 					}
 
 					// A zero-width entry does not advance the position or flip the direction, so
@@ -706,7 +706,7 @@ namespace Mivoza.Pdf.Graphics
 				{
 					var textAlign = supplementTextPosition == PdfBarcodeTextPosition.TopEmbedded || supplementTextPosition == PdfBarcodeTextPosition.Top ? PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Bottom;
 					double textWidth = font.GetTextWidth(supplement);
-					optionsSet.ConnectAddin
+					optionsSet.DrawBarcodeText
 										(supplement, font, left + Width - supplementWidth, top, supplementWidth, totalHeight, textWidth, textAlign, textColor, null);
 				}
 			}

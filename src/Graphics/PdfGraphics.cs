@@ -2214,7 +2214,7 @@ namespace Mivoza.Pdf.Graphics
 			// brush are present.
 			if (textRenderingMode == -1)
 			{
-                textRenderingMode = ComponentTree.SaveToolbox(pen, brush);
+                textRenderingMode = ComponentTree.GetTextRenderingMode(pen, brush);
 			}
 
 			// The encoded bytes are computed before alignment, so alignment does not change them.
@@ -2222,7 +2222,7 @@ namespace Mivoza.Pdf.Graphics
 
             // The x and y values are adjusted in place for alignment and rotation before the text
             // is written. The decorations below use these adjusted values.
-            ComponentTree.DetachMenu(s, font, alignment, vAlignment, ref x, ref y, rotate);
+            ComponentTree.AlignPosition(s, font, alignment, vAlignment, ref x, ref y, rotate);
 
             PaneAttribute.ProcessSelection((Stream)contentStream.InternalStream, buffer, text, font.Size, textRenderingMode, x, y, rotate);
 
@@ -2325,14 +2325,14 @@ namespace Mivoza.Pdf.Graphics
 
             // In the formatted path, the mode always comes from pen and brush, and the font's own
             // mode is not consulted.
-            int textRenderingMode = ComponentTree.SaveToolbox(stringAppearanceOptions.Pen, stringAppearanceOptions.Brush);
+            int textRenderingMode = ComponentTree.GetTextRenderingMode(stringAppearanceOptions.Pen, stringAppearanceOptions.Brush);
 
-            List<string> strlist = ComponentTree.ConnectAddin(s, stringAppearanceOptions.Font, stringLayoutOptions);
+            List<string> strlist = ComponentTree.BreakIntoLines(s, stringAppearanceOptions.Font, stringLayoutOptions);
 			double strwidw = 0.0;
 
             // Lines are first split, then fitted to the layout. strwidw is returned from the
             // fitting step and used as the starting vertical offset for both text and decorations.
-            strlist = ComponentTree.SplitQueue(strlist, stringAppearanceOptions, stringLayoutOptions, out strwidw);
+            strlist = ComponentTree.FitLinesToHeight(strlist, stringAppearanceOptions, stringLayoutOptions, out strwidw);
 
 			// When fitting leaves no lines, nothing is written at all, including the text
 			// operators.
@@ -2347,7 +2347,7 @@ namespace Mivoza.Pdf.Graphics
 				double chy = stringLayoutOptions.Y;
                 // The starting point is adjusted by strwidw and the rotation before the text
                 // object is opened.
-                ComponentTree.OrderPlugin(ref chx, ref chy, 0, strwidw, stringLayoutOptions.Rotation);
+                ComponentTree.ApplyRotatedOffset(ref chx, ref chy, 0, strwidw, stringLayoutOptions.Rotation);
 
 				double offx = 0;
 				double offy = 0.0;
@@ -2851,7 +2851,7 @@ namespace Mivoza.Pdf.Graphics
                     // colour alone.
                     if (num3 == -1)
                     {
-                        num3 = ComponentTree.SaveToolbox(null, pdfFormattedTextBlock.TextColor);
+                        num3 = ComponentTree.GetTextRenderingMode(null, pdfFormattedTextBlock.TextColor);
                     }
 
                     PaneAttribute.BuildPciture((Stream)contentStream.InternalStream, num3);

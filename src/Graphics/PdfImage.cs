@@ -870,13 +870,13 @@ namespace Mivoza.Pdf.Graphics
             int defaultMaxValue = 1;
             // In this case the decode ranges are inverted to 1 0 for all four components, so each
             // sample value is read inverted.
-            if (jpeg.AttachAssistant == true && jpeg.ChangeAction == 4)
+            if (jpeg.HasAdobeMarker == true && jpeg.ComponentCount == 4)
             {
                 defaultMinValue = 1;
                 defaultMaxValue = 0;
             }
             PdfCosArray decodeArray = new PdfCosArray();
-            for (int i = 0; i < jpeg.ChangeAction; i++)
+            for (int i = 0; i < jpeg.ComponentCount; i++)
             {
                 decodeArray.Add(new PdfCosNumber(defaultMinValue));
                 decodeArray.Add(new PdfCosNumber(defaultMaxValue));
@@ -884,13 +884,13 @@ namespace Mivoza.Pdf.Graphics
             this.CosStream[PdfNames.Decode] = decodeArray;
             // Width and height go through the subclass setters, which throw if the parsed size is
             // zero or negative.
-            this.ListResource = (ImageFormatNumber)jpeg.ProcessSelection;
+            this.ListResource = (ImageFormatNumber)jpeg.Orientation;
             this.Width = jpeg.ReplaceLine;
-            this.Height = jpeg.CloseStream;
+            this.Height = jpeg.Height;
             this.CosStream[PdfNames.BitsPerComponent] = new PdfCosNumber(8);
             // Only 1, 3 and 4 components get a colour space; any other count leaves ColorSpace
             // unset.
-            switch (jpeg.ChangeAction)
+            switch (jpeg.ComponentCount)
             {
                 case 1:
 					ColorSpace = new PdfGrayColorSpace();
@@ -971,8 +971,8 @@ namespace Mivoza.Pdf.Graphics
             #region Valuables
 
             ConnectionLayout pngDecoder = new ConnectionLayout();
-            pngDecoder.CloneDialog(stream);
-            this.CosStream = pngDecoder.SelectClient();
+            pngDecoder.ReadPng(stream);
+            this.CosStream = pngDecoder.CreateImageStream();
             string imageIdentifier = Guid.NewGuid().ToString(XmlFileSite.SaveToolbox(33495)).ToUpper();
             CosStream[PdfNames.Name] = new PdfCosName("/" + imageIdentifier);
             // The field is set directly instead of through the ColorSpace setter, so the colour

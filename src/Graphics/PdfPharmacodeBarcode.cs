@@ -95,12 +95,12 @@ namespace Mivoza.Pdf.Graphics
 
             if (info.Widths[0] > 1)
             {
-                this.optionsSet.OrderPlugin(x + barWidthReduction / 2f, y, barWidth * wideToNarrowRatio - barWidthReduction, height, barColor);
+                this.optionsSet.FillRectangle(x + barWidthReduction / 2f, y, barWidth * wideToNarrowRatio - barWidthReduction, height, barColor);
                 x += barWidth * wideToNarrowRatio;
             }
             else
             {
-                this.optionsSet.OrderPlugin(x + barWidthReduction / 2f, y, barWidth - barWidthReduction, height, barColor);
+                this.optionsSet.FillRectangle(x + barWidthReduction / 2f, y, barWidth - barWidthReduction, height, barColor);
                 x += barWidth;
             }
 

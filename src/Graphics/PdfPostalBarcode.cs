@@ -76,7 +76,7 @@ namespace Mivoza.Pdf.Graphics
 
 			if (backgroundColor != null)
 			{
-				optionsSet.OrderPlugin(left, managerInstance, width, height, backgroundColor);
+				optionsSet.FillRectangle(left, managerInstance, width, height, backgroundColor);
 			}
 
 			double x = LeftQuietZone * xDimension;
@@ -90,7 +90,7 @@ namespace Mivoza.Pdf.Graphics
 			{
 				var textAlign = barcodeTextPosition == PdfBarcodeTextPosition.Top || barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded ? PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Bottom;
 
-				optionsSet.ConnectAddin(text, font, left, managerInstance + DetachFunction*xDimension, Width, height - (DetachFunction + CloseConfig)*xDimension, textWidth, textAlign, textColor, backgroundColor);
+				optionsSet.DrawBarcodeText(text, font, left, managerInstance + DetachFunction*xDimension, Width, height - (DetachFunction + CloseConfig)*xDimension, textWidth, textAlign, textColor, backgroundColor);
 			}
 		}
 
@@ -111,27 +111,27 @@ namespace Mivoza.Pdf.Graphics
 					// middle 25% band, and 6 is the bottom 62.5%.
 					if (pattern.ShowDatabase[i] == 1)
 					{
-						optionsSet.OrderPlugin(x + barWidthReduction / 2, y + height / 2, moduleWidth - barWidthReduction, height / 2, barColor);
+						optionsSet.FillRectangle(x + barWidthReduction / 2, y + height / 2, moduleWidth - barWidthReduction, height / 2, barColor);
 					}
 
 					if (pattern.ShowDatabase[i] == 2)
 					{
-						optionsSet.OrderPlugin(x + barWidthReduction / 2, y, moduleWidth - barWidthReduction, height, barColor);
+						optionsSet.FillRectangle(x + barWidthReduction / 2, y, moduleWidth - barWidthReduction, height, barColor);
 					}
 
 					if (pattern.ShowDatabase[i] == 3)
 					{
-						optionsSet.OrderPlugin(x + barWidthReduction / 2, y, moduleWidth - barWidthReduction, 0.625 * height, barColor);
+						optionsSet.FillRectangle(x + barWidthReduction / 2, y, moduleWidth - barWidthReduction, 0.625 * height, barColor);
 					}
 
 					if (pattern.ShowDatabase[i] == 0)
 					{
-						optionsSet.OrderPlugin(x + barWidthReduction / 2, y + 0.375 * height, moduleWidth - barWidthReduction, 0.25 * height, barColor);
+						optionsSet.FillRectangle(x + barWidthReduction / 2, y + 0.375 * height, moduleWidth - barWidthReduction, 0.25 * height, barColor);
 					}
 
 					if (pattern.ShowDatabase[i] == 6)
 					{
-						optionsSet.OrderPlugin(x + barWidthReduction / 2, y + 0.375 * height, moduleWidth - barWidthReduction, 0.625 * height, barColor);
+						optionsSet.FillRectangle(x + barWidthReduction / 2, y + 0.375 * height, moduleWidth - barWidthReduction, 0.625 * height, barColor);
 					}
 
 					// Each bar is one module wide and followed by one module of space. No space is

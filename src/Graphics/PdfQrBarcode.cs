@@ -106,7 +106,7 @@ namespace Mivoza.Pdf.Graphics
             if (backgroundColor != null)
             {
                 // The background must be filled before the modules, or it would paint over them.
-                optionsSet.OrderPlugin(left, managerInstance, segments.GetWidth() * xDimension, segments.GetHeight() * xDimension, backgroundColor);
+                optionsSet.FillRectangle(left, managerInstance, segments.GetWidth() * xDimension, segments.GetHeight() * xDimension, backgroundColor);
             }
 
             for (int row = 0; row < matrix.Length; ++row)
@@ -116,7 +116,7 @@ namespace Mivoza.Pdf.Graphics
                     // Only cells equal to 0 are filled with barColor. Other values leave the
                     // background, or nothing, showing.
                     if (matrix[row][column] == 0)
-                        optionsSet.OrderPlugin(left + column * xDimension, managerInstance + row * xDimension, xDimension, xDimension, barColor);
+                        optionsSet.FillRectangle(left + column * xDimension, managerInstance + row * xDimension, xDimension, xDimension, barColor);
                 }
             }
         }

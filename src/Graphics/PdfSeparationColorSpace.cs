@@ -114,7 +114,7 @@ namespace Mivoza.Pdf.Graphics
                 // Substring(1) strips the leading '/' of the name object.
                 string name = Array.GetElementAsString(1).Substring(1);
 
-                return Pcl.DirectoryDictionary.SplitQueue(name);
+                return Pcl.DirectoryDictionary.UnescapeName(name);
             }
             set
             {
@@ -125,7 +125,7 @@ namespace Mivoza.Pdf.Graphics
 
                 // The '/' prefix makes the stored value a PDF name, matching what the getter
                 // strips.
-                Array[1] = new PdfCosName("/" + Pcl.DirectoryDictionary.ConnectAddin(value));
+                Array[1] = new PdfCosName("/" + Pcl.DirectoryDictionary.EscapeName(value));
             }
         }
 

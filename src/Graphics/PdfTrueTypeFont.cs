@@ -211,7 +211,7 @@ namespace Mivoza.Pdf.Graphics
             }
             if (descriptor != null)
             {
-                string descriptorFontName = DirectoryDictionary.SplitQueue(descriptor.GetStringOrDefault(XmlFileSite.SaveToolbox(179334), XmlFileSite.SaveToolbox(330)).Substring(1));
+                string descriptorFontName = DirectoryDictionary.UnescapeName(descriptor.GetStringOrDefault(XmlFileSite.SaveToolbox(179334), XmlFileSite.SaveToolbox(330)).Substring(1));
                 PdfCosArray boundingBox = descriptor[PdfNames.FontBBox] as PdfCosArray;
                 if (boundingBox == null)
                 {

@@ -105,7 +105,7 @@ namespace Mivoza.Pdf.Graphics
             PdfCosDictionaryContainer fontDescriptorDictionary = new PdfCosDictionaryContainer();
 
             fontDescriptorDictionary[PdfNames.Type] = PdfNames.FontDescriptor;
-            fontDescriptorDictionary[PdfNames.FontName] = new PdfCosName(XmlFileSite.SaveToolbox(330) + DirectoryDictionary.ConnectAddin(metrics.FontName));
+            fontDescriptorDictionary[PdfNames.FontName] = new PdfCosName(XmlFileSite.SaveToolbox(330) + DirectoryDictionary.EscapeName(metrics.FontName));
             fontDescriptorDictionary[PdfNames.CapHeight] = new PdfCosNumber(metrics.CapHeight);
             fontDescriptorDictionary[PdfNames.Ascent] = new PdfCosNumber(metrics.Ascent);
             fontDescriptorDictionary[PdfNames.Descent] = new PdfCosNumber(metrics.Descent);
@@ -136,8 +136,8 @@ namespace Mivoza.Pdf.Graphics
 
             fontDictionary[PdfNames.Type] = PdfNames.Font;
             fontDictionary[PdfNames.Subtype] = PdfNames.Type1;
-            fontDictionary[PdfNames.BaseFont] = new PdfCosName(XmlFileSite.SaveToolbox(330) + DirectoryDictionary.ConnectAddin(metrics.FontName));
-            fontDictionary[PdfNames.Name] = new PdfCosName(XmlFileSite.SaveToolbox(330) + DirectoryDictionary.ConnectAddin(metrics.FontName));
+            fontDictionary[PdfNames.BaseFont] = new PdfCosName(XmlFileSite.SaveToolbox(330) + DirectoryDictionary.EscapeName(metrics.FontName));
+            fontDictionary[PdfNames.Name] = new PdfCosName(XmlFileSite.SaveToolbox(330) + DirectoryDictionary.EscapeName(metrics.FontName));
             fontDictionary[PdfNames.Encoding] = PdfNames.WinAnsiEncoding;
             fontDictionary[PdfNames.FirstChar] = new PdfCosNumber(0);
             fontDictionary[PdfNames.LastChar] = new PdfCosNumber(255);
@@ -153,7 +153,7 @@ namespace Mivoza.Pdf.Graphics
             PdfCosDictionary fontDescriptorDictionary = FontDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
             if (fontDescriptorDictionary != null)
             {
-                string fontName = DirectoryDictionary.SplitQueue(fontDescriptorDictionary.GetKeyValueAsString(PdfNames.FontName, XmlFileSite.SaveToolbox(330)).Substring(1));
+                string fontName = DirectoryDictionary.UnescapeName(fontDescriptorDictionary.GetKeyValueAsString(PdfNames.FontName, XmlFileSite.SaveToolbox(330)).Substring(1));
                 PdfCosArray arr = fontDescriptorDictionary[PdfNames.FontBBox] as PdfCosArray;
 
                 if (arr == null)

@@ -75,7 +75,7 @@ namespace Mivoza.Pdf.Graphics
                 rect1 = this.font.Size;
             }
             if (this.backgroundColor != null)
-                this.optionsSet.OrderPlugin(this.left, this.managerInstance, width, height, this.backgroundColor);
+                this.optionsSet.FillRectangle(this.left, this.managerInstance, width, height, this.backgroundColor);
             double num1 = height - (double) (this.DetachFunction + this.CloseConfig) * this.xDimension;
             if (this.barcodeTextPosition != PdfBarcodeTextPosition.None && (this.barcodeTextPosition == PdfBarcodeTextPosition.Top || this.barcodeTextPosition == PdfBarcodeTextPosition.Bottom) && this.barcodeTextPosition == PdfBarcodeTextPosition.Top)
                 top = top + rect1 + 1.0;
@@ -84,13 +84,13 @@ namespace Mivoza.Pdf.Graphics
             {
                 // Each bar is yDimension long and xDimension thick, then one xDimension space: a
                 // step of 2 times xDimension.
-                this.optionsSet.OrderPlugin(left, top, this.yDimension, this.xDimension, this.barColor);
+                this.optionsSet.FillRectangle(left, top, this.yDimension, this.xDimension, this.barColor);
                 top += 2.0 * this.xDimension;
             }
             if (this.barcodeTextPosition == PdfBarcodeTextPosition.None)
                 return;
             PdfStringVerticalAlign verticalAlign = !(this.barcodeTextPosition == PdfBarcodeTextPosition.Top || this.barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded) ? PdfStringVerticalAlign.Bottom : PdfStringVerticalAlign.Top;
-            this.optionsSet.ConnectAddin(barcodeText, this.font, this.left, this.managerInstance + (double) this.DetachFunction * this.xDimension, actualWidth, num1, row, verticalAlign, this.textColor, this.backgroundColor);
+            this.optionsSet.DrawBarcodeText(barcodeText, this.font, this.left, this.managerInstance + (double) this.DetachFunction * this.xDimension, actualWidth, num1, row, verticalAlign, this.textColor, this.backgroundColor);
         }
 
         protected override string GetDataToEncode(string originalData)

@@ -246,7 +246,7 @@ namespace Mivoza.Pdf.Imaging
                 else if (filterName == XmlFileSite.SaveToolbox(140423) || filterName == XmlFileSite.SaveToolbox(140444))
                 {
                     LineScope lineDecoder = new LineScope(decodeParams[i] as PdfCosDictionary);
-                    outputStream = lineDecoder.DetachMenu(outputStream);
+                    outputStream = lineDecoder.Decode(outputStream);
                 }
             }
             outputStream.Position = 0;

@@ -80,12 +80,12 @@ namespace Mivoza.Pdf.Pcl
          long streamPosition = documentStream.Position;
 
          ConnectionDesigner sourceViewer = new ConnectionDesigner(documentStream);
-         sourceViewer.RebuildRegistry(streamPosition);
-         sourceViewer.SplitToolbox();
-         sourceViewer.AttachAssistant();
+         sourceViewer.RebuildXrefTable(streamPosition);
+         sourceViewer.LoadAllObjects();
+         sourceViewer.ResolveAllObjects();
          sourceViewer.ResolveImage();
 
-         PdfCosDictionary fdf = sourceViewer.CloneConnection[PdfNames.FDF] as PdfCosDictionary;
+         PdfCosDictionary fdf = sourceViewer.Catalog[PdfNames.FDF] as PdfCosDictionary;
          if (fdf != null)
          {
             PdfCosArray fields = fdf[PdfNames.Fields] as PdfCosArray;

@@ -66,7 +66,7 @@ namespace Mivoza.Pdf.Pcl
                         current = stream.Peek();
                     }
                 }
-                else if (DirectoryDictionary.DetachMenu(current))
+                else if (DirectoryDictionary.IsWhitespace(current))
                 {
                     stream.ReadByte();
                     current = stream.Peek();
@@ -141,7 +141,7 @@ namespace Mivoza.Pdf.Pcl
             }
 
             int length = 0;
-            while (current != -1 && !DirectoryDictionary.DetachMenu(current) && !DirectoryDictionary.OrderPlugin(current) && current != '%')
+            while (current != -1 && !DirectoryDictionary.IsWhitespace(current) && !DirectoryDictionary.IsDelimiter(current) && current != '%')
             {
                 stream.ReadByte();
                 if (length < buffer.Length)
@@ -226,7 +226,7 @@ namespace Mivoza.Pdf.Pcl
         {
             int length = 0;
             int current = stream.Peek();
-            while (current != -1 && !DirectoryDictionary.DetachMenu(current) && !DirectoryDictionary.OrderPlugin(current) && current != '%')
+            while (current != -1 && !DirectoryDictionary.IsWhitespace(current) && !DirectoryDictionary.IsDelimiter(current) && current != '%')
             {
                 stream.ReadByte();
                 if (current == '#' && IsHexDigit(stream.Peek()))

@@ -51,15 +51,15 @@ namespace Mivoza.Pdf.Pcl
                 switch (keyValue[0])
                 {
                     case "type":
-                        glyphMap.QuoteForm = keyValue[1];
+                        glyphMap.TypeName = keyValue[1];
                         break;
 
                     case "idname":
-                        glyphMap.DisconnectPackage = keyValue[1];
+                        glyphMap.IdName = keyValue[1];
                         break;
 
                     case "strAngle":
-                        glyphMap.SplitToolbox = keyValue[1];
+                        glyphMap.Angle = keyValue[1];
                         break;
 
                     case "bCheckIndent":
@@ -69,7 +69,7 @@ namespace Mivoza.Pdf.Pcl
                     case "chFrtAngle":
                         // Needs four numbers after the key, otherwise the index is out of range.
                         // These four numbers are parsed with the invariant culture.
-                        glyphMap.UncheckFile = new double[] { double.Parse(keyValue[1], CultureInfo.InvariantCulture), double.Parse(keyValue[2], CultureInfo.InvariantCulture), double.Parse(keyValue[3], CultureInfo.InvariantCulture), double.Parse(keyValue[4], CultureInfo.InvariantCulture) };
+                        glyphMap.BoundingBox = new double[] { double.Parse(keyValue[1], CultureInfo.InvariantCulture), double.Parse(keyValue[2], CultureInfo.InvariantCulture), double.Parse(keyValue[3], CultureInfo.InvariantCulture), double.Parse(keyValue[4], CultureInfo.InvariantCulture) };
                         break;
 
                     case "strPath":
@@ -89,23 +89,23 @@ namespace Mivoza.Pdf.Pcl
                         break;
 
                     case "iSchSize":
-                        glyphMap.EnableGroup = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
+                        glyphMap.Size = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
                         break;
 
                     case "iCuEnd":
-                        glyphMap.DetachStream = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
+                        glyphMap.End = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
                         break;
 
                     case "iCuMarInter":
-                        glyphMap.ShowProject = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
+                        glyphMap.InterMargin = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
                         break;
 
                     case "iCuMarX":
-                        glyphMap.CloneConnection = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
+                        glyphMap.MarginX = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
                         break;
 
                     case "iCuOculX":
-                        glyphMap.FindAssistant = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
+                        glyphMap.OffsetX = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
                         break;
 
                     case "iCuOculY":
@@ -113,7 +113,7 @@ namespace Mivoza.Pdf.Pcl
                         break;
 
                     case "iDropCollect":
-                        glyphMap.InsertOutline = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
+                        glyphMap.DropCollect = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
                         break;
 
                     case "strPolicy":
@@ -183,7 +183,7 @@ namespace Mivoza.Pdf.Pcl
                             // overwrites the earlier one.
                             if (ind == -1)
                                 ind = 0;
-                            glyphMap.ConnectPath[ind] = double.Parse(strings[j + 1], CultureInfo.InvariantCulture);
+                            glyphMap.Positions[ind] = double.Parse(strings[j + 1], CultureInfo.InvariantCulture);
 
                             done = true;
                             break;
@@ -198,7 +198,7 @@ namespace Mivoza.Pdf.Pcl
                     // Index 0x20 is the space character; its position becomes the space position.
                     if (ind == 0x20)
                     {
-                        minpos = glyphMap.ConnectPath[ind];
+                        minpos = glyphMap.Positions[ind];
                     }
 
 
@@ -209,9 +209,9 @@ namespace Mivoza.Pdf.Pcl
                         maxIndex = ind;
 
                     // Maximum starts at 0, so when every position is negative the maximum stays 0.
-                    if (glyphMap.ConnectPath[ind] > maxpos)
+                    if (glyphMap.Positions[ind] > maxpos)
                     {
-                        maxpos = glyphMap.ConnectPath[ind];
+                        maxpos = glyphMap.Positions[ind];
                     }
                 }
 
@@ -220,10 +220,10 @@ namespace Mivoza.Pdf.Pcl
 
             // These summary values are set before the "dataEnd" check, but the exception below
             // still discards the whole map.
-            glyphMap.PrintProject = minpos;
+            glyphMap.SpacePosition = minpos;
             glyphMap.HideIcon = minIndex;
             glyphMap.DisposeMemory = maxIndex;
-            glyphMap.ChangeGroup = maxpos;
+            glyphMap.MaxPosition = maxpos;
 
             if (!readCmapDataDone)
                 throw new System.Exception("'dataEnd' cannot be found.");

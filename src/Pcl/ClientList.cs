@@ -55,7 +55,7 @@ namespace Mivoza.Pdf.Pcl
                     else if (name == XmlFileSite.SaveToolbox(36491) || name == XmlFileSite.SaveToolbox(140384))
                     {
                         MemoryConverter comment = new MemoryConverter(timerCount[i] as PdfCosDictionary);
-                        filteredStream = comment.SaveToolbox(filteredStream);
+                        filteredStream = comment.Decode(filteredStream);
                     }
                     else if (name == XmlFileSite.SaveToolbox(140393) || name == XmlFileSite.SaveToolbox(140414))
                     {
@@ -69,7 +69,7 @@ namespace Mivoza.Pdf.Pcl
                     else if (name == XmlFileSite.SaveToolbox(140423) || name == XmlFileSite.SaveToolbox(140444))
                     {
                         LineScope spot = new LineScope(timerCount[i] as PdfCosDictionary);
-                        filteredStream = spot.DetachMenu(filteredStream);
+                        filteredStream = spot.Decode(filteredStream);
                     }
                 }
             }
@@ -154,7 +154,7 @@ namespace Mivoza.Pdf.Pcl
                 }
                 else
                 {
-                    if (!DirectoryDictionary.DetachMenu(value))
+                    if (!DirectoryDictionary.IsWhitespace(value))
                         break;
                 }
             }
@@ -227,7 +227,7 @@ namespace Mivoza.Pdf.Pcl
                 }
                 else
                 {
-                    if (!DirectoryDictionary.DetachMenu(tmp))
+                    if (!DirectoryDictionary.IsWhitespace(tmp))
                         break;
                 }
             }
@@ -245,12 +245,12 @@ namespace Mivoza.Pdf.Pcl
                 int numRead = optionsSet.Read(data, 0, bufferSize);
                 while (numRead > 0)
                 {
-                    filter.AttachPath(data, 0, numRead);
+                    filter.Write(data, 0, numRead);
                     numRead = optionsSet.Read(data, 0, bufferSize);
                 }
 
-                filter.ChangePciture();
-                filter.UncheckDatabase();
+                filter.Finish();
+                filter.Release();
             }
             catch
             {
@@ -268,7 +268,7 @@ namespace Mivoza.Pdf.Pcl
             int numRead = optionsSet.Read(data, 0, bufferSize);
             while (numRead > 0)
             {
-                size = filter.AttachPath(data, 0, numRead);
+                size = filter.Write(data, 0, numRead);
                 if (size > 0)
                 {
                     optionsSet.Position = optionsSet.Position - size;
@@ -277,8 +277,8 @@ namespace Mivoza.Pdf.Pcl
                 numRead = optionsSet.Read(data, 0, bufferSize);
             }
 
-            filter.ChangePciture();
-            filter.UncheckDatabase();
+            filter.Finish();
+            filter.Release();
             bitmapDataStream.Position = 0;
             return bitmapDataStream;
         }

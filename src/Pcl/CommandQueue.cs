@@ -124,7 +124,7 @@ namespace Mivoza.Pdf.Pcl
         /// Fill and stroke modes are checked separately, so the fill-and-stroke modes get both a
         /// brush and a pen. Invisible and clip-only modes get neither.
         /// </summary>
-        protected override void ChangeAction(PdfTextFragment fragment, PdfGraphicsState state)
+        protected override void SetBrushAndPen(PdfTextFragment fragment, PdfGraphicsState state)
         {
             //  Text rendering modes
 

@@ -20,7 +20,7 @@ namespace Mivoza.Pdf.Pcl
 
         #region Internal Properties
 
-        internal List<PdfFormattedBlock> BuildDrive
+        internal List<PdfFormattedBlock> Blocks
         {
             get
             {

@@ -11,7 +11,7 @@ namespace Mivoza.Pdf.Pcl
         /// first Hangul char returns 2 and the first kana returns 4 immediately, overriding earlier
         /// results. A CJK char seen later can still raise 1 to 3.
         /// </summary>
-        internal static int UpdateResource(string text)
+        internal static int ClassifyTextScript(string text)
         {
             int _encoding = 0; //	ANSI
 
@@ -47,7 +47,7 @@ namespace Mivoza.Pdf.Pcl
 		/// Returns 2 for stroke and fill, 1 for stroke only, 0 for fill only, and 3 when neither a
 		/// pen nor a brush has a color.
 		/// </summary>
-		internal static int SaveToolbox(PdfPen pen, PdfBrush brush)
+		internal static int GetTextRenderingMode(PdfPen pen, PdfBrush brush)
 		{
 			int _i = 3;
 
@@ -61,10 +61,10 @@ namespace Mivoza.Pdf.Pcl
 			return _i;
 		}
 
-		internal static void DetachMenu(string text, PdfFont font, PdfStringHorizontalAlign horizontalAlign, PdfStringVerticalAlign verticalAlign, ref double x, ref double y, double rotation)
+		internal static void AlignPosition(string text, PdfFont font, PdfStringHorizontalAlign horizontalAlign, PdfStringVerticalAlign verticalAlign, ref double x, ref double y, double rotation)
 		{
 			double _width = font.GetTextWidth(text);
-			DetachMenu(_width, font, horizontalAlign, verticalAlign, ref x, ref y, rotation);
+			AlignPosition(_width, font, horizontalAlign, verticalAlign, ref x, ref y, rotation);
 		}
 
 		/// <summary>
@@ -72,7 +72,7 @@ namespace Mivoza.Pdf.Pcl
 		/// CloseResource, Middle by half of it, and horizontal alignment shifts by 0, width/2 or
 		/// width. The shift is rotated around the anchor.
 		/// </summary>
-		internal static void DetachMenu(double width, PdfFont font, PdfStringHorizontalAlign horizontalAlign, PdfStringVerticalAlign verticalAlign, ref double x, ref double y, double rotation)
+		internal static void AlignPosition(double width, PdfFont font, PdfStringHorizontalAlign horizontalAlign, PdfStringVerticalAlign verticalAlign, ref double x, ref double y, double rotation)
 		{
 			double _x = 0;
 			double _y = 0;
@@ -95,10 +95,10 @@ namespace Mivoza.Pdf.Pcl
 			if (horizontalAlign == PdfStringHorizontalAlign.Right)
 				_x = width;
 
-			OrderPlugin(ref x, ref y, _x, _y, rotation);
+			ApplyRotatedOffset(ref x, ref y, _x, _y, rotation);
 		}
 
-		internal static void OrderPlugin(ref double x, ref double y, double offsetX, double offsetY, double rotation)
+		internal static void ApplyRotatedOffset(ref double x, ref double y, double offsetX, double offsetY, double rotation)
 		{
 			double _x1 = x - offsetX;
 			double _y1 = y + offsetY;
@@ -110,7 +110,7 @@ namespace Mivoza.Pdf.Pcl
 		/// width measurement. A negative fit length is treated as its absolute value. Text that
 		/// fits nothing stops the loop, so the loop cannot run forever.
 		/// </summary>
-		internal static List<string> ConnectAddin(string text, PdfFont font, PdfStringLayoutOptions layout)
+		internal static List<string> BreakIntoLines(string text, PdfFont font, PdfStringLayoutOptions layout)
 		{
 			List<string> _lines = new List<string>();
 			int _fitLength = 0;
@@ -151,7 +151,7 @@ namespace Mivoza.Pdf.Pcl
 		/// first step uses the font size. Steps after the second line use BuildDrive plus the
 		/// adjustment.
 		/// </summary>
-		internal static List<string> SplitQueue(List<string> lines, PdfStringAppearanceOptions appearance, PdfStringLayoutOptions layout, out double firstLineY)
+		internal static List<string> FitLinesToHeight(List<string> lines, PdfStringAppearanceOptions appearance, PdfStringLayoutOptions layout, out double firstLineY)
 		{
 			firstLineY = double.NaN;
 			double _lineSpacing = appearance.Font.Size;
@@ -274,7 +274,7 @@ namespace Mivoza.Pdf.Pcl
 			return _lines;
 		}
 
-        internal static int ShowDatabase(string text, char value)
+        internal static int CountCharacter(string text, char value)
         {
             int _count = 0;
 

@@ -51,11 +51,11 @@ namespace Mivoza.Pdf.Pcl {
             this.pageObjectNumbers = new List<long>();
         }
         
-        internal void UncheckDatabase(string password) {
+        internal void LoadSecurityHandler(string password) {
             this.securityHandler = new RegistryTable();
             DockingPaneProvider encryptReference = this.trailers[0][XmlFileSite.SaveToolbox(156340)] as DockingPaneProvider;
             if ((encryptReference != null)) {
-                PdfCosDictionaryContainer encryptDictionary = this.ChangeAction(encryptReference, this.securityHandler) as PdfCosDictionaryContainer;
+                PdfCosDictionaryContainer encryptDictionary = this.LoadIndirectObject(encryptReference, this.securityHandler) as PdfCosDictionaryContainer;
                 if ((encryptDictionary != null)) {
                     PdfCosArray documentId = this.trailers[0][XmlFileSite.SaveToolbox(156357)] as PdfCosArray;
                     byte[] idBytes = (documentId[0] as PdfCosString).BinaryValue;
@@ -66,12 +66,12 @@ namespace Mivoza.Pdf.Pcl {
             }
         }
         
-        internal bool CloneCondition(string password, int passwordType) {
+        internal bool CheckPassword(string password, int passwordType) {
             bool result = true;
             this.securityHandler = new RegistryTable();
             DockingPaneProvider encryptReference = this.trailers[0][XmlFileSite.SaveToolbox(156340)] as DockingPaneProvider;
             if ((encryptReference != null)) {
-                PdfCosDictionaryContainer encryptDictionary = this.ChangeAction(encryptReference, this.securityHandler) as PdfCosDictionaryContainer;
+                PdfCosDictionaryContainer encryptDictionary = this.LoadIndirectObject(encryptReference, this.securityHandler) as PdfCosDictionaryContainer;
                 if ((encryptDictionary != null)) {
                     PdfCosArray documentId = this.trailers[0][XmlFileSite.SaveToolbox(156357)] as PdfCosArray;
                     byte[] idBytes = (documentId[0] as PdfCosString).BinaryValue;
@@ -95,27 +95,27 @@ namespace Mivoza.Pdf.Pcl {
             return result;
         }
         
-        internal void CloseResource() {
+        internal void LoadCatalog() {
             DockingPaneProvider rootReference = this.trailers[0][PdfNames.Root] as DockingPaneProvider;
             if ((rootReference == null)) {
                 throw new NodeAttribute(XmlFileSite.SaveToolbox(156364));
             }
-            PdfCosDictionaryContainer root = this.ChangeAction(rootReference, this.securityHandler) as PdfCosDictionaryContainer;
+            PdfCosDictionaryContainer root = this.LoadIndirectObject(rootReference, this.securityHandler) as PdfCosDictionaryContainer;
             if ((root == null)) {
                 throw new NodeAttribute(XmlFileSite.SaveToolbox(156441));
             }
             this.catalog = new MenuItemFactory(root);
             this.catalog.DisconnectPane = root.DisconnectPane;
             this.catalog.GenerateXmlFile = root.DisconnectPane;
-            this.xrefEntries[((int)(root.DisconnectPane))].CloneDialog = this.catalog;
+            this.xrefEntries[((int)(root.DisconnectPane))].ResolvedObject = this.catalog;
         }
         
-        internal void BuildDrive() {
+        internal void LoadOptionalContentProperties() {
             this.ocProperties = this.catalog[PdfNames.OCProperties] as PdfCosDictionary;
             if ((this.ocProperties == null)) {
                 DockingPaneProvider ocReference = this.catalog[PdfNames.OCProperties] as DockingPaneProvider;
                 if ((ocReference != null)) {
-                    this.ocProperties = this.ChangeAction(ocReference, this.securityHandler) as PdfCosDictionary;
+                    this.ocProperties = this.LoadIndirectObject(ocReference, this.securityHandler) as PdfCosDictionary;
                 }
             }
             if ((this.ocProperties != null)) {
@@ -123,7 +123,7 @@ namespace Mivoza.Pdf.Pcl {
                 if ((defaultConfig == null)) {
                     DockingPaneProvider defaultReference = this.ocProperties[PdfNames.D] as DockingPaneProvider;
                     if ((defaultReference != null)) {
-                        defaultConfig = this.ChangeAction(defaultReference, this.securityHandler) as PdfCosDictionary;
+                        defaultConfig = this.LoadIndirectObject(defaultReference, this.securityHandler) as PdfCosDictionary;
                         if ((defaultConfig != null)) {
                             this.ocProperties[PdfNames.D] = defaultConfig;
                         }
@@ -134,7 +134,7 @@ namespace Mivoza.Pdf.Pcl {
                     if ((onArray == null)) {
                         DockingPaneProvider onReference = defaultConfig[PdfNames.ON] as DockingPaneProvider;
                         if ((onReference != null)) {
-                            onArray = this.ChangeAction(onReference, this.securityHandler) as PdfCosArray;
+                            onArray = this.LoadIndirectObject(onReference, this.securityHandler) as PdfCosArray;
                             if ((onArray != null)) {
                                 defaultConfig[PdfNames.ON] = onArray;
                             }
@@ -144,7 +144,7 @@ namespace Mivoza.Pdf.Pcl {
                     if ((offArray == null)) {
                         DockingPaneProvider offReference = defaultConfig[PdfNames.OFF] as DockingPaneProvider;
                         if ((offReference != null)) {
-                            offArray = this.ChangeAction(offReference, this.securityHandler) as PdfCosArray;
+                            offArray = this.LoadIndirectObject(offReference, this.securityHandler) as PdfCosArray;
                             if ((offArray != null)) {
                                 defaultConfig[PdfNames.OFF] = offArray;
                             }
@@ -154,7 +154,7 @@ namespace Mivoza.Pdf.Pcl {
                     if ((lockedArray == null)) {
                         DockingPaneProvider lockedReference = defaultConfig[PdfNames.Locked] as DockingPaneProvider;
                         if ((lockedReference != null)) {
-                            lockedArray = this.ChangeAction(lockedReference, this.securityHandler) as PdfCosArray;
+                            lockedArray = this.LoadIndirectObject(lockedReference, this.securityHandler) as PdfCosArray;
                             if ((lockedArray != null)) {
                                 defaultConfig[PdfNames.Locked] = lockedArray;
                             }
@@ -167,7 +167,7 @@ namespace Mivoza.Pdf.Pcl {
         internal void SplitCommand() {
             DockingPaneProvider infoReference = this.trailers[0][PdfNames.Info] as DockingPaneProvider;
             if ((infoReference != null)) {
-                this.info = this.ChangeAction(infoReference, this.securityHandler) as PdfCosDictionaryContainer;
+                this.info = this.LoadIndirectObject(infoReference, this.securityHandler) as PdfCosDictionaryContainer;
             }
         }
         
@@ -184,7 +184,7 @@ namespace Mivoza.Pdf.Pcl {
                 throw new NodeAttribute(XmlFileSite.SaveToolbox(156512));
             }
             PdfCosDictionaryContainer pages = null;
-            PdfCosObject pagesObject = this.ChangeAction(pagesReference, this.securityHandler);
+            PdfCosObject pagesObject = this.LoadIndirectObject(pagesReference, this.securityHandler);
             if (((pagesObject == null) 
                         || ((pagesObject.Type != PdfCosObjectType.Dictionary) 
                         && (pagesObject.Type != PdfCosObjectType.Cos)))) {
@@ -192,8 +192,8 @@ namespace Mivoza.Pdf.Pcl {
             }
             if ((pagesObject.Type == PdfCosObjectType.Dictionary)) {
                 pages = new PdfCosDictionaryContainer(pagesObject as PdfCosDictionary);
-                pages.DisconnectPane = pagesReference.ProcessSelection;
-                pages.GenerateXmlFile = pagesReference.ProcessSelection;
+                pages.DisconnectPane = pagesReference.ObjectNumber;
+                pages.GenerateXmlFile = pagesReference.ObjectNumber;
             }
             else {
                 pages = pagesObject as PdfCosDictionaryContainer;
@@ -201,7 +201,7 @@ namespace Mivoza.Pdf.Pcl {
             this.catalog[PdfNames.Pages] = pages;
             if (((pages[PdfNames.Count] != null) 
                         && (pages[PdfNames.Count].Type == PdfCosObjectType.IndirectReference))) {
-                PdfCosObject count = this.ChangeAction(pages[PdfNames.Count] as DockingPaneProvider, this.securityHandler);
+                PdfCosObject count = this.LoadIndirectObject(pages[PdfNames.Count] as DockingPaneProvider, this.securityHandler);
                 pages[PdfNames.Count] = count;
             }
             this.pageCount = pages.GetIntegerOrDefault(XmlFileSite.SaveToolbox(156672), 0);
@@ -217,7 +217,7 @@ namespace Mivoza.Pdf.Pcl {
             if ((kids == null)) {
                 DockingPaneProvider kidsReference = node[PdfNames.Kids] as DockingPaneProvider;
                 if ((kidsReference != null)) {
-                    kids = this.ChangeAction(kidsReference, this.securityHandler) as PdfCosArray;
+                    kids = this.LoadIndirectObject(kidsReference, this.securityHandler) as PdfCosArray;
                 }
             }
             int count = node.GetIntegerOrDefault(XmlFileSite.SaveToolbox(156672), 0);
@@ -227,7 +227,7 @@ namespace Mivoza.Pdf.Pcl {
                                 < kids.Length); i = (i + 1)) {
                         DockingPaneProvider kidReference = kids[i] as DockingPaneProvider;
                         if ((kidReference != null)) {
-                            PdfCosObject kid = this.ChangeAction(kidReference, this.securityHandler);
+                            PdfCosObject kid = this.LoadIndirectObject(kidReference, this.securityHandler);
                             if ((kid != null)) {
                                 kids[i] = kid;
                                 this.CollectPages(kid as PdfCosDictionaryContainer);
@@ -256,12 +256,12 @@ namespace Mivoza.Pdf.Pcl {
             if ((kids == null)) {
                 DockingPaneProvider kidsReference = node[PdfNames.Kids] as DockingPaneProvider;
                 if ((kidsReference != null)) {
-                    kids = this.ChangeAction(kidsReference, this.securityHandler) as PdfCosArray;
+                    kids = this.LoadIndirectObject(kidsReference, this.securityHandler) as PdfCosArray;
                 }
             }
             DockingPaneProvider parentReference = node[PdfNames.Parent] as DockingPaneProvider;
             if ((parentReference != null)) {
-                node[PdfNames.Parent] = this.ChangeAction(parentReference, this.securityHandler);
+                node[PdfNames.Parent] = this.LoadIndirectObject(parentReference, this.securityHandler);
             }
             if ((kids != null)) {
                 for (int i = 0; (i 
@@ -270,7 +270,7 @@ namespace Mivoza.Pdf.Pcl {
                     if ((kid == null)) {
                         DockingPaneProvider kidReference = kids[i] as DockingPaneProvider;
                         if ((kidReference != null)) {
-                            kid = this.ChangeAction(kidReference, this.securityHandler) as PdfCosDictionary;
+                            kid = this.LoadIndirectObject(kidReference, this.securityHandler) as PdfCosDictionary;
                         }
                     }
                     if ((kid != null)) {
@@ -292,7 +292,7 @@ namespace Mivoza.Pdf.Pcl {
                             if ((parent == null)) {
                                 DockingPaneProvider currentParentReference = (current[PdfNames.Parent] as DockingPaneProvider);
                                 if ((currentParentReference != null)) {
-                                    parent = (this.ChangeAction(currentParentReference, this.securityHandler) as PdfCosDictionary);
+                                    parent = (this.LoadIndirectObject(currentParentReference, this.securityHandler) as PdfCosDictionary);
                                 }
                             }
                         }
@@ -308,7 +308,7 @@ namespace Mivoza.Pdf.Pcl {
             node.IsModified = false;
         }
         
-        internal void DisconnectPackage() {
+        internal void LoadPages() {
             PdfCosDictionary pages = this.catalog[PdfNames.Pages] as PdfCosDictionary;
             this.LoadPageKids(pages);
         }
@@ -322,7 +322,7 @@ namespace Mivoza.Pdf.Pcl {
             if ((kids == null)) {
                 DockingPaneProvider kidsReference = (node[PdfNames.Kids] as DockingPaneProvider);
                 if ((kidsReference != null)) {
-                    kids = (this.ChangeAction(kidsReference, this.securityHandler) as PdfCosArray);
+                    kids = (this.LoadIndirectObject(kidsReference, this.securityHandler) as PdfCosArray);
                 }
             }
             if ((kids != null)) {
@@ -332,7 +332,7 @@ namespace Mivoza.Pdf.Pcl {
                     if ((kid == null)) {
                         DockingPaneProvider kidReference = kids[i] as DockingPaneProvider;
                         if ((kidReference != null)) {
-                            kid = this.ChangeAction(kidReference, this.securityHandler) as PdfCosDictionary;
+                            kid = this.LoadIndirectObject(kidReference, this.securityHandler) as PdfCosDictionary;
                         }
                     }
                     if ((kid != null)) {
@@ -349,16 +349,16 @@ namespace Mivoza.Pdf.Pcl {
             node.IsModified = false;
         }
         
-        internal void SplitToolbox() {
+        internal void LoadAllObjects() {
             for (int i = 0; (i 
                         < this.xrefEntries.Length); i = (i + 1)) {
                 if (((this.xrefEntries[i] != null) 
-                            && (this.xrefEntries[i].CloneDialog == null))) {
-                    switch (this.xrefEntries[i].ShowDatabase) {
+                            && (this.xrefEntries[i].ResolvedObject == null))) {
+                    switch (this.xrefEntries[i].Kind) {
                         case 'n':
-                            this.reader.Seek(this.xrefEntries[i].ConnectAddin, SeekOrigin.Begin);
-                            this.xrefEntries[i].CloneDialog = this.parser.ListResource(this.buffer);
-                            PdfCosStream stream = this.xrefEntries[i].CloneDialog as PdfCosStream;
+                            this.reader.Seek(this.xrefEntries[i].Offset, SeekOrigin.Begin);
+                            this.xrefEntries[i].ResolvedObject = this.parser.ListResource(this.buffer);
+                            PdfCosStream stream = this.xrefEntries[i].ResolvedObject as PdfCosStream;
                             if (((stream == null) 
                                         || ((stream.Reduce <= 0) 
                                         || (stream.InternalStream != null)))) {
@@ -368,7 +368,7 @@ namespace Mivoza.Pdf.Pcl {
                             if ((lengthReference == null)) {
                                 continue;
                             }
-                            PdfCosNumber length = this.ChangeAction(lengthReference, this.securityHandler) as PdfCosNumber;
+                            PdfCosNumber length = this.LoadIndirectObject(lengthReference, this.securityHandler) as PdfCosNumber;
                             if ((length == null)) {
                                 int width = stream.GetIntegerOrDefault(PdfNames.Width, 0);
                                 int height = stream.GetIntegerOrDefault(PdfNames.Height, 0);
@@ -382,12 +382,12 @@ namespace Mivoza.Pdf.Pcl {
                             stream.InternalStream = this.parser.EditBuilder(((int)(length.Value)), ((int)(stream.DisconnectPane)), ((int)(stream.DisposeSelection)), this.securityHandler.StreamHandler(stream), this.buffer);
                             break;
                         case 'o':
-                            DockingPaneProvider containerReference = new DockingPaneProvider(((int)(this.xrefEntries[i].ConnectAddin)), 0);
-                            PdfCosStream objectStream = this.ChangeAction(containerReference, this.securityHandler) as PdfCosStream;
+                            DockingPaneProvider containerReference = new DockingPaneProvider(((int)(this.xrefEntries[i].Offset)), 0);
+                            PdfCosStream objectStream = this.LoadIndirectObject(containerReference, this.securityHandler) as PdfCosStream;
                             this.LoadObjectStream(objectStream, i);
                             break;
                         case 'f':
-                            this.xrefEntries[i].CloneDialog = PdfCosNull.Instance;
+                            this.xrefEntries[i].ResolvedObject = PdfCosNull.Instance;
                             break;
                     }
                 }
@@ -402,7 +402,7 @@ namespace Mivoza.Pdf.Pcl {
                 if ((names == null)) {
                     DockingPaneProvider namesReference = this.catalog[PdfNames.Names] as DockingPaneProvider;
                     if ((namesReference != null)) {
-                        names = (this.ChangeAction(namesReference, this.securityHandler) as PdfCosDictionary);
+                        names = (this.LoadIndirectObject(namesReference, this.securityHandler) as PdfCosDictionary);
                         if ((names != null)) {
                             this.catalog[PdfNames.Names] = names;
                         }
@@ -415,7 +415,7 @@ namespace Mivoza.Pdf.Pcl {
             }
             if (((value != null) 
                         && (value.Type == PdfCosObjectType.IndirectReference))) {
-                value = this.ChangeAction(value as DockingPaneProvider, this.securityHandler);
+                value = this.LoadIndirectObject(value as DockingPaneProvider, this.securityHandler);
             }
             if ((value != null)) {
                 owner[name] = value;
@@ -427,13 +427,13 @@ namespace Mivoza.Pdf.Pcl {
             }
         }
         
-        internal PdfCosDictionary InsertOutline() {
+        internal PdfCosDictionary LoadOutlines() {
             this.CollectPages(this.catalog[PdfNames.Pages] as PdfCosDictionary);
             PdfCosDictionary outlines = this.catalog[PdfNames.Outlines] as PdfCosDictionary;
             if ((outlines == null)) {
                 DockingPaneProvider outlinesReference = this.catalog[PdfNames.Outlines] as DockingPaneProvider;
                 if ((outlinesReference != null)) {
-                    outlines = (this.ChangeAction(outlinesReference, this.securityHandler) as PdfCosDictionary);
+                    outlines = (this.LoadIndirectObject(outlinesReference, this.securityHandler) as PdfCosDictionary);
                 }
             }
             if ((outlines != null)) {
@@ -447,7 +447,7 @@ namespace Mivoza.Pdf.Pcl {
             if ((names == null)) {
                 DockingPaneProvider namesReference = this.catalog[PdfNames.Names] as DockingPaneProvider;
                 if ((namesReference != null)) {
-                    names = (this.ChangeAction(namesReference, this.securityHandler) as PdfCosDictionary);
+                    names = (this.LoadIndirectObject(namesReference, this.securityHandler) as PdfCosDictionary);
                     if ((names != null)) {
                         this.catalog[PdfNames.Names] = names;
                     }
@@ -458,7 +458,7 @@ namespace Mivoza.Pdf.Pcl {
                 if ((javaScript == null)) {
                     DockingPaneProvider javaScriptReference = names[PdfNames.JavaScript] as DockingPaneProvider;
                     if ((javaScriptReference != null)) {
-                        javaScript = (this.ChangeAction(javaScriptReference, this.securityHandler) as PdfCosDictionary);
+                        javaScript = (this.LoadIndirectObject(javaScriptReference, this.securityHandler) as PdfCosDictionary);
                     }
                 }
                 if ((javaScript != null)) {
@@ -473,7 +473,7 @@ namespace Mivoza.Pdf.Pcl {
             if ((names == null)) {
                 DockingPaneProvider namesReference = (this.catalog[PdfNames.Names] as DockingPaneProvider);
                 if ((namesReference != null)) {
-                    names = (this.ChangeAction(namesReference, this.securityHandler) as PdfCosDictionary);
+                    names = (this.LoadIndirectObject(namesReference, this.securityHandler) as PdfCosDictionary);
                     if ((names != null)) {
                         this.catalog[PdfNames.Names] = names;
                     }
@@ -484,7 +484,7 @@ namespace Mivoza.Pdf.Pcl {
                 if ((embeddedFiles == null)) {
                     DockingPaneProvider embeddedFilesReference = (names[PdfNames.EmbeddedFiles] as DockingPaneProvider);
                     if ((embeddedFilesReference != null)) {
-                        embeddedFiles = (this.ChangeAction(embeddedFilesReference, this.securityHandler) as PdfCosDictionary);
+                        embeddedFiles = (this.LoadIndirectObject(embeddedFilesReference, this.securityHandler) as PdfCosDictionary);
                     }
                 }
                 if ((embeddedFiles != null)) {
@@ -494,12 +494,12 @@ namespace Mivoza.Pdf.Pcl {
             }
         }
         
-        internal void UncheckFile() {
+        internal void LoadNamedDestinations() {
             PdfCosDictionary names = this.catalog[PdfNames.Names] as PdfCosDictionary;
             if ((names == null)) {
                 DockingPaneProvider namesReference = this.catalog[PdfNames.Names] as DockingPaneProvider;
                 if ((namesReference != null)) {
-                    names = (this.ChangeAction(namesReference, this.securityHandler) as PdfCosDictionary);
+                    names = (this.LoadIndirectObject(namesReference, this.securityHandler) as PdfCosDictionary);
                     if ((names != null)) {
                         this.catalog[PdfNames.Names] = names;
                     }
@@ -510,7 +510,7 @@ namespace Mivoza.Pdf.Pcl {
                 if ((dests == null)) {
                     DockingPaneProvider destsReference = names[PdfNames.Dests] as DockingPaneProvider;
                     if ((destsReference != null)) {
-                        dests = this.ChangeAction(destsReference, this.securityHandler) as PdfCosDictionary;
+                        dests = this.LoadIndirectObject(destsReference, this.securityHandler) as PdfCosDictionary;
                     }
                 }
                 if ((dests != null)) {
@@ -520,7 +520,7 @@ namespace Mivoza.Pdf.Pcl {
             }
         }
         
-        internal PdfCosDictionary FindAssistant(int pageIndex, bool resolveAnnotations, bool wrapContents) {
+        internal PdfCosDictionary ResolvePageEntries(int pageIndex, bool resolveAnnotations, bool wrapContents) {
             if (((pageIndex < 0) 
                         || (pageIndex >= this.pageCount))) {
                 throw new ArgumentOutOfRangeException(XmlFileSite.SaveToolbox(156702));
@@ -541,12 +541,12 @@ namespace Mivoza.Pdf.Pcl {
                             continue;
                         }
                         DockingPaneProvider contentsReference = contents as DockingPaneProvider;
-                        long contentsNumber = contentsReference.ProcessSelection;
-                        contents = this.ChangeAction(contentsReference, this.securityHandler);
+                        long contentsNumber = contentsReference.ObjectNumber;
+                        contents = this.LoadIndirectObject(contentsReference, this.securityHandler);
                         if ((contents.Type != PdfCosObjectType.Cos)) {
                             continue;
                         }
-                        this.xrefEntries[((int)(contentsNumber))].CloneDialog = null;
+                        this.xrefEntries[((int)(contentsNumber))].ResolvedObject = null;
                         PdfCosArray contentsArray = new PdfCosArray();
                         contentsArray.Add(contentsReference);
                         page[PdfNames.Contents] = contentsArray;
@@ -556,7 +556,7 @@ namespace Mivoza.Pdf.Pcl {
                 if ((key == XmlFileSite.SaveToolbox(156738))) {
                     PdfCosObject resourcesObject = page[PdfNames.Resources];
                     if ((resourcesObject.Type == PdfCosObjectType.IndirectReference)) {
-                        resourcesObject = this.ChangeAction(resourcesObject as DockingPaneProvider, this.securityHandler);
+                        resourcesObject = this.LoadIndirectObject(resourcesObject as DockingPaneProvider, this.securityHandler);
                     }
                     if ((resourcesObject == null)) {
                         continue;
@@ -565,34 +565,34 @@ namespace Mivoza.Pdf.Pcl {
                     PdfCosDictionary resources = resourcesObject as PdfCosDictionary;
                     DockingPaneProvider fontReference = (resources[PdfNames.Font] as DockingPaneProvider);
                     if ((fontReference != null)) {
-                        resources[PdfNames.Font] = this.ChangeAction(fontReference, this.securityHandler);
+                        resources[PdfNames.Font] = this.LoadIndirectObject(fontReference, this.securityHandler);
                     }
                     DockingPaneProvider xObjectReference = (resources[PdfNames.XObject] as DockingPaneProvider);
                     if ((xObjectReference != null)) {
-                        resources[PdfNames.XObject] = this.ChangeAction(xObjectReference, this.securityHandler);
+                        resources[PdfNames.XObject] = this.LoadIndirectObject(xObjectReference, this.securityHandler);
                     }
                     DockingPaneProvider colorSpaceReference = (resources[PdfNames.ColorSpace] as DockingPaneProvider);
                     if ((colorSpaceReference != null)) {
-                        resources[PdfNames.ColorSpace] = this.ChangeAction(colorSpaceReference, this.securityHandler);
+                        resources[PdfNames.ColorSpace] = this.LoadIndirectObject(colorSpaceReference, this.securityHandler);
                     }
                     DockingPaneProvider patternReference = (resources[PdfNames.Pattern] as DockingPaneProvider);
                     if ((patternReference != null)) {
-                        resources[PdfNames.Pattern] = this.ChangeAction(patternReference, this.securityHandler);
+                        resources[PdfNames.Pattern] = this.LoadIndirectObject(patternReference, this.securityHandler);
                     }
                     DockingPaneProvider shadingReference = (resources[PdfNames.Shading] as DockingPaneProvider);
                     if ((shadingReference != null)) {
-                        resources[PdfNames.Shading] = this.ChangeAction(shadingReference, this.securityHandler);
+                        resources[PdfNames.Shading] = this.LoadIndirectObject(shadingReference, this.securityHandler);
                     }
                     DockingPaneProvider propertiesReference = (resources[PdfNames.Properties] as DockingPaneProvider);
                     if ((propertiesReference != null)) {
-                        resources[PdfNames.Properties] = this.ChangeAction(propertiesReference, this.securityHandler);
+                        resources[PdfNames.Properties] = this.LoadIndirectObject(propertiesReference, this.securityHandler);
                     }
                     resources.IsModified = false;
                     continue;
                 }
                 PdfCosObject value = (page[key]);
                 if ((value.Type == PdfCosObjectType.IndirectReference)) {
-                    value = this.ChangeAction(value as DockingPaneProvider, this.securityHandler);
+                    value = this.LoadIndirectObject(value as DockingPaneProvider, this.securityHandler);
                     page[key] = value;
                 }
             }
@@ -632,11 +632,11 @@ namespace Mivoza.Pdf.Pcl {
                 if ((page[PdfNames.Parent] != null)) {
                     DockingPaneProvider parentReference = page[PdfNames.Parent] as DockingPaneProvider;
                     for (; (parentReference != null); ) {
-                        DiskDictionary entry = this.PrintProject[((int)(parentReference.ProcessSelection))];
+                        DiskDictionary entry = this.XrefEntries[((int)(parentReference.ObjectNumber))];
                         if ((entry == null)) {
                             break;
                         }
-                        PdfCosDictionary parentNode = (entry.CloneDialog as PdfCosDictionary);
+                        PdfCosDictionary parentNode = (entry.ResolvedObject as PdfCosDictionary);
                         if ((parentNode == null)) {
                             break;
                         }
@@ -687,7 +687,7 @@ namespace Mivoza.Pdf.Pcl {
             }
         }
         
-        internal PdfSecurityHandler EnableGroup {
+        internal PdfSecurityHandler SecurityHandler {
             get {
                 return this.securityHandler;
             }
@@ -702,43 +702,43 @@ namespace Mivoza.Pdf.Pcl {
             }
         }
         
-        internal long DetachStream {
+        internal long StartXRef {
             get {
                 return this.startXRef;
             }
         }
         
-        internal bool ShowProject {
+        internal bool IsXRefStream {
             get {
                 return this.isXRefStream;
             }
         }
         
-        internal MenuItemFactory CloneConnection {
+        internal MenuItemFactory Catalog {
             get {
                 return this.catalog;
             }
         }
         
-        internal PdfCosDictionary ConnectPath {
+        internal PdfCosDictionary OptionalContentProperties {
             get {
                 return this.ocProperties;
             }
         }
         
-        internal PdfCosDictionaryContainer CloseAssembly {
+        internal PdfCosDictionaryContainer Info {
             get {
                 return this.info;
             }
         }
         
-        internal DiskDictionary[] PrintProject {
+        internal DiskDictionary[] XrefEntries {
             get {
                 return this.xrefEntries;
             }
         }
         
-        internal List<PdfCosObject> ChangeGroup {
+        internal List<PdfCosObject> PageList {
             get {
                 return this.pageList;
             }
@@ -775,9 +775,9 @@ namespace Mivoza.Pdf.Pcl {
                     for (int i = 0; (i 
                                 < this.xrefEntries.Length); i = (i + 1)) {
                         if (((this.xrefEntries[i] != null) 
-                                    && (this.xrefEntries[i].ShowDatabase == 'n'))) {
-                            if (((this.xrefEntries[i].ConnectAddin < 0) 
-                                        || (this.xrefEntries[i].ConnectAddin >= this.reader.Length))) {
+                                    && (this.xrefEntries[i].Kind == 'n'))) {
+                            if (((this.xrefEntries[i].Offset < 0) 
+                                        || (this.xrefEntries[i].Offset >= this.reader.Length))) {
                                 valid = false;
                                 break;
                             }
@@ -814,7 +814,7 @@ namespace Mivoza.Pdf.Pcl {
                     68,
                     70,
                     45};
-            int position = DirectoryDictionary.UpdateResource(this.buffer, 0, header);
+            int position = DirectoryDictionary.IndexOf(this.buffer, 0, header);
             if ((0 <= position) && (position + 8 <= this.buffer.Length)) {
                 // The three characters after the %PDF- marker give the header version, as "1.7".
                 this.headerVersion = System.Text.Encoding.ASCII.GetString(this.buffer, position + 5, 3);
@@ -843,9 +843,9 @@ namespace Mivoza.Pdf.Pcl {
                         102};
                 
                 for (int i = (read - keyword.Length); (0 <= i); i = (i - 1)) {
-                    if (DirectoryDictionary.SaveToolbox(tail, i, keyword, 0, keyword.Length)) {
+                    if (DirectoryDictionary.BytesEqual(tail, i, keyword, 0, keyword.Length)) {
                         i = (i + 9);
-                        for (; (DirectoryDictionary.DetachMenu(tail[i]) && (i < read)); i = (i + 1)) {
+                        for (; (DirectoryDictionary.IsWhitespace(tail[i]) && (i < read)); i = (i + 1)) {
                         }
                         int numberStart = i;
                         for (; ((tail[i] >= 48) 
@@ -881,7 +881,7 @@ namespace Mivoza.Pdf.Pcl {
             bool result = false;
             this.reader.Seek(offset, SeekOrigin.Begin);
             int current = this.reader.ReadByte();
-            for (; DirectoryDictionary.DetachMenu(current); ) {
+            for (; DirectoryDictionary.IsWhitespace(current); ) {
                 current = this.reader.ReadByte();
             }
             this.reader.Seek(-1, SeekOrigin.Current);
@@ -901,8 +901,8 @@ namespace Mivoza.Pdf.Pcl {
                     114,
                     101,
                     102};
-            this.reader.CloneCondition(tokenBuffer);
-            if ((DirectoryDictionary.UpdateResource(tokenBuffer, 0, keyword) == -1)) {
+            this.reader.ReadLine(tokenBuffer);
+            if ((DirectoryDictionary.IndexOf(tokenBuffer, 0, keyword) == -1)) {
                 return false;
             }
             DatabaseQueue tokenType;
@@ -997,14 +997,14 @@ namespace Mivoza.Pdf.Pcl {
                     PdfBlockStream data = xrefStream.DecodedStream as PdfBlockStream;
                     PdfCosArray index = (xrefStream[XmlFileSite.SaveToolbox(156798)] as PdfCosArray);
                     if ((index == null)) {
-                        result = this.CloseStream(data, 0, size, typeWidth, offsetWidth, generationWidth);
+                        result = this.ReadXrefStreamEntries(data, 0, size, typeWidth, offsetWidth, generationWidth);
                     }
                     else {
                         for (int i = 0; (i 
                                     < index.Length); i = (i + 2)) {
                             int firstObject = index.GetElementAsInteger(i);
                             int objectCount = index.GetElementAsInteger((i + 1));
-                            result = this.CloseStream(data, firstObject, objectCount, typeWidth, offsetWidth, generationWidth);
+                            result = this.ReadXrefStreamEntries(data, firstObject, objectCount, typeWidth, offsetWidth, generationWidth);
                             if (!result) {
                                 break;
                             }
@@ -1015,7 +1015,7 @@ namespace Mivoza.Pdf.Pcl {
             return result;
         }
         
-        internal bool CloseStream(PdfBlockStream stream, int firstObject, int objectCount, int typeWidth, int offsetWidth, int generationWidth) {
+        internal bool ReadXrefStreamEntries(PdfBlockStream stream, int firstObject, int objectCount, int typeWidth, int offsetWidth, int generationWidth) {
             if (((firstObject < 0) 
                         || ((objectCount < 0) 
                         || !this.IsValidXrefSize((((long)(firstObject)) + objectCount))))) {
@@ -1074,18 +1074,18 @@ namespace Mivoza.Pdf.Pcl {
             return true;
         }
         
-        internal PdfCosObject ChangeAction(DockingPaneProvider reference, PdfSecurityHandler handler) {
+        internal PdfCosObject LoadIndirectObject(DockingPaneProvider reference, PdfSecurityHandler handler) {
             PdfCosObject result = null;
-            long objectNumber = reference.ProcessSelection;
+            long objectNumber = reference.ObjectNumber;
             if (((objectNumber > 0) 
                         && (objectNumber < this.xrefEntries.Length))) {
                 DiskDictionary entry = this.xrefEntries[((int)(objectNumber))];
                 if ((entry != null)) {
-                    result = entry.CloneDialog;
+                    result = entry.ResolvedObject;
                     if ((result == null)) {
-                        switch (entry.ShowDatabase) {
+                        switch (entry.Kind) {
                             case 'n':
-                                this.reader.Seek(entry.ConnectAddin, SeekOrigin.Begin);
+                                this.reader.Seek(entry.Offset, SeekOrigin.Begin);
                                 result = this.parser.ListResource(this.buffer);
                                 PdfCosStream stream = result as PdfCosStream;
                                 if ((stream != null)) {
@@ -1093,7 +1093,7 @@ namespace Mivoza.Pdf.Pcl {
                                                 && (stream.InternalStream == null))) {
                                         DockingPaneProvider lengthReference = stream[PdfNames.Length] as DockingPaneProvider;
                                         if ((lengthReference != null)) {
-                                            PdfCosNumber length = this.ChangeAction(lengthReference, handler) as PdfCosNumber;
+                                            PdfCosNumber length = this.LoadIndirectObject(lengthReference, handler) as PdfCosNumber;
                                             if ((length != null)) {
                                                 this.reader.Seek(stream.Reduce, SeekOrigin.Begin);
                                                 stream.InternalStream = this.parser.EditBuilder(((int)(length.Value)), ((int)(stream.DisconnectPane)), ((int)(stream.DisposeSelection)), handler.StreamHandler(stream), this.buffer);
@@ -1103,16 +1103,16 @@ namespace Mivoza.Pdf.Pcl {
                                 }
                                 break;
                             case 'o':
-                                DockingPaneProvider containerReference = new DockingPaneProvider(((int)(entry.ConnectAddin)), 0);
-                                PdfCosStream objectStream = this.ChangeAction(containerReference, handler) as PdfCosStream;
+                                DockingPaneProvider containerReference = new DockingPaneProvider(((int)(entry.Offset)), 0);
+                                PdfCosStream objectStream = this.LoadIndirectObject(containerReference, handler) as PdfCosStream;
                                 this.LoadObjectStream(objectStream, ((int)(objectNumber)));
-                                result = this.xrefEntries[((int)(objectNumber))].CloneDialog;
+                                result = this.xrefEntries[((int)(objectNumber))].ResolvedObject;
                                 PdfCosDictionary dictionary = result as PdfCosDictionary;
                                 if ((dictionary != null)) {
                                     PdfCosDictionaryContainer container = new PdfCosDictionaryContainer(dictionary);
                                     container.DisconnectPane = objectNumber;
                                     container.GenerateXmlFile = objectNumber;
-                                    this.xrefEntries[((int)(objectNumber))].CloneDialog = container;
+                                    this.xrefEntries[((int)(objectNumber))].ResolvedObject = container;
                                     result = container;
                                 }
                                 break;
@@ -1120,7 +1120,7 @@ namespace Mivoza.Pdf.Pcl {
                                 result = PdfCosNull.Instance;
                                 break;
                         }
-                        entry.CloneDialog = result;
+                        entry.ResolvedObject = result;
                     }
                 }
             }
@@ -1164,25 +1164,25 @@ namespace Mivoza.Pdf.Pcl {
                             0};
                     throw new NodeAttribute(string.Format(readFormat, readArgs));
                 }
-                if (((this.xrefEntries[objectNumbers[i]].ShowDatabase == 'o') 
-                            && (this.xrefEntries[objectNumbers[i]].ConnectAddin == objectStream.DisconnectPane))) {
-                    this.xrefEntries[objectNumbers[i]].CloneDialog = value;
+                if (((this.xrefEntries[objectNumbers[i]].Kind == 'o') 
+                            && (this.xrefEntries[objectNumbers[i]].Offset == objectStream.DisconnectPane))) {
+                    this.xrefEntries[objectNumbers[i]].ResolvedObject = value;
                 }
             }
         }
         
-        internal void AttachAssistant() {
+        internal void ResolveAllObjects() {
             for (int i = 0; (i 
                         < this.xrefEntries.Length); i = (i + 1)) {
                 if (((this.xrefEntries[i] != null) 
-                            && (this.xrefEntries[i].CloneDialog != null))) {
-                    switch (this.xrefEntries[i].CloneDialog.Type) {
+                            && (this.xrefEntries[i].ResolvedObject != null))) {
+                    switch (this.xrefEntries[i].ResolvedObject.Type) {
                         case PdfCosObjectType.Cos:
                         case PdfCosObjectType.Dictionary:
-                            this.ResolveDictionary((this.xrefEntries[i].CloneDialog as PdfCosDictionary));
+                            this.ResolveDictionary((this.xrefEntries[i].ResolvedObject as PdfCosDictionary));
                             break;
                         case PdfCosObjectType.Array:
-                            this.ResolveArray((this.xrefEntries[i].CloneDialog as PdfCosArray));
+                            this.ResolveArray((this.xrefEntries[i].ResolvedObject as PdfCosArray));
                             break;
                     }
                 }
@@ -1194,7 +1194,7 @@ namespace Mivoza.Pdf.Pcl {
             foreach (string key in keys) {
                 switch (dictionary[key].Type) {
                     case PdfCosObjectType.IndirectReference:
-                        PdfCosObject value = this.ChangeAction((dictionary[key] as DockingPaneProvider), this.securityHandler);
+                        PdfCosObject value = this.LoadIndirectObject((dictionary[key] as DockingPaneProvider), this.securityHandler);
                         if ((value == null)) {
                             value = PdfCosNull.Instance;
                         }
@@ -1215,7 +1215,7 @@ namespace Mivoza.Pdf.Pcl {
                         < array.Length); i = (i + 1)) {
                 switch (array[i].Type) {
                     case PdfCosObjectType.IndirectReference:
-                        PdfCosObject value = this.ChangeAction((array[i] as DockingPaneProvider), this.securityHandler);
+                        PdfCosObject value = this.LoadIndirectObject((array[i] as DockingPaneProvider), this.securityHandler);
                         if ((value == null)) {
                             value = PdfCosNull.Instance;
                         }
@@ -1267,7 +1267,7 @@ namespace Mivoza.Pdf.Pcl {
                     if ((found == null)) {
                         DockingPaneProvider kidReference = kids[i] as DockingPaneProvider;
                         if ((kidReference != null)) {
-                            found = this.ChangeAction(kidReference, this.securityHandler) as PdfCosDictionary;
+                            found = this.LoadIndirectObject(kidReference, this.securityHandler) as PdfCosDictionary;
                         }
                     }
                     found = this.FindPage(found, pageIndex, ref counter);
@@ -1303,7 +1303,7 @@ namespace Mivoza.Pdf.Pcl {
                             current = dictionary[keys[i]];
                             PdfCosObjectType valueType = current.Type;
                             if ((valueType == PdfCosObjectType.IndirectReference)) {
-                                current = this.ChangeAction((current as DockingPaneProvider), this.securityHandler);
+                                current = this.LoadIndirectObject((current as DockingPaneProvider), this.securityHandler);
                                 if ((current != null)) {
                                     PdfCosObject original = dictionary[keys[i]];
                                     valueType = current.Type;
@@ -1334,7 +1334,7 @@ namespace Mivoza.Pdf.Pcl {
                             current = array[i];
                             PdfCosObjectType itemType = current.Type;
                             if ((itemType == PdfCosObjectType.IndirectReference)) {
-                                current = this.ChangeAction((current as DockingPaneProvider), this.securityHandler);
+                                current = this.LoadIndirectObject((current as DockingPaneProvider), this.securityHandler);
                                 if ((current != null)) {
                                     if ((current.Type == PdfCosObjectType.Cos)) {
                                         if (((current as PdfCosDictionary).GetStringOrDefault(XmlFileSite.SaveToolbox(36214), "") != XmlFileSite.SaveToolbox(36225))) {
@@ -1359,7 +1359,7 @@ namespace Mivoza.Pdf.Pcl {
             visited.Clear();
         }
         
-        internal bool RebuildRegistry(long position) {
+        internal bool RebuildXrefTable(long position) {
             this.reader.Position = position;
             long start = this.reader.Position;
             this.reader.Read(this.buffer, 0, 1024);
@@ -1370,7 +1370,7 @@ namespace Mivoza.Pdf.Pcl {
                     68,
                     70,
                     45};
-            int headerPosition = DirectoryDictionary.UpdateResource(this.buffer, 0, header);
+            int headerPosition = DirectoryDictionary.IndexOf(this.buffer, 0, header);
             if ((0 <= headerPosition)) {
                 this.reader.Position = (start + (headerPosition + 8));
             }
@@ -1509,7 +1509,7 @@ namespace Mivoza.Pdf.Pcl {
                                 97,
                                 109};
                         this.reader.Read(this.buffer, 0, 9);
-                        for (; !DirectoryDictionary.SaveToolbox(this.buffer, 0, endStream, 0, 9); ) {
+                        for (; !DirectoryDictionary.BytesEqual(this.buffer, 0, endStream, 0, 9); ) {
                             nextByte = this.reader.ReadByte();
                             if ((nextByte == -1)) {
                                 break;
@@ -1531,8 +1531,8 @@ namespace Mivoza.Pdf.Pcl {
             PdfCosDictionary trailer = this.trailers[0];
             DockingPaneProvider rootReference = trailer[PdfNames.Root] as DockingPaneProvider;
             if ((rootReference != null)) {
-                DiskDictionary entry = this.PrintProject[((int)(rootReference.ProcessSelection))];
-                this.catalog = new MenuItemFactory(entry.CloneDialog as PdfCosDictionary);
+                DiskDictionary entry = this.XrefEntries[((int)(rootReference.ObjectNumber))];
+                this.catalog = new MenuItemFactory(entry.ResolvedObject as PdfCosDictionary);
             }
         }
     }

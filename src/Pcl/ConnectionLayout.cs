@@ -26,7 +26,7 @@ namespace Mivoza.Pdf.Pcl
         }
 
 
-        internal void CloneDialog(Stream input)
+        internal void ReadPng(Stream input)
         {
             byte[] buffer = new byte[1024];
 
@@ -50,8 +50,8 @@ namespace Mivoza.Pdf.Pcl
             bool reading = true;
             while (reading)
             {
-                int length = pngStream.SplitQueue();
-                uint chunkType = (uint)pngStream.SplitQueue();
+                int length = pngStream.ReadInt32();
+                uint chunkType = (uint)pngStream.ReadInt32();
                 if (chunkType == 0)
                 {
                     throw new PngDecodeException(XmlFileSite.SaveToolbox(283705));
@@ -71,12 +71,12 @@ namespace Mivoza.Pdf.Pcl
                     switch (chunkId)
                     {
                         case 1229472850:
-                            width = pngStream.SplitQueue();
+                            width = pngStream.ReadInt32();
                             decodeParams[PdfNames.Columns] = new PdfCosNumber(width);
-                            height = pngStream.SplitQueue();
-                            bitsPerComponent = pngStream.DetachMenu();
+                            height = pngStream.ReadInt32();
+                            bitsPerComponent = pngStream.ReadByte();
                             decodeParams[PdfNames.BitsPerComponent] = new PdfCosNumber(bitsPerComponent);
-                            colorType = pngStream.DetachMenu();
+                            colorType = pngStream.ReadByte();
                             switch (colorType)
                             {
                                 case 0:
@@ -102,10 +102,10 @@ namespace Mivoza.Pdf.Pcl
                                     }
                             }
 
-                            pngStream.DetachMenu();
-                            pngStream.DetachMenu();
+                            pngStream.ReadByte();
+                            pngStream.ReadByte();
 
-                            interlaceMethod = pngStream.DetachMenu();
+                            interlaceMethod = pngStream.ReadByte();
                             break;
                         case 1347179589:
                             palette = new PdfBlockStream();
@@ -170,7 +170,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        internal PdfCosStream SelectClient()
+        internal PdfCosStream CreateImageStream()
         {
             PdfCosStream imageStream = new PdfCosStream();
             imageStream[PdfNames.Subtype] = PdfNames.Image;

@@ -22,7 +22,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Resets the digest to its initial state.
         /// </summary>
-        internal void FindAssistant()
+        internal void Reset()
         {
             this.digest.Initialize();
         }

@@ -254,7 +254,7 @@ namespace Mivoza.Pdf.Pcl
 		/// Same line splitting as PdfBlockStream.CloneCondition, but stops when line is full; at
 		/// end of stream a -1 is stored as byte 255 and counted.
 		/// </summary>
-		internal int CloneCondition(byte[] line)
+		internal int ReadLine(byte[] line)
 		{
 			int lineLength = 0;
 			int current = 0;

@@ -43,7 +43,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Whether the data holds an Adobe APP14 marker.
         /// </summary>
-        internal bool AttachAssistant
+        internal bool HasAdobeMarker
         {
             get { return this.hasAdobeMarker; }
         }
@@ -51,7 +51,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// The number of colour components.
         /// </summary>
-        internal int ChangeAction
+        internal int ComponentCount
         {
             get { return this.components; }
         }
@@ -59,7 +59,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// The EXIF orientation, from 1 (upright) to 8; 1 when the data gives none.
         /// </summary>
-        internal int ProcessSelection
+        internal int Orientation
         {
             get { return this.orientation; }
         }
@@ -75,7 +75,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// The image height in rows.
         /// </summary>
-        internal int CloseStream
+        internal int Height
         {
             get { return this.height; }
         }
@@ -88,7 +88,7 @@ namespace Mivoza.Pdf.Pcl
         /// Sets whether three-component data without an Adobe marker is kept as it is instead of
         /// being turned from YCbCr to RGB, as a ColorTransform of 0 asks.
         /// </summary>
-        internal void BuildPciture(bool noColorTransform)
+        internal void SetNoColorTransform(bool noColorTransform)
         {
             this.noColorTransform = noColorTransform;
         }

@@ -14,10 +14,10 @@ namespace Mivoza.Pdf.Pcl
 
         internal Deployment(string name)
         {
-            SaveToolbox = name;
+            Name = name;
         }
 
-        internal string SaveToolbox
+        internal string Name
         {
             get
             {
@@ -35,7 +35,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        internal string DetachMenu
+        internal string Prefix
         {
             get
             {
@@ -51,7 +51,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        internal string OrderPlugin
+        internal string LocalName
         {
             get
             {
@@ -81,7 +81,7 @@ namespace Mivoza.Pdf.Pcl
 
             if (otherToken != null)
             {
-                equals = name.Equals(otherToken.SaveToolbox);
+                equals = name.Equals(otherToken.Name);
             }
             return equals;
         }

@@ -11,7 +11,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Gets or sets the graphics the barcode is drawn on.
         /// </summary>
-        internal PdfGraphics SaveToolbox
+        internal PdfGraphics TargetGraphics
         {
             get { return this.Graphics; }
             set { this.Graphics = value; }
@@ -20,7 +20,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Fills a rectangle with the specified color.
         /// </summary>
-        internal void OrderPlugin(double x, double y, double width, double height, PdfColor color)
+        internal void FillRectangle(double x, double y, double width, double height, PdfColor color)
         {
             this.DrawRectangle(x, y, width, height, color);
         }
@@ -28,7 +28,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Draws the barcode text centered over the specified area.
         /// </summary>
-        internal void ConnectAddin(string text, PdfFont font, double x, double y, double width, double height, double moduleSize, PdfStringVerticalAlign heightAlign, PdfColor textColor, PdfColor bgColor)
+        internal void DrawBarcodeText(string text, PdfFont font, double x, double y, double width, double height, double moduleSize, PdfStringVerticalAlign heightAlign, PdfColor textColor, PdfColor bgColor)
         {
             this.DrawText(text, font, x, y, width, height, moduleSize, heightAlign, textColor, bgColor);
         }
@@ -36,7 +36,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Draws the barcode text with the specified horizontal alignment over the specified area.
         /// </summary>
-        internal void ConnectAddin(string text, PdfFont font, double x, double y, double width, double height, double moduleSize, PdfStringHorizontalAlign widthAlign, PdfStringVerticalAlign heightAlign, PdfColor textColor, PdfColor bgColor)
+        internal void DrawBarcodeText(string text, PdfFont font, double x, double y, double width, double height, double moduleSize, PdfStringHorizontalAlign widthAlign, PdfStringVerticalAlign heightAlign, PdfColor textColor, PdfColor bgColor)
         {
             this.DrawText(text, font, x, y, width, height, moduleSize, widthAlign, heightAlign, textColor, bgColor);
         }

@@ -15,7 +15,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// Records the byte length of a code; lengths other than one count as two.
 		/// </summary>
-		internal void CloseResource(int code, int length)
+		internal void SetCodeLength(int code, int length)
 		{
 			if (length == 1)
 			{
@@ -30,7 +30,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// Tells whether the CMap holds the code as a one-byte code.
 		/// </summary>
-		internal bool UncheckDatabase(int code)
+		internal bool IsOneByteCode(int code)
 		{
 			return this.oneByteCodes.Contains(code);
 		}
@@ -38,7 +38,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// Tells whether the CMap holds the code as a two-byte code.
 		/// </summary>
-		internal bool CloneCondition(int code)
+		internal bool IsTwoByteCode(int code)
 		{
 			return this.twoByteCodes.Contains(code);
 		}

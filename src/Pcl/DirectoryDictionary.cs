@@ -13,7 +13,7 @@ namespace Mivoza.Pdf.Pcl
         /// Finds the first index of needle in haystack at or after start, or returns -1; the skip
         /// table is indexed by byte value.
         /// </summary>
-        internal static int UpdateResource(byte[] haystack, int start, byte[] needle)
+        internal static int IndexOf(byte[] haystack, int start, byte[] needle)
         {
             int index = 0;
             byte[] HSPN = new byte[256];
@@ -43,7 +43,7 @@ namespace Mivoza.Pdf.Pcl
         /// Returns true when length bytes match at the two offsets; a length of zero or less
         /// returns true.
         /// </summary>
-        internal static bool SaveToolbox(byte[] first, int firstOffset, byte[] second, int secondOffset, int length)
+        internal static bool BytesEqual(byte[] first, int firstOffset, byte[] second, int secondOffset, int length)
         {
             bool result = true;
             for (int i = 0; i < length; ++i)
@@ -61,7 +61,7 @@ namespace Mivoza.Pdf.Pcl
         /// True for the PDF whitespace bytes: NUL, tab, line feed, form feed, carriage return and
         /// space.
         /// </summary>
-        internal static bool DetachMenu(int character)
+        internal static bool IsWhitespace(int character)
         {
             switch (character)
             {
@@ -79,7 +79,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// True for the PDF delimiters ( ) &lt; &gt; [ ] { } and /.
         /// </summary>
-        internal static bool OrderPlugin(int character)
+        internal static bool IsDelimiter(int character)
         {
             return character == 0x28 || character == 0x29 ||
                    character == 0x3c || character == 0x3e ||
@@ -87,22 +87,22 @@ namespace Mivoza.Pdf.Pcl
                    character == 0x7d || character == 0x2f;
         }
 
-        internal static string ConnectAddin(string name)
+        internal static string EscapeName(string name)
         {
-            return ConnectAddin(name, false);
+            return EscapeName(name, false);
         }
 
         /// <summary>
         /// Escapes a name as #XX for delimiters, whitespace, '#', '%' and characters above 127;
         /// with hasPrefix the first character is replaced by a fixed prefix and is not copied.
         /// </summary>
-        internal static string ConnectAddin(string name, bool hasPrefix)
+        internal static string EscapeName(string name, bool hasPrefix)
         {
             System.Text.StringBuilder encodedString = new System.Text.StringBuilder(hasPrefix ? "\u062F" : "");
 
             for (int i = hasPrefix ? 1 : 0; i < name.Length; ++i)
             {
-                if (OrderPlugin(name[i]) || DetachMenu(name[i]) || name[i] > 127
+                if (IsDelimiter(name[i]) || IsWhitespace(name[i]) || name[i] > 127
                     || name[i] == '#' || name[i] == '%')
                 {
                     // Characters above 127 are written as their code in the reader's WinAnsi table;
@@ -122,7 +122,7 @@ namespace Mivoza.Pdf.Pcl
         /// Reverses #XX escapes; null gives an empty string. A '#' with fewer than two following
         /// characters throws.
         /// </summary>
-        internal static string SplitQueue(string encodedName)
+        internal static string UnescapeName(string encodedName)
         {
             if (encodedName == null)
                 return "";
@@ -151,7 +151,7 @@ namespace Mivoza.Pdf.Pcl
         /// Fills the whole buffer with value, writing the first 32 bytes directly and then copying
         /// blocks that double each round.
         /// </summary>
-        internal static void ShowDatabase(byte[] buffer, byte value)
+        internal static void Fill(byte[] buffer, byte value)
         {
             int size = 32;
             int copied = 0;

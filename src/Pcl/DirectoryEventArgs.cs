@@ -9,7 +9,7 @@ namespace Mivoza.Pdf.Pcl
         /// Sets a uniform soft mask of one 8-bit gray sample per pixel. The byte is opacity scaled
         /// to 0..255 and rounded, e.g. opacity 0.5 gives 128.
         /// </summary>
-        internal static void UpdateResource(PdfCosStream image, double opacity)
+        internal static void SetSoftMaskOpacity(PdfCosStream image, double opacity)
         {
             int _width = image.GetIntegerOrDefault(XmlFileSite.SaveToolbox(33246), 0);
             int _height = image.GetIntegerOrDefault(XmlFileSite.SaveToolbox(33259), 0);

@@ -54,7 +54,7 @@ namespace Mivoza.Pdf.Pcl
         /// Takes the next part of the input. Returns the count of bytes left over after the end of
         /// the compressed data, which is always 0, as the data is read to the end.
         /// </summary>
-        internal int AttachPath(byte[] data, int offset, int count)
+        internal int Write(byte[] data, int offset, int count)
         {
             if (this.compress)
             {
@@ -76,7 +76,7 @@ namespace Mivoza.Pdf.Pcl
         /// Ends the input: compressing writes the last block and the Adler-32 checksum;
         /// decompressing skips the zlib header, when there is one, and inflates everything taken.
         /// </summary>
-        internal void ChangePciture()
+        internal void Finish()
         {
             if (this.compress)
             {
@@ -106,7 +106,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Releases the buffers; the output stream stays open.
         /// </summary>
-        internal void UncheckDatabase()
+        internal void Release()
         {
             this.deflater = null;
             this.compressed = null;

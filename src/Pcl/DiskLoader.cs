@@ -57,19 +57,19 @@ namespace Mivoza.Pdf.Pcl
             this.positions = new Dictionary<int, double>();
         }
 
-        internal string QuoteForm
+        internal string TypeName
         {
             get { return this.typeName; }
             set { this.typeName = value; }
         }
 
-        internal string DisconnectPackage
+        internal string IdName
         {
             get { return this.idName; }
             set { this.idName = value; }
         }
 
-        internal string SplitToolbox
+        internal string Angle
         {
             get { return this.angle; }
             set { this.angle = value; }
@@ -81,7 +81,7 @@ namespace Mivoza.Pdf.Pcl
             set { this.checkIndent = value; }
         }
 
-        internal double InsertOutline
+        internal double DropCollect
         {
             get { return this.dropCollect; }
             set { this.dropCollect = value; }
@@ -99,13 +99,13 @@ namespace Mivoza.Pdf.Pcl
             set { this.path2 = value; }
         }
 
-        internal double[] UncheckFile
+        internal double[] BoundingBox
         {
             get { return this.boundingBox; }
             set { this.boundingBox = value; }
         }
 
-        internal double FindAssistant
+        internal double OffsetX
         {
             get { return this.offsetX; }
             set { this.offsetX = value; }
@@ -135,31 +135,31 @@ namespace Mivoza.Pdf.Pcl
             set { this.marginY2 = value; }
         }
 
-        internal double EnableGroup
+        internal double Size
         {
             get { return this.size; }
             set { this.size = value; }
         }
 
-        internal double DetachStream
+        internal double End
         {
             get { return this.end; }
             set { this.end = value; }
         }
 
-        internal double ShowProject
+        internal double InterMargin
         {
             get { return this.marginInter; }
             set { this.marginInter = value; }
         }
 
-        internal double CloneConnection
+        internal double MarginX
         {
             get { return this.marginX; }
             set { this.marginX = value; }
         }
 
-        internal Dictionary<int, double> ConnectPath
+        internal Dictionary<int, double> Positions
         {
             get { return this.positions; }
         }
@@ -171,7 +171,7 @@ namespace Mivoza.Pdf.Pcl
         /// For example, ProcessDomain true with a non-matching path and nothing else gives 1 | 4 =
         /// 5.
         /// </summary>
-        internal int CloseAssembly
+        internal int Flags
         {
             get
             {
@@ -191,14 +191,14 @@ namespace Mivoza.Pdf.Pcl
                     flags |= 4;
                 }
 
-                if (this.InsertOutline < 0)
+                if (this.DropCollect < 0)
                 {
                     flags |= 64;
                 }
 
                 // QuoteForm must not be null, otherwise IndexOf throws. The constructor starts it
                 // as an empty string.
-                if (this.QuoteForm.IndexOf(XmlFileSite.SaveToolbox(271231)) >= 0 || this.QuoteForm.EndsWith(XmlFileSite.SaveToolbox(233158)))
+                if (this.TypeName.IndexOf(XmlFileSite.SaveToolbox(271231)) >= 0 || this.TypeName.EndsWith(XmlFileSite.SaveToolbox(233158)))
                 {
                     flags |= 131072;
                 }
@@ -212,13 +212,13 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        internal double PrintProject
+        internal double SpacePosition
         {
             get { return this.spacePosition; }
             set { this.spacePosition = value; }
         }
 
-        internal double ChangeGroup
+        internal double MaxPosition
         {
             get { return this.maxPosition; }
             set { this.maxPosition = value; }

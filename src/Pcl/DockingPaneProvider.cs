@@ -38,7 +38,7 @@ namespace Mivoza.Pdf.Pcl
         }
 
         #region Public Properties
-        public long ProcessSelection
+        public long ObjectNumber
         {
             get
             {
@@ -76,8 +76,8 @@ namespace Mivoza.Pdf.Pcl
         {
             // Writes the object number and then the generation number, followed by the reference
             // suffix.
-            TreeNodeSerializer.CloneDialog(writer.CloneDialog, new long[] { this.objectNumber, this.generationNumber });
-            TreeNodeSerializer.OrderPlugin(writer.CloneDialog, XmlFileSite.SaveToolbox(36268));
+            TreeNodeSerializer.CloneDialog(writer.OutputStream, new long[] { this.objectNumber, this.generationNumber });
+            TreeNodeSerializer.OrderPlugin(writer.OutputStream, XmlFileSite.SaveToolbox(36268));
         }
 
         protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch)
@@ -88,7 +88,7 @@ namespace Mivoza.Pdf.Pcl
                 return false;
             }
             // References are equal only when both the object and the generation numbers match.
-            return objectToMatchCosObjectNumber.ProcessSelection == this.ProcessSelection && objectToMatchCosObjectNumber.DisposeSelection == this.DisposeSelection;
+            return objectToMatchCosObjectNumber.ObjectNumber == this.ObjectNumber && objectToMatchCosObjectNumber.DisposeSelection == this.DisposeSelection;
         }
 
         #endregion Internal Methods

@@ -9,7 +9,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// Shared instance.
 		/// </summary>
-		internal static readonly DockingPaneTree ChangePciture = new DockingPaneTree();
+		internal static readonly DockingPaneTree Instance = new DockingPaneTree();
 
 		/// <summary>
 		/// Returns the text set for the code, else the code as a character.

@@ -13,7 +13,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         /// <param name="password">The password.</param>
         /// <returns>The prepared password.</returns>
-        internal static string UpdateResource(string password)
+        internal static string PreparePassword(string password)
         {
             StringBuilder builder = new StringBuilder(password.Length);
             foreach (char c in password)
@@ -27,7 +27,7 @@ namespace Mivoza.Pdf.Pcl
                     builder.Append(c);
                 }
             }
-            return MenuFactory.SplitSelection(builder.ToString());
+            return MenuFactory.Normalize(builder.ToString());
         }
     }
 }

@@ -46,7 +46,7 @@ namespace Mivoza.Pdf.Pcl
 		/// Gets or sets whether the font is subset; a font whose OS/2 table forbids subsetting is
 		/// written whole and this turns false.
 		/// </summary>
-		internal bool CloseResource
+		internal bool Subset
 		{
 			get
 			{
@@ -62,7 +62,7 @@ namespace Mivoza.Pdf.Pcl
 		/// Gets the CIDSet stream written by ListCommand: one bit a glyph id, high bit of the
 		/// first byte for glyph 0, set for each glyph the font program keeps.
 		/// </summary>
-		internal PdfBlockStream BuildDrive
+		internal PdfBlockStream CidSet
 		{
 			get
 			{

@@ -39,7 +39,7 @@ namespace Mivoza.Pdf.Pcl
 		/// </summary>
 		/// <param name="index">The index in the array to access
 		/// </param>
-		internal int OrderPlugin(int index)
+		internal int GetUnsignedByte(int index)
 		{
 			// Masks to 0..255 so bytes above 127 do not come back negative.
 			return (bytes[index] & 0xff);
@@ -52,7 +52,7 @@ namespace Mivoza.Pdf.Pcl
 		/// </param>
 		/// <param name="value">The value to set for index.
 		/// </param>
-		internal void ConnectAddin(int index, int value)
+		internal void SetByte(int index, int value)
 		{
 			this.bytes[index] = (byte) value;
 		}
@@ -62,7 +62,7 @@ namespace Mivoza.Pdf.Pcl
 		/// </summary>
 		/// <returns> array size
 		/// </returns>
-		internal int SplitQueue()
+		internal int GetSize()
 		{
 			return size;
 		}
@@ -72,13 +72,13 @@ namespace Mivoza.Pdf.Pcl
 		/// </summary>
 		/// <returns> true if array is empty (size == 0), false otherwise.
 		/// </returns>
-		internal bool ShowDatabase()
+		internal bool IsEmpty()
 		{
 			return size == 0;
 		}
 		
 		/// <summary> Append a byte to the end of the array.</summary>
-		internal void CloneDialog(int value)
+		internal void Append(int value)
 		{
 			// A size of 0 also covers the null buffer left by the empty constructor. Growth goes
 			// to double the size, but at least 32.
@@ -86,7 +86,7 @@ namespace Mivoza.Pdf.Pcl
 			{
 				// Array too short, need to expand it.
 				int requestedSize = System.Math.Max(EmulatorStream.InitialSize, size << 1);
-				SelectClient(requestedSize);
+				EnsureCapacity(requestedSize);
 			}
 			
 			bytes[size] = (byte) value;
@@ -98,7 +98,7 @@ namespace Mivoza.Pdf.Pcl
 		/// </summary>
 		/// <param name="capacity">The minimum capacity for this array.
 		/// </param>
-		internal void SelectClient(int capacity)
+		internal void EnsureCapacity(int capacity)
 		{
 			// Never shrinks; existing bytes are kept.
 			if (bytes == null || bytes.Length < capacity)
@@ -113,7 +113,7 @@ namespace Mivoza.Pdf.Pcl
 		}
 
 		/// <summary> Copy byte from source array into the underlying array</summary>
-		internal void ConnectAddin(byte[] source, int offset, int count)
+		internal void ReplaceWith(byte[] source, int offset, int count)
 		{
 			// Replaces the whole content with count bytes from source at offset, dropping the
 			// earlier bytes and capacity.

@@ -20,7 +20,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         /// <param name="data">The data to hash.</param>
         /// <returns>The 32-byte digest.</returns>
-        internal byte[] QuoteForm(byte[] data)
+        internal byte[] ComputeHash(byte[] data)
         {
             return QuoteForm(data, 0, data.Length);
         }

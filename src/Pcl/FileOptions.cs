@@ -19,33 +19,33 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Reads one byte; -1 at the end of the stream.
         /// </summary>
-        internal int DetachMenu()
+        internal int ReadByte()
         {
             return optionsSet.ReadByte();
         }
 
-        internal override short OrderPlugin()
+        internal override short ReadInt16()
         {
             optionsSet.Read(buffer, 0, 2);
             // High byte first: bytes 0x12 0x34 give 0x1234.
             return (short)((buffer[0] << 8) | buffer[1]);
         }
 
-        internal override ushort ConnectAddin()
+        internal override ushort ReadUInt16()
         {
             optionsSet.Read(buffer, 0, 2);
             return (ushort)((buffer[0] << 8) | buffer[1]);
         }
 
-        internal override int SplitQueue()
+        internal override int ReadInt32()
         {
             optionsSet.Read(buffer, 0, 4);
             return (buffer[0] << 24) | (buffer[1] << 16) | (buffer[2] << 8) | buffer[3];
         }
 
-        internal override uint ShowDatabase()
+        internal override uint ReadUInt32()
         {
-            return (uint)SplitQueue();
+            return (uint)ReadInt32();
         }
     }
 }

@@ -26,7 +26,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Gets or sets whether the image data is decoded into each image.
         /// </summary>
-        internal bool CopyQueue
+        internal bool IncludeImageData
         {
             get { return this.includeImageData; }
             set { this.includeImageData = value; }
@@ -35,7 +35,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Gets the images found, in content order; filled by HandleEndParsing.
         /// </summary>
-        internal List<PdfVisualImage> RebuildRegistry
+        internal List<PdfVisualImage> Images
         {
             get { return this.images; }
         }

@@ -21,7 +21,7 @@ namespace Mivoza.Pdf.Pcl
 			configurationDictionary[PdfNames.Type] = PdfNames.RichMediaConfiguration;
 			configurationDictionary[PdfNames.Subtype] = PdfNames.Flash;
 			configurationDictionary[PdfNames.Name] = new PdfCosString(XmlFileSite.SaveToolbox(32227));
-            OrderPlugin = new StubDesigner();
+            Instance = new StubDesigner();
 		}
 
 		internal IconSettings(PdfCosDictionary configurationDictionary)
@@ -39,13 +39,13 @@ namespace Mivoza.Pdf.Pcl
 			}
 		}
 
-		internal PdfCosDictionary DetachMenu
+		internal PdfCosDictionary ConfigurationDictionary
 		{
 			get { return configurationDictionary; }
 			set { configurationDictionary = value; }
 		}
 
-		internal StubDesigner OrderPlugin
+		internal StubDesigner Instance
 		{
 			get
 			{

@@ -25,7 +25,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal LineScope(PdfCosDictionary decodeParms)
         {
-            this.SaveToolbox(decodeParms);
+            this.Reset(decodeParms);
         }
 
         #endregion
@@ -35,7 +35,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Resets the decoder for a new run of data coded on its own, with the given parameters.
         /// </summary>
-        internal void SaveToolbox(PdfCosDictionary decodeParms)
+        internal void Reset(PdfCosDictionary decodeParms)
         {
             this.decodeParms = decodeParms;
             this.earlyChange = decodeParms != null ? decodeParms.GetIntegerOrDefault(PdfNames.EarlyChange, 1) : 1;
@@ -45,7 +45,7 @@ namespace Mivoza.Pdf.Pcl
         /// Decodes the stream from its current position, then applies the Predictor of the
         /// parameters, if any. Data that breaks off keeps what was decoded before it.
         /// </summary>
-        internal PdfBlockStream DetachMenu(Stream input)
+        internal PdfBlockStream Decode(Stream input)
         {
             PdfBlockStream output = new PdfBlockStream();
             byte[][] table = new byte[4096][];

@@ -10,10 +10,10 @@ namespace Mivoza.Pdf.Pcl
         {
             if (optionsSet != null) { this.optionsSet = optionsSet.GetStringOrDefault(XmlFileSite.SaveToolbox(140133), "") == XmlFileSite.SaveToolbox(32624); }
         }
-        internal Stream SaveToolbox(Stream optionsSet)
+        internal Stream Decode(Stream optionsSet)
         {
             ControlStream photoInfo = new ControlStream(optionsSet);
-            photoInfo.BuildPciture(this.optionsSet);
+            photoInfo.SetNoColorTransform(this.optionsSet);
             PdfBlockStream outputStream = new PdfBlockStream();
             photoInfo.DetachFunction(outputStream);
             return outputStream;

@@ -21,7 +21,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         private static readonly int syllableCount = 19 * syllablesPerLeading;
 
-        internal static string SplitSelection(string text)
+        internal static string Normalize(string text)
         {
             var builder = new StringBuilder();
 

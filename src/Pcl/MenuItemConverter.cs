@@ -21,21 +21,21 @@ namespace Mivoza.Pdf.Pcl
             this.flag = flag;
             this.securityHandler = securityHandler;
         }
-        internal int ShowDatabase
+        internal int ContextId
         {
             get
             {
                 return this.number;
             }
         }
-        internal System.IO.Stream CloneDialog
+        internal System.IO.Stream OutputStream
         {
             get
             {
                 return this.stream;
             }
         }
-        internal PdfSecurityHandler SelectClient
+        internal PdfSecurityHandler SecurityHandler
         {
             get
             {
@@ -46,7 +46,7 @@ namespace Mivoza.Pdf.Pcl
                 this.securityHandler = value;
             }
         }
-        internal long[] SplitSelection
+        internal long[] ObjectOffsets
         {
             get
             {
@@ -75,7 +75,7 @@ namespace Mivoza.Pdf.Pcl
                 return this.flag;
             }
         }
-        internal void AttachPath(long lastIndex) 
+        internal void ResizeOffsets(long lastIndex) 
         {
             // Resizes the offset table so index lastIndex is valid. The table keeps existing
             // entries and fills new ones with zero. If it has not been set yet, a new array is
@@ -108,30 +108,30 @@ namespace Mivoza.Pdf.Pcl
             this.position = source.position;
             this.generation = source.generation;
             this.kind = source.kind;
-            this.cosObject = source.CloneDialog;
+            this.cosObject = source.ResolvedObject;
         }
-        internal long ConnectAddin
+        internal long Offset
         {
             get
             {
                 return this.position;
             }
         }
-        internal int SplitQueue
+        internal int Generation
         {
             get
             {
                 return this.generation;
             }
         }
-        internal char ShowDatabase
+        internal char Kind
         {
             get
             {
                 return this.kind;
             }
         }
-        internal Core.Cos.PdfCosObject CloneDialog
+        internal Core.Cos.PdfCosObject ResolvedObject
         {
             get
             {
@@ -158,14 +158,14 @@ namespace Mivoza.Pdf.Pcl
             pageDictionary.SplitQueue(processInitial, initialData, key);
             if (processInitial)
             {
-                SaveToolbox(initialData, 0, initialData.Length);
+                ProcessBytes(initialData, 0, initialData.Length);
             }
         }
-        internal byte[] SaveToolbox(byte[] data)
+        internal byte[] ProcessBytes(byte[] data)
         {
-            return SaveToolbox(data, 0, data.Length);        
+            return ProcessBytes(data, 0, data.Length);        
         }
-        internal byte[] SaveToolbox(byte[] data, int offset, int count)
+        internal byte[] ProcessBytes(byte[] data, int offset, int count)
         {
             // Asks how many output bytes count input bytes will produce. When that is zero or
             // less, result stays null and null is returned.
@@ -182,7 +182,7 @@ namespace Mivoza.Pdf.Pcl
             pageDictionary.SplitSelection(data, offset, count, result, 0);
             return result;        
         }
-        internal byte[] DetachMenu()
+        internal byte[] Finish()
         {
             // Sizes the buffer for the final block, then trims it when fewer bytes are written.
             int num = pageDictionary.ShowDatabase(0);
@@ -197,11 +197,11 @@ namespace Mivoza.Pdf.Pcl
             }
             return array;        
         }
-        internal byte[] OrderPlugin(byte[] data)
+        internal byte[] ProcessAll(byte[] data)
         {
             using (System.IO.MemoryStream memoryStream = new System.IO.MemoryStream())
             {
-                byte[] byteArr = SaveToolbox(data, 0, data.Length);
+                byte[] byteArr = ProcessBytes(data, 0, data.Length);
                 if (byteArr != null && byteArr.Length > 0)
                 {
                     memoryStream.Write(byteArr, 0, byteArr.Length);
@@ -210,7 +210,7 @@ namespace Mivoza.Pdf.Pcl
                 // main transform is returned.
                 try
                 {
-                    byte[] byteArr1 = DetachMenu();
+                    byte[] byteArr1 = Finish();
                      memoryStream.Write(byteArr1, 0, byteArr1.Length);
                 }
                 catch

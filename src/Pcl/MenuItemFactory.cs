@@ -29,7 +29,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Collects the indirect objects reachable from the current dictionary.
         /// </summary>
-        internal Dictionary<PdfCosDictionaryContainer, bool> CloseStream()
+        internal Dictionary<PdfCosDictionaryContainer, bool> CollectIndirectObjects()
         {
             // An explicit stack in place of recursion, so deeply nested objects cannot overflow
             // the call stack.
@@ -145,7 +145,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         /// <param name="page"> Page dictionary.</param>
         /// <returns></returns>
-        internal Dictionary<PdfCosDictionaryContainer, bool> ChangeAction(PdfCosDictionary page)
+        internal Dictionary<PdfCosDictionaryContainer, bool> CollectPageObjects(PdfCosDictionary page)
         {
             // Same walk as CloseStream, but it begins at a page and does not expand containers of
             // two excluded types.

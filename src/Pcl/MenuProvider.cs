@@ -25,7 +25,7 @@ namespace Mivoza.Pdf.Pcl
         /// Otherwise a new widget is created as the only kid, and the listed keys move from the
         /// field onto it.
         /// </summary>
-        internal static PdfCosDictionary UpdateResource(PdfCosDictionary optionsSet)
+        internal static PdfCosDictionary GetWidgetDictionary(PdfCosDictionary optionsSet)
         {
             var subtype = optionsSet.GetStringOrDefault(XmlFileSite.SaveToolbox(471), "");
             var fieldType = optionsSet.GetStringOrDefault(XmlFileSite.SaveToolbox(179411), "");
@@ -53,16 +53,16 @@ namespace Mivoza.Pdf.Pcl
 
                 // Each call moves one key only when the field has it. Keys the field lacks are
                 // left unset on the widget.
-                SaveToolbox(XmlFileSite.SaveToolbox(36214), optionsSet, container);
-                SaveToolbox(XmlFileSite.SaveToolbox(471), optionsSet, container);
-                SaveToolbox(XmlFileSite.SaveToolbox(182199), optionsSet, container);
-                SaveToolbox(XmlFileSite.SaveToolbox(176586), optionsSet, container);
-                SaveToolbox(XmlFileSite.SaveToolbox(176314), optionsSet, container);
-                SaveToolbox(XmlFileSite.SaveToolbox(1139), optionsSet, container);
-                SaveToolbox(XmlFileSite.SaveToolbox(173), optionsSet, container);
-                SaveToolbox(XmlFileSite.SaveToolbox(180797), optionsSet, container);
-                SaveToolbox(XmlFileSite.SaveToolbox(177136), optionsSet, container);
-                SaveToolbox(XmlFileSite.SaveToolbox(188), optionsSet, container);
+                MoveEntry(XmlFileSite.SaveToolbox(36214), optionsSet, container);
+                MoveEntry(XmlFileSite.SaveToolbox(471), optionsSet, container);
+                MoveEntry(XmlFileSite.SaveToolbox(182199), optionsSet, container);
+                MoveEntry(XmlFileSite.SaveToolbox(176586), optionsSet, container);
+                MoveEntry(XmlFileSite.SaveToolbox(176314), optionsSet, container);
+                MoveEntry(XmlFileSite.SaveToolbox(1139), optionsSet, container);
+                MoveEntry(XmlFileSite.SaveToolbox(173), optionsSet, container);
+                MoveEntry(XmlFileSite.SaveToolbox(180797), optionsSet, container);
+                MoveEntry(XmlFileSite.SaveToolbox(177136), optionsSet, container);
+                MoveEntry(XmlFileSite.SaveToolbox(188), optionsSet, container);
             }
             return container;
         }
@@ -72,7 +72,7 @@ namespace Mivoza.Pdf.Pcl
         /// the target is set, so the value ends up in only one dictionary. An absent key changes
         /// nothing.
         /// </summary>
-        private static void SaveToolbox(string optionsSet, PdfCosDictionary managerInstance, PdfCosDictionary timerCount)
+        private static void MoveEntry(string optionsSet, PdfCosDictionary managerInstance, PdfCosDictionary timerCount)
         {
             PdfCosObject current = managerInstance[optionsSet];
             if (current != null)
@@ -86,7 +86,7 @@ namespace Mivoza.Pdf.Pcl
         /// Returns the first non-empty value of this key, looking at the dictionary first and then
         /// at each ancestor. Returns an empty string when no dictionary in the chain has it.
         /// </summary>
-        internal static string DetachMenu(PdfCosDictionary optionsSet)
+        internal static string GetDefaultAppearance(PdfCosDictionary optionsSet)
         {
             var keysOfParents = optionsSet[PdfNames.Parent] as PdfCosDictionary;
             string text = optionsSet.GetStringOrDefault(XmlFileSite.SaveToolbox(178059), "");
@@ -106,7 +106,7 @@ namespace Mivoza.Pdf.Pcl
         /// requested name first, then two fallback names), then a built-in Type1 font. Returns null
         /// when nothing matches.
         /// </summary>
-        internal static PdfCosDictionary OrderPlugin(PdfCosDictionary optionsSet, string managerInstance)
+        internal static PdfCosDictionary FindFontDictionary(PdfCosDictionary optionsSet, string managerInstance)
         {
             PdfCosDictionary singleLangResource = null;
             PdfCosDictionary appearanceDictionary = optionsSet[PdfNames.AP] as PdfCosDictionary;
@@ -197,7 +197,7 @@ namespace Mivoza.Pdf.Pcl
         /// name. Returns null for null input, or when no field type is found on the dictionary or
         /// any named ancestor.
         /// </summary>
-        internal static PdfCosDictionary ConnectAddin(PdfCosDictionary optionsSet)
+        internal static PdfCosDictionary CreateStandaloneField(PdfCosDictionary optionsSet)
         {
             if (optionsSet == null)
             {
@@ -295,7 +295,7 @@ namespace Mivoza.Pdf.Pcl
         /// Adds one PdfField to managerInstance for each terminal field in the tree, recursing
         /// through the intermediate nodes. Entries that are not dictionaries are skipped.
         /// </summary>
-        internal static void SplitQueue(PdfCosArray optionsSet, PdfFieldCollection managerInstance)
+        internal static void AddTerminalFields(PdfCosArray optionsSet, PdfFieldCollection managerInstance)
         {
             for (int counterIndex = 0; counterIndex < optionsSet.Length; counterIndex++)
             {
@@ -320,12 +320,12 @@ namespace Mivoza.Pdf.Pcl
 
                     if (connection)
                     {
-                        SplitQueue(slaveArray, managerInstance);
+                        AddTerminalFields(slaveArray, managerInstance);
                     }
                     else
                     {
                         // Terminal fields are created with managerInstance false.
-                        PdfField field = CloneDialog(master, false);
+                        PdfField field = CreateField(master, false);
                         managerInstance.AddToList(field);
                     }
                 }
@@ -337,7 +337,7 @@ namespace Mivoza.Pdf.Pcl
         /// For "a.b.c", the given dictionary gets T "c", its parent gets "b", and that parent's
         /// parent gets "a". The "a" dictionary is returned.
         /// </summary>
-        internal static PdfCosDictionary ShowDatabase(PdfCosDictionary optionsSet)
+        internal static PdfCosDictionary BuildParentChain(PdfCosDictionary optionsSet)
         {
             string fftName = optionsSet.GetStringOrDefault(XmlFileSite.SaveToolbox(198), "");
 
@@ -370,11 +370,11 @@ namespace Mivoza.Pdf.Pcl
         /// Creates the typed field for a field dictionary. managerInstance is passed through to
         /// each constructor.
         /// </summary>
-        internal static PdfField CloneDialog(PdfCosDictionary optionsSet, bool managerInstance)
+        internal static PdfField CreateField(PdfCosDictionary optionsSet, bool managerInstance)
         {
             string fieldTypeName = optionsSet.GetStringOrDefault(XmlFileSite.SaveToolbox(179411), "");
             int flags = optionsSet.GetIntegerOrDefault(XmlFileSite.SaveToolbox(179005), 0);
-            PdfFieldType type = SelectClient(fieldTypeName, flags);
+            PdfFieldType type = GetFieldType(fieldTypeName, flags);
             string name = optionsSet.GetStringOrDefault(XmlFileSite.SaveToolbox(198), "");
             PdfField returnObject = null;
 
@@ -432,7 +432,7 @@ namespace Mivoza.Pdf.Pcl
         /// default. Within each type name the flag conditions do not overlap, so at most one test
         /// applies.
         /// </summary>
-        private static PdfFieldType SelectClient(string optionsSet, int managerInstance)
+        private static PdfFieldType GetFieldType(string optionsSet, int managerInstance)
         {
             PdfFieldType fieldType = PdfFieldType.Unknown;
             if (optionsSet == XmlFileSite.SaveToolbox(184084))
@@ -482,13 +482,13 @@ namespace Mivoza.Pdf.Pcl
         /// (a field outside a form, an annotation) is an empty one. An empty text or an unhandled
         /// kind returns the given font unchanged.
         /// </summary>
-        internal static PdfFont SplitSelection(PdfFont optionsSet, string managerInstance, Dictionary<string, object> timerCount)
+        internal static PdfFont GetSubstituteFont(PdfFont optionsSet, string managerInstance, Dictionary<string, object> timerCount)
         {
             timerCount = timerCount ?? new Dictionary<string, object>();
             PdfFont returnFont = optionsSet;
             if (!string.IsNullOrEmpty(managerInstance))
             {
-                int fontKind = ComponentTree.UpdateResource(managerInstance);
+                int fontKind = ComponentTree.ClassifyTextScript(managerInstance);
                 switch (fontKind)
                 {
                     case 1:

@@ -243,8 +243,8 @@ namespace Mivoza.Pdf.Pcl
 						LineScope decoder = new LineScope(null);
 						for (int i = 0; i < m_rows.Count; i++)
 						{
-							decoder.SaveToolbox(null);
-							PdfBlockStream dest = decoder.DetachMenu(new MemoryStream(m_rows[i]));
+							decoder.Reset(null);
+							PdfBlockStream dest = decoder.Decode(new MemoryStream(m_rows[i]));
 							if (predictor == 2)
 							{
 								dest = ClientList.DecodePredictor(dest, differencing);

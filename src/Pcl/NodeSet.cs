@@ -17,7 +17,7 @@ namespace Mivoza.Pdf.Pcl
             tokens = new Dictionary<string, Deployment>();
         }
 
-        internal Deployment SaveToolbox(string name)
+        internal Deployment GetToken(string name)
         {
             Deployment xmlToken = null;
 
@@ -33,7 +33,7 @@ namespace Mivoza.Pdf.Pcl
             return xmlToken;
         }
 
-        internal void DetachMenu()
+        internal void Clear()
         {
             tokens.Clear();
         }

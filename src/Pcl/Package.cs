@@ -32,21 +32,21 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Reads a signed 16-bit integer.
         /// </summary>
-        internal abstract short OrderPlugin();
+        internal abstract short ReadInt16();
 
         /// <summary>
         /// Reads an unsigned 16-bit integer.
         /// </summary>
-        internal abstract ushort ConnectAddin();
+        internal abstract ushort ReadUInt16();
 
         /// <summary>
         /// Reads a signed 32-bit integer.
         /// </summary>
-        internal abstract int SplitQueue();
+        internal abstract int ReadInt32();
 
         /// <summary>
         /// Reads an unsigned 32-bit integer.
         /// </summary>
-        internal abstract uint ShowDatabase();
+        internal abstract uint ReadUInt32();
     }
 }

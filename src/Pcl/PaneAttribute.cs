@@ -1239,7 +1239,7 @@ namespace Mivoza.Pdf.Pcl
         internal static void HideDeployment(Stream stream, string symbolsetCode)
         {
             // The prefix test on the code chooses which form of escape sequence is built.
-            string escapeSequence = DirectoryDictionary.ConnectAddin(symbolsetCode, symbolsetCode.StartsWith(XmlFileSite.SaveToolbox(330)));
+            string escapeSequence = DirectoryDictionary.EscapeName(symbolsetCode, symbolsetCode.StartsWith(XmlFileSite.SaveToolbox(330)));
 
             TreeNodeSerializer.OrderPlugin(stream, escapeSequence + XmlFileSite.SaveToolbox(286539));
         }
@@ -1249,7 +1249,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void HideDeployment(Stream stream, string symbolsetCode, Mivoza.Pdf.Core.Cos.PdfCosDictionary fontDict)
         {
-            string escapeSequence = DirectoryDictionary.ConnectAddin(symbolsetCode, symbolsetCode.StartsWith(XmlFileSite.SaveToolbox(330)));
+            string escapeSequence = DirectoryDictionary.EscapeName(symbolsetCode, symbolsetCode.StartsWith(XmlFileSite.SaveToolbox(330)));
             TreeNodeSerializer.OrderPlugin(stream, escapeSequence + XmlFileSite.SaveToolbox(13304));
             // The font dictionary is written straight into the same stream, between the opening
             // sequence and the terminator.

@@ -148,9 +148,9 @@ namespace Mivoza.Pdf.Pcl
 						// EI counts as the end only when followed by the test in DetachMenu and
 						// preceded by a byte that passes it or by '>' or '~', so an "EI" inside
 						// binary image data is skipped.
-						if (cur == 'I' && DirectoryDictionary.DetachMenu(optionsSet.Stream.Peek()))
+						if (cur == 'I' && DirectoryDictionary.IsWhitespace(optionsSet.Stream.Peek()))
 						{
-							if (DirectoryDictionary.DetachMenu(previous) || previous == '>' || previous == '~')
+							if (DirectoryDictionary.IsWhitespace(previous) || previous == '>' || previous == '~')
 							{
 								return;
 							}

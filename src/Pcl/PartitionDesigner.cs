@@ -330,9 +330,9 @@ namespace Mivoza.Pdf.Pcl
 						v = this.optionsSet.Stream.ReadByte();
 						if (windowCount > 0)
 							parentLock.WriteByte((byte)v);
-						if (v == 'I' && DirectoryDictionary.DetachMenu(this.optionsSet.Stream.Peek()))
+						if (v == 'I' && DirectoryDictionary.IsWhitespace(this.optionsSet.Stream.Peek()))
 						{
-							if (DirectoryDictionary.DetachMenu(v2) || v2 == '>' || v2 == '~')
+							if (DirectoryDictionary.IsWhitespace(v2) || v2 == '>' || v2 == '~')
 							{
 								if (windowCount > 0)
 									parentLock.WriteByte((byte)'\n');

@@ -121,10 +121,10 @@ namespace Mivoza.Pdf.Pcl
         {
             // The object's offset is stored under its number before anything is written, so it is
             // the start of the object header.
-            writer.SplitSelection[ObjectNumber] = writer.CloneDialog.Position;
-            TreeNodeSerializer.CloneDialog(writer.CloneDialog, new long[] { ObjectNumber });
-            TreeNodeSerializer.OrderPlugin(writer.CloneDialog, XmlFileSite.SaveToolbox(36106));
-            TreeNodeSerializer.OrderPlugin(writer.CloneDialog, XmlFileSite.SaveToolbox(36040));
+            writer.ObjectOffsets[ObjectNumber] = writer.OutputStream.Position;
+            TreeNodeSerializer.CloneDialog(writer.OutputStream, new long[] { ObjectNumber });
+            TreeNodeSerializer.OrderPlugin(writer.OutputStream, XmlFileSite.SaveToolbox(36106));
+            TreeNodeSerializer.OrderPlugin(writer.OutputStream, XmlFileSite.SaveToolbox(36040));
 
             // Nested dictionary containers are written as references to their own objects instead
             // of inline.
@@ -133,34 +133,34 @@ namespace Mivoza.Pdf.Pcl
                 PdfCosDictionaryContainer dictionary = entry.Value as PdfCosDictionaryContainer;
                 if (dictionary != null)
                 {
-                    TreeNodeSerializer.OrderPlugin(writer.CloneDialog, entry.Key.Value + XmlFileSite.SaveToolbox(13304));
-                    TreeNodeSerializer.CloneDialog(writer.CloneDialog, new long[] { dictionary.ObjectNumber });
-                    TreeNodeSerializer.OrderPlugin(writer.CloneDialog, XmlFileSite.SaveToolbox(36136));
+                    TreeNodeSerializer.OrderPlugin(writer.OutputStream, entry.Key.Value + XmlFileSite.SaveToolbox(13304));
+                    TreeNodeSerializer.CloneDialog(writer.OutputStream, new long[] { dictionary.ObjectNumber });
+                    TreeNodeSerializer.OrderPlugin(writer.OutputStream, XmlFileSite.SaveToolbox(36136));
                 }
                 else
                 {
-                    TreeNodeSerializer.OrderPlugin(writer.CloneDialog, entry.Key.Value + XmlFileSite.SaveToolbox(13304));
+                    TreeNodeSerializer.OrderPlugin(writer.OutputStream, entry.Key.Value + XmlFileSite.SaveToolbox(13304));
                     if (entry.Key.Equals(PdfNames.ByteRange))
                     {
                         // The position is taken after the key has been written, so it points at
                         // the first byte of the value.
-                        this.byteRangeStart = writer.CloneDialog.Position;
+                        this.byteRangeStart = writer.OutputStream.Position;
                     }
                     if (entry.Key.Equals(PdfNames.Contents))
                     {
-                        this.contentsStart = writer.CloneDialog.Position;
+                        this.contentsStart = writer.OutputStream.Position;
                     }
                     entry.Value.Write(writer, ownerNumber);
                     // Read after the value is written, so the difference from contentsStart is the
                     // written length of the Contents value.
                     if (entry.Key.Equals(PdfNames.Contents))
                     {
-                        this.contentsEnd = writer.CloneDialog.Position;
+                        this.contentsEnd = writer.OutputStream.Position;
                     }
                 }
             }
-            TreeNodeSerializer.OrderPlugin(writer.CloneDialog, XmlFileSite.SaveToolbox(36089));
-            TreeNodeSerializer.OrderPlugin(writer.CloneDialog, XmlFileSite.SaveToolbox(36119));
+            TreeNodeSerializer.OrderPlugin(writer.OutputStream, XmlFileSite.SaveToolbox(36089));
+            TreeNodeSerializer.OrderPlugin(writer.OutputStream, XmlFileSite.SaveToolbox(36119));
         }
         #endregion Internal
     }

@@ -490,13 +490,13 @@ namespace Mivoza.Pdf.Pcl
                 int count = data.Count;
 
                 if (current == 'I' && count >= 2 && data[count - 2] == 'E'
-                    && (count == 2 || DirectoryDictionary.DetachMenu(data[count - 3]) || data[count - 3] == '>' || data[count - 3] == '~')
-                    && (stream.Peek() == -1 || DirectoryDictionary.DetachMenu(stream.Peek())))
+                    && (count == 2 || DirectoryDictionary.IsWhitespace(data[count - 3]) || data[count - 3] == '>' || data[count - 3] == '~')
+                    && (stream.Peek() == -1 || DirectoryDictionary.IsWhitespace(stream.Peek())))
                 {
                     // EI and the white space in front of it are not image data.
                     count -= 2;
 
-                    if (count > 0 && DirectoryDictionary.DetachMenu(data[count - 1]))
+                    if (count > 0 && DirectoryDictionary.IsWhitespace(data[count - 1]))
                     {
                         count--;
                     }

@@ -69,7 +69,7 @@ namespace Mivoza.Pdf.Pcl
                 string text = stream.GetStringOrDefault(Pcl.XmlFileSite.SaveToolbox(471), "");
                 if (text.Length > 0)
                 {
-                    text = DirectoryDictionary.SplitQueue(text.Substring(1));
+                    text = DirectoryDictionary.UnescapeName(text.Substring(1));
                 }
                 return text;
             }

@@ -157,7 +157,7 @@ namespace Mivoza.Pdf.Pcl
 
 			// The leading character of the font name, the name slash, is removed before the name
 			// is converted; an empty name would throw here.
-			string name = DirectoryDictionary.SplitQueue(fontDescriptor.GetStringOrDefault(XmlFileSite.SaveToolbox(179334), XmlFileSite.SaveToolbox(330)).Substring(1));
+			string name = DirectoryDictionary.UnescapeName(fontDescriptor.GetStringOrDefault(XmlFileSite.SaveToolbox(179334), XmlFileSite.SaveToolbox(330)).Substring(1));
 			PdfCosArray fontBBox = fontDescriptor[PdfNames.FontBBox] as PdfCosArray;
 			if (fontBBox == null)
 			{

@@ -58,14 +58,14 @@ namespace Mivoza.Pdf.Pcl
                 for (int i = 0; i < chars.Length;)
                 {
                     PdfTextGlyph glyph = new PdfTextGlyph();
-                    if (encoding.UncheckDatabase(chars[i]))
+                    if (encoding.IsOneByteCode(chars[i]))
                     {
                         glyph.CharCode = chars[i];
                     }
                     if (i + 1 < chars.Length)
                     {
                         int v = (int)chars[i] * 256 + (int)chars[i + 1];
-                        if (encoding.CloneCondition(v))
+                        if (encoding.IsTwoByteCode(v))
                         {
                             i += 1;
                             glyph.CharCode = v;
@@ -167,7 +167,7 @@ namespace Mivoza.Pdf.Pcl
             }
             else if (serEncoding.Value == XmlFileSite.SaveToolbox(33704) || serEncoding.Value == XmlFileSite.SaveToolbox(33731) || serEncoding.Value == XmlFileSite.SaveToolbox(33758) || serEncoding.Value == XmlFileSite.SaveToolbox(33787) || serEncoding.Value == XmlFileSite.SaveToolbox(33816) || serEncoding.Value == XmlFileSite.SaveToolbox(33845) || serEncoding.Value == XmlFileSite.SaveToolbox(33874) || serEncoding.Value == XmlFileSite.SaveToolbox(33901))
             {
-                _Encoding = DockingPaneTree.ChangePciture;
+                _Encoding = DockingPaneTree.Instance;
             }
         }
 
@@ -490,7 +490,7 @@ namespace Mivoza.Pdf.Pcl
                     string s = c.ToString();
 
                     _Encoding.SetCodeText(i, s);
-                    ((_Encoding as DialogDictionary)).CloseResource(i, codeLength[0]);
+                    ((_Encoding as DialogDictionary)).SetCodeLength(i, codeLength[0]);
                 }
             }
             else
@@ -503,7 +503,7 @@ namespace Mivoza.Pdf.Pcl
 
                     string s = new string(m.ToArray());
                     _Encoding.SetCodeText(i, s);
-                    ((_Encoding as DialogDictionary)).CloseResource(i, codeLength[0]);
+                    ((_Encoding as DialogDictionary)).SetCodeLength(i, codeLength[0]);
                 }
             }
         }
@@ -576,7 +576,7 @@ namespace Mivoza.Pdf.Pcl
             {
                 string s = new string(mvtemp[0].ToArray());
                 _Encoding.SetCodeText(firstCode[0], s);
-                ((_Encoding as DialogDictionary)).CloseResource(firstCode[0], codeLength[0]);
+                ((_Encoding as DialogDictionary)).SetCodeLength(firstCode[0], codeLength[0]);
             }
         }
     }

@@ -394,11 +394,11 @@ namespace Mivoza.Pdf.Pcl
         {
             PdfBlockStream resultStream = null;
             EditorStream subsetter = new EditorStream(this, currentLine);
-            subsetter.CloseResource = queryID;
+            subsetter.Subset = queryID;
             resultStream = subsetter.ListCommand();
-            firstId = subsetter.BuildDrive;
+            firstId = subsetter.CidSet;
 
-            queryID = subsetter.CloseResource;
+            queryID = subsetter.Subset;
 
             return resultStream;
         }

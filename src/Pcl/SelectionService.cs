@@ -51,7 +51,7 @@ namespace Mivoza.Pdf.Pcl
                     {
                         // Only children of matching container nodes are searched; direct children
                         // of an ancestor are never compared here.
-                        if (ancestor.Children[i].Name.SaveToolbox == XmlFileSite.SaveToolbox(279557))
+                        if (ancestor.Children[i].Name.Name == XmlFileSite.SaveToolbox(279557))
                         {
                             XmlTreeNode container = ancestor.Children[i];
 
@@ -114,7 +114,7 @@ namespace Mivoza.Pdf.Pcl
                     {
                         // A match among the direct children only ends the loop over children, not
                         // the container scan that follows for the same child.
-                        if (ancestor.Children[i].Name.SaveToolbox == XmlFileSite.SaveToolbox(279566))
+                        if (ancestor.Children[i].Name.Name == XmlFileSite.SaveToolbox(279566))
                         {
                             string childId = null;
                             ancestor.Children[i].Attributes.TryGetValue(idAttribute, out childId);
@@ -126,7 +126,7 @@ namespace Mivoza.Pdf.Pcl
                             }
                         }
 
-                        if (ancestor.Children[i].Name.SaveToolbox == XmlFileSite.SaveToolbox(279557))
+                        if (ancestor.Children[i].Name.Name == XmlFileSite.SaveToolbox(279557))
                         {
                             XmlTreeNode container = ancestor.Children[i];
 
@@ -137,7 +137,7 @@ namespace Mivoza.Pdf.Pcl
 
                                 // The designation check stops a container child with the same id
                                 // but another kind from being returned.
-                                if (container.Children[j].Name.SaveToolbox == XmlFileSite.SaveToolbox(279566) && childId == reference)
+                                if (container.Children[j].Name.Name == XmlFileSite.SaveToolbox(279566) && childId == reference)
                                 {
                                     result = container.Children[j];
                                     break;
@@ -191,8 +191,8 @@ namespace Mivoza.Pdf.Pcl
                     {
                         // Either of the two gradient designations is accepted, so a link may point
                         // from one gradient kind to the other.
-                        if (ancestor.Children[i].Name.SaveToolbox == XmlFileSite.SaveToolbox(280325) ||
-                            ancestor.Children[i].Name.SaveToolbox == XmlFileSite.SaveToolbox(280354))
+                        if (ancestor.Children[i].Name.Name == XmlFileSite.SaveToolbox(280325) ||
+                            ancestor.Children[i].Name.Name == XmlFileSite.SaveToolbox(280354))
                         {
                             string childId = null;
                             ancestor.Children[i].Attributes.TryGetValue(idAttribute, out childId);
@@ -204,7 +204,7 @@ namespace Mivoza.Pdf.Pcl
                             }
                         }
 
-                        if (ancestor.Children[i].Name.SaveToolbox == XmlFileSite.SaveToolbox(279557))
+                        if (ancestor.Children[i].Name.Name == XmlFileSite.SaveToolbox(279557))
                         {
                             XmlTreeNode container = ancestor.Children[i];
 
@@ -213,8 +213,8 @@ namespace Mivoza.Pdf.Pcl
                                 string childId = null;
                                 container.Children[j].Attributes.TryGetValue(idAttribute, out childId);
 
-                                if (container.Children[j].Name.SaveToolbox == XmlFileSite.SaveToolbox(280325) ||
-                                    container.Children[j].Name.SaveToolbox == XmlFileSite.SaveToolbox(280354))
+                                if (container.Children[j].Name.Name == XmlFileSite.SaveToolbox(280325) ||
+                                    container.Children[j].Name.Name == XmlFileSite.SaveToolbox(280354))
                                 {
                                     if (childId == reference)
                                     {
@@ -308,12 +308,12 @@ namespace Mivoza.Pdf.Pcl
 
             if (definition != null)
             {
-                if (definition.Name.SaveToolbox == XmlFileSite.SaveToolbox(280325))
+                if (definition.Name.Name == XmlFileSite.SaveToolbox(280325))
                 {
                     color = CreateAxialGradientColor(definition, bounds, graphics);
                 }
 
-                if (definition.Name.SaveToolbox == XmlFileSite.SaveToolbox(280354))
+                if (definition.Name.Name == XmlFileSite.SaveToolbox(280354))
                 {
                     color = CreateRadialGradientColor(definition, bounds, graphics);
                 }
@@ -1512,7 +1512,7 @@ namespace Mivoza.Pdf.Pcl
                 {
                     // Direct attributes overwrite earlier entries, but the loop breaks as soon as
                     // a value is present, so the nearest level wins.
-                    inherited[attribute.SaveToolbox] = value;
+                    inherited[attribute.Name] = value;
                 }
 
                 if (ancestor.Styles != null)
@@ -1526,14 +1526,14 @@ namespace Mivoza.Pdf.Pcl
                     }
                 }
 
-                if (ancestor.Owner.SplitQueue != null)
+                if (ancestor.Owner.StyleRules != null)
                 {
                     string className = null;
 
                     if (ancestor.Attributes.TryGetValue(classAttribute, out className) &&
-                        ancestor.Owner.SplitQueue.ContainsKey(XmlFileSite.SaveToolbox(145939) + className))
+                        ancestor.Owner.StyleRules.ContainsKey(XmlFileSite.SaveToolbox(145939) + className))
                     {
-                        var resourceValues = ancestor.Owner.SplitQueue[XmlFileSite.SaveToolbox(145939) + className];
+                        var resourceValues = ancestor.Owner.StyleRules[XmlFileSite.SaveToolbox(145939) + className];
 
                         foreach (var item in resourceValues)
                         {
@@ -1544,9 +1544,9 @@ namespace Mivoza.Pdf.Pcl
                         }
                     }
 
-                    if (ancestor.Owner.SplitQueue.ContainsKey(ancestor.Name.SaveToolbox))
+                    if (ancestor.Owner.StyleRules.ContainsKey(ancestor.Name.Name))
                     {
-                        var resourceValues = ancestor.Owner.SplitQueue[ancestor.Name.SaveToolbox];
+                        var resourceValues = ancestor.Owner.StyleRules[ancestor.Name.Name];
 
                         foreach (var item in resourceValues)
                         {
@@ -1558,7 +1558,7 @@ namespace Mivoza.Pdf.Pcl
                     }
                 }
 
-                if (inherited.TryGetValue(attribute.SaveToolbox, out value))
+                if (inherited.TryGetValue(attribute.Name, out value))
                 {
                     break;
                 }

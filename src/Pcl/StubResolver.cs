@@ -45,7 +45,7 @@ namespace Mivoza.Pdf.Pcl
             }
 
 
-            firstByte = package.OrderPlugin();
+            firstByte = package.ReadInt16();
             if (firstByte != 42)
             {
                 throw new TiffDecodeException(string.Format(XmlFileSite.SaveToolbox(283965), firstByte));
@@ -55,14 +55,14 @@ namespace Mivoza.Pdf.Pcl
             short numEntries;
             MethodSite directory;
             HashSet<int> visitedOffsets = new HashSet<int>();
-            while ((ifdOffset = package.SplitQueue()) > 0 && baseOffset + ifdOffset < input.Length)
+            while ((ifdOffset = package.ReadInt32()) > 0 && baseOffset + ifdOffset < input.Length)
             {
                 if (!visitedOffsets.Add(ifdOffset))
                 {
                     break;
                 }
                 input.Seek(baseOffset + ifdOffset, SeekOrigin.Begin);
-                numEntries = package.OrderPlugin();
+                numEntries = package.ReadInt16();
 
                 if (numEntries < 0)
                 {
@@ -105,24 +105,24 @@ namespace Mivoza.Pdf.Pcl
 
         private PluginList ReadEntry(Package package)
         {
-            ushort tag = package.ConnectAddin();
+            ushort tag = package.ReadUInt16();
             if (tag <= 0)
             {
                 return null;
             }
 
-            NodeInvoker type = (NodeInvoker)package.OrderPlugin();
-            int count = package.SplitQueue();
+            NodeInvoker type = (NodeInvoker)package.ReadInt16();
+            int count = package.ReadInt32();
             int valueOffset = 0;
 
             if ((type == NodeInvoker.managerInstance) && (count == 1))
             {
-                valueOffset = package.ConnectAddin();
-                package.OrderPlugin(); /* padding */
+                valueOffset = package.ReadUInt16();
+                package.ReadInt16(); /* padding */
             }
             else
             {
-                valueOffset = package.SplitQueue();
+                valueOffset = package.ReadInt32();
             }
 
             PluginList entry = new PluginList();
@@ -154,11 +154,11 @@ namespace Mivoza.Pdf.Pcl
                     {
                         if (stripOffsetsEntry.SplitQueue == NodeInvoker.timerCount)
                         {
-                            stripOffsets[i] = package.SplitQueue();
+                            stripOffsets[i] = package.ReadInt32();
                         }
                         else
                         {
-                            stripOffsets[i] = package.OrderPlugin();
+                            stripOffsets[i] = package.ReadInt16();
                         }
                     }
                 }
@@ -180,11 +180,11 @@ namespace Mivoza.Pdf.Pcl
                     {
                         if (stripByteCountsEntry.SplitQueue == NodeInvoker.timerCount)
                         {
-                            stripByteCounts[i] = package.SplitQueue();
+                            stripByteCounts[i] = package.ReadInt32();
                         }
                         else
                         {
-                            stripByteCounts[i] = package.OrderPlugin();
+                            stripByteCounts[i] = package.ReadInt16();
                         }
                     }
                 }
@@ -227,17 +227,17 @@ namespace Mivoza.Pdf.Pcl
                 package.CloneDialog.Seek(entry.ShowDatabase, SeekOrigin.Begin);
                 for (int i = 0; i < componentCount; ++i)
                 {
-                    ushort value = (ushort)package.OrderPlugin();
+                    ushort value = (ushort)package.ReadInt16();
                     chromTable[3 * i] = (byte)(((255.0 * value) / 65535.0) + 0.5);
                 }
                 for (int i = 0; i < componentCount; ++i)
                 {
-                    ushort value = (ushort)package.OrderPlugin();
+                    ushort value = (ushort)package.ReadInt16();
                     chromTable[3 * i + 1] = (byte)(((255.0 * value) / 65535.0) + 0.5);
                 }
                 for (int i = 0; i < componentCount; ++i)
                 {
-                    ushort value = (ushort)package.OrderPlugin();
+                    ushort value = (ushort)package.ReadInt16();
                     chromTable[3 * i + 2] = (byte)(((255.0 * value) / 65535.0) + 0.5);
                 }
                 directory.CloneDialog = chromTable;
@@ -266,11 +266,11 @@ namespace Mivoza.Pdf.Pcl
                     {
                         if (entry.SplitQueue == NodeInvoker.managerInstance)
                         {
-                            directory.SelectClient[i] = package.OrderPlugin();
+                            directory.SelectClient[i] = package.ReadInt16();
                         }
                         else
                         {
-                            directory.SelectClient[i] = package.SplitQueue();
+                            directory.SelectClient[i] = package.ReadInt32();
                         }
                     }
                 }
@@ -299,11 +299,11 @@ namespace Mivoza.Pdf.Pcl
                     {
                         if (entry.SplitQueue == NodeInvoker.managerInstance)
                         {
-                            directory.SplitSelection[i] = package.OrderPlugin();
+                            directory.SplitSelection[i] = package.ReadInt16();
                         }
                         else
                         {
-                            directory.SplitSelection[i] = package.SplitQueue();
+                            directory.SplitSelection[i] = package.ReadInt32();
                         }
                     }
                 }

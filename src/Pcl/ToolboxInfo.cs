@@ -133,7 +133,7 @@ namespace Mivoza.Pdf.Pcl{
             {
                 // Substring(1) drops the first character of the stored name. The stored value, or
                 // the fallback when the key is absent, must be non-empty or Substring throws.
-                string fontName = DirectoryDictionary.SplitQueue(descriptor.GetStringOrDefault(XmlFileSite.SaveToolbox(179334), XmlFileSite.SaveToolbox(330)).Substring(1));
+                string fontName = DirectoryDictionary.UnescapeName(descriptor.GetStringOrDefault(XmlFileSite.SaveToolbox(179334), XmlFileSite.SaveToolbox(330)).Substring(1));
                 PdfCosArray boundingBox = descriptor[PdfNames.FontBBox] as PdfCosArray;
                 if (boundingBox == null)
                 {
@@ -159,7 +159,7 @@ namespace Mivoza.Pdf.Pcl{
             // The text goes through ListPath and is wrapped between two fixed strings before being
             // encoded to bytes.
             text = XmlFileSite.SaveToolbox(146731) + ListPath(text) + XmlFileSite.SaveToolbox(146734);
-            result = DockingPaneTree.ChangePciture.Encode(text);
+            result = DockingPaneTree.Instance.Encode(text);
             return result;
         }
         internal override double GetCharacterWidth(char charCode)

@@ -19,13 +19,13 @@ namespace Mivoza.Pdf.Pcl
         {
         }
 
-        internal XmlTreeNode ConnectAddin
+        internal XmlTreeNode Root
         {
             get { return root; }
             set { root = value; }
         }
 
-        internal Dictionary<string, Dictionary<string, string>> SplitQueue
+        internal Dictionary<string, Dictionary<string, string>> StyleRules
         {
             get { return resources; }
             set { resources = value; }
@@ -35,7 +35,7 @@ namespace Mivoza.Pdf.Pcl
         /// Writes the "LTR " marker bytes before the XML, so a reader must skip them before
         /// parsing.
         /// </summary>
-        internal void ShowDatabase(Stream stream)
+        internal void Save(Stream stream)
         {
             TreeNodeSerializer.OrderPlugin(stream, "LTR ");
             XmlWriterSettings settings = new XmlWriterSettings();
@@ -49,7 +49,7 @@ namespace Mivoza.Pdf.Pcl
         /// Rebuilds the node tree from XML; elements named "WP" with content are not added as
         /// nodes, and their CDATA is read as style rules.
         /// </summary>
-        internal void CloneDialog(Stream stream)
+        internal void Load(Stream stream)
         {
             // Tokens are shared by name during one read, so equal names give the same Deployment
             // instance.
@@ -72,9 +72,9 @@ namespace Mivoza.Pdf.Pcl
 
                 if (xmlr.NodeType == XmlNodeType.Element)
                 {
-                    Deployment xmlToken = tokens.SaveToolbox(xmlr.Name);
+                    Deployment xmlToken = tokens.GetToken(xmlr.Name);
 
-                    if (xmlToken.SaveToolbox == "WP" && !xmlr.IsEmptyElement)
+                    if (xmlToken.Name == "WP" && !xmlr.IsEmptyElement)
                     {
                         insideResources = true;
                     }
@@ -103,7 +103,7 @@ namespace Mivoza.Pdf.Pcl
                 }
                 else if (xmlr.NodeType == XmlNodeType.Text)
                 {
-                    XmlTreeNode container = new XmlTreeNode(tokens.SaveToolbox("\x83D\x83CX"));
+                    XmlTreeNode container = new XmlTreeNode(tokens.GetToken("\x83D\x83CX"));
                     container.NodeType = StoreResolver.managerInstance;
                     container.Owner = this;
                     container.Parent = parentContainer;
@@ -166,7 +166,7 @@ namespace Mivoza.Pdf.Pcl
                     }
                 }
             }
-            tokens.DetachMenu();
+            tokens.Clear();
             tokens = null;
         }
 
@@ -192,7 +192,7 @@ namespace Mivoza.Pdf.Pcl
                     xmlNodeType = reader.NodeType;
                 }
 
-                Deployment xmlToken = tokens.SaveToolbox(reader.Name);
+                Deployment xmlToken = tokens.GetToken(reader.Name);
 
                 this.root = new XmlTreeNode(xmlToken);
 
@@ -215,7 +215,7 @@ namespace Mivoza.Pdf.Pcl
 
             while (reader.MoveToNextAttribute())
             {
-                Deployment xmlToken = tokens.SaveToolbox(reader.Name);
+                Deployment xmlToken = tokens.GetToken(reader.Name);
 
                 node.Attributes[xmlToken] = reader.Value;
             }

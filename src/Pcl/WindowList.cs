@@ -16,7 +16,7 @@ namespace Mivoza.Pdf.Pcl
 			buffer = new byte[8];
 		}
 
-		internal override short OrderPlugin()
+		internal override short ReadInt16()
 		{
 			// The count from Read is not checked, so bytes left over from an earlier call can be
 			// used after a short read.
@@ -26,13 +26,13 @@ namespace Mivoza.Pdf.Pcl
 			return (short)((int)(buffer[0]) + ((int)(buffer[1]) * 256));
 		}
 
-		internal override ushort ConnectAddin()
+		internal override ushort ReadUInt16()
 		{
 			optionsSet.Read(buffer, 0, 2);
 			return (ushort)((int)(buffer[0]) + ((int)(buffer[1]) * 256));
 		}
 
-		internal override int SplitQueue()
+		internal override int ReadInt32()
 		{
 			optionsSet.Read(buffer, 0, 4);
 			return (int)((int)(buffer[0]) + ((int)(buffer[1]) * 256)
@@ -40,7 +40,7 @@ namespace Mivoza.Pdf.Pcl
 							+ ((int)(buffer[3]) * 256 * 256 * 256));
 		}
 
-		internal override uint ShowDatabase()
+		internal override uint ReadUInt32()
 		{
 			optionsSet.Read(buffer, 0, 4);
 			return (uint)((uint)(buffer[0]) + ((uint)(buffer[1]) * 256)

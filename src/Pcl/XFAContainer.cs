@@ -172,7 +172,7 @@ namespace Mivoza.Pdf.Pcl
 		protected void Parse(Stream stream)
 		{
 			TreeNodeResolver parser = new TreeNodeResolver();
-			parser.CloneDialog(stream);
+			parser.Load(stream);
 
 			XfaTemplateReader builder = new XfaTemplateReader(parser);
 			builder.Read();
@@ -214,7 +214,7 @@ namespace Mivoza.Pdf.Pcl
 
 		internal void Read()
 		{
-			XmlTreeNode root = parser.ConnectAddin;
+			XmlTreeNode root = parser.Root;
 
 			XmlTreeNode attributeNode = root.SelectNode(new string[] { XmlFileSite.SaveToolbox(3209) });
 

@@ -347,7 +347,7 @@ namespace Mivoza.Pdf.Pcl
                     fragment.FontDictionary = gs.FontDictionary;
                     fragment.Glyphs = new PdfTextGlyphCollection(glyphs);
                     childUserData.Add(fragment);
-                    ChangeAction(fragment, gs);
+                    SetBrushAndPen(fragment, gs);
 
                     if (control.FontMetrics.ContainsKey(gs.FontDictionary))
                     {
@@ -383,7 +383,7 @@ namespace Mivoza.Pdf.Pcl
                 fragment.FontDictionary = state.FontDictionary;
                 fragment.Glyphs = new PdfTextGlyphCollection(glyphs);
                 childUserData.Add(fragment);
-                ChangeAction(fragment, state);
+                SetBrushAndPen(fragment, state);
 
                 if (manager.FontMetrics.ContainsKey(state.FontDictionary))
                 {
@@ -402,7 +402,7 @@ namespace Mivoza.Pdf.Pcl
             state.Tlm.Translate(-adjustments * state.FontSize / 1000 * state.HorizontalScaling, 0);
         }
 
-        protected virtual void ChangeAction(PdfTextFragment fragment, PdfGraphicsState state)
+        protected virtual void SetBrushAndPen(PdfTextFragment fragment, PdfGraphicsState state)
         {
         }
 

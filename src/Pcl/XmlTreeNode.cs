@@ -135,10 +135,10 @@ namespace Mivoza.Pdf.Pcl {
         /// element's own prefix, if there is one.
         /// </summary>
         internal void ResolveNamespaceAttribute() {
-            string prefix = name.DetachMenu;
+            string prefix = name.Prefix;
             if (attributes != null) {
                 foreach (System.Collections.Generic.KeyValuePair<Deployment, string> attribute in attributes) {
-                    if (attribute.Key.DetachMenu == XmlFileSite.SaveToolbox(211663) && attribute.Key.OrderPlugin == prefix) {
+                    if (attribute.Key.Prefix == XmlFileSite.SaveToolbox(211663) && attribute.Key.LocalName == prefix) {
                         namespaceAttribute = attribute.Key;
                         break;
                     }
@@ -189,7 +189,7 @@ namespace Mivoza.Pdf.Pcl {
             for (int level = 0; level < names.Length; level++) {
                 for (int i = 0; i < current.Count; i++) {
                     for (int j = 0; j < current[i].Children.Count; j++) {
-                        if (current[i].Children[j].Name.SaveToolbox == names[level]) {
+                        if (current[i].Children[j].Name.Name == names[level]) {
                             matches.Add(current[i].Children[j]);
                         }
                     }
@@ -208,10 +208,10 @@ namespace Mivoza.Pdf.Pcl {
             if (nodeType == StoreResolver.optionsSet) {
                 // A prefixed name takes its namespace from its own attribute, or else from the
                 // nearest ancestor that declares the prefix, or else an empty namespace.
-                int colon = name.SaveToolbox.IndexOf(':');
+                int colon = name.Name.IndexOf(':');
                 if (colon != -1) {
-                    string prefix = name.DetachMenu;
-                    string localName = name.OrderPlugin;
+                    string prefix = name.Prefix;
+                    string localName = name.LocalName;
                     if (namespaceAttribute != null) {
                         string namespaceUri = attributes[namespaceAttribute];
                         writer.WriteStartElement(prefix, localName, namespaceUri);
@@ -227,20 +227,20 @@ namespace Mivoza.Pdf.Pcl {
                         writer.WriteStartElement(prefix, localName, inheritedUri);
                     }
                 } else {
-                    writer.WriteStartElement(name.SaveToolbox);
+                    writer.WriteStartElement(name.Name);
                 }
                 if (attributes != null) {
                     foreach (System.Collections.Generic.KeyValuePair<Deployment, string> attribute in attributes) {
                         // The namespace attribute is skipped by reference, so it is not written
                         // twice.
                         if (namespaceAttribute == null || !object.ReferenceEquals(attribute.Key, namespaceAttribute)) {
-                            int attributeColon = attribute.Key.SaveToolbox.IndexOf(':');
+                            int attributeColon = attribute.Key.Name.IndexOf(':');
                             if (attributeColon != -1) {
-                                string attributePrefix = attribute.Key.SaveToolbox.Substring(0, attributeColon);
-                                string attributeLocalName = attribute.Key.SaveToolbox.Substring(attributeColon + 1);
+                                string attributePrefix = attribute.Key.Name.Substring(0, attributeColon);
+                                string attributeLocalName = attribute.Key.Name.Substring(attributeColon + 1);
                                 writer.WriteAttributeString(attributePrefix, attributeLocalName, null, attribute.Value);
                             } else {
-                                writer.WriteAttributeString(attribute.Key.SaveToolbox, attribute.Value);
+                                writer.WriteAttributeString(attribute.Key.Name, attribute.Value);
                             }
                         }
                     }
@@ -259,7 +259,7 @@ namespace Mivoza.Pdf.Pcl {
         }
         public override string ToString() {
             if (nodeType == StoreResolver.optionsSet) {
-                return name.SaveToolbox;
+                return name.Name;
             }
             return text;
         }

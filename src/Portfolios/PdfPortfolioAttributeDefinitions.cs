@@ -77,7 +77,7 @@ namespace Mivoza.Pdf.Portfolios
 
                 // Keys are stored in encoded form with a slash prefix, so callers pass plain names
                 // and lookups still match what was read from the file.
-                key = "/"  +  DirectoryDictionary.ConnectAddin(key);
+                key = "/"  +  DirectoryDictionary.EscapeName(key);
                 
                 if (_collection.ContainsKey(key))
                     return _collection[key];
@@ -93,7 +93,7 @@ namespace Mivoza.Pdf.Portfolios
                 if (key == "@") 
                     throw new ArgumentException(PdfResources.GetString("PdfPortfolioAttributeDefinitions.Exception.0"), PdfResources.GetString("PdfPortfolioAttributeDefinitions.Exception.2"));
  
-                key = "/" + DirectoryDictionary.ConnectAddin(key);
+                key = "/" + DirectoryDictionary.EscapeName(key);
                 
                 // Assigning null removes the entry from both the map and the underlying
                 // dictionary, so the two stay in step.
@@ -122,7 +122,7 @@ namespace Mivoza.Pdf.Portfolios
                 _collection.Keys.CopyTo(names, 0);
 
                 for (int i = 0; i < names.Length; i++)
-                    names[i] = DirectoryDictionary.SplitQueue(names[i].Substring(1));
+                    names[i] = DirectoryDictionary.UnescapeName(names[i].Substring(1));
 
                 return names;
             }

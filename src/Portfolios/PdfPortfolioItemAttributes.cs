@@ -63,7 +63,7 @@ namespace Mivoza.Pdf.Portfolios
 
 				// The stored key is a fixed prefix plus the ConnectAddin form of the name. The
 				// getter applies the same mapping so that both sides address the same entry.
-				attributeKey = XmlFileSite.SaveToolbox(330) + DirectoryDictionary.ConnectAddin(attributeKey);
+				attributeKey = XmlFileSite.SaveToolbox(330) + DirectoryDictionary.EscapeName(attributeKey);
 
 				// A null value removes the key rather than storing a null entry.
 				if (value != null)
@@ -83,7 +83,7 @@ namespace Mivoza.Pdf.Portfolios
 					throw new ArgumentNullException(XmlFileSite.SaveToolbox(285273), XmlFileSite.SaveToolbox(285298));
 				}
 
-				attributeKey = XmlFileSite.SaveToolbox(330) + DirectoryDictionary.ConnectAddin(attributeKey);
+				attributeKey = XmlFileSite.SaveToolbox(330) + DirectoryDictionary.EscapeName(attributeKey);
 
 				return this.attributes[attributeKey];
 			}
@@ -106,7 +106,7 @@ namespace Mivoza.Pdf.Portfolios
                     // prefix, and is mapped back by SplitQueue, undoing the setter's encoding.
                     if (keys[i] != XmlFileSite.SaveToolbox(36214))
                     {
-                        string key = DirectoryDictionary.SplitQueue(keys[i].Substring(1));
+                        string key = DirectoryDictionary.UnescapeName(keys[i].Substring(1));
 
                         savedKeys.Add(key);
                     }

@@ -142,7 +142,7 @@ namespace Mivoza.Pdf.Portfolios
 						{
 							sortField = sortField.Substring(1);
 						}
-						sortField = DirectoryDictionary.SplitQueue(sortField);
+						sortField = DirectoryDictionary.UnescapeName(sortField);
 
 						sortFields[i] = sortField;
 					}
@@ -166,7 +166,7 @@ namespace Mivoza.Pdf.Portfolios
 				{
 					// Field names get the same prefix and ConnectAddin encoding as item attribute
 					// keys, so a sort field names the same key that the attributes store.
-					string fieldName = XmlFileSite.SaveToolbox(330) + DirectoryDictionary.ConnectAddin(value[i]);
+					string fieldName = XmlFileSite.SaveToolbox(330) + DirectoryDictionary.EscapeName(value[i]);
 					sortArray.Add(new PdfCosName(fieldName));
 				}
 

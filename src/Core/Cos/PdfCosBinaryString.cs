@@ -81,10 +81,10 @@ namespace Mivoza.Pdf.Core.Cos
 
             // Data is passed through the context's encryption step keyed by the object number
             // before writing; the result may be null, giving an empty string.
-            byte[] bytes = context.SelectClient.Encrypt(data, (int)objectNumber, 0);
+            byte[] bytes = context.SecurityHandler.Encrypt(data, (int)objectNumber, 0);
 
             // Bytes 60 and 62 are the ASCII angle brackets that delimit a hexadecimal string.
-            context.CloneDialog.WriteByte(60);
+            context.OutputStream.WriteByte(60);
 
             if (bytes != null)
             {
@@ -93,14 +93,14 @@ namespace Mivoza.Pdf.Core.Cos
                     // High nibble first, then low nibble, so each byte becomes two table
                     // characters, e.g. 0xA7 gives index 10 then 7.
                     index = bytes[i] >> 4 & 0x0F;
-                    context.CloneDialog.WriteByte((byte)tempTable[index]);
+                    context.OutputStream.WriteByte((byte)tempTable[index]);
 
                     index = bytes[i] & 0x0F;
-                    context.CloneDialog.WriteByte((byte)tempTable[index]);
+                    context.OutputStream.WriteByte((byte)tempTable[index]);
                 }
             }
 
-            context.CloneDialog.WriteByte(62);
+            context.OutputStream.WriteByte(62);
         }
 
         /// <summary>

@@ -515,11 +515,11 @@ namespace Mivoza.Pdf.Core.Cos
 
         internal void ExtractProcess(MenuItemConverter context, long objectNumber)
         {   
-            TreeNodeSerializer.OrderPlugin(context.CloneDialog, XmlFileSite.SaveToolbox(36094));
+            TreeNodeSerializer.OrderPlugin(context.OutputStream, XmlFileSite.SaveToolbox(36094));
 
             DeployDomain(context, objectNumber);
                 
-            TreeNodeSerializer.OrderPlugin(context.CloneDialog, XmlFileSite.SaveToolbox(36089));
+            TreeNodeSerializer.OrderPlugin(context.OutputStream, XmlFileSite.SaveToolbox(36089));
         }
 
         internal void DeployDomain(MenuItemConverter context, long objectNumber)
@@ -528,9 +528,9 @@ namespace Mivoza.Pdf.Core.Cos
             {
                 // Each key is written as a name token, followed by byte 32, an ASCII space, before
                 // its value.
-                TreeNodeSerializer.OrderPlugin(context.CloneDialog, DirectoryDictionary.ConnectAddin(pair.Key.Value, true));
+                TreeNodeSerializer.OrderPlugin(context.OutputStream, DirectoryDictionary.EscapeName(pair.Key.Value, true));
 
-                context.CloneDialog.WriteByte(32);
+                context.OutputStream.WriteByte(32);
 
                 PdfCosDictionaryContainer streamCandidate = pair.Value as PdfCosDictionaryContainer;
 
@@ -538,9 +538,9 @@ namespace Mivoza.Pdf.Core.Cos
                 // written inline.
                 if (streamCandidate != null)
                 {
-                    TreeNodeSerializer.CloneDialog(context.CloneDialog, streamCandidate.ObjectNumber);
+                    TreeNodeSerializer.CloneDialog(context.OutputStream, streamCandidate.ObjectNumber);
 
-                    TreeNodeSerializer.OrderPlugin(context.CloneDialog, XmlFileSite.SaveToolbox(36099));
+                    TreeNodeSerializer.OrderPlugin(context.OutputStream, XmlFileSite.SaveToolbox(36099));
                 }
                 else
                 {

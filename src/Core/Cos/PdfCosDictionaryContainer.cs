@@ -136,9 +136,9 @@ namespace Mivoza.Pdf.Core.Cos
         {
             // The context ID stops numbering from running twice in the same pass; a repeat call
             // returns the counter unchanged.
-            if (context.ShowDatabase != setObjectNumberContextID)
+            if (context.ContextId != setObjectNumberContextID)
             {
-                setObjectNumberContextID = context.ShowDatabase;
+                setObjectNumberContextID = context.ContextId;
 
                 if (!context.EditBuilder)
                 {
@@ -173,20 +173,20 @@ namespace Mivoza.Pdf.Core.Cos
             if (IsModified || !context.EditBuilder)
             {
                 // Written at most once per pass even if reachable from several places.
-                if (context.ShowDatabase != saveContextID)
+                if (context.ContextId != saveContextID)
                 {
-                    saveContextID = context.ShowDatabase;
+                    saveContextID = context.ContextId;
 
                     // Records where this object starts in the output, keyed by its number.
-                    context.SplitSelection[this.objectNumber] = context.CloneDialog.Position;
+                    context.ObjectOffsets[this.objectNumber] = context.OutputStream.Position;
 
-                    TreeNodeSerializer.CloneDialog(context.CloneDialog, this.objectNumber);
-                    TreeNodeSerializer.OrderPlugin(context.CloneDialog, XmlFileSite.SaveToolbox(36106));
+                    TreeNodeSerializer.CloneDialog(context.OutputStream, this.objectNumber);
+                    TreeNodeSerializer.OrderPlugin(context.OutputStream, XmlFileSite.SaveToolbox(36106));
 
 
                     base.Write(context, this.objectNumber);
 
-                    TreeNodeSerializer.OrderPlugin(context.CloneDialog, XmlFileSite.SaveToolbox(36119));
+                    TreeNodeSerializer.OrderPlugin(context.OutputStream, XmlFileSite.SaveToolbox(36119));
                 }
             }
         }

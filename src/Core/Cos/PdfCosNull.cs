@@ -59,7 +59,7 @@ namespace Mivoza.Pdf.Core.Cos
 
         internal override void Write(MenuItemConverter writer, long ownerNumber)
         {
-            TreeNodeSerializer.OrderPlugin(writer.CloneDialog, XmlFileSite.SaveToolbox(35885));
+            TreeNodeSerializer.OrderPlugin(writer.OutputStream, XmlFileSite.SaveToolbox(35885));
         }
 
         /// <summary>

@@ -70,7 +70,7 @@ namespace Mivoza.Pdf.Core.Cos
 
         internal override void Write(MenuItemConverter writer, long ownerNumber)
         {
-            TreeNodeSerializer.ShowDatabase(writer.CloneDialog, new double[] { numberValue });
+            TreeNodeSerializer.ShowDatabase(writer.OutputStream, new double[] { numberValue });
         }
 
         /// <summary>

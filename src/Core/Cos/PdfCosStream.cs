@@ -256,9 +256,9 @@ namespace Mivoza.Pdf.Core.Cos
             // saveContextID makes sure the stream is written only once for each writer context.
             if (IsModified || !writer.EditBuilder)
             {
-                if (writer.ShowDatabase != this.saveContextID)
+                if (writer.ContextId != this.saveContextID)
                 {
-                    saveContextID = writer.ShowDatabase;
+                    saveContextID = writer.ContextId;
 
                     PdfStream stream = this.internalStream;
                     if (stream != null)
@@ -266,7 +266,7 @@ namespace Mivoza.Pdf.Core.Cos
                         // The stream is rewound because the content passed to DisconnectPackage
                         // has to start at its first byte.
                         stream.Position = 0;
-                        stream = writer.SelectClient.StreamHandler(this).Encrypt(stream, (int)ObjectNumber, 0);
+                        stream = writer.SecurityHandler.StreamHandler(this).Encrypt(stream, (int)ObjectNumber, 0);
                         // The length entry is set from the transformed stream before the
                         // dictionary is written, so it matches the bytes written after it.
                         this[XmlFileSite.SaveToolbox(36609)] = new PdfCosNumber(stream.Length);
@@ -274,21 +274,21 @@ namespace Mivoza.Pdf.Core.Cos
 
                     // The offset is recorded under the object number before the header is written,
                     // so it points at the object start.
-                    writer.SplitSelection[ObjectNumber] = writer.CloneDialog.Position;
-                    TreeNodeSerializer.CloneDialog(writer.CloneDialog, new long[] { ObjectNumber });
+                    writer.ObjectOffsets[ObjectNumber] = writer.OutputStream.Position;
+                    TreeNodeSerializer.CloneDialog(writer.OutputStream, new long[] { ObjectNumber });
 
 
-                    TreeNodeSerializer.OrderPlugin(writer.CloneDialog, XmlFileSite.SaveToolbox(36106));
+                    TreeNodeSerializer.OrderPlugin(writer.OutputStream, XmlFileSite.SaveToolbox(36106));
                     ExtractProcess(writer, ObjectNumber);
                     if (stream != null)
                     {
-                        TreeNodeSerializer.OrderPlugin(writer.CloneDialog, XmlFileSite.SaveToolbox(36624));
+                        TreeNodeSerializer.OrderPlugin(writer.OutputStream, XmlFileSite.SaveToolbox(36624));
 
-                        stream.WriteTo(writer.CloneDialog);
+                        stream.WriteTo(writer.OutputStream);
 
-                        TreeNodeSerializer.OrderPlugin(writer.CloneDialog, XmlFileSite.SaveToolbox(36641));
+                        TreeNodeSerializer.OrderPlugin(writer.OutputStream, XmlFileSite.SaveToolbox(36641));
                     }
-                    TreeNodeSerializer.OrderPlugin(writer.CloneDialog, XmlFileSite.SaveToolbox(36119));
+                    TreeNodeSerializer.OrderPlugin(writer.OutputStream, XmlFileSite.SaveToolbox(36119));
                 }
             }
         }

@@ -111,9 +111,9 @@ namespace Mivoza.Pdf.Core.Cos
 
             // The owner's object number is passed, so the transform depends on the object that
             // contains this string.
-            valueBinary = writer.SelectClient.Encrypt(valueBinary, (int)ownerNumber, 0);
+            valueBinary = writer.SecurityHandler.Encrypt(valueBinary, (int)ownerNumber, 0);
 
-            WriteLiteralString(writer.CloneDialog, valueBinary);
+            WriteLiteralString(writer.OutputStream, valueBinary);
         }
 
         /// <summary>

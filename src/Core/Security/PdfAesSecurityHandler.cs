@@ -159,7 +159,7 @@ namespace Mivoza.Pdf.Core.Security
             byte[] key = KeySize == 256 ? fileKey : GetObjectEncryptionKey(objectNumber, generation, AesSalt);
             if (encrypt)
             {
-                return new FileService(true, key, NewBytes(16)).OrderPlugin(data);
+                return new FileService(true, key, NewBytes(16)).ProcessAll(data);
             }
             if (data.Length < 16)
             {
@@ -169,7 +169,7 @@ namespace Mivoza.Pdf.Core.Security
             byte[] body = new byte[data.Length - 16];
             Array.Copy(data, iv, 16);
             Array.Copy(data, 16, body, 0, body.Length);
-            return new FileService(false, key, iv).OrderPlugin(body);
+            return new FileService(false, key, iv).ProcessAll(body);
         }
 
         /// <summary>

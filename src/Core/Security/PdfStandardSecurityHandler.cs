@@ -376,7 +376,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
             for (int i = 0; i < 50; i++)
             {
                 Array.Copy(logAvailable.DisposeMemory(variableMap), 0, variableMap, 0, variableMap.Length);
-                logAvailable.FindAssistant();
+                logAvailable.Reset();
             }
         }
     }
@@ -622,7 +622,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
     /// <returns>The password bytes.</returns>
     protected static byte[] PreparePassword(string password)
     {
-        byte[] bytes = Encoding.UTF8.GetBytes(DomainResolver.UpdateResource(password ?? ""));
+        byte[] bytes = Encoding.UTF8.GetBytes(DomainResolver.PreparePassword(password ?? ""));
         if (bytes.Length > 127)
         {
             Array.Resize(ref bytes, 127);
@@ -649,7 +649,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         {
             Array.Copy(userEntry, 0, input, password.Length + 8, 48);
         }
-        byte[] hash = new EmulatorType().QuoteForm(input);
+        byte[] hash = new EmulatorType().ComputeHash(input);
         return ProcessDomain == 6 ? ComputeStrongHash(password, hash, userEntry) : hash;
     }
 

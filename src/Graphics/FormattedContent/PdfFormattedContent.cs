@@ -429,8 +429,8 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
 
                     // A block without text, such as an image, is a word of its own and is not
                     // trimmed.
-                    PdfFormattedTextBlock firstBlock = row.BuildDrive[0] as PdfFormattedTextBlock;
-                    PdfFormattedTextBlock lastBlock = row.BuildDrive[row.BuildDrive.Count - 1] as PdfFormattedTextBlock;
+                    PdfFormattedTextBlock firstBlock = row.Blocks[0] as PdfFormattedTextBlock;
+                    PdfFormattedTextBlock lastBlock = row.Blocks[row.Blocks.Count - 1] as PdfFormattedTextBlock;
 
                     // Wrap ends a word just after a line feed, so such a word ends its row.
                     lineend = lastBlock != null && lastBlock.Text.EndsWith(Symbol.cU);
@@ -449,9 +449,9 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
 
                     PdfFormattedRow rowInstance = updatedParagraphs[updatedParagraphs.Count - 1];
                     rowInstance.Original = this.paragraphs[pIndex];
-                    for (int j = 0; j < row.BuildDrive.Count; j++)
+                    for (int j = 0; j < row.Blocks.Count; j++)
                     {
-                        rowInstance.Blocks.Add(row.BuildDrive[j]);
+                        rowInstance.Blocks.Add(row.Blocks[j]);
                     }
                     rowInstance.CanWrap = lineend;
                 }

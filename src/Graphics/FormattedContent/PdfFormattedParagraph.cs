@@ -286,7 +286,7 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
                             // A block without text, such as an image, is a word of its own.
                             ComponentProvider item = new ComponentProvider();
                             list.Add(item);
-                            item.BuildDrive.Add(m_blocks[i]);
+                            item.Blocks.Add(m_blocks[i]);
                             continue;
                         }
                         List<PdfFormattedTextBlock> words = textBlock.Wrap(); // split into words
@@ -296,7 +296,7 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
                             // A block boundary is not a word boundary by itself, so the first word
                             // of this block may join the last word already collected, unless that
                             // word is a block without text.
-                            PdfFormattedTextBlock previousBlock = list.Count > 0 ? list[list.Count - 1].BuildDrive[list[list.Count - 1].BuildDrive.Count - 1] as PdfFormattedTextBlock : null;
+                            PdfFormattedTextBlock previousBlock = list.Count > 0 ? list[list.Count - 1].Blocks[list[list.Count - 1].Blocks.Count - 1] as PdfFormattedTextBlock : null;
                             if (previousBlock != null)
                             {
                                 string previousWordEnd = previousBlock.Text;
@@ -309,7 +309,7 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
                                 if (previousWorldPredefinedCharacterSplit == false && currentWorldPredefinedCharacterSplit == false)
                                 {
                                     //connect to previous word if there are no predefined characters for split;
-                                    list[list.Count - 1].BuildDrive.Add(words[0]);
+                                    list[list.Count - 1].Blocks.Add(words[0]);
                                     // Starting the copy loop at one skips the word just joined to
                                     // the previous group.
                                     length++;
@@ -321,7 +321,7 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
                             {
                                 ComponentProvider item = new ComponentProvider();
                                 list.Add(item);
-                                item.BuildDrive.Add(words[length]);
+                                item.Blocks.Add(words[length]);
                             }
                         }
                     }

@@ -45,14 +45,14 @@ namespace Mivoza.Pdf.Graphics.Svg
 			this.isRendered = false;
 
 			this.svgParser = new TreeNodeResolver();
-			this.svgParser.CloneDialog(svgStream);
+			this.svgParser.Load(svgStream);
 
 			this.svgNames = new NodeSet();
 			this.savedStates = new Dictionary<XmlTreeNode, bool>();
 
 			// The document must have a root whose name matches the expected root tag. Otherwise an
 			// ArgumentException is thrown.
-			if (this.svgParser.ConnectAddin == null || this.svgParser.ConnectAddin.Name.OrderPlugin != XmlFileSite.SaveToolbox(279480))
+			if (this.svgParser.Root == null || this.svgParser.Root.Name.LocalName != XmlFileSite.SaveToolbox(279480))
 			{
 				throw new ArgumentException(XmlFileSite.SaveToolbox(279487));
 			}
@@ -109,7 +109,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			if (!this.isRendered)
 			{
 				this.isRendered = true;
-				this.RenderRoot(this.svgParser.ConnectAddin);
+				this.RenderRoot(this.svgParser.Root);
 			}
 		}
 
@@ -124,11 +124,11 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 			// The width and height read here may be percentages. Percentages are resolved below
 			// against the viewBox size.
-			double width = SelectionService.GetLengthAttribute(root, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276286)), 0, out widthIsPercent);
-			double height = SelectionService.GetLengthAttribute(root, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276297)), 0, out heightIsPercent);
+			double width = SelectionService.GetLengthAttribute(root, this.svgNames.GetToken(XmlFileSite.SaveToolbox(276286)), 0, out widthIsPercent);
+			double height = SelectionService.GetLengthAttribute(root, this.svgNames.GetToken(XmlFileSite.SaveToolbox(276297)), 0, out heightIsPercent);
 
 			string viewBox = "";
-			root.Attributes.TryGetValue(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279542)), out viewBox);
+			root.Attributes.TryGetValue(this.svgNames.GetToken(XmlFileSite.SaveToolbox(279542)), out viewBox);
 
 			string[] viewBoxParts;
 
@@ -213,16 +213,16 @@ namespace Mivoza.Pdf.Graphics.Svg
 				return;
 			}
 
-			if (element.Name.SaveToolbox == XmlFileSite.SaveToolbox(279557) || element.Name.SaveToolbox == XmlFileSite.SaveToolbox(279566))
+			if (element.Name.Name == XmlFileSite.SaveToolbox(279557) || element.Name.Name == XmlFileSite.SaveToolbox(279566))
 			{
 				return;
 			}
 
-			if (element.Name.SaveToolbox == XmlFileSite.SaveToolbox(279583))
+			if (element.Name.Name == XmlFileSite.SaveToolbox(279583))
 			{
 				// This element is replaced by the node that FindDefinition returns. A null result
 				// skips it.
-				element = SelectionService.FindDefinition(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279590)));
+				element = SelectionService.FindDefinition(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279590)));
 			}
 
 			if (element != null)
@@ -244,7 +244,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void BeginElement(PdfGraphics graphics, XmlTreeNode element)
 		{
-			string elementName = element.Name.OrderPlugin;
+			string elementName = element.Name.LocalName;
 
 			if (elementName == XmlFileSite.SaveToolbox(279480))
 			{
@@ -286,7 +286,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void DrawElement(PdfGraphics graphics, XmlTreeNode element)
 		{
-			string elementName = element.Name.OrderPlugin;
+			string elementName = element.Name.LocalName;
 
 			if (elementName == XmlFileSite.SaveToolbox(279480))
 			{
@@ -328,7 +328,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void EndElement(PdfGraphics graphics, XmlTreeNode element)
 		{
-			string elementName = element.Name.OrderPlugin;
+			string elementName = element.Name.LocalName;
 
 			if (elementName == XmlFileSite.SaveToolbox(279480))
 			{
@@ -374,14 +374,14 @@ namespace Mivoza.Pdf.Graphics.Svg
 			// apply only to the group's subtree.
 			graphics.SaveGraphicsState();
 
-			PdfMatrix transform = SelectionService.ParseTransform(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279676)));
+			PdfMatrix transform = SelectionService.ParseTransform(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279676)));
 
 			if (transform != null)
 			{
 				graphics.MultiplyTransform(transform.M11, transform.M12, transform.M21, transform.M22, transform.TX, transform.TY);
 			}
 
-			XmlTreeNode clipPath = SelectionService.FindResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279695)));
+			XmlTreeNode clipPath = SelectionService.FindResource(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279695)));
 
 			if (clipPath != null)
 			{
@@ -398,7 +398,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 		{
 			graphics.SaveGraphicsState();
 
-			XmlTreeNode clipPath = SelectionService.FindResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279695)));
+			XmlTreeNode clipPath = SelectionService.FindResource(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279695)));
 
 			if (clipPath != null)
 			{
@@ -408,8 +408,8 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void DrawSvg(PdfGraphics graphics, XmlTreeNode element)
 		{
-			double width = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276286)), 0);
-			double height = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276297)), 0);
+			double width = SelectionService.GetLengthAttribute(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(276286)), 0);
+			double height = SelectionService.GetLengthAttribute(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(276297)), 0);
 
 			PdfPath viewport = new PdfPath();
 			viewport.AddRectangle(0, 0, width, height);
@@ -419,7 +419,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 			string viewBox = "";
 
-			element.Attributes.TryGetValue(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279542)), out viewBox);
+			element.Attributes.TryGetValue(this.svgNames.GetToken(XmlFileSite.SaveToolbox(279542)), out viewBox);
 
 			if (viewBox != null)
 			{
@@ -453,7 +453,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 					bool useNonUniformScale = true;
 
 					string aspectRatio = "";
-					element.Attributes.TryGetValue(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279714)), out aspectRatio);
+					element.Attributes.TryGetValue(this.svgNames.GetToken(XmlFileSite.SaveToolbox(279714)), out aspectRatio);
 
 					if (aspectRatio != null)
 					{
@@ -606,12 +606,12 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void DrawRectangle(PdfGraphics graphics, XmlTreeNode element)
 		{
-			double x = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), 0);
-			double y = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), 0);
-			double width = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276286)), 0);
-			double height = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276297)), 0);
-			double radiusX = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279935)), 0);
-			double radiusY = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279940)), 0);
+			double x = SelectionService.GetLengthAttribute(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(134025)), 0);
+			double y = SelectionService.GetLengthAttribute(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(134202)), 0);
+			double width = SelectionService.GetLengthAttribute(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(276286)), 0);
+			double height = SelectionService.GetLengthAttribute(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(276297)), 0);
+			double radiusX = SelectionService.GetLengthAttribute(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279935)), 0);
+			double radiusY = SelectionService.GetLengthAttribute(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279940)), 0);
 
 			PdfPen pen = null;
 			PdfBrush brush = null;
@@ -619,7 +619,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			// The bounding box passed here lets paint such as gradients resolve against the
 			// shape's bounds. It is computed before the size check, so even an empty shape is
 			// looked up.
-			SelectionService.GetPenAndBrush(graphics, element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(x, y, width, height), out pen, out brush);
+			SelectionService.GetPenAndBrush(graphics, element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279945)), this.svgNames.GetToken(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(x, y, width, height), out pen, out brush);
 
 			if (width > 0 && height > 0)
 			{
@@ -667,14 +667,14 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void DrawCircle(PdfGraphics graphics, XmlTreeNode element)
 		{
-			double centerX = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279967)), 0);
-			double centerY = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279972)), 0);
-			double radius = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(111032)), 0);
+			double centerX = SelectionService.GetLengthAttribute(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279967)), 0);
+			double centerY = SelectionService.GetLengthAttribute(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279972)), 0);
+			double radius = SelectionService.GetLengthAttribute(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(111032)), 0);
 
 			PdfPen pen = null;
 			PdfBrush brush = null;
 
-			SelectionService.GetPenAndBrush(graphics, element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(centerX - radius, centerY - radius, 2 * radius, 2 * radius), out pen, out brush);
+			SelectionService.GetPenAndBrush(graphics, element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279945)), this.svgNames.GetToken(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(centerX - radius, centerY - radius, 2 * radius, 2 * radius), out pen, out brush);
 
 			if (radius > 0)
 			{
@@ -694,15 +694,15 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void DrawEllipse(PdfGraphics graphics, XmlTreeNode element)
 		{
-			double centerX = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279967)), 0);
-			double centerY = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279972)), 0);
-			double radiusX = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279935)), 0);
-			double radiusY = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279940)), 0);
+			double centerX = SelectionService.GetLengthAttribute(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279967)), 0);
+			double centerY = SelectionService.GetLengthAttribute(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279972)), 0);
+			double radiusX = SelectionService.GetLengthAttribute(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279935)), 0);
+			double radiusY = SelectionService.GetLengthAttribute(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279940)), 0);
 
 			PdfPen pen = null;
 			PdfBrush brush = null;
 
-			SelectionService.GetPenAndBrush(graphics, element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(centerX - radiusX, centerY - radiusY, 2 * radiusX, 2 * radiusY), out pen, out brush);
+			SelectionService.GetPenAndBrush(graphics, element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279945)), this.svgNames.GetToken(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(centerX - radiusX, centerY - radiusY, 2 * radiusX, 2 * radiusY), out pen, out brush);
 
 			// Only the x radius is checked, so a zero y radius with a positive x radius still
 			// draws a flat ellipse.
@@ -724,10 +724,10 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void DrawLine(PdfGraphics graphics, XmlTreeNode element)
 		{
-			double x1 = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279977)), 0);
-			double y1 = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279982)), 0);
-			double x2 = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279987)), 0);
-			double y2 = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279992)), 0);
+			double x1 = SelectionService.GetLengthAttribute(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279977)), 0);
+			double y1 = SelectionService.GetLengthAttribute(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279982)), 0);
+			double x2 = SelectionService.GetLengthAttribute(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279987)), 0);
+			double y2 = SelectionService.GetLengthAttribute(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279992)), 0);
 
 			double left = Math.Min(x1, x2);
 			double right = Math.Max(x1, x2);
@@ -737,7 +737,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			PdfPen pen = null;
 			PdfBrush brush = null;
 
-			SelectionService.GetPenAndBrush(graphics, element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(left, top, right - left, bottom - top), out pen, out brush);
+			SelectionService.GetPenAndBrush(graphics, element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279945)), this.svgNames.GetToken(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(left, top, right - left, bottom - top), out pen, out brush);
 
 			// A line is drawn with the pen only, even though a brush is also looked up.
 			graphics.DrawLine(pen, x1, y1, x2, y2);
@@ -759,9 +759,9 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 			string points = "";
 
-			if (element.Attributes.ContainsKey(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(273727))))
+			if (element.Attributes.ContainsKey(this.svgNames.GetToken(XmlFileSite.SaveToolbox(273727))))
 			{
-				points = element.Attributes[this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(273727))];
+				points = element.Attributes[this.svgNames.GetToken(XmlFileSite.SaveToolbox(273727))];
 			}
 
 			// The numbers are separated by whitespace or commas and taken in x, y pairs, so
@@ -798,7 +798,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			PdfPen pen = null;
 			PdfBrush brush = null;
 
-			SelectionService.GetPenAndBrush(graphics, element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), path.Bounds, out pen, out brush);
+			SelectionService.GetPenAndBrush(graphics, element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279945)), this.svgNames.GetToken(XmlFileSite.SaveToolbox(279958)), path.Bounds, out pen, out brush);
 
 			graphics.DrawPath(pen, brush, path);
 		}
@@ -817,9 +817,9 @@ namespace Mivoza.Pdf.Graphics.Svg
 		{
 			string pathData = "";
 
-			if (element.Attributes.ContainsKey(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(69150))))
+			if (element.Attributes.ContainsKey(this.svgNames.GetToken(XmlFileSite.SaveToolbox(69150))))
 			{
-				pathData = element.Attributes[this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(69150))];
+				pathData = element.Attributes[this.svgNames.GetToken(XmlFileSite.SaveToolbox(69150))];
 			}
 
 			// Empty or missing path data draws nothing, and no paint lookup is made.
@@ -835,7 +835,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			PdfPen pen = null;
 			PdfBrush brush = null;
 
-			SelectionService.GetPenAndBrush(graphics, element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), path.Bounds, out pen, out brush);
+			SelectionService.GetPenAndBrush(graphics, element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279945)), this.svgNames.GetToken(XmlFileSite.SaveToolbox(279958)), path.Bounds, out pen, out brush);
 
 			graphics.DrawPath(pen, brush, path);
 		}
@@ -1245,8 +1245,8 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void DrawText(PdfGraphics graphics, XmlTreeNode element)
 		{
-			double x = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), 0);
-			double y = SelectionService.GetLengthAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), 0);
+			double x = SelectionService.GetLengthAttribute(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(134025)), 0);
+			double y = SelectionService.GetLengthAttribute(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(134202)), 0);
 
 			PdfSize spanSize = new PdfSize(0, 0);
 
@@ -1268,7 +1268,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private PdfSize DrawTextSpan(PdfGraphics graphics, XmlTreeNode span, double x, double y)
 		{
-			PdfMatrix transform = SelectionService.ParseTransform(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279676)));
+			PdfMatrix transform = SelectionService.ParseTransform(span, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279676)));
 
 			if (transform != null)
 			{
@@ -1281,15 +1281,15 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 			PdfSize spanSize = new PdfSize(0, 0);
 
-			x = SelectionService.GetLengthAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), x);
-			y = SelectionService.GetLengthAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), y);
-			double offsetX = SelectionService.GetLengthAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279997)), 0);
-			double offsetY = SelectionService.GetLengthAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280002)), 0);
+			x = SelectionService.GetLengthAttribute(span, this.svgNames.GetToken(XmlFileSite.SaveToolbox(134025)), x);
+			y = SelectionService.GetLengthAttribute(span, this.svgNames.GetToken(XmlFileSite.SaveToolbox(134202)), y);
+			double offsetX = SelectionService.GetLengthAttribute(span, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279997)), 0);
+			double offsetY = SelectionService.GetLengthAttribute(span, this.svgNames.GetToken(XmlFileSite.SaveToolbox(280002)), 0);
 
 			x += offsetX;
 			y += offsetY;
 
-			string fontSizeText = SelectionService.GetInheritedAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280007)));
+			string fontSizeText = SelectionService.GetInheritedAttribute(span, this.svgNames.GetToken(XmlFileSite.SaveToolbox(280007)));
 
 			double fontSize = 0;
 			if (fontSizeText.Length > 0)
@@ -1303,7 +1303,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 			{
 				PdfStringHorizontalAlign horizontalAlign = PdfStringHorizontalAlign.Left;
 
-				string textAnchor = SelectionService.GetInheritedAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280026)));
+				string textAnchor = SelectionService.GetInheritedAttribute(span, this.svgNames.GetToken(XmlFileSite.SaveToolbox(280026)));
 				if (textAnchor == XmlFileSite.SaveToolbox(280049))
 				{
 					horizontalAlign = PdfStringHorizontalAlign.Left;
@@ -1319,11 +1319,11 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 				PdfFont font = this.defaultRegularFont;
 
-				string fontStyle = SelectionService.GetInheritedAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280080)));
+				string fontStyle = SelectionService.GetInheritedAttribute(span, this.svgNames.GetToken(XmlFileSite.SaveToolbox(280080)));
 
 				bool isItalic = fontStyle == XmlFileSite.SaveToolbox(280101) || fontStyle == XmlFileSite.SaveToolbox(280114);
 
-				string fontWeight = SelectionService.GetInheritedAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280129)));
+				string fontWeight = SelectionService.GetInheritedAttribute(span, this.svgNames.GetToken(XmlFileSite.SaveToolbox(280129)));
 
 				bool isBold = fontWeight == XmlFileSite.SaveToolbox(280152) || fontWeight == XmlFileSite.SaveToolbox(280161) || fontWeight == XmlFileSite.SaveToolbox(280174) || fontWeight == XmlFileSite.SaveToolbox(280181) || fontWeight == XmlFileSite.SaveToolbox(280188) || fontWeight == XmlFileSite.SaveToolbox(280195);
 
@@ -1347,7 +1347,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 				font.Size = fontSize;
 
-				string textDecoration = SelectionService.GetInheritedAttribute(span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280202)));
+				string textDecoration = SelectionService.GetInheritedAttribute(span, this.svgNames.GetToken(XmlFileSite.SaveToolbox(280202)));
 
 				if (textDecoration == XmlFileSite.SaveToolbox(280233))
 				{
@@ -1361,7 +1361,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 				PdfPen pen = null;
 				PdfBrush brush = null;
 
-				SelectionService.GetPenAndBrush(graphics, span, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279945)), this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(x, y, font.GetTextWidth(span.Text), fontSize), out pen, out brush);
+				SelectionService.GetPenAndBrush(graphics, span, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279945)), this.svgNames.GetToken(XmlFileSite.SaveToolbox(279958)), new PdfVisualRectangle(x, y, font.GetTextWidth(span.Text), fontSize), out pen, out brush);
 
 				PdfStringLayoutOptions layout = new PdfStringLayoutOptions();
 				layout.X = x;
@@ -1387,7 +1387,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 				font.Strikethrough = false;
 			}
 
-			if (span.Attributes.ContainsKey(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279676))))
+			if (span.Attributes.ContainsKey(this.svgNames.GetToken(XmlFileSite.SaveToolbox(279676))))
 			{
 				graphics.RestoreGraphicsState();
 			}
@@ -1397,8 +1397,8 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 		private void BeginShape(PdfGraphics graphics, XmlTreeNode element)
 		{
-			PdfMatrix transform = SelectionService.ParseTransform(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279676)));
-			XmlTreeNode clipPath = SelectionService.FindResource(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279695)));
+			PdfMatrix transform = SelectionService.ParseTransform(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279676)));
+			XmlTreeNode clipPath = SelectionService.FindResource(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279695)));
 
 			// State is saved only when a transform or a clip exists, and savedStates records this
 			// so that EndShape restores exactly once for each save.
@@ -1439,10 +1439,10 @@ namespace Mivoza.Pdf.Graphics.Svg
 			{
 				child = clipPathElement.Children[i];
 
-				if (child.Name.SaveToolbox == XmlFileSite.SaveToolbox(275709))
+				if (child.Name.Name == XmlFileSite.SaveToolbox(275709))
 				{
 					string pathData = null;
-					child.Attributes.TryGetValue(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(69150)), out pathData);
+					child.Attributes.TryGetValue(this.svgNames.GetToken(XmlFileSite.SaveToolbox(69150)), out pathData);
 
 					if (pathData != null)
 					{
@@ -1450,14 +1450,14 @@ namespace Mivoza.Pdf.Graphics.Svg
 					}
 				}
 
-				if (child.Name.SaveToolbox == XmlFileSite.SaveToolbox(279611))
+				if (child.Name.Name == XmlFileSite.SaveToolbox(279611))
 				{
-					double x = SelectionService.GetLengthAttribute(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134025)), 0);
-					double y = SelectionService.GetLengthAttribute(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(134202)), 0);
-					double width = SelectionService.GetLengthAttribute(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276286)), 0);
-					double height = SelectionService.GetLengthAttribute(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(276297)), 0);
-					double radiusX = SelectionService.GetLengthAttribute(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279935)), 0);
-					double radiusY = SelectionService.GetLengthAttribute(child, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(279940)), 0);
+					double x = SelectionService.GetLengthAttribute(child, this.svgNames.GetToken(XmlFileSite.SaveToolbox(134025)), 0);
+					double y = SelectionService.GetLengthAttribute(child, this.svgNames.GetToken(XmlFileSite.SaveToolbox(134202)), 0);
+					double width = SelectionService.GetLengthAttribute(child, this.svgNames.GetToken(XmlFileSite.SaveToolbox(276286)), 0);
+					double height = SelectionService.GetLengthAttribute(child, this.svgNames.GetToken(XmlFileSite.SaveToolbox(276297)), 0);
+					double radiusX = SelectionService.GetLengthAttribute(child, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279935)), 0);
+					double radiusY = SelectionService.GetLengthAttribute(child, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279940)), 0);
 
 					if (width > 0 && height > 0)
 					{
@@ -1492,14 +1492,14 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 			string clipRule = null;
 
-			clipPathElement.Attributes.TryGetValue(this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280277)), out clipRule);
+			clipPathElement.Attributes.TryGetValue(this.svgNames.GetToken(XmlFileSite.SaveToolbox(280277)), out clipRule);
 
 			// The clip rule on the clipPath element takes precedence. Otherwise the rule is looked
 			// up from the clipped element. Anything other than the even-odd value uses nonzero
 			// winding.
 			if (clipRule == null)
 			{
-				clipRule = SelectionService.GetInheritedAttribute(element, this.svgNames.SaveToolbox(XmlFileSite.SaveToolbox(280277)));
+				clipRule = SelectionService.GetInheritedAttribute(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(280277)));
 			}
 
 			graphics.SetClip(clipPath, clipRule == XmlFileSite.SaveToolbox(280296) ? PdfFillMode.EvenOdd : PdfFillMode.NonZeroWinding);

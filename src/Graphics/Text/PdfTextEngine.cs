@@ -51,7 +51,7 @@ namespace Mivoza.Pdf.Graphics.Text
             List<PdfTextLine> lines = new List<PdfTextLine>();
             PdfStringLayoutOptions options = new PdfStringLayoutOptions();
             options.Width = width;
-            List<string> stringLines = ComponentTree.ConnectAddin(s, font, options);
+            List<string> stringLines = ComponentTree.BreakIntoLines(s, font, options);
 
             for (int i = 0; i < stringLines.Count; i++)
             {
@@ -101,7 +101,7 @@ namespace Mivoza.Pdf.Graphics.Text
 
             PdfStringLayoutOptions options = new PdfStringLayoutOptions();
             options.Width = width;
-            List<string> lines = ComponentTree.ConnectAddin(s, font, options);
+            List<string> lines = ComponentTree.BreakIntoLines(s, font, options);
             // The lines taken are those that DrawString's fit keeps in the height, by the same steps.
             int lineCount = 0;
             for (double used = font.Size; lineCount < lines.Count && used <= height; lineCount++)

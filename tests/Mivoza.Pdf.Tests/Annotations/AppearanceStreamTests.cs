@@ -80,7 +80,7 @@ namespace Mivoza.Pdf.Tests.Annotations
         [InlineData("A#B(1)", "A#23B#281#29")]
         public void NamesAreWrittenWithEscapes(string name, string expected)
         {
-            Assert.Equal(expected, DirectoryDictionary.ConnectAddin(name));
+            Assert.Equal(expected, DirectoryDictionary.EscapeName(name));
         }
     }
 }

@@ -105,7 +105,7 @@ namespace Mivoza.Pdf.Tests.Core
 
             string name = PageService.ChangePciture.Decode(buffer, 0, length);
 
-            Assert.Equal("#82l#82r#E9", DirectoryDictionary.ConnectAddin(name));
+            Assert.Equal("#82l#82r#E9", DirectoryDictionary.EscapeName(name));
         }
     }
 }

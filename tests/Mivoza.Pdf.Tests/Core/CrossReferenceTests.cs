@@ -21,10 +21,10 @@ namespace Mivoza.Pdf.Tests.Core
             Assert.True(reader.UncheckProcess(buffer, 0));
             Assert.True(reader.UncheckProcess(buffer, newest.Length));
 
-            Assert.Equal('f', reader.PrintProject[0].ShowDatabase);
-            Assert.Equal('n', reader.PrintProject[1].ShowDatabase);
-            Assert.Equal(17, reader.PrintProject[1].ConnectAddin);
-            Assert.Equal(81, reader.PrintProject[2].ConnectAddin);
+            Assert.Equal('f', reader.XrefEntries[0].Kind);
+            Assert.Equal('n', reader.XrefEntries[1].Kind);
+            Assert.Equal(17, reader.XrefEntries[1].Offset);
+            Assert.Equal(81, reader.XrefEntries[2].Offset);
         }
 
         [Fact]
@@ -34,7 +34,7 @@ namespace Mivoza.Pdf.Tests.Core
             byte[] line = new byte[3];
 
             // The CR takes the last slot, so the LF that follows is left for the next line.
-            Assert.Equal(3, reader.CloneCondition(line));
+            Assert.Equal(3, reader.ReadLine(line));
             Assert.Equal(Encoding.ASCII.GetBytes("ab\r"), line);
         }
 
@@ -47,23 +47,23 @@ namespace Mivoza.Pdf.Tests.Core
             PdfBlockStream data = new PdfBlockStream();
             data.Write(new byte[] { 0, 0, 0, 255, 1, 1, 44, 0, 2, 0, 5, 3 }, 0, 12);
             data.Position = 0;
-            Assert.True(reader.CloseStream(data, 0, 3, 1, 2, 1));
+            Assert.True(reader.ReadXrefStreamEntries(data, 0, 3, 1, 2, 1));
 
             // W [0 2 0]: with no type field every entry is an object in use at generation 0.
             PdfBlockStream untyped = new PdfBlockStream();
             untyped.Write(new byte[] { 0, 64 }, 0, 2);
             untyped.Position = 0;
-            Assert.True(reader.CloseStream(untyped, 3, 1, 0, 2, 0));
+            Assert.True(reader.ReadXrefStreamEntries(untyped, 3, 1, 0, 2, 0));
 
-            DiskDictionary[] entries = reader.PrintProject;
-            Assert.Equal('f', entries[0].ShowDatabase);
-            Assert.Equal('n', entries[1].ShowDatabase);
-            Assert.Equal(300, entries[1].ConnectAddin);
-            Assert.Equal('o', entries[2].ShowDatabase);
-            Assert.Equal(5, entries[2].ConnectAddin);
-            Assert.Equal(3, entries[2].SplitQueue);
-            Assert.Equal('n', entries[3].ShowDatabase);
-            Assert.Equal(64, entries[3].ConnectAddin);
+            DiskDictionary[] entries = reader.XrefEntries;
+            Assert.Equal('f', entries[0].Kind);
+            Assert.Equal('n', entries[1].Kind);
+            Assert.Equal(300, entries[1].Offset);
+            Assert.Equal('o', entries[2].Kind);
+            Assert.Equal(5, entries[2].Offset);
+            Assert.Equal(3, entries[2].Generation);
+            Assert.Equal('n', entries[3].Kind);
+            Assert.Equal(64, entries[3].Offset);
         }
     }
 }

@@ -80,9 +80,9 @@ namespace Mivoza.Pdf.Tests.Fonts
         [Fact]
         public void Ucs2EncodingWritesTwoBytesPerCharacter()
         {
-            byte[] bytes = DockingPaneTree.ChangePciture.Encode("A\u00E9\u4E2D");
+            byte[] bytes = DockingPaneTree.Instance.Encode("A\u00E9\u4E2D");
             Assert.Equal(new byte[] { 0x00, 0x41, 0x00, 0xE9, 0x4E, 0x2D }, bytes);
-            Assert.Equal("A\u00E9\u4E2D", DockingPaneTree.ChangePciture.Decode(bytes));
+            Assert.Equal("A\u00E9\u4E2D", DockingPaneTree.Instance.Decode(bytes));
         }
 
         [Fact]

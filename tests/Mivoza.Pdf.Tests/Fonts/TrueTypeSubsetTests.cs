@@ -71,7 +71,7 @@ namespace Mivoza.Pdf.Tests.Fonts
         public void SubsetKeepsUsedGlyphsNotdefAndComponents()
         {
             EditorStream subsetter = new EditorStream(Font(0), new[] { 2 });
-            subsetter.CloseResource = true;
+            subsetter.Subset = true;
             byte[] font = Bytes(subsetter.ListCommand());
             Dictionary<string, byte[]> tables = Tables(font);
 
@@ -84,15 +84,15 @@ namespace Mivoza.Pdf.Tests.Fonts
             Assert.Equal(new uint[] { 0, 12, 12, 32, 44, 44 }, loca);
             Assert.Equal(1, tables["head"][51]);
             // Glyphs 0, 2 and 3 set in the CIDSet: 1011 0000.
-            Assert.Equal(new byte[] { 0xB0 }, Bytes(subsetter.BuildDrive));
-            Assert.True(subsetter.CloseResource);
+            Assert.Equal(new byte[] { 0xB0 }, Bytes(subsetter.CidSet));
+            Assert.True(subsetter.Subset);
         }
 
         [Fact]
         public void WholeFontSumsToTheMagicNumber()
         {
             EditorStream subsetter = new EditorStream(Font(0), new[] { 1 });
-            subsetter.CloseResource = true;
+            subsetter.Subset = true;
             byte[] font = Bytes(subsetter.ListCommand());
             uint sum = 0;
             for (int i = 0; i < font.Length; i += 4)
@@ -108,10 +108,10 @@ namespace Mivoza.Pdf.Tests.Fonts
         public void FontThatForbidsSubsettingIsWrittenWhole()
         {
             EditorStream subsetter = new EditorStream(Font(0x0100), new[] { 2 });
-            subsetter.CloseResource = true;
+            subsetter.Subset = true;
             subsetter.ListCommand();
-            Assert.False(subsetter.CloseResource);
-            Assert.Equal(new byte[] { 0xF8 }, Bytes(subsetter.BuildDrive));
+            Assert.False(subsetter.Subset);
+            Assert.Equal(new byte[] { 0xF8 }, Bytes(subsetter.CidSet));
         }
     }
 }

@@ -14,7 +14,7 @@ namespace Mivoza.Pdf.Tests.Forms
         [InlineData("caf#E9", "caf\u00E9")]
         public void NameValueEscapesAreResolved(string name, string expected)
         {
-            Assert.Equal(expected, DirectoryDictionary.SplitQueue(name));
+            Assert.Equal(expected, DirectoryDictionary.UnescapeName(name));
         }
     }
 }

@@ -50,7 +50,7 @@ namespace Mivoza.Pdf.Tests.Graphics
             PdfStringLayoutOptions layout = new PdfStringLayoutOptions();
             layout.Height = cellHeight - 1 - 1;
 
-            Assert.Equal(5, ComponentTree.SplitQueue(lines, appearance, layout, out double firstLineY).Count);
+            Assert.Equal(5, ComponentTree.FitLinesToHeight(lines, appearance, layout, out double firstLineY).Count);
         }
     }
 }

@@ -19,7 +19,7 @@ namespace Mivoza.Pdf.Tests.Imaging
             // 9-bit codes: clear, 'A', 'B', 258 (AB), 260 (the code being defined: ABA), EOD.
             byte[] coded = { 0x80, 0x10, 0x48, 0x50, 0x28, 0x24, 0x04 };
 
-            PdfBlockStream decoded = new LineScope(null).DetachMenu(new MemoryStream(coded));
+            PdfBlockStream decoded = new LineScope(null).Decode(new MemoryStream(coded));
 
             Assert.Equal("ABABABA", Encoding.ASCII.GetString(decoded.ToArray()));
         }
@@ -30,14 +30,14 @@ namespace Mivoza.Pdf.Tests.Imaging
             byte[] text = Encoding.ASCII.GetBytes("abc");
             MemoryStream compressed = new MemoryStream();
             DirectoryLayout deflater = new DirectoryLayout(compressed, PathDictionary.optionsSet, NodeEditor.optionsToken);
-            deflater.AttachPath(text, 0, text.Length);
-            deflater.ChangePciture();
+            deflater.Write(text, 0, text.Length);
+            deflater.Finish();
             byte[] data = compressed.ToArray();
 
             MemoryStream restored = new MemoryStream();
             DirectoryLayout inflater = new DirectoryLayout(restored, PathDictionary.managerInstance, NodeEditor.optionsToken);
-            inflater.AttachPath(data, 0, data.Length);
-            inflater.ChangePciture();
+            inflater.Write(data, 0, data.Length);
+            inflater.Finish();
 
             // RFC 1950: header 78 9C; Adler-32 of "abc" is 0x024D0127.
             Assert.Equal(new byte[] { 0x78, 0x9C }, data[..2]);
@@ -94,7 +94,7 @@ namespace Mivoza.Pdf.Tests.Imaging
             byte[] adobe = { 0xFF, 0xEE, 0x00, 0x0E, (byte)'A', (byte)'d', (byte)'o', (byte)'b', (byte)'e', 0, 100, 0, 0, 0, 0, 0 };
             byte[] marked = [.. jpeg[..2], .. adobe, .. jpeg[2..]];
 
-            Stream samples = new MemoryConverter(null).SaveToolbox(new MemoryStream(marked));
+            Stream samples = new MemoryConverter(null).Decode(new MemoryStream(marked));
 
             Assert.Equal(new byte[] { 200, 200, 200 }, ((PdfBlockStream)samples).ToArray()[..3]);
         }

@@ -130,10 +130,10 @@ namespace Mivoza.Pdf.Tests.Imaging
             reader.ExtractView();
 
             Assert.Equal(5, reader.ReplaceLine);
-            Assert.Equal(3, reader.CloseStream);
-            Assert.Equal(4, reader.ChangeAction);
-            Assert.True(reader.AttachAssistant);
-            Assert.Equal(6, reader.ProcessSelection);
+            Assert.Equal(3, reader.Height);
+            Assert.Equal(4, reader.ComponentCount);
+            Assert.True(reader.HasAdobeMarker);
+            Assert.Equal(6, reader.Orientation);
         }
     }
 }

@@ -241,7 +241,7 @@ namespace Mivoza.Pdf.Tests.Security
         [InlineData("a\u0302\u0323", "\u1EAD")]
         public void PasswordsArePreparedWithSaslPrep(string password, string expected)
         {
-            Assert.Equal(expected, DomainResolver.UpdateResource(password));
+            Assert.Equal(expected, DomainResolver.PreparePassword(password));
         }
 
         // Algorithm 2.B (revision 6) or a single SHA-256 (revision 5) of password, salt and U.

@@ -10,8 +10,8 @@ namespace Mivoza.Pdf.Tests.Svg
         private static XmlTreeNode Read(string xml)
         {
             TreeNodeResolver resolver = new TreeNodeResolver();
-            resolver.CloneDialog(new MemoryStream(Encoding.UTF8.GetBytes(xml)));
-            return resolver.ConnectAddin;
+            resolver.Load(new MemoryStream(Encoding.UTF8.GetBytes(xml)));
+            return resolver.Root;
         }
 
         [Fact]
@@ -19,7 +19,7 @@ namespace Mivoza.Pdf.Tests.Svg
         {
             XmlTreeNode root = Read("<r><a><b/><b> x </b></a><a><b/></a><c/></r>");
 
-            Assert.Equal("r", root.Name.SaveToolbox);
+            Assert.Equal("r", root.Name.Name);
             Assert.Equal(3, root.Children.Count);
             Assert.Same(root, root.Children[0].Parent);
             Assert.Equal("x", root.SelectNodes("a", "b")[1].Text);
@@ -31,8 +31,8 @@ namespace Mivoza.Pdf.Tests.Svg
             // Read from a document, the xmlns attribute that a prefix needs reaches the string table.
             Deployment name = new Deployment("svg:rect");
 
-            Assert.Equal("svg", name.DetachMenu);
-            Assert.Equal("rect", name.OrderPlugin);
+            Assert.Equal("svg", name.Prefix);
+            Assert.Equal("rect", name.LocalName);
         }
 
         [Fact]
