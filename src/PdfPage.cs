@@ -504,7 +504,7 @@ namespace Mivoza.Pdf
 
         internal override void PrepareContent()
         {
-            PaneAttribute.QuoteForm(m_Graphics.ContentStream.InternalStream);
+            PaneAttribute.RestoreGraphicsState(m_Graphics.ContentStream.InternalStream);
         }
 
         internal override void CompleteContent()
@@ -515,7 +515,7 @@ namespace Mivoza.Pdf
             // the rotation.
             var pageTransform = m_CropBox != null ? m_CropBox : m_MediaBox;
 
-            PaneAttribute.ChangePciture(m_Graphics.ContentStream.InternalStream, pageTransform.LLX, pageTransform.LLY, pageTransform.URX, pageTransform.URY, Rotation);
+            PaneAttribute.WriteCoordinateTransform(m_Graphics.ContentStream.InternalStream, pageTransform.LLX, pageTransform.LLY, pageTransform.URX, pageTransform.URY, Rotation);
         }
 
         private void RemoveFormXObjects(PdfCosDictionary pageResourcesCos)

@@ -1013,7 +1013,7 @@ namespace Mivoza.Pdf.Annotations
 					// The angle comes from the form matrix and is mapped into 0..360. When it is
 					// within 0.1 degree of 90 or 270, the BBox axes run across the rectangle, so
 					// width and height are swapped in the ratios.
-					angleDegrees = PaneAttribute.SaveToolbox(apFormMatrix) * 180 / Math.PI;
+					angleDegrees = PaneAttribute.GetRotationAngle(apFormMatrix) * 180 / Math.PI;
 
 					if (angleDegrees < 0)
 					{

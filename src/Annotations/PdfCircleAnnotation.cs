@@ -264,7 +264,7 @@ namespace Mivoza.Pdf.Annotations
 
             appearanceStream[PdfNames.BBox] = new PdfCosArray(bBox);
 
-            double[] matrix = PaneAttribute.DetachMenu(bBox, adjustedRotation);
+            double[] matrix = PaneAttribute.CreateRotationMatrix(bBox, adjustedRotation);
 
             appearanceStream[PdfNames.Matrix] = new PdfCosArray(matrix);
 

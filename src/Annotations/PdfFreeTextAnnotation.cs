@@ -462,7 +462,7 @@ namespace Mivoza.Pdf.Annotations
             // width 200, height 50 and border 1 it is 1, 1, 198, 48.
             double[] borderWidths = DrawBorder(appearance, false);
             PaneAttribute.ExtractProcess(appearance.Graphics.ContentStream.InternalStream, borderWidths[0], borderWidths[1], width - borderWidths[0] - borderWidths[2], height - borderWidths[1] - borderWidths[3], 0);
-            PaneAttribute.DisconnectPackage(appearance.Graphics.ContentStream.InternalStream);
+            PaneAttribute.ClipNonZero(appearance.Graphics.ContentStream.InternalStream);
 
             PdfColor interiorColor = InteriorColor;
             if (interiorColor != null)
@@ -569,17 +569,17 @@ namespace Mivoza.Pdf.Annotations
             {
                 double width = targetAppearance.Width;
                 double height = targetAppearance.Height;
-                PaneAttribute.ConnectPath(targetAppearance.Graphics.ContentStream.InternalStream, borderWidth / 2, borderWidth / 2);
-                PaneAttribute.CloseAssembly(targetAppearance.Graphics.ContentStream.InternalStream, width - borderWidth / 2, borderWidth / 2);
-                PaneAttribute.CloseAssembly(targetAppearance.Graphics.ContentStream.InternalStream, width - borderWidth / 2, height - borderWidth / 2);
-                PaneAttribute.CloseAssembly(targetAppearance.Graphics.ContentStream.InternalStream, borderWidth / 2, height - borderWidth / 2);
-                PaneAttribute.CloneConnection(targetAppearance.Graphics.ContentStream.InternalStream);
+                PaneAttribute.MoveTo(targetAppearance.Graphics.ContentStream.InternalStream, borderWidth / 2, borderWidth / 2);
+                PaneAttribute.LineTo(targetAppearance.Graphics.ContentStream.InternalStream, width - borderWidth / 2, borderWidth / 2);
+                PaneAttribute.LineTo(targetAppearance.Graphics.ContentStream.InternalStream, width - borderWidth / 2, height - borderWidth / 2);
+                PaneAttribute.LineTo(targetAppearance.Graphics.ContentStream.InternalStream, borderWidth / 2, height - borderWidth / 2);
+                PaneAttribute.ClosePath(targetAppearance.Graphics.ContentStream.InternalStream);
                 PaneAttribute.DisableAction(targetAppearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace.EditBuilder);
                 // The colour components are written into the shared doubleBuffer before being
                 // passed on with their count.
                 int strokeBytesCount = borderColor.CopyComponents(doubleBuffer, 0);
                 PaneAttribute.ProcessDomain(targetAppearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace, doubleBuffer, 0, strokeBytesCount);
-                PaneAttribute.UncheckDatabase(targetAppearance.Graphics.ContentStream.InternalStream, borderWidth);
+                PaneAttribute.SetLineWidth(targetAppearance.Graphics.ContentStream.InternalStream, borderWidth);
                 PaneAttribute.ListCommand(targetAppearance.Graphics.ContentStream.InternalStream);
                 topBorderWidth = rightBorderWidth = bottomBorderWidth = leftBorderWidth = borderWidth;
             }
@@ -591,14 +591,14 @@ namespace Mivoza.Pdf.Annotations
         {
             double width = targetAppearance.Width;
             double height = targetAppearance.Height;
-            PaneAttribute.ConnectPath(targetAppearance.Graphics.ContentStream.InternalStream, 0, 0);
-            PaneAttribute.CloseAssembly(targetAppearance.Graphics.ContentStream.InternalStream, width, 0);
-            PaneAttribute.CloseAssembly(targetAppearance.Graphics.ContentStream.InternalStream, width, height);
-            PaneAttribute.CloseAssembly(targetAppearance.Graphics.ContentStream.InternalStream, 0, height);
-            PaneAttribute.CloneConnection(targetAppearance.Graphics.ContentStream.InternalStream);
-            PaneAttribute.InsertOutline(targetAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace.EditBuilder);
+            PaneAttribute.MoveTo(targetAppearance.Graphics.ContentStream.InternalStream, 0, 0);
+            PaneAttribute.LineTo(targetAppearance.Graphics.ContentStream.InternalStream, width, 0);
+            PaneAttribute.LineTo(targetAppearance.Graphics.ContentStream.InternalStream, width, height);
+            PaneAttribute.LineTo(targetAppearance.Graphics.ContentStream.InternalStream, 0, height);
+            PaneAttribute.ClosePath(targetAppearance.Graphics.ContentStream.InternalStream);
+            PaneAttribute.SetFillColorSpace(targetAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace.EditBuilder);
             int fillBytesCount = color.CopyComponents(doubleBuffer, 0);
-            PaneAttribute.UncheckFile(targetAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace, doubleBuffer, 0, fillBytesCount);
+            PaneAttribute.SetFillColor(targetAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace, doubleBuffer, 0, fillBytesCount);
             PaneAttribute.DeployFunction(targetAppearance.Graphics.ContentStream.InternalStream);
         }
     }

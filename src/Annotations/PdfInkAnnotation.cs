@@ -383,7 +383,7 @@ namespace Mivoza.Pdf.Annotations
 			double[] bbox = new double[] { 0, 0, width, height };
 
 			appearanceStream[PdfNames.BBox] = new PdfCosArray(bbox);
-			double[] matrix = PaneAttribute.DetachMenu(bbox, rotation);
+			double[] matrix = PaneAttribute.CreateRotationMatrix(bbox, rotation);
 
 			appearanceStream[PdfNames.Matrix] = new PdfCosArray(matrix);
 

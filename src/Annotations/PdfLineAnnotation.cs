@@ -519,7 +519,7 @@ namespace Mivoza.Pdf.Annotations
             // lower-left corner further down.
             double[] clippedRectangle = new double[] {0, 0, width, height};
             streamDictionary[PdfNames.BBox] = new PdfCosArray(clippedRectangle);
-            double[] affineTransform = PaneAttribute.DetachMenu(clippedRectangle, rotate);
+            double[] affineTransform = PaneAttribute.CreateRotationMatrix(clippedRectangle, rotate);
             streamDictionary[PdfNames.Matrix] = new PdfCosArray(affineTransform);
 
             double linewidth = LineWidth;

@@ -328,7 +328,7 @@ namespace Mivoza.Pdf.Annotations
 			var bbox = new[] { 0, 0, bboxWidth, bboxHeight };
 			appearanceCosStream[PdfNames.BBox] = new PdfCosArray(bbox);
 
-			var matrix = PaneAttribute.DetachMenu(bbox, r);
+			var matrix = PaneAttribute.CreateRotationMatrix(bbox, r);
 			appearanceCosStream[PdfNames.Matrix] = new PdfCosArray(matrix);
 			appearanceCosStream.InternalStream = new PdfBlockStream();
 

@@ -339,7 +339,7 @@ namespace Mivoza.Pdf.Annotations
             }
             double[] boundsSet = { 0, 0, w, h };
             drive[PdfNames.BBox] = new PdfCosArray(boundsSet);
-            double[] matrix = PaneAttribute.DetachMenu(boundsSet, rotation);
+            double[] matrix = PaneAttribute.CreateRotationMatrix(boundsSet, rotation);
             drive[PdfNames.Matrix] = new PdfCosArray(matrix);
             double borderStrokeWidth = this.LineWidth;
             // The index is 2 for stroke plus 1 for fill: 0 = nothing, 1 = fill, 2 = stroke, 3 =

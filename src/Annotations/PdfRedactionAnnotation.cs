@@ -294,7 +294,7 @@ namespace Mivoza.Pdf.Annotations
             normalAp[PdfNames.BBox] = new PdfCosArray(boundingBox);
             // The matrix comes from the box and the rotation, so the box must be final before this
             // call.
-            double[] matrix = PaneAttribute.DetachMenu(boundingBox, rotation);
+            double[] matrix = PaneAttribute.CreateRotationMatrix(boundingBox, rotation);
             normalAp[PdfNames.Matrix] = new PdfCosArray(matrix);
 
             normalAp.InternalStream = new PdfBlockStream();
@@ -371,7 +371,7 @@ namespace Mivoza.Pdf.Annotations
 
             double[] boundingBox = new double[4] { 0, 0, width, height };
             normalAp[PdfNames.BBox] = new PdfCosArray(boundingBox);
-            double[] matrix = PaneAttribute.DetachMenu(boundingBox, rotation);
+            double[] matrix = PaneAttribute.CreateRotationMatrix(boundingBox, rotation);
             normalAp[PdfNames.Matrix] = new PdfCosArray(matrix);
 
 

@@ -111,7 +111,7 @@ namespace Mivoza.Pdf.Annotations
 
             appearanceStreamContainer[PdfNames.BBox] = new PdfCosArray(BBox);
 
-            double[] matrix = PaneAttribute.DetachMenu(BBox, this.Rotation);
+            double[] matrix = PaneAttribute.CreateRotationMatrix(BBox, this.Rotation);
             appearanceStreamContainer[PdfNames.Matrix] = new PdfCosArray(matrix);
 
             // With no color, neither the frame nor the label is drawn and the stream is left
@@ -142,7 +142,7 @@ namespace Mivoza.Pdf.Annotations
                 // The label form is placed 4 units in and scaled to the box width less 8 and to
                 // the full box height; for example, an 80-wide box with a 40-wide label gives a
                 // scale of 1.8.
-                PaneAttribute.ChangeAction(appearanceStreamContainer.InternalStream, "/FormXObject", 4, 0, formXObject.Width, formXObject.Height, 0.0, (BBox[2] - 8) / formXObject.Width, (BBox[3]) / formXObject.Height, 1, 1);
+                PaneAttribute.DrawXObject(appearanceStreamContainer.InternalStream, "/FormXObject", 4, 0, formXObject.Width, formXObject.Height, 0.0, (BBox[2] - 8) / formXObject.Width, (BBox[3]) / formXObject.Height, 1, 1);
 
                 // Filter must be set together with the compressed data, or readers would take the
                 // compressed bytes as raw content.

@@ -25,10 +25,10 @@ namespace Mivoza.Pdf.Annotations
             renditionActionCache = new WindowToken();
             renditionActionCache.EditBuilder = this;
             renditionActionCache.ListResource = new MethodSerializer();
-            renditionActionCache.ListResource.ConnectAddin = new Toolbox();
-            renditionActionCache.ListResource.ConnectAddin.Data = new PdfCosFileSpecification();
-            renditionActionCache.ListResource.ConnectAddin.Data.EmbeddedFiles = new PdfCosEmbeddedFileDictionary();
-            renditionActionCache.ListResource.ConnectAddin.Data.EmbeddedFiles.EmbeddedFile = new PdfCosEmbeddedFile();
+            renditionActionCache.ListResource.Clip = new Toolbox();
+            renditionActionCache.ListResource.Clip.Data = new PdfCosFileSpecification();
+            renditionActionCache.ListResource.Clip.Data.EmbeddedFiles = new PdfCosEmbeddedFileDictionary();
+            renditionActionCache.ListResource.Clip.Data.EmbeddedFiles.EmbeddedFile = new PdfCosEmbeddedFile();
             this.CosDictionary[PdfNames.A] = renditionActionCache.CosDictionary;
         }
 
@@ -100,7 +100,7 @@ namespace Mivoza.Pdf.Annotations
                 byte[] payload = null;
                 if (this.renditionActionCache != null)
                 {
-                    payload = this.renditionActionCache.ListResource.ConnectAddin.Data.EmbeddedFiles.EmbeddedFile.Data;
+                    payload = this.renditionActionCache.ListResource.Clip.Data.EmbeddedFiles.EmbeddedFile.Data;
                 }
 
                 return payload;
@@ -113,7 +113,7 @@ namespace Mivoza.Pdf.Annotations
 
                 if (this.renditionActionCache != null)
                 {
-                    this.renditionActionCache.ListResource.ConnectAddin.Data.EmbeddedFiles.EmbeddedFile.Data = value;
+                    this.renditionActionCache.ListResource.Clip.Data.EmbeddedFiles.EmbeddedFile.Data = value;
                 }
             }
         }
@@ -128,7 +128,7 @@ namespace Mivoza.Pdf.Annotations
                 string mimeType = null;
                 if (this.renditionActionCache != null)
                 {
-                    mimeType = this.renditionActionCache.ListResource.ConnectAddin.Data.EmbeddedFiles.EmbeddedFile.MimeType;
+                    mimeType = this.renditionActionCache.ListResource.Clip.Data.EmbeddedFiles.EmbeddedFile.MimeType;
                 }
 
                 return mimeType;
@@ -141,8 +141,8 @@ namespace Mivoza.Pdf.Annotations
                 if (this.renditionActionCache != null)
                 {
                     // The clip content type and the embedded file MIME type are kept equal.
-                    this.renditionActionCache.ListResource.ConnectAddin.ConnectAddin = value;
-                    this.renditionActionCache.ListResource.ConnectAddin.Data.EmbeddedFiles.EmbeddedFile.MimeType = value;                       
+                    this.renditionActionCache.ListResource.Clip.ConnectAddin = value;
+                    this.renditionActionCache.ListResource.Clip.Data.EmbeddedFiles.EmbeddedFile.MimeType = value;                       
                 }
             }
         }
@@ -210,7 +210,7 @@ namespace Mivoza.Pdf.Annotations
                 bool showUserInterface = false;
                 if (this.renditionActionCache != null)
                 {
-                    showUserInterface = this.renditionActionCache.ListResource.SplitQueue;
+                    showUserInterface = this.renditionActionCache.ListResource.ShowControls;
                 }
 
                 return showUserInterface;
@@ -219,7 +219,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 if (this.renditionActionCache != null)
                 {
-                    this.renditionActionCache.ListResource.SplitQueue = value;
+                    this.renditionActionCache.ListResource.ShowControls = value;
                 }
             }
         }
@@ -237,7 +237,7 @@ namespace Mivoza.Pdf.Annotations
                 double duration = -1.0;
                 if (this.renditionActionCache != null)
                 {
-                    duration = this.renditionActionCache.ListResource.ShowDatabase;
+                    duration = this.renditionActionCache.ListResource.Duration;
                 }
 
                 return duration;
@@ -246,7 +246,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 if (this.renditionActionCache != null)
                 {
-                    this.renditionActionCache.ListResource.ShowDatabase = value;
+                    this.renditionActionCache.ListResource.Duration = value;
                 }                
             }
         }
@@ -303,7 +303,7 @@ namespace Mivoza.Pdf.Annotations
                 string movieFileName = "";
                 if (this.renditionActionCache != null)
                 {
-                    movieFileName = this.renditionActionCache.ListResource.ConnectAddin.Data.FileName;
+                    movieFileName = this.renditionActionCache.ListResource.Clip.Data.FileName;
                 }
 
                 return movieFileName;
@@ -319,9 +319,9 @@ namespace Mivoza.Pdf.Annotations
 
                     // The same name is written to the file specification, the rendition and the
                     // clip so that all three agree.
-                    this.renditionActionCache.ListResource.ConnectAddin.Data.FileName = fullFileName;
-                    this.renditionActionCache.ListResource.OrderPlugin = fullFileName;
-                    this.renditionActionCache.ListResource.ConnectAddin.Name = fullFileName;                            
+                    this.renditionActionCache.ListResource.Clip.Data.FileName = fullFileName;
+                    this.renditionActionCache.ListResource.Name = fullFileName;
+                    this.renditionActionCache.ListResource.Clip.Name = fullFileName;                            
                 }
             }
         }       

@@ -333,7 +333,7 @@ namespace Mivoza.Pdf.Annotations
             normalAppearanceStream[PdfNames.BBox] = new PdfCosArray(bbox);
 
             // The matrix maps the unrotated box onto the page rectangle for the given rotation.
-            double[] matrix = PaneAttribute.DetachMenu(bbox, rotation);
+            double[] matrix = PaneAttribute.CreateRotationMatrix(bbox, rotation);
 
             normalAppearanceStream[PdfNames.Matrix] = new PdfCosArray(matrix);
 

@@ -191,7 +191,7 @@ namespace Mivoza.Pdf.Annotations
 			appearanceStream[PdfNames.BBox] = new PdfCosArray(b);
 			// The matrix is derived from the box and rotation so the form maps back onto the
 			// annotation rectangle.
-			double[] m = PaneAttribute.DetachMenu(b, rotation);
+			double[] m = PaneAttribute.CreateRotationMatrix(b, rotation);
             appearanceStream[PdfNames.Matrix] = new PdfCosArray(m); 
 			appearanceStream.InternalStream = new PdfBlockStream();
 			// The graphics-state operators are written before any color or path so they govern

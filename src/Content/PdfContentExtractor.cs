@@ -125,7 +125,7 @@ namespace Mivoza.Pdf.Content
                 context.PdfContentExtractorStateGraphicsContext.Resources = this.page.ContentStreamContainer;
                 context.PdfContentExtractorStateGraphicsContext.ListResource = this.encodings;
                 context.PdfContentExtractorStateGraphicsContext.EditBuilder = includeImageData;
-                context.PdfContentExtractorStateGraphicsContext.AttachPath = keepGraphicContainers;
+                context.PdfContentExtractorStateGraphicsContext.KeepGraphicContainers = keepGraphicContainers;
 
                 parser.Context = context.PdfContentExtractorStateGraphicsContext;
 
@@ -303,7 +303,7 @@ namespace Mivoza.Pdf.Content
             {
                 var parser = new PartitionDesigner();
 
-                parser.BuildWindow = ocgName;
+                parser.OptionalContentGroupName = ocgName;
                 parser.Context = this.page.ContentStreamContainer;
 
                 for ( int i = 0; i < contentsArray.Length; i++ )

@@ -256,7 +256,7 @@ public class PdfFile
     if (contentArray != null)
     {
       PartitionDesigner designer = new PartitionDesigner();
-      designer.BuildWindow = ocgName;
+      designer.OptionalContentGroupName = ocgName;
       designer.Context = pageDictionary;
 
       for (int i = 0; i < contentArray.Length; i++)

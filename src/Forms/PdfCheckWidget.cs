@@ -818,8 +818,8 @@ namespace Mivoza.Pdf.Forms
                 // (Cross) and by filling (Circle, Diamond, Square) use the same colour.
                 int componentCount = color.CopyComponents(doubleBuffer, 0);
 
-                PaneAttribute.InsertOutline(annotationAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace.EditBuilder);
-                PaneAttribute.UncheckFile(annotationAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace, doubleBuffer, 0, componentCount);
+                PaneAttribute.SetFillColorSpace(annotationAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace.EditBuilder);
+                PaneAttribute.SetFillColor(annotationAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace, doubleBuffer, 0, componentCount);
                 PaneAttribute.DisableAction(annotationAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace.EditBuilder);
                 PaneAttribute.ProcessDomain(annotationAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace, doubleBuffer, 0, componentCount);
 
@@ -854,7 +854,7 @@ namespace Mivoza.Pdf.Forms
                         {
                             // A 1-point line width is used; the two diagonals run from corner to
                             // corner of the inset rectangle.
-                            PaneAttribute.UncheckDatabase(annotationAppearance.Graphics.ContentStream.InternalStream, 1);
+                            PaneAttribute.SetLineWidth(annotationAppearance.Graphics.ContentStream.InternalStream, 1);
 
                             PaneAttribute.DisposeMemory(annotationAppearance.Graphics.ContentStream.InternalStream, rect.LLX, rect.LLY, rect.URX, rect.URY);
                             PaneAttribute.DisposeMemory(annotationAppearance.Graphics.ContentStream.InternalStream, rect.LLX, rect.URY, rect.URX, rect.LLY);
@@ -866,10 +866,10 @@ namespace Mivoza.Pdf.Forms
                         {
                             // The diamond joins the midpoints of the four sides, starting at the
                             // left edge and going clockwise.
-                            PaneAttribute.ConnectPath(annotationAppearance.Graphics.ContentStream.InternalStream, rect.LLX, rect.LLY + rect.Height / 2);
-                            PaneAttribute.CloseAssembly(annotationAppearance.Graphics.ContentStream.InternalStream, rect.LLX + rect.Width / 2, rect.URY);
-                            PaneAttribute.CloseAssembly(annotationAppearance.Graphics.ContentStream.InternalStream, rect.URX, rect.LLY + rect.Height / 2);
-                            PaneAttribute.CloseAssembly(annotationAppearance.Graphics.ContentStream.InternalStream, rect.LLX + rect.Width / 2, rect.LLY);
+                            PaneAttribute.MoveTo(annotationAppearance.Graphics.ContentStream.InternalStream, rect.LLX, rect.LLY + rect.Height / 2);
+                            PaneAttribute.LineTo(annotationAppearance.Graphics.ContentStream.InternalStream, rect.LLX + rect.Width / 2, rect.URY);
+                            PaneAttribute.LineTo(annotationAppearance.Graphics.ContentStream.InternalStream, rect.URX, rect.LLY + rect.Height / 2);
+                            PaneAttribute.LineTo(annotationAppearance.Graphics.ContentStream.InternalStream, rect.LLX + rect.Width / 2, rect.LLY);
                             PaneAttribute.DeployFunction(annotationAppearance.Graphics.ContentStream.InternalStream);
                             break;
                         }
@@ -908,10 +908,10 @@ namespace Mivoza.Pdf.Forms
         /// <param name="height">height of the box.</param>
         private static void FillMark(System.IO.Stream stream, double[] points, double left, double top, double width, double height)
         {
-            PaneAttribute.ConnectPath(stream, left + points[0] * width, top + points[1] * height);
+            PaneAttribute.MoveTo(stream, left + points[0] * width, top + points[1] * height);
             for (int i = 2; i < points.Length; i += 2)
             {
-                PaneAttribute.CloseAssembly(stream, left + points[i] * width, top + points[i + 1] * height);
+                PaneAttribute.LineTo(stream, left + points[i] * width, top + points[i + 1] * height);
             }
             PaneAttribute.DeployFunction(stream);
         }

@@ -72,7 +72,7 @@ namespace Mivoza.Pdf.Forms
 			// The drawn area is inset by the padding on each side. For example, with a width of
 			// 100 and left and right padding of 2 each, the area is 96 wide.
 			PaneAttribute.ExtractProcess(appearance.Graphics.ContentStream.InternalStream, padding[0], padding[1], width - padding[0] - padding[2], height - padding[1] - padding[3], 0);
-			PaneAttribute.DisconnectPackage(appearance.Graphics.ContentStream.InternalStream);
+			PaneAttribute.ClipNonZero(appearance.Graphics.ContentStream.InternalStream);
 
 			// Text is drawn only when there is a font and a selection; otherwise only the
 			// background and border are drawn.

@@ -506,7 +506,7 @@ namespace Mivoza.Pdf.Forms
                 {
                     // A TrueType font used by a widget has this flag turned off before it is
                     // written into the resources.
-                    pdfTrueTypeFont.EnableGroup = false;
+                    pdfTrueTypeFont.Embedded = false;
                 }
 
                 // The current text colour is read back from the old default appearance before it
@@ -867,18 +867,18 @@ namespace Mivoza.Pdf.Forms
                 double appearanceHeight = appearance.Height;
 
                 // The fill covers the whole appearance box, from 0,0 to width,height.
-                PaneAttribute.ConnectPath(appearance.Graphics.ContentStream.InternalStream, 0, 0);
-                PaneAttribute.CloseAssembly(appearance.Graphics.ContentStream.InternalStream, appearanceWidth, 0);
-                PaneAttribute.CloseAssembly(appearance.Graphics.ContentStream.InternalStream, appearanceWidth, appearanceHeight);
-                PaneAttribute.CloseAssembly(appearance.Graphics.ContentStream.InternalStream, 0, appearanceHeight);
-                PaneAttribute.CloneConnection(appearance.Graphics.ContentStream.InternalStream);
+                PaneAttribute.MoveTo(appearance.Graphics.ContentStream.InternalStream, 0, 0);
+                PaneAttribute.LineTo(appearance.Graphics.ContentStream.InternalStream, appearanceWidth, 0);
+                PaneAttribute.LineTo(appearance.Graphics.ContentStream.InternalStream, appearanceWidth, appearanceHeight);
+                PaneAttribute.LineTo(appearance.Graphics.ContentStream.InternalStream, 0, appearanceHeight);
+                PaneAttribute.ClosePath(appearance.Graphics.ContentStream.InternalStream);
 
                 // The colour space is set before the colour components, so the fill uses the
                 // colour in its own space.
-                PaneAttribute.InsertOutline(appearance.Graphics.ContentStream.InternalStream, backgroundColor.ColorSpace.EditBuilder);
+                PaneAttribute.SetFillColorSpace(appearance.Graphics.ContentStream.InternalStream, backgroundColor.ColorSpace.EditBuilder);
 
                 int componentCount = backgroundColor.CopyComponents(doubleBuffer, 0);
-                PaneAttribute.UncheckFile(appearance.Graphics.ContentStream.InternalStream, backgroundColor.ColorSpace, doubleBuffer, 0, componentCount);
+                PaneAttribute.SetFillColor(appearance.Graphics.ContentStream.InternalStream, backgroundColor.ColorSpace, doubleBuffer, 0, componentCount);
 
                 PaneAttribute.DeployFunction(appearance.Graphics.ContentStream.InternalStream);
             }
@@ -908,18 +908,18 @@ namespace Mivoza.Pdf.Forms
                 // The stroke is centred on a path inset by half the width, so it stays inside the
                 // box. For example, a width of 2 on a 100 by 20 box gives a path from 1,1 to
                 // 99,19.
-                PaneAttribute.ConnectPath(appearance.Graphics.ContentStream.InternalStream, borderWidth / 2, borderWidth / 2);
-                PaneAttribute.CloseAssembly(appearance.Graphics.ContentStream.InternalStream, appearanceWidth - (borderWidth / 2), borderWidth / 2);
-                PaneAttribute.CloseAssembly(appearance.Graphics.ContentStream.InternalStream, appearanceWidth - (borderWidth / 2), appearanceHeight - (borderWidth / 2));
-                PaneAttribute.CloseAssembly(appearance.Graphics.ContentStream.InternalStream, borderWidth / 2, appearanceHeight - (borderWidth / 2));
-                PaneAttribute.CloneConnection(appearance.Graphics.ContentStream.InternalStream);
+                PaneAttribute.MoveTo(appearance.Graphics.ContentStream.InternalStream, borderWidth / 2, borderWidth / 2);
+                PaneAttribute.LineTo(appearance.Graphics.ContentStream.InternalStream, appearanceWidth - (borderWidth / 2), borderWidth / 2);
+                PaneAttribute.LineTo(appearance.Graphics.ContentStream.InternalStream, appearanceWidth - (borderWidth / 2), appearanceHeight - (borderWidth / 2));
+                PaneAttribute.LineTo(appearance.Graphics.ContentStream.InternalStream, borderWidth / 2, appearanceHeight - (borderWidth / 2));
+                PaneAttribute.ClosePath(appearance.Graphics.ContentStream.InternalStream);
 
                 PaneAttribute.DisableAction(appearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace.EditBuilder);
 
                 int componentCount = borderColor.CopyComponents(doubleBuffer, 0);
                 PaneAttribute.ProcessDomain(appearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace, doubleBuffer, 0, componentCount);
 
-                PaneAttribute.UncheckDatabase(appearance.Graphics.ContentStream.InternalStream, borderWidth);
+                PaneAttribute.SetLineWidth(appearance.Graphics.ContentStream.InternalStream, borderWidth);
                 PaneAttribute.ListCommand(appearance.Graphics.ContentStream.InternalStream);
 
                 // Content is inset by the full border width on every side, so text drawn later

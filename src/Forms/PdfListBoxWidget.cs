@@ -83,7 +83,7 @@ namespace Mivoza.Pdf.Forms
             PaneAttribute.ExtractProcess(appearance.Graphics.ContentStream.InternalStream, stateCount[0], stateCount[1],
                 width - stateCount[0] - stateCount[2], height - stateCount[1] - stateCount[3], 0);
 
-            PaneAttribute.DisconnectPackage(appearance.Graphics.ContentStream.InternalStream);
+            PaneAttribute.ClipNonZero(appearance.Graphics.ContentStream.InternalStream);
 
 	        // Without a font neither the text nor the selection can be laid out, so the appearance
 	        // keeps only its background and border.

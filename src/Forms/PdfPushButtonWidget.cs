@@ -395,7 +395,7 @@ namespace Mivoza.Pdf.Forms
 			double[] borders = FreeOptions(destination, false);
 
 			PaneAttribute.ExtractProcess(destination.Graphics.ContentStream.InternalStream, borders[0], borders[1], appearanceWidth - borders[0] - borders[2], appearanceHeight - borders[1] - borders[3], 0d);
-			PaneAttribute.DisconnectPackage(destination.Graphics.ContentStream.InternalStream);
+			PaneAttribute.ClipNonZero(destination.Graphics.ContentStream.InternalStream);
 
 			string caption = this.Caption;
 			// Without a font or caption only the border and clip are written, and the graphics are

@@ -103,7 +103,7 @@ namespace Mivoza.Pdf.Forms
 
 			PaneAttribute.ExtractProcess(appearance.Graphics.ContentStream.InternalStream, borderInsets[0], borderInsets[1],
 				width - borderInsets[0] - borderInsets[2], height - borderInsets[1] - borderInsets[3], 0);
-			PaneAttribute.DisconnectPackage(appearance.Graphics.ContentStream.InternalStream);
+			PaneAttribute.ClipNonZero(appearance.Graphics.ContentStream.InternalStream);
 
 			double combCellWidth = 0;
 

@@ -254,12 +254,12 @@ namespace Mivoza.Pdf.Graphics
 
             if (barCode != null)
             {
-                for (int i = 0; i < barCode.ShowDatabase.Length; i++)
+                for (int i = 0; i < barCode.ModuleWidths.Length; i++)
                 {
-                    if (i % 2 == 0 && barCode.ShowDatabase[i] * moduleWidth - barWidthReduction > 0)
-                        this.optionsSet.FillRectangle(x + barWidthReduction / 2, y, barCode.ShowDatabase[i] * moduleWidth - 
+                    if (i % 2 == 0 && barCode.ModuleWidths[i] * moduleWidth - barWidthReduction > 0)
+                        this.optionsSet.FillRectangle(x + barWidthReduction / 2, y, barCode.ModuleWidths[i] * moduleWidth - 
                             barWidthReduction, height, barColor);
-                    x += barCode.ShowDatabase[i] * moduleWidth;
+                    x += barCode.ModuleWidths[i] * moduleWidth;
                 }
             }
 
@@ -273,7 +273,7 @@ namespace Mivoza.Pdf.Graphics
             if (barCode == null)
                 return 0.0d;
 
-            return barCode.OrderPlugin(1);
+            return barCode.ComputeWidth(1);
         }
 
         /// <summary>
@@ -306,8 +306,8 @@ namespace Mivoza.Pdf.Graphics
         {
             foreach (KeyValuePair<char, OptionsEditor> de in this.colorID)
             {
-                if (de.Value.SplitQueue == checkValue)
-                    return de.Value.ConnectAddin;
+                if (de.Value.SymbolValue == checkValue)
+                    return de.Value.Symbol;
             }
             return '\0';
         }

@@ -23,7 +23,7 @@ namespace Mivoza.Pdf.Graphics
         /// </summary>
         internal int CheckSumValue
         {
-            get { return this.SplitQueue; }
+            get { return this.SymbolValue; }
         }
     }
 }

@@ -37,7 +37,7 @@ namespace Mivoza.Pdf.Graphics
 			if (data != null)
 			{
 				// Text is converted to bytes on every call, not cached.
-				return PageService.ChangePciture.Encode(data);
+				return PageService.Instance.Encode(data);
 			}
 
 			return null;

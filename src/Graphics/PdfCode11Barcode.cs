@@ -62,7 +62,7 @@ namespace Mivoza.Pdf.Graphics
                     barCode = colorID[actualSymbols[i]];
                     if (barCode != null)
                     {
-                        checkValue += barCode.SplitQueue * weight;
+                        checkValue += barCode.SymbolValue * weight;
                     }
                 }
 
@@ -91,7 +91,7 @@ namespace Mivoza.Pdf.Graphics
                         barCode = colorID[actualSymbols[i]];
                         if (barCode != null)
                         {
-                            checkValue += barCode.SplitQueue * weight;
+                            checkValue += barCode.SymbolValue * weight;
                         }
                     }
                     checkValue %= 11;

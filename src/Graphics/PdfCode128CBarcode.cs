@@ -209,11 +209,11 @@ namespace Mivoza.Pdf.Graphics
             // + 12*1 + 34*2 = 185, and 185 % 103 = 82; FNC1 ahead of it adds 102*1 and moves
             // the pairs one place on.
             OptionsEditor code128ModuleSet = colorID[startSymbol];
-            int sum = code128ModuleSet.SplitQueue;
+            int sum = code128ModuleSet.SymbolValue;
             int first = 1;
             if (this.StartsWithFnc1)
             {
-                sum += colorID['ð'].SplitQueue;
+                sum += colorID['ð'].SymbolValue;
                 first = 2;
             }
 
@@ -239,7 +239,7 @@ namespace Mivoza.Pdf.Graphics
                 // two-digit value.
                 code128ModuleSet = colorID[(char)symbolValue];
                 if (code128ModuleSet != null)
-                    sum += code128ModuleSet.SplitQueue * ((i / 2) + first);
+                    sum += code128ModuleSet.SymbolValue * ((i / 2) + first);
             }
 
             // The reduced sum always lies in 0..102, so it maps back to a single symbol

@@ -110,7 +110,7 @@ namespace Mivoza.Pdf.Graphics
             if (lineInstance == null)
                 return 0;
 
-            return lineInstance.OrderPlugin(wideToNarrowRatio);
+            return lineInstance.ComputeWidth(wideToNarrowRatio);
         }
 
         internal override double DrawSymbol(char c, double x, double y, double barHeight, double narrowWidth)
@@ -124,14 +124,14 @@ namespace Mivoza.Pdf.Graphics
 
             if (code25DataSet != null)
             {
-                for (int i = 0; i < code25DataSet.ShowDatabase.Length; i++)
+                for (int i = 0; i < code25DataSet.ModuleWidths.Length; i++)
                 {
                     // Even positions are bars and odd positions are spaces. Any table width above
                     // 1 counts as wide, so the actual widths come from wideToNarrowRatio, not from
                     // the stored 3.
                     if (i % 2 == 0) 
                     {
-                        if (code25DataSet.ShowDatabase[i] > 1)
+                        if (code25DataSet.ModuleWidths[i] > 1)
                         {
                             // Each bar is narrowed by barWidthReduction and shifted right by half
                             // of it, so the trim is centred. The advance still uses the full
@@ -147,7 +147,7 @@ namespace Mivoza.Pdf.Graphics
                     }
                     else
                     {
-                        if (code25DataSet.ShowDatabase[i] > 1)
+                        if (code25DataSet.ModuleWidths[i] > 1)
                             x += narrowWidth * wideToNarrowRatio;
                         else
                             x += narrowWidth;

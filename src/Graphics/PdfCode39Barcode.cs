@@ -100,7 +100,7 @@ namespace Mivoza.Pdf.Graphics
                 int sum = 0;
                 for (int i = 0; i < dataToEncode.Length; i++)
                 {
-                    sum += colorID[dataToEncode[i]].SplitQueue;
+                    sum += colorID[dataToEncode[i]].SymbolValue;
                 }
 
                 return new char[] { GetSymbolByValue(sum % 43) };

@@ -123,7 +123,7 @@ namespace Mivoza.Pdf.Graphics
 			// Returns zero when no symbol fits, the case in which Render throws.
 			ReferenceFactory datamatrixPack = this.FindSymbol(drawingCode);
 			if (datamatrixPack != null)
-				widthBoundary = datamatrixPack.SplitSelection * this.xDimension + (this.LeftQuietZone + this.RightQuietZone) * this.xDimension;
+				widthBoundary = datamatrixPack.SymbolColumns * this.xDimension + (this.LeftQuietZone + this.RightQuietZone) * this.xDimension;
 			return widthBoundary;
 		}
 
@@ -137,7 +137,7 @@ namespace Mivoza.Pdf.Graphics
 			byte[] codigoDibujo = this.EncodeData();
 			ReferenceFactory paquete = this.FindSymbol(codigoDibujo);
 			if (paquete != null)
-				lienzo = paquete.SelectClient * this.xDimension + (this.DetachFunction + this.CloseConfig) * this.xDimension;
+				lienzo = paquete.SymbolRows * this.xDimension + (this.DetachFunction + this.CloseConfig) * this.xDimension;
 			return lienzo;
 		}
 
@@ -240,7 +240,7 @@ namespace Mivoza.Pdf.Graphics
 			{
 				// A fixed size is never enlarged: data beyond its capacity gives null.
 				symbol = symbolSizes[(int)this.barcodeSize];
-				if (data.Length > symbol.CloseResource)
+				if (data.Length > symbol.DataCodewordCount)
 					symbol = null;
 			}
 			else
@@ -248,7 +248,7 @@ namespace Mivoza.Pdf.Graphics
 				// Returns null when the data exceeds every entry.
 				for (int i = 0; i < symbolSizes.Length; i++)
 				{
-					if (data.Length <= symbolSizes[i].CloseResource)
+					if (data.Length <= symbolSizes[i].DataCodewordCount)
 					{
 						symbol = symbolSizes[i];
 						break;
@@ -262,9 +262,9 @@ namespace Mivoza.Pdf.Graphics
 		{
 			byte[] padded = data;
 			// Data that already fills the capacity is returned as the same array, not a copy.
-			if (data.Length < symbol.CloseResource)
+			if (data.Length < symbol.DataCodewordCount)
 			{
-				padded = new byte[symbol.CloseResource];
+				padded = new byte[symbol.DataCodewordCount];
 				Array.Copy(data, 0, padded, 0, data.Length);
 				for (int i = data.Length; i < padded.Length; i++)
 				{
@@ -290,7 +290,7 @@ namespace Mivoza.Pdf.Graphics
 			// With one block, the check codewords follow the padded data directly.
 			if (symbol.SplitCommand == 1)
 			{ // not interleaved
-				byte[] eccs = TextFileSet.SaveToolbox(paddedData, symbol.BuildDrive, 256, fieldPolynomial);
+				byte[] eccs = TextFileSet.ComputeErrorCorrection(paddedData, symbol.ErrorCodewordCount, 256, fieldPolynomial);
 				result = new byte[paddedData.Length + eccs.Length - 1];
 				Array.Copy(paddedData, 0, result, 0, paddedData.Length);
 				Array.Copy(eccs, 0, result, paddedData.Length, eccs.Length - 1);
@@ -298,13 +298,13 @@ namespace Mivoza.Pdf.Graphics
 			else
 			{ // interleaved
 				// Only the 144x144 symbol has shortened blocks.
-				bool isTrimmed = symbol.SelectClient == 144 && symbol.SplitSelection == 144;
+				bool isTrimmed = symbol.SymbolRows == 144 && symbol.SymbolColumns == 144;
 				byte[][] dataBlocks = new byte[symbol.SplitCommand][];
 				byte[][] eccBlocks = new byte[symbol.SplitCommand][];
 				int blockDataLength = symbol.UnregisterDisk;
 				// Integer division, so the total check count must divide evenly by the block
 				// count.
-				int blockEccLength = symbol.BuildDrive / symbol.SplitCommand;
+				int blockEccLength = symbol.ErrorCodewordCount / symbol.SplitCommand;
 				int i;
 				for (i = 0; i < symbol.SplitCommand; i++)
 				{
@@ -330,9 +330,9 @@ namespace Mivoza.Pdf.Graphics
 					{ // the last two blocks hold one data codeword less
 						dataLength--;
 					}
-					eccBlocks[block] = TextFileSet.SaveToolbox(dataBlocks[block], dataLength, blockEccLength, 256, fieldPolynomial);
+					eccBlocks[block] = TextFileSet.ComputeErrorCorrection(dataBlocks[block], dataLength, blockEccLength, 256, fieldPolynomial);
 				}
-				byte[] interleavedEcc = new byte[symbol.BuildDrive];
+				byte[] interleavedEcc = new byte[symbol.ErrorCodewordCount];
 				// Check codewords interleave the same way: byte e of block b lands at e times the
 				// block count plus b.
 				for (int eccIndex = 0; eccIndex < blockEccLength; eccIndex++)
@@ -367,7 +367,7 @@ namespace Mivoza.Pdf.Graphics
 			TextFileEditor placement = new TextFileEditor();
 			// Row-major grid: 0 is light, 1 is a fixed dark module, and other values carry a
 			// codeword number and a bit, decoded further down.
-			int[] modules = placement.SplitSelection(symbol.UncheckDatabase, symbol.CloneCondition);
+			int[] modules = placement.SplitSelection(symbol.MappingMatrixRows, symbol.MappingMatrixColumns);
 			placement = null;
 
 			double moduleWidth = this.xDimension;
@@ -386,9 +386,9 @@ namespace Mivoza.Pdf.Graphics
 			double regionWidth = (symbol.EditBuilder + 2) * moduleWidth;
 			// Each region gets one extra module on each side for its finder and timing lines.
 			double regionHeight = (symbol.ListResource + 2) * moduleHeight;
-			for (int regionRow = 0; regionRow < symbol.ChangePciture; regionRow++)
+			for (int regionRow = 0; regionRow < symbol.VerticalRegionCount; regionRow++)
 			{
-				for (int regionColumn = 0; regionColumn < symbol.AttachPath; regionColumn++)
+				for (int regionColumn = 0; regionColumn < symbol.HorizontalRegionCount; regionColumn++)
 				{
 					// solid left and bottom lines
 					this.optionsSet.FillRectangle(startX + regionColumn * regionWidth, startY + regionRow * regionHeight, moduleWidth, regionHeight, this.barColor);
@@ -420,11 +420,11 @@ namespace Mivoza.Pdf.Graphics
 			// timing row.
 			startY = this.managerInstance + this.DetachFunction * this.xDimension + moduleHeight;
 
-			for (int row = 0; row < symbol.UncheckDatabase; row++)
+			for (int row = 0; row < symbol.MappingMatrixRows; row++)
 			{
-				for (int column = 0; column < symbol.CloneCondition; column++)
+				for (int column = 0; column < symbol.MappingMatrixColumns; column++)
 				{
-					int moduleValue = modules[row * symbol.CloneCondition + column];
+					int moduleValue = modules[row * symbol.MappingMatrixColumns + column];
 					if (moduleValue != 0)
 					{
 						double moduleX = startX + column * moduleWidth;

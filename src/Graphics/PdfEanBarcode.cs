@@ -421,7 +421,7 @@ namespace Mivoza.Pdf.Graphics
 				{
 					OptionsEditor pattern = colorID[symbols[i]];
 					width = width +
-						pattern.OrderPlugin(1) * xDimension;
+						pattern.ComputeWidth(1) * xDimension;
 				}
 
 				// The gap between the main symbol and the supplement, plus the right quiet zone,
@@ -648,20 +648,20 @@ namespace Mivoza.Pdf.Graphics
 			if (pattern != null)
 			{
 				double delta = moduleWidth * adjustment;
-				for (int i = 0; i < pattern.ShowDatabase.Length; i++)
+				for (int i = 0; i < pattern.ModuleWidths.Length; i++)
 				{
 					// Even indexes are bars. Bars with no width left after barWidthReduction are
 					// skipped.
-					if (i % 2 == 0 && pattern.ShowDatabase[i] * moduleWidth - barWidthReduction > 0)
+					if (i % 2 == 0 && pattern.ModuleWidths[i] * moduleWidth - barWidthReduction > 0)
 					{
-						optionsSet.FillRectangle(x + barWidthReduction / 2, y, pattern.ShowDatabase[i] * moduleWidth - barWidthReduction - delta, height, barColor);
+						optionsSet.FillRectangle(x + barWidthReduction / 2, y, pattern.ModuleWidths[i] * moduleWidth - barWidthReduction - delta, height, barColor);
 					}
 
 					// A zero-width entry does not advance the position or flip the direction, so
 					// the next element is still drawn at the same spot.
-					if (pattern.ShowDatabase[i] > 0)
+					if (pattern.ModuleWidths[i] > 0)
 					{
-						x = x + pattern.ShowDatabase[i] * moduleWidth + (direction * delta);
+						x = x + pattern.ModuleWidths[i] * moduleWidth + (direction * delta);
 						direction = -direction;
 					}
 				}

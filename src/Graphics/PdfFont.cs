@@ -286,7 +286,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 
 			string textArray = XmlFileSite.SaveToolbox(146731) + text + XmlFileSite.SaveToolbox(146734);
-			return PageService.ChangePciture.Encode(textArray);
+			return PageService.Instance.Encode(textArray);
 		}
 
 		internal virtual string ListPath(string text)

@@ -49,7 +49,7 @@ namespace Mivoza.Pdf.Graphics
       graphics.ContentStream = contentStreamContainer as
       PdfCosStream;
       graphics.ContentStream.InternalStream = new PdfBlockStream();
-      PaneAttribute.ChangePciture(graphics.ContentStream.InternalStream, 0, 0, width, height, 0);
+      PaneAttribute.WriteCoordinateTransform(graphics.ContentStream.InternalStream, 0, 0, width, height, 0);
     }
 
     /// <summary>
@@ -105,7 +105,7 @@ namespace Mivoza.Pdf.Graphics
       this.graphics.ContentStream = contentStreamContainer as
       PdfCosStream;
       this.graphics.ContentStream.InternalStream = new PdfBlockStream();
-      PaneAttribute.ChangePciture(this.graphics.ContentStream.InternalStream, 0, 0, formWidth, formHeight, 0);
+      PaneAttribute.WriteCoordinateTransform(this.graphics.ContentStream.InternalStream, 0, 0, formWidth, formHeight, 0);
       // The orientation is forced to Landscape while drawing so the transform below is the only
       // correction applied, and is restored afterwards so the caller's image is left as it was.
       image.Orientation = ImageOrientation.Landscape;
@@ -168,7 +168,7 @@ namespace Mivoza.Pdf.Graphics
       double lly = box_array.GetElementAsNumber(1);
       double urx = box_array.GetElementAsNumber(2);
       double ury = box_array.GetElementAsNumber(3);
-      PaneAttribute.ChangePciture(graphics.ContentStream.InternalStream, llx, lly, urx, ury, 0);
+      PaneAttribute.WriteCoordinateTransform(graphics.ContentStream.InternalStream, llx, lly, urx, ury, 0);
     }
 
 

@@ -690,7 +690,7 @@ namespace Mivoza.Pdf.Graphics
 					}
 					else
 					{
-                        PaneAttribute.EnableGroup((Stream)contentStream.InternalStream);
+                        PaneAttribute.FillStrokeEvenOdd((Stream)contentStream.InternalStream);
 					}
 				}
 				else if (pen != null)
@@ -1112,7 +1112,7 @@ namespace Mivoza.Pdf.Graphics
                 CurrentState.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
                 // The last argument, 0, selects arc geometry. Pie uses 1 and chord uses 2 in the
                 // same call.
-                PaneAttribute.DisconnectForm((Stream)contentStream.InternalStream, x, y, width, height, startAngle, sweepAngle, rotation, 0);
+                PaneAttribute.WriteArc((Stream)contentStream.InternalStream, x, y, width, height, startAngle, sweepAngle, rotation, 0);
 
 				if (pen != null && brush != null)
 				{
@@ -1326,7 +1326,7 @@ namespace Mivoza.Pdf.Graphics
                 CurrentState.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
                 CurrentState.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
                 // Pie uses shape selector 1 in the shared arc writer.
-                PaneAttribute.DisconnectForm((Stream)contentStream.InternalStream, x, y, width, height, startAngle, sweepAngle, rotation, 1);
+                PaneAttribute.WriteArc((Stream)contentStream.InternalStream, x, y, width, height, startAngle, sweepAngle, rotation, 1);
 
 				if (pen != null && brush != null)
 				{
@@ -1540,7 +1540,7 @@ namespace Mivoza.Pdf.Graphics
                 CurrentState.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
                 CurrentState.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
                 // Chord uses shape selector 2 in the shared arc writer.
-                PaneAttribute.DisconnectForm((Stream)contentStream.InternalStream, x, y, width, height, startAngle, sweepAngle, rotation, 2);
+                PaneAttribute.WriteArc((Stream)contentStream.InternalStream, x, y, width, height, startAngle, sweepAngle, rotation, 2);
 
 				if (pen != null && brush != null)
 				{
@@ -1803,7 +1803,7 @@ namespace Mivoza.Pdf.Graphics
 				int num3 = ((flipDirection & PdfFlipDirection.HorizontalFlip) == PdfFlipDirection.HorizontalFlip) ? -1 : 1;
                 // For an image, the final width and height are passed both as the target size and
                 // as the scale arguments.
-                PaneAttribute.ChangeAction((Stream)contentStream.InternalStream, text2, x, y, width, height, rotation, width, height, num2, num3);
+                PaneAttribute.DrawXObject((Stream)contentStream.InternalStream, text2, x, y, width, height, rotation, width, height, num2, num3);
 			}
 			else
 			{
@@ -2018,7 +2018,7 @@ namespace Mivoza.Pdf.Graphics
 
             // Only the brush is applied before the mask is placed, and no pen is involved.
             CurrentState.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
-            PaneAttribute.ChangeAction((Stream)contentStream.InternalStream, text2, x, y, width, height, rotation, width, height, num2, num3);
+            PaneAttribute.DrawXObject((Stream)contentStream.InternalStream, text2, x, y, width, height, rotation, width, height, num2, num3);
 
             return size;
         }
@@ -2224,7 +2224,7 @@ namespace Mivoza.Pdf.Graphics
             // is written. The decorations below use these adjusted values.
             ComponentTree.AlignPosition(s, font, alignment, vAlignment, ref x, ref y, rotate);
 
-            PaneAttribute.ProcessSelection((Stream)contentStream.InternalStream, buffer, text, font.Size, textRenderingMode, x, y, rotate);
+            PaneAttribute.WriteText((Stream)contentStream.InternalStream, buffer, text, font.Size, textRenderingMode, x, y, rotate);
 
 			if ((font.Underline || font.Strikethrough) && (brush != null || pen != null))
 			{
@@ -2253,8 +2253,8 @@ namespace Mivoza.Pdf.Graphics
 
                     // Both endpoints are rotated about the text origin, so the underline follows
                     // rotated text.
-                    PaneAttribute.UpdateResource(x, y, num3, num4, rotate, out num3, out num4);
-                    PaneAttribute.UpdateResource(x, y, num5, num6, rotate, out num5, out num6);
+                    PaneAttribute.RotatePoint(x, y, num3, num4, rotate, out num3, out num4);
+                    PaneAttribute.RotatePoint(x, y, num5, num6, rotate, out num5, out num6);
 
 					DrawLine(pen2, num3, num4, num5, num6);
 				}
@@ -2269,8 +2269,8 @@ namespace Mivoza.Pdf.Graphics
 					double num5 = num3 + font.GetTextWidth(s);
 					double num6 = y - font.CapHeight / 2.0 + lineWidth;
 
-                    PaneAttribute.UpdateResource(x, y, num3, num4, rotate, out num3, out num4);
-                    PaneAttribute.UpdateResource(x, y, num5, num6, rotate, out num5, out num6);
+                    PaneAttribute.RotatePoint(x, y, num3, num4, rotate, out num3, out num4);
+                    PaneAttribute.RotatePoint(x, y, num5, num6, rotate, out num5, out num6);
 
 					DrawLine(pen2, num3, num4, num5, num6);
 				}
@@ -2354,9 +2354,9 @@ namespace Mivoza.Pdf.Graphics
 				double chytemp = strwidw;
 
 				// The text object is opened at the adjusted start point with the rotation.
-				PaneAttribute.AttachAssistant((Stream)contentStream.InternalStream, textRenderingMode, chx, chy, stringLayoutOptions.Rotation);
+				PaneAttribute.BeginText((Stream)contentStream.InternalStream, textRenderingMode, chx, chy, stringLayoutOptions.Rotation);
                 // A single font and size apply to every line of this call.
-                PaneAttribute.CopyQueue((Stream)contentStream.InternalStream, text, stringAppearanceOptions.Font.Size);
+                PaneAttribute.SetFont((Stream)contentStream.InternalStream, text, stringAppearanceOptions.Font.Size);
 
 				for (int i = 0; i < strlist.Count; i++)
 				{
@@ -2427,7 +2427,7 @@ namespace Mivoza.Pdf.Graphics
 				}
 
                 // The text object is closed before any decoration lines are drawn.
-                PaneAttribute.RebuildRegistry((Stream)contentStream.InternalStream);
+                PaneAttribute.EndText((Stream)contentStream.InternalStream);
 
 				// Decoration lines are drawn with DrawLine after the text object is closed.
 				if ((stringAppearanceOptions.Font.Underline || stringAppearanceOptions.Font.Strikethrough) && (stringAppearanceOptions.Brush != null || stringAppearanceOptions.Pen != null))
@@ -2453,8 +2453,8 @@ namespace Mivoza.Pdf.Graphics
 
                             // Each endpoint is rotated about the layout origin, dx and dy, so
                             // decorations stay aligned with the rotated text.
-                            PaneAttribute.UpdateResource(dx, dy, num3, num4, stringLayoutOptions.Rotation, out num3, out num4);
-                            PaneAttribute.UpdateResource(dx, dy, num5, num6, stringLayoutOptions.Rotation, out num5, out num6);
+                            PaneAttribute.RotatePoint(dx, dy, num3, num4, stringLayoutOptions.Rotation, out num3, out num4);
+                            PaneAttribute.RotatePoint(dx, dy, num5, num6, stringLayoutOptions.Rotation, out num5, out num6);
 
 							DrawLine(pen2, num3, num4, num5, num6);
 						}
@@ -2468,8 +2468,8 @@ namespace Mivoza.Pdf.Graphics
 							double num5 = num3 + underlineList[i + 2];
 							double num6 = underlineList[i + 1] - stringAppearanceOptions.Font.CapHeight / 2.0;
 
-                            PaneAttribute.UpdateResource(dx, dy, num3, num4, stringLayoutOptions.Rotation, out num3, out num4);
-                            PaneAttribute.UpdateResource(dx, dy, num5, num6, stringLayoutOptions.Rotation, out num5, out num6);
+                            PaneAttribute.RotatePoint(dx, dy, num3, num4, stringLayoutOptions.Rotation, out num3, out num4);
+                            PaneAttribute.RotatePoint(dx, dy, num5, num6, stringLayoutOptions.Rotation, out num5, out num6);
 
 							DrawLine(pen2, num3, num4, num5, num6);
 						}
@@ -2666,7 +2666,7 @@ namespace Mivoza.Pdf.Graphics
             DrawBlockText(blockManager, pagenum, formattedContent.TextBoxWidth);
             DrawBlockDecorations(blockManager, pagenum);
 
-            PaneAttribute.QuoteForm((Stream)contentStream.InternalStream);
+            PaneAttribute.RestoreGraphicsState((Stream)contentStream.InternalStream);
 
             // The state is popped only after the restoring write, which keeps the stack depth in
             // step with the stream.
@@ -2806,7 +2806,7 @@ namespace Mivoza.Pdf.Graphics
 
             // The text object starts at the origin with mode 2. Each block then sets its own
             // rendering mode.
-            PaneAttribute.AttachAssistant((Stream)contentStream.InternalStream, 2, 0, 0, 0);
+            PaneAttribute.BeginText((Stream)contentStream.InternalStream, 2, 0, 0, 0);
 
             for (int i = 0; i < lineCount; i++)
             {
@@ -2854,7 +2854,7 @@ namespace Mivoza.Pdf.Graphics
                         num3 = ComponentTree.GetTextRenderingMode(null, pdfFormattedTextBlock.TextColor);
                     }
 
-                    PaneAttribute.BuildPciture((Stream)contentStream.InternalStream, num3);
+                    PaneAttribute.SetTextRenderingMode((Stream)contentStream.InternalStream, num3);
 
                     // Each block registers its own font, so fonts can change within a line.
                     string text = graphicsContainer.AddFontResource(pdfFormattedTextBlock.Font);
@@ -2874,7 +2874,7 @@ namespace Mivoza.Pdf.Graphics
                     }
 
                     // Font and size are set for each block before its bytes are written.
-                    PaneAttribute.CopyQueue((Stream)contentStream.InternalStream, text, pdfFormattedTextBlock.Font.Size);
+                    PaneAttribute.SetFont((Stream)contentStream.InternalStream, text, pdfFormattedTextBlock.Font.Size);
 
                     byte[] buffer = null;
 
@@ -2954,7 +2954,7 @@ namespace Mivoza.Pdf.Graphics
             }
 
             // The text object is closed once, after all lines have been written.
-            PaneAttribute.RebuildRegistry((Stream)contentStream.InternalStream);
+            PaneAttribute.EndText((Stream)contentStream.InternalStream);
         }
 
         /// <summary>
@@ -3003,14 +3003,14 @@ namespace Mivoza.Pdf.Graphics
                         {
                             // The underline sits at 1.5 times the derived thickness from the line
                             // position, which differs from the DrawString paths.
-                            PaneAttribute.ConnectPath((Stream)contentStream.InternalStream, num, num2 + (num7 * 1.5));
-                            PaneAttribute.CloseAssembly((Stream)contentStream.InternalStream, num + num4, num2 + (num7 * 1.5));
+                            PaneAttribute.MoveTo((Stream)contentStream.InternalStream, num, num2 + (num7 * 1.5));
+                            PaneAttribute.LineTo((Stream)contentStream.InternalStream, num + num4, num2 + (num7 * 1.5));
                         }
 
                         if (pdfFormattedTextBlock.Font.Strikethrough)
                         {
-                            PaneAttribute.ConnectPath((Stream)contentStream.InternalStream, num, num2 - (pdfFormattedTextBlock.Font.CapHeight / 2.0));
-                            PaneAttribute.CloseAssembly((Stream)contentStream.InternalStream, num + num4, num2 - (pdfFormattedTextBlock.Font.CapHeight / 2.0));
+                            PaneAttribute.MoveTo((Stream)contentStream.InternalStream, num, num2 - (pdfFormattedTextBlock.Font.CapHeight / 2.0));
+                            PaneAttribute.LineTo((Stream)contentStream.InternalStream, num + num4, num2 - (pdfFormattedTextBlock.Font.CapHeight / 2.0));
                         }
 
                         // A single stroke paints both the underline and the strikethrough segments
@@ -3133,7 +3133,7 @@ namespace Mivoza.Pdf.Graphics
 			// The shading is registered with the container to get its resource name.
 			string text = graphicsContainer.AddShadingResource(shading);
 
-            PaneAttribute.ShowProject((Stream)contentStream.InternalStream, text);
+            PaneAttribute.DrawShading((Stream)contentStream.InternalStream, text);
 		}
 
 		/// <summary>
@@ -3175,11 +3175,11 @@ namespace Mivoza.Pdf.Graphics
 			// Nonzero winding and even-odd use different clip operators.
 			if (fillMode == PdfFillMode.NonZeroWinding)
 			{
-                PaneAttribute.DisconnectPackage((Stream)contentStream.InternalStream);
+                PaneAttribute.ClipNonZero((Stream)contentStream.InternalStream);
 			}
 			else
 			{
-                PaneAttribute.SplitToolbox((Stream)contentStream.InternalStream);
+                PaneAttribute.ClipEvenOdd((Stream)contentStream.InternalStream);
 			}
 		}
 
@@ -3215,7 +3215,7 @@ namespace Mivoza.Pdf.Graphics
 
             // The stream restore is written before the pop, which keeps the stream and the stack
             // the same depth.
-            PaneAttribute.QuoteForm((Stream)contentStream.InternalStream);
+            PaneAttribute.RestoreGraphicsState((Stream)contentStream.InternalStream);
 			graphicsStates.Pop();
 		}
 
@@ -3541,7 +3541,7 @@ namespace Mivoza.Pdf.Graphics
 
             // Scale is the target size over the form's size. For example, a form 100 wide drawn at
             // width 50 gets a scale of 0.5.
-            PaneAttribute.ChangeAction((Stream)contentStream.InternalStream, text2, x, y, width, height, rotation, width / formXObject.Width, height / formXObject.Height, num2, num3);
+            PaneAttribute.DrawXObject((Stream)contentStream.InternalStream, text2, x, y, width, height, rotation, width / formXObject.Width, height / formXObject.Height, num2, num3);
 		}
 
 		/// <summary>

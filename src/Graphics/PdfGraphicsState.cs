@@ -411,19 +411,19 @@ namespace Mivoza.Pdf.Graphics
             if (pen.Width != _lineWidth)
             {
                 _lineWidth = pen.Width;
-                Mivoza.Pdf.Pcl.PaneAttribute.UncheckDatabase(stream, _lineWidth);
+                Mivoza.Pdf.Pcl.PaneAttribute.SetLineWidth(stream, _lineWidth);
             }
 
             if (pen.LineCap != _lineCap)
             {
                 _lineCap = pen.LineCap;
-                Mivoza.Pdf.Pcl.PaneAttribute.CloseResource(stream, (int)_lineCap);
+                Mivoza.Pdf.Pcl.PaneAttribute.SetLineCap(stream, (int)_lineCap);
             }
 
             if (pen.LineJoin != _lineJoin)
             {
                 _lineJoin = pen.LineJoin;
-                Mivoza.Pdf.Pcl.PaneAttribute.BuildDrive(stream, (int)_lineJoin);
+                Mivoza.Pdf.Pcl.PaneAttribute.SetLineJoin(stream, (int)_lineJoin);
             }
 
             // The dash arrays are compared by reference, so an equal but distinct array still
@@ -492,19 +492,19 @@ namespace Mivoza.Pdf.Graphics
             if (brush.Color.UnregisterDisk(_fillColor) == false)
             {
                 if (brush.Color.ColorSpace.Equals(_fillColorSpace) == false)
-                    Mivoza.Pdf.Pcl.PaneAttribute.InsertOutline(stream, colorSpaceID);
+                    Mivoza.Pdf.Pcl.PaneAttribute.SetFillColorSpace(stream, colorSpaceID);
 
                 _fillColor = brush.Color.SplitCommand;
                 _fillColorSpace = brush.Color.ColorSpace;
 
                 if (patternID == null)
-                    Mivoza.Pdf.Pcl.PaneAttribute.UncheckFile(stream, _fillColorSpace, _fillColor, 0, _fillColor.Length);
+                    Mivoza.Pdf.Pcl.PaneAttribute.SetFillColor(stream, _fillColorSpace, _fillColor, 0, _fillColor.Length);
                 else
                 {
                     if (paintColor == null)
-                        Mivoza.Pdf.Pcl.PaneAttribute.FindAssistant(stream, _fillColorSpace, patternID, null, 0, 0);
+                        Mivoza.Pdf.Pcl.PaneAttribute.SetFillPatternColor(stream, _fillColorSpace, patternID, null, 0, 0);
                     else
-                        Mivoza.Pdf.Pcl.PaneAttribute.FindAssistant(stream, _fillColorSpace, patternID, paintColor, 0, paintColor.Length);
+                        Mivoza.Pdf.Pcl.PaneAttribute.SetFillPatternColor(stream, _fillColorSpace, patternID, paintColor, 0, paintColor.Length);
                 }
             }
         }
@@ -1018,7 +1018,7 @@ namespace Mivoza.Pdf.Graphics
 
             int pageRotation = (graphicsContainer as PdfPage).Rotation;
 
-            Mivoza.Pdf.Pcl.PaneAttribute.ChangePciture(_visualStream.InternalStream, cropBox.LLX, cropBox.LLY, cropBox.URX, cropBox.URY, pageRotation);
+            Mivoza.Pdf.Pcl.PaneAttribute.WriteCoordinateTransform(_visualStream.InternalStream, cropBox.LLX, cropBox.LLY, cropBox.URX, cropBox.URY, pageRotation);
         }
 
         /// <summary>

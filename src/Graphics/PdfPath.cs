@@ -95,7 +95,7 @@ namespace Mivoza.Pdf.Graphics
 		{
 			currentPoint.X = x;
 			currentPoint.Y = y;
-			PaneAttribute.ConnectPath(pathStream, x, y);
+			PaneAttribute.MoveTo(pathStream, x, y);
 			// A move, line, or polygon clears the reflected point, so a following smooth curve
 			// uses the current point as its first control point.
 			reflectedControlPoint = null;
@@ -111,7 +111,7 @@ namespace Mivoza.Pdf.Graphics
 			// (12,4).
 			currentPoint.X += dx;
 			currentPoint.Y += dy;
-			PaneAttribute.ConnectPath(pathStream, currentPoint.X, currentPoint.Y);
+			PaneAttribute.MoveTo(pathStream, currentPoint.X, currentPoint.Y);
 			reflectedControlPoint = null;
 			UpdateBounds(currentPoint.X, currentPoint.Y);
 		}
@@ -123,7 +123,7 @@ namespace Mivoza.Pdf.Graphics
 		{
 			currentPoint.X = x;
 			currentPoint.Y = y;
-			PaneAttribute.CloseAssembly(pathStream, x, y);
+			PaneAttribute.LineTo(pathStream, x, y);
 			reflectedControlPoint = null;
 			UpdateBounds(currentPoint.X, currentPoint.Y);
 		}
@@ -132,7 +132,7 @@ namespace Mivoza.Pdf.Graphics
 		{
 			currentPoint.X += dx;
 			currentPoint.Y += dy;
-			PaneAttribute.CloseAssembly(pathStream, currentPoint.X, currentPoint.Y);
+			PaneAttribute.LineTo(pathStream, currentPoint.X, currentPoint.Y);
 			reflectedControlPoint = null;
 			UpdateBounds(currentPoint.X, currentPoint.Y);
 		}
@@ -150,7 +150,7 @@ namespace Mivoza.Pdf.Graphics
 			// after the loop finishes.
 			for (int i = 0; i < points.Length; i++)
 			{
-				PaneAttribute.CloseAssembly(pathStream, points[i].X, points[i].Y);
+				PaneAttribute.LineTo(pathStream, points[i].X, points[i].Y);
 				UpdateBounds(points[i].X, points[i].Y);
 			}
 			// An empty array passes the null check and then fails at this line, because index -1
@@ -171,14 +171,14 @@ namespace Mivoza.Pdf.Graphics
 			}
 			// The polygon begins a new subpath at its first point and is closed with h after the
 			// loop.
-			PaneAttribute.ConnectPath(pathStream, points[0].X, points[0].Y);
+			PaneAttribute.MoveTo(pathStream, points[0].X, points[0].Y);
 			UpdateBounds(points[0].X, points[0].Y);
 			for (int i = 1; i < points.Length; i++)
 			{
-				PaneAttribute.CloseAssembly(pathStream, points[i].X, points[i].Y);
+				PaneAttribute.LineTo(pathStream, points[i].X, points[i].Y);
 				UpdateBounds(points[i].X, points[i].Y);
 			}
-			PaneAttribute.CloneConnection(pathStream);
+			PaneAttribute.ClosePath(pathStream);
 			// The current point is set to the last vertex and not the first, even though closing
 			// the subpath returns the pen to the start.
 			currentPoint.X = points[points.Length - 1].X;
@@ -212,7 +212,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void AddBezierTo(double x1, double y1, double x2, double y2, double x3, double y3)
 		{
-			PaneAttribute.PrintProject(pathStream, x1, y1, x2, y2, x3, y3);
+			PaneAttribute.CurveTo(pathStream, x1, y1, x2, y2, x3, y3);
 			currentPoint.X = x3;
 			currentPoint.Y = y3;
 			// The second control point is mirrored through the end point, so a following smooth
@@ -239,12 +239,12 @@ namespace Mivoza.Pdf.Graphics
 			// point, which gives a curve equivalent to the PDF v form.
 			if (reflectedControlPoint != null)
 			{
-				PaneAttribute.PrintProject(pathStream, reflectedControlPoint.X, reflectedControlPoint.Y, x2, y2, x3, y3);
+				PaneAttribute.CurveTo(pathStream, reflectedControlPoint.X, reflectedControlPoint.Y, x2, y2, x3, y3);
 				UpdateBounds(reflectedControlPoint.X, reflectedControlPoint.Y);
 			}
 			else
 			{
-				PaneAttribute.PrintProject(pathStream, currentPoint.X, currentPoint.Y, x2, y2, x3, y3);
+				PaneAttribute.CurveTo(pathStream, currentPoint.X, currentPoint.Y, x2, y2, x3, y3);
 				UpdateBounds(currentPoint.X, currentPoint.Y);
 			}
 			UpdateBounds(x2, y2);
@@ -269,7 +269,7 @@ namespace Mivoza.Pdf.Graphics
 			double c2x = x1 * 2 / 3 + x2 * 1 / 3;
 			double c2y = y1 * 2 / 3 + y2 * 1 / 3;
 
-			PaneAttribute.PrintProject(pathStream, c1x, c1y, c2x, c2y, x2, y2);
+			PaneAttribute.CurveTo(pathStream, c1x, c1y, c2x, c2y, x2, y2);
 			currentPoint.X = x2;
 			currentPoint.Y = y2;
 			UpdateBounds(c1x, c1y);
@@ -340,7 +340,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void CloseSubpath()
 		{
-			PaneAttribute.CloneConnection(pathStream);
+			PaneAttribute.ClosePath(pathStream);
 			reflectedControlPoint = null;
 		}
 	}

@@ -105,31 +105,31 @@ namespace Mivoza.Pdf.Graphics
 			x = left + x;
 			if (pattern != null)
 			{
-				for (int i = 0; i < pattern.ShowDatabase.Length; i++)
+				for (int i = 0; i < pattern.ModuleWidths.Length; i++)
 				{
 					// Value 1 is the lower half, 2 is full height, 3 is the top 62.5%, 0 is the
 					// middle 25% band, and 6 is the bottom 62.5%.
-					if (pattern.ShowDatabase[i] == 1)
+					if (pattern.ModuleWidths[i] == 1)
 					{
 						optionsSet.FillRectangle(x + barWidthReduction / 2, y + height / 2, moduleWidth - barWidthReduction, height / 2, barColor);
 					}
 
-					if (pattern.ShowDatabase[i] == 2)
+					if (pattern.ModuleWidths[i] == 2)
 					{
 						optionsSet.FillRectangle(x + barWidthReduction / 2, y, moduleWidth - barWidthReduction, height, barColor);
 					}
 
-					if (pattern.ShowDatabase[i] == 3)
+					if (pattern.ModuleWidths[i] == 3)
 					{
 						optionsSet.FillRectangle(x + barWidthReduction / 2, y, moduleWidth - barWidthReduction, 0.625 * height, barColor);
 					}
 
-					if (pattern.ShowDatabase[i] == 0)
+					if (pattern.ModuleWidths[i] == 0)
 					{
 						optionsSet.FillRectangle(x + barWidthReduction / 2, y + 0.375 * height, moduleWidth - barWidthReduction, 0.25 * height, barColor);
 					}
 
-					if (pattern.ShowDatabase[i] == 6)
+					if (pattern.ModuleWidths[i] == 6)
 					{
 						optionsSet.FillRectangle(x + barWidthReduction / 2, y + 0.375 * height, moduleWidth - barWidthReduction, 0.625 * height, barColor);
 					}
@@ -137,7 +137,7 @@ namespace Mivoza.Pdf.Graphics
 					// Each bar is one module wide and followed by one module of space. No space is
 					// added after the last bar, so a 5-bar symbol is 9 modules wide.
 					x = x + moduleWidth;
-					if (i != pattern.ShowDatabase.Length - 1)
+					if (i != pattern.ModuleWidths.Length - 1)
 					{
 						x = x + moduleWidth;
 					}

@@ -774,7 +774,7 @@ namespace Mivoza.Pdf.Graphics
 			// encoded byte; any later bytes are ignored.
 			if(internalFont == null)
 			{
-				byte[] c = PageService.ChangePciture.Encode(symbol.ToString());
+				byte[] c = PageService.Instance.Encode(symbol.ToString());
 				return MemoryScope.managerInstance[(int)fontFace][c[0]];
 			}
 			return internalFont.GetCharacterWidth(symbol);
@@ -889,7 +889,7 @@ namespace Mivoza.Pdf.Graphics
 				// The text is wrapped in fixed delimiters before encoding, so the output bytes
 				// include them.
 				symbol = XmlFileSite.SaveToolbox(146731) + ListPath(symbol) + XmlFileSite.SaveToolbox(146734);
-				return PageService.ChangePciture.Encode(symbol);
+				return PageService.Instance.Encode(symbol);
 			}
 			return internalFont.UnregisterDisk(symbol);
 		}

@@ -303,7 +303,7 @@ namespace Mivoza.Pdf.Graphics
         internal PdfPoint[] MapPoints(PdfPoint[] points)
         {
             PdfPoint[] v = new PdfPoint[] { new PdfPoint(LLX, LLY), new PdfPoint(URX, URY) };
-            return PaneAttribute.ConnectAddin(v, points);
+            return PaneAttribute.ClipPolygon(v, points);
         }
 
         #endregion

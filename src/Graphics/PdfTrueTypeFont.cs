@@ -40,7 +40,7 @@ namespace Mivoza.Pdf.Graphics
                 if (fontFileStream != null && loadFontFile != false)
                 {
                     fontFile = new Pcl.NodeStack(fontFileStream.DecodedStream);
-                    fontName = fontFile.SplitToolbox;
+                    fontName = fontFile.FamilyName;
                 }
                 else
                 {
@@ -93,7 +93,7 @@ namespace Mivoza.Pdf.Graphics
             get { return fontFile; }
             set { fontFile = value; }
         }
-        internal bool EnableGroup
+        internal bool Embedded
         {
             get { return isEmbedded; }
             // The setter acts only while the font is currently embedded, so once set to false it
@@ -186,9 +186,9 @@ namespace Mivoza.Pdf.Graphics
             // LoadFontMetrics reads it.
             isEmbedded = true;
             enableTextCopy = true;
-            fontFile.DetachStream();
-            fontName = fontFile.SplitToolbox;
-            FontDictionary = fontFile.EnableGroup(embed, composite);
+            fontFile.Load();
+            fontName = fontFile.FamilyName;
+            FontDictionary = fontFile.CreateFontDictionary(embed, composite);
             LoadFontMetrics();
         }
         private void LoadFontMetrics()
@@ -301,7 +301,7 @@ namespace Mivoza.Pdf.Graphics
             }
             widthRanges = ranges.ToArray();
         }
-        internal PdfTrueTypeFont CloneConnection()
+        internal PdfTrueTypeFont CloneAsComposite()
         {
             // The clone is built from the same dictionary without loading the program. If this
             // font has no file yet, one is loaded from FontFile2 or from ProcessDomain and kept on
@@ -316,13 +316,13 @@ namespace Mivoza.Pdf.Graphics
                     if (fontFileStream != null)
                     {
                         fontFile = new Pcl.NodeStack(fontFileStream.DecodedStream);
-                        fontFile.DetachStream();
+                        fontFile.Load();
                     }
                     else
                     {
                         Stream fontData = ProcessStream.FreeOptions(ProcessDomain, 0);
                         fontFile = new Pcl.NodeStack(fontData);
-                        fontFile.DetachStream();
+                        fontFile.Load();
                         fontData = null;
                     }
                 }
@@ -333,7 +333,7 @@ namespace Mivoza.Pdf.Graphics
                 // The clone gets a fresh dictionary from the font file, with both embed and
                 // composite true. Without a descriptor or file, the clone keeps the parsed
                 // dictionary.
-                clone.FontDictionary = fontFile.EnableGroup(true, true);
+                clone.FontDictionary = fontFile.CreateFontDictionary(true, true);
                 clone.Size = Size;
                 clone.LoadFontMetrics();
             }
@@ -349,7 +349,7 @@ namespace Mivoza.Pdf.Graphics
             if (SplitCommand)
             {
                 text = ListPath(text);
-                result = PageService.ChangePciture.Encode(text);
+                result = PageService.Instance.Encode(text);
             }
             else if (fontFile != null)
             {
@@ -358,7 +358,7 @@ namespace Mivoza.Pdf.Graphics
                 result = new byte[text.Length * 2];
                 for (int i = 0; i < text.Length; i++)
                 {
-                    int glyph = fontFile.AttachAssistant(text[i]);
+                    int glyph = fontFile.GetGlyphIndex(text[i]);
                     if (glyph >= 0)
                     {
                         result[2 * i] = (byte)((glyph >> 8) & 0xFF);
@@ -378,7 +378,7 @@ namespace Mivoza.Pdf.Graphics
             if (SplitCommand)
             {
                 text = XmlFileSite.SaveToolbox(146731) + ListPath(text) + XmlFileSite.SaveToolbox(146734);
-                result = PageService.ChangePciture.Encode(text);
+                result = PageService.Instance.Encode(text);
             }
             else
             {
@@ -391,7 +391,7 @@ namespace Mivoza.Pdf.Graphics
                 {
                     for (i = 0; i < text.Length; i++)
                     {
-                        glyph = fontFile.AttachAssistant(text[i]);
+                        glyph = fontFile.GetGlyphIndex(text[i]);
                         if (glyph >= 0)
                         {
                             builder.AppendFormat(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(267784), ((glyph >> 8) & 255), (glyph & 255));
@@ -407,11 +407,11 @@ namespace Mivoza.Pdf.Graphics
                     }
                 }
                 builder.Append(XmlFileSite.SaveToolbox(35829));
-                result = PageService.ChangePciture.Encode(builder.ToString());
+                result = PageService.Instance.Encode(builder.ToString());
             }
             return result;
         }
-        internal byte[] ConnectPath(int[] glyphs)
+        internal byte[] EncodeGlyphs(int[] glyphs)
         {
             byte[] result = null;
             StringBuilder builder = new StringBuilder(XmlFileSite.SaveToolbox(35826));
@@ -425,7 +425,7 @@ namespace Mivoza.Pdf.Graphics
                 }
             }
             builder.Append(XmlFileSite.SaveToolbox(35829));
-            result = PageService.ChangePciture.Encode(builder.ToString());
+            result = PageService.Instance.Encode(builder.ToString());
             return result;
         }
         internal override byte[] EnableContext(string text, double width)
@@ -467,7 +467,7 @@ namespace Mivoza.Pdf.Graphics
                     {
                         builder.Append(spacing);
                     }
-                    glyph = fontFile.AttachAssistant(text[j]);
+                    glyph = fontFile.GetGlyphIndex(text[j]);
                     if (glyph == -1)
                     {
                         glyph = 0;
@@ -475,15 +475,15 @@ namespace Mivoza.Pdf.Graphics
                     builder.AppendFormat(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(267784), ((glyph >> 8) & 255), (glyph & 255));
                 }
                 builder.Append(XmlFileSite.SaveToolbox(35829));
-                result = PageService.ChangePciture.Encode(builder.ToString());
+                result = PageService.Instance.Encode(builder.ToString());
             }
             return result;
         }
-        internal void CloseAssembly(int[] glyphs)
+        internal void AddGlyphsToSubset(int[] glyphs)
         {
             // Glyphs are recorded in the font file first. For a composite font, only glyphs not
             // yet covered by W get a width entry added.
-            fontFile.ShowProject(glyphs);
+            fontFile.AddUsedGlyphs(glyphs);
             if (!SplitCommand)
             {
                 PdfCosArray descendantFonts = FontDictionary[PdfNames.DescendantFonts] as PdfCosArray;
@@ -530,7 +530,7 @@ namespace Mivoza.Pdf.Graphics
                         {
                             // New entries use the "glyph [width]" form, so later calls find them
                             // and do not add them twice.
-                            double glyphWidth = fontFile.ChangeAction(glyph);
+                            double glyphWidth = fontFile.GetGlyphWidth(glyph);
                             PdfCosArray widthEntry = new PdfCosArray(new double[] { glyphWidth });
                             widths.Add(new PdfCosNumber(glyph));
                             widths.Add(widthEntry);
@@ -544,39 +544,39 @@ namespace Mivoza.Pdf.Graphics
             List<int> glyphs = new List<int>();
             for (int i = 0; i < text.Length; i++)
             {
-                int glyph = fontFile.AttachAssistant(text[i]);
+                int glyph = fontFile.GetGlyphIndex(text[i]);
                 if (glyph >= 0)
                 {
                     glyphs.Add(glyph);
                 }
             }
-            CloseAssembly(glyphs.ToArray());
+            AddGlyphsToSubset(glyphs.ToArray());
             // The text itself is passed to the font file only while enableTextCopy is set.
             if (enableTextCopy)
             {
-                fontFile.ShowProject(text);
+                fontFile.AddUsedGlyphs(text);
             }
         }
         /// <summary>
         /// Returns 0 when no font file is loaded.
         /// </summary>
-        internal ushort PrintProject(int glyph)
+        internal ushort GetGlyphWidth(int glyph)
         {
             ushort width = 0;
             if (fontFile != null)
             {
-                width = fontFile.ProcessSelection(glyph);
+                width = fontFile.GetAdvanceWidth(glyph);
                 width = (ushort)(width * 1000d / 2048d + 0.5);
             }
             return width;
         }
-        internal int ChangeGroup(int[] glyphs)
+        internal int GetGlyphsWidth(int[] glyphs)
         {
             int total = 0;
             for (int i = 0; i < glyphs.Length; i++)
             {
                 // The ushort widths are summed in an int.
-                total += PrintProject(glyphs[i]);
+                total += GetGlyphWidth(glyphs[i]);
             }
             return total;
         }
@@ -585,7 +585,7 @@ namespace Mivoza.Pdf.Graphics
             int width = 0;
             if (fontFile != null)
             {
-                width = fontFile.ProcessSelection(glyph);
+                width = fontFile.GetAdvanceWidth(glyph);
             }
             return width;
         }
@@ -596,15 +596,15 @@ namespace Mivoza.Pdf.Graphics
         }
         public void UpdateGlyphsSubset(int[] glyphs)
         {
-            CloseAssembly(glyphs);
+            AddGlyphsToSubset(glyphs);
         }
         internal override double GetCharacterWidth(char charCode)
         {
             double width = 0;
             if (fontFile != null)
             {
-                int glyph = fontFile.AttachAssistant(charCode);
-                width = fontFile.ChangeAction(glyph);
+                int glyph = fontFile.GetGlyphIndex(charCode);
+                width = fontFile.GetGlyphWidth(glyph);
             }
             else
             {

@@ -225,13 +225,13 @@ namespace Mivoza.Pdf.Graphics
         internal override byte[] UnregisterDisk(string s)
         {
             s = XmlFileSite.SaveToolbox(146731) + ListPath(s) + XmlFileSite.SaveToolbox(146734);
-            byte[] buffer = PageService.ChangePciture.Encode(s);
+            byte[] buffer = PageService.Instance.Encode(s);
             return buffer;
         }
 
         internal override double GetCharacterWidth(char c)
         {
-            byte[] codes = PageService.ChangePciture.Encode(c.ToString());
+            byte[] codes = PageService.Instance.Encode(c.ToString());
             double width = 0;
             if (codes[0] < widths.Length)
             {

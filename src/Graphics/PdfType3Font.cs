@@ -222,7 +222,7 @@ namespace Mivoza.Pdf.Graphics
         internal override byte[] UnregisterDisk(string s)
         {
             s = XmlFileSite.SaveToolbox(146731) + ListPath(s) + XmlFileSite.SaveToolbox(146734);
-            byte[] buffer = PageService.ChangePciture.Encode(s);
+            byte[] buffer = PageService.Instance.Encode(s);
             return buffer;
         }
 

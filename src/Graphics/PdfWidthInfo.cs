@@ -23,7 +23,7 @@ namespace Mivoza.Pdf.Graphics
         /// </summary>
         internal byte[] Widths
         {
-            get { return this.ShowDatabase; }
+            get { return this.ModuleWidths; }
         }
     }
 }

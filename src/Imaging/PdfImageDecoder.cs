@@ -344,7 +344,7 @@ namespace Mivoza.Pdf.Imaging
                     for (int i = 0; i < numberOfColorComponents; i++)
                     {
                         color = imageStream.Peek();
-                        color = dMin[i] + PaneToken.UpdateResource(color, dRange[i]);
+                        color = dMin[i] + PaneToken.MultiplyAlpha(color, dRange[i]);
                         imageStream.WriteByte((byte)color);
                     }
                 }

@@ -101,9 +101,9 @@ namespace Mivoza.Pdf.Pcl
 				}
 			}
 			char c;
-			if (name != null && PdfAdobeGlyphList.UnicodeByGlyphName.TryGetValue(name, out c) && PageService.ChangePciture.HasCode(c))
+			if (name != null && PdfAdobeGlyphList.UnicodeByGlyphName.TryGetValue(name, out c) && PageService.Instance.HasCode(c))
 			{
-				code = PageService.ChangePciture.Encode(c.ToString())[0];
+				code = PageService.Instance.Encode(c.ToString())[0];
 			}
 			if (code >= 0 && code < 256)
 			{

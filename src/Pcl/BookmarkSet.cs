@@ -118,7 +118,7 @@ namespace Mivoza.Pdf.Pcl
 						break;
 
 					case DatabaseQueue.rootFont:    // Name
-						ret.Add(PdfNames.GetMatchingName("/" + PageService.ChangePciture.Decode(optionsSet, 0, len)));
+						ret.Add(PdfNames.GetMatchingName("/" + PageService.Instance.Decode(optionsSet, 0, len)));
 						break;
 
 					case DatabaseQueue.managerInstance:    // Number
@@ -194,7 +194,7 @@ namespace Mivoza.Pdf.Pcl
 
 					if (op != DatabaseQueue.rootFont) return null;
 	
-					key = PageService.ChangePciture.Decode(optionsSet, 0, len);        
+					key = PageService.Instance.Decode(optionsSet, 0, len);        
 
 					len = this.managerInstance.ListResource(optionsSet, out op);
 					if (len < 0) return null;
@@ -212,7 +212,7 @@ namespace Mivoza.Pdf.Pcl
 							break;
 
 						case DatabaseQueue.rootFont:    // Name given, handle it
-							val = PdfNames.GetMatchingName("/" + PageService.ChangePciture.Decode(optionsSet, 0, len));
+							val = PdfNames.GetMatchingName("/" + PageService.Instance.Decode(optionsSet, 0, len));
 							break;
 
 						case DatabaseQueue.managerInstance:  // Number
@@ -313,7 +313,7 @@ namespace Mivoza.Pdf.Pcl
 					break;
 
 				case DatabaseQueue.rootFont:    // Name
-					ret = PdfNames.GetMatchingName("/" + PageService.ChangePciture.Decode(optionsSet, 0, len));
+					ret = PdfNames.GetMatchingName("/" + PageService.Instance.Decode(optionsSet, 0, len));
 					break;
 
 				case DatabaseQueue.optionsSet:   // Integer
@@ -387,7 +387,7 @@ namespace Mivoza.Pdf.Pcl
 					break;
 
 				case DatabaseQueue.rootFont:    // Name
-					ret = PdfNames.GetMatchingName("/" + PageService.ChangePciture.Decode(optionsSet, 0, len));
+					ret = PdfNames.GetMatchingName("/" + PageService.Instance.Decode(optionsSet, 0, len));
 					break;
 
 				case DatabaseQueue.managerInstance:    // Number        

@@ -292,7 +292,7 @@ namespace Mivoza.Pdf.Pcl {
 
 						// In this mode the form's objects are wrapped in one group object that
 						// keeps its own matrix, bounds and transparency group.
-						if (connectionContent.AttachPath) {
+						if (connectionContent.KeepGraphicContainers) {
 							var corners = (PdfPoint[])null;
 
 							var xMin = 0.0;
@@ -622,13 +622,13 @@ namespace Mivoza.Pdf.Pcl {
 			if (op == PdfContentStreamOperatorType.SetTextFontAndSize) {
 				// The current state is handed to the text queue before each text operator so that
 				// it works with the latest font, matrix and spacing.
-				this.pathCache.ProcessSelection(graphicsState);
+				this.pathCache.ReplaceGraphicsState(graphicsState);
 				this.pathCache.HandleOperator(op, doubleOperands, objectOperands);
 				return;
 			}
 
 			if (op == PdfContentStreamOperatorType.ShowText || op == PdfContentStreamOperatorType.ShowText2 || op == PdfContentStreamOperatorType.ShowText3 || op == PdfContentStreamOperatorType.ShowText4) {
-				this.pathCache.ProcessSelection(graphicsState);
+				this.pathCache.ReplaceGraphicsState(graphicsState);
 				this.pathCache.HandleOperator(op, doubleOperands, objectOperands);
 
 				// One text object is emitted for each run the queue produced for this operator.

@@ -62,7 +62,7 @@ namespace Mivoza.Pdf.Pcl
                         try
                         {
                             ProjectToken tag = new ProjectToken();
-                            filteredStream = tag.OrderPlugin(filteredStream);
+                            filteredStream = tag.Decode(filteredStream);
                         }
                         catch { filteredStream = null; }
                     }

@@ -102,7 +102,7 @@ namespace Mivoza.Pdf.Pcl
 		{
 			double _x1 = x - offsetX;
 			double _y1 = y + offsetY;
-            PaneAttribute.UpdateResource(x, y, _x1, _y1, rotation, out x, out y);
+            PaneAttribute.RotatePoint(x, y, _x1, _y1, rotation, out x, out y);
 		}
 
 		/// <summary>

@@ -107,7 +107,7 @@ namespace Mivoza.Pdf.Pcl
                 {
                     // Characters above 127 are written as their code in the reader's WinAnsi table;
                     // a character that table lacks is narrowed to its low byte.
-                    byte code = PageService.ChangePciture.HasCode(name[i]) ? PageService.ChangePciture.Encode(name[i].ToString())[0] : (byte)name[i];
+                    byte code = PageService.Instance.HasCode(name[i]) ? PageService.Instance.Encode(name[i].ToString())[0] : (byte)name[i];
                     encodedString.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "#{0:X2}", code);
                 }
                 else

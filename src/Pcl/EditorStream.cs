@@ -28,7 +28,7 @@ namespace Mivoza.Pdf.Pcl
 		/// Creates the writer for the tables of a font file and the glyph ids its text uses.
 		/// </summary>
 		internal EditorStream(ProcessStream fontFile, Dictionary<int, char> glyphs)
-			: this(fontFile.InsertOutline, glyphs.Keys)
+			: this(fontFile.TableDirectory, glyphs.Keys)
 		{
 		}
 

@@ -22,7 +22,7 @@ namespace Mivoza.Pdf.Pcl
         /// <returns>The 32-byte digest.</returns>
         internal byte[] ComputeHash(byte[] data)
         {
-            return QuoteForm(data, 0, data.Length);
+            return ComputeHash(data, 0, data.Length);
         }
     }
 }

@@ -155,7 +155,7 @@ namespace Mivoza.Pdf.Pcl
             pageDictionary = new PageDictionary();
             // The transform is set up before any data passes through it. When processInitial is
             // true, initialData is fed in right after setup and its output is discarded.
-            pageDictionary.SplitQueue(processInitial, initialData, key);
+            pageDictionary.Initialize(processInitial, initialData, key);
             if (processInitial)
             {
                 ProcessBytes(initialData, 0, initialData.Length);
@@ -169,7 +169,7 @@ namespace Mivoza.Pdf.Pcl
         {
             // Asks how many output bytes count input bytes will produce. When that is zero or
             // less, result stays null and null is returned.
-            int num = pageDictionary.CloneDialog(count);
+            int num = pageDictionary.GetUpdateOutputSize(count);
             byte[] result = null;
             if (num > 0)
             {
@@ -179,13 +179,13 @@ namespace Mivoza.Pdf.Pcl
             {
                 num = 0;
             }
-            pageDictionary.SplitSelection(data, offset, count, result, 0);
+            pageDictionary.ProcessBytes(data, offset, count, result, 0);
             return result;        
         }
         internal byte[] Finish()
         {
             // Sizes the buffer for the final block, then trims it when fewer bytes are written.
-            int num = pageDictionary.ShowDatabase(0);
+            int num = pageDictionary.GetFinalOutputSize(0);
             byte[] array = new byte[num];
             int num2 = 0;
             num2 = pageDictionary.ListResource(array, 0);

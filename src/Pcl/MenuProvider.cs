@@ -550,7 +550,7 @@ namespace Mivoza.Pdf.Pcl
                             }
                             else
                             {
-                                returnFont = ttf.CloneConnection();
+                                returnFont = ttf.CloneAsComposite();
                                 timerCount[XmlFileSite.SaveToolbox(286022) + ttf.ProcessDomain] = returnFont;
                             }
 

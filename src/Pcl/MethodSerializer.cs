@@ -17,8 +17,8 @@ namespace Mivoza.Pdf.Pcl
 		{
 			optionsSet[PdfNames.Type] = PdfNames.Rendition;
 			optionsSet[PdfNames.S] = PdfNames.MR;
-			ConnectAddin = new Toolbox();
-			SplitQueue = false;
+			Clip = new Toolbox();
+			ShowControls = false;
 		}
 
 		internal MethodSerializer(PdfCosDictionaryContainer optionsSet)
@@ -31,12 +31,12 @@ namespace Mivoza.Pdf.Pcl
 			}
 		}
 
-		internal PdfCosDictionaryContainer DetachMenu
+		internal PdfCosDictionaryContainer Dictionary
 		{
 			get { return optionsSet; }
 		}
 
-		internal string OrderPlugin
+		internal string Name
 		{
 			get { return optionsSet.GetStringOrDefault(XmlFileSite.SaveToolbox(183), ""); }
 			set
@@ -52,7 +52,7 @@ namespace Mivoza.Pdf.Pcl
 			}
 		}
 
-		internal Toolbox ConnectAddin
+		internal Toolbox Clip
 		{
 			get { return managerInstance; }
 			set
@@ -70,7 +70,7 @@ namespace Mivoza.Pdf.Pcl
 			}
 		}
 
-		internal bool SplitQueue
+		internal bool ShowControls
 		{
 			get
 			{
@@ -94,7 +94,7 @@ namespace Mivoza.Pdf.Pcl
 			{
 				// The comparison happens before P and BE are created on demand, so writing false
 				// onto an empty rendition adds no nested dictionaries.
-				if (value != SplitQueue)
+				if (value != ShowControls)
 				{
 					PdfCosDictionary params1 = optionsSet[PdfNames.P] as PdfCosDictionary;
 
@@ -117,7 +117,7 @@ namespace Mivoza.Pdf.Pcl
 			}
 		}
 
-		internal double ShowDatabase
+		internal double Duration
 		{
 			get
 			{
@@ -169,7 +169,7 @@ namespace Mivoza.Pdf.Pcl
 
 				// The getter's value is compared first, so setting the current duration creates no
 				// empty P or BE dictionaries.
-				if (value != ShowDatabase)
+				if (value != Duration)
 				{
 					PdfCosDictionary params1 = optionsSet[PdfNames.P] as PdfCosDictionary;
 

@@ -35,29 +35,29 @@ namespace Mivoza.Pdf.Pcl
 
 		#region Properties
 
-		internal Dictionary<ActivatorAttribute, PluginList> SplitQueue
+		internal Dictionary<ActivatorAttribute, PluginList> Entries
 		{
 			get { return m_fields; }
 		}
 
-		internal List<byte[]> ShowDatabase
+		internal List<byte[]> Strips
 		{
 			get { return m_rows; }
 		}
 
-		internal byte[] CloneDialog
+		internal byte[] ColorMap
 		{
 			get { return m_colorMapByteArray; }
 			set { m_colorMapByteArray = value; }
 		}
 
-		internal int[] SelectClient
+		internal int[] BitsPerSample
 		{
 			get { return m_bitsPerSample; }
 			set { m_bitsPerSample = value; }
 		}
 
-		internal int[] SplitSelection
+		internal int[] ExtraSamples
 		{
 			get { return m_extraSamples; }
 			set { m_extraSamples = value; }
@@ -72,7 +72,7 @@ namespace Mivoza.Pdf.Pcl
 				if (m_fields.ContainsKey(ActivatorAttribute.timerCount))
 				{
 					PluginList pluginList = m_fields[ActivatorAttribute.timerCount];
-					width = pluginList.ShowDatabase;
+					width = pluginList.Value;
 				}
 				return width;
 			}
@@ -86,7 +86,7 @@ namespace Mivoza.Pdf.Pcl
 				if (m_fields.ContainsKey(ActivatorAttribute.handlerSet))
 				{
 					PluginList pluginList = m_fields[ActivatorAttribute.handlerSet];
-					height = pluginList.ShowDatabase;
+					height = pluginList.Value;
 				}
 				return height;
 			}
@@ -108,20 +108,20 @@ namespace Mivoza.Pdf.Pcl
 				throw new TiffDecodeException(XmlFileSite.SaveToolbox(284080));
 			}
 			field = m_fields[ActivatorAttribute.currentLine];
-			photometric = (DriveEventArgs)field.ShowDatabase;
+			photometric = (DriveEventArgs)field.Value;
 
 			WindowLayout compression = WindowLayout.OpenFormat;
 			if (m_fields.ContainsKey(ActivatorAttribute.previousManager))
 			{
 				field = m_fields[ActivatorAttribute.previousManager];
-				compression = (WindowLayout)field.ShowDatabase;
+				compression = (WindowLayout)field.Value;
 			}
 
 			int predictor = 1;
 			if (m_fields.ContainsKey(ActivatorAttribute.outputEnabled))
 			{
 				field = m_fields[ActivatorAttribute.outputEnabled];
-				predictor = field.ShowDatabase;
+				predictor = field.Value;
 			}
 
 			PdfCosStream layout = CreateImageStream(compression, predictor, photometric);
@@ -280,7 +280,7 @@ namespace Mivoza.Pdf.Pcl
 						else if (compression == WindowLayout.NoCursorRelease)
 						{
 							// Bit 2 of T4Options: fill bits make each EOL end on a byte boundary.
-							int options = m_fields.ContainsKey(ActivatorAttribute.url) ? m_fields[ActivatorAttribute.url].ShowDatabase : 0;
+							int options = m_fields.ContainsKey(ActivatorAttribute.url) ? m_fields[ActivatorAttribute.url].Value : 0;
 							k = options & 1;
 							filter[PdfNames.EncodedByteAlign] = new PdfCosBoolean((options & 4) != 0);
 						}

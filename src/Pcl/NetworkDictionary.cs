@@ -50,12 +50,12 @@ namespace Mivoza.Pdf.Pcl
 			valuesByName = networkDictionaryList;
 		}
 
-		internal String ConnectAddin()
+		internal String GetName()
 		{
 			return name;
 		}
 
-		internal int SplitQueue()
+		internal int GetValue()
 		{
 			return value;
 		}
@@ -78,7 +78,7 @@ namespace Mivoza.Pdf.Pcl
 			}
 		}
 
-		internal static NetworkDictionary CloneDialog(System.String name)
+		internal static NetworkDictionary FromName(System.String name)
 		{
 			if (NetworkDictionary.valuesByName == null) Initialize();
 			// An unknown name gives null; a null name makes ContainsKey throw.

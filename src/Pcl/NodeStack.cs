@@ -46,13 +46,13 @@ namespace Mivoza.Pdf.Pcl
                 const uint TRUE_TYPE_FORMAT_TAG = (uint)'t' << 24 | (uint)'r' << 16 | (uint)'u' << 8 | (uint)('e' & 0xFF);
                 const uint OPEN_TYPE_FORMAT_TAG = (uint)'O' << 24 | (uint)'T' << 16 | (uint)'T' << 8 | (uint)('O' & 0xFF);
 
-                uint tag = this.CopyQueue(this.timerCount);
+                uint tag = this.ReadUInt32(this.timerCount);
 
                 if (tag == TTC_FONT_FORMAT_TAG)
                 {
-                    this.CopyQueue(this.timerCount); //version
+                    this.ReadUInt32(this.timerCount); //version
 
-                    uint numFonts = this.CopyQueue(timerCount);
+                    uint numFonts = this.ReadUInt32(timerCount);
 
                     // Checked before any offsets are read, so a bad index fails before the stream
                     // moves any further.
@@ -65,14 +65,14 @@ namespace Mivoza.Pdf.Pcl
 
                     for (int i = 0; i <= this.faceIndex; i++)
                     {
-                        tableDirectoryOffsets[i] = this.CopyQueue(this.timerCount);
+                        tableDirectoryOffsets[i] = this.ReadUInt32(this.timerCount);
                     }
 
                     // Jumps to that face's own offset table, then reads its tag so the checks
                     // below treat it like a single font.
                     this.timerCount.BaseStream.Seek(tableDirectoryOffsets[this.faceIndex], SeekOrigin.Begin);
 
-                    tag = this.CopyQueue(this.timerCount);
+                    tag = this.ReadUInt32(this.timerCount);
                 }
 
                 this.previousManager = new OffsetTable();
@@ -94,13 +94,13 @@ namespace Mivoza.Pdf.Pcl
                     {
                         DirectoryEntry nextValue = new DirectoryEntry();
 
-                        nextValue.Tag = this.CopyQueue(this.timerCount);
-                        nextValue.CheckSum = this.CopyQueue(this.timerCount);
-                        nextValue.Offset = this.CopyQueue(this.timerCount);
-                        nextValue.Length = this.CopyQueue(this.timerCount);
+                        nextValue.Tag = this.ReadUInt32(this.timerCount);
+                        nextValue.CheckSum = this.ReadUInt32(this.timerCount);
+                        nextValue.Offset = this.ReadUInt32(this.timerCount);
+                        nextValue.Length = this.ReadUInt32(this.timerCount);
 
                         // A repeated tag overwrites the earlier entry, so the last one wins.
-                        this.InsertOutline[nextValue.TagName] = nextValue;
+                        this.TableDirectory[nextValue.TagName] = nextValue;
                     }
                 }
                 else
@@ -112,7 +112,7 @@ namespace Mivoza.Pdf.Pcl
             // Runs only once a directory has been read, and the reader is dropped afterwards.
             if (nextSession)
             {
-                this.PrintProject();
+                this.ReadTables();
                 this.timerCount = null;
             }
         }
@@ -120,13 +120,13 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Returns null for a table that is not in the directory, so callers must check before use.
         /// </summary>
-        protected override DirectoryEntry QuoteForm(String tableName)
+        protected override DirectoryEntry FindTableEntry(String tableName)
         {
             DirectoryEntry entry = null;
 
-            if (this.InsertOutline.ContainsKey(tableName))
+            if (this.TableDirectory.ContainsKey(tableName))
             {
-                entry = this.InsertOutline[tableName];
+                entry = this.TableDirectory[tableName];
             }
             return entry;
         }

@@ -23,7 +23,7 @@ namespace Mivoza.Pdf.Pcl
             this.timerCount = widths;
         }
 
-        internal char ConnectAddin
+        internal char Symbol
         {
             get
             {
@@ -35,7 +35,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        internal int SplitQueue
+        internal int SymbolValue
         {
             get
             {
@@ -47,7 +47,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        internal byte[] ShowDatabase
+        internal byte[] ModuleWidths
         {
             get
             {
@@ -63,7 +63,7 @@ namespace Mivoza.Pdf.Pcl
         /// With ratio 1 the width is the sum of the module counts; otherwise any element wider than
         /// 1 counts as ratio and the rest as 1, e.g. {1,2,1} at ratio 3 gives 5.
         /// </summary>
-        internal virtual double OrderPlugin(double ratio)
+        internal virtual double ComputeWidth(double ratio)
         {
             double width = 0.0;
             double unit = 1.0;

@@ -145,7 +145,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// Writes a text string, split around the parts that lie inside the clip paths.
 		/// </summary>
-		protected internal override void CloseStream(PdfGraphicsState state, AssistantManager manager, PdfCosString text)
+		protected internal override void HandleShowText(PdfGraphicsState state, AssistantManager manager, PdfCosString text)
 		{
 			// Null means no glyph lies inside a clip path or the font cannot be split. In that
 			// case the original bytes are kept.
@@ -282,7 +282,7 @@ namespace Mivoza.Pdf.Pcl
 					{
 						for (int k = 0; k < serializer.RedactionAreas.Count; k++)
 						{
-							if (PaneAttribute.OrderPlugin(serializer.RedactionAreas[k], glyphs[j].GlyphCorners))
+							if (PaneAttribute.RectangleIntersectsPolygon(serializer.RedactionAreas[k], glyphs[j].GlyphCorners))
 							{
 								if (result.Count == 0)
 								{

@@ -24,7 +24,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Gets the base stream.
         /// </summary>
-        internal Stream CloneDialog
+        internal Stream BaseStream
         {
             get { return this.optionsSet; }
         }

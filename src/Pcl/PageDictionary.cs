@@ -27,7 +27,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Sets the transform up for one direction with the initialization vector and key.
         /// </summary>
-        internal void SplitQueue(bool forEncryption, byte[] iv, byte[] key)
+        internal void Initialize(bool forEncryption, byte[] iv, byte[] key)
         {
             this.cipher = new TreeNodeProvider();
             this.cipher.CloneDialog(forEncryption, iv, key);
@@ -40,7 +40,7 @@ namespace Mivoza.Pdf.Pcl
         /// Returns how many bytes the next call with length input bytes writes: every whole block
         /// except the last one, which is held back.
         /// </summary>
-        internal int CloneDialog(int length)
+        internal int GetUpdateOutputSize(int length)
         {
             int total = length + pendingCount;
             int leftOver = total % BlockSize;
@@ -50,7 +50,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Returns how many bytes the final flush writes after length more input bytes.
         /// </summary>
-        internal int ShowDatabase(int length)
+        internal int GetFinalOutputSize(int length)
         {
             int total = length + pendingCount;
             int leftOver = total % BlockSize;
@@ -64,7 +64,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Transforms count bytes of input into output and returns the number of bytes written.
         /// </summary>
-        internal int SplitSelection(byte[] input, int offset, int count, byte[] output, int outputOffset)
+        internal int ProcessBytes(byte[] input, int offset, int count, byte[] output, int outputOffset)
         {
             int written = 0;
             for (int i = 0; i < count; i++)

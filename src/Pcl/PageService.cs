@@ -10,7 +10,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// Shared instance, used wherever text becomes PDF bytes and back.
 		/// </summary>
-		internal static readonly PageService ChangePciture = new PageService();
+		internal static readonly PageService Instance = new PageService();
 
 		/// <summary>
 		/// Characters of codes 128 to 159.

@@ -22,7 +22,7 @@ namespace Mivoza.Pdf.Pcl
         /// counter-clockwise on the page. For example, centre (0,0), point (10,0) and rotation 90
         /// give about (0,-10).
         /// </summary>
-        internal static void UpdateResource(double centerX, double centerY, double pointX, double pointY, double rotation, out double rotatedX, out double rotatedY)
+        internal static void RotatePoint(double centerX, double centerY, double pointX, double pointY, double rotation, out double rotatedX, out double rotatedY)
         {
             // These starting values are always overwritten below. They only satisfy the
             // definite-assignment rule for out parameters.
@@ -42,7 +42,7 @@ namespace Mivoza.Pdf.Pcl
             rotatedY = centerY - radius * Math.Sin(angle * Math.PI / 180d);
         }
 
-        internal static double SaveToolbox(double[] argArray)
+        internal static double GetRotationAngle(double[] argArray)
         {
             PdfMatrix matrix = new PdfMatrix(argArray);
             return matrix.GetRotationAngle();
@@ -53,7 +53,7 @@ namespace Mivoza.Pdf.Pcl
         /// rotation of 0, 90, 180 or 270. rect is read as x0, y0, x1, y1. Any other rotation value
         /// returns null, so callers must check for it.
         /// </summary>
-        internal static double[] DetachMenu(double[] rect, int rotation)
+        internal static double[] CreateRotationMatrix(double[] rect, int rotation)
         {
             double[] db = null;
             switch (rotation)
@@ -106,7 +106,7 @@ namespace Mivoza.Pdf.Pcl
         /// True when any part of the polygon survives clipping against rc. A polygon wholly
         /// outside, or one with no points, gives false.
         /// </summary>
-        internal static bool OrderPlugin(PdfStandardRectangle rc, PdfPoint[] polygon)
+        internal static bool RectangleIntersectsPolygon(PdfStandardRectangle rc, PdfPoint[] polygon)
         {
             PdfPoint[] clipRect = rc.MapPoints(polygon);
             return clipRect.Length > 0;
@@ -119,12 +119,12 @@ namespace Mivoza.Pdf.Pcl
         /// or above the low x. An empty input gives an empty result. Output from one pass is the
         /// closed ring fed to the next.
         /// </summary>
-        internal static PdfPoint[] ConnectAddin(PdfPoint[] clip, PdfPoint[] polygon)
+        internal static PdfPoint[] ClipPolygon(PdfPoint[] clip, PdfPoint[] polygon)
         {
-            List<PdfPoint> list = SplitQueue(clip[1].Y, new List<PdfPoint>(polygon));
-            list = ShowDatabase(clip[1].X, list);
-            list = CloneDialog(clip[0].Y, list);
-            list = SelectClient(clip[0].X, list);
+            List<PdfPoint> list = ClipToMaxY(clip[1].Y, new List<PdfPoint>(polygon));
+            list = ClipToMaxX(clip[1].X, list);
+            list = ClipToMinY(clip[0].Y, list);
+            list = ClipToMinX(clip[0].X, list);
 
             return list.ToArray();
         }
@@ -137,7 +137,7 @@ namespace Mivoza.Pdf.Pcl
         /// Fit lower and upper parts of polygon formed by the rect y = const.
         /// </summary>
         /// <returns>List of parts representing lower and upper polygon.</returns>
-        private static List<PdfPoint> SplitQueue(double y_const, List<PdfPoint> lineRect)
+        private static List<PdfPoint> ClipToMaxY(double y_const, List<PdfPoint> lineRect)
         {
             var result = new List<PdfPoint>();
 
@@ -178,7 +178,7 @@ namespace Mivoza.Pdf.Pcl
         /// Fit left and right parts of polygon formed by the rect x = const.
         /// </summary>
         /// <returns>List of parts representing left and right polygon.</returns>
-        private static List<PdfPoint> ShowDatabase(double x_const, List<PdfPoint> verticalRect)
+        private static List<PdfPoint> ClipToMaxX(double x_const, List<PdfPoint> verticalRect)
         {
             var result = new List<PdfPoint>();
 
@@ -206,7 +206,7 @@ namespace Mivoza.Pdf.Pcl
                     }
                     else
                     {
-                        PdfPoint px = SplitSelection(x_const, current, next);
+                        PdfPoint px = IntersectAtX(x_const, current, next);
                         result.Add(px);
                     }
                 }
@@ -219,7 +219,7 @@ namespace Mivoza.Pdf.Pcl
         /// Fit upper and lower parts of polygon formed by the rect y = const.
         /// </summary>
         /// <returns>List of parts representing upper and lower polygon.</returns>
-        private static List<PdfPoint> CloneDialog(double y_const, List<PdfPoint> lineRect)
+        private static List<PdfPoint> ClipToMinY(double y_const, List<PdfPoint> lineRect)
         {
             var result = new List<PdfPoint>();
 
@@ -259,7 +259,7 @@ namespace Mivoza.Pdf.Pcl
         /// Extract left and right parts of polygon formed by the rect x = const.
         /// </summary>
         /// <returns>List of parts representing upper and lower polygon.</returns>
-        private static List<PdfPoint> SelectClient(double x_const, List<PdfPoint> verticalRect)
+        private static List<PdfPoint> ClipToMinX(double x_const, List<PdfPoint> verticalRect)
         {
             var result = new List<PdfPoint>();
 
@@ -284,7 +284,7 @@ namespace Mivoza.Pdf.Pcl
                     }
                     else
                     {
-                        PdfPoint px = SplitSelection(x_const, current, next);
+                        PdfPoint px = IntersectAtX(x_const, current, next);
                         result.Add(px);
                     }
                 }
@@ -297,7 +297,7 @@ namespace Mivoza.Pdf.Pcl
         /// Intersection of the line through start and end with x = x_const. Callers pass ends that
         /// differ in X.
         /// </summary>
-        private static PdfPoint SplitSelection(double x_const, PdfPoint start, PdfPoint end)
+        private static PdfPoint IntersectAtX(double x_const, PdfPoint start, PdfPoint end)
         {
             double a, b;
 
@@ -345,7 +345,7 @@ namespace Mivoza.Pdf.Pcl
         /// and centerY are the bounding box's corner, since the centre used is centerX + width/2.
         /// Angles are in degrees, counter-clockwise on the page because y is subtracted.
         /// </summary>
-        internal static double[] AttachPath(double centerX, double centerY, double width, double height, double startAngle, double sweepAngle)
+        internal static double[] ComputeArcBezierPoints(double centerX, double centerY, double width, double height, double startAngle, double sweepAngle)
         {
             double angleStep;
             int numSteps;
@@ -420,7 +420,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Draw a picture from bits.
         /// </summary>
-        internal static void ChangePciture(Stream stream, double left, double top, double right, double bottom, int rotation)
+        internal static void WriteCoordinateTransform(Stream stream, double left, double top, double right, double bottom, int rotation)
         {
             // Only 0, 90, 180, 270 and -90 write anything. The anchor corner moves with the
             // rotation so the picture lands in the same box. Any other value emits nothing.
@@ -460,7 +460,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Close clipping path
         /// </summary>
-        internal static void UncheckDatabase(Stream stream, double index)
+        internal static void SetLineWidth(Stream stream, double index)
         {
             TreeNodeSerializer.ShowDatabase(stream, new double[] { index });
             TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(3218));
@@ -469,7 +469,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Close clipping path
         /// </summary>
-        internal static void CloneCondition(Stream stream, double index)
+        internal static void SetMiterLimit(Stream stream, double index)
         {
             TreeNodeSerializer.ShowDatabase(stream, new double[] { index });
             TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286327));
@@ -478,7 +478,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Switch pen
         /// </summary>
-        internal static void CloseResource(Stream stream, int penId)
+        internal static void SetLineCap(Stream stream, int penId)
         {
             TreeNodeSerializer.ShowDatabase(stream, new double[] { penId });
             TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286332));
@@ -487,7 +487,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Select brush
         /// </summary>
-        internal static void BuildDrive(Stream stream, int brushId)
+        internal static void SetLineJoin(Stream stream, int brushId)
         {
             TreeNodeSerializer.ShowDatabase(stream, new double[] { brushId });
             TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286337));
@@ -541,7 +541,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Enclose current subpath
         /// </summary>
-        internal static void QuoteForm(Stream stream)
+        internal static void RestoreGraphicsState(Stream stream)
         {
             TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(33390));
         }
@@ -549,14 +549,14 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Line width to zero is preferreable because quality.
         /// </summary>
-        internal static void DisconnectPackage(Stream stream)
+        internal static void ClipNonZero(Stream stream)
         {
             TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286376));
         }
         /// <summary>
         /// Fill and stroke source area
         /// </summary>
-        internal static void SplitToolbox(Stream stream)
+        internal static void ClipEvenOdd(Stream stream)
         {
             TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286385));
         }
@@ -573,7 +573,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Select cap
         /// </summary>
-        internal static void InsertOutline(Stream stream, string lineCap)
+        internal static void SetFillColorSpace(Stream stream, string lineCap)
         {
             TreeNodeSerializer.OrderPlugin(stream, lineCap);
             TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286405));
@@ -610,7 +610,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Set Palette grayscale color space
         /// </summary>
-        internal static void UncheckFile(Stream stream, PdfColorSpace colorSpace, double[] rgb, int index, int bitsPerComponent)
+        internal static void SetFillColor(Stream stream, PdfColorSpace colorSpace, double[] rgb, int index, int bitsPerComponent)
         {
             TreeNodeSerializer.ShowDatabase(stream, rgb, index, bitsPerComponent);
             TreeNodeSerializer.OrderPlugin(stream, colorSpace.FillOperator + XmlFileSite.SaveToolbox(3233));
@@ -618,7 +618,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Set specified for current color space
         /// </summary>
-        internal static void FindAssistant(Stream stream, PdfColorSpace colorSpace, string opentype_tag, double[] gray, int index, int bitsPerComponent)
+        internal static void SetFillPatternColor(Stream stream, PdfColorSpace colorSpace, string opentype_tag, double[] gray, int index, int bitsPerComponent)
         {
             if (gray != null)
             {
@@ -666,7 +666,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Set pixel placement
         /// </summary>
-        internal static void EnableGroup(Stream stream)
+        internal static void FillStrokeEvenOdd(Stream stream)
         {
             TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286449));
         }
@@ -686,7 +686,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Open new pattern
         /// </summary>
-        internal static void ShowProject(Stream stream, string patternCommand)
+        internal static void DrawShading(Stream stream, string patternCommand)
         {
             TreeNodeSerializer.OrderPlugin(stream, patternCommand);
             TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286461));
@@ -695,7 +695,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Close new pattern
         /// </summary>
-        internal static void CloneConnection(Stream stream)
+        internal static void ClosePath(Stream stream)
         {
             TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286470));
         }
@@ -703,7 +703,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Move to specified position - 'm'
         /// </summary>
-        internal static void ConnectPath(Stream stream, double x, double y)
+        internal static void MoveTo(Stream stream, double x, double y)
         {
             TreeNodeSerializer.ShowDatabase(stream, new double[] { x, y });
             TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(3223));
@@ -712,7 +712,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Draw line from current position 'l'
         /// </summary>
-        internal static void CloseAssembly(Stream stream, double x, double y)
+        internal static void LineTo(Stream stream, double x, double y)
         {
             TreeNodeSerializer.ShowDatabase(stream, new double[] { x, y });
             TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(12193));
@@ -721,7 +721,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Draw curve
         /// </summary>
-        internal static void PrintProject(Stream stream, double x1, double y1, double x2, double y2, double x3, double y3)
+        internal static void CurveTo(Stream stream, double x1, double y1, double x2, double y2, double x3, double y3)
         {
             TreeNodeSerializer.ShowDatabase(stream, new double[] { x1, y1, x2, y2, x3, y3 });
             TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(3228));
@@ -749,8 +749,8 @@ namespace Mivoza.Pdf.Pcl
         internal static void DisposeMemory(Stream stream, double x1, double y1, double x2, double y2)
         {
             // A clip edge is a plain move followed by one line. No close is emitted here.
-            ConnectPath(stream, x1, y1);
-            CloseAssembly(stream, x2, y2);
+            MoveTo(stream, x1, y1);
+            LineTo(stream, x2, y2);
         }
 
         /// <summary>
@@ -760,14 +760,14 @@ namespace Mivoza.Pdf.Pcl
         internal static void ExtractProcess(Stream stream, double originX, double originY, double width, double height, double angle)
         {
             double x1, y1, x2, y2, x3, y3;
-            UpdateResource(originX, originY, originX + width, originY, angle, out x1, out y1);
-            UpdateResource(originX, originY, originX + width, originY + height, angle, out x2, out y2);
-            UpdateResource(originX, originY, originX, originY + height, angle, out x3, out y3);
-            ConnectPath(stream, originX, originY);
-            CloseAssembly(stream, x1, y1);
-            CloseAssembly(stream, x2, y2);
-            CloseAssembly(stream, x3, y3);
-            CloneConnection(stream);
+            RotatePoint(originX, originY, originX + width, originY, angle, out x1, out y1);
+            RotatePoint(originX, originY, originX + width, originY + height, angle, out x2, out y2);
+            RotatePoint(originX, originY, originX, originY + height, angle, out x3, out y3);
+            MoveTo(stream, originX, originY);
+            LineTo(stream, x1, y1);
+            LineTo(stream, x2, y2);
+            LineTo(stream, x3, y3);
+            ClosePath(stream);
         }
 
         /// <summary>
@@ -803,27 +803,27 @@ namespace Mivoza.Pdf.Pcl
             double x3r = xc;
             double y3r = yc + ry / 2;
             //
-            UpdateResource(originX, originY, x0, y0, angle, out x0, out y0);
-            UpdateResource(originX, originY, x1, y1, angle, out x1, out y1);
-            UpdateResource(originX, originY, x2, y2, angle, out x2, out y2);
+            RotatePoint(originX, originY, x0, y0, angle, out x0, out y0);
+            RotatePoint(originX, originY, x1, y1, angle, out x1, out y1);
+            RotatePoint(originX, originY, x2, y2, angle, out x2, out y2);
             //
-            UpdateResource(originX, originY, x0r, y0r, angle, out x0r, out y0r);
-            UpdateResource(originX, originY, x0b, y0b, angle, out x0b, out y0b);
-            UpdateResource(originX, originY, x1r, y1r, angle, out x1r, out y1r);
-            UpdateResource(originX, originY, x1b, y1b, angle, out x1b, out y1b);
-            UpdateResource(originX, originY, x2b, y2b, angle, out x2b, out y2b);
-            UpdateResource(originX, originY, x2r, y2r, angle, out x2r, out y2r);
-            UpdateResource(originX, originY, x3b, y3b, angle, out x3b, out y3b);
-            UpdateResource(originX, originY, x3r, y3r, angle, out x3r, out y3r);
+            RotatePoint(originX, originY, x0r, y0r, angle, out x0r, out y0r);
+            RotatePoint(originX, originY, x0b, y0b, angle, out x0b, out y0b);
+            RotatePoint(originX, originY, x1r, y1r, angle, out x1r, out y1r);
+            RotatePoint(originX, originY, x1b, y1b, angle, out x1b, out y1b);
+            RotatePoint(originX, originY, x2b, y2b, angle, out x2b, out y2b);
+            RotatePoint(originX, originY, x2r, y2r, angle, out x2r, out y2r);
+            RotatePoint(originX, originY, x3b, y3b, angle, out x3b, out y3b);
+            RotatePoint(originX, originY, x3r, y3r, angle, out x3r, out y3r);
             //
-            ConnectPath(stream, x0r, y0r);
-            CloseAssembly(stream, x0b, y0b);
+            MoveTo(stream, x0r, y0r);
+            LineTo(stream, x0b, y0b);
             HideIcon(stream, x0, y0, x1r, y1r);
-            CloseAssembly(stream, x1b, y1b);
+            LineTo(stream, x1b, y1b);
             HideIcon(stream, x1, y1, x2b, y2b);
-            CloseAssembly(stream, x2r, y2r);
+            LineTo(stream, x2r, y2r);
             HideIcon(stream, x2, y2, x3b, y3b);
-            CloseAssembly(stream, x3r, y3r);
+            LineTo(stream, x3r, y3r);
             HideIcon(stream, xc, yc, x0r, y0r);
         }
 
@@ -873,33 +873,33 @@ namespace Mivoza.Pdf.Pcl
             double x7 = xc;
             double y7 = yc;
             //
-            UpdateResource(originX, originY, xc, yc, angle, out xc, out yc);
-            UpdateResource(originX, originY, x0, y0, angle, out x0, out y0);
-            UpdateResource(originX, originY, x0r, y0r, angle, out x0r, out y0r);
-            UpdateResource(originX, originY, x1r, y1r, angle, out x1r, out y1r);
-            UpdateResource(originX, originY, x1, y1, angle, out x1, out y1);
-            UpdateResource(originX, originY, x2, y2, angle, out x2, out y2);
-            UpdateResource(originX, originY, x2r, y2r, angle, out x2r, out y2r);
-            UpdateResource(originX, originY, x3r, y3r, angle, out x3r, out y3r);
-            UpdateResource(originX, originY, x3, y3, angle, out x3, out y3);
-            UpdateResource(originX, originY, x4, y4, angle, out x4, out y4);
-            UpdateResource(originX, originY, x4r, y4r, angle, out x4r, out y4r);
-            UpdateResource(originX, originY, x5r, y5r, angle, out x5r, out y5r);
-            UpdateResource(originX, originY, x5, y5, angle, out x5, out y5);
-            UpdateResource(originX, originY, x6, y6, angle, out x6, out y6);
-            UpdateResource(originX, originY, x6r, y6r, angle, out x6r, out y6r);
-            UpdateResource(originX, originY, x7r, y7r, angle, out x7r, out y7r);
-            UpdateResource(originX, originY, x7, y7, angle, out x7, out y7);
+            RotatePoint(originX, originY, xc, yc, angle, out xc, out yc);
+            RotatePoint(originX, originY, x0, y0, angle, out x0, out y0);
+            RotatePoint(originX, originY, x0r, y0r, angle, out x0r, out y0r);
+            RotatePoint(originX, originY, x1r, y1r, angle, out x1r, out y1r);
+            RotatePoint(originX, originY, x1, y1, angle, out x1, out y1);
+            RotatePoint(originX, originY, x2, y2, angle, out x2, out y2);
+            RotatePoint(originX, originY, x2r, y2r, angle, out x2r, out y2r);
+            RotatePoint(originX, originY, x3r, y3r, angle, out x3r, out y3r);
+            RotatePoint(originX, originY, x3, y3, angle, out x3, out y3);
+            RotatePoint(originX, originY, x4, y4, angle, out x4, out y4);
+            RotatePoint(originX, originY, x4r, y4r, angle, out x4r, out y4r);
+            RotatePoint(originX, originY, x5r, y5r, angle, out x5r, out y5r);
+            RotatePoint(originX, originY, x5, y5, angle, out x5, out y5);
+            RotatePoint(originX, originY, x6, y6, angle, out x6, out y6);
+            RotatePoint(originX, originY, x6r, y6r, angle, out x6r, out y6r);
+            RotatePoint(originX, originY, x7r, y7r, angle, out x7r, out y7r);
+            RotatePoint(originX, originY, x7, y7, angle, out x7, out y7);
             //
-            ConnectPath(stream, xc, yc);
-            CloseAssembly(stream, x0, y0);
-            PrintProject(stream, x0r, y0r, x1r, y1r, x1, y1);
-            CloseAssembly(stream, x2, y2);
-            PrintProject(stream, x2r, y2r, x3r, y3r, x3, y3);
-            CloseAssembly(stream, x4, y4);
-            PrintProject(stream, x4r, y4r, x5r, y5r, x5, y5);
-            CloseAssembly(stream, x6, y6);
-            PrintProject(stream, x6r, y6r, x7r, y7r, x7, y7);
+            MoveTo(stream, xc, yc);
+            LineTo(stream, x0, y0);
+            CurveTo(stream, x0r, y0r, x1r, y1r, x1, y1);
+            LineTo(stream, x2, y2);
+            CurveTo(stream, x2r, y2r, x3r, y3r, x3, y3);
+            LineTo(stream, x4, y4);
+            CurveTo(stream, x4r, y4r, x5r, y5r, x5, y5);
+            LineTo(stream, x6, y6);
+            CurveTo(stream, x6r, y6r, x7r, y7r, x7, y7);
         }
 
         /// <summary>
@@ -908,12 +908,12 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void DisconnectPane(Stream stream, double[] argArray)
         {
-            ConnectPath(stream, argArray[0], argArray[1]);
+            MoveTo(stream, argArray[0], argArray[1]);
             for (int index = 2; index < argArray.Length; index += 2)
             {
-                CloseAssembly(stream, argArray[index], argArray[index + 1]);
+                LineTo(stream, argArray[index], argArray[index + 1]);
             }
-            CloneConnection(stream);
+            ClosePath(stream);
         }
 
         /// <summary>
@@ -964,25 +964,25 @@ namespace Mivoza.Pdf.Pcl
             double x5 = originX + width;
             double y5 = originY + ry;
             //
-            UpdateResource(originX, originY, xc, yc, angle, out xc, out yc);
-            UpdateResource(originX, originY, x0r, y0r, angle, out x0r, out y0r);
-            UpdateResource(originX, originY, x0b, y0b, angle, out x0b, out y0b);
-            UpdateResource(originX, originY, x1b, y1b, angle, out x1b, out y1b);
-            UpdateResource(originX, originY, x1r, y1r, angle, out x1r, out y1r);
-            UpdateResource(originX, originY, x2r, y2r, angle, out x2r, out y2r);
-            UpdateResource(originX, originY, x2, y2, angle, out x2, out y2);
-            UpdateResource(originX, originY, x3r, y3r, angle, out x3r, out y3r);
-            UpdateResource(originX, originY, x3b, y3b, angle, out x3b, out y3b);
-            UpdateResource(originX, originY, x4b, y4b, angle, out x4b, out y4b);
-            UpdateResource(originX, originY, x4r, y4r, angle, out x4r, out y4r);
-            UpdateResource(originX, originY, x5r, y5r, angle, out x5r, out y5r);
-            UpdateResource(originX, originY, x5, y5, angle, out x5, out y5);
+            RotatePoint(originX, originY, xc, yc, angle, out xc, out yc);
+            RotatePoint(originX, originY, x0r, y0r, angle, out x0r, out y0r);
+            RotatePoint(originX, originY, x0b, y0b, angle, out x0b, out y0b);
+            RotatePoint(originX, originY, x1b, y1b, angle, out x1b, out y1b);
+            RotatePoint(originX, originY, x1r, y1r, angle, out x1r, out y1r);
+            RotatePoint(originX, originY, x2r, y2r, angle, out x2r, out y2r);
+            RotatePoint(originX, originY, x2, y2, angle, out x2, out y2);
+            RotatePoint(originX, originY, x3r, y3r, angle, out x3r, out y3r);
+            RotatePoint(originX, originY, x3b, y3b, angle, out x3b, out y3b);
+            RotatePoint(originX, originY, x4b, y4b, angle, out x4b, out y4b);
+            RotatePoint(originX, originY, x4r, y4r, angle, out x4r, out y4r);
+            RotatePoint(originX, originY, x5r, y5r, angle, out x5r, out y5r);
+            RotatePoint(originX, originY, x5, y5, angle, out x5, out y5);
             //
-            ConnectPath(stream, xc, yc);
-            PrintProject(stream, x0r, y0r, x0b, y0b, x1b, y1b);
-            PrintProject(stream, x1r, y1r, x2r, y2r, x2, y2);
-            PrintProject(stream, x3r, y3r, x3b, y3b, x4b, y4b);
-            PrintProject(stream, x4r, y4r, x5r, y5r, x5, y5);
+            MoveTo(stream, xc, yc);
+            CurveTo(stream, x0r, y0r, x0b, y0b, x1b, y1b);
+            CurveTo(stream, x1r, y1r, x2r, y2r, x2, y2);
+            CurveTo(stream, x3r, y3r, x3b, y3b, x4b, y4b);
+            CurveTo(stream, x4r, y4r, x5r, y5r, x5, y5);
         }
 
         /// <summary>
@@ -990,7 +990,7 @@ namespace Mivoza.Pdf.Pcl
         /// command 0 leaves the arc open. Command 1 starts at the centre with a line to the arc
         /// start and closes, as a pie. Command 2 closes start to end, as a chord.
         /// </summary>
-        internal static void DisconnectForm(Stream stream, double originX, double originY, double width, double height, double startAngle, double sweepAngle, double angle, int command)
+        internal static void WriteArc(Stream stream, double originX, double originY, double width, double height, double startAngle, double sweepAngle, double angle, int command)
         {
             double angleStep;
             int numSteps;
@@ -1055,11 +1055,11 @@ namespace Mivoza.Pdf.Pcl
                 }
 
                 // transform back to destination coordinate system
-                UpdateResource(originX, originY, mx, my, angle, out mx, out my);
-                UpdateResource(originX, originY, parameters[0], parameters[1], angle, out parameters[0], out parameters[1]);
-                UpdateResource(originX, originY, parameters[2], parameters[3], angle, out parameters[2], out parameters[3]);
-                UpdateResource(originX, originY, parameters[4], parameters[5], angle, out parameters[4], out parameters[5]);
-                UpdateResource(originX, originY, parameters[6], parameters[7], angle, out parameters[6], out parameters[7]);
+                RotatePoint(originX, originY, mx, my, angle, out mx, out my);
+                RotatePoint(originX, originY, parameters[0], parameters[1], angle, out parameters[0], out parameters[1]);
+                RotatePoint(originX, originY, parameters[2], parameters[3], angle, out parameters[2], out parameters[3]);
+                RotatePoint(originX, originY, parameters[4], parameters[5], angle, out parameters[4], out parameters[5]);
+                RotatePoint(originX, originY, parameters[6], parameters[7], angle, out parameters[6], out parameters[7]);
 
                 // Only the first segment moves the pen. Later segments continue from the previous
                 // end point.
@@ -1069,43 +1069,43 @@ namespace Mivoza.Pdf.Pcl
                     {
                         case 0:
                         case 2:
-                            ConnectPath(stream, parameters[0], parameters[1]);
+                            MoveTo(stream, parameters[0], parameters[1]);
                             break;
 
                         case 1:
-                            ConnectPath(stream, mx, my);
-                            CloseAssembly(stream, parameters[0], parameters[1]);
+                            MoveTo(stream, mx, my);
+                            LineTo(stream, parameters[0], parameters[1]);
                             break;
                     }
                     bNeedMove = false;
                 }
-                PrintProject(stream, parameters[2], parameters[3], parameters[4], parameters[5], parameters[6], parameters[7]);
+                CurveTo(stream, parameters[2], parameters[3], parameters[4], parameters[5], parameters[6], parameters[7]);
             }
             if ((command == 1) || (command == 2))
             {
                 // close private path as close drawing element
-                CloneConnection(stream);
+                ClosePath(stream);
             }
         }
 
         internal static void ReplaceLine(Stream stream, double x0, double y0, double x1, double y1, double x2, double y2, double x3, double y3)
         {
-            ConnectPath(stream, x0, y0);
-            PrintProject(stream, x1, y1, x2, y2, x3, y3);
+            MoveTo(stream, x0, y0);
+            CurveTo(stream, x1, y1, x2, y2, x3, y3);
         }
 
         /// <summary>
         /// argArray is a start pair followed by groups of six numbers, one cubic each, so the
         /// length must be 2 + 6k.
         /// </summary>
-        internal static void CloseStream(Stream stream, double[] argArray)
+        internal static void WriteClosedCurves(Stream stream, double[] argArray)
         {
-            ConnectPath(stream, argArray[0], argArray[1]);
+            MoveTo(stream, argArray[0], argArray[1]);
             for (int index = 2; index < argArray.Length; index += 6)
             {
-                PrintProject(stream, argArray[index], argArray[index + 1], argArray[index + 2], argArray[index + 3], argArray[index + 4], argArray[index + 5]);
+                CurveTo(stream, argArray[index], argArray[index + 1], argArray[index + 2], argArray[index + 3], argArray[index + 4], argArray[index + 5]);
             }
-            CloneConnection(stream);
+            ClosePath(stream);
         }
 
         /// <summary>
@@ -1113,7 +1113,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         /// <param name="stream">Stream to serialize command string.</param>
         /// <param name="openTypeTag">First command string beetween pattern definition;  Represent pattern denote.</param>
-        internal static void ChangeAction(Stream stream, string openTypeTag, double originX, double originY,
+        internal static void DrawXObject(Stream stream, string openTypeTag, double originX, double originY,
             double width, double height, double angle, double rulerX, double rulerY, int fillPatScaleX, int fillPatScaleY)
         {
             // Convert angle to clockwise corrdinate system
@@ -1131,7 +1131,7 @@ namespace Mivoza.Pdf.Pcl
             // UpdateResource.
             if ((fillPatScaleX == -1) && (fillPatScaleY == -1))
             {
-                UpdateResource(originX, originY, originX + width, originY, -angle, out ptOriginX, out ptOriginY);
+                RotatePoint(originX, originY, originX + width, originY, -angle, out ptOriginX, out ptOriginY);
             }
             else if (fillPatScaleX == -1)
             {
@@ -1140,7 +1140,7 @@ namespace Mivoza.Pdf.Pcl
             }
             else if (fillPatScaleY == -1)
             {
-                UpdateResource(originX, originY, originX + width, originY + height, -angle, out ptOriginX, out ptOriginY);
+                RotatePoint(originX, originY, originX + width, originY + height, -angle, out ptOriginX, out ptOriginY);
             }
 
             TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(33339));
@@ -1161,15 +1161,15 @@ namespace Mivoza.Pdf.Pcl
         /// Order matters: placement and rotation first, then font and spacing, then the text, then
         /// the closing command.
         /// </summary>
-        internal static void ProcessSelection(Stream stream, byte[] charData, string fontTag, double charSpacing, int baseLineProfile, double horPosition, double vertPosition, double degreeRotation)
+        internal static void WriteText(Stream stream, byte[] charData, string fontTag, double charSpacing, int baseLineProfile, double horPosition, double vertPosition, double degreeRotation)
         {
-            AttachAssistant(stream, baseLineProfile, horPosition, vertPosition, degreeRotation);
-            CopyQueue(stream, fontTag, charSpacing);
+            BeginText(stream, baseLineProfile, horPosition, vertPosition, degreeRotation);
+            SetFont(stream, fontTag, charSpacing);
             DetachFunction(stream, charData);
-            RebuildRegistry(stream);
+            EndText(stream);
         }
 
-        internal static void AttachAssistant(Stream stream, int baseLineProfile, double horPosition, double vertPosition, double degreeRotation)
+        internal static void BeginText(Stream stream, int baseLineProfile, double horPosition, double vertPosition, double degreeRotation)
         {
             double angle = -degreeRotation;
             double sin = Math.Sin(Math.PI * angle / 180.0);
@@ -1182,7 +1182,7 @@ namespace Mivoza.Pdf.Pcl
             TreeNodeSerializer.OrderPlugin(stream, baseLineProfile + XmlFileSite.SaveToolbox(286498));
         }
 
-        internal static void BuildPciture(Stream stream, int charRun)
+        internal static void SetTextRenderingMode(Stream stream, int charRun)
         {
             TreeNodeSerializer.CloneDialog(stream, new long[] { charRun });
             TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(33358));
@@ -1209,14 +1209,14 @@ namespace Mivoza.Pdf.Pcl
             TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(11653));
         }
 
-        internal static void CopyQueue(Stream stream, string opentype_tag, double charSpacing)
+        internal static void SetFont(Stream stream, string opentype_tag, double charSpacing)
         {
             TreeNodeSerializer.OrderPlugin(stream, opentype_tag + XmlFileSite.SaveToolbox(13304));
             TreeNodeSerializer.ShowDatabase(stream, new double[] { charSpacing });
             TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(33351));
         }
 
-        internal static void RebuildRegistry(Stream stream)
+        internal static void EndText(Stream stream)
         {
             TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(33372));
         }

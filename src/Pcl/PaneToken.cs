@@ -10,7 +10,7 @@ namespace Mivoza.Pdf.Pcl
         /// Computes value*alpha/255 with rounding, without a division. For example, 255*255 gives
         /// 65153, plus 254 is 65407, shifted right by 8 gives 255.
         /// </summary>
-        internal static int UpdateResource(int value, int alpha)
+        internal static int MultiplyAlpha(int value, int alpha)
         {
             int _i = value * alpha + 128;
             _i += (_i >> 8);
@@ -21,7 +21,7 @@ namespace Mivoza.Pdf.Pcl
         /// Linear interpolation of x from the range [x0,x1] onto [y0,y1]. A degenerate source or
         /// target range returns y0, which avoids a division by zero.
         /// </summary>
-        internal static double SaveToolbox(double x, double x0, double x1, double y0, double y1)
+        internal static double Interpolate(double x, double x0, double x1, double y0, double y1)
         {
             if (x0 == x1)
                 return y0;

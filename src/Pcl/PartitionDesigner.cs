@@ -73,7 +73,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// Gets or sets the id of the sub content to extract.
 		/// </summary>
-		internal string BuildWindow
+		internal string OptionalContentGroupName
 		{
 			get
 			{
@@ -550,13 +550,13 @@ namespace Mivoza.Pdf.Pcl
 			ctm.Multiply(managerInstance.CTM);
 			PaneAttribute.UnregisterDisk(optionsSet, ctm.M11, ctm.M12, ctm.M21, ctm.M22, ctm.TX, ctm.TY);
 			//LineCap
-			PaneAttribute.CloseResource(optionsSet, (int)managerInstance.LineCap);
+			PaneAttribute.SetLineCap(optionsSet, (int)managerInstance.LineCap);
 			//LineJoin
-			PaneAttribute.BuildDrive(optionsSet, (int)managerInstance.LineJoin);
+			PaneAttribute.SetLineJoin(optionsSet, (int)managerInstance.LineJoin);
 			//LineWidth
-			PaneAttribute.UncheckDatabase(optionsSet, managerInstance.LineWidth);
+			PaneAttribute.SetLineWidth(optionsSet, managerInstance.LineWidth);
 			//MiterLimit
-			PaneAttribute.CloneCondition(optionsSet, managerInstance.MiterLimit);
+			PaneAttribute.SetMiterLimit(optionsSet, managerInstance.MiterLimit);
 			//StrokeColorSpace
 			PaneAttribute.DisableAction(optionsSet, managerInstance.StrokeColorSpaceID);
 			if (managerInstance.StrokeColorSpaceID == PdfNames.Pattern ||
@@ -569,15 +569,15 @@ namespace Mivoza.Pdf.Pcl
 				PaneAttribute.ProcessDomain(optionsSet, managerInstance.StrokeColorSpace, managerInstance.StrokeColor, 0, managerInstance.StrokeColor.Length);
 			}
 			//FillColorSpace
-			PaneAttribute.InsertOutline(optionsSet, managerInstance.FillColorSpaceID);
+			PaneAttribute.SetFillColorSpace(optionsSet, managerInstance.FillColorSpaceID);
 			if (managerInstance.FillColorSpaceID == PdfNames.Pattern ||
 				 (managerInstance.FillColorSpace != null && managerInstance.FillColorSpace.Type == PdfColorSpaceType.Pattern))
 			{
-				PaneAttribute.FindAssistant(optionsSet, managerInstance.FillColorSpace, managerInstance.FillPatternColorID, managerInstance.FillColor, 0, managerInstance.FillColor.Length);
+				PaneAttribute.SetFillPatternColor(optionsSet, managerInstance.FillColorSpace, managerInstance.FillPatternColorID, managerInstance.FillColor, 0, managerInstance.FillColor.Length);
 			}
 			else
 			{
-				PaneAttribute.UncheckFile(optionsSet, managerInstance.FillColorSpace, managerInstance.FillColor, 0, managerInstance.FillColor.Length);
+				PaneAttribute.SetFillColor(optionsSet, managerInstance.FillColorSpace, managerInstance.FillColor, 0, managerInstance.FillColor.Length);
 			}
 			//dash
 			PaneAttribute.SplitCommand(optionsSet, managerInstance.DashPattern, managerInstance.DashPhase);

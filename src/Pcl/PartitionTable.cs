@@ -25,7 +25,7 @@ namespace Mivoza.Pdf.Pcl
         /// <param name="offset">The first byte to hash.</param>
         /// <param name="count">The number of bytes to hash.</param>
         /// <returns>The digest.</returns>
-        internal byte[] QuoteForm(byte[] data, int offset, int count)
+        internal byte[] ComputeHash(byte[] data, int offset, int count)
         {
             return this.digest.ComputeHash(data, offset, count);
         }

@@ -89,7 +89,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        internal long DisconnectForm
+        internal long ContentsEnd
         {
             get
             {

@@ -195,7 +195,7 @@ namespace Mivoza.Pdf.Pcl
         /// Makes the given state the current one, so this parser continues with a state kept by
         /// another parser.
         /// </summary>
-        internal void ProcessSelection(PdfGraphicsState state)
+        internal void ReplaceGraphicsState(PdfGraphicsState state)
         {
             this.graphicsState.Pop();
             this.graphicsState.Push(state);
@@ -636,7 +636,7 @@ namespace Mivoza.Pdf.Pcl
             switch (token)
             {
                 case DatabaseQueue.rootFont:
-                    return PdfNames.GetMatchingName("/" + PageService.ChangePciture.Decode(this.workBuffer, 0, length));
+                    return PdfNames.GetMatchingName("/" + PageService.Instance.Decode(this.workBuffer, 0, length));
                 case DatabaseQueue.lineCollection:
                     byte[] data = new byte[length];
                     Array.Copy(this.workBuffer, data, length);

@@ -166,7 +166,7 @@ namespace Mivoza.Pdf.Pcl
 				QueueSite bboxValue = fontDescriptor[PdfNames.FontBBox] as QueueSite;
 				if (bboxValue != null)
 				{
-					string[] coords = bboxValue.BuildPciture.Split(new char[] { ' ', '[', ']' }, StringSplitOptions.RemoveEmptyEntries);
+					string[] coords = bboxValue.Text.Split(new char[] { ' ', '[', ']' }, StringSplitOptions.RemoveEmptyEntries);
 					if (coords.Length == 4)
 					{
 						fontBBox = new PdfCosArray();
@@ -332,7 +332,7 @@ namespace Mivoza.Pdf.Pcl
 			}
 
 			textArray.Append(XmlFileSite.SaveToolbox(35829));
-			byte[] returnData = PageService.ChangePciture.Encode(textArray.ToString());
+			byte[] returnData = PageService.Instance.Encode(textArray.ToString());
 			return returnData;
 		}
 
@@ -375,7 +375,7 @@ namespace Mivoza.Pdf.Pcl
 			}
 
 			textArray.Append(XmlFileSite.SaveToolbox(35829));
-			returnData = PageService.ChangePciture.Encode(textArray.ToString());
+			returnData = PageService.Instance.Encode(textArray.ToString());
 			return returnData;
 		}
 	}

@@ -155,7 +155,7 @@ namespace Mivoza.Pdf.Pcl
         {
             if (serEncoding.Value == XmlFileSite.SaveToolbox(33570) || serEncoding.Value == XmlFileSite.SaveToolbox(33605))
             {
-                _Encoding = createNew ? new PageService() : PageService.ChangePciture;
+                _Encoding = createNew ? new PageService() : PageService.Instance;
             }
             else if (serEncoding.Value == XmlFileSite.SaveToolbox(33638))
             {
@@ -370,7 +370,7 @@ namespace Mivoza.Pdf.Pcl
                     }
                     case DatabaseQueue.windowCount:
                     {
-                        string operation = PageService.ChangePciture.Decode(buffer, 0, resultLength);
+                        string operation = PageService.Instance.Decode(buffer, 0, resultLength);
                         if (operation == XmlFileSite.SaveToolbox(33928))
                         {
                             nextTokenIsLiteralString = true;

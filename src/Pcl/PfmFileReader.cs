@@ -139,7 +139,7 @@ namespace Mivoza.Pdf.Pcl
                 }
             }
 
-            string value = PageService.ChangePciture.Decode(byteNullTerminatedString, 0, length);
+            string value = PageService.Instance.Decode(byteNullTerminatedString, 0, length);
             return value;
         }
 

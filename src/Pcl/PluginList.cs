@@ -25,13 +25,13 @@ namespace Mivoza.Pdf.Pcl
 
 		#region Properties
 
-		internal ActivatorAttribute ConnectAddin
+		internal ActivatorAttribute Tag
 		{
 			get { return m_tag; }
 			set { m_tag = value; }
 		}
 
-		internal NodeInvoker SplitQueue
+		internal NodeInvoker FieldType
 		{
 			get { return m_type; }
 			set { m_type = value; }
@@ -40,13 +40,13 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// For counts above one this may hold an offset rather than the value itself.
 		/// </summary>
-		internal int ShowDatabase
+		internal int Value
 		{
 			get { return m_value; }
 			set { m_value = value; }
 		}
 
-		internal int CloneDialog
+		internal int Count
 		{
 			get { return m_count; }
 			set { m_count = value; }

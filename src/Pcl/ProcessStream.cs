@@ -298,13 +298,13 @@ namespace Mivoza.Pdf.Pcl
 			XmlFileSite.SaveToolbox(65382), 
 			XmlFileSite.SaveToolbox(70503) };
 
-        internal string DisconnectPackage
+        internal string PostScriptName
         {
             get { return handlerSet; }
             set { handlerSet = value; }
         }
 
-        internal string SplitToolbox
+        internal string FamilyName
         {
             get { return namesList; }
             set { namesList = value; }
@@ -323,7 +323,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        internal Dictionary<string, DirectoryEntry> InsertOutline
+        internal Dictionary<string, DirectoryEntry> TableDirectory
         {
             get { return optionsToken; }
         }
@@ -338,7 +338,7 @@ namespace Mivoza.Pdf.Pcl
             get { return node; }
         }
 
-        internal PostTable UncheckFile
+        internal PostTable PostTable
         {
             get
             {
@@ -346,7 +346,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        internal HmtxTable FindAssistant
+        internal HmtxTable HorizontalMetrics
         {
             get
             {
@@ -373,7 +373,7 @@ namespace Mivoza.Pdf.Pcl
                     flagsConfiguration = flagsConfiguration | 1;
                 }
 
-                bool isSymbolic = CloseStream(3, 0) != null;
+                bool isSymbolic = FindEncodingRecord(3, 0) != null;
                 flagsConfiguration = flagsConfiguration | (isSymbolic ? 4 : 32);
 
                 if ((node.MacStyle & 0x0002) != 0)
@@ -410,11 +410,11 @@ namespace Mivoza.Pdf.Pcl
             PdfBlockStream descriptionsData = new PdfBlockStream();
 
             string generatedString = XmlFileSite.SaveToolbox(270019);
-            int nRead = PageService.ChangePciture.Encode(generatedString, buff);
+            int nRead = PageService.Instance.Encode(generatedString, buff);
             descriptionsData.Write(buff, 0, nRead);
 
             generatedString = XmlFileSite.SaveToolbox(270383);
-            nRead = PageService.ChangePciture.Encode(generatedString, buff);
+            nRead = PageService.Instance.Encode(generatedString, buff);
             descriptionsData.Write(buff, 0, nRead);
 
             int count = currentLine.Count;
@@ -424,20 +424,20 @@ namespace Mivoza.Pdf.Pcl
                 int countTemp = v;
 
                 generatedString = string.Concat(v, XmlFileSite.SaveToolbox(270490));
-                nRead = PageService.ChangePciture.Encode(generatedString, buff);
+                nRead = PageService.Instance.Encode(generatedString, buff);
                 descriptionsData.Write(buff, 0, nRead);
 
                 foreach (KeyValuePair<int, char> pair in currentLine)
                 {
                     generatedString = string.Format(XmlFileSite.SaveToolbox(270517), pair.Key, (int)pair.Value);
-                    nRead = PageService.ChangePciture.Encode(generatedString, buff);
+                    nRead = PageService.Instance.Encode(generatedString, buff);
                     descriptionsData.Write(buff, 0, nRead);
 
                     countTemp -= 1;
 
                     if (countTemp == 0)
                     {
-                        nRead = PageService.ChangePciture.Encode(XmlFileSite.SaveToolbox(270558), buff);
+                        nRead = PageService.Instance.Encode(XmlFileSite.SaveToolbox(270558), buff);
                         descriptionsData.Write(buff, 0, nRead);
 
                         count = count - v;
@@ -447,7 +447,7 @@ namespace Mivoza.Pdf.Pcl
                             countTemp = v;
 
                             generatedString = string.Concat(v, XmlFileSite.SaveToolbox(270490));
-                            nRead = PageService.ChangePciture.Encode(generatedString, buff);
+                            nRead = PageService.Instance.Encode(generatedString, buff);
                             descriptionsData.Write(buff, 0, nRead);
                         }
                     }
@@ -455,7 +455,7 @@ namespace Mivoza.Pdf.Pcl
             }
 
             generatedString = XmlFileSite.SaveToolbox(270579);
-            nRead = PageService.ChangePciture.Encode(generatedString, buff);
+            nRead = PageService.Instance.Encode(generatedString, buff);
             descriptionsData.Write(buff, 0, nRead);
 
             PdfCosStream psStream = new PdfCosStream();
@@ -464,7 +464,7 @@ namespace Mivoza.Pdf.Pcl
 
             return psStream;
         }
-        internal PdfCosDictionaryContainer EnableGroup(bool optionsSet, bool managerInstance)
+        internal PdfCosDictionaryContainer CreateFontDictionary(bool optionsSet, bool managerInstance)
         {
             byte[] guidBytes = System.Guid.NewGuid().ToByteArray();
             int s = 0;
@@ -487,20 +487,20 @@ namespace Mivoza.Pdf.Pcl
                 ? string.Format(System.Globalization.CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(267743), (char)a, (char)b, (char)c, (char)d, (char)e, (char)f)
                 : XmlFileSite.SaveToolbox(330);
 
-            PdfCosDictionaryContainer fontDescriptor = managerInstance ? CloseAssembly(subset) : ConnectPath(subset);
+            PdfCosDictionaryContainer fontDescriptor = managerInstance ? CreateType0FontDictionary(subset) : CreateTrueTypeFontDictionary(subset);
 
             if (optionsSet == true)
                 fontDescriptor[XmlFileSite.SaveToolbox(270704)] = new ProjectLoader(this);
             return fontDescriptor;
         }
 
-        internal void DetachStream()
+        internal void Load()
         {
             ListPath();
-            BuildPciture();
+            BuildSingleByteWidths();
         }
 
-        internal void ShowProject(int[] optionsSet)
+        internal void AddUsedGlyphs(int[] optionsSet)
         {
             for (int i = 0; i < optionsSet.Length; i++)
             {
@@ -508,11 +508,11 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        internal void ShowProject(string optionsSet)
+        internal void AddUsedGlyphs(string optionsSet)
         {
             for (int i = 0; i < optionsSet.Length; i++)
             {
-                int index = AttachAssistant(optionsSet[i]);
+                int index = GetGlyphIndex(optionsSet[i]);
                 if (index >= 0)
                 {
                     currentLine[index] = optionsSet[i];
@@ -525,18 +525,18 @@ namespace Mivoza.Pdf.Pcl
             throw new System.NotImplementedException();
         }
 
-        protected virtual DirectoryEntry QuoteForm(string optionsSet)
+        protected virtual DirectoryEntry FindTableEntry(string optionsSet)
         {
             throw new System.NotImplementedException();
         }
 
-        protected uint CloneConnection(string optionsSet)
+        protected uint TagToUInt32(string optionsSet)
         {
-            byte[] buff = PageService.ChangePciture.Encode(optionsSet);
+            byte[] buff = PageService.Instance.Encode(optionsSet);
             return ((uint)buff[3] << 24) | ((uint)buff[2] << 16) | ((uint)buff[1] << 8) | buff[0];
         }
 
-        private PdfCosDictionaryContainer ConnectPath(string optionsSet)
+        private PdfCosDictionaryContainer CreateTrueTypeFontDictionary(string optionsSet)
         {
             PdfCosDictionaryContainer fontDescriptor = new PdfCosDictionaryContainer();
             fontDescriptor[PdfNames.Type] = PdfNames.FontDescriptor;
@@ -583,7 +583,7 @@ namespace Mivoza.Pdf.Pcl
             return descriptonFont;
         }
 
-        private PdfCosDictionaryContainer CloseAssembly(string optionsSet)
+        private PdfCosDictionaryContainer CreateType0FontDictionary(string optionsSet)
         {
             PdfCosDictionaryContainer fontDescriptor = new PdfCosDictionaryContainer();
             fontDescriptor[PdfNames.Type] = PdfNames.FontDescriptor;
@@ -644,7 +644,7 @@ namespace Mivoza.Pdf.Pcl
             return type0font;
         }
 
-        protected void PrintProject()
+        protected void ReadTables()
         {
             HideIcon();
             DisposeMemory();
@@ -652,18 +652,18 @@ namespace Mivoza.Pdf.Pcl
             DisposeSelection();
             DeployDomain();
             DisconnectPane();
-            DisconnectForm();
+            ReadPostTable();
             ReplaceLine();
 
             foreach (KeyValuePair<string, DirectoryEntry> kvp in optionsToken)
             {
-                ChangeGroup(kvp.Key);
+                ReadTableData(kvp.Key);
             }
         }
 
-        private void ChangeGroup(string optionsSet)
+        private void ReadTableData(string optionsSet)
         {
-            DirectoryEntry entry = QuoteForm(optionsSet);
+            DirectoryEntry entry = FindTableEntry(optionsSet);
             if ((entry != null) && (entry.TableData == null))
             {
                 timerCount.BaseStream.Seek((long)entry.Offset, SeekOrigin.Begin);
@@ -673,7 +673,7 @@ namespace Mivoza.Pdf.Pcl
 
         private void HideIcon()
         {
-            DirectoryEntry entry = QuoteForm(XmlFileSite.SaveToolbox(211717));
+            DirectoryEntry entry = FindTableEntry(XmlFileSite.SaveToolbox(211717));
             if (entry != null)
             {
                 managerInstance.Seek(entry.Offset + 2, SeekOrigin.Begin);
@@ -714,11 +714,11 @@ namespace Mivoza.Pdf.Pcl
                     {
                         text = (length % 2) == 0
                                         ? Encoding.BigEndianUnicode.GetString(buffer, 0, buffer.Length)
-                                        : PageService.ChangePciture.Decode(buffer, 0, buffer.Length);
+                                        : PageService.Instance.Decode(buffer, 0, buffer.Length);
                     }
                     else
                     {
-                        text = PageService.ChangePciture.Decode(buffer, 0, buffer.Length);
+                        text = PageService.Instance.Decode(buffer, 0, buffer.Length);
                     }
 
                     if ((nameId == 1) && (namesList == XmlFileSite.SaveToolbox(270738)))
@@ -747,21 +747,21 @@ namespace Mivoza.Pdf.Pcl
 
         private void DisposeMemory()
         {
-            DirectoryEntry entry = QuoteForm(XmlFileSite.SaveToolbox(269974));
+            DirectoryEntry entry = FindTableEntry(XmlFileSite.SaveToolbox(269974));
             node = new HeadTable();
             if (entry != null)
             {
                 managerInstance.Seek(entry.Offset, SeekOrigin.Begin);
                 node.Version = BuildWindow(timerCount);
                 node.FontRevision = BuildWindow(timerCount);
-                CopyQueue(timerCount);
-                CopyQueue(timerCount);
+                ReadUInt32(timerCount);
+                ReadUInt32(timerCount);
                 node.Flags = ResolveImage(timerCount);
                 node.UnitsPerEm = ResolveImage(timerCount);
-                node.Created1 = (int)CopyQueue(timerCount);
-                node.Created2 = (int)CopyQueue(timerCount);
-                node.Modified1 = (int)CopyQueue(timerCount);
-                node.Modified2 = (int)CopyQueue(timerCount);
+                node.Created1 = (int)ReadUInt32(timerCount);
+                node.Created2 = (int)ReadUInt32(timerCount);
+                node.Modified1 = (int)ReadUInt32(timerCount);
+                node.Modified2 = (int)ReadUInt32(timerCount);
                 node.Bounds = new double[4];
                 node.Bounds[0] = HideDeployment(timerCount);
                 node.Bounds[1] = HideDeployment(timerCount);
@@ -786,7 +786,7 @@ namespace Mivoza.Pdf.Pcl
 
         private void ExtractProcess()
         {
-            DirectoryEntry entry = QuoteForm(XmlFileSite.SaveToolbox(269983));
+            DirectoryEntry entry = FindTableEntry(XmlFileSite.SaveToolbox(269983));
             if (entry != null)
             {
                 parentLock = new HheaTable();
@@ -827,7 +827,7 @@ namespace Mivoza.Pdf.Pcl
 
         private void DeployDomain()
         {
-            DirectoryEntry entry = QuoteForm(XmlFileSite.SaveToolbox(269992));
+            DirectoryEntry entry = FindTableEntry(XmlFileSite.SaveToolbox(269992));
             if (entry != null)
             {
                 cancelPosition = new HmtxTable();
@@ -855,7 +855,7 @@ namespace Mivoza.Pdf.Pcl
 
         private void DisposeSelection()
         {
-            DirectoryEntry entry = QuoteForm(XmlFileSite.SaveToolbox(270753));
+            DirectoryEntry entry = FindTableEntry(XmlFileSite.SaveToolbox(270753));
             if (entry != null)
             {
                 logAvailable = new OS2Table();
@@ -898,8 +898,8 @@ namespace Mivoza.Pdf.Pcl
                     logAvailable.CodePageRange2 = 0;
                     if (ver > 0)
                     {
-                        logAvailable.CodePageRange1 = (int)CopyQueue(timerCount);
-                        logAvailable.CodePageRange2 = (int)CopyQueue(timerCount);
+                        logAvailable.CodePageRange1 = (int)ReadUInt32(timerCount);
+                        logAvailable.CodePageRange2 = (int)ReadUInt32(timerCount);
                     }
 
                     if (ver > 1)
@@ -917,7 +917,7 @@ namespace Mivoza.Pdf.Pcl
 
         private void DisconnectPane()
         {
-            DirectoryEntry entry = QuoteForm(XmlFileSite.SaveToolbox(270001));
+            DirectoryEntry entry = FindTableEntry(XmlFileSite.SaveToolbox(270001));
             if (entry != null)
             {
                 variableMap = new MaxpTable();
@@ -937,7 +937,7 @@ namespace Mivoza.Pdf.Pcl
 
         private void GenerateXmlFile()
         {
-            DirectoryEntry entry = QuoteForm(XmlFileSite.SaveToolbox(269920));
+            DirectoryEntry entry = FindTableEntry(XmlFileSite.SaveToolbox(269920));
             if (entry != null)
             {
                 windowInstance = new int[(int)variableMap.NumGlyphs + 1];
@@ -955,7 +955,7 @@ namespace Mivoza.Pdf.Pcl
                     {
                         for (int i = 0; i < windowInstance.Length; i++)
                         {
-                            windowInstance[i] = (int)CopyQueue(timerCount);
+                            windowInstance[i] = (int)ReadUInt32(timerCount);
                         }
                     }
                 }
@@ -971,7 +971,7 @@ namespace Mivoza.Pdf.Pcl
 
         private void UncheckProcess()
         {
-            DirectoryEntry entry = QuoteForm(XmlFileSite.SaveToolbox(269929));
+            DirectoryEntry entry = FindTableEntry(XmlFileSite.SaveToolbox(269929));
             if (entry != null)
             {
                 windowCount = new GlyfTable[(int)variableMap.NumGlyphs];
@@ -1146,9 +1146,9 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        private void DisconnectForm()
+        private void ReadPostTable()
         {
-            DirectoryEntry entry = QuoteForm(XmlFileSite.SaveToolbox(270762));
+            DirectoryEntry entry = FindTableEntry(XmlFileSite.SaveToolbox(270762));
             if (entry != null)
             {
                 parentId = new PostTable();
@@ -1163,11 +1163,11 @@ namespace Mivoza.Pdf.Pcl
                 parentId.ItalicAngle = BuildWindow(timerCount);
                 parentId.UnderlinePosition = HideDeployment(timerCount);
                 parentId.UnderlineThickness = HideDeployment(timerCount);
-                parentId.IsFixedPitch = CopyQueue(timerCount);
-                CopyQueue(timerCount);
-                CopyQueue(timerCount);
-                CopyQueue(timerCount);
-                CopyQueue(timerCount);
+                parentId.IsFixedPitch = ReadUInt32(timerCount);
+                ReadUInt32(timerCount);
+                ReadUInt32(timerCount);
+                ReadUInt32(timerCount);
+                ReadUInt32(timerCount);
 
                 if (parentId.Version == 1.0)
                 {
@@ -1212,7 +1212,7 @@ namespace Mivoza.Pdf.Pcl
                         {
                             int stringLength = CloseConfig(timerCount);
                             byte[] buff = timerCount.ReadBytes(stringLength);
-                            customNames[i] = PageService.ChangePciture.Decode(buff, 0, buff.Length);
+                            customNames[i] = PageService.Instance.Decode(buff, 0, buff.Length);
                         }
 
                         int customIndexStartPos = 4;
@@ -1268,7 +1268,7 @@ namespace Mivoza.Pdf.Pcl
 
         private void ReplaceLine()
         {
-            DirectoryEntry entry = QuoteForm(XmlFileSite.SaveToolbox(269947));
+            DirectoryEntry entry = FindTableEntry(XmlFileSite.SaveToolbox(269947));
             if (entry != null)
             {
                 keywordsID = new CmapTable();
@@ -1285,7 +1285,7 @@ namespace Mivoza.Pdf.Pcl
 
                     keywordsID.EncodingRecords[i].PlatformID = ResolveImage(timerCount);
                     keywordsID.EncodingRecords[i].EncodingID = ResolveImage(timerCount);
-                    keywordsID.EncodingRecords[i].Offset = (int)CopyQueue(timerCount);
+                    keywordsID.EncodingRecords[i].Offset = (int)ReadUInt32(timerCount);
                 }
 
                 for (int i = 0; i < keywordsID.NumTables; i++)
@@ -1410,7 +1410,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        protected EncodingRecord CloseStream(ushort optionsSet, ushort managerInstance)
+        protected EncodingRecord FindEncodingRecord(ushort optionsSet, ushort managerInstance)
         {
             if (keywordsID != null)
             {
@@ -1425,7 +1425,7 @@ namespace Mivoza.Pdf.Pcl
             return null;
         }
 
-        internal int ChangeAction(int optionsSet)
+        internal int GetGlyphWidth(int optionsSet)
         {
             if (optionsSet == -1)
             {
@@ -1449,7 +1449,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        internal ushort ProcessSelection(int optionsSet)
+        internal ushort GetAdvanceWidth(int optionsSet)
         {
             if (optionsSet == -1)
             {
@@ -1473,10 +1473,10 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        internal int AttachAssistant(char optionsSet)
+        internal int GetGlyphIndex(char optionsSet)
         {
             int index = -1;
-            EncodingRecord encodingRecord10 = CloseStream(3, 1);
+            EncodingRecord encodingRecord10 = FindEncodingRecord(3, 1);
             if (encodingRecord10 != null)
             {
                 if (encodingRecord10.EncodingMap.ContainsKey(optionsSet))
@@ -1487,7 +1487,7 @@ namespace Mivoza.Pdf.Pcl
 
             if (index == -1)
             {
-                EncodingRecord encodingRecord30 = CloseStream(3, 0);
+                EncodingRecord encodingRecord30 = FindEncodingRecord(3, 0);
                 if (encodingRecord30 != null)
                 {
                     if (encodingRecord30.EncodingMap.ContainsKey(optionsSet))
@@ -1499,7 +1499,7 @@ namespace Mivoza.Pdf.Pcl
 
             if (index == -1)
             {
-                EncodingRecord encodingRecordMac = CloseStream(1, 0);
+                EncodingRecord encodingRecordMac = FindEncodingRecord(1, 0);
                 if (encodingRecordMac != null)
                 {
                     if (encodingRecordMac.EncodingMap.ContainsKey(optionsSet))
@@ -1511,21 +1511,21 @@ namespace Mivoza.Pdf.Pcl
 
             return index;
         }
-        private void BuildPciture()
+        private void BuildSingleByteWidths()
         {
             firstLine = new double[256];
 
             for (int i = 0; i < 256; i++)
             {
-                int index = AttachAssistant(PageService.ChangePciture.GetCharacters(i)[0]);
+                int index = GetGlyphIndex(PageService.Instance.GetCharacters(i)[0]);
                 if (index != -1)
                 {
-                    firstLine[i] = ChangeAction(index);
+                    firstLine[i] = GetGlyphWidth(index);
                 }
                 else
                 {
-                    index = AttachAssistant(' ');
-                    firstLine[i] = index != -1 ? ChangeAction(index) : 0;
+                    index = GetGlyphIndex(' ');
+                    firstLine[i] = index != -1 ? GetGlyphWidth(index) : 0;
                 }
             }
         }
@@ -1561,13 +1561,13 @@ namespace Mivoza.Pdf.Pcl
             return intPart + fracPart;
         }
 
-        protected uint CopyQueue(BinaryReader optionsSet)
+        protected uint ReadUInt32(BinaryReader optionsSet)
         {
             byte[] buff = optionsSet.ReadBytes(4);
             return ((uint)buff[0] << 24) + ((uint)buff[1] << 16) + ((uint)buff[2] << 8) + buff[3];
         }
 
-        protected uint RebuildRegistry(BinaryReader optionsSet)
+        protected uint ReadUInt24(BinaryReader optionsSet)
         {
             byte[] buff = optionsSet.ReadBytes(3);
             return ((uint)buff[0] << 16) + ((uint)buff[1] << 8) + (buff[2]);
@@ -1575,7 +1575,7 @@ namespace Mivoza.Pdf.Pcl
 
         protected double BuildWindow(BinaryReader optionsSet)
         {
-            return (float)(int)CopyQueue(optionsSet) / (1 << 16);
+            return (float)(int)ReadUInt32(optionsSet) / (1 << 16);
         }
 
         protected ushort ResolveImage(BinaryReader optionsSet)

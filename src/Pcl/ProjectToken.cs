@@ -15,7 +15,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Decodes the stream from its current position.
         /// </summary>
-        internal PdfBlockStream OrderPlugin(Stream input)
+        internal PdfBlockStream Decode(Stream input)
         {
             JPXImage image = this.ReadHeader(input);
             if (!this.decoder.Decode(image))

@@ -34,7 +34,7 @@ namespace Mivoza.Pdf.Pcl
             set { editBuilder = value; }
         }
 
-        internal bool AttachPath
+        internal bool KeepGraphicContainers
         {
             get { return attachPath; }
             set { attachPath = value; }

@@ -33,7 +33,7 @@ namespace Mivoza.Pdf.Pcl
         internal QueueSite(string value)
             : this()
         {
-            BuildPciture = value;
+            Text = value;
         }
 
         #endregion Construction
@@ -43,7 +43,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Gets or sets text of the QueueSite object.
         /// </summary>
-        internal string BuildPciture
+        internal string Text
         {
             get
             {
@@ -93,7 +93,7 @@ namespace Mivoza.Pdf.Pcl
                 return false;
             }
 
-            return (objectToMatchPCLString.BuildPciture == BuildPciture);
+            return (objectToMatchPCLString.Text == Text);
         }
         #endregion Methods
     }

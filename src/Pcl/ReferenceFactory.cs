@@ -25,7 +25,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Gets the rows of the symbol.
         /// </summary>
-        internal int SelectClient
+        internal int SymbolRows
         {
             get { return this.Rows; }
         }
@@ -33,7 +33,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Gets the columns of the symbol.
         /// </summary>
-        internal int SplitSelection
+        internal int SymbolColumns
         {
             get { return this.Columns; }
         }
@@ -41,7 +41,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Gets the data regions side by side.
         /// </summary>
-        internal int AttachPath
+        internal int HorizontalRegionCount
         {
             get { return this.HorizontalRegions; }
         }
@@ -49,7 +49,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Gets the data regions one above the other.
         /// </summary>
-        internal int ChangePciture
+        internal int VerticalRegionCount
         {
             get { return this.VerticalRegions; }
         }
@@ -73,7 +73,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Gets the rows of the mapping matrix, the data regions without their finder lines.
         /// </summary>
-        internal int UncheckDatabase
+        internal int MappingMatrixRows
         {
             get { return this.MappingRows; }
         }
@@ -81,7 +81,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Gets the columns of the mapping matrix.
         /// </summary>
-        internal int CloneCondition
+        internal int MappingMatrixColumns
         {
             get { return this.MappingColumns; }
         }
@@ -89,7 +89,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Gets the data codewords the symbol holds.
         /// </summary>
-        internal int CloseResource
+        internal int DataCodewordCount
         {
             get { return this.DataCapacity; }
         }
@@ -97,7 +97,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Gets the error correction codewords of the symbol.
         /// </summary>
-        internal int BuildDrive
+        internal int ErrorCodewordCount
         {
             get { return this.ErrorCapacity; }
         }

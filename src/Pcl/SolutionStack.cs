@@ -15,7 +15,7 @@ namespace Mivoza.Pdf.Pcl
         {
         }
 
-        internal override double OrderPlugin(double ratio)
+        internal override double ComputeWidth(double ratio)
         {
             double width = 0.0;
 

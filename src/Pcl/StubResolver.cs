@@ -78,7 +78,7 @@ namespace Mivoza.Pdf.Pcl
                     {
                         break;
                     }
-                    directory.SplitQueue[packageEntry.ConnectAddin] = packageEntry;
+                    directory.Entries[packageEntry.Tag] = packageEntry;
                 }
             }
 
@@ -126,33 +126,33 @@ namespace Mivoza.Pdf.Pcl
             }
 
             PluginList entry = new PluginList();
-            entry.ConnectAddin = (ActivatorAttribute)tag;
-            entry.SplitQueue = type;
-            entry.ShowDatabase = valueOffset;
-            entry.CloneDialog = count;
+            entry.Tag = (ActivatorAttribute)tag;
+            entry.FieldType = type;
+            entry.Value = valueOffset;
+            entry.Count = count;
             return entry;
         }
 
         private void ReadStrips(MethodSite directory, Package package)
         {
-            if (directory.SplitQueue.ContainsKey(ActivatorAttribute.keywordsID) && directory.SplitQueue.ContainsKey(ActivatorAttribute.firstId))
+            if (directory.Entries.ContainsKey(ActivatorAttribute.keywordsID) && directory.Entries.ContainsKey(ActivatorAttribute.firstId))
             {
-                PluginList stripOffsetsEntry = directory.SplitQueue[ActivatorAttribute.keywordsID];
-                if (stripOffsetsEntry.CloneDialog < 0 || stripOffsetsEntry.CloneDialog > package.CloneDialog.Length)
+                PluginList stripOffsetsEntry = directory.Entries[ActivatorAttribute.keywordsID];
+                if (stripOffsetsEntry.Count < 0 || stripOffsetsEntry.Count > package.BaseStream.Length)
                 {
                     return;
                 }
-                int[] stripOffsets = new int[stripOffsetsEntry.CloneDialog];
+                int[] stripOffsets = new int[stripOffsetsEntry.Count];
                 if (stripOffsets.Length == 1)
                 {
-                    stripOffsets[0] = stripOffsetsEntry.ShowDatabase;
+                    stripOffsets[0] = stripOffsetsEntry.Value;
                 }
                 else
                 {
-                    package.CloneDialog.Seek(stripOffsetsEntry.ShowDatabase, SeekOrigin.Begin);
+                    package.BaseStream.Seek(stripOffsetsEntry.Value, SeekOrigin.Begin);
                     for (int i = 0; i < stripOffsets.Length; i++)
                     {
-                        if (stripOffsetsEntry.SplitQueue == NodeInvoker.timerCount)
+                        if (stripOffsetsEntry.FieldType == NodeInvoker.timerCount)
                         {
                             stripOffsets[i] = package.ReadInt32();
                         }
@@ -163,22 +163,22 @@ namespace Mivoza.Pdf.Pcl
                     }
                 }
 
-                PluginList stripByteCountsEntry = directory.SplitQueue[ActivatorAttribute.firstId];
-                if (stripByteCountsEntry.CloneDialog < 0 || stripByteCountsEntry.CloneDialog > package.CloneDialog.Length)
+                PluginList stripByteCountsEntry = directory.Entries[ActivatorAttribute.firstId];
+                if (stripByteCountsEntry.Count < 0 || stripByteCountsEntry.Count > package.BaseStream.Length)
                 {
                     return;
                 }
-                int[] stripByteCounts = new int[stripByteCountsEntry.CloneDialog];
+                int[] stripByteCounts = new int[stripByteCountsEntry.Count];
                 if (stripByteCounts.Length == 1)
                 {
-                    stripByteCounts[0] = stripByteCountsEntry.ShowDatabase;
+                    stripByteCounts[0] = stripByteCountsEntry.Value;
                 }
                 else
                 {
-                    package.CloneDialog.Seek(stripByteCountsEntry.ShowDatabase, SeekOrigin.Begin);
+                    package.BaseStream.Seek(stripByteCountsEntry.Value, SeekOrigin.Begin);
                     for (int i = 0; i < stripByteCounts.Length; i++)
                     {
-                        if (stripByteCountsEntry.SplitQueue == NodeInvoker.timerCount)
+                        if (stripByteCountsEntry.FieldType == NodeInvoker.timerCount)
                         {
                             stripByteCounts[i] = package.ReadInt32();
                         }
@@ -196,35 +196,35 @@ namespace Mivoza.Pdf.Pcl
 
                 for (int i = 0; i < stripOffsets.Length; i++)
                 {
-                    if (stripOffsets[i] < 0 || stripByteCounts[i] < 0 || stripByteCounts[i] > package.CloneDialog.Length - stripOffsets[i])
+                    if (stripOffsets[i] < 0 || stripByteCounts[i] < 0 || stripByteCounts[i] > package.BaseStream.Length - stripOffsets[i])
                     {
                         return;
                     }
                     byte[] strip = new byte[stripByteCounts[i]];
 
-                    package.CloneDialog.Seek(stripOffsets[i], SeekOrigin.Begin);
-                    int stripSize = package.CloneDialog.Read(strip, 0, strip.Length);
+                    package.BaseStream.Seek(stripOffsets[i], SeekOrigin.Begin);
+                    int stripSize = package.BaseStream.Read(strip, 0, strip.Length);
                     if (stripSize != strip.Length)
                     {
                         return;
                     }
-                    directory.ShowDatabase.Add(strip);
+                    directory.Strips.Add(strip);
                 }
             }
         }
 
         private void ReadColorMap(MethodSite directory, Package package)
         {
-            if (directory.SplitQueue.ContainsKey(ActivatorAttribute.messageToken))
+            if (directory.Entries.ContainsKey(ActivatorAttribute.messageToken))
             {
-                PluginList entry = directory.SplitQueue[ActivatorAttribute.messageToken];
-                if (entry.CloneDialog < 0 || entry.CloneDialog > package.CloneDialog.Length)
+                PluginList entry = directory.Entries[ActivatorAttribute.messageToken];
+                if (entry.Count < 0 || entry.Count > package.BaseStream.Length)
                 {
                     return;
                 }
-                byte[] chromTable = new byte[entry.CloneDialog];
-                int componentCount = entry.CloneDialog / 3;
-                package.CloneDialog.Seek(entry.ShowDatabase, SeekOrigin.Begin);
+                byte[] chromTable = new byte[entry.Count];
+                int componentCount = entry.Count / 3;
+                package.BaseStream.Seek(entry.Value, SeekOrigin.Begin);
                 for (int i = 0; i < componentCount; ++i)
                 {
                     ushort value = (ushort)package.ReadInt16();
@@ -240,37 +240,37 @@ namespace Mivoza.Pdf.Pcl
                     ushort value = (ushort)package.ReadInt16();
                     chromTable[3 * i + 2] = (byte)(((255.0 * value) / 65535.0) + 0.5);
                 }
-                directory.CloneDialog = chromTable;
+                directory.ColorMap = chromTable;
             }
         }
 
         private void ReadPrimaryValues(MethodSite directory, Package package)
         {
-            if (directory.SplitQueue.ContainsKey(ActivatorAttribute.namesList))
+            if (directory.Entries.ContainsKey(ActivatorAttribute.namesList))
             {
-                PluginList entry = directory.SplitQueue[ActivatorAttribute.namesList];
-                if (entry.CloneDialog == 1)
+                PluginList entry = directory.Entries[ActivatorAttribute.namesList];
+                if (entry.Count == 1)
                 {
-                    directory.SelectClient = new int[] { entry.ShowDatabase };
+                    directory.BitsPerSample = new int[] { entry.Value };
                     return;
                 }
                 else
                 {
-                    if (entry.CloneDialog < 0 || entry.CloneDialog > package.CloneDialog.Length)
+                    if (entry.Count < 0 || entry.Count > package.BaseStream.Length)
                     {
                         return;
                     }
-                    package.CloneDialog.Seek(entry.ShowDatabase, SeekOrigin.Begin);
-                    directory.SelectClient = new int[entry.CloneDialog];
-                    for (int i = 0; i < entry.CloneDialog; i++)
+                    package.BaseStream.Seek(entry.Value, SeekOrigin.Begin);
+                    directory.BitsPerSample = new int[entry.Count];
+                    for (int i = 0; i < entry.Count; i++)
                     {
-                        if (entry.SplitQueue == NodeInvoker.managerInstance)
+                        if (entry.FieldType == NodeInvoker.managerInstance)
                         {
-                            directory.SelectClient[i] = package.ReadInt16();
+                            directory.BitsPerSample[i] = package.ReadInt16();
                         }
                         else
                         {
-                            directory.SelectClient[i] = package.ReadInt32();
+                            directory.BitsPerSample[i] = package.ReadInt32();
                         }
                     }
                 }
@@ -279,31 +279,31 @@ namespace Mivoza.Pdf.Pcl
 
         private void ReadSecondaryValues(MethodSite directory, Package package)
         {
-            if (directory.SplitQueue.ContainsKey(ActivatorAttribute.syncObjectLength))
+            if (directory.Entries.ContainsKey(ActivatorAttribute.syncObjectLength))
             {
-                PluginList entry = directory.SplitQueue[ActivatorAttribute.syncObjectLength];
-                if (entry.CloneDialog == 1)
+                PluginList entry = directory.Entries[ActivatorAttribute.syncObjectLength];
+                if (entry.Count == 1)
                 {
-                    directory.SplitSelection = new int[] { entry.ShowDatabase };
+                    directory.ExtraSamples = new int[] { entry.Value };
                     return;
                 }
                 else
                 {
-                    if (entry.CloneDialog < 0 || entry.CloneDialog > package.CloneDialog.Length)
+                    if (entry.Count < 0 || entry.Count > package.BaseStream.Length)
                     {
                         return;
                     }
-                    package.CloneDialog.Seek(entry.ShowDatabase, SeekOrigin.Begin);
-                    directory.SplitSelection = new int[entry.CloneDialog];
-                    for (int i = 0; i < entry.CloneDialog; i++)
+                    package.BaseStream.Seek(entry.Value, SeekOrigin.Begin);
+                    directory.ExtraSamples = new int[entry.Count];
+                    for (int i = 0; i < entry.Count; i++)
                     {
-                        if (entry.SplitQueue == NodeInvoker.managerInstance)
+                        if (entry.FieldType == NodeInvoker.managerInstance)
                         {
-                            directory.SplitSelection[i] = package.ReadInt16();
+                            directory.ExtraSamples[i] = package.ReadInt16();
                         }
                         else
                         {
-                            directory.SplitSelection[i] = package.ReadInt32();
+                            directory.ExtraSamples[i] = package.ReadInt32();
                         }
                     }
                 }

@@ -32,16 +32,16 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Computes the correction symbols over the whole data array.
         /// </summary>
-        public static byte[] SaveToolbox(byte[] data, int correctionCount, int fieldSize, int primitive)
+        public static byte[] ComputeErrorCorrection(byte[] data, int correctionCount, int fieldSize, int primitive)
         {
-            return SaveToolbox(data, data.Length, correctionCount, fieldSize, primitive);
+            return ComputeErrorCorrection(data, data.Length, correctionCount, fieldSize, primitive);
         }
 
         /// <summary>
         /// Reed-Solomon style remainder: builds the field tables, the generator polynomial, then
         /// divides the data by it. Only the first dataLength entries of data are read.
         /// </summary>
-        public static byte[] SaveToolbox(byte[] data
+        public static byte[] ComputeErrorCorrection(byte[] data
             , int dataLength, int correctionCount, int fieldSize, int primitive)
         {
             int i, j;
@@ -99,7 +99,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Same algorithm as the byte overload, for fields wider than 8 bits.
         /// </summary>
-        public static short[] SaveToolbox(short[] data
+        public static short[] ComputeErrorCorrection(short[] data
             , int dataLength, int correctionCount, int fieldSize, int primitive)
         {
             int i, j;

@@ -33,7 +33,7 @@ namespace Mivoza.Pdf.Pcl
 				}
 				else
 				{
-					bytes = PageService.ChangePciture.Encode(text);
+					bytes = PageService.Instance.Encode(text);
 				}
 			}
 
@@ -67,11 +67,11 @@ namespace Mivoza.Pdf.Pcl
 						}
 					}
 
-					return PageService.ChangePciture.Decode(data, offset, count);
+					return PageService.Instance.Decode(data, offset, count);
 				}
 
 				// A range that runs past the end of the array is still passed on unchanged.
-				return PageService.ChangePciture.Decode(data, offset, count);
+				return PageService.Instance.Decode(data, offset, count);
 			}
 			return "";
 		}

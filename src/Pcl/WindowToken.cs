@@ -48,7 +48,7 @@ namespace Mivoza.Pdf.Pcl
                 // Null removes R, so R always follows the current rendition.
                 if (this.currentLine != null)
                 {
-                    this.CosDictionary[PdfNames.R] = this.currentLine.DetachMenu;
+                    this.CosDictionary[PdfNames.R] = this.currentLine.Dictionary;
                 }
                 else
                 {

@@ -269,7 +269,7 @@ namespace Mivoza.Pdf.Pcl
             if (op == PdfContentStreamOperatorType.ShowText)
             {
                 PdfCosString text = objectOperands[0] as PdfCosString;
-                CloseStream(gs, context as AssistantManager, text);
+                HandleShowText(gs, context as AssistantManager, text);
                 return;
             }
 
@@ -280,7 +280,7 @@ namespace Mivoza.Pdf.Pcl
                 HandleMoveStartNextTextLine(gs);
 
                 PdfCosString text = objectOperands[0] as PdfCosString;
-                CloseStream(gs, context as AssistantManager, text);
+                HandleShowText(gs, context as AssistantManager, text);
                 return;
             }
 
@@ -292,7 +292,7 @@ namespace Mivoza.Pdf.Pcl
                 gs.CharacterSpacing = doubleOperands[2];
                 HandleMoveStartNextTextLine(gs);
                 PdfCosString text = objectOperands[0] as PdfCosString;
-                CloseStream(gs, context as AssistantManager, text);
+                HandleShowText(gs, context as AssistantManager, text);
                 return;
             }
 
@@ -367,7 +367,7 @@ namespace Mivoza.Pdf.Pcl
         /// Builds one fragment for a single string; the fragment is only created when the current
         /// font has a cached encoding.
         /// </summary>
-        protected internal virtual void CloseStream(PdfGraphicsState state, AssistantManager manager, PdfCosString textString)
+        protected internal virtual void HandleShowText(PdfGraphicsState state, AssistantManager manager, PdfCosString textString)
         {
             byte[] text = textString.BinaryValue;
 

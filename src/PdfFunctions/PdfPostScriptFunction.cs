@@ -231,7 +231,7 @@ namespace Mivoza.Pdf.PdfFunctions
 
                                 if (token == DatabaseQueue.windowCount)
                                 {
-                                    operatorName = PageService.ChangePciture.Decode(buffer, 0, bytesRead);
+                                    operatorName = PageService.Instance.Decode(buffer, 0, bytesRead);
 
                                     if (operatorName == XmlFileSite.SaveToolbox(226702))
                                     {
@@ -306,7 +306,7 @@ namespace Mivoza.Pdf.PdfFunctions
                     case DatabaseQueue.namesList:
                     case DatabaseQueue.windowCount:
 
-                        operatorName = PageService.ChangePciture.Decode(buffer, 0, bytesRead);
+                        operatorName = PageService.Instance.Decode(buffer, 0, bytesRead);
 
                         operatorIndex = Array.IndexOf(operatorNames, operatorName);
 

@@ -142,7 +142,7 @@ namespace Mivoza.Pdf.Core.Encodings
 				case "/Identity-V":
 					return new ConnectionContext();
 				default:
-					return PageService.ChangePciture;
+					return PageService.Instance;
 			}
 		}
 
@@ -154,7 +154,7 @@ namespace Mivoza.Pdf.Core.Encodings
 		{
 			for (int i = 0; i < text.Length; i++)
 			{
-				if (!PageService.ChangePciture.HasCode(text[i]))
+				if (!PageService.Instance.HasCode(text[i]))
 				{
 					return true;
 				}

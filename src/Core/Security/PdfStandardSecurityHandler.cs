@@ -59,7 +59,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         set
         {
             managerInstance = value;
-            windowInstance = managerInstance != null ? PageService.ChangePciture.Encode(managerInstance) : null;
+            windowInstance = managerInstance != null ? PageService.Instance.Encode(managerInstance) : null;
         }
     }
 
@@ -332,7 +332,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
                 Array.Copy(optionsToken, 0, parentId, managerInstance.Length, 32 - windowInstance.Length);
             }
         }
-        byte[] array = !string.IsNullOrEmpty(timerCount) ? PageService.ChangePciture.Encode(timerCount) : windowInstance;
+        byte[] array = !string.IsNullOrEmpty(timerCount) ? PageService.Instance.Encode(timerCount) : windowInstance;
         if (array == null || array.Length == 0)
         {
             Array.Copy(optionsToken, 0, windowCount, 0, 32);
@@ -700,7 +700,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
                 num3 += array5[k2] % 3;
                 num3 %= 3;
             }
-            k = array[num3].QuoteForm(array5, 0, num2);
+            k = array[num3].ComputeHash(array5, 0, num2);
         }
         if (k.Length > 32)
         {

@@ -180,7 +180,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 				this.contentStreamContainer[PdfNames.BBox] = boundingBox;
 
 				this.Graphics.ContentStream.InternalStream = new PdfBlockStream();
-				PaneAttribute.ChangePciture(this.Graphics.ContentStream.InternalStream, 0, 0, width, height, 0);
+				PaneAttribute.WriteCoordinateTransform(this.Graphics.ContentStream.InternalStream, 0, 0, width, height, 0);
 
 				PdfGraphics targetGraphics = this.Graphics;
 
@@ -1148,7 +1148,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 							double startAngle = -arc[4];
 							double sweepAngle = -arc[5];
 
-							double[] arcPoints = PaneAttribute.AttachPath(arcX, arcY, arcWidth, arcHeight, startAngle, sweepAngle);
+							double[] arcPoints = PaneAttribute.ComputeArcBezierPoints(arcX, arcY, arcWidth, arcHeight, startAngle, sweepAngle);
 
 							// The points are rotated about the arc centre by translating it to the
 							// origin, rotating, and translating back. The order of these three
@@ -1208,7 +1208,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 							double startAngle = -arc[4];
 							double sweepAngle = -arc[5];
-							double[] arcPoints = PaneAttribute.AttachPath(arcX, arcY, arcWidth, arcHeight, startAngle, sweepAngle);
+							double[] arcPoints = PaneAttribute.ComputeArcBezierPoints(arcX, arcY, arcWidth, arcHeight, startAngle, sweepAngle);
 
 							PdfMatrix matrix = new PdfMatrix();
 							matrix.Translate(-arc[2], -arc[3]);

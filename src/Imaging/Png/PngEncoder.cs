@@ -88,7 +88,7 @@ namespace Mivoza.Pdf.Imaging.Png
             output.WriteByte((byte)(num >> 16 & 255));
             output.WriteByte((byte)(num >> 8 & 255));
             output.WriteByte((byte)(num & 255));
-            byte[] array = PageService.ChangePciture.Encode(chunkType);
+            byte[] array = PageService.Instance.Encode(chunkType);
             output.Write(array, 0, array.Length);
             if (data != null)
             {

@@ -37,7 +37,7 @@ namespace Mivoza.Pdf.Tests.Annotations
         [InlineData(270, new double[] { 0, -1, 1, 0, 0, 100 })]
         public void AppearanceMatrixTurnsTheBoxByTheRotation(int rotation, double[] expected)
         {
-            double[] matrix = PaneAttribute.DetachMenu(new double[] { 0, 0, 100, 50 }, rotation);
+            double[] matrix = PaneAttribute.CreateRotationMatrix(new double[] { 0, 0, 100, 50 }, rotation);
 
             Assert.Equal(expected, matrix);
         }

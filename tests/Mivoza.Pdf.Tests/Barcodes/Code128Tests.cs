@@ -18,8 +18,8 @@ namespace Mivoza.Pdf.Tests.Barcodes
 
             char check = barcode.GetCheckSumSymbols()[0];
 
-            Assert.Equal(101, barcode.ResolvePciture[check].SplitQueue);
-            Assert.Equal(new byte[] { 3, 1, 1, 1, 4, 1 }, barcode.ResolvePciture[check].ShowDatabase);
+            Assert.Equal(101, barcode.ResolvePciture[check].SymbolValue);
+            Assert.Equal(new byte[] { 3, 1, 1, 1, 4, 1 }, barcode.ResolvePciture[check].ModuleWidths);
             Assert.False(barcode.ValidateData("\u0001"));
         }
 

@@ -38,7 +38,7 @@ namespace Mivoza.Pdf.Tests.Barcodes
             // symbol carries one more termination bar.
             foreach (var symbol in barcode.ResolvePciture)
             {
-                Assert.Equal(symbol.Key == '\u00ff' ? 10 : 9, symbol.Value.OrderPlugin(1));
+                Assert.Equal(symbol.Key == '\u00ff' ? 10 : 9, symbol.Value.ComputeWidth(1));
             }
         }
     }

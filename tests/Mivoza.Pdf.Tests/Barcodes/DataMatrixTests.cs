@@ -19,7 +19,7 @@ namespace Mivoza.Pdf.Tests.Barcodes
             byte[] data = encoder.EncodeToCodewords(Bytes("123456"));
 
             Assert.Equal(new byte[] { 142, 164, 186 }, data);
-            byte[] check = TextFileSet.SaveToolbox(data, 5, 256, 301);
+            byte[] check = TextFileSet.ComputeErrorCorrection(data, 5, 256, 301);
             Assert.Equal(new byte[] { 114, 25, 5, 88, 102 }, check[..5]);
         }
 

@@ -29,7 +29,7 @@ namespace Mivoza.Pdf.Tests.Content
             var clipped = area.MapPoints(Points(8, 2, 14, 2, 14, 6, 8, 6));
 
             Assert.Equal(new[] { 8.0, 2, 10, 2, 10, 6, 8, 6 }, clipped.SelectMany(p => new[] { p.X, p.Y }));
-            Assert.False(PaneAttribute.OrderPlugin(area, Points(12, 2, 14, 2, 14, 6, 12, 6)));
+            Assert.False(PaneAttribute.RectangleIntersectsPolygon(area, Points(12, 2, 14, 2, 14, 6, 12, 6)));
         }
 
         [Fact]
@@ -54,7 +54,7 @@ namespace Mivoza.Pdf.Tests.Content
                 this.ListServer = new PdfBlockStream();
             }
 
-            protected internal override void CloseStream(PdfGraphicsState state, AssistantManager manager, PdfCosString text)
+            protected internal override void HandleShowText(PdfGraphicsState state, AssistantManager manager, PdfCosString text)
             {
                 TreeNodeSerializer.OrderPlugin(this.ListServer, "[(A) -500] TJ");
             }

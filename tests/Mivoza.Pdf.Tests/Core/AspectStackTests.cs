@@ -103,7 +103,7 @@ namespace Mivoza.Pdf.Tests.Core
             DatabaseQueue type;
             int length = new AspectStack(StreamOf("/#82l#82r#E9")).ListResource(buffer, out type);
 
-            string name = PageService.ChangePciture.Decode(buffer, 0, length);
+            string name = PageService.Instance.Decode(buffer, 0, length);
 
             Assert.Equal("#82l#82r#E9", DirectoryDictionary.EscapeName(name));
         }

@@ -19,13 +19,13 @@ namespace Mivoza.Pdf.Tests.Fonts
         [InlineData(0xE9, '\u00E9')]
         public void WinAnsiDecodesCodes(int code, char expected)
         {
-            Assert.Equal(expected.ToString(), PageService.ChangePciture.Decode(new[] { (byte)code }));
+            Assert.Equal(expected.ToString(), PageService.Instance.Decode(new[] { (byte)code }));
         }
 
         [Fact]
         public void WinAnsiEncodesTypographicCharactersAndReplacesUnknownOnes()
         {
-            Assert.Equal(new byte[] { 0x80, 0x97, 0x41, (byte)'?' }, PageService.ChangePciture.Encode("\u20AC\u2014A\u4E2D"));
+            Assert.Equal(new byte[] { 0x80, 0x97, 0x41, (byte)'?' }, PageService.Instance.Encode("\u20AC\u2014A\u4E2D"));
         }
 
         [Fact]
@@ -36,7 +36,7 @@ namespace Mivoza.Pdf.Tests.Fonts
             {
                 all[i] = (byte)i;
             }
-            Assert.Equal(all, PageService.ChangePciture.Encode(PageService.ChangePciture.Decode(all)));
+            Assert.Equal(all, PageService.Instance.Encode(PageService.Instance.Decode(all)));
         }
 
         [Theory]
@@ -74,7 +74,7 @@ namespace Mivoza.Pdf.Tests.Fonts
             encoding.SetCodeText(0x42, "fi");
             Assert.Equal("\u00DFfiC", encoding.Decode(new byte[] { 0x41, 0x42, 0x43 }));
             Assert.Equal(new byte[] { 0x41 }, encoding.Encode("\u00DF"));
-            Assert.Equal("A", PageService.ChangePciture.Decode(new byte[] { 0x41 }));
+            Assert.Equal("A", PageService.Instance.Decode(new byte[] { 0x41 }));
         }
 
         [Fact]
@@ -107,7 +107,7 @@ namespace Mivoza.Pdf.Tests.Fonts
         {
             Assert.Same(ActivatorInvoker.Instance, PdfEncoding.ListResource("/MacRomanEncoding"));
             Assert.Same(SymbolCollection.ChangePciture, PdfEncoding.ListResource("/StandardEncoding"));
-            Assert.Same(PageService.ChangePciture, PdfEncoding.ListResource("/WinAnsiEncoding"));
+            Assert.Same(PageService.Instance, PdfEncoding.ListResource("/WinAnsiEncoding"));
             Assert.IsType<ConnectionContext>(PdfEncoding.ListResource("/Identity-H"));
         }
 

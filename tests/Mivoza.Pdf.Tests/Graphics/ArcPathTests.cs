@@ -12,7 +12,7 @@ namespace Mivoza.Pdf.Tests.Graphics
         public void QuarterArcIsOneBezierFromThreeOClockToTwelveOClock()
         {
             // Box 0,0,100,100: centre (50, 50), radius 50, y grows downward.
-            double[] p = PaneAttribute.AttachPath(0, 0, 100, 100, 0, 90);
+            double[] p = PaneAttribute.ComputeArcBezierPoints(0, 0, 100, 100, 0, 90);
 
             Assert.Equal(new[] { 100, 50, 100, 50 - 50 * Kappa, 50 + 50 * Kappa, 0, 50, 0 }, p, new Tolerance());
         }
@@ -20,7 +20,7 @@ namespace Mivoza.Pdf.Tests.Graphics
         [Fact]
         public void NegativeSweepRunsClockwiseOnThePage()
         {
-            double[] p = PaneAttribute.AttachPath(0, 0, 100, 100, 0, -90);
+            double[] p = PaneAttribute.ComputeArcBezierPoints(0, 0, 100, 100, 0, -90);
 
             Assert.Equal(new[] { 100, 50, 100, 50 + 50 * Kappa, 50 + 50 * Kappa, 100, 50, 100 }, p, new Tolerance());
         }
@@ -29,7 +29,7 @@ namespace Mivoza.Pdf.Tests.Graphics
         public void SweepsOverNinetyDegreesAreSplitIntoEqualJoinedSegments()
         {
             // 200 degrees: three segments of 66.67 degrees on an ellipse of radii 100 and 50.
-            double[] p = PaneAttribute.AttachPath(0, 0, 200, 100, 0, 200);
+            double[] p = PaneAttribute.ComputeArcBezierPoints(0, 0, 200, 100, 0, 200);
 
             Assert.Equal(24, p.Length);
             Assert.Equal(p[6], p[8], 9);

@@ -61,7 +61,7 @@ namespace Mivoza.Pdf.Tests.Graphics
         {
             double rx, ry;
 
-            PaneAttribute.UpdateResource(0, 0, 10, 0, rotation, out rx, out ry);
+            PaneAttribute.RotatePoint(0, 0, 10, 0, rotation, out rx, out ry);
 
             Assert.Equal(x, rx, 9);
             Assert.Equal(y, ry, 9);

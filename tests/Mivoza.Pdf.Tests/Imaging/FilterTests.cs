@@ -157,7 +157,7 @@ namespace Mivoza.Pdf.Tests.Imaging
             encoder.Encode();
             encoder.EndCompress();
 
-            PdfBlockStream samples = new ProjectToken().OrderPlugin(new MemoryStream(codestream.ToArray()));
+            PdfBlockStream samples = new ProjectToken().Decode(new MemoryStream(codestream.ToArray()));
 
             Assert.Equal(expected, samples.ToArray());
         }
