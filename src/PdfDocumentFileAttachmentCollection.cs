@@ -138,8 +138,8 @@ namespace Mivoza.Pdf
             {
                 // Each key is re-encoded as a PDF text string before sorting, so keys are stored
                 // in the form they are written in.
-                byte[] key = VectorDictionary.UpdateResource(base[i].Key.Value);
-                base[i].Key.Value = VectorDictionary.SaveToolbox(key, 0, key.Length);
+                byte[] key = VectorDictionary.EncodeString(base[i].Key.Value);
+                base[i].Key.Value = VectorDictionary.DecodeString(key, 0, key.Length);
             }
             while (!flag)
             {

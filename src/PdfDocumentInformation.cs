@@ -153,13 +153,13 @@ namespace Mivoza.Pdf
                 {
                     return DateTime.MinValue;
                 }
-                return Mivoza.Pdf.Pcl.VectorDictionary.ShowDatabase(text);
+                return Mivoza.Pdf.Pcl.VectorDictionary.ParsePdfDate(text);
             }
             set
             {
                 // DateTime.MinValue is the "no date" value, so setting it removes the entry
                 // instead of writing a date string.
-                string item = (value == DateTime.MinValue) ? null : Mivoza.Pdf.Pcl.VectorDictionary.SplitQueue(value);
+                string item = (value == DateTime.MinValue) ? null : Mivoza.Pdf.Pcl.VectorDictionary.FormatPdfDate(value);
                 SetString(Mivoza.Pdf.Core.PdfNames.CreationDate, item);
             }
         }
@@ -176,11 +176,11 @@ namespace Mivoza.Pdf
                 {
                     return DateTime.MinValue;
                 }
-                return Mivoza.Pdf.Pcl.VectorDictionary.ShowDatabase(text);
+                return Mivoza.Pdf.Pcl.VectorDictionary.ParsePdfDate(text);
             }
             set
             {
-                string item = (value == DateTime.MinValue) ? null : Mivoza.Pdf.Pcl.VectorDictionary.SplitQueue(value);
+                string item = (value == DateTime.MinValue) ? null : Mivoza.Pdf.Pcl.VectorDictionary.FormatPdfDate(value);
                 SetString(Mivoza.Pdf.Core.PdfNames.ModDate, item);
             }
         }

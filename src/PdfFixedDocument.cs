@@ -631,14 +631,14 @@ namespace Mivoza.Pdf
                             // When there is no ADBE entry, the extension's own dictionary is
                             // placed there, so later changes to that object show up in the
                             // catalog.
-                            pdfValue[PdfNames.ADBE] = versionExtension.SaveToolbox;
+                            pdfValue[PdfNames.ADBE] = versionExtension.CosDictionary;
                         }
                         else
                         {
                             // When an ADBE entry exists, only the level and base version are
                             // copied into it, and any other keys in it are kept.
-                            versionExtensionDictionary[PdfNames.ExtensionLevel] = versionExtension.SaveToolbox[PdfNames.ExtensionLevel];
-                            versionExtensionDictionary[PdfNames.BaseVersion] = versionExtension.SaveToolbox[PdfNames.BaseVersion];
+                            versionExtensionDictionary[PdfNames.ExtensionLevel] = versionExtension.CosDictionary[PdfNames.ExtensionLevel];
+                            versionExtensionDictionary[PdfNames.BaseVersion] = versionExtension.CosDictionary[PdfNames.BaseVersion];
                         }
                     }
                     else
@@ -768,7 +768,7 @@ namespace Mivoza.Pdf
 
                 if (outputIntents != null)
                 {
-                    pdfFile.ListResource[PdfNames.OutputIntents] = outputIntents.SaveToolbox;
+                    pdfFile.ListResource[PdfNames.OutputIntents] = outputIntents.CosArray;
                 }
                 else
                 {
@@ -1204,9 +1204,9 @@ namespace Mivoza.Pdf
             {
                 // ConnectAddin must run before SaveToolbox is read, so the array reflects the
                 // current collection.
-                javaScripts.ConnectAddin();
+                javaScripts.SortByName();
 
-                UpdateNameTree(PdfNames.JavaScript, javaScripts.SaveToolbox);
+                UpdateNameTree(PdfNames.JavaScript, javaScripts.NamesArray);
             }
         }
 
@@ -1284,14 +1284,14 @@ namespace Mivoza.Pdf
 
                 if (portfolio != null)
                 {
-                    embeddedFiles = PdfPortfolio.MergeNames(embeddedFiles, portfolio.Items.SaveToolbox);
+                    embeddedFiles = PdfPortfolio.MergeNames(embeddedFiles, portfolio.Items.NamesArray);
                 }
 
                 UpdateNameTree(PdfNames.EmbeddedFiles, embeddedFiles);
             }
             else if (portfolio != null)
             {
-                UpdateNameTree(PdfNames.EmbeddedFiles, portfolio.Items.SaveToolbox);
+                UpdateNameTree(PdfNames.EmbeddedFiles, portfolio.Items.NamesArray);
             }
         }
 
@@ -1746,7 +1746,7 @@ namespace Mivoza.Pdf
         {
             outlineCollection = new PdfOutlineItemCollection(null);
 
-            outlineCollection.OrderPlugin = this;
+            outlineCollection.Document = this;
 
             var outlines = pdfFile.ListResource[PdfNames.Outlines] as PdfCosDictionary;
 
@@ -1787,8 +1787,8 @@ namespace Mivoza.Pdf
 
                 // Adding a child marks the parent dictionary dirty; this undoes that for items
                 // only being loaded.
-                if (outlines.DetachMenu != null)
-                    outlines.DetachMenu.CosDictionary.IsModified = false;
+                if (outlines.ParentItem != null)
+                    outlines.ParentItem.CosDictionary.IsModified = false;
 
                 var destination = item.Destination as PdfPageDirectDestination;
 
@@ -2012,7 +2012,7 @@ namespace Mivoza.Pdf
                                     // groups; other optional content dictionaries are skipped.
                                     if (type == "/OCG")
                                     {
-                                        var optionalContentGroup = optionalContentProperties.OptionalContentGroups.DetachMenu(ocg);
+                                        var optionalContentGroup = optionalContentProperties.OptionalContentGroups.FindGroup(ocg);
 
                                         if (optionalContentGroup != null)
                                         {

@@ -116,7 +116,7 @@ namespace Mivoza.Pdf
                 // The stream is read decoded, so compressed and uncompressed code read back the
                 // same.
                 byte[] bytes = (pdfCosStream.DecodedStream as PdfBlockStream).ToArray();
-                text = Mivoza.Pdf.Pcl.VectorDictionary.SaveToolbox(bytes, 0, bytes.Length);
+                text = Mivoza.Pdf.Pcl.VectorDictionary.DecodeString(bytes, 0, bytes.Length);
                 return text;
             }
             set
@@ -125,7 +125,7 @@ namespace Mivoza.Pdf
                 {
                     throw new System.ArgumentNullException(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(211976), Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(211989));
                 }
-                byte[] array = Mivoza.Pdf.Pcl.VectorDictionary.UpdateResource(value);
+                byte[] array = Mivoza.Pdf.Pcl.VectorDictionary.EncodeString(value);
                 PdfBlockStream stream = new PdfBlockStream();
                 stream.Write(array, 0, array.Length);
                 array = null;

@@ -54,7 +54,7 @@ namespace Mivoza.Pdf
             }
         }
 
-        internal Mivoza.Pdf.Core.Cos.PdfCosArray SaveToolbox
+        internal Mivoza.Pdf.Core.Cos.PdfCosArray NamesArray
         {
             get
             {
@@ -213,7 +213,7 @@ namespace Mivoza.Pdf
 
         // Sorts the blocks by name.
 
-        internal void ConnectAddin()
+        internal void SortByName()
         {
 
             // Bubble sort through base[i] assignments, which go through SetItem, so namesArray is

@@ -101,7 +101,7 @@ namespace Mivoza.Pdf
 
         }
 
-        internal Mivoza.Pdf.Core.Cos.PdfCosDictionary SplitQueue
+        internal Mivoza.Pdf.Core.Cos.PdfCosDictionary Dictionary
         {
 
             get
@@ -180,7 +180,7 @@ namespace Mivoza.Pdf
                     if (parent != null)
                     {
 
-                        dictionary[Core.PdfNames.Parent] = parent.SplitQueue;
+                        dictionary[Core.PdfNames.Parent] = parent.Dictionary;
                     }
                     else
                     {
@@ -398,7 +398,7 @@ namespace Mivoza.Pdf
                 // The sign of Count holds the expanded state: 0 or more means expanded. A negative
                 // count means collapsed; for example, -3 is a collapsed item with 3 visible
                 // descendants.
-                return ShowDatabase >= 0;
+                return Count >= 0;
 
             }
             set
@@ -409,12 +409,12 @@ namespace Mivoza.Pdf
 
                     // Negating flips the state. An item with Count 0 always reads as expanded, so
                     // setting Expanded to false on it has no effect.
-                    ShowDatabase = -ShowDatabase;
+                    Count = -Count;
                 }
             }
         }
 
-        internal int ShowDatabase
+        internal int Count
         {
             get
             {
@@ -426,7 +426,7 @@ namespace Mivoza.Pdf
             set
             {
 
-                if (value != ShowDatabase)
+                if (value != Count)
                 {
                     dictionary[Core.PdfNames.Count] = new Core.Cos.PdfCosNumber((int)value);
                 }

@@ -24,7 +24,7 @@ namespace Mivoza.Pdf
 
         }
 
-        internal PdfOutlineItem DetachMenu
+        internal PdfOutlineItem ParentItem
         {
 
             get
@@ -40,7 +40,7 @@ namespace Mivoza.Pdf
             }
         }
 
-        internal PdfFixedDocument OrderPlugin
+        internal PdfFixedDocument Document
         {
 
             get
@@ -89,7 +89,7 @@ namespace Mivoza.Pdf
                 // Link top level items to the document outlines dictionary if present.
                 if (outlines != null)
                 {
-                    newItem.SplitQueue[Core.PdfNames.Parent] = outlines;
+                    newItem.Dictionary[Core.PdfNames.Parent] = outlines;
                 }
             }
 
@@ -101,7 +101,7 @@ namespace Mivoza.Pdf
             if (parentItem != null)
             {
 
-                parentDict = parentItem.SplitQueue;
+                parentDict = parentItem.Dictionary;
 
             }
             else
@@ -144,8 +144,8 @@ namespace Mivoza.Pdf
             // The replaced item loses its sibling links and its parent so it is no longer part of
             // this chain.
             PdfOutlineItem origItem = base.Items[index];
-            origItem.SplitQueue[Core.PdfNames.Prev] = null;
-            origItem.SplitQueue[Core.PdfNames.Next] = null;
+            origItem.Dictionary[Core.PdfNames.Prev] = null;
+            origItem.Dictionary[Core.PdfNames.Next] = null;
             origItem.Parent = null;
 
             base.SetItem(index, newItem);
@@ -167,14 +167,14 @@ namespace Mivoza.Pdf
 
             // The removed item's Prev and Next are still set here and are used to join its
             // neighbours directly.
-            Core.Cos.PdfCosDictionary prev = origItem.SplitQueue[Core.PdfNames.Prev] as Core.Cos.PdfCosDictionary;
+            Core.Cos.PdfCosDictionary prev = origItem.Dictionary[Core.PdfNames.Prev] as Core.Cos.PdfCosDictionary;
             if (prev != null)
             {
 
                 prev[Core.PdfNames.Next] = null;
             }
 
-            Core.Cos.PdfCosDictionary next = origItem.SplitQueue[Core.PdfNames.Next] as Core.Cos.PdfCosDictionary;
+            Core.Cos.PdfCosDictionary next = origItem.Dictionary[Core.PdfNames.Next] as Core.Cos.PdfCosDictionary;
 
             if (next != null)
             {
@@ -185,12 +185,12 @@ namespace Mivoza.Pdf
             if (prev != null && next != null)
             {
 
-                prev[Core.PdfNames.Next] = origItem.SplitQueue[Core.PdfNames.Next];
-                next[Core.PdfNames.Prev] = origItem.SplitQueue[Core.PdfNames.Prev];
+                prev[Core.PdfNames.Next] = origItem.Dictionary[Core.PdfNames.Next];
+                next[Core.PdfNames.Prev] = origItem.Dictionary[Core.PdfNames.Prev];
 
             }
-            origItem.SplitQueue[Core.PdfNames.Prev] = null;
-            origItem.SplitQueue[Core.PdfNames.Next] = null;
+            origItem.Dictionary[Core.PdfNames.Prev] = null;
+            origItem.Dictionary[Core.PdfNames.Next] = null;
 
 
             //Update outline dictioanry.
@@ -198,7 +198,7 @@ namespace Mivoza.Pdf
 
             if (parentItem != null)
             {
-                parentDict = parentItem.SplitQueue;
+                parentDict = parentItem.Dictionary;
 
             }
             else
@@ -215,7 +215,7 @@ namespace Mivoza.Pdf
                 parentDict[Core.PdfNames.First] = null;
                 if (base.Count > 0)
                 {
-                    parentDict[Core.PdfNames.First] = base.Items[0].SplitQueue;
+                    parentDict[Core.PdfNames.First] = base.Items[0].Dictionary;
                 }
             }
 
@@ -224,7 +224,7 @@ namespace Mivoza.Pdf
                 parentDict[Core.PdfNames.Last] = null;
                 if (base.Count > 0)
                 {
-                    parentDict[Core.PdfNames.Last] = base.Items[base.Count - 1].SplitQueue;
+                    parentDict[Core.PdfNames.Last] = base.Items[base.Count - 1].Dictionary;
                 }
             }
 
@@ -257,7 +257,7 @@ namespace Mivoza.Pdf
             if (parentItem != null)
             {
 
-                parentDict = parentItem.SplitQueue;
+                parentDict = parentItem.Dictionary;
             }
             else
             {
@@ -295,26 +295,26 @@ namespace Mivoza.Pdf
             if (index == 0)
             {
 
-                objItem.SplitQueue[Core.PdfNames.Prev] = null;
+                objItem.Dictionary[Core.PdfNames.Prev] = null;
 
                 if (base.Count > 1)
                 {
 
-                    objItem.SplitQueue[Core.PdfNames.Next] = base.Items[1].SplitQueue;
-                    base.Items[1].SplitQueue[Core.PdfNames.Prev] = objItem.SplitQueue;
+                    objItem.Dictionary[Core.PdfNames.Next] = base.Items[1].Dictionary;
+                    base.Items[1].Dictionary[Core.PdfNames.Prev] = objItem.Dictionary;
                     // Clears InsertOutline on every neighbour whose link is rewritten here.
-                    base.Items[1].SplitQueue.IsModified = false;
+                    base.Items[1].Dictionary.IsModified = false;
 
                 }
                 else
                 {
-                    objItem.SplitQueue[Core.PdfNames.Next] = null;
+                    objItem.Dictionary[Core.PdfNames.Next] = null;
                 }
 
                 if (parentItem != null)
                 {
 
-                    parentDict = parentItem.SplitQueue;
+                    parentDict = parentItem.Dictionary;
 
                 }
                 else
@@ -323,32 +323,32 @@ namespace Mivoza.Pdf
                     parentDict = document.NativeFile.ListResource[Core.PdfNames.Outlines] as Mivoza.Pdf.Core.Cos.PdfCosDictionary;
                 }
 
-                parentDict[Core.PdfNames.First] = objItem.SplitQueue;
+                parentDict[Core.PdfNames.First] = objItem.Dictionary;
 
             }
 
             if (index == base.Count - 1)
             {
 
-                objItem.SplitQueue[Core.PdfNames.Next] = null;
+                objItem.Dictionary[Core.PdfNames.Next] = null;
 
                 if (base.Count > 1)
                 {
 
-                    objItem.SplitQueue[Core.PdfNames.Prev] = base.Items[index - 1].SplitQueue;
-                    base.Items[index - 1].SplitQueue[Core.PdfNames.Next] = objItem.SplitQueue;
-                    base.Items[index - 1].SplitQueue.IsModified = false;
+                    objItem.Dictionary[Core.PdfNames.Prev] = base.Items[index - 1].Dictionary;
+                    base.Items[index - 1].Dictionary[Core.PdfNames.Next] = objItem.Dictionary;
+                    base.Items[index - 1].Dictionary.IsModified = false;
                 }
                 else
                 {
 
-                    objItem.SplitQueue[Core.PdfNames.Prev] = null;
+                    objItem.Dictionary[Core.PdfNames.Prev] = null;
                 }
 
                 if (parentItem != null)
                 {
 
-                    parentDict = parentItem.SplitQueue;
+                    parentDict = parentItem.Dictionary;
 
                 }
                 else
@@ -357,19 +357,19 @@ namespace Mivoza.Pdf
                     parentDict = document.NativeFile.ListResource[Core.PdfNames.Outlines] as Mivoza.Pdf.Core.Cos.PdfCosDictionary;
                 }
 
-                parentDict[Core.PdfNames.Last] = objItem.SplitQueue;
+                parentDict[Core.PdfNames.Last] = objItem.Dictionary;
             }
 
             if (index > 0 && index < base.Count - 1)
             {
 
-                objItem.SplitQueue[Core.PdfNames.Prev] = base.Items[index - 1].SplitQueue;
-                base.Items[index - 1].SplitQueue[Core.PdfNames.Next] = objItem.SplitQueue;
-                base.Items[index - 1].SplitQueue.IsModified = false;
+                objItem.Dictionary[Core.PdfNames.Prev] = base.Items[index - 1].Dictionary;
+                base.Items[index - 1].Dictionary[Core.PdfNames.Next] = objItem.Dictionary;
+                base.Items[index - 1].Dictionary.IsModified = false;
 
-                objItem.SplitQueue[Core.PdfNames.Next] = base.Items[index + 1].SplitQueue;
-                base.Items[index + 1].SplitQueue[Core.PdfNames.Prev] = objItem.SplitQueue;
-                base.Items[index + 1].SplitQueue.IsModified = false;
+                objItem.Dictionary[Core.PdfNames.Next] = base.Items[index + 1].Dictionary;
+                base.Items[index + 1].Dictionary[Core.PdfNames.Prev] = objItem.Dictionary;
+                base.Items[index + 1].Dictionary.IsModified = false;
             }
 
 

@@ -44,7 +44,7 @@ namespace Mivoza.Pdf
 
         }
 
-        internal Core.Cos.PdfCosDictionary DetachMenu
+        internal Core.Cos.PdfCosDictionary CosDictionary
         {
 
             get

@@ -49,7 +49,7 @@ namespace Mivoza.Pdf
 
 		#region Internals
 
-		internal PdfCosArray SaveToolbox
+		internal PdfCosArray CosArray
 		{
 			get
 			{
@@ -74,14 +74,14 @@ namespace Mivoza.Pdf
 				base.InsertItem(index, newItem);
 				// The array is kept in the same order as the list, so every override mirrors the
 				// list change at the same index.
-				cosArray.Insert(index, newItem.DetachMenu);
+				cosArray.Insert(index, newItem.CosDictionary);
 			}
 		}
 
 		protected override void SetItem(int index, PdfOutputIntent newItem)
 		{
 			base.SetItem(index, newItem);
-			cosArray[index] = newItem.DetachMenu;
+			cosArray[index] = newItem.CosDictionary;
 		}
 
 		protected override void RemoveItem(int index)

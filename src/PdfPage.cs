@@ -330,7 +330,7 @@ namespace Mivoza.Pdf
             var cachingStream = new PdfCosStream();
             cachingStream.InternalStream = new PdfBlockStream();
 
-            TreeNodeSerializer.OrderPlugin(cachingStream.InternalStream, "q\n");
+            TreeNodeSerializer.WriteString(cachingStream.InternalStream, "q\n");
 
             // The q stream goes in first so that everything after it, including the original
             // content, runs inside a saved graphics state; the background streams are then
@@ -343,7 +343,7 @@ namespace Mivoza.Pdf
             // The matching Q stream closes the state opened by the leading q, so the foreground
             // graphics appended after it start from the default state whatever the existing
             // content left behind.
-            TreeNodeSerializer.OrderPlugin(restoreStateStream.InternalStream, "Q\n");
+            TreeNodeSerializer.WriteString(restoreStateStream.InternalStream, "Q\n");
 
             pageContentsArray.Add(restoreStateStream);
 
@@ -962,7 +962,7 @@ namespace Mivoza.Pdf
 
                 if (m_Viewports != null)
                 {
-                    this.CosDictionary[PdfNames.VP] = m_Viewports.SaveToolbox;
+                    this.CosDictionary[PdfNames.VP] = m_Viewports.CosArray;
                 }
                 else
                 {

@@ -46,7 +46,7 @@ namespace Mivoza.Pdf
 
 		#region Internals
 
-		internal PdfCosDictionary DetachMenu
+		internal PdfCosDictionary CosDictionary
 		{
 			get
 			{

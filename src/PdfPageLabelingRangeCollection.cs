@@ -133,7 +133,7 @@ namespace Mivoza.Pdf
 			for (int i = 0; i < Count; i++)
 			{
 				nums.Insert(2 * i, new PdfCosNumber(this[i].DocumentPageNumber));
-				nums.Insert(2 * i + 1, this[i].DetachMenu);
+				nums.Insert(2 * i + 1, this[i].CosDictionary);
 			}
 		}
 
@@ -165,7 +165,7 @@ namespace Mivoza.Pdf
 				nums.Insert(2 * index, new PdfCosNumber(newItem.DocumentPageNumber));
 				// The page number is copied now, so later changes to DocumentPageNumber on the item
 				// are not written back.
-				nums.Insert(2 * index + 1, newItem.DetachMenu);
+				nums.Insert(2 * index + 1, newItem.CosDictionary);
 			}
 		}
 
@@ -188,7 +188,7 @@ namespace Mivoza.Pdf
 			else
 			{
 				nums[2 * index] = new PdfCosNumber(newItem.DocumentPageNumber);
-				nums[2 * index + 1] = newItem.DetachMenu;
+				nums[2 * index + 1] = newItem.CosDictionary;
 			}
 		}
 

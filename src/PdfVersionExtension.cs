@@ -38,7 +38,7 @@ namespace Mivoza.Pdf
 
 		#region Internals
 
-		internal PdfCosDictionary SaveToolbox
+		internal PdfCosDictionary CosDictionary
 		{
 			get
 			{

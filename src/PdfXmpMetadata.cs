@@ -78,7 +78,7 @@ namespace Mivoza.Pdf
         /// Gets or sets the PDF/A level the metadata identifies the document with; null leaves the
         /// identification as it stands.
         /// </summary>
-        internal PdfAFormat? ConnectAddin
+        internal PdfAFormat? PdfALevel
         {
             get { return this.pdfAFormat; }
             set { this.pdfAFormat = value; }

@@ -42,7 +42,7 @@ namespace Mivoza.Pdf.Actions
                 if (stream != null)
                 {
                     byte[] bytes = (stream.DecodedStream as PdfBlockStream).ToArray();
-                    return VectorDictionary.SaveToolbox(bytes, 0, bytes.Length);
+                    return VectorDictionary.DecodeString(bytes, 0, bytes.Length);
                 }
 
                 return "";

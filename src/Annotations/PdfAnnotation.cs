@@ -62,7 +62,7 @@ namespace Mivoza.Pdf.Annotations
 			// and a placeholder 1x1 /Rect that remains until a real rectangle is assigned.
 			this.cosDictionary[PdfNames.Type] = PdfNames.Annot;
 			this.cosDictionary[PdfNames.F] = new PdfCosNumber(4);
-			this.cosDictionary[PdfNames.M] = new PdfCosString(VectorDictionary.SplitQueue(DateTime.Now));
+			this.cosDictionary[PdfNames.M] = new PdfCosString(VectorDictionary.FormatPdfDate(DateTime.Now));
 			this.cosDictionary[PdfNames.NM] = new PdfCosString(Guid.NewGuid().ToString("D"));
 			this.cosDictionary[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
 
@@ -400,7 +400,7 @@ namespace Mivoza.Pdf.Annotations
 			{
 				string rawDate = this.cosDictionary.GetStringOrDefault("/CreationDate", "");
 
-				return VectorDictionary.ShowDatabase(rawDate);
+				return VectorDictionary.ParsePdfDate(rawDate);
 			}
 
 			set
@@ -409,7 +409,7 @@ namespace Mivoza.Pdf.Annotations
 				// rewritten, which keeps the original string format.
 				if (value != this.CreationDate)
 				{
-					this.cosDictionary[PdfNames.CreationDate] = new PdfCosString(VectorDictionary.SplitQueue(value));
+					this.cosDictionary[PdfNames.CreationDate] = new PdfCosString(VectorDictionary.FormatPdfDate(value));
 				}
 			}
 		}
@@ -423,14 +423,14 @@ namespace Mivoza.Pdf.Annotations
 			{
 				string rawDate = this.cosDictionary.GetStringOrDefault("/ModDate", "");
 
-				return VectorDictionary.ShowDatabase(rawDate);
+				return VectorDictionary.ParsePdfDate(rawDate);
 			}
 
 			set
 			{
 				if (value != this.ModifiedDate)
 				{
-					this.cosDictionary[PdfNames.ModDate] = new PdfCosString(VectorDictionary.SplitQueue(value));
+					this.cosDictionary[PdfNames.ModDate] = new PdfCosString(VectorDictionary.FormatPdfDate(value));
 				}
 			}
 		}
@@ -1039,33 +1039,33 @@ namespace Mivoza.Pdf.Annotations
 
 				// The q/Q pair keeps the clip and the cm transforms from affecting page content
 				// drawn after this point. The clip rectangle keeps drawing within /Rect.
-				TreeNodeSerializer.OrderPlugin(stream, "q\n");
+				TreeNodeSerializer.WriteString(stream, "q\n");
 
 				// clipping
-				TreeNodeSerializer.ShowDatabase(stream, new double[] { annotRect.LLX, annotRect.LLY, annotWidth, annotHeight });
-				TreeNodeSerializer.OrderPlugin(stream, "re W n\n");
+				TreeNodeSerializer.WriteNumbers(stream, new double[] { annotRect.LLX, annotRect.LLY, annotWidth, annotHeight });
+				TreeNodeSerializer.WriteString(stream, "re W n\n");
 
 				// transformations
-				TreeNodeSerializer.ShowDatabase(stream, new double[] { 1, 0, 0, 1, annotRect.LLX, annotRect.LLY });
-				TreeNodeSerializer.OrderPlugin(stream, "cm\n");
+				TreeNodeSerializer.WriteNumbers(stream, new double[] { 1, 0, 0, 1, annotRect.LLX, annotRect.LLY });
+				TreeNodeSerializer.WriteString(stream, "cm\n");
 
 				if (this.Page.Rotation == 90 || this.Page.Rotation == -90 || this.Page.Rotation == 270 || this.Page.Rotation == -270)
 				{
-					TreeNodeSerializer.ShowDatabase(stream, new double[] { 1 / sy, 0, 0, 1 / sx, -minX / sy, -minY / sx });
+					TreeNodeSerializer.WriteNumbers(stream, new double[] { 1 / sy, 0, 0, 1 / sx, -minX / sy, -minY / sx });
 				}
 				else
 				{
-					TreeNodeSerializer.ShowDatabase(stream, new double[] { 1 / sx, 0, 0, 1 / sy, -minX / sx, -minY / sy });
+					TreeNodeSerializer.WriteNumbers(stream, new double[] { 1 / sx, 0, 0, 1 / sy, -minX / sx, -minY / sy });
 				}
 
-				TreeNodeSerializer.OrderPlugin(stream, "cm\n");
+				TreeNodeSerializer.WriteString(stream, "cm\n");
 
 				// A new GUID-based name is used for each call, so several flattened annotations
 				// never overwrite each other's XObject entry in the page resources.
 				string resourceId = "PdfNames.Resources" + Guid.NewGuid().ToString().ToUpper();
-				TreeNodeSerializer.OrderPlugin(stream, "/" + resourceId + " Do\n");
+				TreeNodeSerializer.WriteString(stream, "/" + resourceId + " Do\n");
 
-				TreeNodeSerializer.OrderPlugin(stream, "Q\n");
+				TreeNodeSerializer.WriteString(stream, "Q\n");
 
 				// /Resources and /XObject are created on the page when they are missing, so the Do
 				// operator written above always has an entry to resolve.

@@ -270,7 +270,7 @@ namespace Mivoza.Pdf.Annotations
 
             appearanceStream.InternalStream = new PdfBlockStream();
 
-            TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, extGStateCommand);
+            TreeNodeSerializer.WriteString(appearanceStream.InternalStream, extGStateCommand);
 
             double borderWidth = this.BorderWidth;
 
@@ -289,21 +289,21 @@ namespace Mivoza.Pdf.Annotations
             if (this.BorderColor != null && borderWidth > 0.0)
             {
                 int newLength = this.BorderColor.CopyComponents(doubleBuffer, 0);
-                TreeNodeSerializer.DetachMenu(appearanceStream.InternalStream, doubleBuffer, 0, newLength, true);
+                TreeNodeSerializer.WriteColor(appearanceStream.InternalStream, doubleBuffer, 0, newLength, true);
                 operatorIndex = 2;
             }
 
             if (this.InteriorColor != null)
             {
                 int newLength = this.InteriorColor.CopyComponents(doubleBuffer, 0);
-                TreeNodeSerializer.DetachMenu(appearanceStream.InternalStream, doubleBuffer, 0, newLength, false);
+                TreeNodeSerializer.WriteColor(appearanceStream.InternalStream, doubleBuffer, 0, newLength, false);
                 operatorIndex = operatorIndex + 1;
             }
 
             if (borderWidth > 0.0)
             {
-                TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, new double[] { borderWidth });
-                TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, "w\n");
+                TreeNodeSerializer.WriteNumbers(appearanceStream.InternalStream, new double[] { borderWidth });
+                TreeNodeSerializer.WriteString(appearanceStream.InternalStream, "w\n");
             }
 
             // This is the standard Bezier factor for approximating a quarter ellipse with one
@@ -320,23 +320,23 @@ namespace Mivoza.Pdf.Annotations
 
             // The path starts at the rightmost point and runs counter-clockwise through four
             // quarter curves back to that point.
-            TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, new double[] { halfWidth + widthR, halfHeight });
-            TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, "m\n");
+            TreeNodeSerializer.WriteNumbers(appearanceStream.InternalStream, new double[] { halfWidth + widthR, halfHeight });
+            TreeNodeSerializer.WriteString(appearanceStream.InternalStream, "m\n");
 
-            TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, new double[] { halfWidth + widthR, halfHeight + heightR * circle, halfWidth + widthR * circle, halfHeight + heightR, halfWidth, halfHeight + heightR });
-            TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, "c\n");
+            TreeNodeSerializer.WriteNumbers(appearanceStream.InternalStream, new double[] { halfWidth + widthR, halfHeight + heightR * circle, halfWidth + widthR * circle, halfHeight + heightR, halfWidth, halfHeight + heightR });
+            TreeNodeSerializer.WriteString(appearanceStream.InternalStream, "c\n");
 
-            TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, new double[] { halfWidth - widthR * circle, halfHeight + heightR, halfWidth - widthR, halfHeight + heightR * circle, halfWidth - widthR, halfHeight });
-            TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, "c\n");
+            TreeNodeSerializer.WriteNumbers(appearanceStream.InternalStream, new double[] { halfWidth - widthR * circle, halfHeight + heightR, halfWidth - widthR, halfHeight + heightR * circle, halfWidth - widthR, halfHeight });
+            TreeNodeSerializer.WriteString(appearanceStream.InternalStream, "c\n");
 
-            TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, new double[] { halfWidth - widthR, halfHeight - heightR * circle, halfWidth - widthR * circle, halfHeight - heightR, halfWidth, halfHeight - heightR });
-            TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, "c\n");
+            TreeNodeSerializer.WriteNumbers(appearanceStream.InternalStream, new double[] { halfWidth - widthR, halfHeight - heightR * circle, halfWidth - widthR * circle, halfHeight - heightR, halfWidth, halfHeight - heightR });
+            TreeNodeSerializer.WriteString(appearanceStream.InternalStream, "c\n");
 
-            TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, new double[] { halfWidth + widthR * circle, halfHeight - heightR, halfWidth + widthR, halfHeight - heightR * circle, halfWidth + widthR, halfHeight });
-            TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, "c\n");
+            TreeNodeSerializer.WriteNumbers(appearanceStream.InternalStream, new double[] { halfWidth + widthR * circle, halfHeight - heightR, halfWidth + widthR, halfHeight - heightR * circle, halfWidth + widthR, halfHeight });
+            TreeNodeSerializer.WriteString(appearanceStream.InternalStream, "c\n");
 
             // The closing operator is chosen by the index above; index 0 adds only a line break.
-            TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, colorOperators[operatorIndex] + "\r\n");
+            TreeNodeSerializer.WriteString(appearanceStream.InternalStream, colorOperators[operatorIndex] + "\r\n");
 
             // The content is compressed, and the Filter entry is set to match so readers decode
             // it.

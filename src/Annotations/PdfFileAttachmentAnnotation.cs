@@ -128,20 +128,20 @@ namespace Mivoza.Pdf.Annotations
 
 			// The gs operator is written first so that the opacity applies to every drawing
 			// command after it.
-			TreeNodeSerializer.OrderPlugin(stream.InternalStream, appearanceCommand);
+			TreeNodeSerializer.WriteString(stream.InternalStream, appearanceCommand);
 
 			// OutlineColor always returns a colour (black when unset), so this call has a value to
 			// use.
 			int index = OutlineColor.CopyComponents(doubleBuffer, 0);
 
 			//stroke command
-			TreeNodeSerializer.DetachMenu(stream.InternalStream, doubleBuffer, 0, index, true);
+			TreeNodeSerializer.WriteColor(stream.InternalStream, doubleBuffer, 0, index, true);
 
 			//fill command
 			if (InteriorColor != null)
 			{
 				index = InteriorColor.CopyComponents(doubleBuffer, 0);
-				TreeNodeSerializer.DetachMenu(stream.InternalStream, doubleBuffer, 0, index, false);
+				TreeNodeSerializer.WriteColor(stream.InternalStream, doubleBuffer, 0, index, false);
 			}
 
 			// An icon name that is not one of the four standard names gets only the colour set-up,
@@ -154,28 +154,28 @@ namespace Mivoza.Pdf.Annotations
 						// then as a stroke, before the interior colour is set again for the last
 						// part.
 						index = OutlineColor.CopyComponents(doubleBuffer, 0);
-						TreeNodeSerializer.OrderPlugin(stream.InternalStream, paperclipCommandsStart);
-						TreeNodeSerializer.DetachMenu(stream.InternalStream, doubleBuffer, 0, index, false);
-						TreeNodeSerializer.OrderPlugin(stream.InternalStream, paperclipCommandsMiddle);
-						TreeNodeSerializer.DetachMenu(stream.InternalStream, doubleBuffer, 0, index, true);
+						TreeNodeSerializer.WriteString(stream.InternalStream, paperclipCommandsStart);
+						TreeNodeSerializer.WriteColor(stream.InternalStream, doubleBuffer, 0, index, false);
+						TreeNodeSerializer.WriteString(stream.InternalStream, paperclipCommandsMiddle);
+						TreeNodeSerializer.WriteColor(stream.InternalStream, doubleBuffer, 0, index, true);
 						
 						if (InteriorColor != null)
 						{
 							index = InteriorColor.CopyComponents(doubleBuffer, 0);
-							TreeNodeSerializer.DetachMenu(stream.InternalStream, doubleBuffer, 0, index, false);
+							TreeNodeSerializer.WriteColor(stream.InternalStream, doubleBuffer, 0, index, false);
 						}
 
-						TreeNodeSerializer.OrderPlugin(stream.InternalStream, paperclipCommandsEnd);
+						TreeNodeSerializer.WriteString(stream.InternalStream, paperclipCommandsEnd);
 						break;
 					}
 				case PdfFileAttachmentAnnotationName.Graph:
 					{
-						TreeNodeSerializer.OrderPlugin(stream.InternalStream, graphCommands);
+						TreeNodeSerializer.WriteString(stream.InternalStream, graphCommands);
 						break;
 					}
 				case PdfFileAttachmentAnnotationName.PushPin:
 					{
-						TreeNodeSerializer.OrderPlugin(stream.InternalStream, pushPinCommands);
+						TreeNodeSerializer.WriteString(stream.InternalStream, pushPinCommands);
 						break;
 					}
 				case PdfFileAttachmentAnnotationName.Tag:
@@ -183,9 +183,9 @@ namespace Mivoza.Pdf.Annotations
 						// The tag uses the outline colour as its fill for the part that follows
 						// the start commands.
 						index = OutlineColor.CopyComponents(doubleBuffer, 0);
-						TreeNodeSerializer.OrderPlugin(stream.InternalStream, tagCommandsStart);
-						TreeNodeSerializer.DetachMenu(stream.InternalStream, doubleBuffer, 0, index, false);
-						TreeNodeSerializer.OrderPlugin(stream.InternalStream, tagCommandsEnd);
+						TreeNodeSerializer.WriteString(stream.InternalStream, tagCommandsStart);
+						TreeNodeSerializer.WriteColor(stream.InternalStream, doubleBuffer, 0, index, false);
+						TreeNodeSerializer.WriteString(stream.InternalStream, tagCommandsEnd);
 						break;
 					}
 			}

@@ -454,7 +454,7 @@ namespace Mivoza.Pdf.Annotations
                 PdfCosDictionary extGStateDictionary = new PdfCosDictionary();
                 extGStateDictionary["/GS1"] = externalGraphicsStateDictionary;
                 streamResourceDictionary[PdfNames.ExtGState] = extGStateDictionary;
-                TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, "q /GS1 gs\n");
+                TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, "q /GS1 gs\n");
             }
 
             // The border comes back as top, right, bottom, left widths, all zero when there is no
@@ -509,10 +509,10 @@ namespace Mivoza.Pdf.Annotations
             }
 
             streamFontResources[captionFont.ProcessDomain] = captionFont.FontDictionary;
-            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, "q BT ");
+            TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, "q BT ");
             string fontCommand = BuildDefaultAppearance(captionFont, TextColor);
-            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, fontCommand);
-            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, "\n");
+            TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, fontCommand);
+            TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, "\n");
             List<string> outputLines = null;
             // The float literal widens to a double of about 1.2000000477, not exactly 1.2.
             const double lineSpacing = 1.2f;
@@ -538,16 +538,16 @@ namespace Mivoza.Pdf.Annotations
                 // The left inset is twice the border width but at least 2; a 1 unit border gives
                 // 2, a 3 unit border gives 6.
                 lastLineHeight = System.Math.Max(borderWidths[0] * 2, 2);
-                TreeNodeSerializer.ShowDatabase(appearance.Graphics.ContentStream.InternalStream, new double[] { lastLineHeight - totalLineHeights, ty });
-                TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, "Td ");
+                TreeNodeSerializer.WriteNumbers(appearance.Graphics.ContentStream.InternalStream, new double[] { lastLineHeight - totalLineHeights, ty });
+                TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, "Td ");
                 byte[] codeBytes = captionFont.UnregisterDisk(outputLines[i].TrimEnd(new char[] { '\r', '\n' }));
                 appearance.Graphics.ContentStream.InternalStream.Write(codeBytes, 0, codeBytes.Length);
-                TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, "Tj ");
+                TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, "Tj ");
                 totalLineHeights = lastLineHeight;
                 ty = -(captionFont.Size * lineSpacing);
             }
 
-            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, " ET Q");
+            TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, " ET Q");
 
             appearance.Graphics.CompressAndClose();
         }

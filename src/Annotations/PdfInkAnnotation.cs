@@ -351,7 +351,7 @@ namespace Mivoza.Pdf.Annotations
 			appearanceStream[PdfNames.Resources] = resources;
 
 			appearanceStream.InternalStream = new PdfBlockStream();
-			TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, af);
+			TreeNodeSerializer.WriteString(appearanceStream.InternalStream, af);
 
 			#endregion
 
@@ -376,8 +376,8 @@ namespace Mivoza.Pdf.Annotations
 				double scaleHeight = rect.Width / width;
 				double scaleWidth = rect.Height / height;
 
-				TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, new double[] { scaleWidth, 0, 0, scaleHeight });
-				TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(12178));
+				TreeNodeSerializer.WriteNumbers(appearanceStream.InternalStream, new double[] { scaleWidth, 0, 0, scaleHeight });
+				TreeNodeSerializer.WriteString(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(12178));
 			}
 
 			double[] bbox = new double[] { 0, 0, width, height };
@@ -397,12 +397,12 @@ namespace Mivoza.Pdf.Annotations
 
 				// set line color.
 
-				TreeNodeSerializer.DetachMenu(appearanceStream.InternalStream, this.doubleBuffer, 0, length, true);
+				TreeNodeSerializer.WriteColor(appearanceStream.InternalStream, this.doubleBuffer, 0, length, true);
 
 				// set the line width.
 
-				TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, new double[] { inkWidth });
-				TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(3218));
+				TreeNodeSerializer.WriteNumbers(appearanceStream.InternalStream, new double[] { inkWidth });
+				TreeNodeSerializer.WriteString(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(3218));
 
 				// draw paths.
 
@@ -429,8 +429,8 @@ namespace Mivoza.Pdf.Annotations
 
 								// move to starting point of the path.
 
-								TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, new double[] { x, y });
-								TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(3223));
+								TreeNodeSerializer.WriteNumbers(appearanceStream.InternalStream, new double[] { x, y });
+								TreeNodeSerializer.WriteString(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(3223));
 							}
 
 							// Points after the first are emitted as line segments, stepping two
@@ -441,15 +441,15 @@ namespace Mivoza.Pdf.Annotations
 								double x = commands[pt] - rect.LLX;
 								double y = commands[pt + 1] - rect.LLY;
 
-								TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, new double[] { x, y });
-								TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(12193));
+								TreeNodeSerializer.WriteNumbers(appearanceStream.InternalStream, new double[] { x, y });
+								TreeNodeSerializer.WriteString(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(12193));
 							}
 
 							// The path is stroked only when it holds at least two points. A
 							// single-point path gets a move-to with nothing stroked.
 							if (commands.Length > 3)
 							{
-								TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(12198));
+								TreeNodeSerializer.WriteString(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(12198));
 							}
 						}
 					}

@@ -498,7 +498,7 @@ namespace Mivoza.Pdf.Annotations
             streamDictionary[PdfNames.Resources] = procSetDictionary;
 
             streamDictionary.InternalStream = new PdfBlockStream();
-            TreeNodeSerializer.OrderPlugin(streamDictionary.InternalStream, resourceNames);
+            TreeNodeSerializer.WriteString(streamDictionary.InternalStream, resourceNames);
 
             PdfStandardRectangle crop = CloseConfig;
             double width = crop.Width;
@@ -512,8 +512,8 @@ namespace Mivoza.Pdf.Annotations
                 height = crop.Width;
                 double xyRatio = crop.Width / width;
                 double yxRatio = crop.Height / height;
-                TreeNodeSerializer.ShowDatabase(streamDictionary.InternalStream, new double[] {yxRatio, 0, 0, xyRatio, 0, 0});
-                TreeNodeSerializer.OrderPlugin(streamDictionary.InternalStream, "cm ");
+                TreeNodeSerializer.WriteNumbers(streamDictionary.InternalStream, new double[] {yxRatio, 0, 0, xyRatio, 0, 0});
+                TreeNodeSerializer.WriteString(streamDictionary.InternalStream, "cm ");
             }
             // The BBox starts at the origin, so line points are shifted by the crop box's
             // lower-left corner further down.
@@ -542,21 +542,21 @@ namespace Mivoza.Pdf.Annotations
             if (LineColor != null && linewidth > 0)
             {
                 int bufferLengthInitial = LineColor.CopyComponents(doubleBuffer, 0);
-                TreeNodeSerializer.DetachMenu(streamDictionary.InternalStream, doubleBuffer, 0, bufferLengthInitial, true);
+                TreeNodeSerializer.WriteColor(streamDictionary.InternalStream, doubleBuffer, 0, bufferLengthInitial, true);
                 colorState = 2;
             }
 
             if (InteriorColor != null)
             {
                 int pos2 = InteriorColor.CopyComponents(doubleBuffer, 0);
-                TreeNodeSerializer.DetachMenu(streamDictionary.InternalStream, doubleBuffer, 0, pos2, false);
+                TreeNodeSerializer.WriteColor(streamDictionary.InternalStream, doubleBuffer, 0, pos2, false);
                 ++colorState;
             }
 
             if (linewidth > 0)
             {
-                TreeNodeSerializer.ShowDatabase(streamDictionary.InternalStream, new double[] {linewidth});
-                TreeNodeSerializer.OrderPlugin(streamDictionary.InternalStream, "w ");
+                TreeNodeSerializer.WriteNumbers(streamDictionary.InternalStream, new double[] {linewidth});
+                TreeNodeSerializer.WriteString(streamDictionary.InternalStream, "w ");
             }
 
             PdfCosArray array = cosDictionary[PdfNames.L] as PdfCosArray;
@@ -575,11 +575,11 @@ namespace Mivoza.Pdf.Annotations
                 PdfPoint tailPoint = MakeStartSymbol(streamDictionary.InternalStream, startPoint, endPoint);
                 PdfPoint headPoint = MakeEndSymbol(streamDictionary.InternalStream, startPoint, endPoint);
 
-                TreeNodeSerializer.ShowDatabase(streamDictionary.InternalStream, new double[] {tailPoint.X, tailPoint.Y});
-                TreeNodeSerializer.OrderPlugin(streamDictionary.InternalStream, "m ");
-                TreeNodeSerializer.ShowDatabase(streamDictionary.InternalStream, new double[] {headPoint.X, headPoint.Y});
+                TreeNodeSerializer.WriteNumbers(streamDictionary.InternalStream, new double[] {tailPoint.X, tailPoint.Y});
+                TreeNodeSerializer.WriteString(streamDictionary.InternalStream, "m ");
+                TreeNodeSerializer.WriteNumbers(streamDictionary.InternalStream, new double[] {headPoint.X, headPoint.Y});
                 // A single paint operation strokes the symbol paths and the main line together.
-                TreeNodeSerializer.OrderPlugin(streamDictionary.InternalStream, "l " + colorOperators[colorState]);
+                TreeNodeSerializer.WriteString(streamDictionary.InternalStream, "l " + colorOperators[colorState]);
             }
 
             streamDictionary.InternalStream = ClientList.CompressFlate(streamDictionary.InternalStream);
@@ -666,14 +666,14 @@ namespace Mivoza.Pdf.Annotations
             double x2 = cx + symbolWidth/2*Math.Sin(linePhi);
             double y2 = cy + symbolWidth/2*Math.Cos(linePhi);
 
-            TreeNodeSerializer.ShowDatabase(stream, new double[] {x1, y1});
-            TreeNodeSerializer.OrderPlugin(stream, "m ");
-            TreeNodeSerializer.ShowDatabase(stream, new double[] {head.X, head.Y});
-            TreeNodeSerializer.OrderPlugin(stream, "l ");
-            TreeNodeSerializer.ShowDatabase(stream, new double[] {x2, y2});
-            TreeNodeSerializer.OrderPlugin(stream, "l ");
+            TreeNodeSerializer.WriteNumbers(stream, new double[] {x1, y1});
+            TreeNodeSerializer.WriteString(stream, "m ");
+            TreeNodeSerializer.WriteNumbers(stream, new double[] {head.X, head.Y});
+            TreeNodeSerializer.WriteString(stream, "l ");
+            TreeNodeSerializer.WriteNumbers(stream, new double[] {x2, y2});
+            TreeNodeSerializer.WriteString(stream, "l ");
             if (!isOpened)
-                TreeNodeSerializer.OrderPlugin(stream, "h ");
+                TreeNodeSerializer.WriteString(stream, "h ");
             // A closed arrow returns its base centre, so the line stops at the filled triangle. An
             // open arrow returns the tip, so the line reaches it.
             return isOpened ? head : new PdfPoint(cx, cy);
@@ -694,20 +694,20 @@ namespace Mivoza.Pdf.Annotations
             double k = 0.5523f;
             // Four curves trace the full circle counter-clockwise, starting at the right-hand
             // point.
-            TreeNodeSerializer.ShowDatabase(stream, new double[] {head.X + symbolWidth, head.Y});
-            TreeNodeSerializer.OrderPlugin(stream, "m ");
-            TreeNodeSerializer.ShowDatabase(stream, new double[] {head.X + symbolWidth, head.Y + symbolWidth*k, head.X + symbolWidth*k, head.Y + symbolWidth,
+            TreeNodeSerializer.WriteNumbers(stream, new double[] {head.X + symbolWidth, head.Y});
+            TreeNodeSerializer.WriteString(stream, "m ");
+            TreeNodeSerializer.WriteNumbers(stream, new double[] {head.X + symbolWidth, head.Y + symbolWidth*k, head.X + symbolWidth*k, head.Y + symbolWidth,
                           head.X, head.Y + symbolWidth});
-            TreeNodeSerializer.OrderPlugin(stream, "c ");
-            TreeNodeSerializer.ShowDatabase(stream, new double[] {head.X - symbolWidth*k, head.Y + symbolWidth, head.X - symbolWidth,
+            TreeNodeSerializer.WriteString(stream, "c ");
+            TreeNodeSerializer.WriteNumbers(stream, new double[] {head.X - symbolWidth*k, head.Y + symbolWidth, head.X - symbolWidth,
                           head.Y + symbolWidth*k, head.X - symbolWidth, head.Y});
-            TreeNodeSerializer.OrderPlugin(stream, "c ");
-            TreeNodeSerializer.ShowDatabase(stream, new double[] {head.X - symbolWidth, head.Y - symbolWidth*k, head.X - symbolWidth*k,
+            TreeNodeSerializer.WriteString(stream, "c ");
+            TreeNodeSerializer.WriteNumbers(stream, new double[] {head.X - symbolWidth, head.Y - symbolWidth*k, head.X - symbolWidth*k,
                           head.Y - symbolWidth, head.X, head.Y - symbolWidth});
-            TreeNodeSerializer.OrderPlugin(stream, "c ");
-            TreeNodeSerializer.ShowDatabase(stream, new double[] {head.X + symbolWidth*k, head.Y - symbolWidth, head.X + symbolWidth,
+            TreeNodeSerializer.WriteString(stream, "c ");
+            TreeNodeSerializer.WriteNumbers(stream, new double[] {head.X + symbolWidth*k, head.Y - symbolWidth, head.X + symbolWidth,
                           head.Y - symbolWidth*k, head.X + symbolWidth, head.Y});
-            TreeNodeSerializer.OrderPlugin(stream, "c ");
+            TreeNodeSerializer.WriteString(stream, "c ");
 
             // The returned point lies symbolWidth along the line toward the other end, so the main
             // line starts there.

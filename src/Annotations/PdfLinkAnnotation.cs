@@ -339,14 +339,14 @@ namespace Mivoza.Pdf.Annotations
 			if (BorderColor != null && w > 0)
 			{
 				var cDoubleCount = BorderColor.CopyComponents(doubleBuffer, 0);
-				TreeNodeSerializer.DetachMenu(appearanceCosStream.InternalStream, doubleBuffer, 0, cDoubleCount, true);
-				TreeNodeSerializer.ShowDatabase(appearanceCosStream.InternalStream, new[] { w });
-				TreeNodeSerializer.OrderPlugin(appearanceCosStream.InternalStream, "w\n");
+				TreeNodeSerializer.WriteColor(appearanceCosStream.InternalStream, doubleBuffer, 0, cDoubleCount, true);
+				TreeNodeSerializer.WriteNumbers(appearanceCosStream.InternalStream, new[] { w });
+				TreeNodeSerializer.WriteString(appearanceCosStream.InternalStream, "w\n");
 
 				// The rectangle is inset by half the width so the border falls inside the box. For
 				// example, w = 2 on a 100x20 box gives 1 1 98 18.
-				TreeNodeSerializer.ShowDatabase(appearanceCosStream.InternalStream, new[] { w / 2, w / 2, bboxWidth - w, bboxHeight - w });
-				TreeNodeSerializer.OrderPlugin(appearanceCosStream.InternalStream, "re\nS\n");
+				TreeNodeSerializer.WriteNumbers(appearanceCosStream.InternalStream, new[] { w / 2, w / 2, bboxWidth - w, bboxHeight - w });
+				TreeNodeSerializer.WriteString(appearanceCosStream.InternalStream, "re\nS\n");
 			}
 
 			// The Filter entry must be set together with the encoding, or readers would treat the

@@ -23,7 +23,7 @@ namespace Mivoza.Pdf.Annotations
     {
       // New annotations are stamped with the local creation time and default their subject to the
       // concrete type name.
-      AddPackage[PdfNames.CreationDate] = new PdfCosString(VectorDictionary.SplitQueue(DateTime.Now));
+      AddPackage[PdfNames.CreationDate] = new PdfCosString(VectorDictionary.FormatPdfDate(DateTime.Now));
       Subject = GetType().Name;
     }
 

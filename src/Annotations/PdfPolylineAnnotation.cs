@@ -320,8 +320,8 @@ namespace Mivoza.Pdf.Annotations
             drive[PdfNames.Resources] = resources;
             drive.InternalStream = new PdfBlockStream();
             PdfCosName filterCosName = PdfNames.FlateDecode;
-            TreeNodeSerializer.OrderPlugin(drive.InternalStream, modifyLIne);
-            TreeNodeSerializer.OrderPlugin(drive.InternalStream, " q ");
+            TreeNodeSerializer.WriteString(drive.InternalStream, modifyLIne);
+            TreeNodeSerializer.WriteString(drive.InternalStream, " q ");
             PdfStandardRectangle vr = this.CloseConfig;
             double w = vr.Width;
             double h = vr.Height;
@@ -334,8 +334,8 @@ namespace Mivoza.Pdf.Annotations
                 h = vr.Width;
                 double s1 = vr.Width / w;
                 double s2 = vr.Height / h;
-                TreeNodeSerializer.ShowDatabase(drive.InternalStream, new double[] { s2, 0, 0, s1, 0, 0 });
-                TreeNodeSerializer.OrderPlugin(drive.InternalStream, " cm ");
+                TreeNodeSerializer.WriteNumbers(drive.InternalStream, new double[] { s2, 0, 0, s1, 0, 0 });
+                TreeNodeSerializer.WriteString(drive.InternalStream, " cm ");
             }
             double[] boundsSet = { 0, 0, w, h };
             drive[PdfNames.BBox] = new PdfCosArray(boundsSet);
@@ -350,19 +350,19 @@ namespace Mivoza.Pdf.Annotations
             if (this.LineColor != null && borderStrokeWidth > 0)
             {
                 int clen = LineColor.CopyComponents(this.doubleBuffer, 0);
-                TreeNodeSerializer.DetachMenu(drive.InternalStream, this.doubleBuffer, 0, clen, true);
+                TreeNodeSerializer.WriteColor(drive.InternalStream, this.doubleBuffer, 0, clen, true);
                 strokeFlag = 2;
             }
             if (this.InteriorColor != null)
             {
                 int clen = InteriorColor.CopyComponents(this.doubleBuffer, 0);
-                TreeNodeSerializer.DetachMenu(drive.InternalStream, this.doubleBuffer, 0, clen, false);
+                TreeNodeSerializer.WriteColor(drive.InternalStream, this.doubleBuffer, 0, clen, false);
                 strokeFlag++;
             }
             if (borderStrokeWidth > 0)
             {
-                TreeNodeSerializer.ShowDatabase(drive.InternalStream, new double[] { borderStrokeWidth });
-                TreeNodeSerializer.OrderPlugin(drive.InternalStream, " w ");
+                TreeNodeSerializer.WriteNumbers(drive.InternalStream, new double[] { borderStrokeWidth });
+                TreeNodeSerializer.WriteString(drive.InternalStream, " w ");
             }
             PdfCosArray verticiesArr = AddPackage[PdfNames.Vertices] as PdfCosArray;
             if (verticiesArr != null && verticiesArr.Length > 0)
@@ -375,15 +375,15 @@ namespace Mivoza.Pdf.Annotations
                     // starts at 0,0.
                     double x = verticies[0] - vr.LLX;
                     double y = verticies[1] - vr.LLY;
-                    TreeNodeSerializer.ShowDatabase(drive.InternalStream, new double[] { x, y });
-                    TreeNodeSerializer.OrderPlugin(drive.InternalStream, " m ");
+                    TreeNodeSerializer.WriteNumbers(drive.InternalStream, new double[] { x, y });
+                    TreeNodeSerializer.WriteString(drive.InternalStream, " m ");
                 }
                 for (int i = 2; i < verticies.Length; i = i + 2)
                 {
                     double x = verticies[i] - vr.LLX;
                     double y = verticies[i + 1] - vr.LLY;
-                    TreeNodeSerializer.ShowDatabase(drive.InternalStream, new double[] { x, y });
-                    TreeNodeSerializer.OrderPlugin(drive.InternalStream, " l ");
+                    TreeNodeSerializer.WriteNumbers(drive.InternalStream, new double[] { x, y });
+                    TreeNodeSerializer.WriteString(drive.InternalStream, " l ");
                 }
                 // The path is painted only when there are at least two points (4 numbers).
                 if (verticies.Length > 3)
@@ -391,13 +391,13 @@ namespace Mivoza.Pdf.Annotations
                     if (this.annotationType == PdfAnnotationType.Polygon)
                     {
                         // Only polygons close their path; polylines stay open.
-                        TreeNodeSerializer.OrderPlugin(drive.InternalStream, " h ");
+                        TreeNodeSerializer.WriteString(drive.InternalStream, " h ");
                     }
-                    TreeNodeSerializer.OrderPlugin(drive.InternalStream, strokeModifiers[strokeFlag]);
+                    TreeNodeSerializer.WriteString(drive.InternalStream, strokeModifiers[strokeFlag]);
                 }
 
             }
-            TreeNodeSerializer.OrderPlugin(drive.InternalStream, " Q");
+            TreeNodeSerializer.WriteString(drive.InternalStream, " Q");
             // The content is compressed, and the Filter entry is set to FlateDecode to match.
             drive.InternalStream = ClientList.CompressFlate(drive.InternalStream);
             drive[PdfNames.Filter] = filterCosName;

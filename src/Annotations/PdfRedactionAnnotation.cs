@@ -299,7 +299,7 @@ namespace Mivoza.Pdf.Annotations
 
             normalAp.InternalStream = new PdfBlockStream();
 
-            TreeNodeSerializer.OrderPlugin(normalAp.InternalStream, command);
+            TreeNodeSerializer.WriteString(normalAp.InternalStream, command);
 
             //line appearence
             double width2 = BorderWidth;
@@ -313,21 +313,21 @@ namespace Mivoza.Pdf.Annotations
             {//border
                 int bytes = BorderColor.CopyComponents(doubleBuffer, 0);
 
-                TreeNodeSerializer.DetachMenu(normalAp.InternalStream, doubleBuffer, 0, bytes, true);
+                TreeNodeSerializer.WriteColor(normalAp.InternalStream, doubleBuffer, 0, bytes, true);
                 o = 2;
             }
 
             if (width2 > 0)
             {//border width
-                TreeNodeSerializer.ShowDatabase(normalAp.InternalStream, new double[] { width2 });
-                TreeNodeSerializer.OrderPlugin(normalAp.InternalStream, "w\n");
+                TreeNodeSerializer.WriteNumbers(normalAp.InternalStream, new double[] { width2 });
+                TreeNodeSerializer.WriteString(normalAp.InternalStream, "w\n");
             }
 
             //draw rectangle path
-            TreeNodeSerializer.ShowDatabase(normalAp.InternalStream, new double[] { width2 / 2, width2 / 2, width - width2, height - width2 });
+            TreeNodeSerializer.WriteNumbers(normalAp.InternalStream, new double[] { width2 / 2, width2 / 2, width - width2, height - width2 });
 
-            TreeNodeSerializer.OrderPlugin(normalAp.InternalStream, "re\n");
-            TreeNodeSerializer.OrderPlugin(normalAp.InternalStream, drawOperator[o] + "\n");
+            TreeNodeSerializer.WriteString(normalAp.InternalStream, "re\n");
+            TreeNodeSerializer.WriteString(normalAp.InternalStream, drawOperator[o] + "\n");
             // The content is replaced by its compressed form, which matches the FlateDecode filter
             // set next.
             normalAp.InternalStream = ClientList.CompressFlate(normalAp.InternalStream);
@@ -387,8 +387,8 @@ namespace Mivoza.Pdf.Annotations
                 // gives 2 0 0 2 0 0; a zero-sized form gives infinite factors.
                 double[] matrix1 = new double[6] { width / overlayAppearance.Width, 0, 0, height / overlayAppearance.Height, 0, 0 };
 
-                TreeNodeSerializer.ShowDatabase(normalAp.InternalStream, matrix1);
-                TreeNodeSerializer.OrderPlugin(normalAp.InternalStream, "cm\n/Fm1 Do\n");
+                TreeNodeSerializer.WriteNumbers(normalAp.InternalStream, matrix1);
+                TreeNodeSerializer.WriteString(normalAp.InternalStream, "cm\n/Fm1 Do\n");
             }
             else
             {
@@ -402,15 +402,15 @@ namespace Mivoza.Pdf.Annotations
                 {//interior (c operator)
                     int bytes = OverlayInteriorColor.CopyComponents(doubleBuffer, 0);
 
-                    TreeNodeSerializer.DetachMenu(normalAp.InternalStream, doubleBuffer, 0, bytes, false);
+                    TreeNodeSerializer.WriteColor(normalAp.InternalStream, doubleBuffer, 0, bytes, false);
                     o2++;
                 }
 
                 //draw rectangle path
-                TreeNodeSerializer.ShowDatabase(normalAp.InternalStream, new double[] { width2 / 2, width2 / 2, width - width2, height - width2 });
+                TreeNodeSerializer.WriteNumbers(normalAp.InternalStream, new double[] { width2 / 2, width2 / 2, width - width2, height - width2 });
 
-                TreeNodeSerializer.OrderPlugin(normalAp.InternalStream, "re\n");
-                TreeNodeSerializer.OrderPlugin(normalAp.InternalStream, drawOperator[o2] + "\n");
+                TreeNodeSerializer.WriteString(normalAp.InternalStream, "re\n");
+                TreeNodeSerializer.WriteString(normalAp.InternalStream, drawOperator[o2] + "\n");
             }
             normalAp.InternalStream = ClientList.CompressFlate(normalAp.InternalStream);
             normalAp[PdfNames.Filter] = PdfNames.FlateDecode;

@@ -136,7 +136,7 @@ namespace Mivoza.Pdf.Annotations
 
                 // Points the settings entry at the same file specification as the first asset, so
                 // both refer to one payload.
-                mediaContent.Configuration.Instance.SplitQueue = mediaContent.Assets[0].FileSpecification;
+                mediaContent.Configuration.Instance.Asset = mediaContent.Assets[0].FileSpecification;
             }
         }
 

@@ -92,7 +92,7 @@ namespace Mivoza.Pdf.Annotations
 
             appearanceStreamContainer[PdfNames.Resources] = resourcesDictionary;
             appearanceStreamContainer.InternalStream = new PdfBlockStream();
-            TreeNodeSerializer.OrderPlugin(appearanceStreamContainer.InternalStream, transparencyResources);
+            TreeNodeSerializer.WriteString(appearanceStreamContainer.InternalStream, transparencyResources);
 
             // Width and height come from absolute differences, so a rectangle given with reversed
             // corners still yields a positive box; for example, corners 100,50 and 20,10 give 0 0
@@ -122,22 +122,22 @@ namespace Mivoza.Pdf.Annotations
 
                 bufferLength = this.Color.CopyComponents(doubleBuffer, 0);
 
-                TreeNodeSerializer.DetachMenu(appearanceStreamContainer.InternalStream, doubleBuffer, 0, bufferLength, false);
+                TreeNodeSerializer.WriteColor(appearanceStreamContainer.InternalStream, doubleBuffer, 0, bufferLength, false);
 
-                TreeNodeSerializer.DetachMenu(appearanceStreamContainer.InternalStream, doubleBuffer, 0, bufferLength, true);
+                TreeNodeSerializer.WriteColor(appearanceStreamContainer.InternalStream, doubleBuffer, 0, bufferLength, true);
 
-                TreeNodeSerializer.ShowDatabase(appearanceStreamContainer.InternalStream, 1.0);
-                TreeNodeSerializer.OrderPlugin(appearanceStreamContainer.InternalStream, "w\n");
+                TreeNodeSerializer.WriteNumbers(appearanceStreamContainer.InternalStream, 1.0);
+                TreeNodeSerializer.WriteString(appearanceStreamContainer.InternalStream, "w\n");
 
                 // The frame sits one unit inside the box on each side so the 1-unit stroke is not
                 // cut off at the edges.
                 PaneAttribute.DisposeSelection(appearanceStreamContainer.InternalStream, 1.0, 1.0, BBox[2] - 2, BBox[3] - 2, 5.0, 5.0, 0.0);
 
-                TreeNodeSerializer.OrderPlugin(appearanceStreamContainer.InternalStream, "S\n");
+                TreeNodeSerializer.WriteString(appearanceStreamContainer.InternalStream, "S\n");
 
                 // Flips the y axis and shifts it up 10 units before the label is placed.
-                TreeNodeSerializer.ShowDatabase(appearanceStreamContainer.InternalStream, 1.0, 0, 0, -1.0, 0, 10);
-                TreeNodeSerializer.OrderPlugin(appearanceStreamContainer.InternalStream, "cm\n");
+                TreeNodeSerializer.WriteNumbers(appearanceStreamContainer.InternalStream, 1.0, 0, 0, -1.0, 0, 10);
+                TreeNodeSerializer.WriteString(appearanceStreamContainer.InternalStream, "cm\n");
 
                 // The label form is placed 4 units in and scaled to the box width less 8 and to
                 // the full box height; for example, an 80-wide box with a 40-wide label gives a

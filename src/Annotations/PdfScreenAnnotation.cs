@@ -141,7 +141,7 @@ namespace Mivoza.Pdf.Annotations
                 if (this.renditionActionCache != null)
                 {
                     // The clip content type and the embedded file MIME type are kept equal.
-                    this.renditionActionCache.ListResource.Clip.ConnectAddin = value;
+                    this.renditionActionCache.ListResource.Clip.ContentType = value;
                     this.renditionActionCache.ListResource.Clip.Data.EmbeddedFiles.EmbeddedFile.MimeType = value;                       
                 }
             }

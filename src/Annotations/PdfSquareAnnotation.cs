@@ -338,7 +338,7 @@ namespace Mivoza.Pdf.Annotations
             normalAppearanceStream[PdfNames.Matrix] = new PdfCosArray(matrix);
 
             normalAppearanceStream.InternalStream = new PdfBlockStream();
-            TreeNodeSerializer.OrderPlugin(normalAppearanceStream.InternalStream, graphicsOperator);
+            TreeNodeSerializer.WriteString(normalAppearanceStream.InternalStream, graphicsOperator);
 
             double borderWidth = this.BorderWidth;
 
@@ -353,7 +353,7 @@ namespace Mivoza.Pdf.Annotations
                 if (borderWidth > 0)
                 {
                     int strokeColorCount = this.BorderColor.CopyComponents(doubleBuffer, 0);
-                    TreeNodeSerializer.DetachMenu(normalAppearanceStream.InternalStream, doubleBuffer, 0, strokeColorCount, true);
+                    TreeNodeSerializer.WriteColor(normalAppearanceStream.InternalStream, doubleBuffer, 0, strokeColorCount, true);
                     fillStrokeIndex = 2;
                 }
             }
@@ -361,26 +361,26 @@ namespace Mivoza.Pdf.Annotations
             if (this.InteriorColor != null)
             {
                 int fillColorCount = this.InteriorColor.CopyComponents(doubleBuffer, 0);
-                TreeNodeSerializer.DetachMenu(normalAppearanceStream.InternalStream, doubleBuffer, 0, fillColorCount, false);
+                TreeNodeSerializer.WriteColor(normalAppearanceStream.InternalStream, doubleBuffer, 0, fillColorCount, false);
                 fillStrokeIndex++;
             }
 
             if (borderWidth > 0)
             {
-                TreeNodeSerializer.ShowDatabase(normalAppearanceStream.InternalStream, borderWidth);
-                TreeNodeSerializer.OrderPlugin(normalAppearanceStream.InternalStream, "w\n");
+                TreeNodeSerializer.WriteNumbers(normalAppearanceStream.InternalStream, borderWidth);
+                TreeNodeSerializer.WriteString(normalAppearanceStream.InternalStream, "w\n");
             }
 
             // The rectangle is inset by half the line width so the stroke stays inside the box.
             // For example, width 2 in a 20 by 10 box gives the rectangle 1, 1, 18, 8.
-            TreeNodeSerializer.ShowDatabase(normalAppearanceStream.InternalStream, 
+            TreeNodeSerializer.WriteNumbers(normalAppearanceStream.InternalStream, 
                 borderWidth / 2,
                 borderWidth / 2,
                 normalAppearanceStreamAreaWidth - borderWidth,
                 normalAppearanceStreamAreaHeight - borderWidth);
 
-            TreeNodeSerializer.OrderPlugin(normalAppearanceStream.InternalStream, "re\n");
-            TreeNodeSerializer.OrderPlugin(normalAppearanceStream.InternalStream, fillStrokeOperator[fillStrokeIndex] + "\n");
+            TreeNodeSerializer.WriteString(normalAppearanceStream.InternalStream, "re\n");
+            TreeNodeSerializer.WriteString(normalAppearanceStream.InternalStream, fillStrokeOperator[fillStrokeIndex] + "\n");
             // compress normal appearance streams
             normalAppearanceStream.InternalStream = ClientList.CompressFlate(normalAppearanceStream.InternalStream);
             // Filter is set after compression so that it describes the bytes actually stored.

@@ -121,17 +121,17 @@ namespace Mivoza.Pdf.Annotations
 
 			// The graphics-state reference is written before any color or drawing operator, so it
 			// applies to everything drawn after it.
-			TreeNodeSerializer.OrderPlugin(normalAppearance.InternalStream, resourceName);
+			TreeNodeSerializer.WriteString(normalAppearance.InternalStream, resourceName);
 			// The outline color is always written, with true as the last argument. OutlineColor
 			// never returns null, since it falls back to black.
 			int bufferLength = OutlineColor.CopyComponents(doubleBuffer, 0);
-			TreeNodeSerializer.DetachMenu(normalAppearance.InternalStream, doubleBuffer, 0, bufferLength, true);
+			TreeNodeSerializer.WriteColor(normalAppearance.InternalStream, doubleBuffer, 0, bufferLength, true);
             // The fill color is written, with false as the last argument, only when the C entry
             // holds 1, 3 or 4 components.
             if (InteriorColor != null)
             {
 				bufferLength = InteriorColor.CopyComponents(doubleBuffer, 0);
-				TreeNodeSerializer.DetachMenu(normalAppearance.InternalStream, doubleBuffer, 0, bufferLength, false);
+				TreeNodeSerializer.WriteColor(normalAppearance.InternalStream, doubleBuffer, 0, bufferLength, false);
             }
 
             // These names are the same set that PdfTextAnnotationName.UpdateResource accepts. Any
@@ -139,63 +139,63 @@ namespace Mivoza.Pdf.Annotations
             string iconName = IconName;
             if (iconName == XmlFileSite.SaveToolbox(14492))
             {
-				TreeNodeSerializer.OrderPlugin(normalAppearance.InternalStream, generatorCache);
+				TreeNodeSerializer.WriteString(normalAppearance.InternalStream, generatorCache);
             }
             else if (iconName == XmlFileSite.SaveToolbox(14503))
             {
-				TreeNodeSerializer.OrderPlugin(normalAppearance.InternalStream, lockAvailable);
+				TreeNodeSerializer.WriteString(normalAppearance.InternalStream, lockAvailable);
             }
             else if (iconName == XmlFileSite.SaveToolbox(14516))
             {
-				TreeNodeSerializer.OrderPlugin(normalAppearance.InternalStream, parentPropStore);
+				TreeNodeSerializer.WriteString(normalAppearance.InternalStream, parentPropStore);
             }
             else if (iconName == XmlFileSite.SaveToolbox(14531))
             {
-				TreeNodeSerializer.OrderPlugin(normalAppearance.InternalStream, url);
+				TreeNodeSerializer.WriteString(normalAppearance.InternalStream, url);
             }
             else if (iconName == XmlFileSite.SaveToolbox(14542))
             {
-				TreeNodeSerializer.OrderPlugin(normalAppearance.InternalStream, previousKeywords);
+				TreeNodeSerializer.WriteString(normalAppearance.InternalStream, previousKeywords);
             }
             else if (iconName == XmlFileSite.SaveToolbox(14551))
             {
-				TreeNodeSerializer.OrderPlugin(normalAppearance.InternalStream, namePosition);
+				TreeNodeSerializer.WriteString(normalAppearance.InternalStream, namePosition);
             }
             else if (iconName == XmlFileSite.SaveToolbox(14564))
             {
-				TreeNodeSerializer.OrderPlugin(normalAppearance.InternalStream, firstData);
+				TreeNodeSerializer.WriteString(normalAppearance.InternalStream, firstData);
             }
             else if (iconName == XmlFileSite.SaveToolbox(14571))
             {
-				TreeNodeSerializer.OrderPlugin(normalAppearance.InternalStream, childOptions);
+				TreeNodeSerializer.WriteString(normalAppearance.InternalStream, childOptions);
             }
             else if (iconName == XmlFileSite.SaveToolbox(14596))
             {
-				TreeNodeSerializer.OrderPlugin(normalAppearance.InternalStream, previousVariable);
+				TreeNodeSerializer.WriteString(normalAppearance.InternalStream, previousVariable);
             }
             else if (iconName == XmlFileSite.SaveToolbox(14605))
             {
-				TreeNodeSerializer.OrderPlugin(normalAppearance.InternalStream, lastReason);
+				TreeNodeSerializer.WriteString(normalAppearance.InternalStream, lastReason);
             }
             else if (iconName == XmlFileSite.SaveToolbox(14624))
             {
-				TreeNodeSerializer.OrderPlugin(normalAppearance.InternalStream, colorID);
+				TreeNodeSerializer.WriteString(normalAppearance.InternalStream, colorID);
             }
             else if (iconName == XmlFileSite.SaveToolbox(14645))
             {
-				TreeNodeSerializer.OrderPlugin(normalAppearance.InternalStream, logLength);
+				TreeNodeSerializer.WriteString(normalAppearance.InternalStream, logLength);
             }
             else if (iconName == XmlFileSite.SaveToolbox(14670))
             {
-				TreeNodeSerializer.OrderPlugin(normalAppearance.InternalStream, outputEnabled);
+				TreeNodeSerializer.WriteString(normalAppearance.InternalStream, outputEnabled);
             }
             else if (iconName == XmlFileSite.SaveToolbox(14679))
             {
-				TreeNodeSerializer.OrderPlugin(normalAppearance.InternalStream, wrapperHandle);
+				TreeNodeSerializer.WriteString(normalAppearance.InternalStream, wrapperHandle);
             }
             else if (iconName == XmlFileSite.SaveToolbox(14694))
             {
-				TreeNodeSerializer.OrderPlugin(normalAppearance.InternalStream, childContainer);
+				TreeNodeSerializer.WriteString(normalAppearance.InternalStream, childContainer);
             }
 
             // The stream is replaced before the Filter entry is set. Keep Filter in step with

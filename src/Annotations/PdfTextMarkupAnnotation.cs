@@ -196,7 +196,7 @@ namespace Mivoza.Pdf.Annotations
 			appearanceStream.InternalStream = new PdfBlockStream();
 			// The graphics-state operators are written before any color or path so they govern
 			// everything drawn after.
-			TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, appearanceData);
+			TreeNodeSerializer.WriteString(appearanceStream.InternalStream, appearanceData);
 			PdfColor textMarkupColor = TextMarkupColor;
 			if (textMarkupColor != null)
 			{
@@ -206,42 +206,42 @@ namespace Mivoza.Pdf.Annotations
 				switch (TextMarkupType)
 				{
 					case PdfTextMarkupAnnotationType.Highlight:
-						TreeNodeSerializer.DetachMenu(appearanceStream.InternalStream, doubleBuffer, 0, colorComponentCount, false);
-						TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32141));
-						TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, w, h);
-						TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32150));
+						TreeNodeSerializer.WriteColor(appearanceStream.InternalStream, doubleBuffer, 0, colorComponentCount, false);
+						TreeNodeSerializer.WriteString(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32141));
+						TreeNodeSerializer.WriteNumbers(appearanceStream.InternalStream, w, h);
+						TreeNodeSerializer.WriteString(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32150));
 						break;
 					case PdfTextMarkupAnnotationType.Underline:
-						TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32159));
-						TreeNodeSerializer.DetachMenu(appearanceStream.InternalStream, doubleBuffer, 0, colorComponentCount, true);
-						TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32168));
-						TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, w);
-						TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32185));
+						TreeNodeSerializer.WriteString(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32159));
+						TreeNodeSerializer.WriteColor(appearanceStream.InternalStream, doubleBuffer, 0, colorComponentCount, true);
+						TreeNodeSerializer.WriteString(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32168));
+						TreeNodeSerializer.WriteNumbers(appearanceStream.InternalStream, w);
+						TreeNodeSerializer.WriteString(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32185));
 						break;
 					case PdfTextMarkupAnnotationType.StrikeOut:
-						TreeNodeSerializer.DetachMenu(appearanceStream.InternalStream, doubleBuffer, 0, colorComponentCount, true);
-						TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32200));
+						TreeNodeSerializer.WriteColor(appearanceStream.InternalStream, doubleBuffer, 0, colorComponentCount, true);
+						TreeNodeSerializer.WriteString(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32200));
 						// The strike-out line is drawn at half the height, e.g. y = 10 when h =
 						// 20.
-						TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, h / 2);
-						TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(12754));
-						TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, w, h / 2);
-						TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32205));
+						TreeNodeSerializer.WriteNumbers(appearanceStream.InternalStream, h / 2);
+						TreeNodeSerializer.WriteString(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(12754));
+						TreeNodeSerializer.WriteNumbers(appearanceStream.InternalStream, w, h / 2);
+						TreeNodeSerializer.WriteString(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32205));
 						break;
 					case PdfTextMarkupAnnotationType.Squiggly:
-						TreeNodeSerializer.DetachMenu(appearanceStream.InternalStream, doubleBuffer, 0, colorComponentCount, true);
-						TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32214));
+						TreeNodeSerializer.WriteColor(appearanceStream.InternalStream, doubleBuffer, 0, colorComponentCount, true);
+						TreeNodeSerializer.WriteString(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(32214));
 						bool isUp = true;
 						double delta = 2;
 						// Zigzag points alternate between heights 2 and 0 every 2 units, e.g. w =
 						// 7 gives points at x = 2, 4, 6.
 						for (double x = delta; x < w; x += delta)
 						{
-							TreeNodeSerializer.ShowDatabase(appearanceStream.InternalStream, x, isUp ? delta : 0);
-							TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(12749));
+							TreeNodeSerializer.WriteNumbers(appearanceStream.InternalStream, x, isUp ? delta : 0);
+							TreeNodeSerializer.WriteString(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(12749));
 							isUp = !isUp;
 						}
-						TreeNodeSerializer.OrderPlugin(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(3212));
+						TreeNodeSerializer.WriteString(appearanceStream.InternalStream, XmlFileSite.SaveToolbox(3212));
 						break;
 				}
 			}

@@ -102,7 +102,7 @@ namespace Mivoza.Pdf.Content
                 // Any earlier Bates entry under this key is replaced, so a page keeps only the
                 // latest stamp's metadata.
                 pieceInfo[XmlFileSite.SaveToolbox(32398)] = (PdfCosObject)batesInfo;
-                batesInfo[XmlFileSite.SaveToolbox(32445)] = (PdfCosObject)new PdfCosString(VectorDictionary.SplitQueue(DateTime.Now));
+                batesInfo[XmlFileSite.SaveToolbox(32445)] = (PdfCosObject)new PdfCosString(VectorDictionary.FormatPdfDate(DateTime.Now));
                 batesInfo[XmlFileSite.SaveToolbox(32472)] = (PdfCosObject)new PdfCosName(XmlFileSite.SaveToolbox(32489));
                 batesInfo[XmlFileSite.SaveToolbox(32504)] = (PdfCosObject)new PdfCosString(providerSettings);
             }
@@ -194,7 +194,7 @@ namespace Mivoza.Pdf.Content
                 parser.Context = page.ContentStreamContainer;
                 // This parser mode rewrites the content into BuildPciture instead of only
                 // collecting numbers.
-                parser.AttachAssistant = true;
+                parser.RemoveBatesNumbers = true;
 
                 PdfBlockStream blockStream = new PdfBlockStream();
 
@@ -233,13 +233,13 @@ namespace Mivoza.Pdf.Content
                             {
                                 blockStream.Position = 0;
 
-                                parser.BuildPciture = new PdfBlockStream();
+                                parser.OutputStream = new PdfBlockStream();
                                 parser.ParseContent(blockStream, true, true);
-                                parser.BuildPciture.Position = 0;
+                                parser.OutputStream.Position = 0;
 
                                 contentStream = new PdfCosStream();
                                 contentStream[PdfNames.Filter] = PdfNames.FlateDecode;
-                                contentStream.InternalStream = ClientList.CompressFlate(parser.BuildPciture);
+                                contentStream.InternalStream = ClientList.CompressFlate(parser.OutputStream);
 
                                 for (; bufferedCount > 0; bufferedCount--)
                                 {
@@ -259,19 +259,19 @@ namespace Mivoza.Pdf.Content
                             }
                             else
                             {
-                                parser.BuildPciture = new PdfBlockStream();
+                                parser.OutputStream = new PdfBlockStream();
                                 parser.ParseContent(contentStream.DecodedStream, true, true);
-                                parser.BuildPciture.Position = 0;
+                                parser.OutputStream.Position = 0;
 
                                 // A stream that had a filter is recompressed; an unfiltered stream
                                 // keeps the parsed output uncompressed.
                                 if (contentStream[PdfNames.Filter] != null)
                                 {
-                                    contentStream.InternalStream = ClientList.CompressFlate(parser.BuildPciture);
+                                    contentStream.InternalStream = ClientList.CompressFlate(parser.OutputStream);
                                 }
                                 else
                                 {
-                                    contentStream.InternalStream = parser.BuildPciture;
+                                    contentStream.InternalStream = parser.OutputStream;
                                 }
 
                                 // This may be the stream the page graphics draw into, at the

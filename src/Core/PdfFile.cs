@@ -447,7 +447,7 @@ public class PdfFile
     }
 
     PdfOutlineItemCollection outlineItems = doc.Outline;
-    outlineItems.OrderPlugin = null;
+    outlineItems.Document = null;
     doc = null;
 
     return outlineItems;
@@ -736,7 +736,7 @@ public class PdfFile
     // This drops the first character of the version value before it is written as the header.
     header = header.Substring(1);
 
-    TreeNodeSerializer.UpdateResource(stream, header);
+    TreeNodeSerializer.WriteHeader(stream, header);
   }
 
   private MenuItemConverter WriteObjects(Stream stream, PdfSecurityHandler encryptionHandler)
@@ -803,16 +803,16 @@ public class PdfFile
     Int64 startxrefValue = menu.OutputStream.Position;
 
     String xrefTable = String.Format(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(157259), menu.ObjectOffsets.Length);
-    TreeNodeSerializer.OrderPlugin(menu.OutputStream, xrefTable);
+    TreeNodeSerializer.WriteString(menu.OutputStream, xrefTable);
 
-    TreeNodeSerializer.OrderPlugin(menu.OutputStream, XmlFileSite.SaveToolbox(157282));
+    TreeNodeSerializer.WriteString(menu.OutputStream, XmlFileSite.SaveToolbox(157282));
 
     // Entry 0 comes from the fixed line written just above, so the loop starts at 1.
     for (Int32 i = 1; i < menu.ObjectOffsets.Length; i ++)
     {
         String xrefEntry = String.Format(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(157323), menu.ObjectOffsets[i]);
 
-        TreeNodeSerializer.OrderPlugin(menu.OutputStream, xrefEntry);
+        TreeNodeSerializer.WriteString(menu.OutputStream, xrefEntry);
     }
 
     return startxrefValue;
@@ -834,7 +834,7 @@ public class PdfFile
     // entry.
     if (size >= 0)
     {
-      TreeNodeSerializer.OrderPlugin(menu.OutputStream, XmlFileSite.SaveToolbox(157614));
+      TreeNodeSerializer.WriteString(menu.OutputStream, XmlFileSite.SaveToolbox(157614));
 
       PdfCosDictionary trailerDictionary = new PdfCosDictionary();
       trailerDictionary[PdfNames.Size] = new PdfCosNumber(menu.ObjectOffsets.Length);
@@ -879,9 +879,9 @@ public class PdfFile
       trailerStream.Write(menu, 0);
     }
 
-    TreeNodeSerializer.OrderPlugin(menu.OutputStream, XmlFileSite.SaveToolbox(157631));
-    TreeNodeSerializer.ShowDatabase(menu.OutputStream, startxrefValue);
-    TreeNodeSerializer.OrderPlugin(menu.OutputStream, XmlFileSite.SaveToolbox(157654));
+    TreeNodeSerializer.WriteString(menu.OutputStream, XmlFileSite.SaveToolbox(157631));
+    TreeNodeSerializer.WriteNumbers(menu.OutputStream, startxrefValue);
+    TreeNodeSerializer.WriteString(menu.OutputStream, XmlFileSite.SaveToolbox(157654));
   }
 
   /// <summary>
@@ -1045,7 +1045,7 @@ public class PdfFile
     // stream object will start.
     if (!fullSize)
     {
-      TreeNodeSerializer.OrderPlugin(menu.OutputStream, XmlFileSite.SaveToolbox(157669));
+      TreeNodeSerializer.WriteString(menu.OutputStream, XmlFileSite.SaveToolbox(157669));
 
       for (Int32 i = 1; i < menu.ObjectOffsets.Length; i++)
       {
@@ -1059,12 +1059,12 @@ public class PdfFile
 
           // Each subsection header is "first count", followed by one entry per object in the run.
           string xrefTableSection = String.Format(CultureInfo.InvariantCulture, "{0} {1}\n", i, count);
-          TreeNodeSerializer.OrderPlugin(menu.OutputStream, xrefTableSection);
+          TreeNodeSerializer.WriteString(menu.OutputStream, xrefTableSection);
 
           for (Int32 j = i; j < i + count; j++)
           {
             String xrefEntry = String.Format(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(157323), menu.ObjectOffsets[j]);
-            TreeNodeSerializer.OrderPlugin(menu.OutputStream, xrefEntry);
+            TreeNodeSerializer.WriteString(menu.OutputStream, xrefEntry);
           }
 
           // The outer i++ also steps past the zero that ended the run.
@@ -1076,7 +1076,7 @@ public class PdfFile
       // section is appended so the table is not empty.
       if ((menu.OutputStream.Position - startxrefValue) <= 5)
       {
-        TreeNodeSerializer.OrderPlugin(menu.OutputStream, XmlFileSite.SaveToolbox(157680));
+        TreeNodeSerializer.WriteString(menu.OutputStream, XmlFileSite.SaveToolbox(157680));
       }
     }
 

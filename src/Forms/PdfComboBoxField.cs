@@ -162,12 +162,12 @@ namespace Mivoza.Pdf.Forms
 				CommitOnSelectionChange = (source.EditBuilder & 67108864L) == 67108864L;
 				return;
 			}
-			else if (source.AttachPath != long.MaxValue || source.ChangePciture != long.MaxValue)
+			else if (source.SetFieldFlags != long.MaxValue || source.ClearFieldFlags != long.MaxValue)
 			{
-				Editable = MaskFlag(Editable, 262144L, source.AttachPath, source.ChangePciture);
-				Sort = MaskFlag(Sort, 524288L, source.AttachPath, source.ChangePciture);
-				EnableSpellCheck = !MaskFlag(!EnableSpellCheck, 4194304L, source.AttachPath, source.ChangePciture);
-				CommitOnSelectionChange = MaskFlag(CommitOnSelectionChange, 67108864L, source.AttachPath, source.ChangePciture);
+				Editable = MaskFlag(Editable, 262144L, source.SetFieldFlags, source.ClearFieldFlags);
+				Sort = MaskFlag(Sort, 524288L, source.SetFieldFlags, source.ClearFieldFlags);
+				EnableSpellCheck = !MaskFlag(!EnableSpellCheck, 4194304L, source.SetFieldFlags, source.ClearFieldFlags);
+				CommitOnSelectionChange = MaskFlag(CommitOnSelectionChange, 67108864L, source.SetFieldFlags, source.ClearFieldFlags);
 			}
 		}
 

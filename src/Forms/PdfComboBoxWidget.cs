@@ -120,7 +120,7 @@ namespace Mivoza.Pdf.Forms
 				procSet.Add(PdfNames.ImageI);
 				resources[PdfNames.ProcSet] = procSet;
 
-				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11630));
+				TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11630));
 				string fontAppearance = ResolveImage(Font, TextColor);
 
 				// A size of 0 (auto) is drawn at 10 pt, then restored so that the stored DA string
@@ -132,8 +132,8 @@ namespace Mivoza.Pdf.Forms
 					Font.Size = 0;
 				}
 
-				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, fontAppearance);
-				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(3233));
+				TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, fontAppearance);
+				TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(3233));
 
 				// The text is centred vertically, e.g. a height of 20 with a font metric of 10
 				// gives y = 5. A negative result falls back to 1.
@@ -146,14 +146,14 @@ namespace Mivoza.Pdf.Forms
 
 				// The left indent is twice the left padding, with a minimum of 2.
 				double x = System.Math.Max(padding[0] * 2, 2);
-				TreeNodeSerializer.ShowDatabase(appearance.Graphics.ContentStream.InternalStream, new double[] { x, y });
-				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11653));
+				TreeNodeSerializer.WriteNumbers(appearance.Graphics.ContentStream.InternalStream, new double[] { x, y });
+				TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11653));
 
 				byte[] textBytes = Font.UnregisterDisk(UnregisterComponent.SelectedItem.Name);
 				appearance.Graphics.ContentStream.InternalStream.Write(textBytes, 0, textBytes.Length);
 
-				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11660));
-				TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11669));
+				TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11660));
+				TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11669));
 
 				appearance.Graphics.CompressAndClose();
 			}

@@ -584,11 +584,11 @@ namespace Mivoza.Pdf.Forms
             // Bit 3 (value 4) is NoExport, so Export takes its inverse.
             this.Export = (value.EditBuilder & 4L) != 4L;
          }
-         else if (value.AttachPath != long.MaxValue || value.ChangePciture != long.MaxValue)
+         else if (value.SetFieldFlags != long.MaxValue || value.ClearFieldFlags != long.MaxValue)
          {
-            this.ReadOnly = MaskFlag(this.ReadOnly, 1L, value.AttachPath, value.ChangePciture);
-            this.Required = MaskFlag(this.Required, 2L, value.AttachPath, value.ChangePciture);
-            this.Export = !MaskFlag(!this.Export, 4L, value.AttachPath, value.ChangePciture);
+            this.ReadOnly = MaskFlag(this.ReadOnly, 1L, value.SetFieldFlags, value.ClearFieldFlags);
+            this.Required = MaskFlag(this.Required, 2L, value.SetFieldFlags, value.ClearFieldFlags);
+            this.Export = !MaskFlag(!this.Export, 4L, value.SetFieldFlags, value.ClearFieldFlags);
          }
       }
 

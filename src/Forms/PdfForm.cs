@@ -437,7 +437,7 @@ namespace Mivoza.Pdf.Forms
 			{
 				StubManager fdfField = fdfDocument.Fields[i];
 				
-				PdfField field = m_Fields[fdfField.SplitSelection];
+				PdfField field = m_Fields[fdfField.FullName];
 				
 				// Names with no matching field are skipped. Errors on a single field are swallowed
 				// so that one bad value does not stop the import.
@@ -572,7 +572,7 @@ namespace Mivoza.Pdf.Forms
 		{
 			MenuItemConverter fileWriter = new MenuItemConverter(0, stream, new RegistryTable(), false);
 			
-			TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(226083));
+			TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(226083));
 	
 			PdfCosDictionaryContainer catalogDictionary = new PdfCosDictionaryContainer();
 			catalogDictionary.DisableAction(fileWriter, 1L);
@@ -583,7 +583,7 @@ namespace Mivoza.Pdf.Forms
 			
 			PdfCosArray ids = new PdfCosArray();
 
-			QueueSite idElem = new QueueSite(VectorDictionary.DetachMenu(m_Document.ID));
+			QueueSite idElem = new QueueSite(VectorDictionary.FormatBytes(m_Document.ID));
 
 			// The same generated ID is used for both entries of the ID array.
 			ids.Add(idElem);
@@ -609,7 +609,7 @@ namespace Mivoza.Pdf.Forms
 			
 			catalogDictionary.Write(fileWriter, 1L);
 
-			TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(226102));
+			TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(226102));
 			stream.Flush();
 		}
 
@@ -666,7 +666,7 @@ namespace Mivoza.Pdf.Forms
 			
 			xfdf.WriteStartElement(XmlFileSite.SaveToolbox(226220));
 			
-			string documentId = VectorDictionary.DetachMenu(m_Document.ID);
+			string documentId = VectorDictionary.FormatBytes(m_Document.ID);
 			// Drops the first and last characters of the generated ID, e.g. a 34-character result
 			// gives 32.
 			documentId = documentId.Substring(1, documentId.Length - 2);

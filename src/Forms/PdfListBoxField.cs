@@ -100,10 +100,10 @@ namespace Mivoza.Pdf.Forms
 				Sort =  (fdfField.EditBuilder & 0x80000) == 0x80000;
 				CommitOnSelectionChange = (fdfField.EditBuilder & 0x4000000) == 0x4000000;
 			}
-			else if (fdfField.AttachPath != Int64.MaxValue || fdfField.ChangePciture != Int64.MaxValue)
+			else if (fdfField.SetFieldFlags != Int64.MaxValue || fdfField.ClearFieldFlags != Int64.MaxValue)
 			{
-				Sort = MaskFlag(Sort, 0x80000, fdfField.AttachPath, fdfField.ChangePciture);
-				CommitOnSelectionChange = MaskFlag(CommitOnSelectionChange, 0x4000000, fdfField.AttachPath, fdfField.ChangePciture);
+				Sort = MaskFlag(Sort, 0x80000, fdfField.SetFieldFlags, fdfField.ClearFieldFlags);
+				CommitOnSelectionChange = MaskFlag(CommitOnSelectionChange, 0x4000000, fdfField.SetFieldFlags, fdfField.ClearFieldFlags);
 			}
 		}
 

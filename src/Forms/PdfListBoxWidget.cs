@@ -182,7 +182,7 @@ namespace Mivoza.Pdf.Forms
                 }
             }
 
-            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(226283));
+            TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(226283));
 
 	        if (FormatNetwork.SelectedIndex != -1)
 	        {
@@ -199,13 +199,13 @@ namespace Mivoza.Pdf.Forms
 		        appearance.Graphics.DrawRectangle(selectionBrush, 0, selectionTop, width, lineHeight);
 	        }
 
-            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(33344));
+            TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(33344));
 
             string daFontString = ResolveImage(Font, TextColor);
 
-            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, daFontString);
+            TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, daFontString);
 
-            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(3233));
+            TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(3233));
 
             double verticalOffset = initialVerticalOffset;
 
@@ -214,15 +214,15 @@ namespace Mivoza.Pdf.Forms
 
             for (int i = startIndex; i <= endIndex; i++)
             {
-                TreeNodeSerializer.ShowDatabase(appearance.Graphics.ContentStream.InternalStream, horizontalOffset, verticalOffset);
+                TreeNodeSerializer.WriteNumbers(appearance.Graphics.ContentStream.InternalStream, horizontalOffset, verticalOffset);
 
-                TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11653));
+                TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11653));
 
                 var content = Font.UnregisterDisk(FormatNetwork.Items[i].Name);
 
                 appearance.Graphics.ContentStream.InternalStream.Write(content, 0, content.Length);
 
-                TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11660));
+                TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11660));
 
                 // After the first entry, each step moves one line down with no horizontal shift.
                 horizontalOffset = 0;
@@ -230,7 +230,7 @@ namespace Mivoza.Pdf.Forms
                 verticalOffset = -Font.Size*lineSpacingMultiple;
             }
 
-            TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11669));
+            TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11669));
 
             appearance.Graphics.CompressAndClose();
         }

@@ -445,7 +445,7 @@ namespace Mivoza.Pdf.Forms
 
 			resources[PdfNames.ProcSet] = procSet;
 
-			TreeNodeSerializer.OrderPlugin(destination.Graphics.ContentStream.InternalStream, "q\n");
+			TreeNodeSerializer.WriteString(destination.Graphics.ContentStream.InternalStream, "q\n");
 
 			string content = ResolveImage(font, this.TextColor);
 			// A font size of 0 means auto size; 10 is used and the command rebuilt so the stream
@@ -560,7 +560,7 @@ namespace Mivoza.Pdf.Forms
 			{
 				WriteCaption(destination.Graphics.ContentStream.InternalStream, content, x, y, font.UnregisterDisk(caption));
 				// This Q closes the q written before the icon and the caption.
-				TreeNodeSerializer.OrderPlugin(destination.Graphics.ContentStream.InternalStream, "Q");
+				TreeNodeSerializer.WriteString(destination.Graphics.ContentStream.InternalStream, "Q");
 			}
 			destination.Graphics.CompressAndClose();
 		}
@@ -571,11 +571,11 @@ namespace Mivoza.Pdf.Forms
 		/// </summary>
 		internal static void WriteCaption(Stream stream, string fontCommand, double x, double y, byte[] encodedCaption)
 		{
-			TreeNodeSerializer.OrderPlugin(stream, "BT " + fontCommand + "\n");
-			TreeNodeSerializer.ShowDatabase(stream, x, y);
-			TreeNodeSerializer.OrderPlugin(stream, "Td ");
+			TreeNodeSerializer.WriteString(stream, "BT " + fontCommand + "\n");
+			TreeNodeSerializer.WriteNumbers(stream, x, y);
+			TreeNodeSerializer.WriteString(stream, "Td ");
 			stream.Write(encodedCaption, 0, encodedCaption.Length);
-			TreeNodeSerializer.OrderPlugin(stream, " Tj ET\n");
+			TreeNodeSerializer.WriteString(stream, " Tj ET\n");
 		}
 
 		#endregion private

@@ -288,9 +288,9 @@ namespace Mivoza.Pdf.Forms
 				return;
 			}
 
-			if (formValues.AttachPath != long.MaxValue || formValues.ChangePciture != long.MaxValue)
+			if (formValues.SetFieldFlags != long.MaxValue || formValues.ClearFieldFlags != long.MaxValue)
 			{
-				this.NoToggleToOff = MaskFlag(this.NoToggleToOff, 16384, formValues.AttachPath, formValues.ChangePciture);
+				this.NoToggleToOff = MaskFlag(this.NoToggleToOff, 16384, formValues.SetFieldFlags, formValues.ClearFieldFlags);
 			}
 		}
 

@@ -398,13 +398,13 @@ namespace Mivoza.Pdf.Forms
 				return;
 			}
 
-			if (fieldState.AttachPath != Int64.MaxValue || fieldState.ChangePciture != Int64.MaxValue)
+			if (fieldState.SetFieldFlags != Int64.MaxValue || fieldState.ClearFieldFlags != Int64.MaxValue)
 			{
-				this.Multiline = MaskFlag(this.Multiline, (int)LineCollection.queryID, fieldState.AttachPath, fieldState.ChangePciture);
-				this.Password = MaskFlag(this.Password, (int)LineCollection.optionsToken, fieldState.AttachPath, fieldState.ChangePciture);
-				this.SpellCheck = !MaskFlag(!this.SpellCheck, (int)LineCollection.node, fieldState.AttachPath, fieldState.ChangePciture);
-				this.Scroll = !MaskFlag(!this.Scroll, (int)LineCollection.logAvailable, fieldState.AttachPath, fieldState.ChangePciture);
-				this.Comb = MaskFlag(this.Comb, (int)LineCollection.windowInstance, fieldState.AttachPath, fieldState.ChangePciture);
+				this.Multiline = MaskFlag(this.Multiline, (int)LineCollection.queryID, fieldState.SetFieldFlags, fieldState.ClearFieldFlags);
+				this.Password = MaskFlag(this.Password, (int)LineCollection.optionsToken, fieldState.SetFieldFlags, fieldState.ClearFieldFlags);
+				this.SpellCheck = !MaskFlag(!this.SpellCheck, (int)LineCollection.node, fieldState.SetFieldFlags, fieldState.ClearFieldFlags);
+				this.Scroll = !MaskFlag(!this.Scroll, (int)LineCollection.logAvailable, fieldState.SetFieldFlags, fieldState.ClearFieldFlags);
+				this.Comb = MaskFlag(this.Comb, (int)LineCollection.windowInstance, fieldState.SetFieldFlags, fieldState.ClearFieldFlags);
 			}
 		}
 

@@ -190,7 +190,7 @@ namespace Mivoza.Pdf.Forms
 			procSet.Add(PdfNames.ImageI);
 			resources[PdfNames.ProcSet] = procSet;
 
-			TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11630));
+			TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11630));
 
 			string normalAP = ResolveImage(localFont, TextColor);
 
@@ -233,8 +233,8 @@ namespace Mivoza.Pdf.Forms
 				normalAP = ResolveImage(localFont, TextColor);
 			}
 
-			TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, normalAP);
-			TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(3233));
+			TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, normalAP);
+			TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(3233));
 
 			bool isXfaForm = Field.Form != null ? Field.Form.AcroFormDictionary[PdfNames.XFA] != null : false;
 
@@ -309,13 +309,13 @@ namespace Mivoza.Pdf.Forms
 					// The text offset is relative to the previous line start. So X is the
 					// difference from prevLineX, and Y is the absolute start only for the first
 					// line.
-					TreeNodeSerializer.ShowDatabase(appearance.Graphics.ContentStream.InternalStream, new double[] { startX - prevLineX, tdy });
-					TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11653));
+					TreeNodeSerializer.WriteNumbers(appearance.Graphics.ContentStream.InternalStream, new double[] { startX - prevLineX, tdy });
+					TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11653));
 
 					byte[] textData = localFont.UnregisterDisk(lineStrings[i].TrimEnd(new char[] { '\r', '\n' }));
 					appearance.Graphics.ContentStream.InternalStream.Write(textData, 0, textData.Length);
 
-					TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11660));
+					TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11660));
 
 					prevLineX = startX;
 					// Every later line moves down by one line height.
@@ -358,13 +358,13 @@ namespace Mivoza.Pdf.Forms
 
 					double tx = tjx - prevX;
 
-					TreeNodeSerializer.ShowDatabase(appearance.Graphics.ContentStream.InternalStream, new double[] { tx, tdy });
-					TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11653));
+					TreeNodeSerializer.WriteNumbers(appearance.Graphics.ContentStream.InternalStream, new double[] { tx, tdy });
+					TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11653));
 
 					byte[] charData = localFont.UnregisterDisk(text.Substring(i, 1));
 					appearance.Graphics.ContentStream.InternalStream.Write(charData, 0, charData.Length);
 
-					TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11660));
+					TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11660));
 
 					prevX = tjx;
 					// The first character sets the baseline height, and the rest stay on that same
@@ -383,7 +383,7 @@ namespace Mivoza.Pdf.Forms
 				}
 			}
 
-			TreeNodeSerializer.OrderPlugin(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11669));
+			TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11669));
 
 			appearance.Graphics.CompressAndClose();
 		}

@@ -94,13 +94,13 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void CloseFillNonZeroStroke(PdfFillMode fillMode)
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.CloseFillNonZeroPathAndStroke : PdfGraphicsCommandName.CloseFillEvenOddPathAndStroke);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.CloseFillNonZeroPathAndStroke : PdfGraphicsCommandName.CloseFillEvenOddPathAndStroke);
 		}
 
 
 		public void FillNonZeroStroke(PdfFillMode fillMode)
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.FillNonZeroPathAndStroke : PdfGraphicsCommandName.FillEvenOddPathAndStroke);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.FillNonZeroPathAndStroke : PdfGraphicsCommandName.FillEvenOddPathAndStroke);
 		}
 
 
@@ -126,13 +126,13 @@ namespace Mivoza.Pdf.Graphics
 			tag.Write(writer, 0);
 			properties.Write(writer, 0);
 
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.BeginMarkedContentWithPropertyList);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.BeginMarkedContentWithPropertyList);
 		}
 
 
 		public void BeginInlineImage()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.BeginInlineImage);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.BeginInlineImage);
 		}
 
 
@@ -147,19 +147,19 @@ namespace Mivoza.Pdf.Graphics
 
 			string name = tag.Value;
 			name = DirectoryDictionary.EscapeName(name, true);
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.BeginMarkedContent);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.BeginMarkedContent);
 		}
 
 
 		public void BeginText()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.BeginText);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.BeginText);
 		}
 
 
 		public void BeginCompatibilitySection()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.BeginCompatibilitySection);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.BeginCompatibilitySection);
 		}
 
 
@@ -169,7 +169,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void CCurveTo(double x1, double y1, double x2, double y2, double x3, double y3)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[6]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[6]
 			                                                    {
 				                                                    x1,
 				                                                    y1,
@@ -178,13 +178,13 @@ namespace Mivoza.Pdf.Graphics
 				                                                    x3,
 				                                                    y3
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.CurveTo);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.CurveTo);
 		}
 
 
 		public void ConcatenateMatrix(double a, double b, double c, double d, double e, double f)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[6]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[6]
 			                                                    {
 				                                                    a,
 				                                                    b,
@@ -193,7 +193,7 @@ namespace Mivoza.Pdf.Graphics
 				                                                    e,
 				                                                    f
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.ConcatenateMatrix);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.ConcatenateMatrix);
 		}
 
 
@@ -205,7 +205,7 @@ namespace Mivoza.Pdf.Graphics
 			// The colour space is added to the page resources, and the returned resource name is
 			// the operand, not the colour space object itself.
 			string name = _graphics.Container.AddColorSpaceResource(colorSpace);
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.SetFillColorSpace);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.SetFillColorSpace);
 		}
 
 
@@ -215,7 +215,7 @@ namespace Mivoza.Pdf.Graphics
 				throw new ArgumentNullException("colorSpace");
 
 			string name = _graphics.Container.AddColorSpaceResource(colorSpace);
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.SetStrokeColorSpace);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.SetStrokeColorSpace);
 		}
 
 
@@ -226,19 +226,19 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void SetLineDashPattern(double dashPhase, double[] dashPattern)
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.BeginLineDashPattern);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.BeginLineDashPattern);
 
 			// Elements are written only when present, so null and an empty array produce the same
 			// output.
 			if (dashPattern != null && dashPattern.Length > 0)
-				TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, dashPattern);
+				TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, dashPattern);
 
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.EndLineDashPattern);
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.EndLineDashPattern);
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    dashPhase
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetLineDashPattern);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetLineDashPattern);
 		}
 
 
@@ -249,7 +249,7 @@ namespace Mivoza.Pdf.Graphics
 		public void ShowImage(PdfImage image)
 		{
 			string name = _graphics.Container.AddXObjectResource(image.CosDictionary);
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.ShowImage);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.ShowImage);
 		}
 
 
@@ -260,7 +260,7 @@ namespace Mivoza.Pdf.Graphics
 		public void ShowFormXObject(PdfFormXObject xObject)
 		{
 			string name = _graphics.Container.AddXObjectResource(xObject.CosDictionary);
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.ShowImage);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.ShowImage);
 		}
 
 
@@ -284,31 +284,31 @@ namespace Mivoza.Pdf.Graphics
 			tag.Write(writer, 0);
 			properties.Write(writer, 0);
 
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.DefineMarkedContentPointWithPropertyList);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.DefineMarkedContentPointWithPropertyList);
 		}
 
 
 		public void EndInlineImage()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.EndInlineImage);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.EndInlineImage);
 		}
 
 
 		public void EndMarkedContent()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.EndMarkedContent);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.EndMarkedContent);
 		}
 
 
 		public void EndText()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.EndText);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.EndText);
 		}
 
 
 		public void EndCompatibilitySection()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.EndCompatibilitySection);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.EndCompatibilitySection);
 		}
 
 
@@ -317,7 +317,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void FillPath(PdfFillMode fillMode)
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.FillNonZeroPath : PdfGraphicsCommandName.FillEvenOddPath);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.FillNonZeroPath : PdfGraphicsCommandName.FillEvenOddPath);
 		}
 
 
@@ -326,11 +326,11 @@ namespace Mivoza.Pdf.Graphics
 			// Gray levels are clamped to the range 0 to 1, so -0.5 is written as 0 and 1.7 as 1.
 			g = g < 0 ? 0 : (g > 1 ? 1 : g);
 
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    g
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetGrayFillColor);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetGrayFillColor);
 		}
 
 
@@ -339,11 +339,11 @@ namespace Mivoza.Pdf.Graphics
 			// Same clamp as the fill gray, applied to the stroke gray.
 			g = g < 0 ? 0 : (g > 1 ? 1 : g);
 
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    g
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetGrayStrokeColor);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetGrayStrokeColor);
 		}
 
 
@@ -352,13 +352,13 @@ namespace Mivoza.Pdf.Graphics
 			// The graphics state is added to the ExtGState resources, and the name the owner gives
 			// it is written before the gs operator.
 			string graphicsStateName = _graphics.Container.AddGraphicsStateResource(gs);
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, graphicsStateName + PdfGraphicsCommandName.SetExtendedGraphicsState);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, graphicsStateName + PdfGraphicsCommandName.SetExtendedGraphicsState);
 		}
 
 
 		public void CloseSubpath()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.CloseSubpath);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.CloseSubpath);
 		}
 
 
@@ -367,17 +367,17 @@ namespace Mivoza.Pdf.Graphics
 			// Flatness is clamped to the range 0 to 100, so 150 is written as 100 and -3 as 0.
 			flatness = flatness < 0 ? 0 : (flatness > 100 ? 100 : flatness);
 
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    flatness
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetFlatnessTolerance);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetFlatnessTolerance);
 		}
 
 
 		public void BeginInlineImageData()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.BeginInlineImageData);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.BeginInlineImageData);
 		}
 
 
@@ -387,11 +387,11 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void SetLineJoin(PdfLineJoin lineJoin)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    (int) lineJoin
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetLineJoin);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetLineJoin);
 		}
 
 
@@ -400,69 +400,69 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void SetLineCap(PdfLineCap lineCap)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    (int) lineCap
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetLineCap);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetLineCap);
 		}
 
 
 		public void SetCmykFillColor(double c, double m, double y, double k)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[4]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[4]
 			                                                    {
 				                                                    c,
 				                                                    m,
 				                                                    y,
 				                                                    k
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetCmykFillColor);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetCmykFillColor);
 		}
 
 
 		public void SetCmykStrokeColor(double c, double m, double y, double k)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[4]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[4]
 			                                                    {
 				                                                    c,
 				                                                    m,
 				                                                    y,
 				                                                    k
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetCmykStrokeColor);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetCmykStrokeColor);
 		}
 
 
 		public void LineTo(double x, double y)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[2]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[2]
 			                                                    {
 				                                                    x,
 				                                                    y
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.LineTo);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.LineTo);
 		}
 
 
 		public void MoveTo(double x, double y)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[2]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[2]
 			                                                    {
 				                                                    x,
 				                                                    y
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.MoveTo);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.MoveTo);
 		}
 
 
 		public void SetMiterLimit(double miterLimit)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    miterLimit
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetMiterLimit);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetMiterLimit);
 		}
 
 
@@ -476,25 +476,25 @@ namespace Mivoza.Pdf.Graphics
 
 			string name = tag.Value;
 			name = DirectoryDictionary.EscapeName(name, true);
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.DefineMarkedContentPoint);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.DefineMarkedContentPoint);
 		}
 
 
 		public void EndPath()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.EndPath);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.EndPath);
 		}
 
 
 		public void SaveGraphicsState()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SaveGraphicsState);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SaveGraphicsState);
 		}
 
 
 		public void RestoreGraphicsState()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.RestoreGraphicsState);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.RestoreGraphicsState);
 		}
 
 
@@ -503,64 +503,64 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void Rectangle(double x, double y, double width, double height)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[4]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[4]
 			                                                    {
 				                                                    x,
 				                                                    y,
 				                                                    width,
 				                                                    height
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.Rectangle);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.Rectangle);
 		}
 
 
 		public void SetRgbFillColor(double r, double g, double b)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[3]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[3]
 			                                                    {
 				                                                    r,
 				                                                    g,
 				                                                    b
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetRgbFillColor);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetRgbFillColor);
 		}
 
 
 		public void SetRgbStrokeColor(double r, double g, double b)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[3]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[3]
 			                                                    {
 				                                                    r,
 				                                                    g,
 				                                                    b
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetRgbStrokeColor);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetRgbStrokeColor);
 		}
 
 
 		public void CloseAndStrokePath()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.CloseAndStrokePath);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.CloseAndStrokePath);
 		}
 
 
 		public void StrokePath()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.StrokePath);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.StrokePath);
 		}
 
 
 		public void SetFillColor(double[] color)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, color);
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetFillColor);
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, color);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetFillColor);
 		}
 
 
 		public void SetStrokeColor(double[] color)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, color);
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetStrokeColor);
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, color);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetStrokeColor);
 		}
 
 
@@ -585,7 +585,7 @@ namespace Mivoza.Pdf.Graphics
 		public void SetFillColorN(double[] color, PdfPattern pattern)
 		{
 			if (color != null)
-				TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, color);
+				TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, color);
 
 			if (pattern != null)
 			{
@@ -593,10 +593,10 @@ namespace Mivoza.Pdf.Graphics
 				// page gives it. The trailing space keeps that name apart from the operator that
 				// follows.
 				string name = _graphics.Container.AddPatternResource(pattern);
-				TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, name + " ");
+				TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, name + " ");
 			}
 
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetFillColorUsingColorSpace);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetFillColorUsingColorSpace);
 		}
 
 
@@ -618,17 +618,17 @@ namespace Mivoza.Pdf.Graphics
 		public void SetStrokeColorN(double[] color, PdfPattern pattern)
 		{
 			if (color != null)
-				TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, color);
+				TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, color);
 
 			if (pattern != null)
 			{
 				// The pattern name is written after any numeric components, matching the operand
 				// order the operator expects.
 				string name = _graphics.Container.AddPatternResource(pattern);
-				TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, name + " ");
+				TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, name + " ");
 			}
 
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetStrokeColorUsingColorSpace);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetStrokeColorUsingColorSpace);
 		}
 
 
@@ -642,34 +642,34 @@ namespace Mivoza.Pdf.Graphics
 				throw new ArgumentNullException("shading");
 
 			string name = _graphics.Container.AddShadingResource(sh);
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.ShowShading);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, name + PdfGraphicsCommandName.ShowShading);
 		}
 
 
 		public void MoveToStartOfNextTextLine()
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.MoveToStartOfNextTextLine);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.MoveToStartOfNextTextLine);
 		}
 
 
 		public void SetCharacterSpacing(double characterSpacing)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    characterSpacing
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetCharacterSpacing);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetCharacterSpacing);
 		}
 
 
 		public void MoveTextPosition(double tx, double ty)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[2]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[2]
 			                                                    {
 				                                                    tx,
 				                                                    ty
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.MoveTextPosition);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.MoveTextPosition);
 		}
 
 
@@ -678,12 +678,12 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void MoveTextPositionAndSetLeading(double tx, double ty)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[2]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[2]
 			                                                    {
 				                                                    tx,
 				                                                    ty
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.MoveTextPositionAndSetLeading);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.MoveTextPositionAndSetLeading);
 		}
 
 
@@ -695,13 +695,13 @@ namespace Mivoza.Pdf.Graphics
 			// The font is referenced by its resource name. The size is written after the name
 			// because the name is the first operand of Tf.
 			string name = _graphics.Container.AddFontResource(font);
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, name + " ");
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, name + " ");
 
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    size
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetTextFontAndSize);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetTextFontAndSize);
 		}
 
 
@@ -718,7 +718,7 @@ namespace Mivoza.Pdf.Graphics
 
 			text.Write(writer, 0);
 
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.ShowText);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.ShowText);
 		}
 
 
@@ -735,23 +735,23 @@ namespace Mivoza.Pdf.Graphics
 
 			textArray.Write(writer, 0);
 
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.ShowTextArray);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.ShowTextArray);
 		}
 
 
 		public void SetTextLeading(double textLeading)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    textLeading
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetTextLeading);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetTextLeading);
 		}
 
 
 		public void SetTextMatrix(double a, double b, double c, double d, double e, double f)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[6]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[6]
 			                                                    {
 				                                                    a,
 				                                                    b,
@@ -760,7 +760,7 @@ namespace Mivoza.Pdf.Graphics
 				                                                    e,
 				                                                    f
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetTextMatrix);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetTextMatrix);
 		}
 
 
@@ -770,41 +770,41 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void SetTextRendering(PdfTextRenderingMode textRenderingMode)
 		{
-			TreeNodeSerializer.CloneDialog(_graphics.ContentStream.InternalStream, new long[1]
+			TreeNodeSerializer.WriteIntegers(_graphics.ContentStream.InternalStream, new long[1]
 			                                                     {
 				                                                     (int) textRenderingMode
 			                                                     });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetTextRenderingMode);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetTextRenderingMode);
 		}
 
 
 		public void SetTextRise(double textRise)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    textRise
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetTextRise);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetTextRise);
 		}
 
 
 		public void SetWordSpacing(double wordSpacing)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    wordSpacing
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetWordSpacing);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetWordSpacing);
 		}
 
 
 		public void SetTextHorizontalScaling(double horizontalScaling)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    horizontalScaling
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetTextHorizontalScaling);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetTextHorizontalScaling);
 		}
 
 
@@ -814,24 +814,24 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void VCurveTo(double x2, double y2, double x3, double y3)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[4]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[4]
 			                                                    {
 				                                                    x2,
 				                                                    y2,
 				                                                    x3,
 				                                                    y3
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.VCurveTo);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.VCurveTo);
 		}
 
 
 		public void SetLineWidth(double lineWidth)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[1]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[1]
 			                                                    {
 				                                                    lineWidth
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetLineWidth);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.SetLineWidth);
 		}
 
 
@@ -841,7 +841,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void SetClipPath(PdfFillMode fillMode)
 		{
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.SetNonZeroClipPath : PdfGraphicsCommandName.SetEvenOddClipPath);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, fillMode == PdfFillMode.NonZeroWinding ? PdfGraphicsCommandName.SetNonZeroClipPath : PdfGraphicsCommandName.SetEvenOddClipPath);
 		}
 
 
@@ -851,14 +851,14 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void YCurveTo(double x1, double y1, double x3, double y3)
 		{
-			TreeNodeSerializer.ShowDatabase(_graphics.ContentStream.InternalStream, new double[4]
+			TreeNodeSerializer.WriteNumbers(_graphics.ContentStream.InternalStream, new double[4]
 			                                                    {
 				                                                    x1,
 				                                                    y1,
 				                                                    x3,
 				                                                    y3
 			                                                    });
-			TreeNodeSerializer.OrderPlugin(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.YCurveTo);
+			TreeNodeSerializer.WriteString(_graphics.ContentStream.InternalStream, PdfGraphicsCommandName.YCurveTo);
 		}
 	}
 }

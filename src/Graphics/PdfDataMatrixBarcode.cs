@@ -367,7 +367,7 @@ namespace Mivoza.Pdf.Graphics
 			TextFileEditor placement = new TextFileEditor();
 			// Row-major grid: 0 is light, 1 is a fixed dark module, and other values carry a
 			// codeword number and a bit, decoded further down.
-			int[] modules = placement.SplitSelection(symbol.MappingMatrixRows, symbol.MappingMatrixColumns);
+			int[] modules = placement.BuildMappingMatrix(symbol.MappingMatrixRows, symbol.MappingMatrixColumns);
 			placement = null;
 
 			double moduleWidth = this.xDimension;

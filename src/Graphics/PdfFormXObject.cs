@@ -234,7 +234,7 @@ namespace Mivoza.Pdf.Graphics
 
         if (measure != null)
         {
-          contentStreamContainer[PdfNames.Measure] = measure.SelectClient;
+          contentStreamContainer[PdfNames.Measure] = measure.CosDictionary;
         }
         else
         {
@@ -258,7 +258,7 @@ namespace Mivoza.Pdf.Graphics
 
         if (pointData != null)
         {
-          contentStreamContainer[PdfNames.PtData] = pointData.SaveToolbox;
+          contentStreamContainer[PdfNames.PtData] = pointData.CosDictionary;
         }
         else
         {

@@ -989,7 +989,7 @@ namespace Mivoza.Pdf.Graphics
             _printStream.InternalStream = new Core.PdfBlockStream();
             _printStream.DetachFunction = true;
 
-            Pcl.TreeNodeSerializer.OrderPlugin(_printStream.InternalStream, Pcl.XmlFileSite.SaveToolbox(1222));
+            Pcl.TreeNodeSerializer.WriteString(_printStream.InternalStream, Pcl.XmlFileSite.SaveToolbox(1222));
         }
 
         internal Core.Cos.PdfCosStream VisualStream
@@ -1014,7 +1014,7 @@ namespace Mivoza.Pdf.Graphics
             _visualStream.InternalStream.Position = 0;
             _visualStream.InternalStream.SetLength(0);
 
-            Pcl.TreeNodeSerializer.OrderPlugin(_visualStream.InternalStream, Pcl.XmlFileSite.SaveToolbox(1146));
+            Pcl.TreeNodeSerializer.WriteString(_visualStream.InternalStream, Pcl.XmlFileSite.SaveToolbox(1146));
 
             int pageRotation = (graphicsContainer as PdfPage).Rotation;
 

@@ -677,7 +677,7 @@ namespace Mivoza.Pdf.Graphics
                 m_measure = value;
                 if (m_measure != null)
                 {
-                    m_moduleObject[PdfNames.Measure] = m_measure.SelectClient;
+                    m_moduleObject[PdfNames.Measure] = m_measure.CosDictionary;
                 }
                 else
                 {
@@ -700,7 +700,7 @@ namespace Mivoza.Pdf.Graphics
                 m_pointData = value;
                 if (m_pointData != null)
                 {
-                    m_moduleObject[PdfNames.PtData] = m_pointData.SaveToolbox;
+                    m_moduleObject[PdfNames.PtData] = m_pointData.CosDictionary;
                 }
                 else
                 {

@@ -66,10 +66,10 @@ namespace Mivoza.Pdf.Graphics
 			// A new decoder is created for each image, and the frame list is read once from the
 			// stream.
 			tiffDecoder = new StubResolver();
-			tiffDecoder.DetachMenu(stream);
+			tiffDecoder.Read(stream);
 			// The frame count is cached here; FrameCount returns this value and does not query the
 			// decoder again.
-			frameCount = tiffDecoder.SaveToolbox.Count;
+			frameCount = tiffDecoder.Directories.Count;
 			// Setting -1 first makes sure the ActiveFrame setter always runs, even when frameIndex
 			// is 0.
 			activeFrame = -1;
@@ -114,9 +114,9 @@ namespace Mivoza.Pdf.Graphics
 					activeFrame = value;
 					// Out-of-range indexes are clamped instead of rejected. For example, with 3
 					// frames an index of 7 becomes 2 and -4 becomes 0.
-					if (activeFrame > tiffDecoder.SaveToolbox.Count - 1)
+					if (activeFrame > tiffDecoder.Directories.Count - 1)
 					{
-						activeFrame = tiffDecoder.SaveToolbox.Count - 1;
+						activeFrame = tiffDecoder.Directories.Count - 1;
 					}
 					// This check runs after the upper clamp. With an empty frame list, Count - 1
 					// is -1, which this check raises to 0, so the indexer below receives 0.
@@ -124,7 +124,7 @@ namespace Mivoza.Pdf.Graphics
 					{
 						activeFrame = 0;
 					}
-					MethodSite frame = tiffDecoder.SaveToolbox[activeFrame];
+					MethodSite frame = tiffDecoder.Directories[activeFrame];
 					int width = frame.Width;
 					int height = frame.Height;
 					// A zero product means one of the dimensions is zero, or the multiplication of

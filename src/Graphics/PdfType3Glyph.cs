@@ -78,22 +78,22 @@ namespace Mivoza.Pdf.Graphics
 			// bounding box and requires the glyph to draw without colour operators.
 			if (coloredGlyph)
 			{
-				TreeNodeSerializer.ShowDatabase(this.graphics.ContentStream.InternalStream, new double[] { size.Width, 0 });
-				TreeNodeSerializer.OrderPlugin(this.graphics.ContentStream.InternalStream, "d0\n");
+				TreeNodeSerializer.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { size.Width, 0 });
+				TreeNodeSerializer.WriteString(this.graphics.ContentStream.InternalStream, "d0\n");
 			}
 			else
 			{
 				// Operands for d1 are width, vertical advance (always 0 here), then the box
 				// corners: a 10-wide glyph with an empty box writes "10 0 0 0 0 0 d1" when the
 				// rectangle's corners are zero.
-				TreeNodeSerializer.ShowDatabase(this.graphics.ContentStream.InternalStream, new double[] { size.Width, 0, bbox.LLX, bbox.LLY, bbox.URX, bbox.URY });
-				TreeNodeSerializer.OrderPlugin(this.graphics.ContentStream.InternalStream, "d1\n");
+				TreeNodeSerializer.WriteNumbers(this.graphics.ContentStream.InternalStream, new double[] { size.Width, 0, bbox.LLX, bbox.LLY, bbox.URX, bbox.URY });
+				TreeNodeSerializer.WriteString(this.graphics.ContentStream.InternalStream, "d1\n");
 			}
 
 			// Clips all later drawing to the box from the origin to width by height, so strokes
 			// outside the glyph size are not shown.
 			PaneAttribute.ExtractProcess(this.graphics.ContentStream.InternalStream, 0, 0, size.Width, size.Height, 0);
-			TreeNodeSerializer.OrderPlugin(this.graphics.ContentStream.InternalStream, "W\nn\n");
+			TreeNodeSerializer.WriteString(this.graphics.ContentStream.InternalStream, "W\nn\n");
 		}
 
 		internal byte Code

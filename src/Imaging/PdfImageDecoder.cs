@@ -233,7 +233,7 @@ namespace Mivoza.Pdf.Imaging
                 else if (filterName == XmlFileSite.SaveToolbox(140346) || filterName == XmlFileSite.SaveToolbox(140371))
                 {
                     RegistryHelper registryDecoder = new RegistryHelper(decodeParams[i] as PdfCosDictionary);
-                    outputStream = registryDecoder.SaveToolbox(outputStream);
+                    outputStream = registryDecoder.Decode(outputStream);
                 }
                 else if (filterName == XmlFileSite.SaveToolbox(36491) || filterName == XmlFileSite.SaveToolbox(140384))
                 {

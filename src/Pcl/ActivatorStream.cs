@@ -150,18 +150,18 @@ namespace Mivoza.Pdf.Pcl
             else
             {
                StubManager value = new StubManager();
-               value.SplitSelection = n;
+               value.FullName = n;
                value.ListResource = field.GetStringOrDefault("/V", "");
                // Absent entries keep long.MaxValue, which the flag-applying code treats as "leave
                // unchanged".
                value.EditBuilder = (long)field.GetNumberOrDefault("/Ff", long.MaxValue);
 
-               value.AttachPath = (long)field.GetNumberOrDefault("/SetFf", long.MaxValue);
-               value.ChangePciture = (long)field.GetNumberOrDefault("/ClrFf", long.MaxValue);
-               value.UncheckDatabase = (long)field.GetNumberOrDefault("/F", long.MaxValue);
-               value.CloneCondition = (long)field.GetNumberOrDefault("/A", long.MaxValue);
+               value.SetFieldFlags = (long)field.GetNumberOrDefault("/SetFf", long.MaxValue);
+               value.ClearFieldFlags = (long)field.GetNumberOrDefault("/ClrFf", long.MaxValue);
+               value.AnnotationFlags = (long)field.GetNumberOrDefault("/F", long.MaxValue);
+               value.ActionValue = (long)field.GetNumberOrDefault("/A", long.MaxValue);
 
-               value.CloseResource = (long)field.GetNumberOrDefault("/P", long.MaxValue);
+               value.PageValue = (long)field.GetNumberOrDefault("/P", long.MaxValue);
 
                values.Add(value);
             }

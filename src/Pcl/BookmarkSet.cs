@@ -86,8 +86,8 @@ namespace Mivoza.Pdf.Pcl
 
 						/* Stack Operation */
 					case DatabaseQueue.optionsSet:  // integer
-						if (paramcnt == 0) param1 = (int)VectorDictionary.OrderPlugin(optionsSet, 0, len);
-						if (paramcnt == 1) param2 = (int)VectorDictionary.OrderPlugin(optionsSet, 0, len);
+						if (paramcnt == 0) param1 = (int)VectorDictionary.ParseNumber(optionsSet, 0, len);
+						if (paramcnt == 1) param2 = (int)VectorDictionary.ParseNumber(optionsSet, 0, len);
 						paramcnt++;
 						break;
 
@@ -122,7 +122,7 @@ namespace Mivoza.Pdf.Pcl
 						break;
 
 					case DatabaseQueue.managerInstance:    // Number
-						ret.Add(new PdfCosNumber(VectorDictionary.OrderPlugin(optionsSet, 0, len)));
+						ret.Add(new PdfCosNumber(VectorDictionary.ParseNumber(optionsSet, 0, len)));
 						break;
 
 					case DatabaseQueue.lineCollection:    // encoded Binary Data
@@ -133,7 +133,7 @@ namespace Mivoza.Pdf.Pcl
 							data = this.timerCount.Decrypt(data, (int)managerInstance, timerCount);
 							if (data == null) data = new byte[0];
                             
-							PdfCosString result	= new PdfCosString(VectorDictionary.SaveToolbox(data, 0, data.Length));
+							PdfCosString result	= new PdfCosString(VectorDictionary.DecodeString(data, 0, data.Length));
 							result.BinaryValue = data;
 							ret.Add(result);
 
@@ -216,7 +216,7 @@ namespace Mivoza.Pdf.Pcl
 							break;
 
 						case DatabaseQueue.managerInstance:  // Number
-							val = new PdfCosNumber(VectorDictionary.OrderPlugin(optionsSet, 0, len));
+							val = new PdfCosNumber(VectorDictionary.ParseNumber(optionsSet, 0, len));
 							break;
 
 						case DatabaseQueue.lineCollection:    // encoded Binary Data
@@ -225,7 +225,7 @@ namespace Mivoza.Pdf.Pcl
 								Array.Copy(optionsSet, data, len);
 								data = this.timerCount.Decrypt(data, (int)managerInstance, timerCount);
                         
-								val	= new PdfCosString(VectorDictionary.SaveToolbox(data, 0, data.Length));
+								val	= new PdfCosString(VectorDictionary.DecodeString(data, 0, data.Length));
 								(val as PdfCosString).BinaryValue = data;
 								break;
 							}
@@ -243,7 +243,7 @@ namespace Mivoza.Pdf.Pcl
 							break;
 
 						case DatabaseQueue.optionsSet:
-							param1 = (int)VectorDictionary.OrderPlugin(optionsSet, 0, len);
+							param1 = (int)VectorDictionary.ParseNumber(optionsSet, 0, len);
 							len = this.managerInstance.ListResource(optionsSet, out op);
 							if (len < 0) return null;
 							
@@ -258,7 +258,7 @@ namespace Mivoza.Pdf.Pcl
 
 							if (op == DatabaseQueue.optionsSet)
 							{
-								param2 = (int)VectorDictionary.OrderPlugin(optionsSet, 0, len);
+								param2 = (int)VectorDictionary.ParseNumber(optionsSet, 0, len);
                                 
 								len = this.managerInstance.ListResource(optionsSet, out op);
 								if (len < 0) return null;
@@ -318,11 +318,11 @@ namespace Mivoza.Pdf.Pcl
 
 				case DatabaseQueue.optionsSet:   // Integer
 				case DatabaseQueue.managerInstance:  // Number
-					ret = new PdfCosNumber(VectorDictionary.OrderPlugin(optionsSet, 0, len));
+					ret = new PdfCosNumber(VectorDictionary.ParseNumber(optionsSet, 0, len));
 					break;
 
 				case DatabaseQueue.lineCollection:    // encoded Binary Data
-					ret = new PdfCosString(VectorDictionary.SaveToolbox(optionsSet, 0, len));
+					ret = new PdfCosString(VectorDictionary.DecodeString(optionsSet, 0, len));
 					break;
                     
 				case DatabaseQueue.handlerSet:    // true
@@ -360,12 +360,12 @@ namespace Mivoza.Pdf.Pcl
 			// get parent
 			if ((len = managerInstance.ListResource(optionsSet, out op)) < 0) return null;
 			if (op != DatabaseQueue.optionsSet) return null;
-			mgrnmb = (int)VectorDictionary.OrderPlugin(optionsSet, 0, len);
+			mgrnmb = (int)VectorDictionary.ParseNumber(optionsSet, 0, len);
 
 
 			if ((len = managerInstance.ListResource(optionsSet, out op)) < 0) return null;
 			if (op != DatabaseQueue.optionsSet) return null;
-			timercnt = (int)VectorDictionary.OrderPlugin(optionsSet, 0, len);
+			timercnt = (int)VectorDictionary.ParseNumber(optionsSet, 0, len);
 
 			if ((len = managerInstance.ListResource(optionsSet, out op)) < 0) return null;
 			if (op != DatabaseQueue.currentLine) return null;
@@ -391,7 +391,7 @@ namespace Mivoza.Pdf.Pcl
 					break;
 
 				case DatabaseQueue.managerInstance:    // Number        
-					ret = new PdfCosNumber(VectorDictionary.OrderPlugin(optionsSet, 0, len));
+					ret = new PdfCosNumber(VectorDictionary.ParseNumber(optionsSet, 0, len));
 					break;
 
 				case DatabaseQueue.lineCollection:    // encoded Binary Data
@@ -399,7 +399,7 @@ namespace Mivoza.Pdf.Pcl
 					Array.Copy(optionsSet, data, len);
 					data = timerCount.Decrypt(data, (int)mgrnmb, timercnt);
                         
-					ret	= new PdfCosString(VectorDictionary.SaveToolbox(data, 0, data.Length));
+					ret	= new PdfCosString(VectorDictionary.DecodeString(data, 0, data.Length));
 					break;
                     
 				case DatabaseQueue.handlerSet:    // true
@@ -415,7 +415,7 @@ namespace Mivoza.Pdf.Pcl
 					break;
 
 				case DatabaseQueue.optionsSet:		// that should be length of a stream
-					int summand = (int)VectorDictionary.OrderPlugin(optionsSet, 0, len);
+					int summand = (int)VectorDictionary.ParseNumber(optionsSet, 0, len);
 
 					len = managerInstance.ListResource(optionsSet, out op);
 					if (len < 0) return null;
@@ -430,7 +430,7 @@ namespace Mivoza.Pdf.Pcl
 			
 					if (op == DatabaseQueue.optionsSet)
 					{
-						int param2 = (int)VectorDictionary.OrderPlugin(optionsSet, 0, len);
+						int param2 = (int)VectorDictionary.ParseNumber(optionsSet, 0, len);
                                 
 						len = managerInstance.ListResource(optionsSet, out op);
 						if (len < 0) return null;

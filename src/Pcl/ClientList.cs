@@ -48,7 +48,7 @@ namespace Mivoza.Pdf.Pcl
                         try
                         {
                             RegistryHelper IModel = new RegistryHelper(timerCount[i] as PdfCosDictionary);
-                            filteredStream = IModel.SaveToolbox(filteredStream);
+                            filteredStream = IModel.Decode(filteredStream);
                         }
                         catch { filteredStream = null; }
                     }

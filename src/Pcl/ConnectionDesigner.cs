@@ -851,7 +851,7 @@ namespace Mivoza.Pdf.Pcl {
                         for (; ((tail[i] >= 48) 
                                     && ((tail[i] <= 57) && (i < read))); i = (i + 1)) {
                         }
-                        offset = ((long)(VectorDictionary.OrderPlugin(tail, numberStart, (i - numberStart))));
+                        offset = ((long)(VectorDictionary.ParseNumber(tail, numberStart, (i - numberStart))));
                         break;
                     }
                 }
@@ -918,12 +918,12 @@ namespace Mivoza.Pdf.Pcl {
                 if ((tokenType != NumberToken)) {
                     return false;
                 }
-                int firstObject = ((int)(VectorDictionary.OrderPlugin(tokenBuffer, 0, length)));
+                int firstObject = ((int)(VectorDictionary.ParseNumber(tokenBuffer, 0, length)));
                 length = this.parser.Tokenizer.ListResource(tokenBuffer, out tokenType);
                 if ((tokenType != NumberToken)) {
                     return false;
                 }
-                int objectCount = ((int)(VectorDictionary.OrderPlugin(tokenBuffer, 0, length)));
+                int objectCount = ((int)(VectorDictionary.ParseNumber(tokenBuffer, 0, length)));
                 if (((firstObject < 0) 
                             || ((objectCount < 0) 
                             || !this.IsValidXrefSize((((long)(firstObject)) + objectCount))))) {
@@ -936,12 +936,12 @@ namespace Mivoza.Pdf.Pcl {
                     if ((tokenType != NumberToken)) {
                         return false;
                     }
-                    long offset = ((long)(VectorDictionary.OrderPlugin(tokenBuffer, 0, length)));
+                    long offset = ((long)(VectorDictionary.ParseNumber(tokenBuffer, 0, length)));
                     length = this.parser.Tokenizer.ListResource(tokenBuffer, out tokenType);
                     if ((tokenType != NumberToken)) {
                         return false;
                     }
-                    int generation = ((int)(VectorDictionary.OrderPlugin(tokenBuffer, 0, length)));
+                    int generation = ((int)(VectorDictionary.ParseNumber(tokenBuffer, 0, length)));
                     length = this.parser.Tokenizer.ListResource(tokenBuffer, out tokenType);
                     char entryType = ((char)(tokenBuffer[0]));
                     if (((((offset == 0) 
@@ -1138,11 +1138,11 @@ namespace Mivoza.Pdf.Pcl {
             for (int i = 0; (i < count); i = (i + 1)) {
                 int length = streamParser.Tokenizer.ListResource(this.buffer, out tokenType);
                 if ((tokenType == NumberToken)) {
-                    objectNumbers[i] = ((int)(VectorDictionary.OrderPlugin(this.buffer, 0, length)));
+                    objectNumbers[i] = ((int)(VectorDictionary.ParseNumber(this.buffer, 0, length)));
                 }
                 length = streamParser.Tokenizer.ListResource(this.buffer, out tokenType);
                 if ((tokenType == NumberToken)) {
-                    offsets[i] = ((int)(VectorDictionary.OrderPlugin(this.buffer, 0, length)));
+                    offsets[i] = ((int)(VectorDictionary.ParseNumber(this.buffer, 0, length)));
                 }
             }
             for (int i = 0; (i < count); i = (i + 1)) {
@@ -1399,7 +1399,7 @@ namespace Mivoza.Pdf.Pcl {
                     objectOffset = lastNumberStart;
                     objectNumber = generation;
                     lastNumberStart = tokenStart;
-                    generation = ((int)(VectorDictionary.OrderPlugin(this.buffer, 0, length)));
+                    generation = ((int)(VectorDictionary.ParseNumber(this.buffer, 0, length)));
                 }
                 if ((tokenType == DatabaseQueue.currentLine)) {
                     this.SkipObject(ref encrypt, ref id);

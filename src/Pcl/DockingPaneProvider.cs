@@ -76,8 +76,8 @@ namespace Mivoza.Pdf.Pcl
         {
             // Writes the object number and then the generation number, followed by the reference
             // suffix.
-            TreeNodeSerializer.CloneDialog(writer.OutputStream, new long[] { this.objectNumber, this.generationNumber });
-            TreeNodeSerializer.OrderPlugin(writer.OutputStream, XmlFileSite.SaveToolbox(36268));
+            TreeNodeSerializer.WriteIntegers(writer.OutputStream, new long[] { this.objectNumber, this.generationNumber });
+            TreeNodeSerializer.WriteString(writer.OutputStream, XmlFileSite.SaveToolbox(36268));
         }
 
         protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch)

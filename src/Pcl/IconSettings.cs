@@ -65,7 +65,7 @@ namespace Mivoza.Pdf.Pcl
 					// Setting an instance replaces any existing ones so the array holds exactly
 					// this one.
 					instances.Clear();
-					instances.Add(instance.OrderPlugin);
+					instances.Add(instance.InstanceDictionary);
 				}
 				else
 				{

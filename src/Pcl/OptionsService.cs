@@ -102,7 +102,7 @@ namespace Mivoza.Pdf.Pcl
 				// data only before white space, so a line break keeps it apart from what follows.
 				this.IncludeInlineImage();
 				this.CopySource(this.outputStream, this.operatorStartIndex, this.operatorEndIndex, this.copyBuffer);
-				TreeNodeSerializer.OrderPlugin(this.outputStream, "\n");
+				TreeNodeSerializer.WriteString(this.outputStream, "\n");
 				return;
 			}
 			// changed tags only inside clip path are not allow
@@ -127,7 +127,7 @@ namespace Mivoza.Pdf.Pcl
 						// The image stream is clipped in place, then its name is written back
 						// together with the operator text.
 						this.ClipImage(this.graphicsState.Peek(), this.context as PdfContentLegacyConverter, xObject);
-						TreeNodeSerializer.OrderPlugin(this.outputStream, xObjectName.Value + XmlFileSite.SaveToolbox(1213));
+						TreeNodeSerializer.WriteString(this.outputStream, xObjectName.Value + XmlFileSite.SaveToolbox(1213));
 
 						return;
 					}
@@ -156,7 +156,7 @@ namespace Mivoza.Pdf.Pcl
 				WriteLineMove(this.outputStream, this.textOperator, state);
 				MenuItemConverter cs = new MenuItemConverter(0, this.outputStream, new RegistryTable(), false);
 				array.Write(cs, 0);
-				TreeNodeSerializer.OrderPlugin(this.outputStream, XmlFileSite.SaveToolbox(285615)); //TJ
+				TreeNodeSerializer.WriteString(this.outputStream, XmlFileSite.SaveToolbox(285615)); //TJ
 			}
 			else
 			{
@@ -174,22 +174,22 @@ namespace Mivoza.Pdf.Pcl
 		{
 			if (op == PdfContentStreamOperatorType.ShowText4)
 			{
-				TreeNodeSerializer.OrderPlugin(output, " ");
-				TreeNodeSerializer.ShowDatabase(output, state.WordSpacing);
-				TreeNodeSerializer.OrderPlugin(output, "Tw ");
-				TreeNodeSerializer.ShowDatabase(output, state.CharacterSpacing);
-				TreeNodeSerializer.OrderPlugin(output, "Tc");
+				TreeNodeSerializer.WriteString(output, " ");
+				TreeNodeSerializer.WriteNumbers(output, state.WordSpacing);
+				TreeNodeSerializer.WriteString(output, "Tw ");
+				TreeNodeSerializer.WriteNumbers(output, state.CharacterSpacing);
+				TreeNodeSerializer.WriteString(output, "Tc");
 			}
 			if (op != PdfContentStreamOperatorType.ShowText)
 			{
-				TreeNodeSerializer.OrderPlugin(output, " T* ");
+				TreeNodeSerializer.WriteString(output, " T* ");
 			}
 		}
 
 		private void ProcessTextArray(PdfGraphicsState state, AssistantManager manager, PdfCosArray textArray)
 		{
 			// BT
-			TreeNodeSerializer.OrderPlugin(this.outputStream, XmlFileSite.SaveToolbox(3233));
+			TreeNodeSerializer.WriteString(this.outputStream, XmlFileSite.SaveToolbox(3233));
 			// Strings are split in order and other entries are copied as they are. The whole array
 			// is then written once, followed by the operator text.
 			PdfCosArray array = new PdfCosArray();
@@ -234,7 +234,7 @@ namespace Mivoza.Pdf.Pcl
 
 			MenuItemConverter cs = new MenuItemConverter(0, this.outputStream, new RegistryTable(), false);
 			array.Write(cs, 0);
-			TreeNodeSerializer.OrderPlugin(this.outputStream, XmlFileSite.SaveToolbox(285615)); 
+			TreeNodeSerializer.WriteString(this.outputStream, XmlFileSite.SaveToolbox(285615)); 
 		}
 
 		private PdfCosArray SplitTextString(PdfGraphicsState state, AssistantManager manager, PdfCosString text, double startX)

@@ -30,7 +30,7 @@ namespace Mivoza.Pdf.Pcl
         internal void Initialize(bool forEncryption, byte[] iv, byte[] key)
         {
             this.cipher = new TreeNodeProvider();
-            this.cipher.CloneDialog(forEncryption, iv, key);
+            this.cipher.Initialize(forEncryption, iv, key);
             this.forEncryption = forEncryption;
             this.ivPending = forEncryption;
             this.pendingCount = 0;

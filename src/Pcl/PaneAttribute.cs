@@ -426,34 +426,34 @@ namespace Mivoza.Pdf.Pcl
             // rotation so the picture lands in the same box. Any other value emits nothing.
             if (rotation == 0)
             {
-                TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(1170));
-                TreeNodeSerializer.ShowDatabase(stream, new double[] { left, bottom });
-                TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286188));
-                TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286195));
+                TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(1170));
+                TreeNodeSerializer.WriteNumbers(stream, new double[] { left, bottom });
+                TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286188));
+                TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286195));
             }
             if (rotation == 90)
             {
-                TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(1170));
-                TreeNodeSerializer.ShowDatabase(stream, new double[] { left, top });
-                TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286188));
-                TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286228));
-                TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286195));
+                TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(1170));
+                TreeNodeSerializer.WriteNumbers(stream, new double[] { left, top });
+                TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286188));
+                TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286228));
+                TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286195));
             }
             if (rotation == 180)
             {
-                TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(1170));
-                TreeNodeSerializer.ShowDatabase(stream, new double[] { right, top });
-                TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286188));
-                TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286261));
+                TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(1170));
+                TreeNodeSerializer.WriteNumbers(stream, new double[] { right, top });
+                TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286188));
+                TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286261));
             }
             // -90 is accepted as the same rotation as 270.
             if ((rotation == 270) || (rotation == -90))
             {
-                TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(1170));
-                TreeNodeSerializer.ShowDatabase(stream, new double[] { right, bottom });
-                TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286188));
-                TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286294));
-                TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286195));
+                TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(1170));
+                TreeNodeSerializer.WriteNumbers(stream, new double[] { right, bottom });
+                TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286188));
+                TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286294));
+                TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286195));
             }
         }
 
@@ -462,8 +462,8 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void SetLineWidth(Stream stream, double index)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new double[] { index });
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(3218));
+            TreeNodeSerializer.WriteNumbers(stream, new double[] { index });
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(3218));
         }
 
         /// <summary>
@@ -471,8 +471,8 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void SetMiterLimit(Stream stream, double index)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new double[] { index });
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286327));
+            TreeNodeSerializer.WriteNumbers(stream, new double[] { index });
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286327));
         }
 
         /// <summary>
@@ -480,8 +480,8 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void SetLineCap(Stream stream, int penId)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new double[] { penId });
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286332));
+            TreeNodeSerializer.WriteNumbers(stream, new double[] { penId });
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286332));
         }
 
         /// <summary>
@@ -489,8 +489,8 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void SetLineJoin(Stream stream, int brushId)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new double[] { brushId });
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286337));
+            TreeNodeSerializer.WriteNumbers(stream, new double[] { brushId });
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286337));
         }
 
         /// <summary>
@@ -502,15 +502,15 @@ namespace Mivoza.Pdf.Pcl
             // is given.
             if (line == null)
             {
-                TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286342));
+                TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286342));
             }
             else
             {
-                TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(35729));
-                TreeNodeSerializer.ShowDatabase(stream, line);
-                TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286357));
-                TreeNodeSerializer.ShowDatabase(stream, new double[] { phase });
-                TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286362));
+                TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(35729));
+                TreeNodeSerializer.WriteNumbers(stream, line);
+                TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286357));
+                TreeNodeSerializer.WriteNumbers(stream, new double[] { phase });
+                TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286362));
             }
         }
         /// <summary>
@@ -518,8 +518,8 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void UnregisterDisk(Stream stream, double x1, double y1, double x2, double y2, double maxWidth, double maxHeight)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new double[] { x1, y1, x2, y2, maxWidth, maxHeight });
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286188));
+            TreeNodeSerializer.WriteNumbers(stream, new double[] { x1, y1, x2, y2, maxWidth, maxHeight });
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286188));
         }
 
         /// <summary>
@@ -527,15 +527,15 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void EnableContext(Stream stream, string data)
         {
-            TreeNodeSerializer.OrderPlugin(stream, data);
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286367));
+            TreeNodeSerializer.WriteString(stream, data);
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286367));
         }
         /// <summary>
         /// Start new subpath - 'h'
         /// </summary>
         internal static void ListPath(Stream stream)
         {
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(33339));
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(33339));
         }
 
         /// <summary>
@@ -543,7 +543,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void RestoreGraphicsState(Stream stream)
         {
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(33390));
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(33390));
         }
 
         /// <summary>
@@ -551,14 +551,14 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void ClipNonZero(Stream stream)
         {
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286376));
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286376));
         }
         /// <summary>
         /// Fill and stroke source area
         /// </summary>
         internal static void ClipEvenOdd(Stream stream)
         {
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286385));
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286385));
         }
 
         /// <summary>
@@ -566,8 +566,8 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void DisableAction(Stream stream, string jointStyle)
         {
-            TreeNodeSerializer.OrderPlugin(stream, jointStyle);
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286396));
+            TreeNodeSerializer.WriteString(stream, jointStyle);
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286396));
         }
 
         /// <summary>
@@ -575,8 +575,8 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void SetFillColorSpace(Stream stream, string lineCap)
         {
-            TreeNodeSerializer.OrderPlugin(stream, lineCap);
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286405));
+            TreeNodeSerializer.WriteString(stream, lineCap);
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286405));
         }
 
         /// <summary>
@@ -586,8 +586,8 @@ namespace Mivoza.Pdf.Pcl
         {
             // Writes the colour components followed by the colour space's own command text. index
             // and bitsPerComponent are passed through to the number writer.
-            TreeNodeSerializer.ShowDatabase(stream, rgb, index, bitsPerComponent);
-            TreeNodeSerializer.OrderPlugin(stream, colorSpace.StrokeOperator + XmlFileSite.SaveToolbox(3233));
+            TreeNodeSerializer.WriteNumbers(stream, rgb, index, bitsPerComponent);
+            TreeNodeSerializer.WriteString(stream, colorSpace.StrokeOperator + XmlFileSite.SaveToolbox(3233));
         }
 
         /// <summary>
@@ -598,13 +598,13 @@ namespace Mivoza.Pdf.Pcl
             // A null tint or tag simply skips that part. The final command is always written.
             if (tint != null)
             {
-                TreeNodeSerializer.ShowDatabase(stream, tint, index, bitsPerComponent);
+                TreeNodeSerializer.WriteNumbers(stream, tint, index, bitsPerComponent);
             }
             if (opentype_tag != null)
             {
-                TreeNodeSerializer.OrderPlugin(stream, opentype_tag + XmlFileSite.SaveToolbox(13304));
+                TreeNodeSerializer.WriteString(stream, opentype_tag + XmlFileSite.SaveToolbox(13304));
             }
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286414));
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286414));
         }
 
         /// <summary>
@@ -612,8 +612,8 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void SetFillColor(Stream stream, PdfColorSpace colorSpace, double[] rgb, int index, int bitsPerComponent)
         {
-            TreeNodeSerializer.ShowDatabase(stream, rgb, index, bitsPerComponent);
-            TreeNodeSerializer.OrderPlugin(stream, colorSpace.FillOperator + XmlFileSite.SaveToolbox(3233));
+            TreeNodeSerializer.WriteNumbers(stream, rgb, index, bitsPerComponent);
+            TreeNodeSerializer.WriteString(stream, colorSpace.FillOperator + XmlFileSite.SaveToolbox(3233));
         }
         /// <summary>
         /// Set specified for current color space
@@ -622,13 +622,13 @@ namespace Mivoza.Pdf.Pcl
         {
             if (gray != null)
             {
-                TreeNodeSerializer.ShowDatabase(stream, gray, index, bitsPerComponent);
+                TreeNodeSerializer.WriteNumbers(stream, gray, index, bitsPerComponent);
             }
             if (opentype_tag != null)
             {
-                TreeNodeSerializer.OrderPlugin(stream, opentype_tag + XmlFileSite.SaveToolbox(13304));
+                TreeNodeSerializer.WriteString(stream, opentype_tag + XmlFileSite.SaveToolbox(13304));
             }
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286423));
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286423));
         }
 
         /// <summary>
@@ -636,7 +636,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void ListCommand(Stream stream)
         {
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(12198));
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(12198));
         }
 
         /// <summary>
@@ -644,7 +644,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void DeployFunction(Stream stream)
         {
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286432));
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286432));
         }
 
         /// <summary>
@@ -652,7 +652,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void LoadAction(Stream stream)
         {
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286437));
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286437));
         }
 
         /// <summary>
@@ -660,7 +660,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void TestConnection(Stream stream)
         {
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286444));
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286444));
         }
 
         /// <summary>
@@ -668,7 +668,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void FillStrokeEvenOdd(Stream stream)
         {
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286449));
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286449));
         }
         /// <summary>
         /// Begin new raster graphics (configure raster) 
@@ -680,7 +680,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void DetachStream(Stream stream)
         {
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286456));
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286456));
         }
 
         /// <summary>
@@ -688,8 +688,8 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void DrawShading(Stream stream, string patternCommand)
         {
-            TreeNodeSerializer.OrderPlugin(stream, patternCommand);
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286461));
+            TreeNodeSerializer.WriteString(stream, patternCommand);
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286461));
         }
 
         /// <summary>
@@ -697,7 +697,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void ClosePath(Stream stream)
         {
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286470));
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286470));
         }
 
         /// <summary>
@@ -705,8 +705,8 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void MoveTo(Stream stream, double x, double y)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new double[] { x, y });
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(3223));
+            TreeNodeSerializer.WriteNumbers(stream, new double[] { x, y });
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(3223));
         }
 
         /// <summary>
@@ -714,8 +714,8 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void LineTo(Stream stream, double x, double y)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new double[] { x, y });
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(12193));
+            TreeNodeSerializer.WriteNumbers(stream, new double[] { x, y });
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(12193));
         }
 
         /// <summary>
@@ -723,14 +723,14 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void CurveTo(Stream stream, double x1, double y1, double x2, double y2, double x3, double y3)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new double[] { x1, y1, x2, y2, x3, y3 });
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(3228));
+            TreeNodeSerializer.WriteNumbers(stream, new double[] { x1, y1, x2, y2, x3, y3 });
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(3228));
         }
 
         internal static void ChangeGroup(Stream stream, double x1, double y1, double x2, double y2)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new double[] { x1, y1, x2, y2 });
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286475));
+            TreeNodeSerializer.WriteNumbers(stream, new double[] { x1, y1, x2, y2 });
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286475));
         }
 
         /// <summary>
@@ -738,8 +738,8 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void HideIcon(Stream stream, double x_start, double y_start, double x_end, double y_end)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new double[] { x_start, y_start, x_end, y_end });
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286480));
+            TreeNodeSerializer.WriteNumbers(stream, new double[] { x_start, y_start, x_end, y_end });
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286480));
         }
 
 
@@ -1143,18 +1143,18 @@ namespace Mivoza.Pdf.Pcl
                 RotatePoint(originX, originY, originX + width, originY + height, -angle, out ptOriginX, out ptOriginY);
             }
 
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(33339));
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(33339));
 
             // Translate, rotate
-            TreeNodeSerializer.ShowDatabase(stream, new double[] { cos, sin, -sin, cos, ptOriginX, ptOriginY });
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286188));
+            TreeNodeSerializer.WriteNumbers(stream, new double[] { cos, sin, -sin, cos, ptOriginX, ptOriginY });
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286188));
 
             // Scale
-            TreeNodeSerializer.ShowDatabase(stream, new double[] { rulerX * fillPatScaleY, 0, 0, -rulerY * fillPatScaleX, 0, 0 });
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286188));
+            TreeNodeSerializer.WriteNumbers(stream, new double[] { rulerX * fillPatScaleY, 0, 0, -rulerY * fillPatScaleX, 0, 0 });
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286188));
 
             // Pattern command string
-            TreeNodeSerializer.OrderPlugin(stream, openTypeTag + XmlFileSite.SaveToolbox(286485));
+            TreeNodeSerializer.WriteString(stream, openTypeTag + XmlFileSite.SaveToolbox(286485));
         }
 
         /// <summary>
@@ -1174,18 +1174,18 @@ namespace Mivoza.Pdf.Pcl
             double angle = -degreeRotation;
             double sin = Math.Sin(Math.PI * angle / 180.0);
             double cos = Math.Cos(Math.PI * angle / 180.0);
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(33344));
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(33344));
             // The matrix cos, sin, sin, -cos rotates and also flips y, so text is upright in the
             // y-down space at the given position.
-            TreeNodeSerializer.ShowDatabase(stream, new double[] { cos, sin, sin, -cos, horPosition, vertPosition });
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(33365));
-            TreeNodeSerializer.OrderPlugin(stream, baseLineProfile + XmlFileSite.SaveToolbox(286498));
+            TreeNodeSerializer.WriteNumbers(stream, new double[] { cos, sin, sin, -cos, horPosition, vertPosition });
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(33365));
+            TreeNodeSerializer.WriteString(stream, baseLineProfile + XmlFileSite.SaveToolbox(286498));
         }
 
         internal static void SetTextRenderingMode(Stream stream, int charRun)
         {
-            TreeNodeSerializer.CloneDialog(stream, new long[] { charRun });
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(33358));
+            TreeNodeSerializer.WriteIntegers(stream, new long[] { charRun });
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(33358));
         }
 
         internal static void DetachFunction(Stream stream, byte[] charData)
@@ -1194,43 +1194,43 @@ namespace Mivoza.Pdf.Pcl
             // selected font.
             stream.WriteByte(91); // '['
             stream.Write(charData, 0, charData.Length);
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286507));
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286507));
         }
 
         internal static void CloseConfig(Stream stream, double fontSize)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new double[] { fontSize });
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286518));
+            TreeNodeSerializer.WriteNumbers(stream, new double[] { fontSize });
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286518));
         }
 
         internal static void Reduce(Stream stream, double angle, double fontSize)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new double[] { angle, fontSize });
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(11653));
+            TreeNodeSerializer.WriteNumbers(stream, new double[] { angle, fontSize });
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(11653));
         }
 
         internal static void SetFont(Stream stream, string opentype_tag, double charSpacing)
         {
-            TreeNodeSerializer.OrderPlugin(stream, opentype_tag + XmlFileSite.SaveToolbox(13304));
-            TreeNodeSerializer.ShowDatabase(stream, new double[] { charSpacing });
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(33351));
+            TreeNodeSerializer.WriteString(stream, opentype_tag + XmlFileSite.SaveToolbox(13304));
+            TreeNodeSerializer.WriteNumbers(stream, new double[] { charSpacing });
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(33351));
         }
 
         internal static void EndText(Stream stream)
         {
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(33372));
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(33372));
         }
 
         internal static void BuildWindow(Stream stream, double textColor)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new double[] { textColor });
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286525));
+            TreeNodeSerializer.WriteNumbers(stream, new double[] { textColor });
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286525));
         }
 
         internal static void ResolveImage(Stream stream, double value)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new double[] { value });
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286532));
+            TreeNodeSerializer.WriteNumbers(stream, new double[] { value });
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286532));
         }
 
         /// <summary>
@@ -1241,7 +1241,7 @@ namespace Mivoza.Pdf.Pcl
             // The prefix test on the code chooses which form of escape sequence is built.
             string escapeSequence = DirectoryDictionary.EscapeName(symbolsetCode, symbolsetCode.StartsWith(XmlFileSite.SaveToolbox(330)));
 
-            TreeNodeSerializer.OrderPlugin(stream, escapeSequence + XmlFileSite.SaveToolbox(286539));
+            TreeNodeSerializer.WriteString(stream, escapeSequence + XmlFileSite.SaveToolbox(286539));
         }
 
         /// <summary>
@@ -1250,12 +1250,12 @@ namespace Mivoza.Pdf.Pcl
         internal static void HideDeployment(Stream stream, string symbolsetCode, Mivoza.Pdf.Core.Cos.PdfCosDictionary fontDict)
         {
             string escapeSequence = DirectoryDictionary.EscapeName(symbolsetCode, symbolsetCode.StartsWith(XmlFileSite.SaveToolbox(330)));
-            TreeNodeSerializer.OrderPlugin(stream, escapeSequence + XmlFileSite.SaveToolbox(13304));
+            TreeNodeSerializer.WriteString(stream, escapeSequence + XmlFileSite.SaveToolbox(13304));
             // The font dictionary is written straight into the same stream, between the opening
             // sequence and the terminator.
             MenuItemConverter pdfDiagnosticsWriter = new MenuItemConverter(0, stream, new RegistryTable(), false);
             fontDict.Write(pdfDiagnosticsWriter, 0);
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286550));
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286550));
         }
 
         /// <summary>
@@ -1263,12 +1263,12 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal static void FreeOptions(Stream stream, string symbolsetCode)
         {
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286561) + symbolsetCode + XmlFileSite.SaveToolbox(286550));
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286561) + symbolsetCode + XmlFileSite.SaveToolbox(286550));
         }
 
         internal static void AddPackage(Stream stream)
         {
-            TreeNodeSerializer.OrderPlugin(stream, XmlFileSite.SaveToolbox(286570));
+            TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286570));
         }
     }
 }

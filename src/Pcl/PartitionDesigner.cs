@@ -251,9 +251,9 @@ namespace Mivoza.Pdf.Pcl
 
 				if (windowCount > 0)
 				{
-					TreeNodeSerializer.OrderPlugin(parentLock, "BI ");
+					TreeNodeSerializer.WriteString(parentLock, "BI ");
 					params_.DeployDomain(keywordsID, 0);
-					TreeNodeSerializer.OrderPlugin(parentLock, " ID");
+					TreeNodeSerializer.WriteString(parentLock, " ID");
 				}
 
 				int v = this.optionsSet.Stream.ReadByte();
@@ -428,7 +428,7 @@ namespace Mivoza.Pdf.Pcl
 							// are written and followed by "q ", so the copied stream opens with the
 							// same nesting of saved states as the source and one "Q " a level
 							// closes it.
-							TreeNodeSerializer.OrderPlugin(parentLock, " q ");
+							TreeNodeSerializer.WriteString(parentLock, " q ");
 							int count = graphicsState.Count;
 							List<PdfGraphicsState> states = new List<PdfGraphicsState>();
 							// The stack is popped into a list oldest-first so outer levels can be
@@ -439,7 +439,7 @@ namespace Mivoza.Pdf.Pcl
 							for (int i = 0; i < count - 1; i++)
 							{
 								FreeOptions(parentLock, states[i], i > 0 ? states[i - 1].CTM : new PdfMatrix());
-								TreeNodeSerializer.OrderPlugin(parentLock, "q ");
+								TreeNodeSerializer.WriteString(parentLock, "q ");
 							}
 
 							for (int i = 0; i < states.Count; i++)
@@ -453,17 +453,17 @@ namespace Mivoza.Pdf.Pcl
 							// have a text object to run in.
 							if (parentId)
 							{
-								TreeNodeSerializer.OrderPlugin(parentLock, "BT ");
+								TreeNodeSerializer.WriteString(parentLock, "BT ");
 								if (!string.IsNullOrEmpty(state.FontDictionaryID))
 								{
-									TreeNodeSerializer.OrderPlugin(parentLock, state.FontDictionaryID + " ");
-									TreeNodeSerializer.ShowDatabase((Stream)parentLock, new double[] { state.FontSize });
-									TreeNodeSerializer.OrderPlugin(parentLock, " Tf ");
+									TreeNodeSerializer.WriteString(parentLock, state.FontDictionaryID + " ");
+									TreeNodeSerializer.WriteNumbers((Stream)parentLock, new double[] { state.FontSize });
+									TreeNodeSerializer.WriteString(parentLock, " Tf ");
 								}
-								TreeNodeSerializer.CloneDialog(parentLock, new long[] { (long)state.TextRenderingMode });
-								TreeNodeSerializer.OrderPlugin(parentLock, " Tr ");
-								TreeNodeSerializer.ShowDatabase((Stream)parentLock, new double[] { state.Tm.M11, state.Tm.M12, state.Tm.M21, state.Tm.M22, state.Tm.TX, state.Tm.TY });
-								TreeNodeSerializer.OrderPlugin(parentLock, " Tm ");
+								TreeNodeSerializer.WriteIntegers(parentLock, new long[] { (long)state.TextRenderingMode });
+								TreeNodeSerializer.WriteString(parentLock, " Tr ");
+								TreeNodeSerializer.WriteNumbers((Stream)parentLock, new double[] { state.Tm.M11, state.Tm.M12, state.Tm.M21, state.Tm.M22, state.Tm.TX, state.Tm.TY });
+								TreeNodeSerializer.WriteString(parentLock, " Tm ");
 							}
 						}
 					}
@@ -491,12 +491,12 @@ namespace Mivoza.Pdf.Pcl
 				// level written when the section began.
 				if (windowCount == 1)
 				{
-					TreeNodeSerializer.OrderPlugin(parentLock, "EMC ");
+					TreeNodeSerializer.WriteString(parentLock, "EMC ");
 					if (parentId)
-						TreeNodeSerializer.OrderPlugin(parentLock, "ET ");
-					TreeNodeSerializer.OrderPlugin(parentLock, "Q ");
+						TreeNodeSerializer.WriteString(parentLock, "ET ");
+					TreeNodeSerializer.WriteString(parentLock, "Q ");
 					for (int i = 0; i < graphicsState.Count - 1; i++)
-						TreeNodeSerializer.OrderPlugin(parentLock, "Q ");
+						TreeNodeSerializer.WriteString(parentLock, "Q ");
 				}
 				if (windowCount > 0)
 					windowCount--;
@@ -516,7 +516,7 @@ namespace Mivoza.Pdf.Pcl
 					// doubleOperands[0] holds the count of numeric operands, which start at index
 					// 1.
 					if (doubleOperands[0] > 0)
-						TreeNodeSerializer.ShowDatabase((Stream)parentLock, doubleOperands, 1, (int)doubleOperands[0]);
+						TreeNodeSerializer.WriteNumbers((Stream)parentLock, doubleOperands, 1, (int)doubleOperands[0]);
 					for (int i = 0; i < objectOperands.Count; i++)
 					{
 						objectOperands[i].Write(keywordsID, 0);
@@ -531,10 +531,10 @@ namespace Mivoza.Pdf.Pcl
 						parentLock.WriteByte((byte)' ');
 					}
 					if (doubleOperands[0] > 0)
-						TreeNodeSerializer.ShowDatabase((Stream)parentLock, doubleOperands, 1, (int)doubleOperands[0]);
+						TreeNodeSerializer.WriteNumbers((Stream)parentLock, doubleOperands, 1, (int)doubleOperands[0]);
 				}
 				string op_str = PdfContentStreamOperator.ExtractView(op);
-				TreeNodeSerializer.OrderPlugin(parentLock, op_str + " ");
+				TreeNodeSerializer.WriteString(parentLock, op_str + " ");
 			}
 		}
 
@@ -582,19 +582,19 @@ namespace Mivoza.Pdf.Pcl
 			//dash
 			PaneAttribute.SplitCommand(optionsSet, managerInstance.DashPattern, managerInstance.DashPhase);
 			//font and font size
-			TreeNodeSerializer.OrderPlugin(optionsSet, "BT ");
+			TreeNodeSerializer.WriteString(optionsSet, "BT ");
 			if (!string.IsNullOrEmpty(managerInstance.FontDictionaryID))
 			{
-				TreeNodeSerializer.OrderPlugin(optionsSet, managerInstance.FontDictionaryID + " ");
-				TreeNodeSerializer.ShowDatabase(optionsSet, new double[] { managerInstance.FontSize });
-				TreeNodeSerializer.OrderPlugin(optionsSet, " Tf ");
+				TreeNodeSerializer.WriteString(optionsSet, managerInstance.FontDictionaryID + " ");
+				TreeNodeSerializer.WriteNumbers(optionsSet, new double[] { managerInstance.FontSize });
+				TreeNodeSerializer.WriteString(optionsSet, " Tf ");
 			}
-			TreeNodeSerializer.CloneDialog(optionsSet, new long[] { (long)managerInstance.TextRenderingMode });
-			TreeNodeSerializer.OrderPlugin(optionsSet, " Tr ");
+			TreeNodeSerializer.WriteIntegers(optionsSet, new long[] { (long)managerInstance.TextRenderingMode });
+			TreeNodeSerializer.WriteString(optionsSet, " Tr ");
 			//text matrix
-			TreeNodeSerializer.ShowDatabase(optionsSet, new double[] { managerInstance.Tm.M11, managerInstance.Tm.M12, managerInstance.Tm.M21, managerInstance.Tm.M22, managerInstance.Tm.TX, managerInstance.Tm.TY });
-			TreeNodeSerializer.OrderPlugin(optionsSet, " Tm ");
-			TreeNodeSerializer.OrderPlugin(optionsSet, "ET ");
+			TreeNodeSerializer.WriteNumbers(optionsSet, new double[] { managerInstance.Tm.M11, managerInstance.Tm.M12, managerInstance.Tm.M21, managerInstance.Tm.M22, managerInstance.Tm.TX, managerInstance.Tm.TY });
+			TreeNodeSerializer.WriteString(optionsSet, " Tm ");
+			TreeNodeSerializer.WriteString(optionsSet, "ET ");
 		}
 	}
 }

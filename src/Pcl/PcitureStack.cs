@@ -63,7 +63,7 @@ namespace Mivoza.Pdf.Pcl
                 //
                 // Update Contents string.
                 //
-                var contentsText = VectorDictionary.DetachMenu(contents.BinaryValue);
+                var contentsText = VectorDictionary.FormatBytes(contents.BinaryValue);
                 // The text is written as it stands, with no string escaping, so its length in the
                 // output is fixed by the text itself.
                 this[PdfNames.Contents] = new QueueSite(contentsText);
@@ -122,9 +122,9 @@ namespace Mivoza.Pdf.Pcl
             // The object's offset is stored under its number before anything is written, so it is
             // the start of the object header.
             writer.ObjectOffsets[ObjectNumber] = writer.OutputStream.Position;
-            TreeNodeSerializer.CloneDialog(writer.OutputStream, new long[] { ObjectNumber });
-            TreeNodeSerializer.OrderPlugin(writer.OutputStream, XmlFileSite.SaveToolbox(36106));
-            TreeNodeSerializer.OrderPlugin(writer.OutputStream, XmlFileSite.SaveToolbox(36040));
+            TreeNodeSerializer.WriteIntegers(writer.OutputStream, new long[] { ObjectNumber });
+            TreeNodeSerializer.WriteString(writer.OutputStream, XmlFileSite.SaveToolbox(36106));
+            TreeNodeSerializer.WriteString(writer.OutputStream, XmlFileSite.SaveToolbox(36040));
 
             // Nested dictionary containers are written as references to their own objects instead
             // of inline.
@@ -133,13 +133,13 @@ namespace Mivoza.Pdf.Pcl
                 PdfCosDictionaryContainer dictionary = entry.Value as PdfCosDictionaryContainer;
                 if (dictionary != null)
                 {
-                    TreeNodeSerializer.OrderPlugin(writer.OutputStream, entry.Key.Value + XmlFileSite.SaveToolbox(13304));
-                    TreeNodeSerializer.CloneDialog(writer.OutputStream, new long[] { dictionary.ObjectNumber });
-                    TreeNodeSerializer.OrderPlugin(writer.OutputStream, XmlFileSite.SaveToolbox(36136));
+                    TreeNodeSerializer.WriteString(writer.OutputStream, entry.Key.Value + XmlFileSite.SaveToolbox(13304));
+                    TreeNodeSerializer.WriteIntegers(writer.OutputStream, new long[] { dictionary.ObjectNumber });
+                    TreeNodeSerializer.WriteString(writer.OutputStream, XmlFileSite.SaveToolbox(36136));
                 }
                 else
                 {
-                    TreeNodeSerializer.OrderPlugin(writer.OutputStream, entry.Key.Value + XmlFileSite.SaveToolbox(13304));
+                    TreeNodeSerializer.WriteString(writer.OutputStream, entry.Key.Value + XmlFileSite.SaveToolbox(13304));
                     if (entry.Key.Equals(PdfNames.ByteRange))
                     {
                         // The position is taken after the key has been written, so it points at
@@ -159,8 +159,8 @@ namespace Mivoza.Pdf.Pcl
                     }
                 }
             }
-            TreeNodeSerializer.OrderPlugin(writer.OutputStream, XmlFileSite.SaveToolbox(36089));
-            TreeNodeSerializer.OrderPlugin(writer.OutputStream, XmlFileSite.SaveToolbox(36119));
+            TreeNodeSerializer.WriteString(writer.OutputStream, XmlFileSite.SaveToolbox(36089));
+            TreeNodeSerializer.WriteString(writer.OutputStream, XmlFileSite.SaveToolbox(36119));
         }
         #endregion Internal
     }

@@ -114,7 +114,7 @@ namespace Mivoza.Pdf.Pcl
             {
                 if (token == DatabaseQueue.optionsSet || token == DatabaseQueue.managerInstance)
                 {
-                    this.AddNumber(VectorDictionary.OrderPlugin(this.workBuffer, 0, length));
+                    this.AddNumber(VectorDictionary.ParseNumber(this.workBuffer, 0, length));
                 }
                 else if (token == DatabaseQueue.windowCount)
                 {
@@ -640,7 +640,7 @@ namespace Mivoza.Pdf.Pcl
                 case DatabaseQueue.lineCollection:
                     byte[] data = new byte[length];
                     Array.Copy(this.workBuffer, data, length);
-                    PdfCosString text = new PdfCosString(VectorDictionary.SaveToolbox(data, 0, data.Length));
+                    PdfCosString text = new PdfCosString(VectorDictionary.DecodeString(data, 0, data.Length));
                     text.BinaryValue = data;
                     return text;
                 case DatabaseQueue.firstLine:

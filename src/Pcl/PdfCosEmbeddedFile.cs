@@ -92,7 +92,7 @@ namespace Mivoza.Pdf.Pcl
                     // A missing or empty date string reads as DateTime.MinValue.
                     if (!(text == ""))
                     {
-                        result = Pcl.VectorDictionary.ShowDatabase(text);
+                        result = Pcl.VectorDictionary.ParsePdfDate(text);
                     }
                 }
                 return result;
@@ -107,7 +107,7 @@ namespace Mivoza.Pdf.Pcl
                 }
                 // Unlike the information dictionary, MinValue is written as a date here instead of
                 // removing the entry.
-                pdfCosDictionary[Mivoza.Pdf.Core.PdfNames.CreationDate] = new PdfCosString(Mivoza.Pdf.Pcl.VectorDictionary.SplitQueue(value));
+                pdfCosDictionary[Mivoza.Pdf.Core.PdfNames.CreationDate] = new PdfCosString(Mivoza.Pdf.Pcl.VectorDictionary.FormatPdfDate(value));
             }
         }
 
@@ -122,7 +122,7 @@ namespace Mivoza.Pdf.Pcl
                     string text = pdfCosDictionary.GetStringOrDefault(Mivoza.Pdf.Pcl.XmlFileSite.SaveToolbox(180821), "");
                     if (!(text == ""))
                     {
-                        result = Mivoza.Pdf.Pcl.VectorDictionary.ShowDatabase(text);
+                        result = Mivoza.Pdf.Pcl.VectorDictionary.ParsePdfDate(text);
                     }
                 }
                 return result;
@@ -135,7 +135,7 @@ namespace Mivoza.Pdf.Pcl
                     pdfCosDictionary = new PdfCosDictionary();
                     stream[Mivoza.Pdf.Core.PdfNames.Params] = pdfCosDictionary;
                 }
-                pdfCosDictionary[Mivoza.Pdf.Core.PdfNames.ModDate] = new PdfCosString(Mivoza.Pdf.Pcl.VectorDictionary.SplitQueue(value));
+                pdfCosDictionary[Mivoza.Pdf.Core.PdfNames.ModDate] = new PdfCosString(Mivoza.Pdf.Pcl.VectorDictionary.FormatPdfDate(value));
             }
         }
     }

@@ -120,7 +120,7 @@ namespace Mivoza.Pdf.Pcl
                     sort = value;
 
                     if (sort != null)
-                        container[PdfNames.Sort] = sort.SaveToolbox;
+                        container[PdfNames.Sort] = sort.CosDictionary;
                     else
                         container[PdfNames.Sort] = null;
                 }

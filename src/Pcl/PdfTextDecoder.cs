@@ -159,7 +159,7 @@ namespace Mivoza.Pdf.Pcl
             }
             else if (serEncoding.Value == XmlFileSite.SaveToolbox(33638))
             {
-                _Encoding = createNew ? new SymbolCollection() : SymbolCollection.ChangePciture;
+                _Encoding = createNew ? new SymbolCollection() : SymbolCollection.Instance;
             }
             else if (serEncoding.Value == XmlFileSite.SaveToolbox(33669))
             {

@@ -41,7 +41,7 @@ namespace Mivoza.Pdf.Pcl
 
         internal override void Write(MenuItemConverter context, long objectNumber)
         {
-            TreeNodeSerializer.OrderPlugin(context.OutputStream, XmlFileSite.SaveToolbox(35885));
+            TreeNodeSerializer.WriteString(context.OutputStream, XmlFileSite.SaveToolbox(35885));
         }
 
         #endregion

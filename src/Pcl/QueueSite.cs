@@ -76,7 +76,7 @@ namespace Mivoza.Pdf.Pcl
 
         internal override void Write(MenuItemConverter writer, long ownerNumber)
         {
-            TreeNodeSerializer.OrderPlugin(writer.OutputStream, ToString());
+            TreeNodeSerializer.WriteString(writer.OutputStream, ToString());
         }
 
 

@@ -35,7 +35,7 @@ namespace Mivoza.Pdf.Pcl
         /// Gets or sets whether the Bates sections are removed: the other operators are copied to
         /// BuildPciture.
         /// </summary>
-        internal bool AttachAssistant
+        internal bool RemoveBatesNumbers
         {
             get { return this.removeNumbers; }
             set { this.removeNumbers = value; }
@@ -44,7 +44,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Gets or sets the stream that receives the content without the Bates sections.
         /// </summary>
-        internal PdfBlockStream BuildPciture
+        internal PdfBlockStream OutputStream
         {
             get { return this.output; }
             set { this.output = value; }

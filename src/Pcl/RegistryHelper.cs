@@ -32,7 +32,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Decodes the stream from its current position.
         /// </summary>
-        internal PdfBlockStream SaveToolbox(Stream input)
+        internal PdfBlockStream Decode(Stream input)
         {
             MemoryStream buffer = new MemoryStream();
             input.CopyTo(buffer);

@@ -89,7 +89,7 @@ namespace Mivoza.Pdf.Pcl
         /// Unlike FindDefinition, this matches both direct children of each ancestor with the
         /// resource designation and such children nested one level inside container nodes.
         /// </summary>
-        internal static XmlTreeNode FindResource(XmlTreeNode node, Deployment referenceAttribute)
+        internal static XmlTreeNode FindClipPath(XmlTreeNode node, Deployment referenceAttribute)
         {
             XmlTreeNode result = null;
 

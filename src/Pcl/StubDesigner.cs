@@ -25,7 +25,7 @@ namespace Mivoza.Pdf.Pcl
 			instanceDictionary[PdfNames.Subtype] = PdfNames.Flash;
 			// Parameters are set through the property so that the Params entry is written to the
 			// dictionary.
-			ConnectAddin = new RichMediaParamsResource();
+			Parameters = new RichMediaParamsResource();
 		}
 
 		internal StubDesigner(PdfCosDictionary instanceDictionary)
@@ -43,13 +43,13 @@ namespace Mivoza.Pdf.Pcl
 			}
 		}
 
-		internal PdfCosDictionary OrderPlugin
+		internal PdfCosDictionary InstanceDictionary
 		{
 			get { return instanceDictionary; }
 			set { instanceDictionary = value; }
 		}
 
-		internal RichMediaParamsResource ConnectAddin
+		internal RichMediaParamsResource Parameters
 		{
 			get
 			{
@@ -70,7 +70,7 @@ namespace Mivoza.Pdf.Pcl
 			}
 		}
 
-		internal PdfCosFileSpecification SplitQueue
+		internal PdfCosFileSpecification Asset
 		{
 			get 
 			{ 

@@ -31,7 +31,7 @@ namespace Mivoza.Pdf.Pcl
       {
       }
 
-      public string SplitSelection
+      public string FullName
       {
          get { return this.lastKnownAction; }
          internal set { this.lastKnownAction = value; }
@@ -49,31 +49,31 @@ namespace Mivoza.Pdf.Pcl
          set { this.timeThread = value; }
       }
 
-      internal long AttachPath
+      internal long SetFieldFlags
       {
          get { return this.diskFlag; }
          set { this.diskFlag = value; }
       }
 
-      internal long ChangePciture
+      internal long ClearFieldFlags
       {
          get { return this.hasSize; }
          set { this.hasSize = value; }
       }
 
-      internal long UncheckDatabase
+      internal long AnnotationFlags
       {
          get { return this.documentTime; }
          set { this.documentTime = value; }
       }
 
-      internal long CloneCondition
+      internal long ActionValue
       {
          get { return this.updateMessage; }
          set { this.updateMessage = value; }
       }
 
-      internal long CloseResource
+      internal long PageValue
       {
          get { return this.transformState; }
          set { this.transformState = value; }

@@ -13,7 +13,7 @@ namespace Mivoza.Pdf.Pcl
             directories = new List<MethodSite>();
         }
         
-        internal List<MethodSite> SaveToolbox
+        internal List<MethodSite> Directories
         {
             get
             {
@@ -21,11 +21,11 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        internal void DetachMenu(Stream input)
+        internal void Read(Stream input)
         {
-            DetachMenu(input, 0, true);
+            Read(input, 0, true);
         }
-        internal void DetachMenu(Stream input, long baseOffset, bool readData)
+        internal void Read(Stream input, long baseOffset, bool readData)
         {
             Package package = null;
             int key = input.ReadByte();

@@ -9,7 +9,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// Shared instance.
 		/// </summary>
-		internal static readonly SymbolCollection ChangePciture = new SymbolCollection();
+		internal static readonly SymbolCollection Instance = new SymbolCollection();
 
 		/// <summary>
 		/// Characters of codes 160 to 255; \u0000 marks an unused code.

@@ -50,7 +50,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        internal PdfCosArray SaveToolbox
+        internal PdfCosArray CosArray
         {
             get
             {
@@ -103,7 +103,7 @@ namespace Mivoza.Pdf.Pcl
         /// Returns the group whose dictionary is the given object at the same index, or null when
         /// the object is absent.
         /// </summary>
-        internal PdfOptionalContentGroup DetachMenu(PdfCosObject groupObject)
+        internal PdfOptionalContentGroup FindGroup(PdfCosObject groupObject)
         {
             PdfOptionalContentGroup result = null;
             int index = this.groupsArray.IndexOf(groupObject);

@@ -12,7 +12,7 @@ namespace Mivoza.Pdf.Pcl
         /// <param name="rows">The number of mapping rows.</param>
         /// <param name="columns">The number of mapping columns.</param>
         /// <returns>The mapping matrix.</returns>
-        internal int[] SplitSelection(int rows, int columns)
+        internal int[] BuildMappingMatrix(int rows, int columns)
         {
             return this.Place(rows, columns);
         }

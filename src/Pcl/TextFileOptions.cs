@@ -22,7 +22,7 @@ namespace Mivoza.Pdf.Pcl
 			this.optionsSet = MakeArray(size);
 		}
 
-		internal int DetachMenu()
+		internal int GetSize()
 		{
 			return managerInstance;
 		}
@@ -32,7 +32,7 @@ namespace Mivoza.Pdf.Pcl
 		/// </param>
 		/// <returns> true iff bit is set
 		/// </returns>
-		internal bool OrderPlugin(int index)
+		internal bool GetBit(int index)
 		{
 			// index >> 5 picks the word and the low five bits pick the bit, least significant
 			// first: index 37 is bit 5 of word 1. Indices past the size but inside the last word
@@ -43,7 +43,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary> <p>Sets the bit at the specified index.</p></summary>
 		/// <param name="index">index to set
 		/// </param>
-		internal void ConnectAddin(int index)
+		internal void SetBit(int index)
 		{
 			this.optionsSet[index >> 5] |= 1 << (index & 0x1F);
 		}
@@ -51,7 +51,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary> <p>Flips the bit at the specified index.</p></summary>
 		/// <param name="index">index to set
 		/// </param>
-		internal void SplitQueue(int index)
+		internal void FlipBit(int index)
 		{
 			this.optionsSet[index >> 5] ^= 1 << (index & 0x1F);
 		}
@@ -62,7 +62,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <param name="newBits">the new value of the next 32 bits. Note again that the least-significant
 		/// bit corresponds to bit index, the next-least-significant to index+1, and so on.
 		/// </param>
-		internal void ShowDatabase(int index, int newBits)
+		internal void SetWord(int index, int newBits)
 		{
 			// Replaces the whole word containing index and ignores its low five bits. Only a
 			// multiple of 32 lines newBits up with index.
@@ -70,7 +70,7 @@ namespace Mivoza.Pdf.Pcl
 		}
 		
 		/// <summary> Clears all bits (sets to false).</summary>
-		internal void CloneDialog()
+		internal void Clear()
 		{
 			for (int i = 0, length = optionsSet.Length; i < length; i++)
 			{
@@ -88,7 +88,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <returns> true iff all bits are set or not set in range, according to value argument
 		/// </returns>
 		/// <throws>  IllegalArgumentException if end is less than start or the range is not contained in the array </throws>
-		internal bool SelectClient(int start, int end, bool value)
+		internal bool IsRangeEqual(int start, int end, bool value)
 		{
 			if (end < start)
 			{
@@ -134,7 +134,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <returns> underlying array of ints. The first element holds the first 32 bits, and the least
 		/// significant bit is bit 0.
 		/// </returns>
-		internal int[] SplitSelection()
+		internal int[] GetArray()
 		{
 			return optionsSet;
 		}
@@ -147,7 +147,7 @@ namespace Mivoza.Pdf.Pcl
 			int size = this.managerInstance;
 			for (int i = 0; i < size; i++)
 			{
-				if (OrderPlugin(size - i - 1))
+				if (GetBit(size - i - 1))
 				{
 					newBits[i >> 5] |= 1 << (i & 0x1F);
 				}
@@ -180,7 +180,7 @@ namespace Mivoza.Pdf.Pcl
 				{
 					result.Append(' ');
 				}
-				result.Append(OrderPlugin(i)?'X':'.');
+				result.Append(GetBit(i)?'X':'.');
 			}
 			return result.ToString();
 		}

@@ -54,7 +54,7 @@ namespace Mivoza.Pdf.Pcl
 			set { m_dictionary[PdfNames.N] = new PdfCosString(value); }
 		}
 
-		public string ConnectAddin
+		public string ContentType
 		{
 			get { return m_dictionary.GetStringOrDefault("/CT", ""); }
 			set { m_dictionary[PdfNames.CT] = new PdfCosString(value); }

@@ -16,7 +16,7 @@ namespace Mivoza.Pdf.Pcl
         /// <param name="encrypt">True to encrypt, false to decrypt.</param>
         /// <param name="iv">The 16-byte initialization vector.</param>
         /// <param name="key">The 16, 24 or 32-byte key.</param>
-        internal void CloneDialog(bool encrypt, byte[] iv, byte[] key)
+        internal void Initialize(bool encrypt, byte[] iv, byte[] key)
         {
             Aes aes = Aes.Create();
             aes.Mode = CipherMode.CBC;

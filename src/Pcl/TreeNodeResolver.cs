@@ -37,7 +37,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         internal void Save(Stream stream)
         {
-            TreeNodeSerializer.OrderPlugin(stream, "LTR ");
+            TreeNodeSerializer.WriteString(stream, "LTR ");
             XmlWriterSettings settings = new XmlWriterSettings();
             settings.Encoding = System.Text.Encoding.UTF8;
             XmlWriter xmlw = XmlWriter.Create(stream, settings);

@@ -10,7 +10,7 @@ namespace Mivoza.Pdf.Pcl
         /// Writes the PDF header line "%PDF-" followed by three version characters and a newline;
         /// version must hold at least three characters or indexing throws.
         /// </summary>
-        internal static void UpdateResource(System.IO.Stream stream, string version)
+        internal static void WriteHeader(System.IO.Stream stream, string version)
         {
             byte[] array = new byte[] { 0x25, 0x50, 0x44, 0x46, 0x2D, 0x00, 0x00, 0x00, 0x0A };
             // Each version character is narrowed to one byte, so only characters below 256 survive
@@ -38,7 +38,7 @@ namespace Mivoza.Pdf.Pcl
         /// Writes two marked-content blocks into the stream, each clipped to a 100 by 14.5 box near
         /// the top and bottom of the rectangle, then Flate-compresses the stream.
         /// </summary>
-        internal static void SaveToolbox(PdfCosStream cosStream, PdfStandardRectangle rectangle)
+        internal static void WriteBatesNumbers(PdfCosStream cosStream, PdfStandardRectangle rectangle)
         {
             string s = "LTR \n0.501960784313726 0.501960784313726 0.501960784313726 rg\n";
             System.Collections.Generic.Dictionary<char, string> digitDict = new System.Collections.Generic.Dictionary<char, string>();
@@ -69,39 +69,39 @@ namespace Mivoza.Pdf.Pcl
             digitWidthDict['9'] = 13.593752;
             digitWidthDict['.'] = 3.812504;
 
-            TreeNodeSerializer.OrderPlugin(cosStream.InternalStream, "/Artifact <</Type /Pagination\n/Subtype /BatesN\n/Contents ");
-            TreeNodeSerializer.OrderPlugin(cosStream.InternalStream, "<<\n/Length 2 0 R\n>>\nstream\n");
+            TreeNodeSerializer.WriteString(cosStream.InternalStream, "/Artifact <</Type /Pagination\n/Subtype /BatesN\n/Contents ");
+            TreeNodeSerializer.WriteString(cosStream.InternalStream, "<<\n/Length 2 0 R\n>>\nstream\n");
 
             // Top box: origin is 2 units right of the left edge and 25 units below the upper edge.
-            TreeNodeSerializer.OrderPlugin(cosStream.InternalStream, string.Format(System.Globalization.CultureInfo.InvariantCulture,
+            TreeNodeSerializer.WriteString(cosStream.InternalStream, string.Format(System.Globalization.CultureInfo.InvariantCulture,
                 "q\n{0} {1} 100 14.5 re W n\nBT\n", rectangle.LLX + 2, rectangle.URY - 25));
-            TreeNodeSerializer.OrderPlugin(cosStream.InternalStream, s);
-            TreeNodeSerializer.OrderPlugin(cosStream.InternalStream, "1 0 0 1 3 3 Tm\n");
+            TreeNodeSerializer.WriteString(cosStream.InternalStream, s);
+            TreeNodeSerializer.WriteString(cosStream.InternalStream, "1 0 0 1 3 3 Tm\n");
             for (int n = 0; n < "221270925".Length; ++n)
             {
                 string str = digitDict["221270925"[n]];
-                TreeNodeSerializer.OrderPlugin(cosStream.InternalStream, str);
+                TreeNodeSerializer.WriteString(cosStream.InternalStream, str);
                 // For '0' this writes "15.5625 Tc"; the format drops trailing zeros and keeps at
                 // most five decimals.
-                TreeNodeSerializer.OrderPlugin(cosStream.InternalStream, string.Format(System.Globalization.CultureInfo.InvariantCulture,
+                TreeNodeSerializer.WriteString(cosStream.InternalStream, string.Format(System.Globalization.CultureInfo.InvariantCulture,
                     "{0:0.#####} Tc\n(\x1234\x1234) Tj", digitWidthDict["221270925"[n]] + 1.5));
             }
-            TreeNodeSerializer.OrderPlugin(cosStream.InternalStream, "ET\nQ\n");
+            TreeNodeSerializer.WriteString(cosStream.InternalStream, "ET\nQ\n");
 
             // Bottom box: origin is 2 units right of the left edge and 5 units above the lower
             // edge.
-            TreeNodeSerializer.OrderPlugin(cosStream.InternalStream, string.Format(System.Globalization.CultureInfo.InvariantCulture,
+            TreeNodeSerializer.WriteString(cosStream.InternalStream, string.Format(System.Globalization.CultureInfo.InvariantCulture,
                 "q\n{0} {1} 100 14.5 re W n\nBT\n", rectangle.LLX + 2, rectangle.LLY + 5));
-            TreeNodeSerializer.OrderPlugin(cosStream.InternalStream, s);
-            TreeNodeSerializer.OrderPlugin(cosStream.InternalStream, "1 0 0 1 3 3 Tm\n");
+            TreeNodeSerializer.WriteString(cosStream.InternalStream, s);
+            TreeNodeSerializer.WriteString(cosStream.InternalStream, "1 0 0 1 3 3 Tm\n");
             for (int i2 = 0; i2 < "221270925".Length; ++i2)
             {
                 string str = digitDict["221270925"[i2]];
-                TreeNodeSerializer.OrderPlugin(cosStream.InternalStream, str);
-                TreeNodeSerializer.OrderPlugin(cosStream.InternalStream, string.Format(System.Globalization.CultureInfo.InvariantCulture,
+                TreeNodeSerializer.WriteString(cosStream.InternalStream, str);
+                TreeNodeSerializer.WriteString(cosStream.InternalStream, string.Format(System.Globalization.CultureInfo.InvariantCulture,
                     "{0:0.#####} Tc\n(\x1234\x1234) Tj", digitWidthDict["221270925"[i2]] + 1.5));
             }
-            TreeNodeSerializer.OrderPlugin(cosStream.InternalStream, "ET\nQ\n");
+            TreeNodeSerializer.WriteString(cosStream.InternalStream, "ET\nQ\n");
 
             // Rewinds so the compression step reads the content from its start.
             cosStream.InternalStream.Position = 0;
@@ -116,19 +116,19 @@ namespace Mivoza.Pdf.Pcl
         /// Writes count colour components from values starting at offset, then the colour operator
         /// for that count: G, RG or K to stroke, g, rg or k to fill; other counts add no operator.
         /// </summary>
-        internal static void DetachMenu(this System.IO.Stream stream, double[] values, int offset, int count, bool useDecimals)
+        internal static void WriteColor(this System.IO.Stream stream, double[] values, int offset, int count, bool useDecimals)
         {
-            ShowDatabase(stream, values, offset, count);
+            WriteNumbers(stream, values, offset, count);
             switch (count)
             {
                 case 1:
-                    OrderPlugin(stream, useDecimals ? "G\n" : "g\n");
+                    WriteString(stream, useDecimals ? "G\n" : "g\n");
                     break;
                 case 4:
-                    OrderPlugin(stream, useDecimals ? "K\n" : "k\n");
+                    WriteString(stream, useDecimals ? "K\n" : "k\n");
                     break;
                 case 3:
-                    OrderPlugin(stream, useDecimals ? "RG\n" : "rg\n");
+                    WriteString(stream, useDecimals ? "RG\n" : "rg\n");
                     break;
             }
         }
@@ -136,7 +136,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Writes one byte per character; characters above 255 are truncated to their low byte.
         /// </summary>
-        internal static void OrderPlugin(this System.IO.Stream stream, string text)
+        internal static void WriteString(this System.IO.Stream stream, string text)
         {
             for (int i = 0; i < text.Length; ++i)
             {
@@ -144,7 +144,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
   
-        internal static void ConnectAddin(System.IO.Stream stream, params char[] chars)
+        internal static void WriteChars(System.IO.Stream stream, params char[] chars)
         {
             for (int i = 0; i < chars.Length; ++i)
             {
@@ -156,7 +156,7 @@ namespace Mivoza.Pdf.Pcl
         /// Suited to single-digit values only: the minus sign is written, followed by the digit of
         /// the absolute value, so -3 produces '-' followed by '3'.
         /// </summary>
-        internal static void SplitQueue(System.IO.Stream stream, params sbyte[] values)
+        internal static void WriteDigits(System.IO.Stream stream, params sbyte[] values)
         {
             for (int i = 0; i < values.Length; ++i)
             {
@@ -169,16 +169,16 @@ namespace Mivoza.Pdf.Pcl
             }
         }
      
-        internal static void ShowDatabase(this System.IO.Stream stream, params double[] values)
+        internal static void WriteNumbers(this System.IO.Stream stream, params double[] values)
         {
-            ShowDatabase(stream, values, 0, values.Length);
+            WriteNumbers(stream, values, 0, values.Length);
         }
    
         /// <summary>
         /// Writes each value in fixed-point form with up to seven fractional digits, trailing zeros
         /// dropped, each followed by a space.
         /// </summary>
-        internal static void ShowDatabase(System.IO.Stream stream, double[] values, int offset, int count)
+        internal static void WriteNumbers(System.IO.Stream stream, double[] values, int offset, int count)
         {
             byte[] buffer = new byte[128];
             for (int i = 0; i < count; ++i)
@@ -259,7 +259,7 @@ namespace Mivoza.Pdf.Pcl
         /// Writes each integer in decimal, followed by a space, building its digits from right to
         /// left in the buffer.
         /// </summary>
-        internal static void CloneDialog(System.IO.Stream stream, params long[] values)
+        internal static void WriteIntegers(System.IO.Stream stream, params long[] values)
         {
             byte[] buffer = new byte[128];
             for (int i = 0; i < values.Length; ++i)

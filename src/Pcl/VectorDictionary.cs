@@ -14,7 +14,7 @@ namespace Mivoza.Pdf.Pcl
 		/// Returns null for null input; otherwise either a UTF-16 big-endian string with a byte
 		/// order mark or the bytes from PageService.ChangePciture.
 		/// </summary>
-		internal static byte[] UpdateResource(string text)
+		internal static byte[] EncodeString(string text)
 		{
 			byte[] bytes = null;
 
@@ -44,7 +44,7 @@ namespace Mivoza.Pdf.Pcl
 		/// Returns an empty string for null data or a non-positive count; anything without a
 		/// recognised byte order mark goes to PageService.ChangePciture.
 		/// </summary>
-		internal static string SaveToolbox(byte[] data, int offset, int count)
+		internal static string DecodeString(byte[] data, int offset, int count)
 		{
 			if (data != null && count > 0)
 			{
@@ -80,7 +80,7 @@ namespace Mivoza.Pdf.Pcl
 		/// Writes every byte through a format string between fixed opening and closing text; null
 		/// data gives only the opening and closing text.
 		/// </summary>
-		internal static string DetachMenu(byte[] data)
+		internal static string FormatBytes(byte[] data)
 		{
 			StringBuilder builder = new StringBuilder();
 			builder.Append(XmlFileSite.SaveToolbox(35826));
@@ -99,7 +99,7 @@ namespace Mivoza.Pdf.Pcl
 		/// Scans from the last byte backwards so each digit's place value is known from the digits
 		/// already seen to its right.
 		/// </summary>
-		internal static double OrderPlugin(byte[] data, int offset, int count)
+		internal static double ParseNumber(byte[] data, int offset, int count)
 		{
 			double value = 0;
 			double scale = 1;
@@ -144,7 +144,7 @@ namespace Mivoza.Pdf.Pcl
 			return value;
 		}
 
-		internal static string ConnectAddin(DateTime date)
+		internal static string FormatDate(DateTime date)
 		{
 			// DateTime.MinValue is treated as "no date" and replaced by the current time.
 			if (date == DateTime.MinValue)
@@ -164,7 +164,7 @@ namespace Mivoza.Pdf.Pcl
 			return result;
 		}
 
-		internal static string SplitQueue(DateTime date)
+		internal static string FormatPdfDate(DateTime date)
 		{
 			if (date == DateTime.MinValue)
 			{
@@ -186,7 +186,7 @@ namespace Mivoza.Pdf.Pcl
 		/// Returns DateTime.MinValue for null, empty or unparseable text; a parsed value is
 		/// converted to local time.
 		/// </summary>
-		internal static DateTime ShowDatabase(string text)
+		internal static DateTime ParsePdfDate(string text)
 		{
 			DateTime result = DateTime.MinValue;
 

@@ -23,37 +23,37 @@ namespace Mivoza.Pdf.Pcl
 			this.height = height;
 		}
 		
-		internal int OrderPlugin()
+		internal int GetHeight()
 		{
 			return height;
 		}
 		
-		internal int ConnectAddin()
+		internal int GetWidth()
 		{
 			return width;
 		}
 		
-		internal sbyte SplitQueue(int x, int y)
+		internal sbyte GetValue(int x, int y)
 		{
 			return bytes[y][x];
 		}
 		
-		internal sbyte[][] ShowDatabase()
+		internal sbyte[][] GetArray()
 		{
 			return bytes;
 		}
 		
-		internal void CloneDialog(int x, int y, sbyte value)
+		internal void SetValue(int x, int y, sbyte value)
 		{
 			bytes[y][x] = value;
 		}
 		
-		internal void CloneDialog(int x, int y, int value)
+		internal void SetValue(int x, int y, int value)
 		{
 			bytes[y][x] = (sbyte) value;
 		}
 		
-		internal void SelectClient(sbyte value)
+		internal void Fill(sbyte value)
 		{
 			for (int y = 0; y < height; ++y)
 			{

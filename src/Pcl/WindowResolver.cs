@@ -18,12 +18,12 @@ namespace Mivoza.Pdf.Pcl
 			this.yValue = yValue;
 		}
 
-		internal EmulatorStream DetachMenu()
+		internal EmulatorStream GetX()
 		{
 			return xValue;
 		}
 
-		internal EmulatorStream OrderPlugin()
+		internal EmulatorStream GetY()
 		{
 			return yValue;
 		}

@@ -21,7 +21,7 @@ namespace Mivoza.Pdf.Pcl
             // The setter also writes the new rendition's dictionary into R.
             ListResource = new MethodSerializer();
             // OP starts as 0.
-            AttachPath = 0;
+            Operation = 0;
             // Next is cleared so a new action has no chained action.
             CosDictionary[PdfNames.Next] = null;
         }
@@ -66,7 +66,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        internal int AttachPath
+        internal int Operation
         {
             get
             {

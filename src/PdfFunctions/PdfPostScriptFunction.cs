@@ -175,7 +175,7 @@ namespace Mivoza.Pdf.PdfFunctions
                     case DatabaseQueue.optionsSet:
                     case DatabaseQueue.managerInstance:
 
-                        value = VectorDictionary.OrderPlugin(buffer, 0, bytesRead);
+                        value = VectorDictionary.ParseNumber(buffer, 0, bytesRead);
 
                         operand = new PdfPostScriptFunction.OperandQueue(PdfPostScriptFunction.OperationType.Number, value);
 

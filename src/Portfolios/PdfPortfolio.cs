@@ -131,7 +131,7 @@ namespace Mivoza.Pdf.Portfolios
                     item.EmbeddedFileName.Value = "<" + item.Folder.FolderID.ToString() + ">" + item.FileName;
             }
 
-            items.ConnectAddin();
+            items.SortByName();
 
             PdfCosDictionary collection = persistence.Container;
             collection[PdfNames.D] = persistence.InitialFile != null ? new PdfCosString(persistence.InitialFile.EmbeddedFileName.Value) : null;

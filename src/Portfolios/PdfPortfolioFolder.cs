@@ -124,13 +124,13 @@ namespace Mivoza.Pdf.Portfolios
                 // An absent date yields DateTime.MinValue instead of a parse attempt on an empty
                 // string.
                 if (val != "")
-                    defaultDate = VectorDictionary.ShowDatabase(val);                    
+                    defaultDate = VectorDictionary.ParsePdfDate(val);                    
 
                 return defaultDate;
             }
             set
             {
-                container[PdfNames.CreationDate] = new PdfCosString(VectorDictionary.SplitQueue(value));               
+                container[PdfNames.CreationDate] = new PdfCosString(VectorDictionary.FormatPdfDate(value));               
             }
         }
 
@@ -141,13 +141,13 @@ namespace Mivoza.Pdf.Portfolios
                 DateTime defaultDate = DateTime.MinValue;
                 string val = container.GetKeyValueAsString(PdfNames.ModDate, "");
                 if (val != "")
-                    defaultDate = VectorDictionary.ShowDatabase(val);                    
+                    defaultDate = VectorDictionary.ParsePdfDate(val);                    
 
                 return defaultDate;
             }
             set
             {
-                container[PdfNames.ModDate] = new PdfCosString(VectorDictionary.SplitQueue(value));
+                container[PdfNames.ModDate] = new PdfCosString(VectorDictionary.FormatPdfDate(value));
             }
         }
 
@@ -188,7 +188,7 @@ namespace Mivoza.Pdf.Portfolios
                     attributes = value;
 
                     if (attributes != null)
-                        container[PdfNames.CI] = attributes.SaveToolbox;
+                        container[PdfNames.CI] = attributes.CosDictionary;
                     else
                         container[PdfNames.CI] = null;
                 }              

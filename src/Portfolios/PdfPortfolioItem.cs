@@ -236,7 +236,7 @@ namespace Mivoza.Pdf.Portfolios
                     // Assumes an attachment is present; the CI entry is written into the
                     // attachment's dictionary.
                     if (attributes != null)
-                        attachment.CosDictionary[PdfNames.CI] = attributes.SaveToolbox;
+                        attachment.CosDictionary[PdfNames.CI] = attributes.CosDictionary;
                     else
                         attachment.CosDictionary[PdfNames.CI] = null;
                 }

@@ -37,7 +37,7 @@ namespace Mivoza.Pdf.Portfolios
 		/// <summary>
 		/// Gets the collection item attributes dictionary.
 		/// </summary>
-		internal PdfCosDictionary SaveToolbox
+		internal PdfCosDictionary CosDictionary
 		{
 			get { return this.attributes; }
 		}

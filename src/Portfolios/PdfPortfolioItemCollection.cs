@@ -56,7 +56,7 @@ namespace Mivoza.Pdf.Portfolios
 		/// <summary>
 		/// Gets the collection items array.
 		/// </summary>
-		internal PdfCosArray SaveToolbox
+		internal PdfCosArray NamesArray
 		{
 			get { return this.itemsArray; }
 		}
@@ -161,15 +161,15 @@ namespace Mivoza.Pdf.Portfolios
 			base.ClearItems();
 		}
 
-		internal void ConnectAddin()
+		internal void SortByName()
 		{
 			int i;
 			for (i = 0; i < this.Count; i++)
 			{
 				// Every name is rewritten as a PDF text string (UpdateResource, then SaveToolbox)
 				// before sorting.
-				byte[] name = VectorDictionary.UpdateResource(this[i].EmbeddedFileName.Value);
-				this[i].EmbeddedFileName.Value = VectorDictionary.SaveToolbox(name, 0, name.Length);
+				byte[] name = VectorDictionary.EncodeString(this[i].EmbeddedFileName.Value);
+				this[i].EmbeddedFileName.Value = VectorDictionary.DecodeString(name, 0, name.Length);
 			}
 
 			bool sorted = false;

@@ -32,7 +32,7 @@ namespace Mivoza.Pdf.Portfolios
 		/// <summary>
 		/// Gets the collection sort dictionary.
 		/// </summary>
-		internal PdfCosDictionary SaveToolbox
+		internal PdfCosDictionary CosDictionary
 		{
 			get { return this.sortDictionary; }
 		}

@@ -34,7 +34,7 @@ namespace Mivoza.Pdf.Spatial
         /// <summary>
         /// Gets Cos dictioanry associated with coordinate system.
         /// </summary>
-        internal PdfCosDictionary UpdateResource
+        internal PdfCosDictionary CosDictionary
         {
             get
             {
@@ -92,7 +92,7 @@ namespace Mivoza.Pdf.Spatial
         /// Returns null for a missing or unrecognized Type. The returned object wraps the given
         /// dictionary without copying it.
         /// </summary>
-        internal static PdfCoordinateSystem SaveToolbox(PdfCosDictionary cosDictionary)
+        internal static PdfCoordinateSystem CreateFromDictionary(PdfCosDictionary cosDictionary)
         {
             PdfCoordinateSystem _cs = null;
 

@@ -28,11 +28,11 @@ namespace Mivoza.Pdf.Spatial
             // null.
             PdfCosDictionary coordinateSystemDictionary = measureDictionary[PdfNames.GCS] as PdfCosDictionary;
             if (coordinateSystemDictionary != null)
-                coordinateSystem = PdfCoordinateSystem.SaveToolbox(coordinateSystemDictionary);
+                coordinateSystem = PdfCoordinateSystem.CreateFromDictionary(coordinateSystemDictionary);
 
             coordinateSystemDictionary = measureDictionary[PdfNames.DCS] as PdfCosDictionary;
             if (coordinateSystemDictionary != null)
-                displayCoordinateSystem = PdfCoordinateSystem.SaveToolbox(coordinateSystemDictionary);
+                displayCoordinateSystem = PdfCoordinateSystem.CreateFromDictionary(coordinateSystemDictionary);
         }
         
         /// <summary>
@@ -92,7 +92,7 @@ namespace Mivoza.Pdf.Spatial
                     throw new ArgumentNullException("CoordinateSystem");
 
                 coordinateSystem = value;
-                cosMeasure[PdfNames.GCS] = coordinateSystem.UpdateResource;
+                cosMeasure[PdfNames.GCS] = coordinateSystem.CosDictionary;
             }
         }
 
@@ -106,7 +106,7 @@ namespace Mivoza.Pdf.Spatial
             {
                 displayCoordinateSystem = value;
                 if (displayCoordinateSystem != null)
-                    cosMeasure[PdfNames.DCS] = displayCoordinateSystem.UpdateResource;
+                    cosMeasure[PdfNames.DCS] = displayCoordinateSystem.CosDictionary;
                 else
                     cosMeasure[PdfNames.DCS] = null;
             }

@@ -14,13 +14,13 @@ namespace Mivoza.Pdf.Spatial
 
         public PdfMeasure() { cosMeasure = new PdfCosDictionaryContainer(); cosMeasure[PdfNames.Type] = PdfNames.Measure; }
 
-        internal PdfCosDictionary SelectClient { get { return cosMeasure; } set { cosMeasure = value; } }
+        internal PdfCosDictionary CosDictionary { get { return cosMeasure; } set { cosMeasure = value; } }
 
         /// <summary>
         /// Returns a geospatial measure for the Subtype GEO and a rectilinear one for RL, the
         /// default when Subtype is missing; null for any other subtype, which callers must handle.
         /// </summary>
-        internal static PdfMeasure SplitSelection(PdfCosDictionary measureDictionary)
+        internal static PdfMeasure CreateFromDictionary(PdfCosDictionary measureDictionary)
         {
             PdfMeasure measure = null;
 

@@ -16,7 +16,7 @@ namespace Mivoza.Pdf.Spatial
 
         internal PdfNumberFormat(PdfCosDictionary numberFormatDictionary) { cosDictionary = numberFormatDictionary; }
 
-        internal PdfCosDictionary SaveToolbox { get { return cosDictionary; } }
+        internal PdfCosDictionary CosDictionary { get { return cosDictionary; } }
 
         public string MeasureUnit
         {

@@ -32,7 +32,7 @@ namespace Mivoza.Pdf.Spatial
             }
         }
 
-        internal PdfCosArray SaveToolbox { get { return cosArray; } }
+        internal PdfCosArray CosArray { get { return cosArray; } }
 
         protected override void InsertItem(int index, PdfNumberFormat numberFormat)
         {
@@ -40,8 +40,8 @@ namespace Mivoza.Pdf.Spatial
 
             // A dictionary already in the array is not inserted again, so adding the same format
             // twice leaves one array entry.
-            if (cosArray.IndexOf(numberFormat.SaveToolbox) == -1)
-                cosArray.Insert(index, numberFormat.SaveToolbox);
+            if (cosArray.IndexOf(numberFormat.CosDictionary) == -1)
+                cosArray.Insert(index, numberFormat.CosDictionary);
         }
 
         /// <summary>
@@ -51,12 +51,12 @@ namespace Mivoza.Pdf.Spatial
         {
             PdfNumberFormat oldNumberFormat = base[index];
             base.SetItem(index, viewport);
-            int arrayIndex = cosArray.IndexOf(oldNumberFormat.SaveToolbox);
+            int arrayIndex = cosArray.IndexOf(oldNumberFormat.CosDictionary);
             if (arrayIndex != -1)
             {
-                cosArray.Remove(oldNumberFormat.SaveToolbox);
-                if (cosArray.IndexOf(viewport.SaveToolbox) == -1)
-                    cosArray.Insert(arrayIndex, viewport.SaveToolbox);
+                cosArray.Remove(oldNumberFormat.CosDictionary);
+                if (cosArray.IndexOf(viewport.CosDictionary) == -1)
+                    cosArray.Insert(arrayIndex, viewport.CosDictionary);
             }
         }
 
@@ -65,7 +65,7 @@ namespace Mivoza.Pdf.Spatial
             PdfNumberFormat numberFormat = base[index];
             base.RemoveItem(index);
             // Removed by identity, not by index, because the two lists can differ in positions.
-            cosArray.Remove(numberFormat.SaveToolbox);
+            cosArray.Remove(numberFormat.CosDictionary);
         }
 
         protected override void ClearItems()

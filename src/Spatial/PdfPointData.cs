@@ -20,7 +20,7 @@ namespace Mivoza.Pdf.Spatial
 
         internal PdfPointData(PdfCosDictionary pointDataDictionary) { cosDictionary = pointDataDictionary; }
 
-        internal PdfCosDictionary SaveToolbox { get { return cosDictionary; } }
+        internal PdfCosDictionary CosDictionary { get { return cosDictionary; } }
 
         /// <summary>
         /// Names gives the meaning of each column in XPTS; an unknown name leaves that slot at the

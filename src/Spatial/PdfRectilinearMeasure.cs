@@ -92,7 +92,7 @@ namespace Mivoza.Pdf.Spatial
 				m_X = value;
 				// The field and the dictionary entry are set together so the getter and the
 				// written output stay in step.
-				cosMeasure[PdfNames.X] = m_X.SaveToolbox;
+				cosMeasure[PdfNames.X] = m_X.CosArray;
 			}
 		}
 
@@ -110,7 +110,7 @@ namespace Mivoza.Pdf.Spatial
 				m_Y = value;
 				if ((object)m_Y != null)
 				{
-					cosMeasure[PdfNames.Y] = m_Y.SaveToolbox;
+					cosMeasure[PdfNames.Y] = m_Y.CosArray;
 				}
 				else
 				{
@@ -138,7 +138,7 @@ namespace Mivoza.Pdf.Spatial
 				}
 
 				m_Distance = value;
-				cosMeasure[PdfNames.D] = m_Distance.SaveToolbox;
+				cosMeasure[PdfNames.D] = m_Distance.CosArray;
 			}
 		}
 
@@ -159,7 +159,7 @@ namespace Mivoza.Pdf.Spatial
 				}
 
 				m_Area = value;
-				cosMeasure[PdfNames.A] = m_Area.SaveToolbox;
+				cosMeasure[PdfNames.A] = m_Area.CosArray;
 			}
 		}
 
@@ -177,7 +177,7 @@ namespace Mivoza.Pdf.Spatial
 				m_Angle = value;
 				if ((object)m_Angle != null)
 				{
-					cosMeasure[PdfNames.T] = m_Angle.SaveToolbox;
+					cosMeasure[PdfNames.T] = m_Angle.CosArray;
 				}
 				else
 				{
@@ -200,7 +200,7 @@ namespace Mivoza.Pdf.Spatial
 				m_Slope = value;
 				if ((object)m_Slope != null)
 				{
-					cosMeasure[PdfNames.S] = m_Slope.SaveToolbox;
+					cosMeasure[PdfNames.S] = m_Slope.CosArray;
 				}
 				else
 				{

@@ -46,7 +46,7 @@ namespace Mivoza.Pdf.Spatial
 			if (measure != null)
 			{
 				// The factory picks the measure subclass from the dictionary's contents.
-				m_Measure = PdfMeasure.SplitSelection(measure);
+				m_Measure = PdfMeasure.CreateFromDictionary(measure);
 			}
 
 			PdfCosDictionary pointData = optionsSet[PdfNames.PtData] as PdfCosDictionary;
@@ -62,7 +62,7 @@ namespace Mivoza.Pdf.Spatial
 		/// The underlying dictionary, used by the collection to keep its array in step and to find
 		/// duplicates by identity.
 		/// </summary>
-		internal PdfCosDictionary ConnectAddin
+		internal PdfCosDictionary CosDictionary
 		{
 			get
 			{
@@ -133,7 +133,7 @@ namespace Mivoza.Pdf.Spatial
 				m_Measure = value;
 				if ((object)m_Measure != null)
 				{
-					m_CosViewport[PdfNames.Measure] = m_Measure.SelectClient;
+					m_CosViewport[PdfNames.Measure] = m_Measure.CosDictionary;
 				}
 				else
 				{
@@ -156,7 +156,7 @@ namespace Mivoza.Pdf.Spatial
 				m_PointData = value;
 				if ((object)m_PointData != null)
 				{
-					m_CosViewport[PdfNames.PtData] = m_PointData.SaveToolbox;
+					m_CosViewport[PdfNames.PtData] = m_PointData.CosDictionary;
 				}
 				else
 				{

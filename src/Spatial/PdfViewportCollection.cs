@@ -41,7 +41,7 @@ namespace Mivoza.Pdf.Spatial
 
 		#region Internal properties
 
-		internal PdfCosArray SaveToolbox
+		internal PdfCosArray CosArray
 		{
 			get
 			{
@@ -63,9 +63,9 @@ namespace Mivoza.Pdf.Spatial
 			base.InsertItem(index, newViewport);
 
 			// add viewport only if not already exists
-			if (m_CosViewports.IndexOf(newViewport.ConnectAddin) == -1)
+			if (m_CosViewports.IndexOf(newViewport.CosDictionary) == -1)
 			{
-				m_CosViewports.Insert(index, newViewport.ConnectAddin);
+				m_CosViewports.Insert(index, newViewport.CosDictionary);
 			}
 		}
 
@@ -79,11 +79,11 @@ namespace Mivoza.Pdf.Spatial
 			// Replacing an item also replaces the old viewport's dictionary in the array.
 			PdfViewport oldViewport = base[index];
 			base.SetItem(index, viewport);
-			int cosIndex = m_CosViewports.IndexOf(oldViewport.ConnectAddin);
+			int cosIndex = m_CosViewports.IndexOf(oldViewport.CosDictionary);
 			if (cosIndex != -1)
 			{
-				m_CosViewports.Remove(oldViewport.ConnectAddin);
-				m_CosViewports.Insert(cosIndex, viewport.ConnectAddin);
+				m_CosViewports.Remove(oldViewport.CosDictionary);
+				m_CosViewports.Insert(cosIndex, viewport.CosDictionary);
 			}
 		}
 
@@ -96,7 +96,7 @@ namespace Mivoza.Pdf.Spatial
 			// afterwards.
 			PdfViewport viewport = base[index];
 			base.RemoveItem(index);
-			m_CosViewports.Remove(viewport.ConnectAddin);
+			m_CosViewports.Remove(viewport.CosDictionary);
 		}
 
 		/// <summary>

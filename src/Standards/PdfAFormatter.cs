@@ -57,7 +57,7 @@ namespace Mivoza.Pdf.Standards
             // Validation runs first and must pass before metadata settings change or anything is
             // written. A document with errors therefore leaves the stream untouched. The metadata
             // then names the level chosen.
-            document.XmpMetadata.ConnectAddin = format;
+            document.XmpMetadata.PdfALevel = format;
             document.Save(stream);
         }
 

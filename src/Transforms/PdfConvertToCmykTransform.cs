@@ -374,7 +374,7 @@ namespace Mivoza.Pdf.Transforms
                                 if ((colorSpace != null) && (colorSpace.Type != PdfColorSpaceType.Gray) && (colorSpace.Type != PdfColorSpaceType.Cmyk))
                                 {
 
-                                    PdfCosStream result = ChangePciture(imageStream, colorSpace);
+                                    PdfCosStream result = ConvertImageToCmyk(imageStream, colorSpace);
 
                                     xObjectResource[displayXobjectOperator.ImageID] = result;
 
@@ -413,7 +413,7 @@ namespace Mivoza.Pdf.Transforms
         /// rewritten in place. Any other image of 8 bits per component is decoded and re-encoded
         /// as an 8-bit DeviceCMYK stream; other depths are kept.
         /// </summary>
-        private PdfCosStream ChangePciture(PdfCosStream imageStream, PdfColorSpace baseColorSpace)
+        private PdfCosStream ConvertImageToCmyk(PdfCosStream imageStream, PdfColorSpace baseColorSpace)
         {
 
             if (baseColorSpace.Type == PdfColorSpaceType.Indexed)

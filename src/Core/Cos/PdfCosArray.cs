@@ -308,7 +308,7 @@ namespace Mivoza.Pdf.Core.Cos
         /// </summary>
         internal override void Write(MenuItemConverter context, long objectNumber)
         {
-            TreeNodeSerializer.OrderPlugin(context.OutputStream, XmlFileSite.SaveToolbox(35729));
+            TreeNodeSerializer.WriteString(context.OutputStream, XmlFileSite.SaveToolbox(35729));
 
             PdfCosDictionaryContainer streamCandidate;
 
@@ -318,20 +318,20 @@ namespace Mivoza.Pdf.Core.Cos
 
                 if (streamCandidate != null)
                 {
-                    TreeNodeSerializer.CloneDialog(context.OutputStream, streamCandidate.ObjectNumber);
+                    TreeNodeSerializer.WriteIntegers(context.OutputStream, streamCandidate.ObjectNumber);
                     
-                    TreeNodeSerializer.OrderPlugin(context.OutputStream, XmlFileSite.SaveToolbox(35732));
+                    TreeNodeSerializer.WriteString(context.OutputStream, XmlFileSite.SaveToolbox(35732));
                 }
                 else
                 {
                     // Direct objects are written inline, followed by a separator.
                     items[i].Write(context, objectNumber);
 
-                    TreeNodeSerializer.OrderPlugin(context.OutputStream, XmlFileSite.SaveToolbox(13304));
+                    TreeNodeSerializer.WriteString(context.OutputStream, XmlFileSite.SaveToolbox(13304));
                 }
             }
 
-            TreeNodeSerializer.OrderPlugin(context.OutputStream, XmlFileSite.SaveToolbox(35741));
+            TreeNodeSerializer.WriteString(context.OutputStream, XmlFileSite.SaveToolbox(35741));
         }
 
         /// <summary>

@@ -52,7 +52,7 @@ namespace Mivoza.Pdf.Core.Cos
 
         internal override void Write(MenuItemConverter context, long objectNumber)
         {
-            TreeNodeSerializer.OrderPlugin(context.OutputStream, boolValue ? XmlFileSite.SaveToolbox(35876) : XmlFileSite.SaveToolbox(35865));
+            TreeNodeSerializer.WriteString(context.OutputStream, boolValue ? XmlFileSite.SaveToolbox(35876) : XmlFileSite.SaveToolbox(35865));
         }
 
 

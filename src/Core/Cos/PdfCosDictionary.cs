@@ -515,11 +515,11 @@ namespace Mivoza.Pdf.Core.Cos
 
         internal void ExtractProcess(MenuItemConverter context, long objectNumber)
         {   
-            TreeNodeSerializer.OrderPlugin(context.OutputStream, XmlFileSite.SaveToolbox(36094));
+            TreeNodeSerializer.WriteString(context.OutputStream, XmlFileSite.SaveToolbox(36094));
 
             DeployDomain(context, objectNumber);
                 
-            TreeNodeSerializer.OrderPlugin(context.OutputStream, XmlFileSite.SaveToolbox(36089));
+            TreeNodeSerializer.WriteString(context.OutputStream, XmlFileSite.SaveToolbox(36089));
         }
 
         internal void DeployDomain(MenuItemConverter context, long objectNumber)
@@ -528,7 +528,7 @@ namespace Mivoza.Pdf.Core.Cos
             {
                 // Each key is written as a name token, followed by byte 32, an ASCII space, before
                 // its value.
-                TreeNodeSerializer.OrderPlugin(context.OutputStream, DirectoryDictionary.EscapeName(pair.Key.Value, true));
+                TreeNodeSerializer.WriteString(context.OutputStream, DirectoryDictionary.EscapeName(pair.Key.Value, true));
 
                 context.OutputStream.WriteByte(32);
 
@@ -538,9 +538,9 @@ namespace Mivoza.Pdf.Core.Cos
                 // written inline.
                 if (streamCandidate != null)
                 {
-                    TreeNodeSerializer.CloneDialog(context.OutputStream, streamCandidate.ObjectNumber);
+                    TreeNodeSerializer.WriteIntegers(context.OutputStream, streamCandidate.ObjectNumber);
 
-                    TreeNodeSerializer.OrderPlugin(context.OutputStream, XmlFileSite.SaveToolbox(36099));
+                    TreeNodeSerializer.WriteString(context.OutputStream, XmlFileSite.SaveToolbox(36099));
                 }
                 else
                 {

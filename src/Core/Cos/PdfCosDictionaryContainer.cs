@@ -180,13 +180,13 @@ namespace Mivoza.Pdf.Core.Cos
                     // Records where this object starts in the output, keyed by its number.
                     context.ObjectOffsets[this.objectNumber] = context.OutputStream.Position;
 
-                    TreeNodeSerializer.CloneDialog(context.OutputStream, this.objectNumber);
-                    TreeNodeSerializer.OrderPlugin(context.OutputStream, XmlFileSite.SaveToolbox(36106));
+                    TreeNodeSerializer.WriteIntegers(context.OutputStream, this.objectNumber);
+                    TreeNodeSerializer.WriteString(context.OutputStream, XmlFileSite.SaveToolbox(36106));
 
 
                     base.Write(context, this.objectNumber);
 
-                    TreeNodeSerializer.OrderPlugin(context.OutputStream, XmlFileSite.SaveToolbox(36119));
+                    TreeNodeSerializer.WriteString(context.OutputStream, XmlFileSite.SaveToolbox(36119));
                 }
             }
         }

@@ -94,7 +94,7 @@ namespace Mivoza.Pdf.Core.Cos
 
         internal override void Write(MenuItemConverter writer, long ownerNumber)
         {
-            TreeNodeSerializer.OrderPlugin(writer.OutputStream, DirectoryDictionary.EscapeName(nameValue, true));
+            TreeNodeSerializer.WriteString(writer.OutputStream, DirectoryDictionary.EscapeName(nameValue, true));
         }
 
         /// <summary>

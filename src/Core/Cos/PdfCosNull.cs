@@ -59,7 +59,7 @@ namespace Mivoza.Pdf.Core.Cos
 
         internal override void Write(MenuItemConverter writer, long ownerNumber)
         {
-            TreeNodeSerializer.OrderPlugin(writer.OutputStream, XmlFileSite.SaveToolbox(35885));
+            TreeNodeSerializer.WriteString(writer.OutputStream, XmlFileSite.SaveToolbox(35885));
         }
 
         /// <summary>

@@ -70,7 +70,7 @@ namespace Mivoza.Pdf.Core.Cos
 
         internal override void Write(MenuItemConverter writer, long ownerNumber)
         {
-            TreeNodeSerializer.ShowDatabase(writer.OutputStream, new double[] { numberValue });
+            TreeNodeSerializer.WriteNumbers(writer.OutputStream, new double[] { numberValue });
         }
 
         /// <summary>

@@ -275,20 +275,20 @@ namespace Mivoza.Pdf.Core.Cos
                     // The offset is recorded under the object number before the header is written,
                     // so it points at the object start.
                     writer.ObjectOffsets[ObjectNumber] = writer.OutputStream.Position;
-                    TreeNodeSerializer.CloneDialog(writer.OutputStream, new long[] { ObjectNumber });
+                    TreeNodeSerializer.WriteIntegers(writer.OutputStream, new long[] { ObjectNumber });
 
 
-                    TreeNodeSerializer.OrderPlugin(writer.OutputStream, XmlFileSite.SaveToolbox(36106));
+                    TreeNodeSerializer.WriteString(writer.OutputStream, XmlFileSite.SaveToolbox(36106));
                     ExtractProcess(writer, ObjectNumber);
                     if (stream != null)
                     {
-                        TreeNodeSerializer.OrderPlugin(writer.OutputStream, XmlFileSite.SaveToolbox(36624));
+                        TreeNodeSerializer.WriteString(writer.OutputStream, XmlFileSite.SaveToolbox(36624));
 
                         stream.WriteTo(writer.OutputStream);
 
-                        TreeNodeSerializer.OrderPlugin(writer.OutputStream, XmlFileSite.SaveToolbox(36641));
+                        TreeNodeSerializer.WriteString(writer.OutputStream, XmlFileSite.SaveToolbox(36641));
                     }
-                    TreeNodeSerializer.OrderPlugin(writer.OutputStream, XmlFileSite.SaveToolbox(36119));
+                    TreeNodeSerializer.WriteString(writer.OutputStream, XmlFileSite.SaveToolbox(36119));
                 }
             }
         }

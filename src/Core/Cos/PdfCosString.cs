@@ -103,7 +103,7 @@ namespace Mivoza.Pdf.Core.Cos
         {
             // The stored bytes win over the text; setting Value clears them so that the text is
             // used again.
-            byte[] valueBinary = VectorDictionary.UpdateResource(stringValue);
+            byte[] valueBinary = VectorDictionary.EncodeString(stringValue);
             if (binaryValue != null)
             {
                 valueBinary = binaryValue;

@@ -137,7 +137,7 @@ namespace Mivoza.Pdf.Core.Encodings
 				case "/MacRomanEncoding":
 					return ActivatorInvoker.Instance;
 				case "/StandardEncoding":
-					return SymbolCollection.ChangePciture;
+					return SymbolCollection.Instance;
 				case "/Identity-H":
 				case "/Identity-V":
 					return new ConnectionContext();

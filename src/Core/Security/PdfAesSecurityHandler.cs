@@ -197,7 +197,7 @@ namespace Mivoza.Pdf.Core.Security
         private static byte[] WrapKey(bool encrypt, byte[] key, byte[] data)
         {
             TreeNodeProvider cipher = new TreeNodeProvider();
-            cipher.CloneDialog(encrypt, new byte[16], key);
+            cipher.Initialize(encrypt, new byte[16], key);
             byte[] result = new byte[data.Length / 16 * 16];
             for (int i = 0; i < result.Length; i += 16)
             {

@@ -686,7 +686,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
             Buffer.BlockCopy(k, 0, array3, 0, 16);
             Buffer.BlockCopy(k, 16, array4, 0, 16);
             TreeNodeProvider treeNodeProvider = new TreeNodeProvider();
-            treeNodeProvider.CloneDialog(true, array4, array3);
+            treeNodeProvider.Initialize(true, array4, array3);
             num = 0;
             while (num < num2)
             {

@@ -93,7 +93,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
                 foreach (KeyValuePair<PdfCosName, PdfCosObject> entry in imageDictionary.DisposeMemory)
                 {
-                    TreeNodeSerializer.OrderPlugin(stream, entry.Key.Value);
+                    TreeNodeSerializer.WriteString(stream, entry.Key.Value);
 
                     stream.WriteByte((byte)32);
 
@@ -104,9 +104,9 @@ namespace Mivoza.Pdf.Graphics.Operators
 
                     if (container != null)
                     {
-                        TreeNodeSerializer.CloneDialog(stream, new long[] { container.ObjectNumber });
+                        TreeNodeSerializer.WriteIntegers(stream, new long[] { container.ObjectNumber });
 
-                        TreeNodeSerializer.OrderPlugin(stream, " 0 R");
+                        TreeNodeSerializer.WriteString(stream, " 0 R");
                     }
                     else
                     {
@@ -119,7 +119,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
                 stream.WriteByte((byte)10);
 
-                TreeNodeSerializer.OrderPlugin(stream, "ID ");
+                TreeNodeSerializer.WriteString(stream, "ID ");
 
                 // The data length is not checked against the dictionary here. A null ImageData
                 // with a non-null dictionary throws at this point.

@@ -65,7 +65,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         {
             if ((object)tag != null)
             {
-                TreeNodeSerializer.OrderPlugin(stream, tag.Value);
+                TreeNodeSerializer.WriteString(stream, tag.Value);
 
                 stream.WriteByte((byte)32);
             }

@@ -142,7 +142,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// </summary>
         internal override void WriteTo(Stream stream)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new double[] { x1, y1, x2, y2, x3, y3 });
+            TreeNodeSerializer.WriteNumbers(stream, new double[] { x1, y1, x2, y2, x3, y3 });
 
             base.WriteTo(stream);
         }

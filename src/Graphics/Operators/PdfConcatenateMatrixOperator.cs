@@ -143,7 +143,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// </summary>
         internal override void WriteTo(Stream stream)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new double[] { m11, m12, m21, m22, dx, dy });
+            TreeNodeSerializer.WriteNumbers(stream, new double[] { m11, m12, m21, m22, dx, dy });
 
             base.WriteTo(stream);
         }

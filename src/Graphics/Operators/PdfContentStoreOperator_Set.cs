@@ -32,7 +32,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
     internal override void WriteTo(Stream stream)
     {
-      TreeNodeSerializer.ShowDatabase(stream, new double[] { this.flatness });
+      TreeNodeSerializer.WriteNumbers(stream, new double[] { this.flatness });
       base.WriteTo(stream);
     }
   }
@@ -71,7 +71,7 @@ namespace Mivoza.Pdf.Graphics.Operators
       // produces no output.
       if (this.graphicsStateID != null)
       {
-        TreeNodeSerializer.OrderPlugin(stream, this.graphicsStateID.Value);
+        TreeNodeSerializer.WriteString(stream, this.graphicsStateID.Value);
         stream.WriteByte((byte)' ');
         base.WriteTo(stream);
       }
@@ -106,7 +106,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
     internal override void WriteTo(Stream stream)
     {
-      TreeNodeSerializer.ShowDatabase(stream, new double[] { this.gray });
+      TreeNodeSerializer.WriteNumbers(stream, new double[] { this.gray });
       base.WriteTo(stream);
     }
   }
@@ -135,7 +135,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
     internal override void WriteTo(Stream stream)
     {
-      TreeNodeSerializer.ShowDatabase(stream, new double[] { this.gray });
+      TreeNodeSerializer.WriteNumbers(stream, new double[] { this.gray });
       base.WriteTo(stream);
     }
   }
@@ -165,7 +165,7 @@ namespace Mivoza.Pdf.Graphics.Operators
     {
       // The enum's integer value is the operand, so its members must keep the numbering the format
       // uses for caps.
-      TreeNodeSerializer.CloneDialog(stream, new long[] { (int)this.lineCap });
+      TreeNodeSerializer.WriteIntegers(stream, new long[] { (int)this.lineCap });
       base.WriteTo(stream);
     }
   }
@@ -208,12 +208,12 @@ namespace Mivoza.Pdf.Graphics.Operators
       stream.WriteByte((byte)'[');
       if (this.dashArray != null)
       {
-        TreeNodeSerializer.ShowDatabase(stream, this.dashArray);
+        TreeNodeSerializer.WriteNumbers(stream, this.dashArray);
       }
       stream.WriteByte((byte)']');
       // Separates the closing bracket from the phase value.
       stream.WriteByte((byte)' ');
-      TreeNodeSerializer.ShowDatabase(stream, new double[] { this.dashPhase });
+      TreeNodeSerializer.WriteNumbers(stream, new double[] { this.dashPhase });
       base.WriteTo(stream);
     }
   }
@@ -243,7 +243,7 @@ namespace Mivoza.Pdf.Graphics.Operators
     {
       // The enum's integer value is written, so member values must match the format's join
       // numbering.
-      TreeNodeSerializer.CloneDialog(stream, new long[] { (int)this.lineJoin });
+      TreeNodeSerializer.WriteIntegers(stream, new long[] { (int)this.lineJoin });
       base.WriteTo(stream);
     }
   }
@@ -271,7 +271,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
     internal override void WriteTo(Stream stream)
     {
-      TreeNodeSerializer.ShowDatabase(stream, new double[] { this.lineWidth });
+      TreeNodeSerializer.WriteNumbers(stream, new double[] { this.lineWidth });
       base.WriteTo(stream);
     }
   }
@@ -299,7 +299,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
     internal override void WriteTo(Stream stream)
     {
-      TreeNodeSerializer.ShowDatabase(stream, new double[] { this.miterLimit });
+      TreeNodeSerializer.WriteNumbers(stream, new double[] { this.miterLimit });
       base.WriteTo(stream);
     }
   }
@@ -337,7 +337,7 @@ namespace Mivoza.Pdf.Graphics.Operators
       // Without an intent name nothing is written, so a default instance emits nothing.
       if (this.renderingIntent != null)
       {
-        TreeNodeSerializer.OrderPlugin(stream, this.renderingIntent.Value);
+        TreeNodeSerializer.WriteString(stream, this.renderingIntent.Value);
         stream.WriteByte((byte)' ');
         base.WriteTo(stream);
       }
@@ -386,7 +386,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
     internal override void WriteTo(Stream stream)
     {
-      TreeNodeSerializer.ShowDatabase(stream, new double[] { this.red, this.green, this.blue });
+      TreeNodeSerializer.WriteNumbers(stream, new double[] { this.red, this.green, this.blue });
       base.WriteTo(stream);
     }
   }
@@ -433,7 +433,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
     internal override void WriteTo(Stream stream)
     {
-      TreeNodeSerializer.ShowDatabase(stream, new double[] { this.red, this.green, this.blue });
+      TreeNodeSerializer.WriteNumbers(stream, new double[] { this.red, this.green, this.blue });
       base.WriteTo(stream);
     }
   }
@@ -498,7 +498,7 @@ namespace Mivoza.Pdf.Graphics.Operators
       // operand.
       if (this.shadingID != null)
       {
-        TreeNodeSerializer.OrderPlugin(stream, this.shadingID.Value);
+        TreeNodeSerializer.WriteString(stream, this.shadingID.Value);
         // The name writer is followed by an explicit space, whereas the number writers are relied
         // on to separate themselves from the operator.
         stream.WriteByte((byte)' ');
@@ -545,11 +545,11 @@ namespace Mivoza.Pdf.Graphics.Operators
       // Components come before the pattern name, the order the operands must appear in.
       if (this.colorComponents != null)
       {
-        TreeNodeSerializer.ShowDatabase(stream, this.colorComponents);
+        TreeNodeSerializer.WriteNumbers(stream, this.colorComponents);
       }
       if (this.patternID != null)
       {
-        TreeNodeSerializer.OrderPlugin(stream, this.patternID.Value);
+        TreeNodeSerializer.WriteString(stream, this.patternID.Value);
         stream.WriteByte((byte)' ');
       }
       base.WriteTo(stream);
@@ -590,7 +590,7 @@ namespace Mivoza.Pdf.Graphics.Operators
     /// </summary>
     internal override void WriteTo(Stream stream)
     {
-      TreeNodeSerializer.ShowDatabase(stream, this.colorComponents);
+      TreeNodeSerializer.WriteNumbers(stream, this.colorComponents);
       base.WriteTo(stream);
     }
   }
@@ -651,7 +651,7 @@ namespace Mivoza.Pdf.Graphics.Operators
     {
       if (this.colorSpaceID != null)
       {
-        TreeNodeSerializer.OrderPlugin(stream, this.colorSpaceID.Value);
+        TreeNodeSerializer.WriteString(stream, this.colorSpaceID.Value);
         stream.WriteByte((byte)' ');
         base.WriteTo(stream);
         // The resource entry is written only when ColorSpace was assigned a different object
@@ -754,10 +754,10 @@ namespace Mivoza.Pdf.Graphics.Operators
       // With no font name nothing at all is written, not even the size or the operator.
       if (this.fontID != null)
       {
-        TreeNodeSerializer.OrderPlugin(stream, this.fontID.Value);
+        TreeNodeSerializer.WriteString(stream, this.fontID.Value);
         stream.WriteByte((byte)' ');
         // The size follows the name, so the output reads as name, size, operator.
-        TreeNodeSerializer.ShowDatabase(stream, new double[] { this.fontSize });
+        TreeNodeSerializer.WriteNumbers(stream, new double[] { this.fontSize });
         base.WriteTo(stream);
         // Only a font set through the Font setter to a different object is registered; the font
         // passed to the internal constructor leaves the flag false.
@@ -813,7 +813,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
     internal override void WriteTo(Stream stream)
     {
-      TreeNodeSerializer.ShowDatabase(stream, new double[] { this.horizontalScaling });
+      TreeNodeSerializer.WriteNumbers(stream, new double[] { this.horizontalScaling });
       base.WriteTo(stream);
     }
   }
@@ -842,7 +842,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
     internal override void WriteTo(Stream stream)
     {
-      TreeNodeSerializer.ShowDatabase(stream, new double[] { this.textLeading });
+      TreeNodeSerializer.WriteNumbers(stream, new double[] { this.textLeading });
       base.WriteTo(stream);
     }
   }
@@ -913,7 +913,7 @@ namespace Mivoza.Pdf.Graphics.Operators
     {
       // Written in the order m11 m12 m21 m22 dx dy; for example (1, 0, 0, 1, 72, 720) places text
       // at 72, 720 without scaling.
-      TreeNodeSerializer.ShowDatabase(stream, new double[] { this.m11, this.m12, this.m21, this.m22, this.dx, this.dy });
+      TreeNodeSerializer.WriteNumbers(stream, new double[] { this.m11, this.m12, this.m21, this.m22, this.dx, this.dy });
       base.WriteTo(stream);
     }
   }
@@ -946,7 +946,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
     internal override void WriteTo(Stream stream)
     {
-      TreeNodeSerializer.CloneDialog(stream, new long[] { this.textRendering });
+      TreeNodeSerializer.WriteIntegers(stream, new long[] { this.textRendering });
       base.WriteTo(stream);
     }
   }
@@ -977,7 +977,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
     internal override void WriteTo(Stream stream)
     {
-      TreeNodeSerializer.ShowDatabase(stream, new double[] { this.textRise });
+      TreeNodeSerializer.WriteNumbers(stream, new double[] { this.textRise });
       base.WriteTo(stream);
     }
   }
@@ -1047,7 +1047,7 @@ namespace Mivoza.Pdf.Graphics.Operators
     {
       // Width first, then the bounding box corners in the order lower-left x, y and upper-right x,
       // y.
-      TreeNodeSerializer.ShowDatabase(stream, new double[] { this.wx, this.wy, this.llx, this.lly, this.urx, this.ury });
+      TreeNodeSerializer.WriteNumbers(stream, new double[] { this.wx, this.wy, this.llx, this.lly, this.urx, this.ury });
       base.WriteTo(stream);
     }
   }
@@ -1083,7 +1083,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
     internal override void WriteTo(Stream stream)
     {
-      TreeNodeSerializer.ShowDatabase(stream, new double[] { this.wx, this.wy });
+      TreeNodeSerializer.WriteNumbers(stream, new double[] { this.wx, this.wy });
       base.WriteTo(stream);
     }
   }
@@ -1111,7 +1111,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
     internal override void WriteTo(Stream stream)
     {
-      TreeNodeSerializer.ShowDatabase(stream, new double[] { this.wordSpacing });
+      TreeNodeSerializer.WriteNumbers(stream, new double[] { this.wordSpacing });
       base.WriteTo(stream);
     }
   }

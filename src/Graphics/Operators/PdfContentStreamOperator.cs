@@ -221,7 +221,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 		internal virtual void WriteTo(Stream stream)
 		{
 			// Only the operator text is written. Operands are not written by this method.
-			TreeNodeSerializer.OrderPlugin(stream, opCodes[operatorType]);
+			TreeNodeSerializer.WriteString(stream, opCodes[operatorType]);
 		}
 	}
 }

@@ -105,7 +105,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         {
             if ((object)formXObjectID != null)
             {
-                TreeNodeSerializer.OrderPlugin(stream, formXObjectID.Value);
+                TreeNodeSerializer.WriteString(stream, formXObjectID.Value);
 
                 stream.WriteByte((byte)32);
 

@@ -88,7 +88,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         {
             if ((object)imageID != null)
             {
-                TreeNodeSerializer.OrderPlugin(stream, imageID.Value);
+                TreeNodeSerializer.WriteString(stream, imageID.Value);
 
                 stream.WriteByte((byte)32);
 

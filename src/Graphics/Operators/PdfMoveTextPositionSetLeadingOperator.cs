@@ -76,7 +76,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// </summary>
         internal override void WriteTo(Stream stream)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new[] { this.tx, this.ty });
+            TreeNodeSerializer.WriteNumbers(stream, new[] { this.tx, this.ty });
 
             base.WriteTo(stream);
         } 

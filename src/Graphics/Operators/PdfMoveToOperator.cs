@@ -75,7 +75,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// </summary>
         internal override void WriteTo(Stream stream)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new[] { this.x, this.y });
+            TreeNodeSerializer.WriteNumbers(stream, new[] { this.x, this.y });
 
             base.WriteTo(stream);
         } 

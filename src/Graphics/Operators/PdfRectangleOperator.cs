@@ -114,7 +114,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// </summary>
         internal override void WriteTo(Stream stream)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new[] { this.x, this.y, this.width, this.height });
+            TreeNodeSerializer.WriteNumbers(stream, new[] { this.x, this.y, this.width, this.height });
 
             base.WriteTo(stream);
         } 

@@ -57,7 +57,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// </summary>
         internal override void WriteTo(Stream stream)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new[] { this.characterSpacing });
+            TreeNodeSerializer.WriteNumbers(stream, new[] { this.characterSpacing });
 
             base.WriteTo(stream);
         } 

@@ -116,7 +116,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// </summary>
         internal override void WriteTo(Stream stream)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new[] { this.c, this.m, this.y, this.k });
+            TreeNodeSerializer.WriteNumbers(stream, new[] { this.c, this.m, this.y, this.k });
 
             base.WriteTo(stream);
         } 

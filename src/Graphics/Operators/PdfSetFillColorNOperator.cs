@@ -73,11 +73,11 @@ namespace Mivoza.Pdf.Graphics.Operators
         {
             if (colorComponents != null)
             {
-                TreeNodeSerializer.ShowDatabase(stream, colorComponents);
+                TreeNodeSerializer.WriteNumbers(stream, colorComponents);
             }
             if ((object)patternID != null)
             {
-                TreeNodeSerializer.OrderPlugin(stream, patternID.Value);
+                TreeNodeSerializer.WriteString(stream, patternID.Value);
 
                 stream.WriteByte((byte)32);
             }

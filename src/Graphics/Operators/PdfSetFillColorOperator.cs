@@ -61,7 +61,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// </summary>
         internal override void WriteTo(Stream stream)
         {
-            TreeNodeSerializer.ShowDatabase(stream, colorComponents);
+            TreeNodeSerializer.WriteNumbers(stream, colorComponents);
 
             base.WriteTo(stream);
         }

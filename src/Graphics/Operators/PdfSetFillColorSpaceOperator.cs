@@ -90,7 +90,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         {
             if ((object)colorSpaceID != null)
             {
-                TreeNodeSerializer.OrderPlugin(stream, colorSpaceID.Value);
+                TreeNodeSerializer.WriteString(stream, colorSpaceID.Value);
 
                 stream.WriteByte((byte)32);
 

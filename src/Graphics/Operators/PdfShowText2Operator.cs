@@ -63,14 +63,14 @@ namespace Mivoza.Pdf.Graphics.Operators
                     // other type are skipped without notice.
                     if (this.text[i].Type == PdfCosObjectType.Number)
                     {
-                        TreeNodeSerializer.ShowDatabase(stream, new double[] { (this.text[i] as PdfCosNumber).Value });
+                        TreeNodeSerializer.WriteNumbers(stream, new double[] { (this.text[i] as PdfCosNumber).Value });
                     }
                     else if (this.text[i].Type == PdfCosObjectType.String)
                     {
                         PdfCosString str = this.text[i] as PdfCosString;
                         // Raw bytes take precedence over the string value, so a string built from
                         // binary data is written unchanged.
-                        byte[] buffer = str.BinaryValue != null ? str.BinaryValue : VectorDictionary.UpdateResource(str.Value);
+                        byte[] buffer = str.BinaryValue != null ? str.BinaryValue : VectorDictionary.EncodeString(str.Value);
                         str.WriteLiteralString(stream, buffer);
                     }
                 }

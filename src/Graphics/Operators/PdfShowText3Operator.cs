@@ -56,7 +56,7 @@ namespace Mivoza.Pdf.Graphics.Operators
             {   
                 // Binary bytes win over the text value when both exist. Only the text value goes
                 // through the conversion.
-                byte[] buffer = text.BinaryValue != null ? text.BinaryValue : VectorDictionary.UpdateResource(text.Value);
+                byte[] buffer = text.BinaryValue != null ? text.BinaryValue : VectorDictionary.EncodeString(text.Value);
 
                 text.WriteLiteralString(stream, buffer);
                 base.WriteTo(stream);

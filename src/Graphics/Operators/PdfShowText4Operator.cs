@@ -90,9 +90,9 @@ namespace Mivoza.Pdf.Graphics.Operators
             // A null text drops the spacing values as well, so nothing at all is emitted.
             if (this.text != null)
             {
-                TreeNodeSerializer.ShowDatabase(stream, new double[] { this.wordSpacing, this.characterSpacing });
+                TreeNodeSerializer.WriteNumbers(stream, new double[] { this.wordSpacing, this.characterSpacing });
                 // Raw bytes are used as they stand. Only the text value is converted.
-                byte[] buffer = text.BinaryValue != null ? text.BinaryValue : VectorDictionary.UpdateResource(text.Value);
+                byte[] buffer = text.BinaryValue != null ? text.BinaryValue : VectorDictionary.EncodeString(text.Value);
                 
                 text.WriteLiteralString(stream, buffer);
                 base.WriteTo(stream);

@@ -55,7 +55,7 @@ namespace Mivoza.Pdf.Graphics.Operators
             if (this.text != null)
             {
                 // Binary content takes precedence over the text value.
-                byte[] buffer = text.BinaryValue != null ? text.BinaryValue : VectorDictionary.UpdateResource(text.Value);
+                byte[] buffer = text.BinaryValue != null ? text.BinaryValue : VectorDictionary.EncodeString(text.Value);
                 
                 text.WriteLiteralString(stream, buffer);
                 base.WriteTo(stream);

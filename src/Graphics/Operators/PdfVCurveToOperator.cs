@@ -109,7 +109,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// </summary>
         internal override void WriteTo(Stream stream)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new double[] { this.x2, this.y2, this.x3, this.y3 });
+            TreeNodeSerializer.WriteNumbers(stream, new double[] { this.x2, this.y2, this.x3, this.y3 });
             base.WriteTo(stream);
         }
     }

@@ -107,7 +107,7 @@ namespace Mivoza.Pdf.Graphics.Operators
         /// </summary>
         internal override void WriteTo(Stream stream)
         {
-            TreeNodeSerializer.ShowDatabase(stream, new double[] { this.x1, this.y1, this.x3, this.y3 });
+            TreeNodeSerializer.WriteNumbers(stream, new double[] { this.x1, this.y1, this.x3, this.y3 });
             base.WriteTo(stream);
         }
     }

@@ -40,7 +40,7 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
                 if (dictCont != null)
                 {
                     // Dictionaries that are not among the known groups are ignored.
-                    PdfOptionalContentGroup group = groups.DetachMenu(dictCont);
+                    PdfOptionalContentGroup group = groups.FindGroup(dictCont);
 
                     if (group != null)
                     {
@@ -263,7 +263,7 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
 
                 if (dictCont != null)
                 {
-                    PdfOptionalContentGroup group = groups.DetachMenu(dictCont);
+                    PdfOptionalContentGroup group = groups.FindGroup(dictCont);
 
                     if (group != null)
                     {

@@ -33,15 +33,15 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
 			// the matching collection so that later additions appear in the saved dictionary.
 			propertiesDictionary = new PdfCosDictionaryContainer();
 			groups = new TemplateCollection();
-			propertiesDictionary[PdfNames.OCGs] = groups.SaveToolbox;
+			propertiesDictionary[PdfNames.OCGs] = groups.CosArray;
 			PdfCosDictionary defaultConfig = new PdfCosDictionary();
 			defaultConfig[PdfNames.Name] = new PdfCosString(XmlFileSite.SaveToolbox(274737));
 			onGroups = new TemplateCollection();
-			defaultConfig[PdfNames.ON] = onGroups.SaveToolbox;
+			defaultConfig[PdfNames.ON] = onGroups.CosArray;
 			offGroups = new TemplateCollection();
-			defaultConfig[PdfNames.OFF] = offGroups.SaveToolbox;
+			defaultConfig[PdfNames.OFF] = offGroups.CosArray;
 			lockedGroups = new TemplateCollection();
-			defaultConfig[PdfNames.Locked] = lockedGroups.SaveToolbox;
+			defaultConfig[PdfNames.Locked] = lockedGroups.CosArray;
 			propertiesDictionary[PdfNames.D] = defaultConfig;
 			displayTree = new PdfOptionalContentDisplayTree();
 		}
@@ -69,7 +69,7 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
 			}
 
 			onGroups = new TemplateCollection();
-			onGroups.SaveToolbox = onArray;
+			onGroups.CosArray = onArray;
 			PdfCosArray offArray = defaultConfig[PdfNames.OFF] as PdfCosArray;
 			if (offArray == null)
 			{
@@ -78,7 +78,7 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
 			}
 
 			offGroups = new TemplateCollection();
-			offGroups.SaveToolbox = offArray;
+			offGroups.CosArray = offArray;
 			PdfCosArray lockedArray = defaultConfig[PdfNames.Locked] as PdfCosArray;
 			if (lockedArray == null)
 			{
@@ -87,7 +87,7 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
 			}
 
 			lockedGroups = new TemplateCollection();
-			lockedGroups.SaveToolbox = lockedArray;
+			lockedGroups.CosArray = lockedArray;
 			int i;
 			for (i = 0; i < groups.Count; i++)
 			{

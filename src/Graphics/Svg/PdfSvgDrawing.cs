@@ -381,7 +381,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 				graphics.MultiplyTransform(transform.M11, transform.M12, transform.M21, transform.M22, transform.TX, transform.TY);
 			}
 
-			XmlTreeNode clipPath = SelectionService.FindResource(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279695)));
+			XmlTreeNode clipPath = SelectionService.FindClipPath(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279695)));
 
 			if (clipPath != null)
 			{
@@ -398,7 +398,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 		{
 			graphics.SaveGraphicsState();
 
-			XmlTreeNode clipPath = SelectionService.FindResource(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279695)));
+			XmlTreeNode clipPath = SelectionService.FindClipPath(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279695)));
 
 			if (clipPath != null)
 			{
@@ -1398,7 +1398,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 		private void BeginShape(PdfGraphics graphics, XmlTreeNode element)
 		{
 			PdfMatrix transform = SelectionService.ParseTransform(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279676)));
-			XmlTreeNode clipPath = SelectionService.FindResource(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279695)));
+			XmlTreeNode clipPath = SelectionService.FindClipPath(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279695)));
 
 			// State is saved only when a transform or a clip exists, and savedStates records this
 			// so that EndShape restores exactly once for each save.

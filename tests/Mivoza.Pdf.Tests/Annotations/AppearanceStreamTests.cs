@@ -22,7 +22,7 @@ namespace Mivoza.Pdf.Tests.Annotations
         {
             MemoryStream stream = new MemoryStream();
 
-            TreeNodeSerializer.DetachMenu(stream, components, 0, components.Length, stroke);
+            TreeNodeSerializer.WriteColor(stream, components, 0, components.Length, stroke);
 
             Assert.Equal(expected, Encoding.ASCII.GetString(stream.ToArray()));
         }

@@ -53,7 +53,7 @@ namespace Mivoza.Pdf.Tests.Barcodes
         [Fact]
         public void PlacementWrapsTheFirstCodewordAndFillsTheUnusedCorner()
         {
-            int[] modules = new TextFileEditor().SplitSelection(8, 8);
+            int[] modules = new TextFileEditor().BuildMappingMatrix(8, 8);
 
             // Codeword 1 sits with its last bit at row 4, column 0; bits 1 and 2 wrap to row 2,
             // columns 6 and 7.
@@ -64,7 +64,7 @@ namespace Mivoza.Pdf.Tests.Barcodes
             Assert.DoesNotContain(0, modules);
 
             // 10 x 10 holds 12 codewords in 100 modules: the four left over form the fixed corner.
-            int[] larger = new TextFileEditor().SplitSelection(10, 10);
+            int[] larger = new TextFileEditor().BuildMappingMatrix(10, 10);
             Assert.Equal(1, larger[99]);
             Assert.Equal(1, larger[88]);
             Assert.Equal(0, larger[98]);

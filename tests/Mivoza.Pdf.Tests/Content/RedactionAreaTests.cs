@@ -56,7 +56,7 @@ namespace Mivoza.Pdf.Tests.Content
 
             protected internal override void HandleShowText(PdfGraphicsState state, AssistantManager manager, PdfCosString text)
             {
-                TreeNodeSerializer.OrderPlugin(this.ListServer, "[(A) -500] TJ");
+                TreeNodeSerializer.WriteString(this.ListServer, "[(A) -500] TJ");
             }
         }
 

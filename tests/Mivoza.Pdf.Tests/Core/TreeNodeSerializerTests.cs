@@ -12,7 +12,7 @@ namespace Mivoza.Pdf.Tests.Core
         {
             MemoryStream stream = new MemoryStream();
 
-            TreeNodeSerializer.ShowDatabase(stream, 1.25, -0.5, 3, 612, 0.000000001);
+            TreeNodeSerializer.WriteNumbers(stream, 1.25, -0.5, 3, 612, 0.000000001);
 
             Assert.Equal("1.25 -0.5 3 612 0 ", Encoding.ASCII.GetString(stream.ToArray()));
         }
@@ -22,7 +22,7 @@ namespace Mivoza.Pdf.Tests.Core
         {
             MemoryStream stream = new MemoryStream();
 
-            TreeNodeSerializer.CloneDialog(stream, 0, 12, 1000000);
+            TreeNodeSerializer.WriteIntegers(stream, 0, 12, 1000000);
 
             Assert.Equal("0 12 1000000 ", Encoding.ASCII.GetString(stream.ToArray()));
         }
@@ -32,7 +32,7 @@ namespace Mivoza.Pdf.Tests.Core
         {
             MemoryStream stream = new MemoryStream();
 
-            TreeNodeSerializer.CloneDialog(stream, -250);
+            TreeNodeSerializer.WriteIntegers(stream, -250);
 
             Assert.Equal("-250 ", Encoding.ASCII.GetString(stream.ToArray()));
         }

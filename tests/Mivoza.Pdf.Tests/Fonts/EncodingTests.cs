@@ -56,14 +56,14 @@ namespace Mivoza.Pdf.Tests.Fonts
         [InlineData(0xFB, "\u00DF")]
         public void StandardEncodingDecodesCodes(int code, string expected)
         {
-            Assert.Equal(expected, new string(SymbolCollection.ChangePciture.GetCharacters(code)));
+            Assert.Equal(expected, new string(SymbolCollection.Instance.GetCharacters(code)));
         }
 
         [Fact]
         public void StandardEncodingHasNoTextForUnusedCodes()
         {
-            Assert.Null(SymbolCollection.ChangePciture.GetCharacters(0x80));
-            Assert.Null(SymbolCollection.ChangePciture.GetCharacters(0xA0));
+            Assert.Null(SymbolCollection.Instance.GetCharacters(0x80));
+            Assert.Null(SymbolCollection.Instance.GetCharacters(0xA0));
         }
 
         [Fact]
@@ -106,7 +106,7 @@ namespace Mivoza.Pdf.Tests.Fonts
         public void EncodingNamesSelectTheSharedTables()
         {
             Assert.Same(ActivatorInvoker.Instance, PdfEncoding.ListResource("/MacRomanEncoding"));
-            Assert.Same(SymbolCollection.ChangePciture, PdfEncoding.ListResource("/StandardEncoding"));
+            Assert.Same(SymbolCollection.Instance, PdfEncoding.ListResource("/StandardEncoding"));
             Assert.Same(PageService.Instance, PdfEncoding.ListResource("/WinAnsiEncoding"));
             Assert.IsType<ConnectionContext>(PdfEncoding.ListResource("/Identity-H"));
         }

@@ -15,14 +15,14 @@ namespace Mivoza.Pdf.Tests.Graphics
         {
             TemplateCollection groups = new TemplateCollection();
             PdfCosDictionary dictionary = new PdfCosDictionary();
-            groups.SaveToolbox.Add(dictionary);
+            groups.CosArray.Add(dictionary);
 
             groups.Add(new PdfOptionalContentGroup(dictionary));
             groups.Add(new PdfOptionalContentGroup(dictionary));
 
             Assert.Single(groups);
-            Assert.Equal(1, groups.SaveToolbox.Length);
-            Assert.Same(groups[0], groups.DetachMenu(dictionary));
+            Assert.Equal(1, groups.CosArray.Length);
+            Assert.Same(groups[0], groups.FindGroup(dictionary));
         }
     }
 }

@@ -172,7 +172,7 @@ namespace Mivoza.Pdf.Tests.Imaging
             Segment(jbig2, 0, 48, 0, 0, 0);
             Segment(jbig2, 1, 38, 0, 1, 0x26, 0xBC);
 
-            PdfBlockStream rows = new RegistryHelper(null).SaveToolbox(new MemoryStream(jbig2.ToArray()));
+            PdfBlockStream rows = new RegistryHelper(null).Decode(new MemoryStream(jbig2.ToArray()));
 
             Assert.Equal(new byte[] { 0x3F, 0xC0 }, rows.ToArray());
         }

@@ -20,8 +20,8 @@ namespace Mivoza.Pdf.Tests.Spatial
             PdfNumberFormatCollection formats = new PdfNumberFormatCollection(array);
 
             Assert.Equal(2, formats.Count);
-            Assert.True(ReferenceEquals(first, formats[0].SaveToolbox));
-            Assert.True(ReferenceEquals(second, formats[1].SaveToolbox));
+            Assert.True(ReferenceEquals(first, formats[0].CosDictionary));
+            Assert.True(ReferenceEquals(second, formats[1].CosDictionary));
         }
 
         // Replacing a format puts the new dictionary in the old one's place in the array.
