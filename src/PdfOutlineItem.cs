@@ -428,7 +428,7 @@ namespace Mivoza.Pdf
 
                 if (value != Count)
                 {
-                    dictionary[Core.PdfNames.Count] = new Core.Cos.PdfCosNumber((int)value);
+                    dictionary[Core.PdfNames.Count] = new Core.Cos.PdfCosNumber(value);
                 }
             }
         }

@@ -213,7 +213,7 @@ namespace Mivoza.Pdf.Graphics
                 // Keys exist only for chars 0 through 127, so any other character makes the
                 // indexer throw KeyNotFoundException instead of being skipped. The null check
                 // below never filters anything, because every stored value is a non-null array.
-                char[] wrapperData = this.wrapperHandle[(char)originalData[charCounter]];
+                char[] wrapperData = this.wrapperHandle[originalData[charCounter]];
                 if (wrapperData != null)
                 {
                     for (int dataIndex = 0; dataIndex < wrapperData.Length; ++dataIndex)

@@ -720,8 +720,8 @@ namespace Mivoza.Pdf.Graphics
                 // 0..255 and normalised. For example, 0.5 gives 128, and with gamma 2.2 that gives
                 // 56, so the component becomes about 0.2196.
                 workComponents[i] = (int)(255.0f * workComponents[i] + 0.5f);
-                workComponents[i] = (int)(255.0f * Math.Pow(((double)(workComponents[i]) / 255.0f), gamma[i]) + 0.5f);
-                workComponents[i] = (double)(workComponents[i]) / 255.0f;
+                workComponents[i] = (int)(255.0f * Math.Pow((workComponents[i] / 255.0f), gamma[i]) + 0.5f);
+                workComponents[i] = workComponents[i] / 255.0f;
             }
 
             double[] matrix = Matrix;
@@ -770,8 +770,8 @@ namespace Mivoza.Pdf.Graphics
             for (int i = 0; i < 3; i++)
             {
                 this.workComponents[i] = (int)(255.0f * this.workComponents[i] + 0.5f);
-                this.workComponents[i] = (int)(255.0f * Math.Pow(((double)(this.workComponents[i]) / 255.0f), gamma[i]) + 0.5f);
-                this.workComponents[i] = (double)(this.workComponents[i]) / 255.0f;
+                this.workComponents[i] = (int)(255.0f * Math.Pow((this.workComponents[i] / 255.0f), gamma[i]) + 0.5f);
+                this.workComponents[i] = this.workComponents[i] / 255.0f;
             }
 
             double[] matrix = Matrix;

@@ -2418,7 +2418,7 @@ namespace Mivoza.Pdf.Graphics
 					// offy is negative, so it moves the next line down by the font's line height
 					// plus the spacing adjustment. For example, a height of 12 with an adjustment
 					// of 2 gives an offy of -14.
-					offy = -(stringAppearanceOptions.Font.LineHeight + (double)stringLayoutOptions.LineSpacingAdjustment);
+					offy = -(stringAppearanceOptions.Font.LineHeight + stringLayoutOptions.LineSpacingAdjustment);
 
 					offx = chofx;
 					// chytemp grows by one line advance per line, because subtracting a negative
@@ -3511,7 +3511,7 @@ namespace Mivoza.Pdf.Graphics
 				width = -width;
 				height = -height;
 
-				double ratio = (double)formXObject.Width / (double)formXObject.Height;
+				double ratio = formXObject.Width / formXObject.Height;
 				double ratio2 = width / ratio;
 				if (ratio2 > height)
 				{

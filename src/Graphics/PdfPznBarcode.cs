@@ -34,7 +34,7 @@ namespace Mivoza.Pdf.Graphics
             for (int index = 0; index < dataToEncode.Length; ++index)
             {
                 // The weight is applied to each symbol's SplitQueue value, not its character code.
-                int splitQueue = (int) this.colorID[dataToEncode[index]].SymbolValue;
+                int splitQueue = this.colorID[dataToEncode[index]].SymbolValue;
                 num1 += splitQueue * num2;
                 ++num2;
             }

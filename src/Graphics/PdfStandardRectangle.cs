@@ -55,14 +55,14 @@ namespace Mivoza.Pdf.Graphics
 
             if (array[0] > array[2])
             {
-                PdfCosObject t = (PdfCosObject)cosArray[0];
+                PdfCosObject t = cosArray[0];
                 cosArray[0] = cosArray[2];
                 cosArray[2] = t;
             }
 
             if (array[1] > array[3])
             {
-                PdfCosObject t = (PdfCosObject)cosArray[1];
+                PdfCosObject t = cosArray[1];
                 cosArray[1] = cosArray[3];
                 cosArray[3] = t;
             }

@@ -51,7 +51,7 @@ namespace Mivoza.Pdf.Graphics
                 int end = Math.Min(Math.Min(last, this.widths.Length - 1), first + resultWidths.Length - 1);
                 for (int i = start; i <= end; i++)
                 {
-                    this.widths[i] = (double)resultWidths[i - first];
+                    this.widths[i] = resultWidths[i - first];
                 }
             }
             LoadFontMetrics();
@@ -112,7 +112,7 @@ namespace Mivoza.Pdf.Graphics
             fontDescriptorDictionary[PdfNames.ItalicAngle] = new PdfCosNumber(metrics.ItalicAngle);
             fontDescriptorDictionary[PdfNames.StemV] = new PdfCosNumber(metrics.StemV);
             fontDescriptorDictionary[PdfNames.FontBBox] = new PdfCosArray(metrics.FontBoundingRectange);
-            fontDescriptorDictionary[PdfNames.Flags] = new PdfCosNumber((int)metrics.PdfFlags);
+            fontDescriptorDictionary[PdfNames.Flags] = new PdfCosNumber(metrics.PdfFlags);
 
             if (fontStream != null)
             {

@@ -41,7 +41,7 @@ namespace Mivoza.Pdf.Graphics
         {
             // Bar length (yDimension) plus the two quiet zones form the width; text height is
             // added only for Top or Bottom.
-            double num = this.yDimension + (double) (this.DetachFunction + this.CloseConfig) * this.xDimension;
+            double num = this.yDimension + (this.DetachFunction + this.CloseConfig) * this.xDimension;
             if (this.barcodeTextPosition == PdfBarcodeTextPosition.Top || this.barcodeTextPosition == PdfBarcodeTextPosition.Bottom)
             {
                 if (this.font != null)
@@ -67,7 +67,7 @@ namespace Mivoza.Pdf.Graphics
             double rect1 = 0.0;
             double height = this.Height;
             double width = this.Width;
-            double top = this.managerInstance + (double) this.DetachFunction * this.xDimension;
+            double top = this.managerInstance + this.DetachFunction * this.xDimension;
             string barcodeText = this.GetBarcodeText();
             if (this.barcodeTextPosition != PdfBarcodeTextPosition.None)
             {
@@ -76,10 +76,10 @@ namespace Mivoza.Pdf.Graphics
             }
             if (this.backgroundColor != null)
                 this.optionsSet.FillRectangle(this.left, this.managerInstance, width, height, this.backgroundColor);
-            double num1 = height - (double) (this.DetachFunction + this.CloseConfig) * this.xDimension;
+            double num1 = height - (this.DetachFunction + this.CloseConfig) * this.xDimension;
             if (this.barcodeTextPosition != PdfBarcodeTextPosition.None && (this.barcodeTextPosition == PdfBarcodeTextPosition.Top || this.barcodeTextPosition == PdfBarcodeTextPosition.Bottom) && this.barcodeTextPosition == PdfBarcodeTextPosition.Top)
                 top = top + rect1 + 1.0;
-            double left = this.left + (double) this.LeftQuietZone * this.xDimension;
+            double left = this.left + this.LeftQuietZone * this.xDimension;
             for (int index = 0; index < barcodeSymbols.Length; ++index)
             {
                 // Each bar is yDimension long and xDimension thick, then one xDimension space: a
@@ -90,7 +90,7 @@ namespace Mivoza.Pdf.Graphics
             if (this.barcodeTextPosition == PdfBarcodeTextPosition.None)
                 return;
             PdfStringVerticalAlign verticalAlign = !(this.barcodeTextPosition == PdfBarcodeTextPosition.Top || this.barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded) ? PdfStringVerticalAlign.Bottom : PdfStringVerticalAlign.Top;
-            this.optionsSet.DrawBarcodeText(barcodeText, this.font, this.left, this.managerInstance + (double) this.DetachFunction * this.xDimension, actualWidth, num1, row, verticalAlign, this.textColor, this.backgroundColor);
+            this.optionsSet.DrawBarcodeText(barcodeText, this.font, this.left, this.managerInstance + this.DetachFunction * this.xDimension, actualWidth, num1, row, verticalAlign, this.textColor, this.backgroundColor);
         }
 
         protected override string GetDataToEncode(string originalData)

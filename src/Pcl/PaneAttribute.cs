@@ -371,19 +371,19 @@ namespace Mivoza.Pdf.Pcl
             // a is half the step angle in radians (degrees * pi / 360). c = 4/3 * (1 - cos a) /
             // sin a is the control arm length for a unit circle. For a 90 degree step, a = pi/4
             // and c is about 0.5523.
-            double a = (double)(angleStep * Math.PI / 360);
-            double c = (double)Math.Abs(((4.0 / 3.0) * (1 - Math.Cos(a)) / Math.Sin(a)));
+            double a = angleStep * Math.PI / 360;
+            double c = Math.Abs(((4.0 / 3.0) * (1 - Math.Cos(a)) / Math.Sin(a)));
 
             for (int step = 0; step < numSteps; step++)
             {
                 double mx = centerX + (width / 2);
                 double my = centerY + (height / 2);
-                double angle_start = (double)((startAngle + step * angleStep) * Math.PI / 180.0);
-                double angle_end = (double)((startAngle + (step + 1) * angleStep) * Math.PI / 180.0);
-                double cosStart = (double)Math.Cos(angle_start);
-                double cosEnd = (double)Math.Cos(angle_end);
-                double sinStart = (double)Math.Sin(angle_start);
-                double sinEnd = (double)Math.Sin(angle_end);
+                double angle_start = (startAngle + step * angleStep) * Math.PI / 180.0;
+                double angle_end = (startAngle + (step + 1) * angleStep) * Math.PI / 180.0;
+                double cosStart = Math.Cos(angle_start);
+                double cosEnd = Math.Cos(angle_end);
+                double sinStart = Math.Sin(angle_start);
+                double sinEnd = Math.Sin(angle_end);
 
                 // The control points lie along the tangent in the direction of travel, so the sign
                 // of c*sin and c*cos flips with the sweep direction.
@@ -391,25 +391,25 @@ namespace Mivoza.Pdf.Pcl
                 {
                     // Each step takes eight slots: start point, first control, second control and
                     // end point. The end of one step equals the start of the next.
-                    parameters[8 * step + 0] = (double)(mx + rx * cosStart);
-                    parameters[8 * step + 1] = (double)(my - ry * sinStart);
-                    parameters[8 * step + 2] = (double)(mx + rx * (cosStart - (c * sinStart)));
-                    parameters[8 * step + 3] = (double)(my - ry * (sinStart + (c * cosStart)));
-                    parameters[8 * step + 4] = (double)(mx + rx * (cosEnd + (c * sinEnd)));
-                    parameters[8 * step + 5] = (double)(my - ry * (sinEnd - (c * cosEnd)));
-                    parameters[8 * step + 6] = (double)(mx + rx * cosEnd);
-                    parameters[8 * step + 7] = (double)(my - ry * sinEnd);
+                    parameters[8 * step + 0] = mx + rx * cosStart;
+                    parameters[8 * step + 1] = my - ry * sinStart;
+                    parameters[8 * step + 2] = mx + rx * (cosStart - (c * sinStart));
+                    parameters[8 * step + 3] = my - ry * (sinStart + (c * cosStart));
+                    parameters[8 * step + 4] = mx + rx * (cosEnd + (c * sinEnd));
+                    parameters[8 * step + 5] = my - ry * (sinEnd - (c * cosEnd));
+                    parameters[8 * step + 6] = mx + rx * cosEnd;
+                    parameters[8 * step + 7] = my - ry * sinEnd;
                 }
                 else
                 {
-                    parameters[8 * step + 0] = (double)(mx + rx * cosStart);
-                    parameters[8 * step + 1] = (double)(my - ry * sinStart);
-                    parameters[8 * step + 2] = (double)(mx + rx * (cosStart + (c * sinStart)));
-                    parameters[8 * step + 3] = (double)(my - ry * (sinStart - (c * cosStart)));
-                    parameters[8 * step + 4] = (double)(mx + rx * (cosEnd - (c * sinEnd)));
-                    parameters[8 * step + 5] = (double)(my - ry * (sinEnd + (c * cosEnd)));
-                    parameters[8 * step + 6] = (double)(mx + rx * cosEnd);
-                    parameters[8 * step + 7] = (double)(my - ry * sinEnd);
+                    parameters[8 * step + 0] = mx + rx * cosStart;
+                    parameters[8 * step + 1] = my - ry * sinStart;
+                    parameters[8 * step + 2] = mx + rx * (cosStart + (c * sinStart));
+                    parameters[8 * step + 3] = my - ry * (sinStart - (c * cosStart));
+                    parameters[8 * step + 4] = mx + rx * (cosEnd - (c * sinEnd));
+                    parameters[8 * step + 5] = my - ry * (sinEnd + (c * cosEnd));
+                    parameters[8 * step + 6] = mx + rx * cosEnd;
+                    parameters[8 * step + 7] = my - ry * sinEnd;
                 }
             }
             return parameters;
@@ -1008,8 +1008,8 @@ namespace Mivoza.Pdf.Pcl
             double rx = (width / 2);
             double ry = (height / 2);
 
-            double a = (double)(angleStep * Math.PI / 360);
-            double c = (double)Math.Abs(((4.0 / 3.0) * (1 - Math.Cos(a)) / Math.Sin(a)));
+            double a = angleStep * Math.PI / 360;
+            double c = Math.Abs(((4.0 / 3.0) * (1 - Math.Cos(a)) / Math.Sin(a)));
 
             bool bNeedMove = true;
 
@@ -1017,40 +1017,40 @@ namespace Mivoza.Pdf.Pcl
             {
                 double mx = originX + (width / 2);
                 double my = originY + (height / 2);
-                double angle_start = (double)((startAngle + step * angleStep) * Math.PI / 180.0);
-                double angle_end = (double)((startAngle + (step + 1) * angleStep) * Math.PI / 180.0);
-                double cosStart = (double)Math.Cos(angle_start);
-                double cosEnd = (double)Math.Cos(angle_end);
-                double sinStart = (double)Math.Sin(angle_start);
-                double sinEnd = (double)Math.Sin(angle_end);
+                double angle_start = (startAngle + step * angleStep) * Math.PI / 180.0;
+                double angle_end = (startAngle + (step + 1) * angleStep) * Math.PI / 180.0;
+                double cosStart = Math.Cos(angle_start);
+                double cosEnd = Math.Cos(angle_end);
+                double sinStart = Math.Sin(angle_start);
+                double sinEnd = Math.Sin(angle_end);
                 double[] parameters = null;
 
                 if (angleStep > 0)
                 {
                     parameters = new double[]
                     {
-                    (double)(mx + rx * cosStart),
-                    (double)(my - ry * sinStart),
-                    (double)(mx + rx * (cosStart - (c * sinStart))),
-                    (double)(my - ry * (sinStart + (c * cosStart))),
-                    (double)(mx + rx * (cosEnd + (c * sinEnd))),
-                    (double)(my - ry * (sinEnd - (c * cosEnd))),
-                    (double)(mx + rx * cosEnd),
-                    (double)(my - ry * sinEnd)
+                    (mx + rx * cosStart),
+                    (my - ry * sinStart),
+                    (mx + rx * (cosStart - (c * sinStart))),
+                    (my - ry * (sinStart + (c * cosStart))),
+                    (mx + rx * (cosEnd + (c * sinEnd))),
+                    (my - ry * (sinEnd - (c * cosEnd))),
+                    (mx + rx * cosEnd),
+                    (my - ry * sinEnd)
                     };
                 }
                 else
                 {
                     parameters = new double[]
                     {
-                    (double)(mx + rx * cosStart),
-                    (double)(my - ry * sinStart),
-                    (double)(mx + rx * (cosStart + (c * sinStart))),
-                    (double)(my - ry * (sinStart - (c * cosStart))),
-                    (double)(mx + rx * (cosEnd - (c * sinEnd))),
-                    (double)(my - ry * (sinEnd + (c * cosEnd))),
-                    (double)(mx + rx * cosEnd),
-                    (double)(my - ry * sinEnd)
+                    (mx + rx * cosStart),
+                    (my - ry * sinStart),
+                    (mx + rx * (cosStart + (c * sinStart))),
+                    (my - ry * (sinStart - (c * cosStart))),
+                    (mx + rx * (cosEnd - (c * sinEnd))),
+                    (my - ry * (sinEnd + (c * cosEnd))),
+                    (mx + rx * cosEnd),
+                    (my - ry * sinEnd)
                     };
                 }
 

@@ -557,7 +557,7 @@ namespace Mivoza.Pdf.Pcl
 
                 case PdfContentStreamOperatorType.BeginImage:
                 {
-                    PdfCosDictionary imageDictionary = (PdfCosDictionary)optionsSet.ParseDictionary(workBuffer, 0, 0);
+                    PdfCosDictionary imageDictionary = optionsSet.ParseDictionary(workBuffer, 0, 0);
 
                     PdfVisualImage inlineImage = HandleInlineImage(context as PdfContentStreamContainer, imageDictionary, true);
 

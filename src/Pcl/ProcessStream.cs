@@ -780,7 +780,7 @@ namespace Mivoza.Pdf.Pcl
             }
             else
             {
-                node.UnitsPerEm = (int)2048;
+                node.UnitsPerEm = 2048;
             }
         }
 
@@ -1367,7 +1367,7 @@ namespace Mivoza.Pdf.Pcl
                                             tmp %= 65536;
                                             if (tmp < glyphIdArray.Length)
                                             {
-                                                glyphIndex = (ushort)glyphIdArray[tmp];
+                                                glyphIndex = glyphIdArray[tmp];
                                             }
                                         }
                                         else

@@ -1671,8 +1671,8 @@ namespace Mivoza.Pdf.Pcl
             angleExtent %= 360;
             angleStart %= 360;
 
-            result[0] = (double)radiusX;
-            result[1] = (double)radiusY;
+            result[0] = radiusX;
+            result[1] = radiusY;
             result[2] = cx;
             result[3] = cy;
             result[4] = angleStart;

@@ -35,17 +35,17 @@ namespace Mivoza.Pdf.Pcl
 		internal override int ReadInt32()
 		{
 			optionsSet.Read(buffer, 0, 4);
-			return (int)((int)(buffer[0]) + ((int)(buffer[1]) * 256)
+			return (int)buffer[0] + ((int)buffer[1] * 256)
 							+ ((int)(buffer[2]) * 256 * 256)
-							+ ((int)(buffer[3]) * 256 * 256 * 256));
+							+ ((int)buffer[3] * 256 * 256 * 256);
 		}
 
 		internal override uint ReadUInt32()
 		{
 			optionsSet.Read(buffer, 0, 4);
-			return (uint)((uint)(buffer[0]) + ((uint)(buffer[1]) * 256)
+			return (uint)buffer[0] + ((uint)buffer[1] * 256)
 							+ ((uint)(buffer[2]) * 256 * 256)
-							+ ((uint)(buffer[3]) * 256 * 256 * 256));
+							+ ((uint)buffer[3] * 256 * 256 * 256);
 		}
 	}
 }
