@@ -1202,7 +1202,7 @@ namespace Mivoza.Pdf
         {
             if (javaScripts != null)
             {
-                // ConnectAddin must run before SaveToolbox is read, so the array reflects the
+                // SortByName must run before NamesArray is read, so the array reflects the
                 // current collection.
                 javaScripts.SortByName();
 

@@ -163,7 +163,7 @@ namespace Mivoza.Pdf
                 {
 
                     // An unnamed block gets a unique generated name in its own key, so the
-                    // names array and the block's Name agree and ConnectAddin can sort it.
+                    // names array and the block's Name agree and SortByName can sort it.
                     newItem.Key.Value = DateTime.Now.Ticks.ToString() + base.Count.ToString();
                 }
 

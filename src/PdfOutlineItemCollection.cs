@@ -302,7 +302,7 @@ namespace Mivoza.Pdf
 
                     objItem.Dictionary[Core.PdfNames.Next] = base.Items[1].Dictionary;
                     base.Items[1].Dictionary[Core.PdfNames.Prev] = objItem.Dictionary;
-                    // Clears InsertOutline on every neighbour whose link is rewritten here.
+                    // Clears IsModified on every neighbour whose link is rewritten here.
                     base.Items[1].Dictionary.IsModified = false;
 
                 }

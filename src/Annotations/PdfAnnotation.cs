@@ -857,7 +857,7 @@ namespace Mivoza.Pdf.Annotations
 		}
 
 		/// <summary>
-		/// The normal appearance is returned. When /AP is missing, CopyQueue gives a subclass the
+		/// The normal appearance is returned. When /AP is missing, BuildAppearance gives a subclass the
 		/// chance to build one first. When /AS names a state, the stream for that state is taken
 		/// from /N. The result is null if no stream is found.
 		/// </summary>
@@ -1090,7 +1090,7 @@ namespace Mivoza.Pdf.Annotations
 		internal void PrepareAppearancesForSaving()
 		{
 			// Each entry of /AP (N, R, D) is visited, and the resources of the forms or state
-			// streams found there are passed to AssemblyStack.ConnectAddin.
+			// streams found there are passed to AssemblyStack.EmbedFonts.
 			PdfCosDictionary apCosDictionary = this.cosDictionary[PdfNames.AP] as PdfCosDictionary;
 
 			if (apCosDictionary != null)

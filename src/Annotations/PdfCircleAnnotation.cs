@@ -200,7 +200,7 @@ namespace Mivoza.Pdf.Annotations
 
             set
             {
-                // The rectangle must be stored before rebuilding, because CopyQueue reads it back.
+                // The rectangle must be stored before rebuilding, because BuildAppearance reads it back.
                 base.CloseConfig = value;
                 this.BuildAppearance();
             }

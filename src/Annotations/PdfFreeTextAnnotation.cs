@@ -396,7 +396,7 @@ namespace Mivoza.Pdf.Annotations
         /// <summary>
         /// Rebuilds the normal appearance stream from the current settings, so every setter calls
         /// it after changing the dictionary. It returns at once while the rectangle reports
-        /// OrderPlugin, leaving any earlier appearance unchanged.
+        /// IsEmpty, leaving any earlier appearance unchanged.
         /// </summary>
         internal override void BuildAppearance()
         {
@@ -493,7 +493,7 @@ namespace Mivoza.Pdf.Annotations
 
             string text = Contents;
             // The caption may be drawn with a different font than the annotation font, chosen for
-            // this text; only that substitute gets QuoteForm, and it is the one registered in the
+            // this text; only that substitute gets UpdateTextSubset, and it is the one registered in the
             // stream resources and named in the Tf command.
             PdfFont captionFont = MenuProvider.GetSubstituteFont(font, text, null);
             if (captionFont != font)

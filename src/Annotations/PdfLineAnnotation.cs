@@ -18,7 +18,7 @@ namespace Mivoza.Pdf.Annotations
         public PdfLineAnnotation()
             : base()
         {
-            // The subtype is set before CopyQueue so the appearance is built for a complete line
+            // The subtype is set before BuildAppearance so the appearance is built for a complete line
             // annotation.
             cosDictionary[PdfNames.Subtype] = PdfNames.Line;
             // The default line colour is a three-component array, so LineColor reads it back as
@@ -26,7 +26,7 @@ namespace Mivoza.Pdf.Annotations
             cosDictionary[PdfNames.C] = new PdfCosArray(new double[] {1, 0, 0});
             cosDictionary[PdfNames.Rect] = new PdfCosArray(new double[] {0, 0, 1, 1});
             // The default L array is 4 numbers, matching the length check that StartPoint,
-            // EndPoint, LineWidth and CopyQueue require before they read coordinates.
+            // EndPoint, LineWidth and BuildAppearance require before they read coordinates.
             cosDictionary[PdfNames.L] = new PdfCosArray(new double[] {0, 0, 1, 1});
             annotationType = PdfAnnotationType.Line;
             // The appearance stream is rebuilt here so that a new annotation has an AP entry even
@@ -104,7 +104,7 @@ namespace Mivoza.Pdf.Annotations
                 }
                 else
                 {
-                    // Null clears the interior fill. CopyQueue then emits no fill colour.
+                    // Null clears the interior fill. BuildAppearance then emits no fill colour.
                     cosDictionary[PdfNames.IC] = null;
                 }
 
@@ -162,7 +162,7 @@ namespace Mivoza.Pdf.Annotations
                 }
                 else
                 {
-                    // With no line colour, CopyQueue writes no stroke colour, so the stroke keeps
+                    // With no line colour, BuildAppearance writes no stroke colour, so the stroke keeps
                     // whatever the stream's initial state gives.
                     cosDictionary[PdfNames.C] = null;
                 }
@@ -189,7 +189,7 @@ namespace Mivoza.Pdf.Annotations
             }
             set
             {
-                // Zero is allowed. With zero width, CopyQueue omits the width operator and the
+                // Zero is allowed. With zero width, BuildAppearance omits the width operator and the
                 // stroke colour.
                 if (value < 0)
                     throw new ArgumentOutOfRangeException("value");
@@ -583,7 +583,7 @@ namespace Mivoza.Pdf.Annotations
             }
 
             streamDictionary.InternalStream = ClientList.CompressFlate(streamDictionary.InternalStream);
-            // The Filter is declared after the data passes through ClientList.CloneDialog. It must
+            // The Filter is declared after the data passes through ClientList.CompressFlate. It must
             // match how that call encodes the stream.
             streamDictionary[PdfNames.Filter] = PdfNames.FlateDecode;
 

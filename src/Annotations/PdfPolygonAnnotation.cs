@@ -15,7 +15,7 @@ namespace Mivoza.Pdf.Annotations
         public PdfPolygonAnnotation()
         {
             // Mirrors the base constructor with the Polygon subtype. The base constructor has
-            // already run CopyQueue as a polyline; this rebuild draws the path closed.
+            // already run BuildAppearance as a polyline; this rebuild draws the path closed.
             AddPackage[PdfNames.Subtype] = PdfNames.Polygon;
             AddPackage[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
             AddPackage[PdfNames.C] = new PdfCosArray(new double[] { 1, 0, 0 });
@@ -29,7 +29,7 @@ namespace Mivoza.Pdf.Annotations
         internal PdfPolygonAnnotation(PdfCosDictionary optionsSet)
             : base(optionsSet)
         {
-            // Setting the type after the base call makes CopyQueue close the path with h.
+            // Setting the type after the base call makes BuildAppearance close the path with h.
             this.annotationType = PdfAnnotationType.Polygon;
         }
     }

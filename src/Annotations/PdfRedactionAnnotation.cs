@@ -213,7 +213,7 @@ namespace Mivoza.Pdf.Annotations
                 return overlayAppearance;
             }
             // Only RO is updated here; the R and D appearances that draw the overlay are rebuilt
-            // only on the next CopyQueue.
+            // only on the next BuildAppearance.
             set
             {
                 overlayAppearance = value;

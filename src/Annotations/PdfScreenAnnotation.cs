@@ -59,7 +59,7 @@ namespace Mivoza.Pdf.Annotations
                 }
             }
 
-            // An appearance already present in the file is kept, so CopyQueue only adjusts
+            // An appearance already present in the file is kept, so BuildAppearance only adjusts
             // its matrix instead of redrawing it.
             if (this.appearance != null)
             {

@@ -12,7 +12,7 @@ namespace Mivoza.Pdf.Annotations
 	public class PdfTextAnnotation : PdfMarkupAnnotation
 	{
 		/// <summary>
-		/// Appearance content for one standard icon, appended to the stream in CopyQueue. Each
+		/// Appearance content for one standard icon, appended to the stream in BuildAppearance. Each
 		/// field pairs with one icon-name test there.
 		/// </summary>
 		private static string parentPropStore = XmlFileSite.SaveToolbox(15095);
@@ -51,7 +51,7 @@ namespace Mivoza.Pdf.Annotations
 		/// </summary>
 		public PdfTextAnnotation()
 		{
-			// The 20x20 Rect matches the 20x20 BBox that CopyQueue writes, so the generated icon
+			// The 20x20 Rect matches the 20x20 BBox that BuildAppearance writes, so the generated icon
 			// fills the annotation without scaling.
 			AddPackage[PdfNames.Subtype] = PdfNames.Text;
 			AddPackage[PdfNames.Name] = PdfNames.Note;
@@ -134,7 +134,7 @@ namespace Mivoza.Pdf.Annotations
 				TreeNodeSerializer.WriteColor(normalAppearance.InternalStream, doubleBuffer, 0, bufferLength, false);
             }
 
-            // These names are the same set that PdfTextAnnotationName.UpdateResource accepts. Any
+            // These names are the same set that PdfTextAnnotationName.IsStandardIconName accepts. Any
             // other name gets color operators but no icon drawing.
             string iconName = IconName;
             if (iconName == XmlFileSite.SaveToolbox(14492))
@@ -199,7 +199,7 @@ namespace Mivoza.Pdf.Annotations
             }
 
             // The stream is replaced before the Filter entry is set. Keep Filter in step with
-            // whatever CloneDialog produces.
+            // whatever CompressFlate produces.
             normalAppearance.InternalStream = ClientList.CompressFlate(normalAppearance.InternalStream);
             normalAppearance[PdfNames.Filter] = PdfNames.FlateDecode;
 
@@ -479,7 +479,7 @@ namespace Mivoza.Pdf.Annotations
 						AddPackage[PdfNames.AP] = apDictionary;
 
                         // Marks the note as using a custom appearance. A later color or icon
-                        // change still calls CopyQueue, which overwrites it.
+                        // change still calls BuildAppearance, which overwrites it.
                         isStandardAppearance = false;
 
                         PdfVisualRectangle visualRectangle = VisualRectangle;

@@ -90,7 +90,7 @@ namespace Mivoza.Pdf.Annotations
 
         /// <summary>
         /// Returns true for the 15 icon names that have generated appearances. The list must match
-        /// the name tests in PdfTextAnnotation.CopyQueue. A name accepted here but absent there
+        /// the name tests in PdfTextAnnotation.BuildAppearance. A name accepted here but absent there
         /// would get a regenerated appearance that contains no icon.
         /// </summary>
         internal static bool IsStandardIconName(string optionsSet)

@@ -7,7 +7,7 @@ using Mivoza.Pdf.Pcl;
 namespace Mivoza.Pdf.Annotations
 {
 	/// <summary>
-	/// Text markup annotation whose appearance stream is rebuilt by CopyQueue whenever subtype,
+	/// Text markup annotation whose appearance stream is rebuilt by BuildAppearance whenever subtype,
 	/// rectangle or color changes, so the stored appearance always matches the current values.
 	/// </summary>
 	public class PdfTextMarkupAnnotation : PdfMarkupAnnotation
@@ -15,7 +15,7 @@ namespace Mivoza.Pdf.Annotations
 		public PdfTextMarkupAnnotation()
 		{
 			AddPackage[PdfNames.Subtype] = PdfNames.Highlight;
-			// A unit rectangle and a yellow RGB color are set before CopyQueue, which reads both
+			// A unit rectangle and a yellow RGB color are set before BuildAppearance, which reads both
 			// to size and paint the appearance.
 			AddPackage[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
 			AddPackage[PdfNames.C] = new PdfCosArray(new double[] { 1, 1, 0 });

@@ -192,7 +192,7 @@ namespace Mivoza.Pdf.Content
             {
                 ReferenceInvoker parser = new ReferenceInvoker();
                 parser.Context = page.ContentStreamContainer;
-                // This parser mode rewrites the content into BuildPciture instead of only
+                // This parser mode rewrites the content into OutputStream instead of only
                 // collecting numbers.
                 parser.RemoveBatesNumbers = true;
 

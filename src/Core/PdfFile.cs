@@ -435,7 +435,7 @@ public class PdfFile
 
   public PdfOutlineItemCollection ExtractOutlines()
   {
-    // The outline items need an owning collection while they are built. OrderPlugin is cleared
+    // The outline items need an owning collection while they are built. Document is cleared
     // afterwards to detach them from this dummy document.
     PdfFixedDocument doc = new PdfFixedDocument();//create dummy document to fill outlines from file
 

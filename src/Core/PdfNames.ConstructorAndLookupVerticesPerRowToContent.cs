@@ -101,7 +101,7 @@ namespace Mivoza.Pdf.Core
 
 		/// <summary>
 		/// Fills a second share of the same static optionsSet, covering names from PieceInfo
-		/// through Content. It follows the same rules as SaveToolbox: only the number-to-name
+		/// through Content. It follows the same rules as RegisterNamesPart1: only the number-to-name
 		/// pairing on each line matters, and the table is not complete for these names until this
 		/// method has run.
 		/// </summary>

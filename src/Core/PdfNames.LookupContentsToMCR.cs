@@ -267,7 +267,7 @@ namespace Mivoza.Pdf.Core
         }
 
         /// <summary>
-        /// Continues the registration that OrderPlugin does, using the same pattern. Both methods
+        /// Continues the registration that RegisterNamesPart3 does, using the same pattern. Both methods
         /// write into the same optionsSet, so a key produced here that matches one produced there
         /// overwrites it. The result then depends on the order in which the two methods are called.
         /// </summary>

@@ -3,7 +3,7 @@ namespace Mivoza.Pdf.Core
     public partial class PdfNames
     {
         /// <summary>
-        /// Fills the lookup for keywords "Metadata" through "Reference"; ShowDatabase continues the
+        /// Fills the lookup for keywords "Metadata" through "Reference"; RegisterNamesPart6 continues the
         /// run. Each field is read when this runs, so the static fields must already hold their
         /// name objects, or the lookup stores whatever they hold then.
         /// </summary>
@@ -157,7 +157,7 @@ namespace Mivoza.Pdf.Core
 
         /// <summary>
         /// Continues the table from "Registry" through "TrueType". It needs the same field setup as
-        /// SplitQueue, and both methods must run before any lookup of these keys.
+        /// RegisterNamesPart5, and both methods must run before any lookup of these keys.
         /// </summary>
         private static void RegisterNamesPart6()
         {

@@ -75,7 +75,7 @@ namespace Mivoza.Pdf.Forms
             set
             {
                 focusAction = value;
-                // The key passed here is the same one BuildWindow reads, so an action set here is
+                // The key passed here is the same one LoadActions reads, so an action set here is
                 // found again when the widget is reloaded.
                 ProcessIcon(XmlFileSite.SaveToolbox(179182), focusAction);
             }
@@ -90,7 +90,7 @@ namespace Mivoza.Pdf.Forms
             set
             {
                 blurAction = value;
-                // Uses the same key as the blur lookup in BuildWindow so the value round-trips.
+                // Uses the same key as the blur lookup in LoadActions so the value round-trips.
                 ProcessIcon(XmlFileSite.SaveToolbox(177003), blurAction);
             }
         }

@@ -296,7 +296,7 @@ namespace Mivoza.Pdf.Forms
 				PdfCosDictionary dict = fields[i] as PdfCosDictionary;
 				
 				// Top-level fields with no Parent get the AcroForm dictionary as their parent.
-				// This happens before MenuProvider.SplitQueue reads the tree.
+				// This happens before MenuProvider.AddTerminalFields reads the tree.
 				if (dict != null && dict[PdfNames.Parent] == null)
 				{
 					dict[PdfNames.Parent] = m_AcroFormDictionary;
@@ -368,7 +368,7 @@ namespace Mivoza.Pdf.Forms
 		}
 		
 		/// <summary>
-		/// Sets the InsertOutline flag recursively on fields, their kids, their appearance
+		/// Sets the IsModified flag recursively on fields, their kids, their appearance
 		/// dictionaries and the normal appearance.
 		/// </summary>
 		internal void SetAnnotationOutlines(PdfCosArray fields, bool InsertOutline)

@@ -248,7 +248,7 @@ namespace Mivoza.Pdf.Forms
 		#region Methods
 
 		/// <summary>
-		/// Builds Items from the Opt array. DetachMenu is set for the duration of the load and
+		/// Builds Items from the Opt array. DisableFieldUpdate is set for the duration of the load and
 		/// cleared at the end.
 		/// </summary>
 		protected internal void PopulateField()

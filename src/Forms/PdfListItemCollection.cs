@@ -106,7 +106,7 @@ namespace Mivoza.Pdf.Forms
         /// </summary>
         protected override void ClearItems()
         {
-            // Clearing empties Opt unless DetachMenu is set.
+            // Clearing empties Opt unless DisableFieldUpdate is set.
             if (!noUpdate)
             {
                 var options = resourceSet.FieldDictionary[PdfNames.Opt] as PdfCosArray;

@@ -43,7 +43,7 @@ namespace Mivoza.Pdf.Forms
 
 			FieldDictionary[PdfNames.BS] = _bsDictionary;
 
-			// The dictionary is registered before QuoteForm builds the widget that CreateAppearance
+			// The dictionary is registered before CreateWidgets builds the widget that CreateAppearance
 			// later reads as Widgets[0].
 			this.RootDictionary = MenuProvider.BuildParentChain(this.FieldDictionary);
 

@@ -43,7 +43,7 @@ namespace Mivoza.Pdf.Forms
 
 			this.ReadOnly = false;
 
-			// The dictionary is registered before QuoteForm builds Widgets[0], which takes the font
+			// The dictionary is registered before CreateWidgets builds Widgets[0], which takes the font
 			// and colour defaults below.
 			this.RootDictionary = MenuProvider.BuildParentChain(this.FieldDictionary);
 
@@ -385,7 +385,7 @@ namespace Mivoza.Pdf.Forms
 
 			
 			// Int64.MaxValue means the flags are not present. A full EditBuilder value overrides
-			// AttachPath and ChangePciture, which are then ignored.
+			// SetFieldFlags and ClearFieldFlags, which are then ignored.
 			if (fieldState.EditBuilder != Int64.MaxValue)
             {
 				// These setters clear each other, so the result depends on the order: Comb is
@@ -412,7 +412,7 @@ namespace Mivoza.Pdf.Forms
 		{
 
 			bool readOnly = this.ReadOnly;
-			// Same as AttachPath: the value is written with ReadOnly off, then ReadOnly is
+			// Same as ImportFdfField: the value is written with ReadOnly off, then ReadOnly is
 			// restored.
 			this.ReadOnly = false;
 

@@ -56,7 +56,7 @@ namespace Mivoza.Pdf.Forms
 
 		/// <summary>
 		/// Rebuilds the normal appearance stream from the current field state. Returns early when
-		/// the rectangle reports OrderPlugin, and stops after the border and comb lines when no
+		/// the rectangle reports IsEmpty, and stops after the border and comb lines when no
 		/// font is set.
 		/// </summary>
 		internal override void BuildAppearance()

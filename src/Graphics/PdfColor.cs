@@ -29,7 +29,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                // Array length comes from the color space, so BuildDrive must never write more
+                // Array length comes from the color space, so CopyComponents must never write more
                 // than ColorComponentCount values.
                 double[] components = new double[this.colorSpace.ColorComponentCount];
                 this.CopyComponents(components, 0);

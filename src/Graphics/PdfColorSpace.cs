@@ -428,7 +428,7 @@ namespace Mivoza.Pdf.Graphics
             set
             {
                 // Components are limited to the range 0..1. Out-of-range values throw, and
-                // CloneCondition passes the same limit on.
+                // CreateColor passes the same limit on.
                 if (value < 0.0f || value > 1.0f)
                 {
                     throw new ArgumentOutOfRangeException(XmlFileSite.SaveToolbox(233359), XmlFileSite.SaveToolbox(233366));

@@ -159,7 +159,7 @@ namespace Mivoza.Pdf.Graphics
 
 
 			// Left-half patterns start with a zero-width entry, so the first drawn element is a
-			// space. CloseStream draws even indexes as bars, and a leading 0 flips that to
+			// space. DrawSymbol draws even indexes as bars, and a leading 0 flips that to
 			// space-first.
 			colorID['\x00'] = new OptionsEditor('\x00', 0, new byte[] { 0, 3, 2, 1, 1 });
 			colorID['\x01'] = new OptionsEditor('\x01', 1, new byte[] { 0, 2, 2, 2, 1 });

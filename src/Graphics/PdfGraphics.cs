@@ -23,7 +23,7 @@ namespace Mivoza.Pdf.Graphics
 		private PdfCosStream contentStream;
 		/// <summary>
 		/// Stack of graphics states. It always holds at least the base state pushed by the
-		/// constructor and by ConnectAddin.
+		/// constructor and by ClearContent.
 		/// </summary>
 		private Stack<PdfGraphicsState> graphicsStates;
 
@@ -2262,7 +2262,7 @@ namespace Mivoza.Pdf.Graphics
 				if (font.Strikethrough)
 				{
 					double num3 = x;
-					// Strikethrough is offset by half of the font's CloseResource value from y,
+					// Strikethrough is offset by half of the font's CapHeight value from y,
 					// then shifted by the line width. It is rotated about the same origin as the
 					// underline.
 					double num4 = y - font.CapHeight / 2.0 + lineWidth;
@@ -3207,7 +3207,7 @@ namespace Mivoza.Pdf.Graphics
 		public void RestoreGraphicsState()
 		{
 			// The base state pushed by the constructor is never popped, so the stack is never
-			// empty. This keeps CloneDialog valid at all times.
+			// empty. This keeps CurrentState valid at all times.
 			if (graphicsStates.Count == 1)
 			{
 				throw new InvalidOperationException(SR.UnableToRestoreState);
@@ -3224,7 +3224,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void CompressAndClose()
 		{
-			// The filter entry and the compressed stream are set together. ConnectAddin later
+			// The filter entry and the compressed stream are set together. ClearContent later
 			// clears the filter and truncates the stream for reuse.
 			contentStream[PdfNames.Filter] = PdfNames.FlateDecode;
 			contentStream.InternalStream = ClientList.CompressFlate(contentStream.InternalStream);

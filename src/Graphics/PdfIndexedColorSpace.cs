@@ -275,7 +275,7 @@ namespace Mivoza.Pdf.Graphics
             }
 
             // Builds a table of 0 to 1 doubles in the base's alternate space for
-            // UncheckDatabase.
+            // ConvertToDeviceColor.
             if (m_ColorValueTableCache == null)
             {
                 switch (m_BaseColorSpace.Type)

@@ -33,7 +33,7 @@ namespace Mivoza.Pdf.Graphics
             string dataToEncode = this.GetDataToEncode(this.data);
             for (int index = 0; index < dataToEncode.Length; ++index)
             {
-                // The weight is applied to each symbol's SplitQueue value, not its character code.
+                // The weight is applied to each symbol's SymbolValue value, not its character code.
                 int splitQueue = this.colorID[dataToEncode[index]].SymbolValue;
                 num1 += splitQueue * num2;
                 ++num2;

@@ -38,7 +38,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		private void Init(Stream stream)
 		{
-			// The image keeps its own copy of the stream returned by ClientList.CloneDialog, not
+			// The image keeps its own copy of the stream returned by ClientList.CompressFlate, not
 			// the caller's stream.
 			CosStream.InternalStream = ClientList.CompressFlate(stream);
 			// The stream is marked as FlateDecode, so the data written out is expected to be

@@ -226,7 +226,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                // All components are zero, the same result CloneCondition in the RGB color space
+                // All components are zero, the same result CreateColor in the RGB color space
                 // gives for a null or wrongly sized array.
                 return new PdfRgbColor(0, 0, 0);
             }
@@ -1405,7 +1405,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                // Hex form 0xFF0000; BuildDrive writes 1, 0, 0 for it.
+                // Hex form 0xFF0000; CopyComponents writes 1, 0, 0 for it.
                 return new PdfRgbColor(255, 0, 0);
             }
         }
@@ -1661,7 +1661,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                // BuildDrive writes 1.0 for each of the three components of this color.
+                // CopyComponents writes 1.0 for each of the three components of this color.
                 return new PdfRgbColor(255, 255, 255);
             }
         }

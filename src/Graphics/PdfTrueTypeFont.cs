@@ -127,7 +127,7 @@ namespace Mivoza.Pdf.Graphics
                 PdfCosDictionary descriptor = null;
                 // A simple font keeps its descriptor directly in the dictionary, while a composite
                 // font keeps it in the first descendant font. The two keys are tried in the
-                // opposite order from ToolboxInfo.CloseResource.
+                // opposite order from ToolboxInfo.CapHeight.
                 if (SplitCommand)
                 {
                     descriptor = FontDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
@@ -181,7 +181,7 @@ namespace Mivoza.Pdf.Graphics
         }
         private void InitializeFromFontFile(bool embed, bool composite)
         {
-            // isEmbedded starts true whatever embed is. DetachStream runs before the name and
+            // isEmbedded starts true whatever embed is. Load runs before the name and
             // dictionary are read from the file, and the dictionary must exist before
             // LoadFontMetrics reads it.
             isEmbedded = true;
@@ -453,7 +453,7 @@ namespace Mivoza.Pdf.Graphics
                 if (spaceCount > 0)
                 {
                     // Spare width is shared across the spaces in 1000ths of the size. Width 100, a
-                    // DisconnectPackage result of 88, 3 spaces and size 10 give 1000*12/3/10 =
+                    // GetTextWidth result of 88, 3 spaces and size 10 give 1000*12/3/10 =
                     // 400. If the text is wider, the value is negative.
                     wordSpacing = 1000 * (width - GetTextWidth(text)) / spaceCount / Size;
                     spacing = string.Format(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(267813), wordSpacing);

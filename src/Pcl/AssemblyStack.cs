@@ -65,7 +65,7 @@ namespace Mivoza.Pdf.Pcl
         }
 
         /// <summary>
-        /// Inverse of UpdateResource: it maps a visual-space point back into page space using the
+        /// Inverse of ConvertStandardPointToVisualPoint: it maps a visual-space point back into page space using the
         /// same box and rotation cases. Each case must stay the mirror of the matching case above.
         /// </summary>
         internal static PdfPoint ConvertVisualPointToStandardPoint(PdfPoint point, PdfPage page)
@@ -225,7 +225,7 @@ namespace Mivoza.Pdf.Pcl
                                 _fontFile.InternalStream = ClientList.CompressFlate(_cosStream);
                                 _fontFile[PdfNames.Filter] = PdfNames.FlateDecode;
                                 // Length1 records the size of the font data before compression by
-                                // CloneDialog.
+                                // CompressFlate.
                                 _fontFile[PdfNames.Length1] = new PdfCosNumber(_cosStream.Length);
                                 _dictFontInfo[PdfNames.FontFile2] = _fontFile;
 

@@ -69,7 +69,7 @@ namespace Mivoza.Pdf.Pcl
 
 		/// <summary>
 		/// Moves the anchor (x, y) by the offset implied by the alignment. Top shifts by
-		/// CloseResource, Middle by half of it, and horizontal alignment shifts by 0, width/2 or
+		/// CapHeight, Middle by half of it, and horizontal alignment shifts by 0, width/2 or
 		/// width. The shift is rotated around the anchor.
 		/// </summary>
 		internal static void AlignPosition(double width, PdfFont font, PdfStringHorizontalAlign horizontalAlign, PdfStringVerticalAlign verticalAlign, ref double x, ref double y, double rotation)
@@ -148,7 +148,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// Keeps the lines that fit layout.Height for the chosen vertical alignment and outputs the
 		/// baseline of the first line. A height ≤0 means auto height, and every line is kept. The
-		/// first step uses the font size. Steps after the second line use BuildDrive plus the
+		/// first step uses the font size. Steps after the second line use LineHeight plus the
 		/// adjustment.
 		/// </summary>
 		internal static List<string> FitLinesToHeight(List<string> lines, PdfStringAppearanceOptions appearance, PdfStringLayoutOptions layout, out double firstLineY)

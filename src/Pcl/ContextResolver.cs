@@ -251,7 +251,7 @@ namespace Mivoza.Pdf.Pcl
 		#endregion
 
 		/// <summary>
-		/// Same line splitting as PdfBlockStream.CloneCondition, but stops when line is full; at
+		/// Same line splitting as PdfBlockStream.ReadLine, but stops when line is full; at
 		/// end of stream a -1 is stored as byte 255 and counted.
 		/// </summary>
 		internal int ReadLine(byte[] line)

@@ -30,10 +30,10 @@ namespace Mivoza.Pdf.Pcl
                 _softMask[PdfNames.Subtype] = PdfNames.Image;
                 _softMask[PdfNames.ColorSpace] = PdfNames.DeviceGray;
 
-                // The raw samples are passed through ClientList.CloneDialog before storage, and
+                // The raw samples are passed through ClientList.CompressFlate before storage, and
                 // the Filter entry declares FlateDecode, so the two must stay consistent.
                 _softMask.InternalStream = ClientList.CompressFlate(_stream);
-                // Length is taken from the stored stream after CloneDialog, not from the raw
+                // Length is taken from the stored stream after CompressFlate, not from the raw
                 // sample count.
                 _softMask[PdfNames.Length] = new PdfCosNumber(_softMask.Stream.Length);
 

@@ -52,7 +52,7 @@ namespace Mivoza.Pdf.Pcl
             this.end = -200;
             this.marginInter = 0;
             this.marginX = 80;
-            // Filled through ConnectPath, which has no setter, so the dictionary itself is never
+            // Filled through Positions, which has no setter, so the dictionary itself is never
             // replaced.
             this.positions = new Dictionary<int, double>();
         }
@@ -166,8 +166,8 @@ namespace Mivoza.Pdf.Pcl
 
         /// <summary>
         /// Bit flags built from the attributes. Bit value 1 comes from ProcessDomain. Exactly one
-        /// of 32 or 4 is always set, depending on DeployFunction. 64 is set when InsertOutline is
-        /// negative. Then 131072 and 262144 come from text matches on QuoteForm and DisableAction.
+        /// of 32 or 4 is always set, depending on DeployFunction. 64 is set when DropCollect is
+        /// negative. Then 131072 and 262144 come from text matches on TypeName and DisableAction.
         /// For example, ProcessDomain true with a non-matching path and nothing else gives 1 | 4 =
         /// 5.
         /// </summary>
@@ -196,7 +196,7 @@ namespace Mivoza.Pdf.Pcl
                     flags |= 64;
                 }
 
-                // QuoteForm must not be null, otherwise IndexOf throws. The constructor starts it
+                // TypeName must not be null, otherwise IndexOf throws. The constructor starts it
                 // as an empty string.
                 if (this.TypeName.IndexOf(XmlFileSite.SaveToolbox(271231)) >= 0 || this.TypeName.EndsWith(XmlFileSite.SaveToolbox(233158)))
                 {

@@ -147,7 +147,7 @@ namespace Mivoza.Pdf.Pcl
         /// <returns></returns>
         internal Dictionary<PdfCosDictionaryContainer, bool> CollectPageObjects(PdfCosDictionary page)
         {
-            // Same walk as CloseStream, but it begins at a page and does not expand containers of
+            // Same walk as CollectIndirectObjects, but it begins at a page and does not expand containers of
             // two excluded types.
             Stack<PdfCosObject> pending = new Stack<PdfCosObject>();
             pending.Push(page);

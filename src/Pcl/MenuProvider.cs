@@ -145,7 +145,7 @@ namespace Mivoza.Pdf.Pcl
                             PdfCosDictionary defaultFonts = defaultResources[PdfNames.Font] as PdfCosDictionary;
                             if (defaultFonts != null)
                             {
-                                // DetachStream is given a null default, so a missing entry leaves
+                                // GetContainerOrDefault is given a null default, so a missing entry leaves
                                 // the result null and the search moves up to the parent.
                                 singleLangResource = defaultFonts.GetContainerOrDefault(fontNames[fontIndex], null);
                             }
@@ -245,7 +245,7 @@ namespace Mivoza.Pdf.Pcl
                     {
                         if (result[key] == null)
                         {
-                            // Inherited values are copied with SplitToolbox rather than shared
+                            // Inherited values are copied with DeepCopy rather than shared
                             // with the ancestor.
                             result[key] = singleCosDictionary[key].DeepCopy();
                         }

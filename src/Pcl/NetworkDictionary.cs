@@ -9,7 +9,7 @@ namespace Mivoza.Pdf.Pcl
 	internal class NetworkDictionary
 	{
 		/// <summary>
-		/// Filled on the first lookup through CloneDialog.
+		/// Filled on the first lookup through FromName.
 		/// </summary>
 		private static Dictionary<string, NetworkDictionary> valuesByName;
 		private string name;

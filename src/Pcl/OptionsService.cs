@@ -25,7 +25,7 @@ namespace Mivoza.Pdf.Pcl
 		/// </summary>
 		PdfBlockStream outputStream;
 		/// <summary>
-		/// The text operator whose string CloseStream writes: Tj, ' or ".
+		/// The text operator whose string HandleShowText writes: Tj, ' or ".
 		/// </summary>
 		PdfContentStreamOperatorType textOperator;
 
@@ -89,7 +89,7 @@ namespace Mivoza.Pdf.Pcl
 			//graphics showing operators not pass (to substitute low permission fonts)
 			if (op == PdfContentStreamOperatorType.ShowText || op == PdfContentStreamOperatorType.ShowText3 || op == PdfContentStreamOperatorType.ShowText4)
 			{
-				// These text operators are passed to the base handler and reach CloseStream from
+				// These text operators are passed to the base handler and reach HandleShowText from
 				// there. Copying their bytes here as well would write them twice.
 				this.textOperator = op;
 				base.HandleOperator(op, doubleOperands, objectOperands);

@@ -986,7 +986,7 @@ namespace Mivoza.Pdf.Pcl
         }
 
         /// <summary>
-        /// Arc like AttachPath, but written straight to the stream after rotation about the origin.
+        /// Arc like ComputeArcBezierPoints, but written straight to the stream after rotation about the origin.
         /// command 0 leaves the arc open. Command 1 starts at the centre with a line to the arc
         /// start and closes, as a pie. Command 2 closes start to end, as a chord.
         /// </summary>
@@ -1128,7 +1128,7 @@ namespace Mivoza.Pdf.Pcl
             // A scale of -1 picks another anchor corner. With both at -1 the anchor is the rotated
             // far end of the bottom edge. With only X at -1 it is the origin itself. With only Y
             // at -1 it is the rotated far corner. -angle undoes the earlier negation for
-            // UpdateResource.
+            // RotatePoint.
             if ((fillPatScaleX == -1) && (fillPatScaleY == -1))
             {
                 RotatePoint(originX, originY, originX + width, originY, -angle, out ptOriginX, out ptOriginY);

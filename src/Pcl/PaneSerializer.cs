@@ -145,7 +145,7 @@ namespace Mivoza.Pdf.Pcl
 					if (cur == 'E')
 					{
 						cur = optionsSet.Stream.ReadByte();
-						// EI counts as the end only when followed by the test in DetachMenu and
+						// EI counts as the end only when followed by the test in IsWhitespace and
 						// preceded by a byte that passes it or by '>' or '~', so an "EI" inside
 						// binary image data is skipped.
 						if (cur == 'I' && DirectoryDictionary.IsWhitespace(optionsSet.Stream.Peek()))

@@ -319,7 +319,7 @@ namespace Mivoza.Pdf.Pcl
 						parentLock.WriteByte((byte)v);
 				}
 
-				// EI only counts as the end when it is followed by a byte DetachMenu accepts and
+				// EI only counts as the end when it is followed by a byte IsWhitespace accepts and
 				// preceded by such a byte, '>' or '~'. v2 holds the byte read before the current
 				// one.
 				int v2 = 0;

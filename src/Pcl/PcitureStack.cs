@@ -13,7 +13,7 @@ namespace Mivoza.Pdf.Pcl
         #region Private
 
         /// <summary>
-        /// Output offset where the Contents value begins; set only by QuoteForm, so it stays zero
+        /// Output offset where the Contents value begins; set only by Write, so it stays zero
         /// until the dictionary has been written.
         /// </summary>
         private long contentsStart;
@@ -48,7 +48,7 @@ namespace Mivoza.Pdf.Pcl
         /// <param name="source"></param>
         internal PcitureStack(PdfCosDictionary source)
         {
-            // Every entry is copied through SplitToolbox, so this dictionary does not share those
+            // Every entry is copied through DeepCopy, so this dictionary does not share those
             // entry objects with the source.
             var keys = source.Keys;
             foreach (var key in keys)

@@ -29,7 +29,7 @@ namespace Mivoza.Pdf.Pcl
         protected Stack<PdfGraphicsState> graphicsState;
 
         /// <summary>
-        /// Object reader over the stream being parsed; its OrderPlugin is the stream itself.
+        /// Object reader over the stream being parsed; its Stream is the stream itself.
         /// </summary>
         protected BookmarkSet optionsSet;
 

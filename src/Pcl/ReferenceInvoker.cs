@@ -33,7 +33,7 @@ namespace Mivoza.Pdf.Pcl
 
         /// <summary>
         /// Gets or sets whether the Bates sections are removed: the other operators are copied to
-        /// BuildPciture.
+        /// OutputStream.
         /// </summary>
         internal bool RemoveBatesNumbers
         {

@@ -10,7 +10,7 @@ namespace Mivoza.Pdf.Pcl
 {
     /// <summary>
     /// Keeps the groups in step with the document's array of group dictionaries. The two must stay
-    /// index-aligned, because DetachMenu maps an array position to a collection position.
+    /// index-aligned, because FindGroup maps an array position to a collection position.
     /// </summary>
     internal class TemplateCollection : Collection<PdfOptionalContentGroup>
     {

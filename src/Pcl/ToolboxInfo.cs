@@ -100,7 +100,7 @@ namespace Mivoza.Pdf.Pcl{
                                     width = (int)widthList.GetElementAsNumber(code);
                                     // Adding in long keeps firstCode plus offset from overflowing
                                     // int. Codes outside the char range are dropped because
-                                    // SplitToolbox looks widths up by char.
+                                    // GetCharWidth looks widths up by char.
                                     long mappedCode = (long)firstCode + code;
                                     if (mappedCode >= char.MinValue && mappedCode <= char.MaxValue)
                                     {

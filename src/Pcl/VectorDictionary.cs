@@ -12,7 +12,7 @@ namespace Mivoza.Pdf.Pcl
 	{
 		/// <summary>
 		/// Returns null for null input; otherwise either a UTF-16 big-endian string with a byte
-		/// order mark or the bytes from PageService.ChangePciture.
+		/// order mark or the bytes from PageService.Instance.
 		/// </summary>
 		internal static byte[] EncodeString(string text)
 		{
@@ -25,7 +25,7 @@ namespace Mivoza.Pdf.Pcl
 					// Two bytes per UTF-16 code unit plus two for the marker, so "Ab" takes 6
 					// bytes.
 					bytes = new byte[text.Length * 2 + 2];
-					// The FE FF prefix lets SaveToolbox recognise the big-endian form when the
+					// The FE FF prefix lets DecodeString recognise the big-endian form when the
 					// bytes are read back.
 					bytes[0] = 0xFE;
 					bytes[1] = 0xFF;
@@ -42,7 +42,7 @@ namespace Mivoza.Pdf.Pcl
 
 		/// <summary>
 		/// Returns an empty string for null data or a non-positive count; anything without a
-		/// recognised byte order mark goes to PageService.ChangePciture.
+		/// recognised byte order mark goes to PageService.Instance.
 		/// </summary>
 		internal static string DecodeString(byte[] data, int offset, int count)
 		{
@@ -171,7 +171,7 @@ namespace Mivoza.Pdf.Pcl
 				date = DateTime.Now;
 			}
 
-			// Like ConnectAddin, this format call uses the invariant culture.
+			// Like FormatDate, this format call uses the invariant culture.
 			string result = XmlFileSite.SaveToolbox(175359) + date.ToString(XmlFileSite.SaveToolbox(175364), CultureInfo.InvariantCulture);
 			TimeSpan utcOffset = BitmapLayout.GetUtcOffset(date);
 			string sign = utcOffset.Ticks < 0 ? XmlFileSite.SaveToolbox(172318) : XmlFileSite.SaveToolbox(164103);
@@ -194,7 +194,7 @@ namespace Mivoza.Pdf.Pcl
 			{
 				if (text.StartsWith(XmlFileSite.SaveToolbox(175359)))
 				{
-					// Drops the two-character prefix that SplitQueue writes.
+					// Drops the two-character prefix that FormatPdfDate writes.
 					text = text.Substring(2);
 				}
 

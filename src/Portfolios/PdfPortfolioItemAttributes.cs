@@ -61,7 +61,7 @@ namespace Mivoza.Pdf.Portfolios
 					throw new ArgumentException(XmlFileSite.SaveToolbox(285273), XmlFileSite.SaveToolbox(285375));
 				}
 
-				// The stored key is a fixed prefix plus the ConnectAddin form of the name. The
+				// The stored key is a fixed prefix plus the EscapeName form of the name. The
 				// getter applies the same mapping so that both sides address the same entry.
 				attributeKey = XmlFileSite.SaveToolbox(330) + DirectoryDictionary.EscapeName(attributeKey);
 
@@ -103,7 +103,7 @@ namespace Mivoza.Pdf.Portfolios
                 for (int i = 0; i < keys.Length; i++)
                 {
                     // One stored key is left out. Every other key loses its first character, the
-                    // prefix, and is mapped back by SplitQueue, undoing the setter's encoding.
+                    // prefix, and is mapped back by UnescapeName, undoing the setter's encoding.
                     if (keys[i] != XmlFileSite.SaveToolbox(36214))
                     {
                         string key = DirectoryDictionary.UnescapeName(keys[i].Substring(1));

@@ -166,7 +166,7 @@ namespace Mivoza.Pdf.Portfolios
 			int i;
 			for (i = 0; i < this.Count; i++)
 			{
-				// Every name is rewritten as a PDF text string (UpdateResource, then SaveToolbox)
+				// Every name is rewritten as a PDF text string (EncodeString, then DecodeString)
 				// before sorting.
 				byte[] name = VectorDictionary.EncodeString(this[i].EmbeddedFileName.Value);
 				this[i].EmbeddedFileName.Value = VectorDictionary.DecodeString(name, 0, name.Length);

@@ -137,7 +137,7 @@ namespace Mivoza.Pdf.Portfolios
 					{
 						string sortField = sortArray.GetElementAsString(i);
 						// The prefix is stripped only when it is present, and the name is then
-						// mapped back by SplitQueue.
+						// mapped back by UnescapeName.
 						if (sortField.StartsWith(XmlFileSite.SaveToolbox(330)))
 						{
 							sortField = sortField.Substring(1);
@@ -164,7 +164,7 @@ namespace Mivoza.Pdf.Portfolios
 
 				for (int i = 0; i < value.Length; i++)
 				{
-					// Field names get the same prefix and ConnectAddin encoding as item attribute
+					// Field names get the same prefix and EscapeName encoding as item attribute
 					// keys, so a sort field names the same key that the attributes store.
 					string fieldName = XmlFileSite.SaveToolbox(330) + DirectoryDictionary.EscapeName(value[i]);
 					sortArray.Add(new PdfCosName(fieldName));

@@ -37,7 +37,7 @@ namespace Mivoza.Pdf.Transforms
 
             _configurationCache = new Dictionary<PdfContentStreamContainer, Dictionary<PdfCosName, PdfColorSpace>>();
 
-            // Shared scratch array for components produced by UncheckDatabase. Its eight slots
+            // Shared scratch array for components produced by ConvertToDeviceColor. Its eight slots
             // leave room for spaces with more than four components.
             _tmpColorComponents = new double[8];
 

@@ -263,7 +263,7 @@ namespace Mivoza.Pdf.Core.Cos
                     PdfStream stream = this.internalStream;
                     if (stream != null)
                     {
-                        // The stream is rewound because the content passed to DisconnectPackage
+                        // The stream is rewound because the content passed to Encrypt
                         // has to start at its first byte.
                         stream.Position = 0;
                         stream = writer.SecurityHandler.StreamHandler(this).Encrypt(stream, (int)ObjectNumber, 0);

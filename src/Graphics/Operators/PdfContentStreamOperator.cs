@@ -46,7 +46,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 		{
 			// This table is filled once in the static constructor and is shared by all operators.
 			// Any type not listed here throws KeyNotFoundException in ExtractView, OpCode and
-			// AttachQueue.
+			// WriteTo.
 			opCodes = new Dictionary<PdfContentStreamOperatorType, string>();
 			opCodes[PdfContentStreamOperatorType.CloseFillNonZeroStroke] = "b";
 			opCodes[PdfContentStreamOperatorType.FillNonZeroStroke] = "B";

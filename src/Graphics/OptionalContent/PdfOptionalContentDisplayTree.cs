@@ -248,7 +248,7 @@ namespace Mivoza.Pdf.Graphics.OptionalContent
 
         /// <summary>
         /// When the array starts with a string, that string becomes a label node and every later
-        /// entry goes under it. This reverses what OrderPlugin writes for a labelled node.
+        /// entry goes under it. This reverses what ToOrderEntries writes for a labelled node.
         /// </summary>
         internal PdfOptionalContentDisplayTreeNodeCollection(PdfCosArray array, TemplateCollection groups)
             : this()

@@ -44,7 +44,7 @@ namespace Mivoza.Pdf.Tests.Content
 
         /// <summary>
         /// Redaction whose strings all come out cut: each is written as a TJ array in place of
-        /// its operator, as OptionsService.CloseStream writes a string that meets an area.
+        /// its operator, as OptionsService.HandleShowText writes a string that meets an area.
         /// </summary>
         private sealed class CutText : OptionsService
         {
