@@ -962,11 +962,11 @@ namespace Mivoza.Pdf
 
                     if (documentInformation != null)
                     {
-                        pdfFile.EditBuilder = documentInformation.CosDictionaryContainer;
+                        pdfFile.InfoDictionary = documentInformation.CosDictionaryContainer;
                     }
                     else
                     {
-                        pdfFile.EditBuilder = null;
+                        pdfFile.InfoDictionary = null;
                         // Clearing the info dictionary also removes the catalog Metadata entry,
                         // but the xmpMetadata field still holds its value.
                         pdfFile.ListResource[PdfNames.Metadata] = null;
@@ -1901,9 +1901,9 @@ namespace Mivoza.Pdf
 
         private void InitDocInfoAndViewerPrefs()
         {
-            if (pdfFile.EditBuilder != null)
+            if (pdfFile.InfoDictionary != null)
             {
-                documentInformation = new PdfDocumentInformation(pdfFile.EditBuilder);
+                documentInformation = new PdfDocumentInformation(pdfFile.InfoDictionary);
             }
 
             var dictionary = pdfFile.ListResource[PdfNames.ViewerPreferences] as PdfCosDictionary;

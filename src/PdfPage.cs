@@ -400,7 +400,7 @@ namespace Mivoza.Pdf
 
                     if (annotation == null)
                     {
-                        annotation = PdfAnnotation.AddCondition(widgetCosDictionary);
+                        annotation = PdfAnnotation.CreateFromDictionary(widgetCosDictionary);
                     }
 
                     m_Annotations.Add(annotation);
@@ -459,7 +459,7 @@ namespace Mivoza.Pdf
                         // content.
                         if (widget.Visibility == PdfFieldWidgetVisibility.Visible || widget.Visibility == PdfFieldWidgetVisibility.VisibleNonPrintable)
                         {
-                            widget.DisconnectEmulator(flattenStream.InternalStream);
+                            widget.WriteFlattenedAppearance(flattenStream.InternalStream);
                             widgetsFlattened = true;
                         }
 

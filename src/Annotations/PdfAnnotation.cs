@@ -281,7 +281,7 @@ namespace Mivoza.Pdf.Annotations
 					{
 						// A visual rectangle set before the page was known can only be turned into
 						// the page-space /Rect now, because the conversion needs the page.
-						this.CloseConfig = AssemblyStack.ConvertVisualRectangleToStandardRectangle(this.visualRectangle, this.page);
+						this.Rectangle = AssemblyStack.ConvertVisualRectangleToStandardRectangle(this.visualRectangle, this.page);
 					}
 
 					// The annotation takes on the page rotation only when it has no /Rotate entry
@@ -600,7 +600,7 @@ namespace Mivoza.Pdf.Annotations
 		/// Gets or sets the PDF annotation rectangle. 
 		/// This rectangle is represented in user space of PDF page and hasn't been affected by the page rotation. 
 		/// </summary>
-		internal virtual PdfStandardRectangle CloseConfig
+		internal virtual PdfStandardRectangle Rectangle
 		{
 			get
 			{
@@ -661,7 +661,7 @@ namespace Mivoza.Pdf.Annotations
 				}
 				else
 				{
-					return AssemblyStack.ConvertStandardRectangleToVisualRectangle(this.CloseConfig, this.Page);
+					return AssemblyStack.ConvertStandardRectangleToVisualRectangle(this.Rectangle, this.Page);
 				}
 			}
 
@@ -672,7 +672,7 @@ namespace Mivoza.Pdf.Annotations
 				// setter runs.
 				if (this.page != null)
 				{
-					this.CloseConfig = AssemblyStack.ConvertVisualRectangleToStandardRectangle(value, this.page);
+					this.Rectangle = AssemblyStack.ConvertVisualRectangleToStandardRectangle(value, this.page);
 				}
 			}
 		}
@@ -747,7 +747,7 @@ namespace Mivoza.Pdf.Annotations
 
 			// The appearance is drawn first and the annotation is removed afterwards, because
 			// drawing still needs this.Page and the current /Rect.
-			this.DisconnectEmulator(pageContent.InternalStream);
+			this.WriteFlattenedAppearance(pageContent.InternalStream);
 
 			this.Page.Annotations.Remove(this);
 
@@ -762,7 +762,7 @@ namespace Mivoza.Pdf.Annotations
 		/// one class, and an unknown or missing subtype falls back to the base class, so the method
 		/// never returns null.
 		/// </summary>
-		internal static PdfAnnotation AddCondition(PdfCosDictionary cosDictionary)
+		internal static PdfAnnotation CreateFromDictionary(PdfCosDictionary cosDictionary)
 		{
 			PdfAnnotation result = null;
 
@@ -861,7 +861,7 @@ namespace Mivoza.Pdf.Annotations
 		/// chance to build one first. When /AS names a state, the stream for that state is taken
 		/// from /N. The result is null if no stream is found.
 		/// </summary>
-		internal virtual PdfCosStream Reduce()
+		internal virtual PdfCosStream GetNormalAppearanceStream()
 		{
 			PdfCosStream appearanceStream = null;
 
@@ -991,16 +991,16 @@ namespace Mivoza.Pdf.Annotations
 		/// Writes the annotation appearance into the given page content stream.
 		/// </summary>
 		/// <param name="stream">The stream.</param>
-		internal void DisconnectEmulator(System.IO.Stream stream)
+		internal void WriteFlattenedAppearance(System.IO.Stream stream)
 		{
 			// The appearance form is scaled from its BBox onto /Rect. For example, a BBox 200
 			// units wide on a /Rect 100 wide gives sx = 2, and the content is drawn at 1/sx = 0.5.
 			// Zero-size rectangles are skipped so the divisions cannot divide by zero.
-			PdfStandardRectangle annotRect = this.CloseConfig;
+			PdfStandardRectangle annotRect = this.Rectangle;
 			double annotWidth = annotRect.Width;
 			double annotHeight = annotRect.Height;
 
-			PdfCosStream appearanceStream = this.Reduce();
+			PdfCosStream appearanceStream = this.GetNormalAppearanceStream();
 			if (appearanceStream != null && annotWidth > 0 && annotHeight > 0)
 			{
 				double[] apFormMatrix = null;
@@ -1102,13 +1102,13 @@ namespace Mivoza.Pdf.Annotations
 
 					if (itemCos != null)
 					{
-						this.ExtractView(itemCos);
+						this.EmbedAppearanceFonts(itemCos);
 					}
 				}
 			}
 		}
 
-		internal PdfCosArray ClearDatabase()
+		internal PdfCosArray GetRotationMatrix()
 		{
 			// This is the matrix that turns form content by the annotation rotation. The
 			// translation moves the rotated content back into the positive quadrant. For example,
@@ -1120,21 +1120,21 @@ namespace Mivoza.Pdf.Annotations
 				case 90:
 				case -270:
 					{
-						matrix = new PdfCosArray(new double[] { 0, 1, -1, 0, this.CloseConfig.Width, 0 });
+						matrix = new PdfCosArray(new double[] { 0, 1, -1, 0, this.Rectangle.Width, 0 });
 						break;
 					}
 
 				case 180:
 				case -180:
 					{
-						matrix = new PdfCosArray(new double[] { -1, 0, 0, -1, this.CloseConfig.Width, this.CloseConfig.Height });
+						matrix = new PdfCosArray(new double[] { -1, 0, 0, -1, this.Rectangle.Width, this.Rectangle.Height });
 						break;
 					}
 
 				case 270:
 				case -90:
 					{
-						matrix = new PdfCosArray(new double[] { 0, -1, 1, 0, 0, this.CloseConfig.Height });
+						matrix = new PdfCosArray(new double[] { 0, -1, 1, 0, 0, this.Rectangle.Height });
 						break;
 					}
 			}
@@ -1142,7 +1142,7 @@ namespace Mivoza.Pdf.Annotations
 			return matrix;
 		}
 
-		private void ExtractView(PdfCosDictionary cosDictionary)
+		private void EmbedAppearanceFonts(PdfCosDictionary cosDictionary)
 		{
 			string resourceTypeOrSubtype = cosDictionary.GetKeyValueAsString(PdfNames.Subtype, "");
 

@@ -191,17 +191,17 @@ namespace Mivoza.Pdf.Annotations
             }
         }
 
-        internal override PdfStandardRectangle CloseConfig
+        internal override PdfStandardRectangle Rectangle
         {
             get
             {
-                return base.CloseConfig;
+                return base.Rectangle;
             }
 
             set
             {
                 // The rectangle must be stored before rebuilding, because BuildAppearance reads it back.
-                base.CloseConfig = value;
+                base.Rectangle = value;
                 this.BuildAppearance();
             }
         }
@@ -241,7 +241,7 @@ namespace Mivoza.Pdf.Annotations
 
             appearanceStream[PdfNames.Resources] = resourcesDictionary;
 
-            PdfStandardRectangle closeConfig = this.CloseConfig;
+            PdfStandardRectangle closeConfig = this.Rectangle;
             double annotationWidth = closeConfig.Width;
             double annotationHeight = closeConfig.Height;
 

@@ -276,16 +276,16 @@ namespace Mivoza.Pdf.Annotations
             }
         }
 
-        internal override PdfStandardRectangle CloseConfig
+        internal override PdfStandardRectangle Rectangle
         {
             get
             {
-                return base.CloseConfig;
+                return base.Rectangle;
             }
 
             set
             {
-                base.CloseConfig = value;
+                base.Rectangle = value;
                 BuildAppearance();
             }
         }
@@ -400,12 +400,12 @@ namespace Mivoza.Pdf.Annotations
         /// </summary>
         internal override void BuildAppearance()
         {
-            if (CloseConfig.IsEmpty)
+            if (Rectangle.IsEmpty)
             {
                 return;
             }
 
-            PdfStandardRectangle cgrect = CloseConfig;
+            PdfStandardRectangle cgrect = Rectangle;
             int annotationRotation = Rotation;
             double width = cgrect.Width;
             double height = cgrect.Height;
@@ -425,7 +425,7 @@ namespace Mivoza.Pdf.Annotations
 
             NormalAppearance = new PdfAnnotationAppearance(width, height);
             NormalAppearance.Graphics.ClearContent();
-            PdfCosArray matrix = ClearDatabase();
+            PdfCosArray matrix = GetRotationMatrix();
             appearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
             PdfCosDictionary streamResourceDictionary = appearance.ContentStreamContainer[PdfNames.Resources] as PdfCosDictionary;
             if (streamResourceDictionary == null)
@@ -540,7 +540,7 @@ namespace Mivoza.Pdf.Annotations
                 lastLineHeight = System.Math.Max(borderWidths[0] * 2, 2);
                 TreeNodeSerializer.WriteNumbers(appearance.Graphics.ContentStream.InternalStream, new double[] { lastLineHeight - totalLineHeights, ty });
                 TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, "Td ");
-                byte[] codeBytes = captionFont.UnregisterDisk(outputLines[i].TrimEnd(new char[] { '\r', '\n' }));
+                byte[] codeBytes = captionFont.EncodeStringOperand(outputLines[i].TrimEnd(new char[] { '\r', '\n' }));
                 appearance.Graphics.ContentStream.InternalStream.Write(codeBytes, 0, codeBytes.Length);
                 TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, "Tj ");
                 totalLineHeights = lastLineHeight;
@@ -574,7 +574,7 @@ namespace Mivoza.Pdf.Annotations
                 PaneAttribute.LineTo(targetAppearance.Graphics.ContentStream.InternalStream, width - borderWidth / 2, height - borderWidth / 2);
                 PaneAttribute.LineTo(targetAppearance.Graphics.ContentStream.InternalStream, borderWidth / 2, height - borderWidth / 2);
                 PaneAttribute.ClosePath(targetAppearance.Graphics.ContentStream.InternalStream);
-                PaneAttribute.DisableAction(targetAppearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace.EditBuilder);
+                PaneAttribute.DisableAction(targetAppearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace.Name);
                 // The colour components are written into the shared doubleBuffer before being
                 // passed on with their count.
                 int strokeBytesCount = borderColor.CopyComponents(doubleBuffer, 0);
@@ -596,7 +596,7 @@ namespace Mivoza.Pdf.Annotations
             PaneAttribute.LineTo(targetAppearance.Graphics.ContentStream.InternalStream, width, height);
             PaneAttribute.LineTo(targetAppearance.Graphics.ContentStream.InternalStream, 0, height);
             PaneAttribute.ClosePath(targetAppearance.Graphics.ContentStream.InternalStream);
-            PaneAttribute.SetFillColorSpace(targetAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace.EditBuilder);
+            PaneAttribute.SetFillColorSpace(targetAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace.Name);
             int fillBytesCount = color.CopyComponents(doubleBuffer, 0);
             PaneAttribute.SetFillColor(targetAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace, doubleBuffer, 0, fillBytesCount);
             PaneAttribute.DeployFunction(targetAppearance.Graphics.ContentStream.InternalStream);

@@ -357,7 +357,7 @@ namespace Mivoza.Pdf.Annotations
 
 			// transform coordinate space for rotation.
 
-			PdfStandardRectangle rect = this.CloseConfig;
+			PdfStandardRectangle rect = this.Rectangle;
 
 			double width = rect.Width;
 			double height = rect.Height;

@@ -500,7 +500,7 @@ namespace Mivoza.Pdf.Annotations
             streamDictionary.InternalStream = new PdfBlockStream();
             TreeNodeSerializer.WriteString(streamDictionary.InternalStream, resourceNames);
 
-            PdfStandardRectangle crop = CloseConfig;
+            PdfStandardRectangle crop = Rectangle;
             double width = crop.Width;
             double height = crop.Height;
             int rotate = Rotation;

@@ -280,16 +280,16 @@ namespace Mivoza.Pdf.Annotations
 		}
 		#endregion Properties
 
-		internal override PdfStandardRectangle CloseConfig
+		internal override PdfStandardRectangle Rectangle
 		{
 			get
 			{
-				return base.CloseConfig;
+				return base.Rectangle;
 			}
 
 			set
 			{
-				base.CloseConfig = value;
+				base.Rectangle = value;
 				// Moving or resizing the rectangle changes the bounding box, so the appearance is
 				// rebuilt.
 				BuildAppearance();
@@ -311,7 +311,7 @@ namespace Mivoza.Pdf.Annotations
 
 			appearanceCosStream[PdfNames.Resources] = resources;
 
-			var acrect = this.CloseConfig;
+			var acrect = this.Rectangle;
 			var bboxWidth = acrect.Width;
 			var bboxHeight = acrect.Height;
 

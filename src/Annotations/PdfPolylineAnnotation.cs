@@ -322,7 +322,7 @@ namespace Mivoza.Pdf.Annotations
             PdfCosName filterCosName = PdfNames.FlateDecode;
             TreeNodeSerializer.WriteString(drive.InternalStream, modifyLIne);
             TreeNodeSerializer.WriteString(drive.InternalStream, " q ");
-            PdfStandardRectangle vr = this.CloseConfig;
+            PdfStandardRectangle vr = this.Rectangle;
             double w = vr.Width;
             double h = vr.Height;
             int rotation = this.Rotation;

@@ -228,17 +228,17 @@ namespace Mivoza.Pdf.Annotations
             }
         }
 
-        internal override PdfStandardRectangle CloseConfig
+        internal override PdfStandardRectangle Rectangle
         {
             get
             {
-                return base.CloseConfig;
+                return base.Rectangle;
             }
             set
             {
                 // Moving or resizing the rectangle changes the box size, so the appearance is
                 // rebuilt.
-                base.CloseConfig = value;
+                base.Rectangle = value;
                 BuildAppearance();
             }
         }
@@ -278,7 +278,7 @@ namespace Mivoza.Pdf.Annotations
 
             normalAp[PdfNames.Resources] = resourceDictionary;
 
-            PdfStandardRectangle rect = CloseConfig;
+            PdfStandardRectangle rect = Rectangle;
             double width = rect.Width;
             double height = rect.Height;
             int rotation = Rotation;
@@ -334,7 +334,7 @@ namespace Mivoza.Pdf.Annotations
             normalAp[PdfNames.Filter] = PdfNames.FlateDecode;
             PdfCosDictionary rect2 = new PdfCosDictionary();
             rect2[PdfNames.N] = normalAp;
-            PdfCosStream draw = OrderOptions();
+            PdfCosStream draw = BuildOverlayAppearance();
             rect2[PdfNames.R] = draw;
             rect2[PdfNames.D] = draw;
 
@@ -345,7 +345,7 @@ namespace Mivoza.Pdf.Annotations
         /// Builds the appearance that shows the redacted area: the overlay form scaled to the box,
         /// or a rectangle filled with the interior colour.
         /// </summary>
-        internal PdfCosStream OrderOptions()
+        internal PdfCosStream BuildOverlayAppearance()
         {
             PdfCosStream normalAp = new PdfCosStream();
             normalAp[PdfNames.Type] = PdfNames.XObject;
@@ -359,7 +359,7 @@ namespace Mivoza.Pdf.Annotations
             resourceDictionary[PdfNames.ProcSet] = procSet;
             normalAp[PdfNames.Resources] = resourceDictionary;
 
-            PdfStandardRectangle rect = CloseConfig;
+            PdfStandardRectangle rect = Rectangle;
             double width = rect.Width;
             double height = rect.Height;
             int rotation = Rotation;

@@ -265,10 +265,10 @@ namespace Mivoza.Pdf.Annotations
 
                     // The appearance size comes from CloseConfig first, then VisualRectangle, and
                     // is 0 by 0 when both are null.
-                    if (CloseConfig != null)
+                    if (Rectangle != null)
                     {
-                        width = CloseConfig.Width;
-                        height = CloseConfig.Height;
+                        width = Rectangle.Width;
+                        height = Rectangle.Height;
                     }
                     else if (VisualRectangle != null)
                     {
@@ -289,7 +289,7 @@ namespace Mivoza.Pdf.Annotations
             {
                 // A custom appearance is not redrawn; only its matrix is refreshed from the
                 // current geometry.
-                PdfCosArray affinMatrix = ClearDatabase();
+                PdfCosArray affinMatrix = GetRotationMatrix();
                 appearance.ContentStreamContainer[PdfNames.Matrix] = affinMatrix;
             }
         }

@@ -97,7 +97,7 @@ namespace Mivoza.Pdf.Annotations
             // Width and height come from absolute differences, so a rectangle given with reversed
             // corners still yields a positive box; for example, corners 100,50 and 20,10 give 0 0
             // 80 40.
-            double[] bBox = this.CloseConfig.ToArray();
+            double[] bBox = this.Rectangle.ToArray();
             double[] BBox = new double[] { 0, 0, Math.Abs(bBox[2] - bBox[0]), Math.Abs(bBox[3] - bBox[1]) };
 
             // At a quarter turn the box width and height are swapped so the rotated frame still
@@ -277,15 +277,15 @@ namespace Mivoza.Pdf.Annotations
             }
         }
 
-        internal override PdfStandardRectangle CloseConfig
+        internal override PdfStandardRectangle Rectangle
         {
             get
             {
-                return base.CloseConfig;
+                return base.Rectangle;
             }
             set
             {
-                base.CloseConfig = value;
+                base.Rectangle = value;
                 // The appearance box depends on the rectangle, so each move or resize redraws.
                 this.BuildAppearance();
             }

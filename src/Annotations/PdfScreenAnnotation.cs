@@ -264,10 +264,10 @@ namespace Mivoza.Pdf.Annotations
 
                     // The bounding rectangle is used first and the visual rectangle second; with
                     // neither, the appearance is 0 by 0.
-                    if (this.CloseConfig != null)
+                    if (this.Rectangle != null)
                     {
-                        width = this.CloseConfig.Width;
-                        height = this.CloseConfig.Height;
+                        width = this.Rectangle.Width;
+                        height = this.Rectangle.Height;
                     }
                     else if (this.VisualRectangle != null)
                     {
@@ -288,7 +288,7 @@ namespace Mivoza.Pdf.Annotations
             }
 
             // A loaded appearance is kept as it is, and only its Matrix is recomputed.
-            PdfCosArray matrix = this.ClearDatabase();
+            PdfCosArray matrix = this.GetRotationMatrix();
             this.appearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
         }
 

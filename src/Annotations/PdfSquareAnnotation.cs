@@ -246,16 +246,16 @@ namespace Mivoza.Pdf.Annotations
         /// <summary>
         /// Gets or sets standard rectangle square annotation.
         /// </summary>
-        internal override PdfStandardRectangle CloseConfig
+        internal override PdfStandardRectangle Rectangle
         {
             get
             {
-                return base.CloseConfig;
+                return base.Rectangle;
             }
 
             set
             {
-                base.CloseConfig = value;
+                base.Rectangle = value;
                 // The appearance box depends on the rectangle, so it must be rebuilt after every
                 // change.
                 BuildAppearance();
@@ -313,7 +313,7 @@ namespace Mivoza.Pdf.Annotations
 
             normalAppearanceStream[PdfNames.Resources] = resourcesDictionary;
 
-            PdfStandardRectangle cfg = CloseConfig;
+            PdfStandardRectangle cfg = Rectangle;
 
             double normalAppearanceStreamAreaWidth = cfg.Width;
             double normalAppearanceStreamAreaHeight = cfg.Height;

@@ -65,12 +65,12 @@ namespace Mivoza.Pdf.Annotations
 			}
 		}
 
-		internal override PdfStandardRectangle CloseConfig
+		internal override PdfStandardRectangle Rectangle
 		{
-			get {return base.CloseConfig; }
+			get {return base.Rectangle; }
 			set
 			{
-				base.CloseConfig = value;
+				base.Rectangle = value;
 				// Quad points follow the order upper-left, upper-right, lower-left, lower-right,
 				// covering the whole rectangle with one quadrilateral.
 				AddPackage[PdfNames.QuadPoints] = new PdfCosArray(new double[] { value.LLX, value.URY, value.URX, value.URY, value.LLX, value.LLY, value.URX, value.LLY });
@@ -176,7 +176,7 @@ namespace Mivoza.Pdf.Annotations
 
 			appearanceStream[PdfNames.Resources] = resourceDictinary;
 
-			PdfStandardRectangle rect = CloseConfig;
+			PdfStandardRectangle rect = Rectangle;
 			double w = rect.Width;
 			double h = rect.Height;
 			int rotation = Rotation;

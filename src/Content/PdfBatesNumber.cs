@@ -213,7 +213,7 @@ namespace Mivoza.Pdf.Content
 
                     if (contentStream != null)
                     {
-                        if (!contentStream.DetachFunction)
+                        if (!contentStream.IsNewStream)
                         {
                             if (firstBufferedIndex == -1)
                             {

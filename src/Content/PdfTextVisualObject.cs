@@ -127,7 +127,7 @@ namespace Mivoza.Pdf.Content
         /// Internal only, and can be set from anywhere inside the library, unlike the public
         /// properties, which are read-only outside it.
         /// </summary>
-        internal string ProcessDomain
+        internal string FontDictionaryID
         {
             get
             {
@@ -139,7 +139,7 @@ namespace Mivoza.Pdf.Content
             }
         }
 
-        internal PdfCosDictionary PublishPane
+        internal PdfCosDictionary FontDictionary
         {
             get
             {

@@ -261,20 +261,20 @@ namespace Mivoza.Pdf.Content
         /// <summary>
         /// Clears every sample of the image to 0.
         /// </summary>
-        internal void UnregisterDisk()
+        internal void ClearImage()
         {
-            this.EnableContext(0, 0, this.Width - 1, this.Height - 1);
+            this.ClearRectangle(0, 0, this.Width - 1, this.Height - 1);
         }
 
         /// <summary>
         /// Clears to 0 the samples of the pixels from left to right on the rows from top to
         /// bottom, the bounds included.
         /// </summary>
-        internal void EnableContext(int left, int top, int right, int bottom)
+        internal void ClearRectangle(int left, int top, int right, int bottom)
         {
             for (int y = top; y <= bottom; y++)
             {
-                this.ListPath(left, right, y);
+                this.ClearRowSpan(left, right, y);
             }
         }
 
@@ -282,7 +282,7 @@ namespace Mivoza.Pdf.Content
         /// Clears to 0 the samples of the pixels from x1 to x2 on row y, both included. A
         /// negative x2 means the span holds x1 alone; the ends may come in either order.
         /// </summary>
-        internal void ListPath(int x1, int x2, int y)
+        internal void ClearRowSpan(int x1, int x2, int y)
         {
             if (this.ImageStream == null || y < 0 || y >= this.Height)
             {

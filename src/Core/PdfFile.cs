@@ -520,7 +520,7 @@ public class PdfFile
     }
   }
 
-  internal PdfCosDictionaryContainer EditBuilder
+  internal PdfCosDictionaryContainer InfoDictionary
   {
     get
     {
@@ -758,7 +758,7 @@ public class PdfFile
 
     // The encryption dictionary comes from this save's handler; a handler of an unencrypted
     // document gives none.
-    encryptor = encryptionHandler != null ? encryptionHandler.DisableAction() : null;
+    encryptor = encryptionHandler != null ? encryptionHandler.BuildEncryptionDictionary() : null;
     if (encryptor != null)
     {
       indOffset = encryptor.DisableAction(menu, indOffset);
@@ -901,7 +901,7 @@ public class PdfFile
     // An update keeps the loaded Encrypt dictionary, under which its objects are encrypted.
     if (!saveFileMode)
     {
-      encryptor = securityHandler != null ? securityHandler.DisableAction() : null;
+      encryptor = securityHandler != null ? securityHandler.BuildEncryptionDictionary() : null;
     }
 
     Random ran = new Random();

@@ -115,18 +115,18 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Resets the layout state before the content is loaded from its start.
 		/// </summary>
-		internal abstract void DeployFunction();
+		internal abstract void ResetLayout();
 
 		/// <summary>
 		/// Loads the content into the given area and fills the content, inner and outer bounds;
 		/// returns 1 when all of it fits, 0 when a part fits and -1 when nothing fits.
 		/// </summary>
-		internal abstract int LoadAction(double left, double top, double width, double height, PdfVisualRectangle[] rectangles, ref double usedHeight);
+		internal abstract int LayoutContent(double left, double top, double width, double height, PdfVisualRectangle[] rectangles, ref double usedHeight);
 
 		/// <summary>
 		/// Draws the part loaded by the last LoadAction call.
 		/// </summary>
-		internal abstract void TestConnection(PdfGraphics graphics, double x, double y, double width, double height, PdfVisualRectangle[] rectangles);
+		internal abstract void DrawContent(PdfGraphics graphics, double x, double y, double width, double height, PdfVisualRectangle[] rectangles);
 		#endregion
 	}
 }

@@ -94,7 +94,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Gets whether the left border was set, even to null.
 		/// </summary>
-		internal bool EditBuilder
+		internal bool LeftSpecified
 		{
 			get { return leftSpecified; }
 		}
@@ -118,7 +118,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Gets whether the bottom border was set, even to null.
 		/// </summary>
-		internal bool ListResource
+		internal bool BottomSpecified
 		{
 			get { return bottomSpecified; }
 		}

@@ -837,11 +837,11 @@ namespace Mivoza.Pdf.FlowDocument
             double occupiedVerticalBounds = 0;
             PdfVisualRectangle[] contentBounds = new PdfVisualRectangle[3] { new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle() };
 
-            flowContent.DeployFunction();
+            flowContent.ResetLayout();
 
             do
             {
-                loadResult = flowContent.LoadAction(m_pageDefaults.Margins.Left, m_currentVerticalBounds, AvailableWidth, AvailableHeight, contentBounds, ref occupiedVerticalBounds);
+                loadResult = flowContent.LayoutContent(m_pageDefaults.Margins.Left, m_currentVerticalBounds, AvailableWidth, AvailableHeight, contentBounds, ref occupiedVerticalBounds);
 
                 // Load results: 1 means everything fits and the loop is done; 0 means part fits
                 // and the rest continues on the next page; -1 means nothing fits on this page.
@@ -905,7 +905,7 @@ namespace Mivoza.Pdf.FlowDocument
                         m_beforeContentDraw(this, args);
                     }
 
-                    flowContent.TestConnection(m_currentPage.Graphics, m_pageDefaults.Margins.Left, m_currentVerticalBounds, AvailableWidth, AvailableHeight, contentBounds);
+                    flowContent.DrawContent(m_currentPage.Graphics, m_pageDefaults.Margins.Left, m_currentVerticalBounds, AvailableWidth, AvailableHeight, contentBounds);
 
                     if (m_afterContentDraw != null)
                     {

@@ -192,10 +192,10 @@ namespace Mivoza.Pdf.FlowDocument
 				widthForContentHeight = contentWidth;
 				double usedHeight = 0;
                 var rectangles = new PdfVisualRectangle[] { new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle() };
-				DeployFunction();
+				ResetLayout();
 				// A very large height makes the measured height depend only on the width and the
 				// margins.
-				LoadAction(0, 0, contentWidth, 999999999, rectangles, ref usedHeight);
+				LayoutContent(0, 0, contentWidth, 999999999, rectangles, ref usedHeight);
 				currentLine = 0;
 				contentHeight = rectangles[2].Height;
 			}
@@ -215,10 +215,10 @@ namespace Mivoza.Pdf.FlowDocument
             var rectangles = new PdfVisualRectangle[] { new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle() };
 
 			//resets any previous loading.
-			DeployFunction();
+			ResetLayout();
 
 			//loads image content into available area.
-			int generationResult = LoadAction(0, 0, contentWidth, availableHeight, rectangles, ref usedHeight);
+			int generationResult = LayoutContent(0, 0, contentWidth, availableHeight, rectangles, ref usedHeight);
 
 			//resets loading.
 			currentLine = 0;
@@ -242,7 +242,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Deploys the function by resetting any counters, flags and variables that are used for content fitting.
 		/// </summary>
-		internal override void DeployFunction()
+		internal override void ResetLayout()
 		{
 			currentLine = 0;
 		}
@@ -250,7 +250,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Loads the content for given available rectangles.
 		/// </summary>
-		internal override int LoadAction(double left, double top, double width, double height, PdfVisualRectangle[] rectangles, ref double usedHeight)
+		internal override int LayoutContent(double left, double top, double width, double height, PdfVisualRectangle[] rectangles, ref double usedHeight)
 		{
 			PdfPoint firstPoint = new PdfPoint();
 
@@ -414,7 +414,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// This method is called during document formatting.
 		/// </summary>
-		internal override void TestConnection(PdfGraphics graphics, double x, double y, double width, double height, PdfVisualRectangle[] rectangles)
+		internal override void DrawContent(PdfGraphics graphics, double x, double y, double width, double height, PdfVisualRectangle[] rectangles)
 		{
             if (BackgroundColor != null)
             {

@@ -237,7 +237,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Determines whether cell horizontal align is specified.
 		/// </summary>
-		internal bool ListCommand
+		internal bool HorizontalAlignSpecified
 		{
 			get
 			{
@@ -252,7 +252,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Determines whether cell vertical align is specified.
 		/// </summary>
-		internal bool DeployFunction
+		internal bool VerticalAlignSpecified
 		{
 			get
 			{
@@ -285,7 +285,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Determines whether cell borders are specified.
 		/// </summary>
-		internal bool LoadAction
+		internal bool BordersSpecified
 		{
 			get
 			{
@@ -300,7 +300,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Determines whether cell max height is calculated. False by default. This calculation may slow performance.
 		/// </summary>
-		internal bool TestConnection
+		internal bool IsEmptySplitPart
 		{
 			get
 			{
@@ -323,13 +323,13 @@ namespace Mivoza.Pdf.FlowDocument
 		/// Processes the outline object, if exists and optionally inserts the text at outline position.
 		/// </summary>
 		/// <returns>Outline created table cell.</returns>
-		internal abstract PdfFlowTableCell ProcessDomain();
+		internal abstract PdfFlowTableCell CloneWithoutContent();
 
 		/// <summary>
 		/// Publishes maximal element height.
 		/// </summary>
 		/// <param name="contentWidth">Content width.</param>
-		internal virtual double PublishPane(double contentWidth)
+		internal virtual double MeasureHeight(double contentWidth)
 		{
 			return cellHeight;
 		}
@@ -426,9 +426,9 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Returns cell writer index.
 		/// </summary>
-		internal int ShowProject()
+		internal int GetColumnIndex()
 		{
-			return row.Table.ReplaceLine(this);
+			return row.Table.GetCellColumnIndex(this);
 		}
 
 		/// <summary>
@@ -489,7 +489,7 @@ namespace Mivoza.Pdf.FlowDocument
 			{
 				bottomBorder = cellBorders.Bottom;
 			}
-			else if ((cellBorders == null && bordersSpecified == false) || (cellBorders != null && cellBorders.Bottom == null && cellBorders.ListResource == false))
+			else if ((cellBorders == null && bordersSpecified == false) || (cellBorders != null && cellBorders.Bottom == null && cellBorders.BottomSpecified == false))
 			{
 				if (row != null && row.Table != null)
 				{
@@ -512,7 +512,7 @@ namespace Mivoza.Pdf.FlowDocument
 			{
 				leftBorder = cellBorders.Left;
 			}
-			else if ((cellBorders == null && bordersSpecified == false) || (cellBorders != null && cellBorders.Left == null && cellBorders.EditBuilder == false))
+			else if ((cellBorders == null && bordersSpecified == false) || (cellBorders != null && cellBorders.Left == null && cellBorders.LeftSpecified == false))
 			{
 				if (row != null && row.Table != null)
 				{
@@ -549,7 +549,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// </summary>
 		/// <param name="columnIndex">The cell column index.</param>
 		/// <returns>The horizontal align.</returns>
-		internal PdfGraphicAlign HideIcon(int columnIndex)
+		internal PdfGraphicAlign GetHorizontalAlign(int columnIndex)
 		{
 			PdfGraphicAlign horizontalAlign = PdfGraphicAlign.Near;
 
@@ -572,7 +572,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// </summary>
 		/// <param name="columnIndex">The cell column index.</param>
 		/// <returns>The vertical align.</returns>
-		internal PdfGraphicAlign DisposeMemory(int columnIndex)
+		internal PdfGraphicAlign GetVerticalAlign(int columnIndex)
 		{
 			PdfGraphicAlign verticalAlign = PdfGraphicAlign.Near;
 

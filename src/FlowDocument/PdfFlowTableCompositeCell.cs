@@ -32,9 +32,9 @@ namespace Mivoza.Pdf.FlowDocument
             this.HorizontalAlign = source.HorizontalAlign;
             // The copy always starts with ListCommand and DeployFunction cleared instead of taking
             // the source's values.
-            this.ListCommand = false;
+            this.HorizontalAlignSpecified = false;
             this.VerticalAlign = source.VerticalAlign;
-            this.DeployFunction = false;
+            this.VerticalAlignSpecified = false;
 
             // Content items are added by reference, so the copy and the source share the same item
             // objects.
@@ -61,7 +61,7 @@ namespace Mivoza.Pdf.FlowDocument
             return new PdfFlowTableCompositeCell(this);
         }
 
-        internal override PdfFlowTableCell ProcessDomain()
+        internal override PdfFlowTableCell CloneWithoutContent()
         {
             // A copy with its content cleared keeps the source's formatting, which lets the split
             // below build fit and remain cells with matching style.
@@ -74,7 +74,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// Determines the cell height for specified cell width.
 		/// </summary>
         /// <param name="cellWidth">The cell width.</param>
-        internal override double PublishPane(double cellWidth)
+        internal override double MeasureHeight(double cellWidth)
         {
             // The height is cached per width; calling again with the same width returns the stored
             // value without measuring the content again.
@@ -104,7 +104,7 @@ namespace Mivoza.Pdf.FlowDocument
                 {
                     // Each item is reset before it is measured, so a height left over from an
                     // earlier layout pass is not reused.
-                    this.content[i].DeployFunction();
+                    this.content[i].ResetLayout();
                     this.cellHeight += this.content[i].MeasureHeight(boundsWidth);
                 }
             }
@@ -167,14 +167,14 @@ namespace Mivoza.Pdf.FlowDocument
                 // cell marked with TestConnection, and this cell stays whole as the remainder.
                 if (content[0] == null && index == 0)
                 {
-                    fitCell = this.ProcessDomain() as PdfFlowTableCompositeCell;
-                    fitCell.TestConnection = true;
+                    fitCell = this.CloneWithoutContent() as PdfFlowTableCompositeCell;
+                    fitCell.IsEmptySplitPart = true;
                     remainCell = this;
                 }
                 else
                 {
-                    fitCell = this.ProcessDomain() as PdfFlowTableCompositeCell;
-                    remainCell = this.ProcessDomain() as PdfFlowTableCompositeCell;
+                    fitCell = this.CloneWithoutContent() as PdfFlowTableCompositeCell;
+                    remainCell = this.CloneWithoutContent() as PdfFlowTableCompositeCell;
 
                     for (int i = 0; i < index; i++)
                     {
@@ -203,7 +203,7 @@ namespace Mivoza.Pdf.FlowDocument
                 // When everything fits, this cell itself is returned and the remainder is an empty
                 // copy.
                 fitCell = this;
-                remainCell = this.ProcessDomain() as PdfFlowTableCompositeCell;
+                remainCell = this.CloneWithoutContent() as PdfFlowTableCompositeCell;
             }
 
             return new PdfFlowTableCell[] { fitCell, remainCell };
@@ -247,11 +247,11 @@ namespace Mivoza.Pdf.FlowDocument
 
             for (int index = 0; index < this.content.Count; index++)
             {
-                this.content[index].DeployFunction();
+                this.content[index].ResetLayout();
                 // LoadAction reports the item's height through height1, which then moves contentY
                 // down so the next item is placed below it.
-                this.content[index].LoadAction(contentX, contentY, boundsWidth, boundsHeight, contentClipRects, ref height1);
-                this.content[index].TestConnection(graphics, contentX, contentY, boundsWidth, boundsHeight, contentClipRects);
+                this.content[index].LayoutContent(contentX, contentY, boundsWidth, boundsHeight, contentClipRects, ref height1);
+                this.content[index].DrawContent(graphics, contentX, contentY, boundsWidth, boundsHeight, contentClipRects);
                 contentY += height1;
             }
         }

@@ -175,9 +175,9 @@ namespace Mivoza.Pdf.FlowDocument
 				cell.Content = stringCell.Content;
 				cell.Font = stringCell.Font;
 				cell.HorizontalAlign = stringCell.HorizontalAlign;
-				cell.ListCommand = stringCell.ListCommand;
+				cell.HorizontalAlignSpecified = stringCell.HorizontalAlignSpecified;
 				cell.VerticalAlign = stringCell.VerticalAlign;
-                cell.DeployFunction = stringCell.DeployFunction;
+                cell.VerticalAlignSpecified = stringCell.VerticalAlignSpecified;
 				// The margins are copied so that the new cell does not share a margins object with
 				// DefaultCell.
 				cell.InnerMargins = new PdfFlowContentMargins(stringCell.InnerMargins);
@@ -236,10 +236,10 @@ namespace Mivoza.Pdf.FlowDocument
 				double usedHeight = 0;
 
 				PdfVisualRectangle[] rectangles = new PdfVisualRectangle[] {new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle()};
-				DeployFunction();
+				ResetLayout();
 				// The large height stands in for an unbounded page, so the table is never split
 				// here.
-				LoadAction(0, 0, width, 999999999, rectangles, ref usedHeight);
+				LayoutContent(0, 0, width, 999999999, rectangles, ref usedHeight);
 
 				contentHeight = rectangles[2].Height;
 			}
@@ -256,8 +256,8 @@ namespace Mivoza.Pdf.FlowDocument
 
 			double usedHeight = 0;
 			PdfVisualRectangle[] rectangles = new PdfVisualRectangle[] {new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle()};
-			DeployFunction();
-			int loadResult = LoadAction(0, 0, width, height, rectangles, ref usedHeight);
+			ResetLayout();
+			int loadResult = LayoutContent(0, 0, width, height, rectangles, ref usedHeight);
 
 			if (loadResult == -1)
 			{
@@ -300,7 +300,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// Resets all paging state and rebuilds the span grid from the rows the user set. This must
 		/// run before each LoadAction pass that starts from the top.
 		/// </summary>
-		internal override void DeployFunction()
+		internal override void ResetLayout()
 		{
 			_splittedCount = 0;
 			_startRowIndex = 0;
@@ -327,7 +327,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// bounds[0], bounds[1] and bounds[2] are the content, inner-margin and outer-margin
 		/// rectangles.
 		/// </summary>
-		internal override int LoadAction(double x, double y, double availableWidth, double availableHeight, PdfVisualRectangle[] bounds, ref double consumedHeight)
+		internal override int LayoutContent(double x, double y, double availableWidth, double availableHeight, PdfVisualRectangle[] bounds, ref double consumedHeight)
 		{
 			_startRowIndex = _firstValidRowIndex + 1;
 			double realWidth = availableWidth - (OuterMargins.Left + OuterMargins.Right);
@@ -439,7 +439,7 @@ namespace Mivoza.Pdf.FlowDocument
 			return 1;
 		}
 
-		internal override void TestConnection(PdfGraphics graphics, double x, double y, double width, double height, PdfVisualRectangle[] bounds)
+		internal override void DrawContent(PdfGraphics graphics, double x, double y, double width, double height, PdfVisualRectangle[] bounds)
 		{
 			PdfFlowTableCell cell = null;
 
@@ -639,7 +639,7 @@ namespace Mivoza.Pdf.FlowDocument
 							width += _columnWidth[i];
 						}
 
-						cheight = cell.PublishPane(width);
+						cheight = cell.MeasureHeight(width);
 						if (_spanCollectionBeg.ContainsKey(cell))
 						{
 							spanInfo = _spanCollectionBeg[cell];
@@ -802,7 +802,7 @@ namespace Mivoza.Pdf.FlowDocument
 					PdfFlowTableCell[] newSpanInfoCells = spanInfo._cell.SplitCell(spanInfo._width, subHeight);
 					if (newSpanInfoCells[0] == null)
 					{
-						newSpanInfoCells[0] = spanInfo._cell.ProcessDomain();
+						newSpanInfoCells[0] = spanInfo._cell.CloneWithoutContent();
 					}
 
 					SpanInfo newSpanInfo1 = new SpanInfo();
@@ -932,7 +932,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// Returns the grid column of the cell, counting only free and span-start slots. Returns -1
 		/// when no such column is found.
 		/// </summary>
-		internal int ReplaceLine(PdfFlowTableCell cell)
+		internal int GetCellColumnIndex(PdfFlowTableCell cell)
 		{
 			int ni = -1;
 			int i = _virtualRows.IndexOf(cell.Row);
@@ -1001,7 +1001,7 @@ namespace Mivoza.Pdf.FlowDocument
 
 					if (cells[0] != null)
 					{
-						splitted = splitted || !cells[0].TestConnection;
+						splitted = splitted || !cells[0].IsEmptySplitPart;
 					}
 
 					if (spanInfo != null)

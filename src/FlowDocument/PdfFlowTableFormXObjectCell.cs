@@ -50,9 +50,9 @@ namespace Mivoza.Pdf.FlowDocument
       Background = source.Background;
       InnerMargins = new PdfFlowContentMargins(source.InnerMargins);
       HorizontalAlign = source.HorizontalAlign;
-      ListCommand = false;
+      HorizontalAlignSpecified = false;
       VerticalAlign = source.VerticalAlign;
-      DeployFunction = false;
+      VerticalAlignSpecified = false;
       m_formXObjectSize = new PdfSize();
     }
 
@@ -196,7 +196,7 @@ namespace Mivoza.Pdf.FlowDocument
     /// Keeps the styling of this cell but holds no content, so it draws only background and
     /// borders.
     /// </summary>
-    internal override PdfFlowTableCell ProcessDomain()
+    internal override PdfFlowTableCell CloneWithoutContent()
     {
       PdfFlowTableFormXObjectCell cell = CloneCell() as PdfFlowTableFormXObjectCell;
 
@@ -212,7 +212,7 @@ namespace Mivoza.Pdf.FlowDocument
     /// <returns>
     /// The cell's height.
     /// </returns>
-    internal override double PublishPane(double width)
+    internal override double MeasureHeight(double width)
     {
       // Cached by width: a call with the same width returns the stored height without recomputing.
       if (widthForCellHeight != width)
@@ -258,7 +258,7 @@ namespace Mivoza.Pdf.FlowDocument
       PdfFlowTableFormXObjectCell cell0 = null;
       PdfFlowTableFormXObjectCell cell1 = this;
 
-      double cellHeight = PublishPane(width);
+      double cellHeight = MeasureHeight(width);
 
       if (cellHeight < height)
       {
@@ -274,7 +274,7 @@ namespace Mivoza.Pdf.FlowDocument
         cell1.ColSpan = ColSpan;
         cell1.RowSpan = RowSpan;
         // The empty piece is the one marked with AllowBreak.
-        cell1.TestConnection = true;
+        cell1.IsEmptySplitPart = true;
       }
       else
       {
@@ -283,7 +283,7 @@ namespace Mivoza.Pdf.FlowDocument
         cell0.InnerMargins.Bottom = 0;
         cell0.ColSpan = ColSpan;
         cell0.RowSpan = RowSpan;
-        cell0.TestConnection = true;
+        cell0.IsEmptySplitPart = true;
 
         cell1 = new PdfFlowTableFormXObjectCell(this);
         cell1.InnerMargins.Top = 0;
@@ -329,7 +329,7 @@ namespace Mivoza.Pdf.FlowDocument
 
       if (m_content != null)
       {
-        PdfGraphicAlign horizontalAlign = HideIcon(rowIndex);
+        PdfGraphicAlign horizontalAlign = GetHorizontalAlign(rowIndex);
 
         switch (horizontalAlign)
         {
@@ -343,7 +343,7 @@ namespace Mivoza.Pdf.FlowDocument
             break;
         }
 
-        PdfGraphicAlign verticalAlign = DisposeMemory(rowIndex);
+        PdfGraphicAlign verticalAlign = GetVerticalAlign(rowIndex);
 
         switch (verticalAlign)
         {

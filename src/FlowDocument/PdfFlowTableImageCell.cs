@@ -50,9 +50,9 @@ namespace Mivoza.Pdf.FlowDocument
       Background = source.Background;
       InnerMargins = new PdfFlowContentMargins(source.InnerMargins);
       HorizontalAlign = source.HorizontalAlign;
-      ListCommand = false;
+      HorizontalAlignSpecified = false;
       VerticalAlign = source.VerticalAlign;
-      DeployFunction = false;
+      VerticalAlignSpecified = false;
       // The computed size is copied, but m_width is not, so the copy recalculates on its first
       // nonzero width.
       m_imageSize = new PdfSize(source.m_imageSize.Width, source.m_imageSize.Height);
@@ -191,7 +191,7 @@ namespace Mivoza.Pdf.FlowDocument
     /// <summary>
     /// Same styling as this cell but with no image, so only background and borders are drawn.
     /// </summary>
-    internal override PdfFlowTableCell ProcessDomain()
+    internal override PdfFlowTableCell CloneWithoutContent()
     {
       PdfFlowTableImageCell cell = CloneCell() as PdfFlowTableImageCell;
 
@@ -207,7 +207,7 @@ namespace Mivoza.Pdf.FlowDocument
     /// <returns>
     /// The cell's height.
     /// </returns>
-    internal override double PublishPane(double width)
+    internal override double MeasureHeight(double width)
     {
       // Cached by width; the same width returns the stored height.
       if (widthForCellHeight != width)
@@ -250,7 +250,7 @@ namespace Mivoza.Pdf.FlowDocument
       PdfFlowTableImageCell cell0 = null;
       PdfFlowTableImageCell cell1 = this;
 
-      double cellHeight = PublishPane(width);
+      double cellHeight = MeasureHeight(width);
 
       if (cellHeight < height)
       {
@@ -265,7 +265,7 @@ namespace Mivoza.Pdf.FlowDocument
         cell1.InnerMargins.Top = 0;
         cell1.ColSpan = ColSpan;
         cell1.RowSpan = RowSpan;
-        cell1.TestConnection = true;
+        cell1.IsEmptySplitPart = true;
       }
       else
       {
@@ -274,7 +274,7 @@ namespace Mivoza.Pdf.FlowDocument
         cell0.InnerMargins.Bottom = 0;
         cell0.ColSpan = ColSpan;
         cell0.RowSpan = RowSpan;
-        cell0.TestConnection = true;
+        cell0.IsEmptySplitPart = true;
 
         cell1 = new PdfFlowTableImageCell(this);
         cell1.InnerMargins.Top = 0;
@@ -319,7 +319,7 @@ namespace Mivoza.Pdf.FlowDocument
 
       if (m_content != null)
       {
-        PdfGraphicAlign horizontalAlign = HideIcon(rowIndex);
+        PdfGraphicAlign horizontalAlign = GetHorizontalAlign(rowIndex);
 
         switch (horizontalAlign)
         {
@@ -333,7 +333,7 @@ namespace Mivoza.Pdf.FlowDocument
             break;
         }
 
-        PdfGraphicAlign verticalAlign = DisposeMemory(rowIndex);
+        PdfGraphicAlign verticalAlign = GetVerticalAlign(rowIndex);
 
         switch (verticalAlign)
         {

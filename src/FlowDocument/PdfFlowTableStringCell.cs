@@ -53,9 +53,9 @@ namespace Mivoza.Pdf.FlowDocument
       m_font = source.m_font;
       InnerMargins = new PdfFlowContentMargins(source.InnerMargins);
       HorizontalAlign = source.HorizontalAlign;
-      ListCommand = false;
+      HorizontalAlignSpecified = false;
       VerticalAlign = source.VerticalAlign;
-      DeployFunction = false;
+      VerticalAlignSpecified = false;
     }
 
     /// <summary>
@@ -144,7 +144,7 @@ namespace Mivoza.Pdf.FlowDocument
       return new PdfFlowTableStringCell(this);
     }
 
-    internal override PdfFlowTableCell ProcessDomain()
+    internal override PdfFlowTableCell CloneWithoutContent()
     {
       PdfFlowTableStringCell cell = CloneCell() as PdfFlowTableStringCell;
 
@@ -161,7 +161,7 @@ namespace Mivoza.Pdf.FlowDocument
     /// <returns>
     /// The cells height.
     /// </returns>
-    internal override double PublishPane(double width)
+    internal override double MeasureHeight(double width)
     {
       if (widthForCellHeight != width)
       {
@@ -203,7 +203,7 @@ namespace Mivoza.Pdf.FlowDocument
         }
         else
         {
-          cellHeight = base.PublishPane(width);
+          cellHeight = base.MeasureHeight(width);
         }
       }
 
@@ -258,7 +258,7 @@ namespace Mivoza.Pdf.FlowDocument
           cell0.InnerMargins.Bottom = 0;
           cell0.ColSpan = ColSpan;
           cell0.RowSpan = RowSpan;
-          cell0.TestConnection = true;
+          cell0.IsEmptySplitPart = true;
 
           cell1 = new PdfFlowTableStringCell(this);
           cell1.InnerMargins.Top = 0;
@@ -270,7 +270,7 @@ namespace Mivoza.Pdf.FlowDocument
       {
         // Single line: the cell stays in the first piece only if its height is strictly less than
         // the space; an exact fit moves it.
-        double cellHeight = PublishPane(width);
+        double cellHeight = MeasureHeight(width);
 
         if (cellHeight < height)
         {
@@ -284,7 +284,7 @@ namespace Mivoza.Pdf.FlowDocument
           cell1.InnerMargins.Top = 0;
           cell1.ColSpan = ColSpan;
           cell1.RowSpan = RowSpan;
-          cell1.TestConnection = true;
+          cell1.IsEmptySplitPart = true;
         }
         else
         {
@@ -293,7 +293,7 @@ namespace Mivoza.Pdf.FlowDocument
           cell0.InnerMargins.Bottom = 0;
           cell0.ColSpan = ColSpan;
           cell0.RowSpan = RowSpan;
-          cell0.TestConnection = true;
+          cell0.IsEmptySplitPart = true;
 
           cell1 = new PdfFlowTableStringCell(this);
           cell1.InnerMargins.Top = 0;
@@ -347,7 +347,7 @@ namespace Mivoza.Pdf.FlowDocument
         layoutOptions.Y = y + InnerMargins.Top + topLineWidth;
 
         // Horizontal align.
-        PdfGraphicAlign horizontalAlign = HideIcon(rowIndex);
+        PdfGraphicAlign horizontalAlign = GetHorizontalAlign(rowIndex);
 
         switch (horizontalAlign)
         {
@@ -376,7 +376,7 @@ namespace Mivoza.Pdf.FlowDocument
         }
 
         // Vertical align.
-        PdfGraphicAlign verticalAlign = DisposeMemory(rowIndex);
+        PdfGraphicAlign verticalAlign = GetVerticalAlign(rowIndex);
         switch (verticalAlign)
         {
           case PdfGraphicAlign.Near:

@@ -66,10 +66,10 @@ namespace Mivoza.Pdf.FlowDocument
 				widthForContentHeight = contentWidth;
                 double usedHeight = 0;
                 var rectangles = new PdfVisualRectangle[] {new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle() };
-				DeployFunction();
+				ResetLayout();
 				// A very large height lets the whole text fit in one pass, so the outer rectangle
 				// height becomes the full measured height.
-				LoadAction(0, 0, contentWidth, 999999999, rectangles, ref usedHeight);
+				LayoutContent(0, 0, contentWidth, 999999999, rectangles, ref usedHeight);
 				// The line counter is reset so that the next real layout pass is treated as a
 				// first pass again.
 				currentLine = 0;
@@ -91,10 +91,10 @@ namespace Mivoza.Pdf.FlowDocument
             var rectangles = new PdfVisualRectangle[] {new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle() };
 			
 			//resets any previous loading.
-			DeployFunction();          
+			ResetLayout();          
 
 			//loads text content into available area.
-			int generationResult = LoadAction(0, 0, contentWidth, availableHeight, rectangles, ref usedHeight);
+			int generationResult = LayoutContent(0, 0, contentWidth, availableHeight, rectangles, ref usedHeight);
 
 			//resets loading.
 			currentLine = 0;
@@ -131,7 +131,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Deploys the function by resetting any counters, flags and variables that are used for content fitting.
 		/// </summary>
-		internal override void DeployFunction()
+		internal override void ResetLayout()
 		{
 			currentLine = 0;
 		}
@@ -139,7 +139,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// Loads the content for given available rectangles.
 		/// </summary>
-		internal override int LoadAction(double left, double top, double width, double height, PdfVisualRectangle[] rectangles, ref double usedHeight)
+		internal override int LayoutContent(double left, double top, double width, double height, PdfVisualRectangle[] rectangles, ref double usedHeight)
 		{
 			// The first call after a reset counts as 1, and only that call reserves the top outer
 			// and inner margins.
@@ -253,7 +253,7 @@ namespace Mivoza.Pdf.FlowDocument
 		/// <summary>
 		/// This method is called during document formatting.
 		/// </summary>
-		internal override void TestConnection(PdfGraphics graphics, double x, double y, double width, double height, PdfVisualRectangle[] rectangles)
+		internal override void DrawContent(PdfGraphics graphics, double x, double y, double width, double height, PdfVisualRectangle[] rectangles)
 		{
 			PdfFormattedContent workingContent = null;
 

@@ -157,7 +157,7 @@ namespace Mivoza.Pdf.Forms
         /// <summary>
         /// Gets name of the checked appearance state.
         /// </summary>
-        internal string CloseSymbol
+        internal string CheckedStateName
         {
             get
             {
@@ -184,7 +184,7 @@ namespace Mivoza.Pdf.Forms
         /// <summary>
         /// Gets and sets name of the current appearance state.
         /// </summary>
-        internal string CloseProcess
+        internal string AppearanceState
         {
             get
             {
@@ -196,7 +196,7 @@ namespace Mivoza.Pdf.Forms
             set
             {
                 // Writing the same state again is skipped, so neither AS nor V is touched.
-                if (value != this.CloseProcess)
+                if (value != this.AppearanceState)
                 {
                     this.AddPackage[PdfNames.AS] = new PdfCosName(value);
 
@@ -382,12 +382,12 @@ namespace Mivoza.Pdf.Forms
                 if (this.optionIndex == -1)
                 {
                     // state name built from export value.
-                    return this.CloseProcess == "/" + this.ExportValue;
+                    return this.AppearanceState == "/" + this.ExportValue;
                 }
                 else
                 {
                     // state name built from Opt array index.
-                    return this.CloseProcess == "/" + this.optionIndex;
+                    return this.AppearanceState == "/" + this.optionIndex;
                 }
             }
 
@@ -409,14 +409,14 @@ namespace Mivoza.Pdf.Forms
                         // are turned off, which keeps the group to one on-value at a time.
                         if (widget.ExportValue == this.ExportValue)
                         {
-                            widget.CloseProcess = widget.CloseSymbol;
+                            widget.AppearanceState = widget.CheckedStateName;
                             // V is set from a widget that has just been turned on, so the field
                             // value always names an on-state that exists in the group.
-                            fieldDictionary[PdfNames.V] = new PdfCosName(widget.CloseProcess);
+                            fieldDictionary[PdfNames.V] = new PdfCosName(widget.AppearanceState);
                         }
                         else
                         {
-                            widget.CloseProcess = PdfNames.Off;
+                            widget.AppearanceState = PdfNames.Off;
                         }
                     }
                 }
@@ -430,14 +430,14 @@ namespace Mivoza.Pdf.Forms
                             // V is cleared only when it currently names this widget's state.
                             // Unchecking a widget that was not the selected one leaves another
                             // widget's value in place.
-                            if (fieldDictionary.GetStringOrDefault(PdfNames.V, "") == widget.CloseProcess)
+                            if (fieldDictionary.GetStringOrDefault(PdfNames.V, "") == widget.AppearanceState)
                             {
                                 fieldDictionary[PdfNames.V] = PdfNames.Off;
                             }
 
                             // Only widgets with the same export value are turned off; other
                             // widgets in the group keep their state.
-                            widget.CloseProcess = PdfNames.Off;
+                            widget.AppearanceState = PdfNames.Off;
                         }
                     }
                 }
@@ -463,7 +463,7 @@ namespace Mivoza.Pdf.Forms
                     this.appearance = value;
                     // The checked appearance is stored under the current on-state name, so it must
                     // be set after ExportValue or the Opt index is settled.
-                    this.UpdateTemplate(PdfNames.N, this.CloseSymbol, this.appearance);
+                    this.UpdateTemplate(PdfNames.N, this.CheckedStateName, this.appearance);
                 }
             }
         }
@@ -505,7 +505,7 @@ namespace Mivoza.Pdf.Forms
                 if (this.checkedRolloverAppearance != value)
                 {
                     this.checkedRolloverAppearance = value;
-                    this.UpdateTemplate(PdfNames.R, this.CloseSymbol, this.checkedRolloverAppearance);
+                    this.UpdateTemplate(PdfNames.R, this.CheckedStateName, this.checkedRolloverAppearance);
                 }
             }
         }
@@ -545,7 +545,7 @@ namespace Mivoza.Pdf.Forms
                 if (this.checkedDownAppearance != value)
                 {
                     this.checkedDownAppearance = value;
-                    this.UpdateTemplate(PdfNames.D, this.CloseSymbol, this.checkedDownAppearance);
+                    this.UpdateTemplate(PdfNames.D, this.CheckedStateName, this.checkedDownAppearance);
                 }
             }
         }
@@ -732,10 +732,10 @@ namespace Mivoza.Pdf.Forms
         {
             // Nothing is regenerated when the widget rectangle fails this check on CloseConfig;
             // any appearances already stored are kept.
-            if (!this.CloseConfig.IsEmpty)
+            if (!this.Rectangle.IsEmpty)
             {
                 // get size using current rotation.
-                PdfStandardRectangle rect = this.CloseConfig;
+                PdfStandardRectangle rect = this.Rectangle;
                 int rotation = this.Rotation;
                 double width = rect.Width;
                 double height = rect.Height;
@@ -756,7 +756,7 @@ namespace Mivoza.Pdf.Forms
                 this.CheckedStateNormalAppearance.Graphics.ClearContent();
 
                 // add matrix.
-                PdfCosArray matrix = ClearDatabase();
+                PdfCosArray matrix = GetRotationMatrix();
 
                 this.appearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
 
@@ -783,10 +783,10 @@ namespace Mivoza.Pdf.Forms
         private void DrawAppearance(PdfAnnotationAppearance annotationAppearance, string templateName, bool checkedState)
         {
             // draw Background.
-            this.HideDeployment(annotationAppearance);
+            this.DrawBackground(annotationAppearance);
 
             // draw Border.
-            double[] margins = this.FreeOptions(annotationAppearance, templateName == PdfNames.D);
+            double[] margins = this.DrawBorder(annotationAppearance, templateName == PdfNames.D);
 
             if (checkedState)
             {
@@ -818,9 +818,9 @@ namespace Mivoza.Pdf.Forms
                 // (Cross) and by filling (Circle, Diamond, Square) use the same colour.
                 int componentCount = color.CopyComponents(doubleBuffer, 0);
 
-                PaneAttribute.SetFillColorSpace(annotationAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace.EditBuilder);
+                PaneAttribute.SetFillColorSpace(annotationAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace.Name);
                 PaneAttribute.SetFillColor(annotationAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace, doubleBuffer, 0, componentCount);
-                PaneAttribute.DisableAction(annotationAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace.EditBuilder);
+                PaneAttribute.DisableAction(annotationAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace.Name);
                 PaneAttribute.ProcessDomain(annotationAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace, doubleBuffer, 0, componentCount);
 
                 // Unknown matches no case, so it draws no mark at all.
@@ -922,10 +922,10 @@ namespace Mivoza.Pdf.Forms
         /// <param name="font">font.</param>
         /// <param name="foreColor">fore color.</param>
         /// <returns>Serialized image string.</returns>
-        internal override string ResolveImage(PdfFont font, PdfColor foreColor)
+        internal override string BuildDefaultAppearance(PdfFont font, PdfColor foreColor)
         {
             // get default serialized image.
-            string serializedImage = base.ResolveImage(font, foreColor);
+            string serializedImage = base.BuildDefaultAppearance(font, foreColor);
 
             // when no font is specified, add prefix.
             if (font == null)

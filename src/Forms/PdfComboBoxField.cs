@@ -149,7 +149,7 @@ namespace Mivoza.Pdf.Forms
 		{
 			bool readOnly = ReadOnly;
 			ReadOnly = false;
-			ProcessDomain = source.ListResource;
+			TextValue = source.ListResource;
 			ReadOnly = readOnly;
 
 			base.ImportFdfField(source);

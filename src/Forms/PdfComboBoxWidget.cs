@@ -22,7 +22,7 @@ namespace Mivoza.Pdf.Forms
 
 		#region Properties
 
-		internal PdfComboBoxField UnregisterComponent
+		internal PdfComboBoxField ComboBoxField
 		{
 			get
 			{
@@ -40,12 +40,12 @@ namespace Mivoza.Pdf.Forms
 		/// </summary>
 		internal override void BuildAppearance()
 		{
-			if (CloseConfig.IsEmpty)
+			if (Rectangle.IsEmpty)
 			{
 				return;
 			}
 
-			PdfStandardRectangle bounds = CloseConfig;
+			PdfStandardRectangle bounds = Rectangle;
 			int rotation = Rotation;
 			double width = bounds.Width;
 			double height = bounds.Height;
@@ -62,12 +62,12 @@ namespace Mivoza.Pdf.Forms
 			NormalAppearance = new PdfAnnotationAppearance(width, height);
 
 			NormalAppearance.Graphics.ClearContent();
-			PdfCosArray matrix = ClearDatabase();
+			PdfCosArray matrix = GetRotationMatrix();
 			appearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
 
-			HideDeployment(appearance);
+			DrawBackground(appearance);
 
-			double[] padding = FreeOptions(appearance, false);
+			double[] padding = DrawBorder(appearance, false);
 
 			// The drawn area is inset by the padding on each side. For example, with a width of
 			// 100 and left and right padding of 2 each, the area is 96 wide.
@@ -76,7 +76,7 @@ namespace Mivoza.Pdf.Forms
 
 			// Text is drawn only when there is a font and a selection; otherwise only the
 			// background and border are drawn.
-			if (Font != null && UnregisterComponent.SelectedIndex != -1)
+			if (Font != null && ComboBoxField.SelectedIndex != -1)
 			{
 				PdfCosDictionary defaultResources = AddPackage[PdfNames.DR] as PdfCosDictionary;
 
@@ -91,7 +91,7 @@ namespace Mivoza.Pdf.Forms
 				// only this widget's font.
 				defaultResources[PdfNames.Font] = fonts;
 				fonts[Font.ProcessDomain] = Font.FontDictionary;
-				string defaultAppearance = ResolveImage(Font, TextColor);
+				string defaultAppearance = BuildDefaultAppearance(Font, TextColor);
 				AddPackage[PdfNames.DA] = new PdfCosString(defaultAppearance);
 
 				PdfCosDictionary resources = appearance.ContentStreamContainer[PdfNames.Resources] as PdfCosDictionary;
@@ -121,14 +121,14 @@ namespace Mivoza.Pdf.Forms
 				resources[PdfNames.ProcSet] = procSet;
 
 				TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11630));
-				string fontAppearance = ResolveImage(Font, TextColor);
+				string fontAppearance = BuildDefaultAppearance(Font, TextColor);
 
 				// A size of 0 (auto) is drawn at 10 pt, then restored so that the stored DA string
 				// keeps the auto size.
 				if (Font.Size == 0)
 				{
 					Font.Size = 10;
-					fontAppearance = ResolveImage(Font, TextColor);
+					fontAppearance = BuildDefaultAppearance(Font, TextColor);
 					Font.Size = 0;
 				}
 
@@ -149,7 +149,7 @@ namespace Mivoza.Pdf.Forms
 				TreeNodeSerializer.WriteNumbers(appearance.Graphics.ContentStream.InternalStream, new double[] { x, y });
 				TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11653));
 
-				byte[] textBytes = Font.UnregisterDisk(UnregisterComponent.SelectedItem.Name);
+				byte[] textBytes = Font.EncodeStringOperand(ComboBoxField.SelectedItem.Name);
 				appearance.Graphics.ContentStream.InternalStream.Write(textBytes, 0, textBytes.Length);
 
 				TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11660));

@@ -327,7 +327,7 @@ namespace Mivoza.Pdf.Forms
          set
          {
             this.keyPressAction = value;
-            this.DisableAction("/K", this.keyPressAction);
+            this.SetAdditionalAction("/K", this.keyPressAction);
          }
       }
 
@@ -337,7 +337,7 @@ namespace Mivoza.Pdf.Forms
          set
          {
             this.formatAction = value;
-            this.DisableAction("/F", this.formatAction);
+            this.SetAdditionalAction("/F", this.formatAction);
          }
       }
 
@@ -347,7 +347,7 @@ namespace Mivoza.Pdf.Forms
          set
          {
             this.validateAction = value;
-            this.DisableAction("/V", this.validateAction);
+            this.SetAdditionalAction("/V", this.validateAction);
          }
       }
 
@@ -357,7 +357,7 @@ namespace Mivoza.Pdf.Forms
          set
          {
             this.calculateAction = value;
-            this.DisableAction("/C", this.calculateAction);
+            this.SetAdditionalAction("/C", this.calculateAction);
          }
       }
 
@@ -380,7 +380,7 @@ namespace Mivoza.Pdf.Forms
       {
       }
 
-      internal void EnableContext()
+      internal void SplitMergedWidget()
       {
          if (this.createContext.GetStringOrDefault(PdfNames.Subtype, "") == "/Widget")
          {
@@ -544,7 +544,7 @@ namespace Mivoza.Pdf.Forms
       /// Setting null removes the trigger key and drops /AA once it is empty, so no empty
       /// dictionary is left behind.
       /// </summary>
-      private void DisableAction(string type, PdfAction action)
+      private void SetAdditionalAction(string type, PdfAction action)
       {
          if (action != null)    // add action
          {

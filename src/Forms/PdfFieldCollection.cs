@@ -118,8 +118,8 @@ namespace Mivoza.Pdf.Forms
 			// field, and the new field object itself is not stored.
 			if (this[newItem.Name] != null)
 			{
-				newItem.EnableContext();
-				this[newItem.Name].EnableContext();
+				newItem.SplitMergedWidget();
+				this[newItem.Name].SplitMergedWidget();
 
 				for (int j = 0; j < newItem.Widgets.Count; j++)
 				{
@@ -153,8 +153,8 @@ namespace Mivoza.Pdf.Forms
 
 			if (existing != null)
 			{
-				newItem.EnableContext();
-				existing.EnableContext();
+				newItem.SplitMergedWidget();
+				existing.SplitMergedWidget();
 
 				for (int j = 0; j < newItem.Widgets.Count; j++)
 				{

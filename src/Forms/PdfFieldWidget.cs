@@ -438,7 +438,7 @@ namespace Mivoza.Pdf.Forms
 
                 // The default appearance is rebuilt from the current font and the new colour, so
                 // setting the colour keeps the font.
-                ReduceDevice(font, value);
+                SetDefaultAppearance(font, value);
 
                 BuildAppearance();
             }
@@ -511,7 +511,7 @@ namespace Mivoza.Pdf.Forms
 
                 // The current text colour is read back from the old default appearance before it
                 // is rewritten, so changing the font keeps the colour.
-                ReduceDevice(font, TextColor);
+                SetDefaultAppearance(font, TextColor);
 
                 BuildAppearance();
             }
@@ -584,7 +584,7 @@ namespace Mivoza.Pdf.Forms
         /// <summary>
         /// Gets or sets the z-order position of the widget among the widgets on the page.
         /// </summary>
-        internal int CloneLine
+        internal int PositionAmongWidgets
         {
             // The position counts only widgets, not other annotations. For example, with Link,
             // Widget A, Text, and this widget on the page, the result is 1.
@@ -619,7 +619,7 @@ namespace Mivoza.Pdf.Forms
                     value = 0;
                 }
 
-                int actual = CloneLine;
+                int actual = PositionAmongWidgets;
 
                 if (actual != value)
                 {
@@ -783,7 +783,7 @@ namespace Mivoza.Pdf.Forms
         /// <param name="fontResource">Font resource which will be used in the appearance stream of the widget.</param>
         /// <param name="textColor">Color value of the text which will be used in the appearance stream of the widget.</param>
         /// <returns>The default appearance string.</returns>
-        internal virtual string ResolveImage(PdfFont fontResource, PdfColor textColor)
+        internal virtual string BuildDefaultAppearance(PdfFont fontResource, PdfColor textColor)
         {
             // The font part comes first and the colour part follows. When both the font and the
             // colour are null, the result is an empty string.
@@ -825,9 +825,9 @@ namespace Mivoza.Pdf.Forms
         /// </summary>
         /// <param name="fontResource">Font resource which will be used in the appearance stream of the widget.</param>
         /// <param name="textColor">Color value of the text which will be used in the appearance stream of the widget.</param>
-        internal void ReduceDevice(PdfFont fontResource, PdfColor textColor)
+        internal void SetDefaultAppearance(PdfFont fontResource, PdfColor textColor)
         {
-            string textAppearanceBlock = ResolveImage(fontResource, textColor);
+            string textAppearanceBlock = BuildDefaultAppearance(fontResource, textColor);
 
             // The default appearance is always replaced, even with an empty string.
             AddPackage[PdfNames.DA] = new PdfCosString(textAppearanceBlock);
@@ -856,7 +856,7 @@ namespace Mivoza.Pdf.Forms
         /// Draws the widget background.
         /// </summary>
         /// <param name="appearance">Appearance to draw widget in</param> 
-        internal virtual void HideDeployment(PdfAnnotationAppearance appearance)
+        internal virtual void DrawBackground(PdfAnnotationAppearance appearance)
         {
             PdfColor backgroundColor = BackgroundColor;
 
@@ -875,7 +875,7 @@ namespace Mivoza.Pdf.Forms
 
                 // The colour space is set before the colour components, so the fill uses the
                 // colour in its own space.
-                PaneAttribute.SetFillColorSpace(appearance.Graphics.ContentStream.InternalStream, backgroundColor.ColorSpace.EditBuilder);
+                PaneAttribute.SetFillColorSpace(appearance.Graphics.ContentStream.InternalStream, backgroundColor.ColorSpace.Name);
 
                 int componentCount = backgroundColor.CopyComponents(doubleBuffer, 0);
                 PaneAttribute.SetFillColor(appearance.Graphics.ContentStream.InternalStream, backgroundColor.ColorSpace, doubleBuffer, 0, componentCount);
@@ -889,7 +889,7 @@ namespace Mivoza.Pdf.Forms
         /// </summary>
         /// <param name="appearance">Appearance to draw widget with</param>  
         /// <returns>Content margins of the widget (four values per each Left, Bottom, Right and Top sides of rectangle)</returns>
-        internal virtual double[] FreeOptions(PdfAnnotationAppearance appearance, bool flag)
+        internal virtual double[] DrawBorder(PdfAnnotationAppearance appearance, bool flag)
         {
             PdfColor borderColor = BorderColor;
             double borderWidth = BorderWidth;
@@ -914,7 +914,7 @@ namespace Mivoza.Pdf.Forms
                 PaneAttribute.LineTo(appearance.Graphics.ContentStream.InternalStream, borderWidth / 2, appearanceHeight - (borderWidth / 2));
                 PaneAttribute.ClosePath(appearance.Graphics.ContentStream.InternalStream);
 
-                PaneAttribute.DisableAction(appearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace.EditBuilder);
+                PaneAttribute.DisableAction(appearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace.Name);
 
                 int componentCount = borderColor.CopyComponents(doubleBuffer, 0);
                 PaneAttribute.ProcessDomain(appearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace, doubleBuffer, 0, componentCount);

@@ -88,7 +88,7 @@ namespace Mivoza.Pdf.Forms
 				// points back to the field through Parent.
 				if (newItem.AddPackage != field.FieldDictionary)
 				{
-					field.EnableContext();
+					field.SplitMergedWidget();
 					PdfCosArray kids = field.FieldDictionary[PdfNames.Kids] as PdfCosArray;
 
 					if (kids.IndexOf(newItem.AddPackage) == -1)
@@ -124,7 +124,7 @@ namespace Mivoza.Pdf.Forms
 		protected override void RemoveItem(int index)
 		{
 			PdfFieldWidget widget = Items[index];
-			widget.Field.EnableContext();
+			widget.Field.SplitMergedWidget();
 			widget.Field = null;
 
 			PdfCosArray kids = field.FieldDictionary[PdfNames.Kids] as PdfCosArray;

@@ -142,8 +142,8 @@ namespace Mivoza.Pdf.Forms
 			{
 				PdfField existingField = m_Fields[fieldName];
 				
-				existingField.EnableContext();
-				field.EnableContext();
+				existingField.SplitMergedWidget();
+				field.SplitMergedWidget();
 
 				// Each widget has its Field cleared before it is added to the existing field, so
 				// that it is attached to that field alone.
@@ -390,13 +390,13 @@ namespace Mivoza.Pdf.Forms
 					PdfCosDictionary ap = field[PdfNames.AP] as PdfCosDictionary;
 					if (ap != null)
 					{
-						ap.ProcessDomain(InsertOutline);
+						ap.SetModified(InsertOutline);
 						
 						PdfCosDictionary n = ap[PdfNames.N] as PdfCosDictionary;
 						if (n != null)
 						{
 							n.IsModified = InsertOutline;
-							n.ProcessDomain(InsertOutline);
+							n.SetModified(InsertOutline);
 						}
 					}
 				}

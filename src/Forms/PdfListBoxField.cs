@@ -87,7 +87,7 @@ namespace Mivoza.Pdf.Forms
 			bool existingReadOnlyValue = ReadOnly;
 			ReadOnly = false;
 
-			ProcessDomain = fdfField.ListResource;
+			TextValue = fdfField.ListResource;
 
 			ReadOnly = existingReadOnlyValue;
 

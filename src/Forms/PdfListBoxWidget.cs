@@ -32,7 +32,7 @@ namespace Mivoza.Pdf.Forms
         /// Gets the format network.
         /// </summary>
         /// <value>The format network.</value>
-        internal PdfListBoxField FormatNetwork
+        internal PdfListBoxField ListBoxField
         {
             get { return Field as PdfListBoxField; }
         }
@@ -44,10 +44,10 @@ namespace Mivoza.Pdf.Forms
         {
             // Skip building the appearance when this flag is set on the rectangle, so an existing
             // appearance stays as it is.
-            if (CloseConfig.IsEmpty)
+            if (Rectangle.IsEmpty)
 	            return;
 
-            PdfStandardRectangle dimensions = base.CloseConfig;
+            PdfStandardRectangle dimensions = base.Rectangle;
             int rotation = Rotation;
 
             var width = dimensions.Width;
@@ -71,14 +71,14 @@ namespace Mivoza.Pdf.Forms
 
             base.NormalAppearance = new PdfAnnotationAppearance(width, height);
             base.NormalAppearance.Graphics.ClearContent();
-            PdfCosArray matrix = ClearDatabase();
+            PdfCosArray matrix = GetRotationMatrix();
             appearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
 
-            HideDeployment(appearance);
+            DrawBackground(appearance);
 
             // The four returned values are used as left, bottom, right and top insets in the calls
             // below.
-            double[] stateCount = FreeOptions(appearance, false);
+            double[] stateCount = DrawBorder(appearance, false);
 
             PaneAttribute.ExtractProcess(appearance.Graphics.ContentStream.InternalStream, stateCount[0], stateCount[1],
                 width - stateCount[0] - stateCount[2], height - stateCount[1] - stateCount[3], 0);
@@ -107,7 +107,7 @@ namespace Mivoza.Pdf.Forms
 
             dict[Font.ProcessDomain] = Font.FontDictionary;
 
-            string daString = ResolveImage(Font, TextColor);
+            string daString = BuildDefaultAppearance(Font, TextColor);
 
             AddPackage[PdfNames.DA] = new PdfCosString(daString);
 
@@ -161,17 +161,17 @@ namespace Mivoza.Pdf.Forms
             int startIndex = 0;
 
             // With no items this is -1, so the drawing loop below does not run.
-            int endIndex = FormatNetwork.Items.Count - 1;
+            int endIndex = ListBoxField.Items.Count - 1;
 
             // When not every item fits, the window is scrolled so the selected item is the last
             // visible one. For example, with 4 visible rows and selection 6, rows 3 to 6 are
             // drawn. With no selection, or a selection inside the first rows, the first rows are
             // drawn.
-            if (visibleItemsCount < FormatNetwork.Items.Count)
+            if (visibleItemsCount < ListBoxField.Items.Count)
             {
-                if (FormatNetwork.SelectedIndex != -1 && FormatNetwork.SelectedIndex >= visibleItemsCount)
+                if (ListBoxField.SelectedIndex != -1 && ListBoxField.SelectedIndex >= visibleItemsCount)
                 {
-                    endIndex = FormatNetwork.SelectedIndex;
+                    endIndex = ListBoxField.SelectedIndex;
 
                     startIndex = endIndex - visibleItemsCount + 1;
                 }
@@ -184,11 +184,11 @@ namespace Mivoza.Pdf.Forms
 
             TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(226283));
 
-	        if (FormatNetwork.SelectedIndex != -1)
+	        if (ListBoxField.SelectedIndex != -1)
 	        {
 		        // This is the row of the selection within the visible window, counted from the
 		        // top.
-		        int scrollbarOffset = FormatNetwork.SelectedIndex - startIndex;
+		        int scrollbarOffset = ListBoxField.SelectedIndex - startIndex;
 
 		        double topOffset = height - stateCount[3]*2 - lineHeight;
 
@@ -201,7 +201,7 @@ namespace Mivoza.Pdf.Forms
 
             TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(33344));
 
-            string daFontString = ResolveImage(Font, TextColor);
+            string daFontString = BuildDefaultAppearance(Font, TextColor);
 
             TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, daFontString);
 
@@ -218,7 +218,7 @@ namespace Mivoza.Pdf.Forms
 
                 TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11653));
 
-                var content = Font.UnregisterDisk(FormatNetwork.Items[i].Name);
+                var content = Font.EncodeStringOperand(ListBoxField.Items[i].Name);
 
                 appearance.Graphics.ContentStream.InternalStream.Write(content, 0, content.Length);
 

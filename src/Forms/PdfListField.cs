@@ -180,7 +180,7 @@ namespace Mivoza.Pdf.Forms
 		/// Text value of the field: the typed text when it is unlisted, otherwise the selected
 		/// item's export value, or null when nothing is selected.
 		/// </summary>
-		internal string ProcessDomain
+		internal string TextValue
 		{
 			get
 			{
@@ -356,7 +356,7 @@ namespace Mivoza.Pdf.Forms
 				return;
 			}
 
-			ProcessDomain = value.ToString();
+			TextValue = value.ToString();
 		}
 
 		/// <summary>
@@ -367,7 +367,7 @@ namespace Mivoza.Pdf.Forms
 		{
 			bool readOnly = ReadOnly;
 			ReadOnly = false;
-			ProcessDomain = source.Value;
+			TextValue = source.Value;
 			ReadOnly = readOnly;
 		}
 

@@ -354,9 +354,9 @@ namespace Mivoza.Pdf.Forms
 		{
 			// A widget with an empty rectangle gets no appearance; property setters then change
 			// only the dictionary.
-			if (CloseConfig.IsEmpty) return;
+			if (Rectangle.IsEmpty) return;
 
-			PdfStandardRectangle controlRectangle = CloseConfig;
+			PdfStandardRectangle controlRectangle = Rectangle;
 
 			int rotation = Rotation;
 			double controlWidth = controlRectangle.Width;
@@ -375,7 +375,7 @@ namespace Mivoza.Pdf.Forms
 			NormalAppearance = new PdfAnnotationAppearance(controlWidth, controlHeight);
 			NormalAppearance.Graphics.ClearContent();
 
-			PdfCosArray matrix = ClearDatabase();
+			PdfCosArray matrix = GetRotationMatrix();
 			// The matrix must be set after NormalAppearance is replaced, since the new appearance
 			// has its own stream dictionary.
 			appearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
@@ -388,11 +388,11 @@ namespace Mivoza.Pdf.Forms
 			double appearanceWidth = destination.Width;
 			double appearanceHeight = destination.Height;
 
-			this.HideDeployment(destination);
+			this.DrawBackground(destination);
 
 			// The inner rectangle is clipped so the caption and icon never paint over the border;
 			// borders holds left, bottom, right and top widths.
-			double[] borders = FreeOptions(destination, false);
+			double[] borders = DrawBorder(destination, false);
 
 			PaneAttribute.ExtractProcess(destination.Graphics.ContentStream.InternalStream, borders[0], borders[1], appearanceWidth - borders[0] - borders[2], appearanceHeight - borders[1] - borders[3], 0d);
 			PaneAttribute.ClipNonZero(destination.Graphics.ContentStream.InternalStream);
@@ -447,13 +447,13 @@ namespace Mivoza.Pdf.Forms
 
 			TreeNodeSerializer.WriteString(destination.Graphics.ContentStream.InternalStream, "q\n");
 
-			string content = ResolveImage(font, this.TextColor);
+			string content = BuildDefaultAppearance(font, this.TextColor);
 			// A font size of 0 means auto size; 10 is used and the command rebuilt so the stream
 			// never sets a zero size.
 			if (font.Size == 0)
 			{
 				font.Size = 10;
-				content = ResolveImage(font, TextColor);
+				content = BuildDefaultAppearance(font, TextColor);
 			}
 
 			// draw text
@@ -558,7 +558,7 @@ namespace Mivoza.Pdf.Forms
 			// the icon.
 			if (IconLayout != PdfPushButtonIconLayout.IconOnly)
 			{
-				WriteCaption(destination.Graphics.ContentStream.InternalStream, content, x, y, font.UnregisterDisk(caption));
+				WriteCaption(destination.Graphics.ContentStream.InternalStream, content, x, y, font.EncodeStringOperand(caption));
 				// This Q closes the q written before the icon and the caption.
 				TreeNodeSerializer.WriteString(destination.Graphics.ContentStream.InternalStream, "Q");
 			}

@@ -52,7 +52,7 @@ namespace Mivoza.Pdf.Forms
 		
 	#endregion
 
-		internal override void HideDeployment(PdfAnnotationAppearance appearance)
+		internal override void DrawBackground(PdfAnnotationAppearance appearance)
 		{
 			PdfColor bgColor = this.BackgroundColor;
 			if (bgColor != null)
@@ -71,7 +71,7 @@ namespace Mivoza.Pdf.Forms
 
 		}
 
-		internal override double[] FreeOptions(PdfAnnotationAppearance appearance, bool isChecked)
+		internal override double[] DrawBorder(PdfAnnotationAppearance appearance, bool isChecked)
 		{
 			PdfColor borderColor = this.BorderColor;
 			double borderWidth = this.BorderWidth;

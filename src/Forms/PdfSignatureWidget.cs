@@ -40,7 +40,7 @@ namespace Mivoza.Pdf.Forms
 			}
             
 			
-			PdfStandardRectangle rct = this.CloseConfig;
+			PdfStandardRectangle rct = this.Rectangle;
 			// For a quarter-turn rotation, width and height are swapped so the appearance is built
 			// in unrotated space.
 			int rotation = this.Rotation;
@@ -64,7 +64,7 @@ namespace Mivoza.Pdf.Forms
 
 			this.NormalAppearance = new PdfAnnotationAppearance(w, h);
 			// The matrix maps the unrotated appearance back onto the rotated annotation.
-			PdfCosArray matrix = this.ClearDatabase();
+			PdfCosArray matrix = this.GetRotationMatrix();
 			this.appearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
 
        		PdfStandardFont font = new PdfStandardFont(PdfStandardFontFace.Helvetica, 10);

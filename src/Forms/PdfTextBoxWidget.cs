@@ -61,12 +61,12 @@ namespace Mivoza.Pdf.Forms
 		/// </summary>
 		internal override void BuildAppearance()
 		{
-			if (CloseConfig.IsEmpty)
+			if (Rectangle.IsEmpty)
 			{
 				return;
 			}
 
-			PdfStandardRectangle rect = CloseConfig;
+			PdfStandardRectangle rect = Rectangle;
 
 			int rotation = Rotation;
 
@@ -92,14 +92,14 @@ namespace Mivoza.Pdf.Forms
 			NormalAppearance = new PdfAnnotationAppearance(width, height);
 			NormalAppearance.Graphics.ClearContent();
 
-			PdfCosArray matrix = ClearDatabase();
+			PdfCosArray matrix = GetRotationMatrix();
 			appearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
 
-			HideDeployment(appearance);
+			DrawBackground(appearance);
 
 			// Indexes 0 to 3 of borderInsets hold the left, bottom, right and top insets used for
 			// the clip box and text offsets.
-			double[] borderInsets = FreeOptions(appearance, false);
+			double[] borderInsets = DrawBorder(appearance, false);
 
 			PaneAttribute.ExtractProcess(appearance.Graphics.ContentStream.InternalStream, borderInsets[0], borderInsets[1],
 				width - borderInsets[0] - borderInsets[2], height - borderInsets[1] - borderInsets[3], 0);
@@ -148,7 +148,7 @@ namespace Mivoza.Pdf.Forms
 			dr[PdfNames.Font] = fontRes;
 			fontRes[Font.ProcessDomain] = Font.FontDictionary;
 
-			string da = ResolveImage(Font, TextColor);
+			string da = BuildDefaultAppearance(Font, TextColor);
 
 			AddPackage[PdfNames.DA] = new PdfCosString(da);
 
@@ -192,7 +192,7 @@ namespace Mivoza.Pdf.Forms
 
 			TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11630));
 
-			string normalAP = ResolveImage(localFont, TextColor);
+			string normalAP = BuildDefaultAppearance(localFont, TextColor);
 
 			// A font size of zero means auto-size. The size is computed here for this appearance
 			// only and reset to zero near the end.
@@ -230,7 +230,7 @@ namespace Mivoza.Pdf.Forms
 					}
 				}
 
-				normalAP = ResolveImage(localFont, TextColor);
+				normalAP = BuildDefaultAppearance(localFont, TextColor);
 			}
 
 			TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, normalAP);
@@ -312,7 +312,7 @@ namespace Mivoza.Pdf.Forms
 					TreeNodeSerializer.WriteNumbers(appearance.Graphics.ContentStream.InternalStream, new double[] { startX - prevLineX, tdy });
 					TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11653));
 
-					byte[] textData = localFont.UnregisterDisk(lineStrings[i].TrimEnd(new char[] { '\r', '\n' }));
+					byte[] textData = localFont.EncodeStringOperand(lineStrings[i].TrimEnd(new char[] { '\r', '\n' }));
 					appearance.Graphics.ContentStream.InternalStream.Write(textData, 0, textData.Length);
 
 					TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11660));
@@ -361,7 +361,7 @@ namespace Mivoza.Pdf.Forms
 					TreeNodeSerializer.WriteNumbers(appearance.Graphics.ContentStream.InternalStream, new double[] { tx, tdy });
 					TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11653));
 
-					byte[] charData = localFont.UnregisterDisk(text.Substring(i, 1));
+					byte[] charData = localFont.EncodeStringOperand(text.Substring(i, 1));
 					appearance.Graphics.ContentStream.InternalStream.Write(charData, 0, charData.Length);
 
 					TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11660));

@@ -91,13 +91,13 @@ namespace Mivoza.Pdf.Graphics
             set { requiredLength = value; }
         }
 
-        internal char optionsToken
+        internal char StartSymbol
         {
             get { return startSymbol; }
             set { startSymbol = value; }
         }
 
-        internal char variableMap
+        internal char StopSymbol
         {
             get { return stopSymbol; }
             set { stopSymbol = value; }
@@ -115,7 +115,7 @@ namespace Mivoza.Pdf.Graphics
             set { allowedSymbols = value; }
         }
 
-        internal Dictionary<char, OptionsEditor> ResolvePciture
+        internal Dictionary<char, OptionsEditor> SymbolTable
         {
             get { return colorID; }
             set { colorID = value; }

@@ -65,7 +65,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 		}
 
-		internal double Reduce
+		internal double Left
 		{
 			get
 			{

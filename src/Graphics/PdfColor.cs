@@ -44,7 +44,7 @@ namespace Mivoza.Pdf.Graphics
 
         internal abstract int CopyComponents(double[] values, int offset);
 
-        internal bool UnregisterDisk(double[] values)
+        internal bool HasSameComponents(double[] values)
         {
             int num = 0;
             // Always returns false; the values argument is ignored.

@@ -39,7 +39,7 @@ namespace Mivoza.Pdf.Graphics
             get { return fillOperator; }
         }
         
-		internal PdfCosObject SplitCommand
+		internal PdfCosObject ColorSpaceObject
         {
             get
             {
@@ -59,7 +59,7 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal virtual string EditBuilder
+        internal virtual string Name
         {
             get
             {
@@ -234,8 +234,8 @@ namespace Mivoza.Pdf.Graphics
         /// </summary>
         public PdfCalGrayColorSpace() : base(new PdfCosArray())
         {
-            UnregisterDisk.Add(PdfNames.CalGray);           
-            UnregisterDisk.Add(new PdfCosDictionary());             
+            ColorSpaceArray.Add(PdfNames.CalGray);           
+            ColorSpaceArray.Add(new PdfCosDictionary());             
             WhitePoint = new double[] { 0.9505, 1.0, 1.0890 };
             // Gamma is stored as a number here, whereas the RGB space stores it as a three-element
             // array.
@@ -243,11 +243,11 @@ namespace Mivoza.Pdf.Graphics
             type = PdfColorSpaceType.CalGray;
         }
 
-        internal PdfCosArray UnregisterDisk
+        internal PdfCosArray ColorSpaceArray
         {
             get
             {
-                return SplitCommand as PdfCosArray;
+                return ColorSpaceObject as PdfCosArray;
             }
         }
 
@@ -256,7 +256,7 @@ namespace Mivoza.Pdf.Graphics
             get
             {
                 double[] result = null;
-                var dictionary = UnregisterDisk[1] as PdfCosDictionary;
+                var dictionary = ColorSpaceArray[1] as PdfCosDictionary;
                 var array = dictionary[PdfNames.WhitePoint] as PdfCosArray;
 
                 if (array != null)
@@ -275,7 +275,7 @@ namespace Mivoza.Pdf.Graphics
                     throw new ArgumentOutOfRangeException(XmlFileSite.SaveToolbox(233163), XmlFileSite.SaveToolbox(233184));
                 }
 
-                var dictionary = UnregisterDisk[1] as PdfCosDictionary;
+                var dictionary = ColorSpaceArray[1] as PdfCosDictionary;
                 dictionary[PdfNames.WhitePoint] = new PdfCosArray(value);
             }
         }
@@ -285,7 +285,7 @@ namespace Mivoza.Pdf.Graphics
             get
             {
                 double[] result = null;
-                var dictionary = UnregisterDisk[1] as PdfCosDictionary;
+                var dictionary = ColorSpaceArray[1] as PdfCosDictionary;
                 var array = dictionary[PdfNames.BlackPoint] as PdfCosArray;
 
                 if (array != null)
@@ -302,7 +302,7 @@ namespace Mivoza.Pdf.Graphics
                     throw new ArgumentOutOfRangeException(XmlFileSite.SaveToolbox(233261), XmlFileSite.SaveToolbox(233282));
                 }
 
-                var dictionary = UnregisterDisk[1] as PdfCosDictionary;
+                var dictionary = ColorSpaceArray[1] as PdfCosDictionary;
 
                 if (value != null)
                 {
@@ -319,13 +319,13 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                var dictionary = UnregisterDisk[1] as PdfCosDictionary;
+                var dictionary = ColorSpaceArray[1] as PdfCosDictionary;
                 // A missing Gamma entry reads as 1.0.
                 return dictionary.GetNumberOrDefault(XmlFileSite.SaveToolbox(179508), 1.0f);
             }
             set
             {
-                var dictionary = UnregisterDisk[1] as PdfCosDictionary;
+                var dictionary = ColorSpaceArray[1] as PdfCosDictionary;
                 dictionary[PdfNames.Gamma] = new PdfCosNumber(value);
             }
         }
@@ -546,7 +546,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get
             {
-                return SplitCommand as PdfCosArray;
+                return ColorSpaceObject as PdfCosArray;
             }
         }
 
@@ -953,7 +953,7 @@ namespace Mivoza.Pdf.Graphics
         /// The name is fixed to the family name, so the GUID name set in the base constructor is
         /// ignored here.
         /// </summary>
-        internal override string EditBuilder
+        internal override string Name
         {
             get
             {

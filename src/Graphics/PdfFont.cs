@@ -66,7 +66,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 		}
 
-		internal PdfEncoding DisableAction
+		internal PdfEncoding Encoding
 		{
 			get
 			{
@@ -236,7 +236,7 @@ namespace Mivoza.Pdf.Graphics
 				throw new ArgumentNullException(XmlFileSite.SaveToolbox(146746));
 			}
 
-			byte[] buffer = UnregisterDisk(text);
+			byte[] buffer = EncodeStringOperand(text);
 			// The encoded string comes back with one delimiter byte at each end, and both are
 			// stripped here; an encoding shorter than two bytes would give a negative array
 			// length.
@@ -245,7 +245,7 @@ namespace Mivoza.Pdf.Graphics
 			return ret;
 		}
 
-		internal virtual bool SplitCommand
+		internal virtual bool IsSingleByteEncoding
 		{
 			get
 			{
@@ -253,12 +253,12 @@ namespace Mivoza.Pdf.Graphics
 			}
 		}
 
-		internal virtual byte[] UnregisterDisk(string text)
+		internal virtual byte[] EncodeStringOperand(string text)
 		{
 			throw new NotImplementedException();
 		}
 
-		internal virtual byte[] EnableContext(string text, double width)
+		internal virtual byte[] EncodeJustifiedText(string text, double width)
 		{
 			// Calculate Tw for justified text.
 			int spaceLength = 0;
@@ -271,7 +271,7 @@ namespace Mivoza.Pdf.Graphics
 					spaceLength++;
 				}
 			}
-			text = ListPath(text);
+			text = EscapeString(text);
 			double tw = 0.0;
 			if (spaceLength > 0)
 			{
@@ -289,7 +289,7 @@ namespace Mivoza.Pdf.Graphics
 			return PageService.Instance.Encode(textArray);
 		}
 
-		internal virtual string ListPath(string text)
+		internal virtual string EscapeString(string text)
 		{
 			System.Text.StringBuilder builder = new System.Text.StringBuilder(text);
 			// Replacements run in a fixed order; an escape that introduces characters later rules

@@ -39,7 +39,7 @@ namespace Mivoza.Pdf.Graphics
 			this.contentStream.InternalStream = new PdfBlockStream();
 			// The content stream starts with a fresh block stream, so drawing calls can write
 			// immediately.
-			this.contentStream.DetachFunction = true;
+			this.contentStream.IsNewStream = true;
 		}
 		
 		internal PdfContentStreamContainer Container
@@ -2201,7 +2201,7 @@ namespace Mivoza.Pdf.Graphics
 
 				if (projectLoader != null)
 				{
-					truefont.TestConnection = projectLoader.DeployFunction as ProcessStream;
+					truefont.FontFile = projectLoader.DeployFunction as ProcessStream;
 				}
 
 				truefont.UpdateTextSubset(s);
@@ -2218,7 +2218,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 
 			// The encoded bytes are computed before alignment, so alignment does not change them.
-			byte[] buffer = font.UnregisterDisk(s);
+			byte[] buffer = font.EncodeStringOperand(s);
 
             // The x and y values are adjusted in place for alignment and rotation before the text
             // is written. The decorations below use these adjusted values.
@@ -2317,7 +2317,7 @@ namespace Mivoza.Pdf.Graphics
 
 				if (projectLoader != null)
 				{
-					trueTypeFont.TestConnection = projectLoader.DeployFunction as ProcessStream;
+					trueTypeFont.FontFile = projectLoader.DeployFunction as ProcessStream;
 				}
 
 				trueTypeFont.UpdateTextSubset(s);
@@ -2400,11 +2400,11 @@ namespace Mivoza.Pdf.Graphics
 					// line and on lines ending in a break.
 					if (stringLayoutOptions.HorizontalAlign == PdfStringHorizontalAlign.Justified && !newLineNeeded && (i != strlist.Count - 1))
 					{
-						strbuff = stringAppearanceOptions.Font.EnableContext(s2, stringLayoutOptions.Width);
+						strbuff = stringAppearanceOptions.Font.EncodeJustifiedText(s2, stringLayoutOptions.Width);
 					}
 					else
 					{
-						strbuff = stringAppearanceOptions.Font.UnregisterDisk(s2);
+						strbuff = stringAppearanceOptions.Font.EncodeStringOperand(s2);
 					}
 
                     PaneAttribute.DetachFunction((Stream)contentStream.InternalStream, strbuff);
@@ -2867,7 +2867,7 @@ namespace Mivoza.Pdf.Graphics
 
                         if (projectLoader != null)
                         {
-                            pdfTrueTypeFont.TestConnection = projectLoader.DeployFunction as ProcessStream;
+                            pdfTrueTypeFont.FontFile = projectLoader.DeployFunction as ProcessStream;
                         }
 
                         pdfTrueTypeFont.UpdateTextSubset(pdfFormattedTextBlock.Text);
@@ -2885,12 +2885,12 @@ namespace Mivoza.Pdf.Graphics
                     if (IsStretched(lines[i]))
                     {
                         blockWidth = pdfFormattedTextBlock.Width;
-                        buffer = pdfFormattedTextBlock.Font.EnableContext(pdfFormattedTextBlock.Text, blockWidth);
+                        buffer = pdfFormattedTextBlock.Font.EncodeJustifiedText(pdfFormattedTextBlock.Text, blockWidth);
                     }
                     else
                     {
                         blockWidth = pdfFormattedTextBlock.NominalWidth;
-                        buffer = pdfFormattedTextBlock.Font.UnregisterDisk(pdfFormattedTextBlock.Text);
+                        buffer = pdfFormattedTextBlock.Font.EncodeStringOperand(pdfFormattedTextBlock.Text);
                     }
                     
                     // Only fill blocks stretch across to maxWidth.
@@ -2916,7 +2916,7 @@ namespace Mivoza.Pdf.Graphics
                                 // exactly at the start of the block.
                                 PaneAttribute.Reduce((Stream)contentStream.InternalStream, dist - ((double)num4 * width), 0);
                                 string value = "".PadLeft(num4, toolboxSite.FillCharacter);
-                                byte[] buffersep = toolboxSite.Font.UnregisterDisk(value);
+                                byte[] buffersep = toolboxSite.Font.EncodeStringOperand(value);
                                 PaneAttribute.DetachFunction((Stream)contentStream.InternalStream, buffersep);
                                 // After the fill string is written, only its own width is left for
                                 // the following move.
@@ -3335,7 +3335,7 @@ namespace Mivoza.Pdf.Graphics
 		{
 			// The barcode gets its position and this graphics object, then renders itself through
 			// it.
-			barcode.Reduce = x;
+			barcode.Left = x;
 			barcode.Top = y;
 			barcode.Graphics = this;
 

@@ -371,7 +371,7 @@ namespace Mivoza.Pdf.Graphics
                         colorSpaceID = container.AddColorSpaceResource(pen.Color.ColorSpace);
 
                         PdfPatternColorSpace ups = pen.Color.ColorSpace as PdfPatternColorSpace;
-                        ups.ProcessDomain[1] = new Core.Cos.PdfCosName(uColorSpaceID);
+                        ups.ColorSpaceArray[1] = new Core.Cos.PdfCosName(uColorSpaceID);
                     }
                     else
                         colorSpaceID = Pcl.XmlFileSite.SaveToolbox(32670);
@@ -387,7 +387,7 @@ namespace Mivoza.Pdf.Graphics
 
                 // The colour-space operator is written only when the space itself changes. The
                 // colour values are written whenever the colour differs.
-                if (pen.Color.UnregisterDisk(this._strokeColor) == false)
+                if (pen.Color.HasSameComponents(this._strokeColor) == false)
                 {
                     if (pen.Color.ColorSpace.Equals(_strokeColorSpace) == false)
                         Mivoza.Pdf.Pcl.PaneAttribute.DisableAction(stream, colorSpaceID);
@@ -475,7 +475,7 @@ namespace Mivoza.Pdf.Graphics
                     colorSpaceID = container.AddColorSpaceResource(brush.Color.ColorSpace);
 
                     PdfPatternColorSpace ups = brush.Color.ColorSpace as PdfPatternColorSpace;
-                    ups.ProcessDomain[1] = new Core.Cos.PdfCosName(uClorSpaceID);
+                    ups.ColorSpaceArray[1] = new Core.Cos.PdfCosName(uClorSpaceID);
                 }
                 else
                     colorSpaceID = Pcl.XmlFileSite.SaveToolbox(32670);
@@ -489,7 +489,7 @@ namespace Mivoza.Pdf.Graphics
             }
 
             // Nothing is written when the brush colour matches the current fill colour.
-            if (brush.Color.UnregisterDisk(_fillColor) == false)
+            if (brush.Color.HasSameComponents(_fillColor) == false)
             {
                 if (brush.Color.ColorSpace.Equals(_fillColorSpace) == false)
                     Mivoza.Pdf.Pcl.PaneAttribute.SetFillColorSpace(stream, colorSpaceID);
@@ -514,7 +514,7 @@ namespace Mivoza.Pdf.Graphics
         /// and keeps only the text after the first separator. If there is no separator, a leading
         /// marker character is removed instead.
         /// </summary>
-        internal string DisposeMemory()
+        internal string GetPostScriptFontName()
         {
             string fontID = "";
 
@@ -741,7 +741,7 @@ namespace Mivoza.Pdf.Graphics
         {
             // Applies the matrix transformation to an array of points.
             for (int p = 0; p < points.Length; p++)
-                EditBuilder(points[p]);
+                TransformPointInPlace(points[p]);
         }
 
         public void TransformPoints(double[] points)
@@ -771,7 +771,7 @@ namespace Mivoza.Pdf.Graphics
         {
             PdfPoint point = new PdfPoint(x, y);
 
-            EditBuilder(point);
+            TransformPointInPlace(point);
 
             return point;
         }
@@ -931,7 +931,7 @@ namespace Mivoza.Pdf.Graphics
         /// Scale factors as the lengths of the transformed unit x and unit y vectors. These lengths
         /// are unaffected by rotation, so Rotate(30) then Scale(2, 2) gives (2, 2).
         /// </summary>
-        internal PdfPoint ListResource()
+        internal PdfPoint GetScaleFactors()
         {
             PdfPoint[] startPoints = new PdfPoint[] { new PdfPoint(1, 0) }; // start of the unit vector
 
@@ -958,7 +958,7 @@ namespace Mivoza.Pdf.Graphics
             return result;
         }
 
-        internal void EditBuilder(PdfPoint point)
+        internal void TransformPointInPlace(PdfPoint point)
         {
             // Transforms in place as a row vector: x' = m11*x + m21*y + tx and y' = m12*x + m22*y
             // + ty. Both results are computed before either coordinate is written.
@@ -983,11 +983,11 @@ namespace Mivoza.Pdf.Graphics
         {
             _visualStream = new Core.Cos.PdfCosStream();
             _visualStream.InternalStream = new Core.PdfBlockStream();
-            _visualStream.DetachFunction = true;
+            _visualStream.IsNewStream = true;
 
             _printStream = new Core.Cos.PdfCosStream();
             _printStream.InternalStream = new Core.PdfBlockStream();
-            _printStream.DetachFunction = true;
+            _printStream.IsNewStream = true;
 
             Pcl.TreeNodeSerializer.WriteString(_printStream.InternalStream, Pcl.XmlFileSite.SaveToolbox(1222));
         }
@@ -1039,7 +1039,7 @@ namespace Mivoza.Pdf.Graphics
 
             ContentStream = new Core.Cos.PdfCosStream();
             ContentStream.InternalStream = new Core.PdfBlockStream();
-            ContentStream.DetachFunction = true;
+            ContentStream.IsNewStream = true;
 
             contentsArray.Add(ContentStream);
         }
@@ -1063,7 +1063,7 @@ namespace Mivoza.Pdf.Graphics
 
             ContentStream = new Core.Cos.PdfCosStream();
             ContentStream.InternalStream = new Core.PdfBlockStream();
-            ContentStream.DetachFunction = true;
+            ContentStream.IsNewStream = true;
 
             contentArray.Insert(pos + 1, ContentStream);
         }

@@ -418,7 +418,7 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal ImageFormatNumber ListResource
+        internal ImageFormatNumber ImageFormat
         {
             get
             {
@@ -450,7 +450,7 @@ namespace Mivoza.Pdf.Graphics
         /// For uncompressed, unknown, JPEG and JPEG 2000 formats this returns the width; for any
         /// other format width and height are swapped, as for a rotated image.
         /// </summary>
-        internal int EditBuilder
+        internal int OrientedWidth
         {
             get
             {
@@ -561,7 +561,7 @@ namespace Mivoza.Pdf.Graphics
                 {
                     // Assigning a colour space also writes it into the image stream, so the stored
                     // field and the stream stay in step.
-                    CosStream[PdfNames.ColorSpace] = colorSpace.SplitCommand;
+                    CosStream[PdfNames.ColorSpace] = colorSpace.ColorSpaceObject;
                 }
                 else
                 {
@@ -884,7 +884,7 @@ namespace Mivoza.Pdf.Graphics
             this.CosStream[PdfNames.Decode] = decodeArray;
             // Width and height go through the subclass setters, which throw if the parsed size is
             // zero or negative.
-            this.ListResource = (ImageFormatNumber)jpeg.Orientation;
+            this.ImageFormat = (ImageFormatNumber)jpeg.Orientation;
             this.Width = jpeg.ReplaceLine;
             this.Height = jpeg.Height;
             this.CosStream[PdfNames.BitsPerComponent] = new PdfCosNumber(8);

@@ -105,7 +105,7 @@ namespace Mivoza.Pdf.Graphics
 		/// <summary>
 		/// Start a new sub path at the point relative to the current point.
 		/// </summary>
-		internal void EditBuilder(double dx, double dy)
+		internal void StartRelativeSubpath(double dx, double dy)
 		{
 			// This is relative: for example, a current point of (10,5) with dx=2, dy=-1 moves to
 			// (12,4).
@@ -285,7 +285,7 @@ namespace Mivoza.Pdf.Graphics
 			AddQuadraticCurveTo(currentPoint.X + dx1, currentPoint.Y + dy1, currentPoint.X + dx2, currentPoint.Y + dy2);
 		}
 
-		internal void SplitCommand(double x, double y)
+		internal void AddSmoothQuadraticCurveTo(double x, double y)
 		{
 			// For a smooth quadratic curve, the control point is the reflected one, or the current
 			// point when no curve came before.
@@ -299,9 +299,9 @@ namespace Mivoza.Pdf.Graphics
 			}
 		}
 
-		internal void UnregisterDisk(double dx, double dy)
+		internal void AddRelativeSmoothQuadraticCurveTo(double dx, double dy)
 		{
-			SplitCommand(currentPoint.X + dx, currentPoint.Y + dy);
+			AddSmoothQuadraticCurveTo(currentPoint.X + dx, currentPoint.Y + dy);
 		}
 		
 		/// <summary>

@@ -37,20 +37,20 @@ namespace Mivoza.Pdf.Graphics
 
             // Fills the colour space array in order: the Pattern name first, then DeviceRGB as the
             // underlying space. Reordering these entries changes the array that gets written.
-            ProcessDomain.Add(PdfNames.Pattern);
-            ProcessDomain.Add(PdfNames.DeviceRGB);
+            ColorSpaceArray.Add(PdfNames.Pattern);
+            ColorSpaceArray.Add(PdfNames.DeviceRGB);
         }
         #endregion
 
         #region Properties
 
-        internal PdfCosArray ProcessDomain
+        internal PdfCosArray ColorSpaceArray
         {
             get
             {
                 // Returns null if the array passed to the base constructor has been replaced by
                 // something other than a PdfCosArray.
-                return base.SplitCommand as PdfCosArray;
+                return base.ColorSpaceObject as PdfCosArray;
             }
         }
 

@@ -73,7 +73,7 @@ namespace Mivoza.Pdf.Graphics
                 }
 
                 colorSpace = value;
-                shadingDictionary[PdfNames.ColorSpace] = colorSpace.SplitCommand;
+                shadingDictionary[PdfNames.ColorSpace] = colorSpace.ColorSpaceObject;
             }
         }
 

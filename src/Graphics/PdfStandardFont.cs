@@ -480,7 +480,7 @@ namespace Mivoza.Pdf.Graphics
 				fontFace = PdfStandardFontFace.ZapfDingbats;
 			}
 			// Metrics must follow the face choice, so they are loaded last.
-			LoadAction();
+			LoadMetrics();
 		}
 
 		/// <summary>
@@ -506,7 +506,7 @@ namespace Mivoza.Pdf.Graphics
 			Strikethrough = false;
 
 			// The dictionary is rebuilt only after the face is set, because it is chosen by face.
-			FontDictionary = DeployFunction();
+			FontDictionary = CreateFontDictionary();
 		}
 
 		/// <summary>
@@ -526,7 +526,7 @@ namespace Mivoza.Pdf.Graphics
 
 			// Replaces any dictionary set by the Bold and Italic setters with one built for the
 			// final face.
-			FontDictionary = DeployFunction();
+			FontDictionary = CreateFontDictionary();
 		}
 		#endregion
 
@@ -544,7 +544,7 @@ namespace Mivoza.Pdf.Graphics
 				if(fontFace != value)
 				{
 					fontFace = value;									
-					FontDictionary = DeployFunction();
+					FontDictionary = CreateFontDictionary();
 				}
 			}
 		}
@@ -808,7 +808,7 @@ namespace Mivoza.Pdf.Graphics
 			}
 		}
 
-		internal override bool SplitCommand
+		internal override bool IsSingleByteEncoding
 		{
 			get
 			{
@@ -816,13 +816,13 @@ namespace Mivoza.Pdf.Graphics
 				{
 					return true;
 				}
-				return internalFont.SplitCommand;
+				return internalFont.IsSingleByteEncoding;
 			}
 		}
 		#endregion
 
 		#region Private members
-		private PdfCosDictionaryContainer DeployFunction()
+		private PdfCosDictionaryContainer CreateFontDictionary()
 		{
 			PdfCosDictionaryContainer toReturn = null;
 			int codeFont = (int)FontFace;
@@ -852,11 +852,11 @@ namespace Mivoza.Pdf.Graphics
 				encoding = new DockingPaneTree();
 			}
 			// Metrics are refreshed here so that they always match the dictionary just built.
-			LoadAction();
+			LoadMetrics();
 			return toReturn;
 		}
 
-		private void LoadAction()
+		private void LoadMetrics()
 		{
 			if(internalFont == null)
 			{
@@ -882,16 +882,16 @@ namespace Mivoza.Pdf.Graphics
 			}
 		}
 
-		internal override byte[] UnregisterDisk(string symbol)
+		internal override byte[] EncodeStringOperand(string symbol)
 		{
 			if(internalFont == null)
 			{
 				// The text is wrapped in fixed delimiters before encoding, so the output bytes
 				// include them.
-				symbol = XmlFileSite.SaveToolbox(146731) + ListPath(symbol) + XmlFileSite.SaveToolbox(146734);
+				symbol = XmlFileSite.SaveToolbox(146731) + EscapeString(symbol) + XmlFileSite.SaveToolbox(146734);
 				return PageService.Instance.Encode(symbol);
 			}
-			return internalFont.UnregisterDisk(symbol);
+			return internalFont.EncodeStringOperand(symbol);
 		}
 		#endregion
 

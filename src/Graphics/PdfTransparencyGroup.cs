@@ -59,7 +59,7 @@ namespace Mivoza.Pdf.Graphics
 				colorSpace = value;
 				if (colorSpace != null)
 				{
-					cosGroup[PdfNames.CS] = colorSpace.SplitCommand;
+					cosGroup[PdfNames.CS] = colorSpace.ColorSpaceObject;
 				}
 				else
 				{

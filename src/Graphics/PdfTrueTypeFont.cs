@@ -55,7 +55,7 @@ namespace Mivoza.Pdf.Graphics
             // The encoding is looked up by the dictionary's Encoding name, with a fixed fallback
             // name when the entry is missing.
             string encodingName = fontDictionary.GetKeyValueAsString(PdfNames.Encoding, XmlFileSite.SaveToolbox(34272));
-            encoding = Core.Encodings.PdfEncoding.ListResource(encodingName);
+            encoding = Core.Encodings.PdfEncoding.FromName(encodingName);
             enableTextCopy = true;
             LoadFontMetrics();
         }
@@ -77,7 +77,7 @@ namespace Mivoza.Pdf.Graphics
         internal PdfTrueTypeFont(PdfTrueTypeFont font)
         {
             Size = font.Size;
-            fontFile = font.TestConnection;
+            fontFile = font.FontFile;
             FontDictionary = font.FontDictionary;
             fontMetrics = font.fontMetrics;
         }
@@ -88,7 +88,7 @@ namespace Mivoza.Pdf.Graphics
             (fontFile as Pcl.NodeStack).AddPackage = fontIndex;
             InitializeFromFontFile(embed, composite);
         }
-        internal ProcessStream TestConnection
+        internal ProcessStream FontFile
         {
             get { return fontFile; }
             set { fontFile = value; }
@@ -128,7 +128,7 @@ namespace Mivoza.Pdf.Graphics
                 // A simple font keeps its descriptor directly in the dictionary, while a composite
                 // font keeps it in the first descendant font. The two keys are tried in the
                 // opposite order from ToolboxInfo.CapHeight.
-                if (SplitCommand)
+                if (IsSingleByteEncoding)
                 {
                     descriptor = FontDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
                 }
@@ -170,7 +170,7 @@ namespace Mivoza.Pdf.Graphics
         {
             get { return fontName; }
         }
-        internal override bool SplitCommand
+        internal override bool IsSingleByteEncoding
         {
             get
             {
@@ -329,7 +329,7 @@ namespace Mivoza.Pdf.Graphics
             }
             if (fontFile != null)
             {
-                clone.TestConnection = fontFile;
+                clone.FontFile = fontFile;
                 // The clone gets a fresh dictionary from the font file, with both embed and
                 // composite true. Without a descriptor or file, the clone keeps the parsed
                 // dictionary.
@@ -346,9 +346,9 @@ namespace Mivoza.Pdf.Graphics
                 throw new ArgumentNullException(XmlFileSite.SaveToolbox(146746));
             }
             byte[] result = null;
-            if (SplitCommand)
+            if (IsSingleByteEncoding)
             {
-                text = ListPath(text);
+                text = EscapeString(text);
                 result = PageService.Instance.Encode(text);
             }
             else if (fontFile != null)
@@ -372,12 +372,12 @@ namespace Mivoza.Pdf.Graphics
             }
             return result;
         }
-        internal override byte[] UnregisterDisk(string text)
+        internal override byte[] EncodeStringOperand(string text)
         {
             byte[] result = null;
-            if (SplitCommand)
+            if (IsSingleByteEncoding)
             {
-                text = XmlFileSite.SaveToolbox(146731) + ListPath(text) + XmlFileSite.SaveToolbox(146734);
+                text = XmlFileSite.SaveToolbox(146731) + EscapeString(text) + XmlFileSite.SaveToolbox(146734);
                 result = PageService.Instance.Encode(text);
             }
             else
@@ -428,12 +428,12 @@ namespace Mivoza.Pdf.Graphics
             result = PageService.Instance.Encode(builder.ToString());
             return result;
         }
-        internal override byte[] EnableContext(string text, double width)
+        internal override byte[] EncodeJustifiedText(string text, double width)
         {
             byte[] result = null;
-            if (SplitCommand)
+            if (IsSingleByteEncoding)
             {
-                result = base.EnableContext(text, width);
+                result = base.EncodeJustifiedText(text, width);
             }
             else
             {
@@ -484,7 +484,7 @@ namespace Mivoza.Pdf.Graphics
             // Glyphs are recorded in the font file first. For a composite font, only glyphs not
             // yet covered by W get a width entry added.
             fontFile.AddUsedGlyphs(glyphs);
-            if (!SplitCommand)
+            if (!IsSingleByteEncoding)
             {
                 PdfCosArray descendantFonts = FontDictionary[PdfNames.DescendantFonts] as PdfCosArray;
                 PdfCosDictionary descendantFont = descendantFonts[0] as PdfCosDictionary;

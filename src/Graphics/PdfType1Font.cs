@@ -217,14 +217,14 @@ namespace Mivoza.Pdf.Graphics
             }
         }
 
-        internal override bool SplitCommand
+        internal override bool IsSingleByteEncoding
         {
             get { return true; }
         }
 
-        internal override byte[] UnregisterDisk(string s)
+        internal override byte[] EncodeStringOperand(string s)
         {
-            s = XmlFileSite.SaveToolbox(146731) + ListPath(s) + XmlFileSite.SaveToolbox(146734);
+            s = XmlFileSite.SaveToolbox(146731) + EscapeString(s) + XmlFileSite.SaveToolbox(146734);
             byte[] buffer = PageService.Instance.Encode(s);
             return buffer;
         }

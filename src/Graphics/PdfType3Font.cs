@@ -198,7 +198,7 @@ namespace Mivoza.Pdf.Graphics
 
         #region Protected Properties
 
-        internal override bool SplitCommand
+        internal override bool IsSingleByteEncoding
         {
             get
             {
@@ -219,9 +219,9 @@ namespace Mivoza.Pdf.Graphics
             get { return Size; }
         }
 
-        internal override byte[] UnregisterDisk(string s)
+        internal override byte[] EncodeStringOperand(string s)
         {
-            s = XmlFileSite.SaveToolbox(146731) + ListPath(s) + XmlFileSite.SaveToolbox(146734);
+            s = XmlFileSite.SaveToolbox(146731) + EscapeString(s) + XmlFileSite.SaveToolbox(146734);
             byte[] buffer = PageService.Instance.Encode(s);
             return buffer;
         }

@@ -491,9 +491,9 @@ namespace Mivoza.Pdf.Pcl
 				PdfCosDictionaryContainer dict = null;
 				if (filepos>0)
 				{
-					dict = (ret as PdfCosDictionary).HideIcon();
+					dict = (ret as PdfCosDictionary).ToStream();
 					(dict as PdfCosStream).InternalStream = strmbuffer;
-					(dict as PdfCosStream).Reduce = filepos;
+					(dict as PdfCosStream).DataOffset = filepos;
 				}
 				else
 				{
@@ -501,7 +501,7 @@ namespace Mivoza.Pdf.Pcl
 				}
 				dict.DisconnectPane = mgrnmb;
 				dict.GenerateXmlFile = mgrnmb;
-				dict.DisposeSelection = timercnt;
+				dict.GenerationNumber = timercnt;
 
 				ret = dict;
 			}

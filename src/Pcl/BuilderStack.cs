@@ -481,7 +481,7 @@ namespace Mivoza.Pdf.Pcl {
 					// A pattern stroke is recorded by name only. The colour space is replaced by a
 					// pattern space that holds that name.
 					graphicsState.StrokeColorSpace = new PdfPatternColorSpace(null);
-					graphicsState.StrokeColorSpace.EditBuilder = patternName.Value;
+					graphicsState.StrokeColorSpace.Name = patternName.Value;
 
 					return;
 				}
@@ -500,7 +500,7 @@ namespace Mivoza.Pdf.Pcl {
 
 					graphicsState.FillPatternColorID = patternName.Value;
 					graphicsState.FillColorSpace = new PdfPatternColorSpace(null);
-					graphicsState.FillColorSpace.EditBuilder = patternName.Value;
+					graphicsState.FillColorSpace.Name = patternName.Value;
 
 					return;
 				}
@@ -652,8 +652,8 @@ namespace Mivoza.Pdf.Pcl {
 					textObject.HorizontalScaling = graphicsState.HorizontalScaling;
 					textObject.TextLeading = graphicsState.TextLeading;
 					textObject.TextRise = graphicsState.TextRise;
-					textObject.PublishPane = graphicsState.FontDictionary;
-					textObject.ProcessDomain = graphicsState.FontDictionaryID;
+					textObject.FontDictionary = graphicsState.FontDictionary;
+					textObject.FontDictionaryID = graphicsState.FontDictionaryID;
 
 					this.addressInitialized.Add(textObject);
 				}

@@ -360,7 +360,7 @@ namespace Mivoza.Pdf.Pcl {
                             this.xrefEntries[i].ResolvedObject = this.parser.ListResource(this.buffer);
                             PdfCosStream stream = this.xrefEntries[i].ResolvedObject as PdfCosStream;
                             if (((stream == null) 
-                                        || ((stream.Reduce <= 0) 
+                                        || ((stream.DataOffset <= 0) 
                                         || (stream.InternalStream != null)))) {
                                 continue;
                             }
@@ -378,8 +378,8 @@ namespace Mivoza.Pdf.Pcl {
                             if ((length == null)) {
                                 continue;
                             }
-                            this.reader.Seek(stream.Reduce, SeekOrigin.Begin);
-                            stream.InternalStream = this.parser.EditBuilder(((int)(length.Value)), ((int)(stream.DisconnectPane)), ((int)(stream.DisposeSelection)), this.securityHandler.StreamHandler(stream), this.buffer);
+                            this.reader.Seek(stream.DataOffset, SeekOrigin.Begin);
+                            stream.InternalStream = this.parser.EditBuilder(((int)(length.Value)), ((int)(stream.DisconnectPane)), ((int)(stream.GenerationNumber)), this.securityHandler.StreamHandler(stream), this.buffer);
                             break;
                         case 'o':
                             DockingPaneProvider containerReference = new DockingPaneProvider(((int)(this.xrefEntries[i].Offset)), 0);
@@ -968,7 +968,7 @@ namespace Mivoza.Pdf.Pcl {
             if ((trailerDictionary == null)) {
                 return false;
             }
-            PdfCosStream trailer = trailerDictionary.HideIcon();
+            PdfCosStream trailer = trailerDictionary.ToStream();
             this.trailers.Add(trailer);
             return true;
         }
@@ -1089,14 +1089,14 @@ namespace Mivoza.Pdf.Pcl {
                                 result = this.parser.ListResource(this.buffer);
                                 PdfCosStream stream = result as PdfCosStream;
                                 if ((stream != null)) {
-                                    if (((stream.Reduce > 0) 
+                                    if (((stream.DataOffset > 0) 
                                                 && (stream.InternalStream == null))) {
                                         DockingPaneProvider lengthReference = stream[PdfNames.Length] as DockingPaneProvider;
                                         if ((lengthReference != null)) {
                                             PdfCosNumber length = this.LoadIndirectObject(lengthReference, handler) as PdfCosNumber;
                                             if ((length != null)) {
-                                                this.reader.Seek(stream.Reduce, SeekOrigin.Begin);
-                                                stream.InternalStream = this.parser.EditBuilder(((int)(length.Value)), ((int)(stream.DisconnectPane)), ((int)(stream.DisposeSelection)), handler.StreamHandler(stream), this.buffer);
+                                                this.reader.Seek(stream.DataOffset, SeekOrigin.Begin);
+                                                stream.InternalStream = this.parser.EditBuilder(((int)(length.Value)), ((int)(stream.DisconnectPane)), ((int)(stream.GenerationNumber)), handler.StreamHandler(stream), this.buffer);
                                             }
                                         }
                                     }

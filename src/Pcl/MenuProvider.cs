@@ -541,7 +541,7 @@ namespace Mivoza.Pdf.Pcl
                         // This is reached only when the font is not a standard font. A TrueType
                         // font without SplitCommand, or any other font, comes back unchanged.
                         PdfTrueTypeFont ttf = optionsSet as PdfTrueTypeFont;
-                        if (ttf != null && ttf.SplitCommand)
+                        if (ttf != null && ttf.IsSingleByteEncoding)
                         {
                             // TrueType substitutes are cached per ProcessDomain value.
                             if (timerCount.ContainsKey(XmlFileSite.SaveToolbox(286022) + ttf.ProcessDomain))
@@ -562,7 +562,7 @@ namespace Mivoza.Pdf.Pcl
                         // A font whose DisableAction is already a DockingPaneTree is used as it
                         // is. Otherwise one shared DialogResolver is used per kind, created at the
                         // first caller's size.
-                        if (optionsSet.DisableAction != null && optionsSet.DisableAction is DockingPaneTree)
+                        if (optionsSet.Encoding != null && optionsSet.Encoding is DockingPaneTree)
                         {
                             returnFont = optionsSet;
                         }
@@ -578,7 +578,7 @@ namespace Mivoza.Pdf.Pcl
 
                         break;
                     case 4:
-                        if (optionsSet.DisableAction != null && optionsSet.DisableAction is DockingPaneTree)
+                        if (optionsSet.Encoding != null && optionsSet.Encoding is DockingPaneTree)
                         {
                             returnFont = optionsSet;
                         }
@@ -594,7 +594,7 @@ namespace Mivoza.Pdf.Pcl
 
                         break;
                     case 2:
-                        if (optionsSet.DisableAction != null && optionsSet.DisableAction is DockingPaneTree)
+                        if (optionsSet.Encoding != null && optionsSet.Encoding is DockingPaneTree)
                         {
                             returnFont = optionsSet;
                         }

@@ -481,11 +481,11 @@ namespace Mivoza.Pdf.Pcl
 						if (left == 0 && right == image.Width - 1 && top == 0
 							 && bottom == image.Height - 1)
 						{
-							image.UnregisterDisk();
+							image.ClearImage();
 						}
 						else
 						{
-							image.EnableContext(left, top, right, bottom);
+							image.ClearRectangle(left, top, right, bottom);
 						}
 					}
 					else
@@ -507,7 +507,7 @@ namespace Mivoza.Pdf.Pcl
 							// them.
 							if (scanLineIntersections[j] != null)
 							{
-								image.ListPath(scanLineIntersections[j][0], scanLineIntersections[j][1], j + top);
+								image.ClearRowSpan(scanLineIntersections[j][0], scanLineIntersections[j][1], j + top);
 							}
 						}
 					}

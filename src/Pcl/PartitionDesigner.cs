@@ -252,7 +252,7 @@ namespace Mivoza.Pdf.Pcl
 				if (windowCount > 0)
 				{
 					TreeNodeSerializer.WriteString(parentLock, "BI ");
-					params_.DeployDomain(keywordsID, 0);
+					params_.WriteEntries(keywordsID, 0);
 					TreeNodeSerializer.WriteString(parentLock, " ID");
 				}
 
@@ -533,7 +533,7 @@ namespace Mivoza.Pdf.Pcl
 					if (doubleOperands[0] > 0)
 						TreeNodeSerializer.WriteNumbers((Stream)parentLock, doubleOperands, 1, (int)doubleOperands[0]);
 				}
-				string op_str = PdfContentStreamOperator.ExtractView(op);
+				string op_str = PdfContentStreamOperator.GetOperatorText(op);
 				TreeNodeSerializer.WriteString(parentLock, op_str + " ");
 			}
 		}

@@ -118,7 +118,7 @@ namespace Mivoza.Pdf.Pcl
                 }
                 else if (token == DatabaseQueue.windowCount)
                 {
-                    this.DispatchOperator(PdfContentStreamOperator.SelectControl(this.workBuffer, length));
+                    this.DispatchOperator(PdfContentStreamOperator.GetOperatorType(this.workBuffer, length));
                 }
                 else if (token == DatabaseQueue.keywordsID)
                 {

@@ -108,7 +108,7 @@ namespace Mivoza.Pdf.Pcl
             {
                 if (!(blocks[i] is PdfFormattedFillTextBlock) && !(blocks[i - 1] is PdfFormattedFillTextBlock) && blocks[i - 1].TryMerge(blocks[i]))
                 {
-                    blocks[i - 1].Update(blocks[i]);
+                    blocks[i - 1].Merge(blocks[i]);
                     blocks.RemoveAt(i);
                 }
             }

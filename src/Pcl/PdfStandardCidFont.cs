@@ -220,7 +220,7 @@ namespace Mivoza.Pdf.Pcl
 			}
 		}
 
-		internal override bool SplitCommand
+		internal override bool IsSingleByteEncoding
 		{
 			get
 			{
@@ -318,7 +318,7 @@ namespace Mivoza.Pdf.Pcl
 			return returnLength;
 		}
 
-		internal override byte[] UnregisterDisk(string text)
+		internal override byte[] EncodeStringOperand(string text)
 		{
 			StringBuilder textArray = new StringBuilder(XmlFileSite.SaveToolbox(35826));
 			int charCode;
@@ -336,7 +336,7 @@ namespace Mivoza.Pdf.Pcl
 			return returnData;
 		}
 
-		internal override byte[] EnableContext(string text, double width)
+		internal override byte[] EncodeJustifiedText(string text, double width)
 		{
 			byte[] returnData = null;
 

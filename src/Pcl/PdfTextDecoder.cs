@@ -119,7 +119,7 @@ namespace Mivoza.Pdf.Pcl
                     {
                         for (int i = 0; i < encodings.Count; i++)
                         {
-                            if (serEncoding.Value == encodings[i].EditBuilder)
+                            if (serEncoding.Value == encodings[i].Name)
                             {
                                 _Encoding = encodings[i];
                                 break;

@@ -52,7 +52,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// A document that is not encrypted has no encryption dictionary.
         /// </summary>
-        internal override PdfCosDictionaryContainer DisableAction()
+        internal override PdfCosDictionaryContainer BuildEncryptionDictionary()
         {
             return null;
         }

@@ -58,7 +58,7 @@ namespace Mivoza.Pdf.Pcl{
                 return Size;
             }
         }
-        internal override bool SplitCommand
+        internal override bool IsSingleByteEncoding
         {
             get
             {
@@ -153,12 +153,12 @@ namespace Mivoza.Pdf.Pcl{
                 fontMetrics = new PdfFontMetrics(fontName, metric1, metric2, metric3, metric4, metric5, metric6, metric7, metric8, metric9, boundingBox.ListCommand());
             }
         }
-        internal override byte[] UnregisterDisk(string text)
+        internal override byte[] EncodeStringOperand(string text)
         {
             byte[] result = null;
             // The text goes through ListPath and is wrapped between two fixed strings before being
             // encoded to bytes.
-            text = XmlFileSite.SaveToolbox(146731) + ListPath(text) + XmlFileSite.SaveToolbox(146734);
+            text = XmlFileSite.SaveToolbox(146731) + EscapeString(text) + XmlFileSite.SaveToolbox(146734);
             result = DockingPaneTree.Instance.Encode(text);
             return result;
         }

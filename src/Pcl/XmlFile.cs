@@ -343,7 +343,7 @@ namespace Mivoza.Pdf.Pcl
                     PdfTextFragment fragment = new PdfTextFragment();
                     fragment.FontSize = gs.FontSize;
                     fragment.TransformedFontSize = gs.FontSize * textOrigin.Y;
-                    fragment.PostScriptFontName = gs.DisposeMemory();
+                    fragment.PostScriptFontName = gs.GetPostScriptFontName();
                     fragment.FontDictionary = gs.FontDictionary;
                     fragment.Glyphs = new PdfTextGlyphCollection(glyphs);
                     childUserData.Add(fragment);
@@ -379,7 +379,7 @@ namespace Mivoza.Pdf.Pcl
                 PdfTextFragment fragment = new PdfTextFragment();
                 fragment.FontSize = state.FontSize;
                 fragment.TransformedFontSize = state.FontSize * textOrigin.Y;
-                fragment.PostScriptFontName = state.DisposeMemory();
+                fragment.PostScriptFontName = state.GetPostScriptFontName();
                 fragment.FontDictionary = state.FontDictionary;
                 fragment.Glyphs = new PdfTextGlyphCollection(glyphs);
                 childUserData.Add(fragment);

@@ -117,7 +117,7 @@ namespace Mivoza.Pdf.Redaction
 
                 if (annotation != null)
                 {
-                    areas.Add(annotation.CloseConfig);
+                    areas.Add(annotation.Rectangle);
                     // A null colour means no rectangle is painted; the annotation's overlay is
                     // drawn later instead.
                     colors.Add(null);
@@ -131,7 +131,7 @@ namespace Mivoza.Pdf.Redaction
 
             for (int overlayIndex = 0; overlayIndex < annotations.Count; overlayIndex++)
             {
-                PdfCosStream overlayStream = annotations[overlayIndex].OrderOptions();
+                PdfCosStream overlayStream = annotations[overlayIndex].BuildOverlayAppearance();
                 PdfFormXObject overlay = new PdfFormXObject(overlayStream);
                 PdfVisualRectangle bounds = annotations[overlayIndex].VisualRectangle;
 
@@ -157,7 +157,7 @@ namespace Mivoza.Pdf.Redaction
             }
 
             List<PdfStandardRectangle> areas = new List<PdfStandardRectangle>();
-            areas.Add(redactionAnnotation.CloseConfig);
+            areas.Add(redactionAnnotation.Rectangle);
 
             List<PdfColor> colors = new List<PdfColor>();
             colors.Add(null);
@@ -166,7 +166,7 @@ namespace Mivoza.Pdf.Redaction
             // overlay stays on the page.
             ApplyRedactions(areas, colors);
 
-            PdfCosStream overlayStream = redactionAnnotation.OrderOptions();
+            PdfCosStream overlayStream = redactionAnnotation.BuildOverlayAppearance();
             PdfFormXObject overlay = new PdfFormXObject(overlayStream);
             PdfVisualRectangle bounds = redactionAnnotation.VisualRectangle;
 
@@ -209,7 +209,7 @@ namespace Mivoza.Pdf.Redaction
                         // Streams without this flag are gathered and then parsed together as one
                         // block. This lets content split across stream boundaries parse as a
                         // whole.
-                        if (!stream.DetachFunction)
+                        if (!stream.IsNewStream)
                         {
                             if (firstPendingIndex == -1)
                             {

@@ -200,7 +200,7 @@ namespace Mivoza.Pdf.Transforms
 
             PdfCosStream outputStream = CopyImageDictionary(image);
             outputStream[PdfNames.Filter] = PdfNames.FlateDecode;
-            outputStream[PdfNames.ColorSpace] = indexedGrayColorSpace.SplitCommand;
+            outputStream[PdfNames.ColorSpace] = indexedGrayColorSpace.ColorSpaceObject;
             // The index samples are copied as they are, because only the palette changed and each
             // index still points to the same entry.
             outputStream.InternalStream = ClientList.CompressFlate(image.ImageStream);

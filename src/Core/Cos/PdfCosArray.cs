@@ -538,7 +538,7 @@ namespace Mivoza.Pdf.Core.Cos
         /// <summary>
         /// Sets the modified flag on this array and every nested dictionary and array, recursively.
         /// </summary>
-        internal void ProcessDomain(bool modified)
+        internal void SetModified(bool modified)
         {
             isModified = modified;
 
@@ -548,7 +548,7 @@ namespace Mivoza.Pdf.Core.Cos
 
                 if (candidateDictionary != null)
                 {
-                    candidateDictionary.ProcessDomain(modified);
+                    candidateDictionary.SetModified(modified);
                 }
                 else
                 {
@@ -556,7 +556,7 @@ namespace Mivoza.Pdf.Core.Cos
 
                     if (candidateArray != null)
                     {
-                        candidateArray.ProcessDomain(modified);
+                        candidateArray.SetModified(modified);
                     }
                 }
             }

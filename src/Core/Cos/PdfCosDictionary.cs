@@ -51,7 +51,7 @@ namespace Mivoza.Pdf.Core.Cos
 
         #region Private Methods
 
-        private void LoadAction(string key)
+        private void ValidateKey(string key)
         {
             // Keys must be non-empty, start with the required prefix and have at least one
             // character after it.
@@ -72,7 +72,7 @@ namespace Mivoza.Pdf.Core.Cos
 
         #region Dictionary Element as Value Methods
 
-        internal byte[] TestConnection(string key, byte[] defaultValue)
+        internal byte[] GetBytesOrDefault(string key, byte[] defaultValue)
         {
             PdfCosString cosString = this[key] as PdfCosString;
 
@@ -249,7 +249,7 @@ namespace Mivoza.Pdf.Core.Cos
         /// </summary>
         internal void RemoveKey(string key)
         {
-            LoadAction(key);
+            ValidateKey(key);
 
             PdfCosName name = PdfNames.GetMatchingName(key);
 
@@ -270,7 +270,7 @@ namespace Mivoza.Pdf.Core.Cos
             return new PdfCosDictionaryContainer(items);
         }
 
-        internal PdfCosStream HideIcon()
+        internal PdfCosStream ToStream()
         {
             return new PdfCosStream(items);
         }
@@ -373,7 +373,7 @@ namespace Mivoza.Pdf.Core.Cos
                 // replaced or removed freely.
                 if (this[key] == null)
                 {
-                    LoadAction(key);
+                    ValidateKey(key);
                 }
 
                 PdfCosName name = PdfNames.GetMatchingName(key);
@@ -484,7 +484,7 @@ namespace Mivoza.Pdf.Core.Cos
         /// Recursively sets the modified flag on this dictionary and all nested dictionaries and
         /// arrays, including containers.
         /// </summary>
-        internal void ProcessDomain(bool modified)
+        internal void SetModified(bool modified)
         {
             isModified = modified;
 
@@ -494,7 +494,7 @@ namespace Mivoza.Pdf.Core.Cos
 
                 if (candidateDictionary != null)
                 {
-                    candidateDictionary.ProcessDomain(modified);
+                    candidateDictionary.SetModified(modified);
                 }
                 else
                 {
@@ -502,7 +502,7 @@ namespace Mivoza.Pdf.Core.Cos
 
                     if (candidateArray != null)
                     {
-                        candidateArray.ProcessDomain(modified);
+                        candidateArray.SetModified(modified);
                     }
                 }
             }
@@ -510,19 +510,19 @@ namespace Mivoza.Pdf.Core.Cos
 
         internal override void Write(MenuItemConverter context, long objectNumber)
         {
-            ExtractProcess(context, objectNumber);
+            WriteDictionary(context, objectNumber);
         }
 
-        internal void ExtractProcess(MenuItemConverter context, long objectNumber)
+        internal void WriteDictionary(MenuItemConverter context, long objectNumber)
         {   
             TreeNodeSerializer.WriteString(context.OutputStream, XmlFileSite.SaveToolbox(36094));
 
-            DeployDomain(context, objectNumber);
+            WriteEntries(context, objectNumber);
                 
             TreeNodeSerializer.WriteString(context.OutputStream, XmlFileSite.SaveToolbox(36089));
         }
 
-        internal void DeployDomain(MenuItemConverter context, long objectNumber)
+        internal void WriteEntries(MenuItemConverter context, long objectNumber)
         {
             foreach (KeyValuePair<PdfCosName, PdfCosObject> pair in items)
             {

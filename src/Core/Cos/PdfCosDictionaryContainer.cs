@@ -84,7 +84,7 @@ namespace Mivoza.Pdf.Core.Cos
             internal set { objectNumber = value; }
         }
 
-        internal long DisposeSelection
+        internal long GenerationNumber
         {
             get
             {

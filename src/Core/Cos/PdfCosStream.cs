@@ -32,7 +32,7 @@ namespace Mivoza.Pdf.Core.Cos
         /// <summary>
         /// Only stores the flag; nothing in this class reads it.
         /// </summary>
-        internal bool DetachFunction
+        internal bool IsNewStream
         {
             get
             {
@@ -49,7 +49,7 @@ namespace Mivoza.Pdf.Core.Cos
         /// <summary>
         /// When set to true the internal stream keeps its current position while it is decoded.
         /// </summary>
-        internal bool CloseConfig
+        internal bool IsObjectStream
         {
             get
             {
@@ -61,7 +61,7 @@ namespace Mivoza.Pdf.Core.Cos
             }
         }
 
-        internal long Reduce
+        internal long DataOffset
         {
             get
             {
@@ -247,7 +247,7 @@ namespace Mivoza.Pdf.Core.Cos
         /// <returns>String representation of the PdfCosStream.</returns>
         public override string ToString()
         {
-            return string.Format(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(36512), ObjectNumber, DisposeSelection, base.ToString());
+            return string.Format(CultureInfo.InvariantCulture, XmlFileSite.SaveToolbox(36512), ObjectNumber, GenerationNumber, base.ToString());
         }
 
 
@@ -279,7 +279,7 @@ namespace Mivoza.Pdf.Core.Cos
 
 
                     TreeNodeSerializer.WriteString(writer.OutputStream, XmlFileSite.SaveToolbox(36106));
-                    ExtractProcess(writer, ObjectNumber);
+                    WriteDictionary(writer, ObjectNumber);
                     if (stream != null)
                     {
                         TreeNodeSerializer.WriteString(writer.OutputStream, XmlFileSite.SaveToolbox(36624));

@@ -35,7 +35,7 @@ namespace Mivoza.Pdf.Core.Encodings
 		/// Gets or sets the encoding name, with the leading slash, that a font's Encoding entry
 		/// names.
 		/// </summary>
-		internal string EditBuilder
+		internal string Name
 		{
 			get
 			{
@@ -130,7 +130,7 @@ namespace Mivoza.Pdf.Core.Encodings
 		/// Returns the shared encoding of a font's Encoding name; an unknown name gives
 		/// WinAnsiEncoding.
 		/// </summary>
-		internal static PdfEncoding ListResource(string encodingName)
+		internal static PdfEncoding FromName(string encodingName)
 		{
 			switch (encodingName)
 			{

@@ -58,7 +58,7 @@ namespace Mivoza.Pdf.Core.Security
                 base.ComputeKeys(ownerEntry);
                 return;
             }
-            ProcessDomain = enhancedValidation ? 6 : 5;
+            Revision = enhancedValidation ? 6 : 5;
             fileKey = NewBytes(32);
             byte[] user = PreparePassword(UserPassword);
             byte[] owner = PreparePassword(string.IsNullOrEmpty(OwnerPassword) ? UserPassword : OwnerPassword);
@@ -130,15 +130,15 @@ namespace Mivoza.Pdf.Core.Security
         /// 128-bit key, version 5 with an AESV3 crypt filter and the OE, UE and Perms entries for
         /// a 256-bit key.
         /// </summary>
-        internal override PdfCosDictionaryContainer DisableAction()
+        internal override PdfCosDictionaryContainer BuildEncryptionDictionary()
         {
-            PdfCosDictionaryContainer dictionary = base.DisableAction();
+            PdfCosDictionaryContainer dictionary = base.BuildEncryptionDictionary();
             if (KeySize != 256)
             {
                 AddVersion(dictionary, 4, 4, PdfNames.AESV2);
                 return dictionary;
             }
-            AddVersion(dictionary, 5, ProcessDomain, new PdfCosName(XmlFileSite.SaveToolbox(158298)));
+            AddVersion(dictionary, 5, Revision, new PdfCosName(XmlFileSite.SaveToolbox(158298)));
             dictionary[XmlFileSite.SaveToolbox(158245)] = new PdfCosString(ownerEncryptedKey);
             dictionary[XmlFileSite.SaveToolbox(158238)] = new PdfCosString(userEncryptedKey);
             dictionary[PdfNames.Perms] = new PdfCosString(encryptedPermissions);

@@ -36,9 +36,9 @@ namespace Mivoza.Pdf.Core.Security
         /// revision 3 for a longer one, and version 4 revision 4 with an RC4 crypt filter when the
         /// metadata stays unencrypted.
         /// </summary>
-        internal override PdfCosDictionaryContainer DisableAction()
+        internal override PdfCosDictionaryContainer BuildEncryptionDictionary()
         {
-            PdfCosDictionaryContainer dictionary = base.DisableAction();
+            PdfCosDictionaryContainer dictionary = base.BuildEncryptionDictionary();
             if (!this.EncryptMetadata)
             {
                 this.AddVersion(dictionary, 4, 4, PdfNames.V2);

@@ -64,7 +64,7 @@ namespace Mivoza.Pdf.Core.Security
         /// Builds the encryption dictionary that is written to the trailer.
         /// </summary>
         /// <returns>The encryption dictionary, or null when the document is not encrypted.</returns>
-        internal abstract PdfCosDictionaryContainer DisableAction();
+        internal abstract PdfCosDictionaryContainer BuildEncryptionDictionary();
 
         /// <summary>
         /// Reads the rest of a stream into an array.

@@ -239,7 +239,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         }
     }
 
-    internal int ProcessDomain
+    internal int Revision
     {
         get
         {
@@ -304,10 +304,10 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
     internal virtual void ComputeKeys(byte[] optionsSet)
     {
         logAvailable = new ConnectionQueue();
-        ListCommand();
-        LoadAction(optionsSet);
-        DeployFunction();
-        TestConnection();
+        PadPasswords();
+        ComputeOwnerKey(optionsSet);
+        ComputeEncryptionKey();
+        ComputeUserKey();
         if (handlerSet == 128)
         {
             node = 16;
@@ -318,7 +318,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         }
     }
 
-    private void ListCommand()
+    private void PadPasswords()
     {
         if (windowInstance == null)
         {
@@ -345,7 +345,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         }
     }
 
-    private void DeployFunction()
+    private void ComputeEncryptionKey()
     {
         variableMap = new byte[handlerSet == 128 ? 16 : 5];
         MemoryStream memoryStream = new MemoryStream();
@@ -381,7 +381,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         }
     }
 
-    private void LoadAction(byte[] optionsSet)
+    private void ComputeOwnerKey(byte[] optionsSet)
     {
         if (optionsSet == null)
         {
@@ -416,7 +416,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         }
     }
 
-    private void TestConnection()
+    private void ComputeUserKey()
     {
         if (handlerSet == 128 || namesList == 3)
         {
@@ -581,7 +581,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
             return false;
         }
         logAvailable = new ConnectionQueue();
-        ListCommand();
+        PadPasswords();
         byte[] array7 = logAvailable.DisposeMemory(windowCount);
         if (handlerSet == 128 || namesList == 3)
         {
@@ -650,7 +650,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
             Array.Copy(userEntry, 0, input, password.Length + 8, 48);
         }
         byte[] hash = new EmulatorType().ComputeHash(input);
-        return ProcessDomain == 6 ? ComputeStrongHash(password, hash, userEntry) : hash;
+        return Revision == 6 ? ComputeStrongHash(password, hash, userEntry) : hash;
     }
 
     protected byte[] ComputeStrongHash(byte[] password, byte[] k, byte[] u)
@@ -737,7 +737,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         return ToStream(Decrypt(ReadAll(optionsSet), managerInstance, timerCount));
     }
 
-    internal override PdfCosDictionaryContainer DisableAction()
+    internal override PdfCosDictionaryContainer BuildEncryptionDictionary()
     {
         PdfCosDictionary pdfCosDictionary = new PdfCosDictionary();
         pdfCosDictionary[XmlFileSite.SaveToolbox(157970)] = new PdfCosName(XmlFileSite.SaveToolbox(157985));
@@ -837,15 +837,15 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         }
         long num3 = (long)optionsSet.GetNumberOrDefault(XmlFileSite.SaveToolbox(188), -1.0);
         int num4 = optionsSet.GetIntegerOrDefault(XmlFileSite.SaveToolbox(36609), -1);
-        handlerSet = optionsSet.TestConnection(XmlFileSite.SaveToolbox(452), null);
+        handlerSet = optionsSet.GetBytesOrDefault(XmlFileSite.SaveToolbox(452), null);
         if (handlerSet == null)
         {
             throw new TextFileTree(XmlFileSite.SaveToolbox(158203));
         }
-        namesList = optionsSet.TestConnection(XmlFileSite.SaveToolbox(1676), null);
-        previousManager = optionsSet.TestConnection(XmlFileSite.SaveToolbox(158238), null);
-        currentLine = optionsSet.TestConnection(XmlFileSite.SaveToolbox(158245), null);
-        queryID = optionsSet.TestConnection(XmlFileSite.SaveToolbox(158252), null);
+        namesList = optionsSet.GetBytesOrDefault(XmlFileSite.SaveToolbox(1676), null);
+        previousManager = optionsSet.GetBytesOrDefault(XmlFileSite.SaveToolbox(158238), null);
+        currentLine = optionsSet.GetBytesOrDefault(XmlFileSite.SaveToolbox(158245), null);
+        queryID = optionsSet.GetBytesOrDefault(XmlFileSite.SaveToolbox(158252), null);
         PdfStandardSecurityHandler pdfStandardSecurityHandler = null;
         if ((num == 4 && num2 == 4) || (num == 5 && num2 == 6) || (num == 5 && num2 == 5))
         {
@@ -882,7 +882,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
             pdfStandardSecurityHandler = new PdfRc4SecurityHandler();
         }
         pdfStandardSecurityHandler.Permissions = num3;
-        pdfStandardSecurityHandler.ProcessDomain = num2;
+        pdfStandardSecurityHandler.Revision = num2;
         pdfStandardSecurityHandler.UserPassword = timerCount;
         pdfStandardSecurityHandler.OwnerPassword = timerCount;
         pdfStandardSecurityHandler.DocumentId = managerInstance;

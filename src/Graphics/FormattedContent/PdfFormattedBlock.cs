@@ -68,7 +68,7 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
             return false;
         }
 
-        internal virtual void Update(PdfFormattedBlock block)
+        internal virtual void Merge(PdfFormattedBlock block)
         {
         }
     }

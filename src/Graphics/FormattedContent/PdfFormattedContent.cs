@@ -394,7 +394,7 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
 
                 layout.HorizontalAlign = this.paragraphs[pIndex].HorizontalAlign;
 
-                rows = this.paragraphs[pIndex].ListResource;
+                rows = this.paragraphs[pIndex].Words;
 
                 // An empty paragraph still gets one row holding a space so it keeps a line of
                 // height.

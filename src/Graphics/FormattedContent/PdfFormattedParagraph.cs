@@ -270,7 +270,7 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
         /// form one word, so a word made of differently formatted runs is measured and kept on a
         /// line as a whole; a block without text is a word by itself.
         /// </summary>
-        internal List<ComponentProvider> ListResource
+        internal List<ComponentProvider> Words
         {
             get
             {

@@ -307,7 +307,7 @@ namespace Mivoza.Pdf.Graphics.FormattedContent
             return result;
         }
 
-        internal override void Update(PdfFormattedBlock block)
+        internal override void Merge(PdfFormattedBlock block)
         {
             PdfFormattedTextBlock bx = block as PdfFormattedTextBlock;
 

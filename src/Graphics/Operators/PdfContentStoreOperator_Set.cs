@@ -682,7 +682,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 
             // Keyed by the same name that was just written to the stream, so the operator text and
             // the resource entry always agree; an existing entry under that name is overwritten.
-            colorSpace[this.colorSpaceID] = this.currentColorSpace.SplitCommand;
+            colorSpace[this.colorSpaceID] = this.currentColorSpace.ColorSpaceObject;
           }
         }
       }

@@ -128,7 +128,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 		/// "cm" gives 0x63*256 + 0x6D = 0x636D. The enum values are expected to follow this
 		/// packing.
 		/// </summary>
-		internal static PdfContentStreamOperatorType ClearDatabase(string opCode)
+		internal static PdfContentStreamOperatorType GetOperatorType(string opCode)
 		{
 			int value = 0;
 			int multiplier = 1;
@@ -142,7 +142,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 			return (PdfContentStreamOperatorType)value;
 		}
 		
-		internal static string ExtractView(PdfContentStreamOperatorType type)
+		internal static string GetOperatorText(PdfContentStreamOperatorType type)
 		{
 			return opCodes[type];
 		}
@@ -151,7 +151,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 		/// This is the same packing as ClearDatabase, but it works on raw bytes, reading only the
 		/// first length bytes of the buffer.
 		/// </summary>
-		internal static PdfContentStreamOperatorType SelectControl(byte[] bytes, int length)
+		internal static PdfContentStreamOperatorType GetOperatorType(byte[] bytes, int length)
 		{
 			int value = 0;
 			int multiplier = 1;

@@ -1014,7 +1014,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 					{
 						if (i == 0)
 						{
-							path.EditBuilder(values[i], values[i + 1]);
+							path.StartRelativeSubpath(values[i], values[i + 1]);
 							subpathStart.X = path.CurrentPoint.X;
 							subpathStart.Y = path.CurrentPoint.Y;
 						}
@@ -1101,13 +1101,13 @@ namespace Mivoza.Pdf.Graphics.Svg
 				case 'T':
 					for (int i = 0; i < count - 1; i += 2)
 					{
-						path.SplitCommand(values[i], values[i + 1]);
+						path.AddSmoothQuadraticCurveTo(values[i], values[i + 1]);
 					}
 					break;
 				case 't':
 					for (int i = 0; i < count - 1; i += 2)
 					{
-						path.UnregisterDisk(values[i], values[i + 1]);
+						path.AddRelativeSmoothQuadraticCurveTo(values[i], values[i + 1]);
 					}
 					break;
 

@@ -16,7 +16,7 @@ namespace Mivoza.Pdf.Tests.Barcodes
         internal static T Create<T>(string data) where T : Pdf1DBarcode
         {
             T barcode = (T)RuntimeHelpers.GetUninitializedObject(typeof(T));
-            barcode.ResolvePciture = new Dictionary<char, OptionsEditor>();
+            barcode.SymbolTable = new Dictionary<char, OptionsEditor>();
             Call(barcode, "Initialize");
             if (data != null)
             {

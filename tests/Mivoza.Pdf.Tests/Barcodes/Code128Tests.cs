@@ -18,8 +18,8 @@ namespace Mivoza.Pdf.Tests.Barcodes
 
             char check = barcode.GetCheckSumSymbols()[0];
 
-            Assert.Equal(101, barcode.ResolvePciture[check].SymbolValue);
-            Assert.Equal(new byte[] { 3, 1, 1, 1, 4, 1 }, barcode.ResolvePciture[check].ModuleWidths);
+            Assert.Equal(101, barcode.SymbolTable[check].SymbolValue);
+            Assert.Equal(new byte[] { 3, 1, 1, 1, 4, 1 }, barcode.SymbolTable[check].ModuleWidths);
             Assert.False(barcode.ValidateData("\u0001"));
         }
 
@@ -78,14 +78,14 @@ namespace Mivoza.Pdf.Tests.Barcodes
         private static T SetC<T>(string data) where T : PdfCode128CBarcode
         {
             T barcode = (T)RuntimeHelpers.GetUninitializedObject(typeof(T));
-            barcode.ResolvePciture = new Dictionary<char, OptionsEditor>();
+            barcode.SymbolTable = new Dictionary<char, OptionsEditor>();
             for (int value = 0; value < 100; value++)
             {
-                barcode.ResolvePciture[(char)value] = new Pdf1DBarcodeSymbol((char)value, value, new byte[6]);
+                barcode.SymbolTable[(char)value] = new Pdf1DBarcodeSymbol((char)value, value, new byte[6]);
             }
-            barcode.ResolvePciture['\u00f0'] = new Pdf1DBarcodeSymbol('\u00f0', 102, new byte[6]);
-            barcode.ResolvePciture['\u00fe'] = new Pdf1DBarcodeSymbol('\u00fe', 105, new byte[6]);
-            barcode.optionsToken = '\u00fe';
+            barcode.SymbolTable['\u00f0'] = new Pdf1DBarcodeSymbol('\u00f0', 102, new byte[6]);
+            barcode.SymbolTable['\u00fe'] = new Pdf1DBarcodeSymbol('\u00fe', 105, new byte[6]);
+            barcode.StartSymbol = '\u00fe';
             barcode.DisableTemplate = "0123456789";
             barcode.EnableCheckSum = true;
             barcode.Data = data;

@@ -16,7 +16,7 @@ namespace Mivoza.Pdf.Tests.Barcodes
             // "1236" becomes the pairs 12 and 36; pair 12 takes its bars from 1 (wnnnw) and its
             // spaces from 2 (nwnnw).
             Assert.Equal("\u000c\u0024", BarcodeTestFactory.Call(barcode, "GetDataToEncode", "1236"));
-            Assert.Equal(new byte[] { 2, 1, 1, 2, 1, 1, 1, 1, 2, 2 }, barcode.ResolvePciture['\u000c'].ModuleWidths);
+            Assert.Equal(new byte[] { 2, 1, 1, 2, 1, 1, 1, 1, 2, 2 }, barcode.SymbolTable['\u000c'].ModuleWidths);
             Assert.False(barcode.ValidateData("12A"));
         }
 

@@ -14,7 +14,7 @@ namespace Mivoza.Pdf.Tests.Barcodes
 
             Assert.Equal(new[] { 'W' }, barcode.GetCheckSumSymbols());
             // 'A' is wide-narrow-narrow-narrow-narrow-wide-narrow-narrow-wide.
-            Assert.Equal(new byte[] { 3, 1, 1, 1, 1, 3, 1, 1, 3 }, barcode.ResolvePciture['A'].ModuleWidths);
+            Assert.Equal(new byte[] { 3, 1, 1, 1, 1, 3, 1, 1, 3 }, barcode.SymbolTable['A'].ModuleWidths);
             Assert.False(barcode.ValidateData("code39"));
         }
 

@@ -36,7 +36,7 @@ namespace Mivoza.Pdf.Tests.Barcodes
             Assert.Equal("\u00feA\u00fdA", BarcodeTestFactory.Call(barcode, "GetDataToEncode", "a!"));
             // Every Code 93 symbol is three bars and three spaces over nine modules; the stop
             // symbol carries one more termination bar.
-            foreach (var symbol in barcode.ResolvePciture)
+            foreach (var symbol in barcode.SymbolTable)
             {
                 Assert.Equal(symbol.Key == '\u00ff' ? 10 : 9, symbol.Value.ComputeWidth(1));
             }

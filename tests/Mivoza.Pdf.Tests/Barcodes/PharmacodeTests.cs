@@ -14,7 +14,7 @@ namespace Mivoza.Pdf.Tests.Barcodes
 
             Assert.Equal("1122121122", BarcodeTestFactory.Call(barcode, "GetDataToEncode", "1234"));
             // '2' draws the wide bar, three modules.
-            Assert.Equal(new byte[] { 3 }, barcode.ResolvePciture['2'].ModuleWidths);
+            Assert.Equal(new byte[] { 3 }, barcode.SymbolTable['2'].ModuleWidths);
             Assert.False(barcode.ValidateData("2"));
             Assert.False(barcode.ValidateData("131071"));
         }

@@ -13,7 +13,7 @@ namespace Mivoza.Pdf.Tests.Barcodes
 
             Assert.Equal(new[] { 'K' }, barcode.GetCheckSumSymbols());
             // Four bars with a one-module gap between them take seven modules.
-            Assert.Equal(7, barcode.ResolvePciture['K'].ComputeWidth(1));
+            Assert.Equal(7, barcode.SymbolTable['K'].ComputeWidth(1));
             Assert.False(barcode.ValidateData("sn34"));
         }
 
@@ -28,8 +28,8 @@ namespace Mivoza.Pdf.Tests.Barcodes
             Assert.True(barcode.ValidateData("123456789"));
 
             // A digit is two tall bars of five in PostNet and three in Planet: 0 is 11000 and 00111.
-            Assert.Equal(new byte[] { 2, 2, 1, 1, 1 }, barcode.ResolvePciture['0'].ModuleWidths);
-            Assert.Equal(new byte[] { 1, 1, 2, 2, 2 }, BarcodeTestFactory.Create<PdfPlanetBarcode>(null).ResolvePciture['0'].ModuleWidths);
+            Assert.Equal(new byte[] { 2, 2, 1, 1, 1 }, barcode.SymbolTable['0'].ModuleWidths);
+            Assert.Equal(new byte[] { 1, 1, 2, 2, 2 }, BarcodeTestFactory.Create<PdfPlanetBarcode>(null).SymbolTable['0'].ModuleWidths);
         }
 
         [Fact]

@@ -135,9 +135,9 @@ namespace Mivoza.Pdf.Tests.Content
 
             // Pixels 3 to 5 of row 1 given right to left; pixel 7 of row 0 alone; rows 2 and on
             // from pixel 8.
-            image.ListPath(5, 3, 1);
-            image.ListPath(7, -1, 0);
-            image.EnableContext(8, 2, 12, 5);
+            image.ClearRowSpan(5, 3, 1);
+            image.ClearRowSpan(7, -1, 0);
+            image.ClearRectangle(8, 2, 12, 5);
 
             Assert.Equal(new byte[] { 0xFE, 0xFF, 0xE3, 0xFF, 0xFF, 0x3F }, data.ToArray());
         }

@@ -250,8 +250,8 @@ namespace Mivoza.Pdf.Tests.FlowDocument
             PdfVisualRectangle[] bounds = { new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle() };
             double used = 0;
 
-            text.DeployFunction();
-            Assert.Equal(1, text.LoadAction(0, 100, 60, 1000, bounds, ref used));
+            text.ResetLayout();
+            Assert.Equal(1, text.LayoutContent(0, 100, 60, 1000, bounds, ref used));
 
             Assert.Equal(5 + 1 + 24 + 1 + 6, used, 9);
             Assert.Equal(new[] { 3, 106, 53, 24.0 }, new[] { bounds[0].Left, bounds[0].Top, bounds[0].Width, bounds[0].Height });
@@ -267,8 +267,8 @@ namespace Mivoza.Pdf.Tests.FlowDocument
             PdfVisualRectangle[] bounds = { new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle() };
             double used = 0;
 
-            text.DeployFunction();
-            Assert.Equal(0, text.LoadAction(0, 0, 66, 20, bounds, ref used));
+            text.ResetLayout();
+            Assert.Equal(0, text.LayoutContent(0, 0, 66, 20, bounds, ref used));
 
             Assert.Equal(20, used, 9);
             Assert.Equal(12, bounds[0].Height, 9);
@@ -283,7 +283,7 @@ namespace Mivoza.Pdf.Tests.FlowDocument
             cell.Content.Add(new PdfFlowTextContent(Content(Paragraph("dddd"))));
 
             // 54 less 2 + 2 leaves the 50 that wraps the first text into two rows.
-            Assert.Equal(2 + 24 + 12 + 2, cell.PublishPane(54), 9);
+            Assert.Equal(2 + 24 + 12 + 2, cell.MeasureHeight(54), 9);
         }
     }
 }

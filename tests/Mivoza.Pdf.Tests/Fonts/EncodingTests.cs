@@ -105,10 +105,10 @@ namespace Mivoza.Pdf.Tests.Fonts
         [Fact]
         public void EncodingNamesSelectTheSharedTables()
         {
-            Assert.Same(ActivatorInvoker.Instance, PdfEncoding.ListResource("/MacRomanEncoding"));
-            Assert.Same(SymbolCollection.Instance, PdfEncoding.ListResource("/StandardEncoding"));
-            Assert.Same(PageService.Instance, PdfEncoding.ListResource("/WinAnsiEncoding"));
-            Assert.IsType<ConnectionContext>(PdfEncoding.ListResource("/Identity-H"));
+            Assert.Same(ActivatorInvoker.Instance, PdfEncoding.FromName("/MacRomanEncoding"));
+            Assert.Same(SymbolCollection.Instance, PdfEncoding.FromName("/StandardEncoding"));
+            Assert.Same(PageService.Instance, PdfEncoding.FromName("/WinAnsiEncoding"));
+            Assert.IsType<ConnectionContext>(PdfEncoding.FromName("/Identity-H"));
         }
 
         [Theory]

@@ -121,8 +121,8 @@ namespace Mivoza.Pdf.Tests.Security
 
             AesProbe aes = new AesProbe { KeySize = 256, UserPassword = "secret" };
             aes.ComputeKeys(null);
-            Assert.False(new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = 5 }.CheckOwnerPassword(aes.U, aes.O));
-            Assert.True(new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = 5, OwnerPassword = "secret" }.CheckOwnerPassword(aes.U, aes.O));
+            Assert.False(new PdfAesSecurityHandler { KeySize = 256, Revision = 5 }.CheckOwnerPassword(aes.U, aes.O));
+            Assert.True(new PdfAesSecurityHandler { KeySize = 256, Revision = 5, OwnerPassword = "secret" }.CheckOwnerPassword(aes.U, aes.O));
         }
 
         [Fact]
@@ -203,18 +203,18 @@ namespace Mivoza.Pdf.Tests.Security
                 cipher = Concat(iv, aes.EncryptCbc(Plain, iv));
             }
 
-            PdfAesSecurityHandler user = new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = revision };
+            PdfAesSecurityHandler user = new PdfAesSecurityHandler { KeySize = 256, Revision = revision };
             Assert.True(user.CheckUserPassword(u, o));
             user.RecoverFileKey(true, u, ue, o, oe, perms);
             Assert.Equal(-3904, user.Permissions);
             Assert.Equal(Plain, user.Decrypt(cipher, 3, 0));
 
-            PdfAesSecurityHandler ownerReader = new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = revision, OwnerPassword = "Öwner" };
+            PdfAesSecurityHandler ownerReader = new PdfAesSecurityHandler { KeySize = 256, Revision = revision, OwnerPassword = "Öwner" };
             Assert.True(ownerReader.CheckOwnerPassword(u, o));
             ownerReader.RecoverFileKey(false, u, ue, o, oe, perms);
             Assert.Equal(Plain, ownerReader.Decrypt(cipher, 3, 0));
 
-            PdfAesSecurityHandler wrong = new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = revision, OwnerPassword = "Owner" };
+            PdfAesSecurityHandler wrong = new PdfAesSecurityHandler { KeySize = 256, Revision = revision, OwnerPassword = "Owner" };
             Assert.False(wrong.CheckOwnerPassword(u, o));
         }
 
@@ -228,7 +228,7 @@ namespace Mivoza.Pdf.Tests.Security
             Assert.Equal(Hash(6, new byte[0], u.Skip(32).Take(8).ToArray(), null), u.Take(32).ToArray());
             Assert.Equal(Hash(6, Encoding.UTF8.GetBytes("owner"), o.Skip(32).Take(8).ToArray(), u), o.Take(32).ToArray());
 
-            PdfAesSecurityHandler reader = new PdfAesSecurityHandler { KeySize = 256, ProcessDomain = 6, OwnerPassword = "owner" };
+            PdfAesSecurityHandler reader = new PdfAesSecurityHandler { KeySize = 256, Revision = 6, OwnerPassword = "owner" };
             Assert.True(reader.CheckUserPassword(u, o));
             Assert.True(reader.CheckOwnerPassword(u, o));
         }
