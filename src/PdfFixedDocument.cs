@@ -1650,7 +1650,7 @@ namespace Mivoza.Pdf
 
             if (this.documentFeatures != null)
             {
-                offsetStart = pdfFile.FileReader.DisposeMemory;
+                offsetStart = pdfFile.FileReader.XrefEntryCount;
             }
 
             // The parser is released last, so every Init* step that reads through it
@@ -1943,7 +1943,7 @@ namespace Mivoza.Pdf
                         // The page index comes from the parser, so this has to run before
                         // InitDocument clears Parser; a negative index means the page was not
                         // found.
-                        var pageNumber = pdfFile.FileReader.CloseConfig(page.GenerateXmlFile);
+                        var pageNumber = pdfFile.FileReader.GetPageIndex(page.GenerateXmlFile);
 
                         if (pageNumber >= 0)
                         {

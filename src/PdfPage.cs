@@ -509,7 +509,7 @@ namespace Mivoza.Pdf
 
         internal override void CompleteContent()
         {
-            PaneAttribute.ListPath(m_Graphics.ContentStream.InternalStream);
+            PaneAttribute.SaveGraphicsState(m_Graphics.ContentStream.InternalStream);
 
             // The CropBox takes priority over the MediaBox as the visible area used together with
             // the rotation.

@@ -574,11 +574,11 @@ namespace Mivoza.Pdf.Annotations
                 PaneAttribute.LineTo(targetAppearance.Graphics.ContentStream.InternalStream, width - borderWidth / 2, height - borderWidth / 2);
                 PaneAttribute.LineTo(targetAppearance.Graphics.ContentStream.InternalStream, borderWidth / 2, height - borderWidth / 2);
                 PaneAttribute.ClosePath(targetAppearance.Graphics.ContentStream.InternalStream);
-                PaneAttribute.DisableAction(targetAppearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace.Name);
+                PaneAttribute.SetStrokeColorSpace(targetAppearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace.Name);
                 // The colour components are written into the shared doubleBuffer before being
                 // passed on with their count.
                 int strokeBytesCount = borderColor.CopyComponents(doubleBuffer, 0);
-                PaneAttribute.ProcessDomain(targetAppearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace, doubleBuffer, 0, strokeBytesCount);
+                PaneAttribute.SetStrokeColor(targetAppearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace, doubleBuffer, 0, strokeBytesCount);
                 PaneAttribute.SetLineWidth(targetAppearance.Graphics.ContentStream.InternalStream, borderWidth);
                 PaneAttribute.ListCommand(targetAppearance.Graphics.ContentStream.InternalStream);
                 topBorderWidth = rightBorderWidth = bottomBorderWidth = leftBorderWidth = borderWidth;

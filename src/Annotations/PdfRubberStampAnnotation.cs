@@ -131,7 +131,7 @@ namespace Mivoza.Pdf.Annotations
 
                 // The frame sits one unit inside the box on each side so the 1-unit stroke is not
                 // cut off at the edges.
-                PaneAttribute.DisposeSelection(appearanceStreamContainer.InternalStream, 1.0, 1.0, BBox[2] - 2, BBox[3] - 2, 5.0, 5.0, 0.0);
+                PaneAttribute.WriteRoundRectangle(appearanceStreamContainer.InternalStream, 1.0, 1.0, BBox[2] - 2, BBox[3] - 2, 5.0, 5.0, 0.0);
 
                 TreeNodeSerializer.WriteString(appearanceStreamContainer.InternalStream, "S\n");
 

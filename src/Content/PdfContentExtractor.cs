@@ -123,7 +123,7 @@ namespace Mivoza.Pdf.Content
                 var parser = new BuilderStack();
 
                 context.PdfContentExtractorStateGraphicsContext.Resources = this.page.ContentStreamContainer;
-                context.PdfContentExtractorStateGraphicsContext.ListResource = this.encodings;
+                context.PdfContentExtractorStateGraphicsContext.Encodings = this.encodings;
                 context.PdfContentExtractorStateGraphicsContext.EditBuilder = includeImageData;
                 context.PdfContentExtractorStateGraphicsContext.KeepGraphicContainers = keepGraphicContainers;
 
@@ -153,9 +153,9 @@ namespace Mivoza.Pdf.Content
 
                 // Coordinates are converted to page space in place before the list is wrapped in
                 // the result collection.
-                TransformVisualObjects( parser.DisconnectEmulator );
+                TransformVisualObjects( parser.VisualObjects );
 
-                visualObjects = new PdfVisualObjectCollection( parser.DisconnectEmulator );
+                visualObjects = new PdfVisualObjectCollection( parser.VisualObjects );
             }
 
             return visualObjects;
@@ -321,20 +321,20 @@ namespace Mivoza.Pdf.Content
 
                 parser.HandleEndParsing();
 
-                if ( parser.ResolveImage.Length > 0 )
+                if ( parser.OutputStream.Length > 0 )
                 {
-                    parser.ResolveImage.Position = 0;
+                    parser.OutputStream.Position = 0;
 
                     PdfCosStream ocgContentsStream = new PdfCosStream();
                     // The collected operator bytes are stored through this call and declared
                     // FlateDecode.
-                    ocgContentsStream.InternalStream = ClientList.CompressFlate( parser.ResolveImage );
+                    ocgContentsStream.InternalStream = ClientList.CompressFlate( parser.OutputStream );
 
                     ocgContentsStream[PdfNames.Filter] = PdfNames.FlateDecode;
 
                     var ocgContainer = new PdfCosDictionary();
                     ocgContainer[PdfNames.Contents] = ocgContentsStream;
-                    ocgContainer[PdfNames.Resources] = parser.HideDeployment;
+                    ocgContainer[PdfNames.Resources] = parser.Resources;
                     // The page's boxes and rotation are copied so the group content gets the same
                     // size and matrix as the full page.
                     ocgContainer[PdfNames.MediaBox] = this.page.ContentStreamContainer[PdfNames.MediaBox];
@@ -385,7 +385,7 @@ namespace Mivoza.Pdf.Content
                 var parser = new ExtractorType();
 
                 context.PdfExecutionContext.Resources = this.page.ContentStreamContainer;
-                context.PdfExecutionContext.ListResource = this.encodings;
+                context.PdfExecutionContext.Encodings = this.encodings;
 
                 parser.Context = context.PdfExecutionContext;
 

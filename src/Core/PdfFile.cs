@@ -93,7 +93,7 @@ public class PdfFile
     Int64 initialPosition = stream.Position;
 
     ConnectionDesigner xrefInfo = new ConnectionDesigner(stream);
-    Boolean res = xrefInfo.ExtractProcess();
+    Boolean res = xrefInfo.LoadXref();
     if (!res)
     {
       res = xrefInfo.RebuildXrefTable(initialPosition);
@@ -159,7 +159,7 @@ public class PdfFile
     Int64 initialPosition = stream.Position;
 
     ConnectionDesigner xrefInfo = new ConnectionDesigner(stream);
-    Boolean res = xrefInfo.ExtractProcess();
+    Boolean res = xrefInfo.LoadXref();
     if (!res)
     {
       res = xrefInfo.RebuildXrefTable(initialPosition);
@@ -189,7 +189,7 @@ public class PdfFile
 
   public PdfPageContent ExtractPageContent(int pageNumber)
   {
-    PdfCosDictionary pageDictionary = xrefInfo.LoadAction(pageNumber);
+    PdfCosDictionary pageDictionary = xrefInfo.ExtractPageContentDictionary(pageNumber);
 
     PdfPageContent pageContent = new PdfPageContent(pageDictionary);
     return pageContent;
@@ -197,7 +197,7 @@ public class PdfFile
 
   public string[] ExtractPageOptionalContentGroupNames(int pageNumber)
   {
-    PdfCosDictionary pageDictionary = xrefInfo.ListCommand(pageNumber);
+    PdfCosDictionary pageDictionary = xrefInfo.ExtractPageDictionary(pageNumber);
 
     List<String> ocgNames = new List<string>();
 
@@ -240,7 +240,7 @@ public class PdfFile
   {
     PdfPageOptionalContent content = null;
 
-    PdfCosDictionary pageDictionary = xrefInfo.LoadAction(pageNumber);
+    PdfCosDictionary pageDictionary = xrefInfo.ExtractPageContentDictionary(pageNumber);
 
     PdfCosArray contentArray = pageDictionary[PdfNames.Contents] as PdfCosArray;
     if (contentArray == null)
@@ -275,17 +275,17 @@ public class PdfFile
       designer.HandleEndParsing();
 
       // A group with no drawn content yields null rather than an empty page.
-      if (designer.ResolveImage.Length > 0)
+      if (designer.OutputStream.Length > 0)
       {//add created content stream to dictionary that will be passed in PdfPageOptionalContent constructor
-        designer.ResolveImage.Position = 0;
+        designer.OutputStream.Position = 0;
 
         PdfCosStream newContent = new PdfCosStream();
-        newContent.InternalStream = ClientList.CompressFlate(designer.ResolveImage);
+        newContent.InternalStream = ClientList.CompressFlate(designer.OutputStream);
         newContent[PdfNames.Filter] = PdfNames.FlateDecode;
 
         PdfCosDictionary newPageDictionary = new PdfCosDictionary();
         newPageDictionary[PdfNames.Contents] = newContent;
-        newPageDictionary[PdfNames.Resources] = designer.HideDeployment;
+        newPageDictionary[PdfNames.Resources] = designer.Resources;
         newPageDictionary[PdfNames.MediaBox] = pageDictionary[PdfNames.MediaBox];
         newPageDictionary[PdfNames.CropBox] = pageDictionary[PdfNames.CropBox];
         newPageDictionary[PdfNames.Rotate] = pageDictionary[PdfNames.Rotate];
@@ -312,7 +312,7 @@ public class PdfFile
 
   public PdfPage ExtractPage(int pageNumber)
   {
-    PdfCosDictionary pageDictionary = xrefInfo.ListCommand(pageNumber);
+    PdfCosDictionary pageDictionary = xrefInfo.ExtractPageDictionary(pageNumber);
 
     PdfPage newPage = new PdfPage(pageDictionary as PdfCosDictionaryContainer, true, true, true);
     // Annotations must be loaded before links are rewritten. UpdateTemplate then runs on the
@@ -344,7 +344,7 @@ public class PdfFile
           DockingPaneProvider originalPage = originalDestination.DestinationArray[0] as DockingPaneProvider;
           if (originalPage != null)
           {
-            Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ObjectNumber);
+            Int32 pageNumber = xrefInfo.GetPageIndex(originalPage.ObjectNumber);
             if (pageNumber >= 0)
             {
               originalDestination.DestinationArray[0] = new PdfCosNumber(pageNumber);
@@ -366,7 +366,7 @@ public class PdfFile
               DockingPaneProvider originalPage = originalDestination.DestinationArray[0] as DockingPaneProvider;
               if (originalPage != null)
               {
-                Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ObjectNumber);
+                Int32 pageNumber = xrefInfo.GetPageIndex(originalPage.ObjectNumber);
                 if (pageNumber >= 0)
                 {
                   originalDestination.DestinationArray[0] = new PdfCosNumber(pageNumber);
@@ -385,7 +385,7 @@ public class PdfFile
 
   public PdfJavaScriptBlockCollection ExtractJavaScriptFragments()
   {
-    xrefInfo.ProcessDomain();
+    xrefInfo.LoadJavaScript();
 
     PdfJavaScriptBlockCollection javaScriptBlocks = new PdfJavaScriptBlockCollection(root);
     return javaScriptBlocks;
@@ -409,7 +409,7 @@ public class PdfFile
         DockingPaneProvider originalPage = dest.DestinationArray[0] as DockingPaneProvider;
         if (originalPage != null)
         {
-          Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ObjectNumber);
+          Int32 pageNumber = xrefInfo.GetPageIndex(originalPage.ObjectNumber);
           if (pageNumber >= 0)
           {
             dest.DestinationArray[0] = new PdfCosNumber(pageNumber);
@@ -427,7 +427,7 @@ public class PdfFile
 
   public PdfDocumentFileAttachmentCollection ExtractFileAttachments()
   {
-    xrefInfo.PublishPane();
+    xrefInfo.LoadEmbeddedFiles();
 
     PdfDocumentFileAttachmentCollection fileAttachments = new PdfDocumentFileAttachmentCollection(root);
     return fileAttachments;
@@ -470,7 +470,7 @@ public class PdfFile
         DockingPaneProvider originalPage = originalDestination.DestinationArray[0] as DockingPaneProvider;
         if (originalPage != null)
         {
-          Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ObjectNumber);
+          Int32 pageNumber = xrefInfo.GetPageIndex(originalPage.ObjectNumber);
           if (pageNumber >= 0)
           {
             originalDestination.DestinationArray[0] = new PdfCosNumber(pageNumber);
@@ -492,7 +492,7 @@ public class PdfFile
             DockingPaneProvider originalPage = originalDestination.DestinationArray[0] as DockingPaneProvider;
             if (originalPage != null)
             {
-              Int32 pageNumber = xrefInfo.CloseConfig(originalPage.ObjectNumber);
+              Int32 pageNumber = xrefInfo.GetPageIndex(originalPage.ObjectNumber);
               if (pageNumber >= 0)
               {
                 originalDestination.DestinationArray[0] = new PdfCosNumber(pageNumber);
@@ -579,7 +579,7 @@ public class PdfFile
   {
     get
     {
-      return xrefInfo.HideIcon;
+      return xrefInfo.PageCount;
     }
   }
 
@@ -587,7 +587,7 @@ public class PdfFile
   {
     ReadFile(stream, password);
     // LoadFile loads the full structure after the basic read.
-    xrefInfo.UnregisterDisk();
+    xrefInfo.LoadFullPageTree();
     xrefInfo.LoadAllObjects();
     xrefInfo.ResolveAllObjects();
   }
@@ -597,7 +597,7 @@ public class PdfFile
     Int64 initialPosition = stream.Position;
 
     xrefInfo = new ConnectionDesigner(stream);
-    Boolean res = xrefInfo.ExtractProcess();
+    Boolean res = xrefInfo.LoadXref();
     if (!res)
     {
       res = xrefInfo.RebuildXrefTable(initialPosition);
@@ -607,9 +607,9 @@ public class PdfFile
     {
       xrefInfo.LoadSecurityHandler(password);
       xrefInfo.LoadCatalog();
-      xrefInfo.SplitCommand();
+      xrefInfo.LoadInfo();
       xrefInfo.LoadOptionalContentProperties();
-      xrefInfo.EnableContext();
+      xrefInfo.LoadPageTreeRoot();
       xrefInfo.LoadPages();
     }
   }
@@ -621,7 +621,7 @@ public class PdfFile
     xrefInfo = new ConnectionDesigner(stream);
 
     Int64 trailerOffset = 0;
-    Boolean res = xrefInfo.ExtractProcess();
+    Boolean res = xrefInfo.LoadXref();
     if (!res)
     {
       res = xrefInfo.RebuildXrefTable(initialPosition);
@@ -639,14 +639,14 @@ public class PdfFile
 
       xrefInfo.LoadSecurityHandler(password);
       xrefInfo.LoadCatalog();
-      xrefInfo.SplitCommand();
+      xrefInfo.LoadInfo();
 
       // Page data is loaded only when pages will be edited. Catalog keys whose feature is off are
       // still handled through DisableAction below, while other keys always are.
       if (features.EnablePages)
       {
-        xrefInfo.EnableContext();
-        xrefInfo.UnregisterDisk();
+        xrefInfo.LoadPageTreeRoot();
+        xrefInfo.LoadFullPageTree();
       }
 
       String[] keys = xrefInfo.Catalog.Keys;
@@ -656,59 +656,59 @@ public class PdfFile
         {
           if (features.EnablePages)
           {
-            xrefInfo.DisableAction(key);
+            xrefInfo.ResolveCatalogEntry(key);
           }
         }
         else if (key == XmlFileSite.SaveToolbox(157067))
         {
           if (features.EnableDocumentOutline)
           {
-            xrefInfo.DisableAction(XmlFileSite.SaveToolbox(157067));
+            xrefInfo.ResolveCatalogEntry(XmlFileSite.SaveToolbox(157067));
           }
         }
         else if (key == XmlFileSite.SaveToolbox(157086))
         {
           if (features.EnableDocumentFormFields)
           {
-            xrefInfo.DisableAction(XmlFileSite.SaveToolbox(157086));
+            xrefInfo.ResolveCatalogEntry(XmlFileSite.SaveToolbox(157086));
           }
         }
         else if (key == XmlFileSite.SaveToolbox(157105))
         {
           if (features.EnableDocumentJavaScriptFragments)
           {
-            xrefInfo.DisableAction(XmlFileSite.SaveToolbox(157149));
+            xrefInfo.ResolveCatalogEntry(XmlFileSite.SaveToolbox(157149));
           }
           if (features.EnableDocumentFileAttachments)
           {
-            xrefInfo.DisableAction(XmlFileSite.SaveToolbox(157174));
+            xrefInfo.ResolveCatalogEntry(XmlFileSite.SaveToolbox(157174));
           }
           if (features.EnableDocumentNamedDestinations)
           {
-            xrefInfo.DisableAction(XmlFileSite.SaveToolbox(157203));
+            xrefInfo.ResolveCatalogEntry(XmlFileSite.SaveToolbox(157203));
           }
 
           if (features.ListResource)
           {
-            xrefInfo.DisableAction(XmlFileSite.SaveToolbox(157216));
+            xrefInfo.ResolveCatalogEntry(XmlFileSite.SaveToolbox(157216));
           }
         }
         else if (key == XmlFileSite.SaveToolbox(157118))
         {
           if (features.EditBuilder)
           {
-            xrefInfo.DisableAction(XmlFileSite.SaveToolbox(157118));
+            xrefInfo.ResolveCatalogEntry(XmlFileSite.SaveToolbox(157118));
           }
         }
         else
         {
-          xrefInfo.DisableAction(key);
+          xrefInfo.ResolveCatalogEntry(key);
         }
       }
 
       if (features.EnablePages)
       {
-        for (Int32 i = 0; i < xrefInfo.HideIcon; i++)
+        for (Int32 i = 0; i < xrefInfo.PageCount; i++)
         {
           xrefInfo.ResolvePageEntries(i, features.EnablePageAnnotations, features.EnablePageGraphics);
         }
@@ -963,7 +963,7 @@ public class PdfFile
 
     Int64 xrefOffset = 0;
     // Incremental mode writes only the changed subsections. Otherwise the full table is written.
-    if (menu.EditBuilder)
+    if (menu.IsIncremental)
     {
       xrefOffset = WriteIncrementalXrefTable(menu, previousTrailer < 0);
     }

@@ -820,8 +820,8 @@ namespace Mivoza.Pdf.Forms
 
                 PaneAttribute.SetFillColorSpace(annotationAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace.Name);
                 PaneAttribute.SetFillColor(annotationAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace, doubleBuffer, 0, componentCount);
-                PaneAttribute.DisableAction(annotationAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace.Name);
-                PaneAttribute.ProcessDomain(annotationAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace, doubleBuffer, 0, componentCount);
+                PaneAttribute.SetStrokeColorSpace(annotationAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace.Name);
+                PaneAttribute.SetStrokeColor(annotationAppearance.Graphics.ContentStream.InternalStream, color.ColorSpace, doubleBuffer, 0, componentCount);
 
                 // Unknown matches no case, so it draws no mark at all.
                 switch (this.CheckStyle)
@@ -846,7 +846,7 @@ namespace Mivoza.Pdf.Forms
                         {
                             // Circle, Diamond and Square are filled shapes that fit the inset
                             // rectangle; they are not drawn as glyphs.
-                            PaneAttribute.UncheckProcess(annotationAppearance.Graphics.ContentStream.InternalStream, rect.LLX, rect.LLY, rect.Width, rect.Height, 0);
+                            PaneAttribute.WriteEllipse(annotationAppearance.Graphics.ContentStream.InternalStream, rect.LLX, rect.LLY, rect.Width, rect.Height, 0);
                             PaneAttribute.DeployFunction(annotationAppearance.Graphics.ContentStream.InternalStream);
                             break;
                         }
@@ -856,8 +856,8 @@ namespace Mivoza.Pdf.Forms
                             // corner of the inset rectangle.
                             PaneAttribute.SetLineWidth(annotationAppearance.Graphics.ContentStream.InternalStream, 1);
 
-                            PaneAttribute.DisposeMemory(annotationAppearance.Graphics.ContentStream.InternalStream, rect.LLX, rect.LLY, rect.URX, rect.URY);
-                            PaneAttribute.DisposeMemory(annotationAppearance.Graphics.ContentStream.InternalStream, rect.LLX, rect.URY, rect.URX, rect.LLY);
+                            PaneAttribute.WriteLine(annotationAppearance.Graphics.ContentStream.InternalStream, rect.LLX, rect.LLY, rect.URX, rect.URY);
+                            PaneAttribute.WriteLine(annotationAppearance.Graphics.ContentStream.InternalStream, rect.LLX, rect.URY, rect.URX, rect.LLY);
 
                             PaneAttribute.ListCommand(annotationAppearance.Graphics.ContentStream.InternalStream);
                             break;

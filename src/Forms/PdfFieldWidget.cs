@@ -914,10 +914,10 @@ namespace Mivoza.Pdf.Forms
                 PaneAttribute.LineTo(appearance.Graphics.ContentStream.InternalStream, borderWidth / 2, appearanceHeight - (borderWidth / 2));
                 PaneAttribute.ClosePath(appearance.Graphics.ContentStream.InternalStream);
 
-                PaneAttribute.DisableAction(appearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace.Name);
+                PaneAttribute.SetStrokeColorSpace(appearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace.Name);
 
                 int componentCount = borderColor.CopyComponents(doubleBuffer, 0);
-                PaneAttribute.ProcessDomain(appearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace, doubleBuffer, 0, componentCount);
+                PaneAttribute.SetStrokeColor(appearance.Graphics.ContentStream.InternalStream, borderColor.ColorSpace, doubleBuffer, 0, componentCount);
 
                 PaneAttribute.SetLineWidth(appearance.Graphics.ContentStream.InternalStream, borderWidth);
                 PaneAttribute.ListCommand(appearance.Graphics.ContentStream.InternalStream);

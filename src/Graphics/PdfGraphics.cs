@@ -123,7 +123,7 @@ namespace Mivoza.Pdf.Graphics
 			{
                 // The pen is applied before the geometry, so the stroke uses it.
                 CurrentState.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
-                PaneAttribute.DisposeMemory((Stream)contentStream.InternalStream, x1, y1, x2, y2);
+                PaneAttribute.WriteLine((Stream)contentStream.InternalStream, x1, y1, x2, y2);
                 PaneAttribute.ListCommand((Stream)contentStream.InternalStream);
 			}
 		}
@@ -325,7 +325,7 @@ namespace Mivoza.Pdf.Graphics
 				// means fill.
 				if (pen != null && brush != null)
 				{
-                    PaneAttribute.TestConnection((Stream)contentStream.InternalStream);
+                    PaneAttribute.FillStroke((Stream)contentStream.InternalStream);
 				}
 				else if (pen != null)
 				{
@@ -547,11 +547,11 @@ namespace Mivoza.Pdf.Graphics
 			{
                 CurrentState.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
                 CurrentState.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
-                PaneAttribute.DisposeSelection((Stream)contentStream.InternalStream, x, y, width, height, ellipseWidth, ellipseHeight, rotation);
+                PaneAttribute.WriteRoundRectangle((Stream)contentStream.InternalStream, x, y, width, height, ellipseWidth, ellipseHeight, rotation);
 
 				if (pen != null && brush != null)
 				{
-                    PaneAttribute.TestConnection((Stream)contentStream.InternalStream);
+                    PaneAttribute.FillStroke((Stream)contentStream.InternalStream);
 				}
 				else if (pen != null)
 				{
@@ -686,7 +686,7 @@ namespace Mivoza.Pdf.Graphics
 					// present. A pen only ignores it.
 					if (fillMode == PdfFillMode.NonZeroWinding)
 					{
-                        PaneAttribute.TestConnection((Stream)contentStream.InternalStream);
+                        PaneAttribute.FillStroke((Stream)contentStream.InternalStream);
 					}
 					else
 					{
@@ -706,7 +706,7 @@ namespace Mivoza.Pdf.Graphics
 					}
 					else
 					{
-                        PaneAttribute.LoadAction((Stream)contentStream.InternalStream);
+                        PaneAttribute.FillEvenOdd((Stream)contentStream.InternalStream);
 					}
 				}
 			}
@@ -885,11 +885,11 @@ namespace Mivoza.Pdf.Graphics
 			{
                 CurrentState.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
                 CurrentState.HideIcon((Stream)contentStream.InternalStream, brush, graphicsContainer);
-                PaneAttribute.UncheckProcess((Stream)contentStream.InternalStream, x, y, width, height, rotation);
+                PaneAttribute.WriteEllipse((Stream)contentStream.InternalStream, x, y, width, height, rotation);
 
 				if (pen != null && brush != null)
 				{
-                    PaneAttribute.TestConnection((Stream)contentStream.InternalStream);
+                    PaneAttribute.FillStroke((Stream)contentStream.InternalStream);
 				}
 				else if (pen != null)
 				{
@@ -1116,7 +1116,7 @@ namespace Mivoza.Pdf.Graphics
 
 				if (pen != null && brush != null)
 				{
-                    PaneAttribute.TestConnection((Stream)contentStream.InternalStream);
+                    PaneAttribute.FillStroke((Stream)contentStream.InternalStream);
 				}
 				else if (pen != null)
 				{
@@ -1330,7 +1330,7 @@ namespace Mivoza.Pdf.Graphics
 
 				if (pen != null && brush != null)
 				{
-                    PaneAttribute.TestConnection((Stream)contentStream.InternalStream);
+                    PaneAttribute.FillStroke((Stream)contentStream.InternalStream);
 				}
 				else if (pen != null)
 				{
@@ -1544,7 +1544,7 @@ namespace Mivoza.Pdf.Graphics
 
 				if (pen != null && brush != null)
 				{
-                    PaneAttribute.TestConnection((Stream)contentStream.InternalStream);
+                    PaneAttribute.FillStroke((Stream)contentStream.InternalStream);
 				}
 				else if (pen != null)
 				{
@@ -1622,7 +1622,7 @@ namespace Mivoza.Pdf.Graphics
 			if (pen != null)
 			{
                 CurrentState.HideIcon((Stream)contentStream.InternalStream, pen, graphicsContainer);
-                PaneAttribute.ReplaceLine((Stream)contentStream.InternalStream, x1, y1, x2, y2, x3, y3, x4, y4);
+                PaneAttribute.WriteBezier((Stream)contentStream.InternalStream, x1, y1, x2, y2, x3, y3, x4, y4);
                 PaneAttribute.ListCommand((Stream)contentStream.InternalStream);
 			}
 		}
@@ -2392,7 +2392,7 @@ namespace Mivoza.Pdf.Graphics
                     // Offsets are relative to the previous line, so the previous line's horizontal
                     // offset is subtracted. Without this subtraction, alignment offsets would
                     // accumulate line after line.
-                    PaneAttribute.Reduce((Stream)contentStream.InternalStream, chofx - offx, offy);
+                    PaneAttribute.MoveTextPosition((Stream)contentStream.InternalStream, chofx - offx, offy);
 					
 					byte[] strbuff = null;
 					
@@ -2407,7 +2407,7 @@ namespace Mivoza.Pdf.Graphics
 						strbuff = stringAppearanceOptions.Font.EncodeStringOperand(s2);
 					}
 
-                    PaneAttribute.DetachFunction((Stream)contentStream.InternalStream, strbuff);
+                    PaneAttribute.ShowTextArray((Stream)contentStream.InternalStream, strbuff);
 
 					// Each line stores three values: x start, y position and width. The decoration
 					// loop below steps by 3 and depends on this order.
@@ -2645,7 +2645,7 @@ namespace Mivoza.Pdf.Graphics
 
             graphicsStates.Push(item);
 
-            PaneAttribute.ListPath((Stream)contentStream.InternalStream);
+            PaneAttribute.SaveGraphicsState((Stream)contentStream.InternalStream);
 
             PdfMatrix pdfMatrix = new PdfMatrix(1.0, 0.0, 0.0, 1.0, x, y);
             pdfMatrix.Rotate(rotation);
@@ -2814,7 +2814,7 @@ namespace Mivoza.Pdf.Graphics
                 {
                     // Spacing before moves down inside the text object. This matches the additions
                     // to num2 in the other passes.
-                    PaneAttribute.Reduce((Stream)contentStream.InternalStream, 0, -lines[i].Original.SpacingBefore);
+                    PaneAttribute.MoveTextPosition((Stream)contentStream.InternalStream, 0, -lines[i].Original.SpacingBefore);
                 }
 
                 // Each line's blocks start at that line's own horizontal offset.
@@ -2824,7 +2824,7 @@ namespace Mivoza.Pdf.Graphics
                 // A zero start offset is skipped, so no empty move is written.
                 if (num != 0)
                 {
-                    PaneAttribute.Reduce((Stream)contentStream.InternalStream, num, 0);
+                    PaneAttribute.MoveTextPosition((Stream)contentStream.InternalStream, num, 0);
                 }
 
                 for (num2 = 0; num2 < blocks.Count; num2++)
@@ -2835,7 +2835,7 @@ namespace Mivoza.Pdf.Graphics
                     {
                         // A block without text, such as an image, is drawn by
                         // DrawBlockBackgrounds; the text position only moves past it.
-                        PaneAttribute.Reduce((Stream)contentStream.InternalStream, blocks[num2].NominalWidth, 0);
+                        PaneAttribute.MoveTextPosition((Stream)contentStream.InternalStream, blocks[num2].NominalWidth, 0);
                         num += blocks[num2].NominalWidth;
                         continue;
                     }
@@ -2914,26 +2914,26 @@ namespace Mivoza.Pdf.Graphics
                             {
                                 // The leftover fraction goes first, so the repeated characters end
                                 // exactly at the start of the block.
-                                PaneAttribute.Reduce((Stream)contentStream.InternalStream, dist - ((double)num4 * width), 0);
+                                PaneAttribute.MoveTextPosition((Stream)contentStream.InternalStream, dist - ((double)num4 * width), 0);
                                 string value = "".PadLeft(num4, toolboxSite.FillCharacter);
                                 byte[] buffersep = toolboxSite.Font.EncodeStringOperand(value);
-                                PaneAttribute.DetachFunction((Stream)contentStream.InternalStream, buffersep);
+                                PaneAttribute.ShowTextArray((Stream)contentStream.InternalStream, buffersep);
                                 // After the fill string is written, only its own width is left for
                                 // the following move.
                                 dist = (double)num4 * width;
                             }
                         }
 
-                        PaneAttribute.Reduce((Stream)contentStream.InternalStream, dist, 0);
+                        PaneAttribute.MoveTextPosition((Stream)contentStream.InternalStream, dist, 0);
                         // This sets num so that adding blockWidth below brings it exactly to
                         // maxWidth.
                         num = maxWidth - blockWidth;
                     }
 
-                    PaneAttribute.DetachFunction((Stream)contentStream.InternalStream, buffer);
+                    PaneAttribute.ShowTextArray((Stream)contentStream.InternalStream, buffer);
                     // Text position moves are relative, so the move past each block is written out
                     // explicitly.
-                    PaneAttribute.Reduce((Stream)contentStream.InternalStream, blockWidth, 0);
+                    PaneAttribute.MoveTextPosition((Stream)contentStream.InternalStream, blockWidth, 0);
 
                     num += blockWidth;
                 }
@@ -2943,13 +2943,13 @@ namespace Mivoza.Pdf.Graphics
                 double step;
                 if (TryGetRowStep(lines, i, lineCount, out step))
                 {
-                    PaneAttribute.Reduce((Stream)contentStream.InternalStream, -num, -step);
+                    PaneAttribute.MoveTextPosition((Stream)contentStream.InternalStream, -num, -step);
                 }
 
                 // Spacing after applies only on lines with this flag, matching the other passes.
                 if (lines[i].IsLast)
                 {
-                    PaneAttribute.Reduce((Stream)contentStream.InternalStream, 0, -lines[i].Original.SpacingAfter);
+                    PaneAttribute.MoveTextPosition((Stream)contentStream.InternalStream, 0, -lines[i].Original.SpacingAfter);
                 }
             }
 
@@ -3194,7 +3194,7 @@ namespace Mivoza.Pdf.Graphics
 			PdfGraphicsState graphicsState = new PdfGraphicsState(CurrentState);
 			graphicsStates.Push(graphicsState);
 
-            PaneAttribute.ListPath((Stream)contentStream.InternalStream);
+            PaneAttribute.SaveGraphicsState((Stream)contentStream.InternalStream);
 		}
 
 		/// <summary>
@@ -3242,7 +3242,7 @@ namespace Mivoza.Pdf.Graphics
 			// stream.
 			string text = graphicsContainer.AddGraphicsStateResource(extendedGraphicState);
 
-            PaneAttribute.EnableContext((Stream)contentStream.InternalStream, text);
+            PaneAttribute.SetGraphicsState((Stream)contentStream.InternalStream, text);
 		}
 		
 		/// <summary>
@@ -3553,7 +3553,7 @@ namespace Mivoza.Pdf.Graphics
 		public void BeginMarkedContent(string tag)
 		{
             // Opens marked content. Every call must be matched by EndMarkedContent.
-            PaneAttribute.HideDeployment((Stream)contentStream.InternalStream, tag);
+            PaneAttribute.BeginMarkedContent((Stream)contentStream.InternalStream, tag);
 		}
 
 		/// <summary>
@@ -3567,7 +3567,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </param>
 		public void BeginMarkedContent(string tag, PdfCosDictionary inlineDictionary)
 		{
-            PaneAttribute.HideDeployment((Stream)contentStream.InternalStream, tag, inlineDictionary);
+            PaneAttribute.BeginMarkedContent((Stream)contentStream.InternalStream, tag, inlineDictionary);
 		}
 
 		/// <summary>
@@ -3576,7 +3576,7 @@ namespace Mivoza.Pdf.Graphics
 		public void EndMarkedContent()
 		{
             // Closes the most recently opened marked content.
-            PaneAttribute.AddPackage((Stream)contentStream.InternalStream);
+            PaneAttribute.EndMarkedContent((Stream)contentStream.InternalStream);
 		}
 	}
 }

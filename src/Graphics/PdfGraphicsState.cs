@@ -390,20 +390,20 @@ namespace Mivoza.Pdf.Graphics
                 if (pen.Color.HasSameComponents(this._strokeColor) == false)
                 {
                     if (pen.Color.ColorSpace.Equals(_strokeColorSpace) == false)
-                        Mivoza.Pdf.Pcl.PaneAttribute.DisableAction(stream, colorSpaceID);
+                        Mivoza.Pdf.Pcl.PaneAttribute.SetStrokeColorSpace(stream, colorSpaceID);
 
                     // The pen colour's components array is stored directly without being copied.
                     this._strokeColor = pen.Color.SplitCommand;
                     _strokeColorSpace = pen.Color.ColorSpace;
 
                     if (patternID == null)
-                        Mivoza.Pdf.Pcl.PaneAttribute.ProcessDomain(stream, _strokeColorSpace, _strokeColor, 0, _strokeColor.Length);
+                        Mivoza.Pdf.Pcl.PaneAttribute.SetStrokeColor(stream, _strokeColorSpace, _strokeColor, 0, _strokeColor.Length);
                     else
                     {
                         if (paintColor == null)
-                            Mivoza.Pdf.Pcl.PaneAttribute.PublishPane(stream, _strokeColorSpace, patternID, null, 0, 0);
+                            Mivoza.Pdf.Pcl.PaneAttribute.SetStrokePatternColor(stream, _strokeColorSpace, patternID, null, 0, 0);
                         else
-                            Mivoza.Pdf.Pcl.PaneAttribute.PublishPane(stream, _strokeColorSpace, patternID, paintColor, 0, paintColor.Length);
+                            Mivoza.Pdf.Pcl.PaneAttribute.SetStrokePatternColor(stream, _strokeColorSpace, patternID, paintColor, 0, paintColor.Length);
                     }
                 }
             }
@@ -433,7 +433,7 @@ namespace Mivoza.Pdf.Graphics
             {
                 _dashPhase = pen.DashOffset;
                 _dashPattern = pen.DashPattern != null ? (double[])pen.DashPattern.Clone() : null;
-                Mivoza.Pdf.Pcl.PaneAttribute.SplitCommand(stream, _dashPattern, _dashPhase);
+                Mivoza.Pdf.Pcl.PaneAttribute.SetDashPattern(stream, _dashPattern, _dashPhase);
             }
         }
 
@@ -1110,7 +1110,7 @@ namespace Mivoza.Pdf.Graphics
                 page.OptionalContentGroups.Editable = false;
             }
 
-            Pcl.PaneAttribute.FreeOptions(this.ContentStream.InternalStream, ocg.UniqueName);
+            Pcl.PaneAttribute.BeginOptionalContent(this.ContentStream.InternalStream, ocg.UniqueName);
         }
 
         /// <summary>
@@ -1119,7 +1119,7 @@ namespace Mivoza.Pdf.Graphics
         /// </summary>
         public void EndOptionalContentGroup()
         {
-            Pcl.PaneAttribute.AddPackage(this.ContentStream.InternalStream);
+            Pcl.PaneAttribute.EndMarkedContent(this.ContentStream.InternalStream);
         }
     }
 }

@@ -865,7 +865,7 @@ namespace Mivoza.Pdf.Graphics
             #region Valuables
 
             ControlStream jpeg = new ControlStream(this.CosStream.InternalStream);
-            jpeg.ExtractView();
+            jpeg.ReadHeader();
             int defaultMinValue = 0;
             int defaultMaxValue = 1;
             // In this case the decode ranges are inverted to 1 0 for all four components, so each
@@ -885,7 +885,7 @@ namespace Mivoza.Pdf.Graphics
             // Width and height go through the subclass setters, which throw if the parsed size is
             // zero or negative.
             this.ImageFormat = (ImageFormatNumber)jpeg.Orientation;
-            this.Width = jpeg.ReplaceLine;
+            this.Width = jpeg.Width;
             this.Height = jpeg.Height;
             this.CosStream[PdfNames.BitsPerComponent] = new PdfCosNumber(8);
             // Only 1, 3 and 4 components get a colour space; any other count leaves ColorSpace

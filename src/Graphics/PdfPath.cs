@@ -202,7 +202,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void AddRoundRectangle(double left, double top, double width, double height, double ellipseWidth, double ellipseHeight)
 		{
-			PaneAttribute.DeployDomain(pathStream, left, top, width, height, ellipseWidth, ellipseHeight, 0);
+			PaneAttribute.WriteRoundRectangleFromCorners(pathStream, left, top, width, height, ellipseWidth, ellipseHeight, 0);
 			UpdateBounds(left, top);
 			UpdateBounds(left + width, top + height);
 		}
@@ -330,7 +330,7 @@ namespace Mivoza.Pdf.Graphics
 		/// </summary>
 		public void AddEllipse(double left, double top, double width, double height)
 		{
-			PaneAttribute.UncheckProcess(pathStream, left, top, width, height, 0);
+			PaneAttribute.WriteEllipse(pathStream, left, top, width, height, 0);
 			UpdateBounds(left, top);
 			UpdateBounds(left + width, top + height);			
 		}

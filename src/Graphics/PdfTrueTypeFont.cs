@@ -85,7 +85,7 @@ namespace Mivoza.Pdf.Graphics
         {
             Size = size;
             fontFile = new Pcl.NodeStack(stream);
-            (fontFile as Pcl.NodeStack).AddPackage = fontIndex;
+            (fontFile as Pcl.NodeStack).FaceIndex = fontIndex;
             InitializeFromFontFile(embed, composite);
         }
         internal ProcessStream FontFile

@@ -228,7 +228,7 @@ namespace Mivoza.Pdf.Imaging
                 else if (filterName == XmlFileSite.SaveToolbox(140306) || filterName == XmlFileSite.SaveToolbox(140337))
                 {
                     DirectoryQueue directoryDecoder = new DirectoryQueue(decodeParams[i] as PdfCosDictionary);
-                    outputStream = directoryDecoder.DisconnectPane(outputStream);
+                    outputStream = directoryDecoder.Decode(outputStream);
                 }
                 else if (filterName == XmlFileSite.SaveToolbox(140346) || filterName == XmlFileSite.SaveToolbox(140371))
                 {

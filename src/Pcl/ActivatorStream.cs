@@ -60,14 +60,14 @@ namespace Mivoza.Pdf.Pcl
          {
             if (id != null)
             {
-               writer.CloneDialog();
+               writer.FinishLoad();
             }
          }
 
          return writer;
       }
 
-      internal void CloneDialog()
+      internal void FinishLoad()
       {
       }
 
@@ -83,7 +83,7 @@ namespace Mivoza.Pdf.Pcl
          sourceViewer.RebuildXrefTable(streamPosition);
          sourceViewer.LoadAllObjects();
          sourceViewer.ResolveAllObjects();
-         sourceViewer.ResolveImage();
+         sourceViewer.SetCatalogFromTrailer();
 
          PdfCosDictionary fdf = sourceViewer.Catalog[PdfNames.FDF] as PdfCosDictionary;
          if (fdf != null)

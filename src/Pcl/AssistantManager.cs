@@ -60,7 +60,7 @@ namespace Mivoza.Pdf.Pcl
         }
         private Dictionary<PdfCosDictionary, PdfFontMetrics> fontMetrics;
 
-        internal PdfEncodingCollection ListResource
+        internal PdfEncodingCollection Encodings
         {
             get
             {

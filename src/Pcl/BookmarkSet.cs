@@ -346,7 +346,7 @@ namespace Mivoza.Pdf.Pcl
 
 		// Get an COS operant from stream 
 		// used inside stream dictionaries
-		internal PdfCosObject ListResource(byte[] optionsSet)
+		internal PdfCosObject ParseIndirectObject(byte[] optionsSet)
 		{
 			PdfCosObject ret = null;
 			long mgrnmb = 0;
@@ -474,7 +474,7 @@ namespace Mivoza.Pdf.Pcl
 				int streamdatalen = (ret as PdfCosDictionary).GetIntegerOrDefault(PdfNames.Length, -1);  // look for length
 				if (streamdatalen >= 0) 
 				{
-					strmbuffer = EditBuilder(streamdatalen, (int)mgrnmb, timercnt, timerCount.StreamHandler(ret as PdfCosDictionary), optionsSet); // get the stream data
+					strmbuffer = ReadStreamData(streamdatalen, (int)mgrnmb, timercnt, timerCount.StreamHandler(ret as PdfCosDictionary), optionsSet); // get the stream data
 				}
 			}
 			else
@@ -510,7 +510,7 @@ namespace Mivoza.Pdf.Pcl
 		}
 
 
-		internal PdfBlockStream EditBuilder(int len, int mgrnmb, int timercnt, PdfSecurityHandler coding, byte[] buffer)
+		internal PdfBlockStream ReadStreamData(int len, int mgrnmb, int timercnt, PdfSecurityHandler coding, byte[] buffer)
 		{
 			PdfBlockStream strmbuffer = new PdfBlockStream();
 

@@ -149,7 +149,7 @@ namespace Mivoza.Pdf.Pcl
 		
 		/// <returns> underlying array of bytes.
 		/// </returns>
-		internal byte[] ListResource()
+		internal byte[] GetArray()
 		{
 			return array;
 		}

@@ -63,7 +63,7 @@ namespace Mivoza.Pdf.Pcl
                         break;
 
                     case "bCheckIndent":
-                        glyphMap.DisableAction = keyValue[1];
+                        glyphMap.CheckIndent = keyValue[1];
                         break;
 
                     case "chFrtAngle":
@@ -73,19 +73,19 @@ namespace Mivoza.Pdf.Pcl
                         break;
 
                     case "strPath":
-                        glyphMap.DeployFunction = keyValue[1];
+                        glyphMap.Path = keyValue[1];
                         break;
 
                     case "strPath2":
-                        glyphMap.PublishPane = keyValue[1];
+                        glyphMap.SecondPath = keyValue[1];
                         break;
 
                     case "iMarginY":
-                        glyphMap.LoadAction = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
+                        glyphMap.MarginY = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
                         break;
 
                     case "iMarginY2":
-                        glyphMap.TestConnection = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
+                        glyphMap.SecondMarginY = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
                         break;
 
                     case "iSchSize":
@@ -109,7 +109,7 @@ namespace Mivoza.Pdf.Pcl
                         break;
 
                     case "iCuOculY":
-                        glyphMap.ListCommand = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
+                        glyphMap.OffsetY = double.Parse(keyValue[1], CultureInfo.InvariantCulture);
                         break;
 
                     case "iDropCollect":
@@ -118,7 +118,7 @@ namespace Mivoza.Pdf.Pcl
 
                     case "strPolicy":
                         // True only when the value matches exactly; any other value gives false.
-                        glyphMap.ProcessDomain = keyValue[1] == "tnyH";
+                        glyphMap.Policy = keyValue[1] == "tnyH";
                         break;
 
                     case "dataStart":
@@ -221,8 +221,8 @@ namespace Mivoza.Pdf.Pcl
             // These summary values are set before the "dataEnd" check, but the exception below
             // still discards the whole map.
             glyphMap.SpacePosition = minpos;
-            glyphMap.HideIcon = minIndex;
-            glyphMap.DisposeMemory = maxIndex;
+            glyphMap.FirstIndex = minIndex;
+            glyphMap.LastIndex = maxIndex;
             glyphMap.MaxPosition = maxpos;
 
             if (!readCmapDataDone)

@@ -12,7 +12,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Adds count bytes of data from offset to the checksum.
         /// </summary>
-        internal void ListResource(byte[] data, int offset, int count)
+        internal void Update(byte[] data, int offset, int count)
         {
             if (table == null)
             {

@@ -24,7 +24,7 @@ namespace Mivoza.Pdf.Pcl {
 			this.openForms = new List<object>();
 		}
 
-		internal List<PdfVisualObject> DisconnectEmulator {
+		internal List<PdfVisualObject> VisualObjects {
 			get { return this.addressInitialized; }
 		}
 
@@ -143,7 +143,7 @@ namespace Mivoza.Pdf.Pcl {
 			}
 
 			if (op == PdfContentStreamOperatorType.Stroke) {
-				this.ExtractView(graphicsState);
+				this.AddStrokedPath(graphicsState);
 				return;
 			}
 
@@ -152,34 +152,34 @@ namespace Mivoza.Pdf.Pcl {
 				// outline includes the closing edge.
 				var item = new PdfPathItem(PdfPathItemType.CloseSubpath);
 				this.reasonCache.Add(item);
-				this.ExtractView(graphicsState);
+				this.AddStrokedPath(graphicsState);
 				return;
 			}
 
 			if (op == PdfContentStreamOperatorType.FillNonZero || op == PdfContentStreamOperatorType.FillNonZero2 || op == PdfContentStreamOperatorType.FillOddEven) {
-				this.SelectControl(graphicsState, op);
+				this.AddFilledPath(graphicsState, op);
 				return;
 			}
 
 			if (op == PdfContentStreamOperatorType.FillNonZeroStroke || op == PdfContentStreamOperatorType.FillEvenOddStroke) {
-				this.EditActivity(graphicsState, op);
+				this.AddFilledStrokedPath(graphicsState, op);
 				return;
 			}
 
 			if (op == PdfContentStreamOperatorType.CloseFillNonZeroStroke || op == PdfContentStreamOperatorType.CloseFillEvenOddStroke) {
 				var item = new PdfPathItem(PdfPathItemType.CloseSubpath);
 				this.reasonCache.Add(item);
-				this.EditActivity(graphicsState, op);
+				this.AddFilledStrokedPath(graphicsState, op);
 				return;
 			}
 
 			if (op == PdfContentStreamOperatorType.EndPath) {
-				this.FindBuilder(graphicsState);
+				this.AddUnpaintedPath(graphicsState);
 				return;
 			}
 
 			if (op == PdfContentStreamOperatorType.SetClipNonZero || op == PdfContentStreamOperatorType.SetClipEvenOdd) {
-				this.ReduceDevice(graphicsState, op);
+				this.AddClippingPath(graphicsState, op);
 				return;
 			}
 
@@ -324,8 +324,8 @@ namespace Mivoza.Pdf.Pcl {
 
 							var visual = new List<PdfVisualObject>();
 
-							for (var n = 0; n < formBuilder.DisconnectEmulator.Count; n++) {
-								visual.Add(formBuilder.DisconnectEmulator[n]);
+							for (var n = 0; n < formBuilder.VisualObjects.Count; n++) {
+								visual.Add(formBuilder.VisualObjects[n]);
 							}
 
 							var formX = new PdfFormXObjectVisualObject();
@@ -354,8 +354,8 @@ namespace Mivoza.Pdf.Pcl {
 						else {
 							// Otherwise the form's objects are added straight into this list, and
 							// the form leaves no group object behind.
-							for (var n = 0; n < formBuilder.DisconnectEmulator.Count; n++) {
-								this.addressInitialized.Add(formBuilder.DisconnectEmulator[n]);
+							for (var n = 0; n < formBuilder.VisualObjects.Count; n++) {
+								this.addressInitialized.Add(formBuilder.VisualObjects[n]);
 							}
 							return;
 						}
@@ -699,7 +699,7 @@ namespace Mivoza.Pdf.Pcl {
 		/// Returns copies of the pending segments mapped through the current CTM. The pending list
 		/// itself keeps the coordinates as they were given in the stream.
 		/// </summary>
-		private List<PdfPathItem> ClearDatabase(PdfGraphicsState optionsSet) {
+		private List<PdfPathItem> GetTransformedPathItems(PdfGraphicsState optionsSet) {
 			var definition = new List<PdfPathItem>();
 
 			for (var m = 0; m < this.reasonCache.Count; m++) {
@@ -716,8 +716,8 @@ namespace Mivoza.Pdf.Pcl {
 			return definition;
 		}
 
-		private void ExtractView(PdfGraphicsState optionsSet) {
-			var definition = this.ClearDatabase(optionsSet);
+		private void AddStrokedPath(PdfGraphicsState optionsSet) {
+			var definition = this.GetTransformedPathItems(optionsSet);
 
 			var item = new PdfPathVisualObject();
 
@@ -739,8 +739,8 @@ namespace Mivoza.Pdf.Pcl {
 			this.reasonCache = new List<PdfPathItem>();
 		}
 
-		private void SelectControl(PdfGraphicsState optionsSet, PdfContentStreamOperatorType managerInstance) {
-			var definition = this.ClearDatabase(optionsSet);
+		private void AddFilledPath(PdfGraphicsState optionsSet, PdfContentStreamOperatorType managerInstance) {
+			var definition = this.GetTransformedPathItems(optionsSet);
 
 			var item = new PdfPathVisualObject();
 
@@ -769,8 +769,8 @@ namespace Mivoza.Pdf.Pcl {
 			this.reasonCache = new List<PdfPathItem>();
 		}
 
-		private void EditActivity(PdfGraphicsState optionsSet, PdfContentStreamOperatorType managerInstance) {
-			var definition = this.ClearDatabase(optionsSet);
+		private void AddFilledStrokedPath(PdfGraphicsState optionsSet, PdfContentStreamOperatorType managerInstance) {
+			var definition = this.GetTransformedPathItems(optionsSet);
 
 			var item = new PdfPathVisualObject();
 
@@ -802,8 +802,8 @@ namespace Mivoza.Pdf.Pcl {
 			this.reasonCache = new List<PdfPathItem>();
 		}
 
-		private void ReduceDevice(PdfGraphicsState optionsSet, PdfContentStreamOperatorType managerInstance) {
-			var definition = this.ClearDatabase(optionsSet);
+		private void AddClippingPath(PdfGraphicsState optionsSet, PdfContentStreamOperatorType managerInstance) {
+			var definition = this.GetTransformedPathItems(optionsSet);
 
 			var item = new PdfPathVisualObject();
 
@@ -832,7 +832,7 @@ namespace Mivoza.Pdf.Pcl {
 		/// Handles the operator that ends a path without painting it. With an empty pending path
 		/// nothing is emitted.
 		/// </summary>
-		private void FindBuilder(PdfGraphicsState optionsSet) {
+		private void AddUnpaintedPath(PdfGraphicsState optionsSet) {
 			if (this.reasonCache.Count == 0) {
 				return;
 			}
@@ -851,7 +851,7 @@ namespace Mivoza.Pdf.Pcl {
 				}
 			}
 
-			var definition = this.ClearDatabase(optionsSet);
+			var definition = this.GetTransformedPathItems(optionsSet);
 
 			clippingPath = new PdfPathVisualObject();
 

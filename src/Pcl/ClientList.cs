@@ -41,7 +41,7 @@ namespace Mivoza.Pdf.Pcl
                     else if (name == XmlFileSite.SaveToolbox(140306) || name == XmlFileSite.SaveToolbox(140337))
                     {
                         DirectoryQueue dictionary = new DirectoryQueue(timerCount[i] as PdfCosDictionary);
-                        filteredStream = dictionary.DisconnectPane(filteredStream);
+                        filteredStream = dictionary.Decode(filteredStream);
                     }
                     else if (name == XmlFileSite.SaveToolbox(140346) || name == XmlFileSite.SaveToolbox(140371))
                     {
@@ -327,7 +327,7 @@ namespace Mivoza.Pdf.Pcl
                 case 14:
                 case 15:
                     if (rowSizeValid)
-                        photoInfo = ListResource(optionsSet, kUTFEffect, kUTFLanguage);
+                        photoInfo = DecodePngPredictor(optionsSet, kUTFEffect, kUTFLanguage);
                     break;
             }
             if (photoInfo != null)
@@ -401,7 +401,7 @@ namespace Mivoza.Pdf.Pcl
             }
             return outStream;
         }
-        private static PdfBlockStream ListResource(Stream optionsSet, int size, int numComponents)
+        private static PdfBlockStream DecodePngPredictor(Stream optionsSet, int size, int numComponents)
         {
             int n;
             PdfBlockStream outStream = new PdfBlockStream();
@@ -451,7 +451,7 @@ namespace Mivoza.Pdf.Pcl
             }
             return outStream;
         }
-        internal static PdfBlockStream EditBuilder(Stream optionsSet, int width, int height, int numComponents)
+        internal static PdfBlockStream DecodeInterlacedPng(Stream optionsSet, int width, int height, int numComponents)
         {
             int[] passWidth = new int[7] { 0, 4, 0, 2, 0, 1, 0 },
             passHeight = new int[7] { 0, 0, 4, 0, 2, 0, 1 },

@@ -32,7 +32,7 @@ namespace Mivoza.Pdf.Pcl
         /// The word text is all grouped block texts joined in order; with one block its text is
         /// returned as is, and with none the result is an empty string.
         /// </summary>
-        internal string SplitCommand
+        internal string Text
         {
             get
             {
@@ -76,7 +76,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         public override string ToString()
         {
-            return SplitCommand;
+            return Text;
         }
 
         #region Fields

@@ -164,21 +164,21 @@ namespace Mivoza.Pdf.Pcl {
             }
         }
         
-        internal void SplitCommand() {
+        internal void LoadInfo() {
             DockingPaneProvider infoReference = this.trailers[0][PdfNames.Info] as DockingPaneProvider;
             if ((infoReference != null)) {
                 this.info = this.LoadIndirectObject(infoReference, this.securityHandler) as PdfCosDictionaryContainer;
             }
         }
         
-        internal void UnregisterDisk() {
+        internal void LoadFullPageTree() {
             PdfCosDictionary pages = this.catalog[PdfNames.Pages] as PdfCosDictionary;
             this.CollectPages(pages);
             this.pageList.Clear();
             this.LoadPageTree(pages);
         }
         
-        internal PdfCosDictionary EnableContext() {
+        internal PdfCosDictionary LoadPageTreeRoot() {
             DockingPaneProvider pagesReference = this.catalog[PdfNames.Pages] as DockingPaneProvider;
             if ((pagesReference == null)) {
                 throw new NodeAttribute(XmlFileSite.SaveToolbox(156512));
@@ -357,7 +357,7 @@ namespace Mivoza.Pdf.Pcl {
                     switch (this.xrefEntries[i].Kind) {
                         case 'n':
                             this.reader.Seek(this.xrefEntries[i].Offset, SeekOrigin.Begin);
-                            this.xrefEntries[i].ResolvedObject = this.parser.ListResource(this.buffer);
+                            this.xrefEntries[i].ResolvedObject = this.parser.ParseIndirectObject(this.buffer);
                             PdfCosStream stream = this.xrefEntries[i].ResolvedObject as PdfCosStream;
                             if (((stream == null) 
                                         || ((stream.DataOffset <= 0) 
@@ -379,7 +379,7 @@ namespace Mivoza.Pdf.Pcl {
                                 continue;
                             }
                             this.reader.Seek(stream.DataOffset, SeekOrigin.Begin);
-                            stream.InternalStream = this.parser.EditBuilder(((int)(length.Value)), ((int)(stream.DisconnectPane)), ((int)(stream.GenerationNumber)), this.securityHandler.StreamHandler(stream), this.buffer);
+                            stream.InternalStream = this.parser.ReadStreamData(((int)(length.Value)), ((int)(stream.DisconnectPane)), ((int)(stream.GenerationNumber)), this.securityHandler.StreamHandler(stream), this.buffer);
                             break;
                         case 'o':
                             DockingPaneProvider containerReference = new DockingPaneProvider(((int)(this.xrefEntries[i].Offset)), 0);
@@ -394,7 +394,7 @@ namespace Mivoza.Pdf.Pcl {
             }
         }
         
-        internal void DisableAction(string name) {
+        internal void ResolveCatalogEntry(string name) {
             PdfCosDictionary owner = this.catalog;
             PdfCosObject value = owner[name];
             if ((value == null)) {
@@ -442,7 +442,7 @@ namespace Mivoza.Pdf.Pcl {
             return outlines;
         }
         
-        internal void ProcessDomain() {
+        internal void LoadJavaScript() {
             PdfCosDictionary names = this.catalog[PdfNames.Names] as PdfCosDictionary;
             if ((names == null)) {
                 DockingPaneProvider namesReference = this.catalog[PdfNames.Names] as DockingPaneProvider;
@@ -468,7 +468,7 @@ namespace Mivoza.Pdf.Pcl {
             }
         }
         
-        internal void PublishPane() {
+        internal void LoadEmbeddedFiles() {
             PdfCosDictionary names = this.catalog[PdfNames.Names] as PdfCosDictionary;
             if ((names == null)) {
                 DockingPaneProvider namesReference = (this.catalog[PdfNames.Names] as DockingPaneProvider);
@@ -525,7 +525,7 @@ namespace Mivoza.Pdf.Pcl {
                         || (pageIndex >= this.pageCount))) {
                 throw new ArgumentOutOfRangeException(XmlFileSite.SaveToolbox(156702));
             }
-            PdfCosDictionary page = this.Reduce(pageIndex);
+            PdfCosDictionary page = this.GetPage(pageIndex);
             string[] keys = page.Keys;
             foreach (string key in keys) {
                 if ((key == XmlFileSite.SaveToolbox(156723))) {
@@ -600,7 +600,7 @@ namespace Mivoza.Pdf.Pcl {
             return page;
         }
         
-        internal PdfCosDictionary ListCommand(int pageIndex) {
+        internal PdfCosDictionary ExtractPageDictionary(int pageIndex) {
             if (((pageIndex < 0) 
                         || (pageIndex >= this.pageCount))) {
                 throw new ArgumentOutOfRangeException(XmlFileSite.SaveToolbox(156702));
@@ -612,7 +612,7 @@ namespace Mivoza.Pdf.Pcl {
                 copiedEntries[i] = new DiskDictionary(this.xrefEntries[i]);
             }
             this.xrefEntries = copiedEntries;
-            PdfCosDictionary page = this.Reduce(pageIndex);
+            PdfCosDictionary page = this.GetPage(pageIndex);
             long objectNumber = (page as PdfCosDictionaryContainer).GenerateXmlFile;
             page = new PdfCosDictionaryContainer(page);
             (page as PdfCosDictionaryContainer).GenerateXmlFile = objectNumber;
@@ -661,12 +661,12 @@ namespace Mivoza.Pdf.Pcl {
             }
         }
         
-        internal PdfCosDictionary LoadAction(int pageIndex) {
+        internal PdfCosDictionary ExtractPageContentDictionary(int pageIndex) {
             if (((pageIndex < 0) 
                         || (pageIndex >= this.pageCount))) {
                 throw new ArgumentOutOfRangeException(XmlFileSite.SaveToolbox(156702));
             }
-            PdfCosDictionary page = this.Reduce(pageIndex);
+            PdfCosDictionary page = this.GetPage(pageIndex);
             this.InheritAttribute(page, PdfNames.MediaBox);
             this.InheritAttribute(page, PdfNames.CropBox);
             PdfCosDictionary result = new PdfCosDictionary();
@@ -681,7 +681,7 @@ namespace Mivoza.Pdf.Pcl {
             return result;
         }
         
-        internal BookmarkSet TestConnection {
+        internal BookmarkSet Parser {
             get {
                 return this.parser;
             }
@@ -753,24 +753,24 @@ namespace Mivoza.Pdf.Pcl {
             }
         }
         
-        internal int HideIcon {
+        internal int PageCount {
             get {
                 return this.pageCount;
             }
         }
         
-        internal long DisposeMemory {
+        internal long XrefEntryCount {
             get {
                 return this.xrefEntries.Length;
             }
         }
         
-        internal bool ExtractProcess() {
+        internal bool LoadXref() {
             bool valid = false;
-            if (this.DisposeSelection()) {
-                this.startXRef = this.DisconnectPane();
+            if (this.ReadHeader()) {
+                this.startXRef = this.FindStartXRef();
                 if (((this.startXRef > 0) 
-                            && this.GenerateXmlFile(this.buffer, this.startXRef))) {
+                            && this.ReadXrefChain(this.buffer, this.startXRef))) {
                     valid = true;
                     for (int i = 0; (i 
                                 < this.xrefEntries.Length); i = (i + 1)) {
@@ -805,7 +805,7 @@ namespace Mivoza.Pdf.Pcl {
             }
         }
         
-        internal bool DisposeSelection() {
+        internal bool ReadHeader() {
             this.reader.Seek(0, SeekOrigin.Begin);
             this.reader.Read(this.buffer, 0, 1024);
             byte[] header = new byte[] {
@@ -822,7 +822,7 @@ namespace Mivoza.Pdf.Pcl {
             return (0 <= position);
         }
         
-        internal long DisconnectPane() {
+        internal long FindStartXRef() {
             byte[] tail = new byte[1024];
             long offset = -1;
             long tailStart = ((this.reader.Length < tail.Length) 
@@ -859,17 +859,17 @@ namespace Mivoza.Pdf.Pcl {
             return offset;
         }
         
-        internal bool GenerateXmlFile(byte[] tokenBuffer, long offset) {
-            if (this.UncheckProcess(tokenBuffer, offset)) {
+        internal bool ReadXrefChain(byte[] tokenBuffer, long offset) {
+            if (this.ReadXrefSection(tokenBuffer, offset)) {
                 PdfCosStream trailer = this.trailers[(this.trailers.Count - 1)];
                 long previousOffset = ((long)(trailer.GetNumberOrDefault(XmlFileSite.SaveToolbox(156759), -1)));
                 long streamOffset = ((long)(trailer.GetNumberOrDefault(XmlFileSite.SaveToolbox(156776), -1)));
                 if (((0 < streamOffset) 
-                            && !this.GenerateXmlFile(tokenBuffer, streamOffset))) {
+                            && !this.ReadXrefChain(tokenBuffer, streamOffset))) {
                     return false;
                 }
                 if (((0 < previousOffset) 
-                            && !this.GenerateXmlFile(tokenBuffer, previousOffset))) {
+                            && !this.ReadXrefChain(tokenBuffer, previousOffset))) {
                     return false;
                 }
                 return true;
@@ -877,7 +877,7 @@ namespace Mivoza.Pdf.Pcl {
             return false;
         }
         
-        internal bool UncheckProcess(byte[] tokenBuffer, long offset) {
+        internal bool ReadXrefSection(byte[] tokenBuffer, long offset) {
             bool result = false;
             this.reader.Seek(offset, SeekOrigin.Begin);
             int current = this.reader.ReadByte();
@@ -890,7 +890,7 @@ namespace Mivoza.Pdf.Pcl {
             }
             else if (((current >= 48) 
                         && (current <= 57))) {
-                result = this.ReplaceLine(tokenBuffer);
+                result = this.ReadXrefStream(tokenBuffer);
             }
             return result;
         }
@@ -973,9 +973,9 @@ namespace Mivoza.Pdf.Pcl {
             return true;
         }
         
-        internal bool ReplaceLine(byte[] tokenBuffer) {
+        internal bool ReadXrefStream(byte[] tokenBuffer) {
             bool result = false;
-            PdfCosStream xrefStream = (this.parser.ListResource(tokenBuffer) as PdfCosStream);
+            PdfCosStream xrefStream = (this.parser.ParseIndirectObject(tokenBuffer) as PdfCosStream);
             if ((xrefStream != null)) {
                 this.isXRefStream = true;
                 this.trailers.Add(xrefStream);
@@ -1086,7 +1086,7 @@ namespace Mivoza.Pdf.Pcl {
                         switch (entry.Kind) {
                             case 'n':
                                 this.reader.Seek(entry.Offset, SeekOrigin.Begin);
-                                result = this.parser.ListResource(this.buffer);
+                                result = this.parser.ParseIndirectObject(this.buffer);
                                 PdfCosStream stream = result as PdfCosStream;
                                 if ((stream != null)) {
                                     if (((stream.DataOffset > 0) 
@@ -1096,7 +1096,7 @@ namespace Mivoza.Pdf.Pcl {
                                             PdfCosNumber length = this.LoadIndirectObject(lengthReference, handler) as PdfCosNumber;
                                             if ((length != null)) {
                                                 this.reader.Seek(stream.DataOffset, SeekOrigin.Begin);
-                                                stream.InternalStream = this.parser.EditBuilder(((int)(length.Value)), ((int)(stream.DisconnectPane)), ((int)(stream.GenerationNumber)), handler.StreamHandler(stream), this.buffer);
+                                                stream.InternalStream = this.parser.ReadStreamData(((int)(length.Value)), ((int)(stream.DisconnectPane)), ((int)(stream.GenerationNumber)), handler.StreamHandler(stream), this.buffer);
                                             }
                                         }
                                     }
@@ -1231,11 +1231,11 @@ namespace Mivoza.Pdf.Pcl {
             }
         }
         
-        internal int CloseConfig(long objectNumber) {
+        internal int GetPageIndex(long objectNumber) {
             return this.pageObjectNumbers.IndexOf(objectNumber);
         }
         
-        internal PdfCosDictionary Reduce(int pageIndex) {
+        internal PdfCosDictionary GetPage(int pageIndex) {
             if (((pageIndex < 0) 
                         || (pageIndex >= this.pageCount))) {
                 throw new ArgumentOutOfRangeException(XmlFileSite.SaveToolbox(156702));
@@ -1527,7 +1527,7 @@ namespace Mivoza.Pdf.Pcl {
             }
         }
         
-        internal void ResolveImage() {
+        internal void SetCatalogFromTrailer() {
             PdfCosDictionary trailer = this.trailers[0];
             DockingPaneProvider rootReference = trailer[PdfNames.Root] as DockingPaneProvider;
             if ((rootReference != null)) {

@@ -166,7 +166,7 @@ namespace Mivoza.Pdf.Pcl
             else
             {
                 var length = ((bitsPerComponent * (int)predictor.Value) + 7) / 8;
-                imageData = ClientList.EditBuilder(imageData, width, height, length);
+                imageData = ClientList.DecodeInterlacedPng(imageData, width, height, length);
             }
         }
 

@@ -14,7 +14,7 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         /// <param name="data">The data to hash.</param>
         /// <returns>The 16-byte digest.</returns>
-        internal byte[] DisposeMemory(byte[] data)
+        internal byte[] ComputeHash(byte[] data)
         {
             return this.digest.ComputeHash(data);
         }

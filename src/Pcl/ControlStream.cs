@@ -67,7 +67,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// The image width in pixels.
         /// </summary>
-        internal int ReplaceLine
+        internal int Width
         {
             get { return this.width; }
         }
@@ -96,7 +96,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Reads the markers up to the first scan. The stream is left where it was.
         /// </summary>
-        internal void ExtractView()
+        internal void ReadHeader()
         {
             this.ReadMarkers(this.ReadAll());
         }
@@ -107,7 +107,7 @@ namespace Mivoza.Pdf.Pcl
         /// asks for it, or, without a marker, unless SetNoColorTransform turned this off; four are
         /// turned from YCCK to CMYK when an Adobe marker asks for it.
         /// </summary>
-        internal void DetachFunction(Stream output)
+        internal void Decode(Stream output)
         {
             byte[] data = this.ReadAll();
             this.ReadMarkers(data);

@@ -59,7 +59,7 @@ namespace Mivoza.Pdf.Pcl
         /// rows, or where the data runs out or stops making sense; the rows decoded so far are
         /// kept.
         /// </summary>
-        internal PdfBlockStream DisconnectPane(Stream input)
+        internal PdfBlockStream Decode(Stream input)
         {
             MemoryStream buffer = new MemoryStream();
             input.CopyTo(buffer);

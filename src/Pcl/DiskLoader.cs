@@ -75,7 +75,7 @@ namespace Mivoza.Pdf.Pcl
             set { this.angle = value; }
         }
 
-        internal string DisableAction
+        internal string CheckIndent
         {
             get { return this.checkIndent; }
             set { this.checkIndent = value; }
@@ -87,13 +87,13 @@ namespace Mivoza.Pdf.Pcl
             set { this.dropCollect = value; }
         }
 
-        internal bool ProcessDomain
+        internal bool Policy
         {
             get { return this.policy; }
             set { this.policy = value; }
         }
 
-        internal string PublishPane
+        internal string SecondPath
         {
             get { return this.path2; }
             set { this.path2 = value; }
@@ -111,25 +111,25 @@ namespace Mivoza.Pdf.Pcl
             set { this.offsetX = value; }
         }
 
-        internal double ListCommand
+        internal double OffsetY
         {
             get { return this.offsetY; }
             set { this.offsetY = value; }
         }
 
-        internal string DeployFunction
+        internal string Path
         {
             get { return this.path; }
             set { this.path = value; }
         }
 
-        internal double LoadAction
+        internal double MarginY
         {
             get { return this.marginY; }
             set { this.marginY = value; }
         }
 
-        internal double TestConnection
+        internal double SecondMarginY
         {
             get { return this.marginY2; }
             set { this.marginY2 = value; }
@@ -177,12 +177,12 @@ namespace Mivoza.Pdf.Pcl
             {
                 int flags = 0;
 
-                if (this.ProcessDomain)
+                if (this.Policy)
                 {
                     flags |= 1;
                 }
 
-                if (this.DeployFunction == XmlFileSite.SaveToolbox(271155) || this.DeployFunction == XmlFileSite.SaveToolbox(271198))
+                if (this.Path == XmlFileSite.SaveToolbox(271155) || this.Path == XmlFileSite.SaveToolbox(271198))
                 {
                     flags |= 32;
                 }
@@ -203,7 +203,7 @@ namespace Mivoza.Pdf.Pcl
                     flags |= 131072;
                 }
 
-                if (this.DisableAction == XmlFileSite.SaveToolbox(271240))
+                if (this.CheckIndent == XmlFileSite.SaveToolbox(271240))
                 {
                     flags |= 262144;
                 }
@@ -224,13 +224,13 @@ namespace Mivoza.Pdf.Pcl
             set { this.maxPosition = value; }
         }
 
-        internal int HideIcon
+        internal int FirstIndex
         {
             get { return this.firstIndex; }
             set { this.firstIndex = value; }
         }
 
-        internal int DisposeMemory
+        internal int LastIndex
         {
             get { return this.lastIndex; }
             set { this.lastIndex = value; }

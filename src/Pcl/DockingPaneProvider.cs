@@ -51,7 +51,7 @@ namespace Mivoza.Pdf.Pcl
         }
 
 
-        public int DisposeSelection
+        public int GenerationNumber
         {
             get
             {
@@ -88,7 +88,7 @@ namespace Mivoza.Pdf.Pcl
                 return false;
             }
             // References are equal only when both the object and the generation numbers match.
-            return objectToMatchCosObjectNumber.ObjectNumber == this.ObjectNumber && objectToMatchCosObjectNumber.DisposeSelection == this.DisposeSelection;
+            return objectToMatchCosObjectNumber.ObjectNumber == this.ObjectNumber && objectToMatchCosObjectNumber.GenerationNumber == this.GenerationNumber;
         }
 
         #endregion Internal Methods

@@ -73,7 +73,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// Writes the font program.
 		/// </summary>
-		internal PdfBlockStream ListCommand()
+		internal PdfBlockStream WriteFontProgram()
 		{
 			byte[] head = (byte[])this.Table("head").Clone();
 			int glyphCount = ReadUInt16(this.Table("maxp"), 4);

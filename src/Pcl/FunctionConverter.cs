@@ -68,9 +68,9 @@ namespace Mivoza.Pdf.Pcl
         /// </summary>
         public override void HandleEndParsing()
         {
-            for (int i = 0; i < this.DisconnectEmulator.Count; i++)
+            for (int i = 0; i < this.VisualObjects.Count; i++)
             {
-                PdfImageVisualObject imageObject = this.DisconnectEmulator[i] as PdfImageVisualObject;
+                PdfImageVisualObject imageObject = this.VisualObjects[i] as PdfImageVisualObject;
 
                 if (imageObject != null)
                 {

@@ -15,7 +15,7 @@ namespace Mivoza.Pdf.Pcl
             ControlStream photoInfo = new ControlStream(optionsSet);
             photoInfo.SetNoColorTransform(this.optionsSet);
             PdfBlockStream outputStream = new PdfBlockStream();
-            photoInfo.DetachFunction(outputStream);
+            photoInfo.Decode(outputStream);
             return outputStream;
         }
     }

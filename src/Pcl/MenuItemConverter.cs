@@ -68,7 +68,7 @@ namespace Mivoza.Pdf.Pcl
                 this.offset = value;
             }
         }
-        internal bool EditBuilder
+        internal bool IsIncremental
         {
             get
             {
@@ -188,7 +188,7 @@ namespace Mivoza.Pdf.Pcl
             int num = pageDictionary.GetFinalOutputSize(0);
             byte[] array = new byte[num];
             int num2 = 0;
-            num2 = pageDictionary.ListResource(array, 0);
+            num2 = pageDictionary.ProcessFinalBlock(array, 0);
             if (num2 != array.Length)
             {
                 byte[] array2 = new byte[num2];

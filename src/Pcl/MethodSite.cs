@@ -294,7 +294,7 @@ namespace Mivoza.Pdf.Pcl
 						DirectoryQueue decoder = new DirectoryQueue(filter);
 						for (int i = 0; i < m_rows.Count; i++)
 						{
-							PdfBlockStream dest = decoder.DisconnectPane(new MemoryStream(m_rows[i]));
+							PdfBlockStream dest = decoder.Decode(new MemoryStream(m_rows[i]));
 							dest.WriteTo(content);
 						}
 						content.Position = 0;

@@ -21,7 +21,7 @@ namespace Mivoza.Pdf.Pcl
 			managerInstance = stream;
 		}
 
-        internal int AddPackage
+        internal int FaceIndex
         {
             get
             {
@@ -33,7 +33,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        protected override void ListPath()
+        protected override void ReadFontFile()
         {
             Boolean nextSession = true;
             if (this.managerInstance != null)

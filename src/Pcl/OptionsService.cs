@@ -63,7 +63,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// Gets the substitute block stream.
 		/// </summary>
-		internal PdfBlockStream ListServer
+		internal PdfBlockStream OutputStream
 		{
             set { this.outputStream = value; }
 

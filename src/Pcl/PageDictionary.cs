@@ -84,7 +84,7 @@ namespace Mivoza.Pdf.Pcl
         /// Transforms the held block: pads it when encrypting, removes the padding when
         /// decrypting. Returns the number of bytes written.
         /// </summary>
-        internal int ListResource(byte[] output, int outputOffset)
+        internal int ProcessFinalBlock(byte[] output, int outputOffset)
         {
             int written = 0;
             if (forEncryption)

@@ -165,7 +165,7 @@ namespace Mivoza.Pdf.Pcl
                     }
                     else // Y = AX + B
                     {
-                        PdfPoint py = ListResource(y_const, current, next);
+                        PdfPoint py = IntersectAtY(y_const, current, next);
                         result.Add(py);
                     }
                 }
@@ -246,7 +246,7 @@ namespace Mivoza.Pdf.Pcl
                     }
                     else
                     {
-                        PdfPoint py = ListResource(y_const, current, next);
+                        PdfPoint py = IntersectAtY(y_const, current, next);
                         result.Add(py);
                     }
                 }
@@ -301,7 +301,7 @@ namespace Mivoza.Pdf.Pcl
         {
             double a, b;
 
-            EditBuilder(start, end, out a, out b);
+            ComputeLineCoefficients(start, end, out a, out b);
 
             PdfPoint pt = new PdfPoint();
             pt.X = x_const;
@@ -314,11 +314,11 @@ namespace Mivoza.Pdf.Pcl
         /// Intersection with y = y_const, solving y = a*x + b for x. Callers exclude vertical
         /// edges, and a crossing means the ends differ in Y, so a is not zero.
         /// </summary>
-        private static PdfPoint ListResource(double y_const, PdfPoint start, PdfPoint end)
+        private static PdfPoint IntersectAtY(double y_const, PdfPoint start, PdfPoint end)
         {
             double a, b;
 
-            EditBuilder(start, end, out a, out b);
+            ComputeLineCoefficients(start, end, out a, out b);
 
             PdfPoint pt = new PdfPoint();
             pt.X = (y_const - b) / a;
@@ -330,7 +330,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Calculates coefficients for straight passing through 2 points.
         /// </summary>
-        private static void EditBuilder(PdfPoint start, PdfPoint end, out double a, out double b)
+        private static void ComputeLineCoefficients(PdfPoint start, PdfPoint end, out double a, out double b)
         {
             a = ((end.Y - start.Y) / (end.X - start.X));
             b = (start.Y * end.X - end.Y * start.X) / (end.X - start.X);
@@ -496,7 +496,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Set dash pattern for pen.  Pass null to restore default dash state.
         /// </summary>
-        internal static void SplitCommand(Stream stream, double[] line, double phase)
+        internal static void SetDashPattern(Stream stream, double[] line, double phase)
         {
             // A null pattern resets to the default dash. The phase is written only when a pattern
             // is given.
@@ -525,7 +525,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Write PCL string.
         /// </summary>
-        internal static void EnableContext(Stream stream, string data)
+        internal static void SetGraphicsState(Stream stream, string data)
         {
             TreeNodeSerializer.WriteString(stream, data);
             TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286367));
@@ -533,7 +533,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Start new subpath - 'h'
         /// </summary>
-        internal static void ListPath(Stream stream)
+        internal static void SaveGraphicsState(Stream stream)
         {
             TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(33339));
         }
@@ -564,7 +564,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Select joint
         /// </summary>
-        internal static void DisableAction(Stream stream, string jointStyle)
+        internal static void SetStrokeColorSpace(Stream stream, string jointStyle)
         {
             TreeNodeSerializer.WriteString(stream, jointStyle);
             TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286396));
@@ -582,7 +582,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Set Palette RGB color space
         /// </summary>
-        internal static void ProcessDomain(Stream stream, PdfColorSpace colorSpace, double[] rgb, int index, int bitsPerComponent)
+        internal static void SetStrokeColor(Stream stream, PdfColorSpace colorSpace, double[] rgb, int index, int bitsPerComponent)
         {
             // Writes the colour components followed by the colour space's own command text. index
             // and bitsPerComponent are passed through to the number writer.
@@ -593,7 +593,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Set specified for current color space
         /// </summary>
-        internal static void PublishPane(Stream stream, PdfColorSpace colorSpace, string opentype_tag, double[] tint, int index, int bitsPerComponent)
+        internal static void SetStrokePatternColor(Stream stream, PdfColorSpace colorSpace, string opentype_tag, double[] tint, int index, int bitsPerComponent)
         {
             // A null tint or tag simply skips that part. The final command is always written.
             if (tint != null)
@@ -650,7 +650,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Select brush source
         /// </summary>
-        internal static void LoadAction(Stream stream)
+        internal static void FillEvenOdd(Stream stream)
         {
             TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286437));
         }
@@ -658,7 +658,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Set transparency for source and pattern
         /// </summary>
-        internal static void TestConnection(Stream stream)
+        internal static void FillStroke(Stream stream)
         {
             TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286444));
         }
@@ -736,7 +736,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Draw ellipse.
         /// </summary>
-        internal static void HideIcon(Stream stream, double x_start, double y_start, double x_end, double y_end)
+        internal static void CurveToOneControlPoint(Stream stream, double x_start, double y_start, double x_end, double y_end)
         {
             TreeNodeSerializer.WriteNumbers(stream, new double[] { x_start, y_start, x_end, y_end });
             TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286480));
@@ -746,7 +746,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Draw clipping path
         /// </summary>
-        internal static void DisposeMemory(Stream stream, double x1, double y1, double x2, double y2)
+        internal static void WriteLine(Stream stream, double x1, double y1, double x2, double y2)
         {
             // A clip edge is a plain move followed by one line. No close is emitted here.
             MoveTo(stream, x1, y1);
@@ -775,7 +775,7 @@ namespace Mivoza.Pdf.Pcl
         /// corner sizes, so half of each is cut from every side. Every point is rotated about the
         /// origin corner before writing.
         /// </summary>
-        internal static void DeployDomain(Stream stream, double originX, double originY, double width, double height, double rx, double ry, double angle)
+        internal static void WriteRoundRectangleFromCorners(Stream stream, double originX, double originY, double width, double height, double rx, double ry, double angle)
         {
             double xc = originX;
             double yc = originY;
@@ -818,20 +818,20 @@ namespace Mivoza.Pdf.Pcl
             //
             MoveTo(stream, x0r, y0r);
             LineTo(stream, x0b, y0b);
-            HideIcon(stream, x0, y0, x1r, y1r);
+            CurveToOneControlPoint(stream, x0, y0, x1r, y1r);
             LineTo(stream, x1b, y1b);
-            HideIcon(stream, x1, y1, x2b, y2b);
+            CurveToOneControlPoint(stream, x1, y1, x2b, y2b);
             LineTo(stream, x2r, y2r);
-            HideIcon(stream, x2, y2, x3b, y3b);
+            CurveToOneControlPoint(stream, x2, y2, x3b, y3b);
             LineTo(stream, x3r, y3r);
-            HideIcon(stream, xc, yc, x0r, y0r);
+            CurveToOneControlPoint(stream, xc, yc, x0r, y0r);
         }
 
         /// <summary>
         /// Rounded rectangle drawn with cubic corners instead of arc commands. The path starts at
         /// xc and returns to the same point (x7 = xc) without a close command.
         /// </summary>
-        internal static void DisposeSelection(Stream stream, double originX, double originY, double width, double height, double rx, double ry, double angle)
+        internal static void WriteRoundRectangle(Stream stream, double originX, double originY, double width, double height, double rx, double ry, double angle)
         {
             // 0.55 approximates the Bézier control length for a quarter ellipse, about 0.5523 of
             // the radius.
@@ -906,7 +906,7 @@ namespace Mivoza.Pdf.Pcl
         /// argArray holds x,y pairs. The first pair is the move and each later pair is a line. The
         /// length must be even and at least 2.
         /// </summary>
-        internal static void DisconnectPane(Stream stream, double[] argArray)
+        internal static void WritePolygon(Stream stream, double[] argArray)
         {
             MoveTo(stream, argArray[0], argArray[1]);
             for (int index = 2; index < argArray.Length; index += 2)
@@ -919,11 +919,11 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Each entry becomes its own closed subpath, in order.
         /// </summary>
-        internal static void GenerateXmlFile(Stream stream, double[][] paths)
+        internal static void WritePolygons(Stream stream, double[][] paths)
         {
             for (int index = 0; index < paths.Length; index++)
             {
-                DisconnectPane(stream, paths[index]);
+                WritePolygon(stream, paths[index]);
             }
         }
 
@@ -932,7 +932,7 @@ namespace Mivoza.Pdf.Pcl
         /// from four quarter cubics starting and ending at the middle of the right side, then
         /// rotated about the origin.
         /// </summary>
-        internal static void UncheckProcess(Stream stream, double originX, double originY, double width, double height, double angle)
+        internal static void WriteEllipse(Stream stream, double originX, double originY, double width, double height, double angle)
         {
             double rx_curv = 0.55;
             double rx = width / 2;
@@ -1088,7 +1088,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        internal static void ReplaceLine(Stream stream, double x0, double y0, double x1, double y1, double x2, double y2, double x3, double y3)
+        internal static void WriteBezier(Stream stream, double x0, double y0, double x1, double y1, double x2, double y2, double x3, double y3)
         {
             MoveTo(stream, x0, y0);
             CurveTo(stream, x1, y1, x2, y2, x3, y3);
@@ -1165,7 +1165,7 @@ namespace Mivoza.Pdf.Pcl
         {
             BeginText(stream, baseLineProfile, horPosition, vertPosition, degreeRotation);
             SetFont(stream, fontTag, charSpacing);
-            DetachFunction(stream, charData);
+            ShowTextArray(stream, charData);
             EndText(stream);
         }
 
@@ -1188,7 +1188,7 @@ namespace Mivoza.Pdf.Pcl
             TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(33358));
         }
 
-        internal static void DetachFunction(Stream stream, byte[] charData)
+        internal static void ShowTextArray(Stream stream, byte[] charData)
         {
             // charData is written raw after the bracket, so it must already be encoded for the
             // selected font.
@@ -1203,7 +1203,7 @@ namespace Mivoza.Pdf.Pcl
             TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286518));
         }
 
-        internal static void Reduce(Stream stream, double angle, double fontSize)
+        internal static void MoveTextPosition(Stream stream, double angle, double fontSize)
         {
             TreeNodeSerializer.WriteNumbers(stream, new double[] { angle, fontSize });
             TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(11653));
@@ -1236,7 +1236,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Load new symbol set to font exitended (use soft font).
         /// </summary>
-        internal static void HideDeployment(Stream stream, string symbolsetCode)
+        internal static void BeginMarkedContent(Stream stream, string symbolsetCode)
         {
             // The prefix test on the code chooses which form of escape sequence is built.
             string escapeSequence = DirectoryDictionary.EscapeName(symbolsetCode, symbolsetCode.StartsWith(XmlFileSite.SaveToolbox(330)));
@@ -1247,7 +1247,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Load new soft font to physical printer font
         /// </summary>
-        internal static void HideDeployment(Stream stream, string symbolsetCode, Mivoza.Pdf.Core.Cos.PdfCosDictionary fontDict)
+        internal static void BeginMarkedContent(Stream stream, string symbolsetCode, Mivoza.Pdf.Core.Cos.PdfCosDictionary fontDict)
         {
             string escapeSequence = DirectoryDictionary.EscapeName(symbolsetCode, symbolsetCode.StartsWith(XmlFileSite.SaveToolbox(330)));
             TreeNodeSerializer.WriteString(stream, escapeSequence + XmlFileSite.SaveToolbox(13304));
@@ -1261,12 +1261,12 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Free font header from font memory.
         /// </summary>
-        internal static void FreeOptions(Stream stream, string symbolsetCode)
+        internal static void BeginOptionalContent(Stream stream, string symbolsetCode)
         {
             TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286561) + symbolsetCode + XmlFileSite.SaveToolbox(286550));
         }
 
-        internal static void AddPackage(Stream stream)
+        internal static void EndMarkedContent(Stream stream)
         {
             TreeNodeSerializer.WriteString(stream, XmlFileSite.SaveToolbox(286570));
         }

@@ -29,7 +29,7 @@ namespace Mivoza.Pdf.Pcl
 
 		#region Internal properties
 
-		internal bool CloneLine
+		internal bool HasRgb
 		{
 			get
 			{
@@ -37,7 +37,7 @@ namespace Mivoza.Pdf.Pcl
 			}
 		}
 
-		internal bool CloseSymbol
+		internal bool HasCmyk
 		{
 			get
 			{
@@ -45,7 +45,7 @@ namespace Mivoza.Pdf.Pcl
 			}
 		}
 
-		internal bool CloseProcess
+		internal bool HasGray
 		{
 			get
 			{
@@ -120,9 +120,9 @@ namespace Mivoza.Pdf.Pcl
 
 						// Results are combined with OR, so a colour space found in any nested form
 						// counts for the outer stream.
-						m_RgbFound = m_RgbFound || contentStreamParser.CloneLine;
-						m_CmykFound = m_CmykFound || contentStreamParser.CloseSymbol;
-						m_GrayFound = m_GrayFound || contentStreamParser.CloseProcess;
+						m_RgbFound = m_RgbFound || contentStreamParser.HasRgb;
+						m_CmykFound = m_CmykFound || contentStreamParser.HasCmyk;
+						m_GrayFound = m_GrayFound || contentStreamParser.HasGray;
 					}
 				}
 			}

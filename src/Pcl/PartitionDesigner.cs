@@ -88,7 +88,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// Gets or sets stream for building sub content stream data.
 		/// </summary>
-		internal PdfBlockStream ResolveImage
+		internal PdfBlockStream OutputStream
 		{
 			get
 			{
@@ -103,7 +103,7 @@ namespace Mivoza.Pdf.Pcl
 		/// <summary>
 		/// Gets or sets required resources for sub content (fonts, xobjects, etc.).
 		/// </summary>
-		internal PdfCosDictionary HideDeployment
+		internal PdfCosDictionary Resources
 		{
 			get
 			{
@@ -438,7 +438,7 @@ namespace Mivoza.Pdf.Pcl
 								states.Insert(0, graphicsState.Pop());
 							for (int i = 0; i < count - 1; i++)
 							{
-								FreeOptions(parentLock, states[i], i > 0 ? states[i - 1].CTM : new PdfMatrix());
+								WriteGraphicsState(parentLock, states[i], i > 0 ? states[i - 1].CTM : new PdfMatrix());
 								TreeNodeSerializer.WriteString(parentLock, "q ");
 							}
 
@@ -447,7 +447,7 @@ namespace Mivoza.Pdf.Pcl
 
 							// The current state is written last and left open; EndMarkedContent
 							// closes it and the outer levels with one "Q " each.
-							FreeOptions(parentLock, state, count > 1 ? states[count - 2].CTM : new PdfMatrix());
+							WriteGraphicsState(parentLock, state, count > 1 ? states[count - 2].CTM : new PdfMatrix());
 							// If the section begins inside a text object, BT is reopened with
 							// font, rendering mode and text matrix so the copied text operators
 							// have a text object to run in.
@@ -542,7 +542,7 @@ namespace Mivoza.Pdf.Pcl
 		/// Write graphics state options to stream; the cm takes the state's CTM relative to
 		/// outerCTM, the CTM of the level it is written in.
 		/// </summary>
-		private void FreeOptions(Stream optionsSet, PdfGraphicsState managerInstance, PdfMatrix outerCTM)
+		private void WriteGraphicsState(Stream optionsSet, PdfGraphicsState managerInstance, PdfMatrix outerCTM)
 		{
 			//CTM
 			PdfMatrix ctm = new PdfMatrix(outerCTM);
@@ -558,15 +558,15 @@ namespace Mivoza.Pdf.Pcl
 			//MiterLimit
 			PaneAttribute.SetMiterLimit(optionsSet, managerInstance.MiterLimit);
 			//StrokeColorSpace
-			PaneAttribute.DisableAction(optionsSet, managerInstance.StrokeColorSpaceID);
+			PaneAttribute.SetStrokeColorSpace(optionsSet, managerInstance.StrokeColorSpaceID);
 			if (managerInstance.StrokeColorSpaceID == PdfNames.Pattern ||
 				(managerInstance.StrokeColorSpace != null && managerInstance.StrokeColorSpace.Type == PdfColorSpaceType.Pattern))
 			{
-				PaneAttribute.PublishPane(optionsSet, managerInstance.StrokeColorSpace, managerInstance.StrokePatternColorID, managerInstance.StrokeColor, 0, managerInstance.StrokeColor.Length);
+				PaneAttribute.SetStrokePatternColor(optionsSet, managerInstance.StrokeColorSpace, managerInstance.StrokePatternColorID, managerInstance.StrokeColor, 0, managerInstance.StrokeColor.Length);
 			}
 			else
 			{
-				PaneAttribute.ProcessDomain(optionsSet, managerInstance.StrokeColorSpace, managerInstance.StrokeColor, 0, managerInstance.StrokeColor.Length);
+				PaneAttribute.SetStrokeColor(optionsSet, managerInstance.StrokeColorSpace, managerInstance.StrokeColor, 0, managerInstance.StrokeColor.Length);
 			}
 			//FillColorSpace
 			PaneAttribute.SetFillColorSpace(optionsSet, managerInstance.FillColorSpaceID);
@@ -580,7 +580,7 @@ namespace Mivoza.Pdf.Pcl
 				PaneAttribute.SetFillColor(optionsSet, managerInstance.FillColorSpace, managerInstance.FillColor, 0, managerInstance.FillColor.Length);
 			}
 			//dash
-			PaneAttribute.SplitCommand(optionsSet, managerInstance.DashPattern, managerInstance.DashPhase);
+			PaneAttribute.SetDashPattern(optionsSet, managerInstance.DashPattern, managerInstance.DashPhase);
 			//font and font size
 			TreeNodeSerializer.WriteString(optionsSet, "BT ");
 			if (!string.IsNullOrEmpty(managerInstance.FontDictionaryID))

@@ -30,7 +30,7 @@ namespace Mivoza.Pdf.Pcl
             // The list starts empty; the redactor fills it after construction and before parsing
             // starts.
             this.redactionAreas = new List<PdfStandardRectangle>();
-            this.ListResource = new PdfEncodingCollection();
+            this.Encodings = new PdfEncodingCollection();
         }
 
         #endregion Constructors and Destructors

@@ -395,7 +395,7 @@ namespace Mivoza.Pdf.Pcl
             PdfBlockStream resultStream = null;
             EditorStream subsetter = new EditorStream(this, currentLine);
             subsetter.Subset = queryID;
-            resultStream = subsetter.ListCommand();
+            resultStream = subsetter.WriteFontProgram();
             firstId = subsetter.CidSet;
 
             queryID = subsetter.Subset;
@@ -496,7 +496,7 @@ namespace Mivoza.Pdf.Pcl
 
         internal void Load()
         {
-            ListPath();
+            ReadFontFile();
             BuildSingleByteWidths();
         }
 
@@ -520,7 +520,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        protected virtual void ListPath()
+        protected virtual void ReadFontFile()
         {
             throw new System.NotImplementedException();
         }

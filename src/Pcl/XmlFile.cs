@@ -246,7 +246,7 @@ namespace Mivoza.Pdf.Pcl
                     // shared manager, so pages and forms using the same font reuse them.
                     if (!control.FontEncodings.ContainsKey(gs.FontDictionary))
                     {
-                        control.FontEncodings[gs.FontDictionary] = new PdfTextDecoder(gs.FontDictionary, control.ListResource);
+                        control.FontEncodings[gs.FontDictionary] = new PdfTextDecoder(gs.FontDictionary, control.Encodings);
                     }
 
                     if (!control.FontMetrics.ContainsKey(gs.FontDictionary))

@@ -228,13 +228,13 @@ namespace Mivoza.Pdf.Redaction
                             if (pendingContent.Position > 0)
                             {
                                 pendingContent.Position = 0;
-                                parser.ListServer = new PdfBlockStream();
+                                parser.OutputStream = new PdfBlockStream();
                                 parser.ParseContent(pendingContent, true, true);
-                                parser.ListServer.Position = 0;
+                                parser.OutputStream.Position = 0;
 
                                 stream = new PdfCosStream();
                                 stream[PdfNames.Filter] = PdfNames.FlateDecode;
-                                stream.InternalStream = ClientList.CompressFlate(parser.ListServer);
+                                stream.InternalStream = ClientList.CompressFlate(parser.OutputStream);
 
                                 // Each removal shifts later entries down, so removing at the same
                                 // index pendingCount times deletes the whole gathered run. For
@@ -259,20 +259,20 @@ namespace Mivoza.Pdf.Redaction
                             }
                             else
                             {
-                                parser.ListServer = new PdfBlockStream();
+                                parser.OutputStream = new PdfBlockStream();
                                 parser.ParseContent(stream.DecodedStream, true, true);
-                                parser.ListServer.Position = 0;
+                                parser.OutputStream.Position = 0;
 
                                 // A stream that already had a filter gets compressed output, while
                                 // an unfiltered stream gets plain output. The existing Filter
                                 // entry is kept in both cases.
                                 if (stream[PdfNames.Filter] != null)
                                 {
-                                    stream.InternalStream = ClientList.CompressFlate(parser.ListServer);
+                                    stream.InternalStream = ClientList.CompressFlate(parser.OutputStream);
                                 }
                                 else
                                 {
-                                    stream.InternalStream = parser.ListServer;
+                                    stream.InternalStream = parser.OutputStream;
                                 }
 
                                 // This may be the stream the page graphics draw into, at the

@@ -272,8 +272,8 @@ namespace Mivoza.Pdf.Standards
 
                 // The flags are read after every stream and combined with OR. Once RGB or CMYK is
                 // seen in any content stream of the page, the flag stays set for the whole page.
-                hasRgb = hasRgb || tokenProcessor.CloneLine;
-                hasCmyk = hasCmyk || tokenProcessor.CloseSymbol;
+                hasRgb = hasRgb || tokenProcessor.HasRgb;
+                hasCmyk = hasCmyk || tokenProcessor.HasCmyk;
             }
 
             // Called once after all streams of the page, because a page may split its content

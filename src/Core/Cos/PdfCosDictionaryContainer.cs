@@ -140,7 +140,7 @@ namespace Mivoza.Pdf.Core.Cos
             {
                 setObjectNumberContextID = context.ContextId;
 
-                if (!context.EditBuilder)
+                if (!context.IsIncremental)
                 {
                     objectNumber = nextObjectNumber;
                     nextObjectNumber += 1;
@@ -170,7 +170,7 @@ namespace Mivoza.Pdf.Core.Cos
         {
             // In edit mode only modified containers are written again; otherwise every container
             // is written.
-            if (IsModified || !context.EditBuilder)
+            if (IsModified || !context.IsIncremental)
             {
                 // Written at most once per pass even if reachable from several places.
                 if (context.ContextId != saveContextID)

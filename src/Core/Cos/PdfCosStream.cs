@@ -254,7 +254,7 @@ namespace Mivoza.Pdf.Core.Cos
         internal override void Write(MenuItemConverter writer, long ownerNumber)
         {
             // saveContextID makes sure the stream is written only once for each writer context.
-            if (IsModified || !writer.EditBuilder)
+            if (IsModified || !writer.IsIncremental)
             {
                 if (writer.ContextId != this.saveContextID)
                 {

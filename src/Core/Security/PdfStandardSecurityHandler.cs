@@ -369,13 +369,13 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
             memoryStream.WriteByte(byte.MaxValue);
             memoryStream.WriteByte(byte.MaxValue);
         }
-        byte[] array2 = logAvailable.DisposeMemory(memoryStream.ToArray());
+        byte[] array2 = logAvailable.ComputeHash(memoryStream.ToArray());
         Array.Copy(array2, 0, variableMap, 0, variableMap.Length);
         if (handlerSet == 128 || namesList == 3)
         {
             for (int i = 0; i < 50; i++)
             {
-                Array.Copy(logAvailable.DisposeMemory(variableMap), 0, variableMap, 0, variableMap.Length);
+                Array.Copy(logAvailable.ComputeHash(variableMap), 0, variableMap, 0, variableMap.Length);
                 logAvailable.Reset();
             }
         }
@@ -385,12 +385,12 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
     {
         if (optionsSet == null)
         {
-            byte[] array = logAvailable.DisposeMemory(windowCount);
+            byte[] array = logAvailable.ComputeHash(windowCount);
             if (handlerSet == 128 || namesList == 3)
             {
                 for (int i = 0; i < 50; i++)
                 {
-                    array = logAvailable.DisposeMemory(array);
+                    array = logAvailable.ComputeHash(array);
                 }
             }
             byte[] array2 = new byte[handlerSet == 128 ? 16 : 5];
@@ -426,7 +426,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
             {
                 memoryStream.Write(queryID, 0, queryID.Length);
             }
-            byte[] array = logAvailable.DisposeMemory(memoryStream.ToArray());
+            byte[] array = logAvailable.ComputeHash(memoryStream.ToArray());
             Array.Copy(array, 0, userKey, 0, 16);
             SetupRC4(variableMap, 0, variableMap.Length);
             EncryptRC4(userKey, 0, userKey.Length, userKey);
@@ -467,7 +467,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         {
             memoryStream.Write(salt, 0, salt.Length);
         }
-        byte[] array2 = logAvailable.DisposeMemory(memoryStream.ToArray());
+        byte[] array2 = logAvailable.ComputeHash(memoryStream.ToArray());
         byte[] array3 = new byte[node];
         Array.Copy(array2, 0, array3, 0, node);
         return array3;
@@ -582,12 +582,12 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
         }
         logAvailable = new ConnectionQueue();
         PadPasswords();
-        byte[] array7 = logAvailable.DisposeMemory(windowCount);
+        byte[] array7 = logAvailable.ComputeHash(windowCount);
         if (handlerSet == 128 || namesList == 3)
         {
             for (int j = 0; j < 50; j++)
             {
-                array7 = logAvailable.DisposeMemory(array7);
+                array7 = logAvailable.ComputeHash(array7);
             }
         }
         byte[] array8 = new byte[handlerSet == 128 ? 16 : 5];

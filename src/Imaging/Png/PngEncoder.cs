@@ -95,10 +95,10 @@ namespace Mivoza.Pdf.Imaging.Png
                 output.Write(data, 0, data.Length);
             }
             BuilderService crc = new BuilderService();
-            crc.ListResource(array, 0, array.Length);
+            crc.Update(array, 0, array.Length);
             if (data != null)
             {
-                crc.ListResource(data, 0, data.Length);
+                crc.Update(data, 0, data.Length);
             }
             int crcValue = crc.Checksum;
             output.WriteByte((byte)(crcValue >> 24 & 255));
@@ -135,13 +135,13 @@ namespace Mivoza.Pdf.Imaging.Png
             output.Write(intDataChank, 0, intDataChank.Length);
             stream.WriteTo(output);
             BuilderService crc = new BuilderService();
-            crc.ListResource(intDataChank, 0, intDataChank.Length);
+            crc.Update(intDataChank, 0, intDataChank.Length);
             stream.Position = 0L;
             var minChunkSize = 65536;
             int num = stream.Read(array, 0, minChunkSize);
             while (num > 0)
             {
-                crc.ListResource(array, 0, num);
+                crc.Update(array, 0, num);
                 num = stream.Read(array, 0, minChunkSize);
             }
             int crcValue = crc.Checksum;

@@ -51,12 +51,12 @@ namespace Mivoza.Pdf.Tests.Content
             internal CutText() : base(PdfContentParserTests.NewState())
             {
                 this.Context = new PdfContentLegacyConverter(new PdfCosDictionary());
-                this.ListServer = new PdfBlockStream();
+                this.OutputStream = new PdfBlockStream();
             }
 
             protected internal override void HandleShowText(PdfGraphicsState state, AssistantManager manager, PdfCosString text)
             {
-                TreeNodeSerializer.WriteString(this.ListServer, "[(A) -500] TJ");
+                TreeNodeSerializer.WriteString(this.OutputStream, "[(A) -500] TJ");
             }
         }
 
@@ -71,7 +71,7 @@ namespace Mivoza.Pdf.Tests.Content
             parser.ParseContent(input, true, true);
 
             // The dictionary and data go with BI, and EI stays apart from the array after it.
-            Assert.Equal("q BI ID \u0001\u0002 EI\n[(A) -500] TJ Q", Encoding.Latin1.GetString(parser.ListServer.ToArray()));
+            Assert.Equal("q BI ID \u0001\u0002 EI\n[(A) -500] TJ Q", Encoding.Latin1.GetString(parser.OutputStream.ToArray()));
         }
 
         // A cut string is written as a TJ array, which neither moves to the next line nor sets

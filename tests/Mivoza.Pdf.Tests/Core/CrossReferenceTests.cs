@@ -18,8 +18,8 @@ namespace Mivoza.Pdf.Tests.Core
             byte[] buffer = new byte[1024];
 
             // The newest section is read first, then the one its Prev points to.
-            Assert.True(reader.UncheckProcess(buffer, 0));
-            Assert.True(reader.UncheckProcess(buffer, newest.Length));
+            Assert.True(reader.ReadXrefSection(buffer, 0));
+            Assert.True(reader.ReadXrefSection(buffer, newest.Length));
 
             Assert.Equal('f', reader.XrefEntries[0].Kind);
             Assert.Equal('n', reader.XrefEntries[1].Kind);

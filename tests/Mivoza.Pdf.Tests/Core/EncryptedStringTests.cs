@@ -55,7 +55,7 @@ namespace Mivoza.Pdf.Tests.Core
 
             BookmarkSet parser = new BookmarkSet(input);
             parser.SecurityHandler = handler;
-            return (parser.ListResource(new byte[256]) as PdfCosString).Value;
+            return (parser.ParseIndirectObject(new byte[256]) as PdfCosString).Value;
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Mivoza.Pdf.Tests.Core
             byte[] file = Encoding.ASCII.GetBytes("junk\n%PDF-1.4\n1 0 obj\n<<>>\nendobj\n");
             ConnectionDesigner reader = new ConnectionDesigner(new MemoryStream(file));
 
-            Assert.True(reader.DisposeSelection());
+            Assert.True(reader.ReadHeader());
             Assert.Equal("1.4", reader.HeaderVersion);
         }
 
@@ -23,7 +23,7 @@ namespace Mivoza.Pdf.Tests.Core
             byte[] file = Encoding.ASCII.GetBytes("%PS-Adobe-3.0\n1 0 obj\n<<>>\nendobj\n");
             ConnectionDesigner reader = new ConnectionDesigner(new MemoryStream(file));
 
-            Assert.False(reader.DisposeSelection());
+            Assert.False(reader.ReadHeader());
             Assert.Null(reader.HeaderVersion);
         }
     }

@@ -72,7 +72,7 @@ namespace Mivoza.Pdf.Tests.Fonts
         {
             EditorStream subsetter = new EditorStream(Font(0), new[] { 2 });
             subsetter.Subset = true;
-            byte[] font = Bytes(subsetter.ListCommand());
+            byte[] font = Bytes(subsetter.WriteFontProgram());
             Dictionary<string, byte[]> tables = Tables(font);
 
             // Long loca offsets now: glyphs 0, 2 (18 bytes padded to 20) and 3 kept, 1 and 4 empty.
@@ -93,7 +93,7 @@ namespace Mivoza.Pdf.Tests.Fonts
         {
             EditorStream subsetter = new EditorStream(Font(0), new[] { 1 });
             subsetter.Subset = true;
-            byte[] font = Bytes(subsetter.ListCommand());
+            byte[] font = Bytes(subsetter.WriteFontProgram());
             uint sum = 0;
             for (int i = 0; i < font.Length; i += 4)
             {
@@ -109,7 +109,7 @@ namespace Mivoza.Pdf.Tests.Fonts
         {
             EditorStream subsetter = new EditorStream(Font(0x0100), new[] { 2 });
             subsetter.Subset = true;
-            subsetter.ListCommand();
+            subsetter.WriteFontProgram();
             Assert.False(subsetter.Subset);
             Assert.Equal(new byte[] { 0xF8 }, Bytes(subsetter.CidSet));
         }

@@ -53,7 +53,7 @@ namespace Mivoza.Pdf.Tests.Imaging
             // 1728 + 0). Without parameters K is 0, Columns 1728 and black comes out as 0.
             byte[] coded = { 0x35, 0xD8, 0x33, 0x4D, 0x9A, 0x80 };
 
-            byte[] rows = new DirectoryQueue(null).DisconnectPane(new MemoryStream(coded)).ToArray();
+            byte[] rows = new DirectoryQueue(null).Decode(new MemoryStream(coded)).ToArray();
 
             Assert.Equal(2 * FaxWidth / 8, rows.Length);
             Assert.Equal(0x3F, rows[0]);
@@ -70,7 +70,7 @@ namespace Mivoza.Pdf.Tests.Imaging
             DirectoryQueue decoder = new DirectoryQueue(null);
             typeof(DirectoryQueue).GetField("byteAlign", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(decoder, true);
 
-            byte[] rows = decoder.DisconnectPane(new MemoryStream(coded)).ToArray();
+            byte[] rows = decoder.Decode(new MemoryStream(coded)).ToArray();
 
             Assert.Equal(2 * FaxWidth / 8, rows.Length);
             Assert.Equal(0xF9, rows[FaxWidth / 8 + 1]);

@@ -52,7 +52,7 @@ namespace Mivoza.Pdf.Tests.Imaging
             // 30, then 5 + 30.
             byte[] passes = { 0, 10, 0, 20, 1, 30, 5 };
 
-            PdfBlockStream pixels = ClientList.EditBuilder(new MemoryStream(passes), 2, 2, 1);
+            PdfBlockStream pixels = ClientList.DecodeInterlacedPng(new MemoryStream(passes), 2, 2, 1);
 
             Assert.Equal(new byte[] { 10, 20, 30, 35 }, pixels.ToArray());
         }
@@ -68,7 +68,7 @@ namespace Mivoza.Pdf.Tests.Imaging
             // upper neighbour when the left and upper-left ones are 0.
             byte[] passes = { 0, 10, 0, 30, 0, 20, filter, raw };
 
-            PdfBlockStream pixels = ClientList.EditBuilder(new MemoryStream(passes), 1, 4, 1);
+            PdfBlockStream pixels = ClientList.DecodeInterlacedPng(new MemoryStream(passes), 1, 4, 1);
 
             Assert.Equal(new byte[] { 10, 20, 30, 40 }, pixels.ToArray());
         }
@@ -78,7 +78,7 @@ namespace Mivoza.Pdf.Tests.Imaging
         {
             MemoryStream samples = new MemoryStream();
 
-            new ControlStream(new MemoryStream(TwoBlockJpeg(1))).DetachFunction(samples);
+            new ControlStream(new MemoryStream(TwoBlockJpeg(1))).Decode(samples);
 
             byte[] row = { 200, 200, 200, 200, 200, 200, 200, 200, 50, 50, 50, 50, 50, 50, 50, 50 };
             Assert.Equal(128, samples.Length);

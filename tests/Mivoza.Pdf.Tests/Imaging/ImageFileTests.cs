@@ -18,7 +18,7 @@ namespace Mivoza.Pdf.Tests.Imaging
             BuilderService crc = new BuilderService();
             byte[] type = Encoding.ASCII.GetBytes("IEND");
 
-            crc.ListResource(type, 0, type.Length);
+            crc.Update(type, 0, type.Length);
 
             Assert.Equal(unchecked((int)0xAE426082), crc.Checksum);
         }
@@ -127,9 +127,9 @@ namespace Mivoza.Pdf.Tests.Imaging
             };
             ControlStream reader = new ControlStream(new MemoryStream(jpeg));
 
-            reader.ExtractView();
+            reader.ReadHeader();
 
-            Assert.Equal(5, reader.ReplaceLine);
+            Assert.Equal(5, reader.Width);
             Assert.Equal(3, reader.Height);
             Assert.Equal(4, reader.ComponentCount);
             Assert.True(reader.HasAdobeMarker);
