@@ -1503,7 +1503,7 @@ namespace Mivoza.Pdf
                 pdfFile.WriteIncrementalUpdate(stream, id, this.securityHandler, offsetStart);                
             }
 
-            AddCondition(stream, false);
+            FinishSave(stream, false);
         }
 
         /// <summary>
@@ -1554,7 +1554,7 @@ namespace Mivoza.Pdf
             // EndSave are included.
             pdfFile.EndWrite(package, id);
 
-            AddCondition(package.OutputStream, false);
+            FinishSave(package.OutputStream, false);
         }
 
         /// <summary>
@@ -2034,7 +2034,7 @@ namespace Mivoza.Pdf
             pageLabelingRanges = new PdfPageLabelingRangeCollection(pdfFile.ListResource);
         }
 
-        private void AddCondition(Stream stream, bool close)
+        private void FinishSave(Stream stream, bool close)
         {
         }
     }

@@ -23,7 +23,7 @@ namespace Mivoza.Pdf.Annotations
             this.CosDictionary[PdfNames.Subtype] = PdfNames.Screen;
             annotationType = PdfAnnotationType.Screen;
             renditionActionCache = new WindowToken();
-            renditionActionCache.EditBuilder = this;
+            renditionActionCache.ScreenAnnotation = this;
             renditionActionCache.ListResource = new MethodSerializer();
             renditionActionCache.ListResource.Clip = new Toolbox();
             renditionActionCache.ListResource.Clip.Data = new PdfCosFileSpecification();
@@ -44,7 +44,7 @@ namespace Mivoza.Pdf.Annotations
             if (dictionary != null)
             {
                 renditionActionCache = new WindowToken(dictionary);
-                renditionActionCache.EditBuilder = this;
+                renditionActionCache.ScreenAnnotation = this;
             }
 
             PdfCosDictionary mk = optionsSet[PdfNames.MK] as PdfCosDictionary;

@@ -152,9 +152,9 @@ namespace Mivoza.Pdf.Content
 
                 // When several numbers are found, the last one parsed, usually the most recently
                 // stamped, is returned.
-                if (parser.DetachFunction.Count > 0)
+                if (parser.BatesNumbers.Count > 0)
                 {
-                    result = parser.DetachFunction[parser.DetachFunction.Count - 1];
+                    result = parser.BatesNumbers[parser.BatesNumbers.Count - 1];
                 }
             }
 

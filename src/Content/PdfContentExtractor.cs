@@ -124,7 +124,7 @@ namespace Mivoza.Pdf.Content
 
                 context.PdfContentExtractorStateGraphicsContext.Resources = this.page.ContentStreamContainer;
                 context.PdfContentExtractorStateGraphicsContext.Encodings = this.encodings;
-                context.PdfContentExtractorStateGraphicsContext.EditBuilder = includeImageData;
+                context.PdfContentExtractorStateGraphicsContext.IncludeImageData = includeImageData;
                 context.PdfContentExtractorStateGraphicsContext.KeepGraphicContainers = keepGraphicContainers;
 
                 parser.Context = context.PdfContentExtractorStateGraphicsContext;
@@ -407,7 +407,7 @@ namespace Mivoza.Pdf.Content
                 contentsStream.Position = 0;
                 parser.ParseContent( contentsStream, true, true );
 
-                textFragments = new PdfTextFragmentCollection( parser.AddPackage );
+                textFragments = new PdfTextFragmentCollection( parser.TextFragments );
 
                 // Glyphs are converted against the crop box, or against the media box when no crop
                 // box exists.

@@ -301,7 +301,7 @@ namespace Mivoza.Pdf.Graphics
 				bool isTrimmed = symbol.SymbolRows == 144 && symbol.SymbolColumns == 144;
 				byte[][] dataBlocks = new byte[symbol.SplitCommand][];
 				byte[][] eccBlocks = new byte[symbol.SplitCommand][];
-				int blockDataLength = symbol.UnregisterDisk;
+				int blockDataLength = symbol.BlockDataCodewordCount;
 				// Integer division, so the total check count must divide evenly by the block
 				// count.
 				int blockEccLength = symbol.ErrorCodewordCount / symbol.SplitCommand;
@@ -383,9 +383,9 @@ namespace Mivoza.Pdf.Graphics
 			startY += this.DetachFunction * this.xDimension;
 
 			// then we draw the finder pattern around each data region
-			double regionWidth = (symbol.EditBuilder + 2) * moduleWidth;
+			double regionWidth = (symbol.RegionColumns + 2) * moduleWidth;
 			// Each region gets one extra module on each side for its finder and timing lines.
-			double regionHeight = (symbol.ListResource + 2) * moduleHeight;
+			double regionHeight = (symbol.RegionRows + 2) * moduleHeight;
 			for (int regionRow = 0; regionRow < symbol.VerticalRegionCount; regionRow++)
 			{
 				for (int regionColumn = 0; regionColumn < symbol.HorizontalRegionCount; regionColumn++)
@@ -394,7 +394,7 @@ namespace Mivoza.Pdf.Graphics
 					this.optionsSet.FillRectangle(startX + regionColumn * regionWidth, startY + regionRow * regionHeight, moduleWidth, regionHeight, this.barColor);
 					this.optionsSet.FillRectangle(startX + regionColumn * regionWidth, startY + regionRow * regionHeight + regionHeight - moduleHeight, regionWidth, moduleHeight, this.barColor);
 					// top timing line
-					for (int timingColumn = 0; timingColumn < symbol.EditBuilder; timingColumn++)
+					for (int timingColumn = 0; timingColumn < symbol.RegionColumns; timingColumn++)
 					{
 						// matrix alternate dark or light
 						if (timingColumn % 2 == 1)
@@ -404,7 +404,7 @@ namespace Mivoza.Pdf.Graphics
 					}
 
 					// right timing line
-					for (int timingRow = 0; timingRow < symbol.ListResource; timingRow++)
+					for (int timingRow = 0; timingRow < symbol.RegionRows; timingRow++)
 				{
 						if (timingRow % 2 == 1)
 						{
@@ -430,10 +430,10 @@ namespace Mivoza.Pdf.Graphics
 						double moduleX = startX + column * moduleWidth;
 						double moduleY = startY + row * moduleHeight;
 						// skip the finder pattern lines between data regions
-						moduleX += (column / symbol.EditBuilder) * 2 * moduleWidth;
+						moduleX += (column / symbol.RegionColumns) * 2 * moduleWidth;
 						// Each region boundary crossed adds two modules. Example: with 14 columns
 						// per region, column 20 gives 20 / 14 = 1, so it shifts two modules right.
-						moduleY += (row / symbol.ListResource) * 2 * moduleHeight;
+						moduleY += (row / symbol.RegionRows) * 2 * moduleHeight;
 						if (moduleValue == 1)
 						{ // fixed dark module
 							this.optionsSet.FillRectangle(moduleX, moduleY, moduleWidth, moduleHeight, this.barColor);

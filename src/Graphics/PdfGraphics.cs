@@ -2201,7 +2201,7 @@ namespace Mivoza.Pdf.Graphics
 
 				if (projectLoader != null)
 				{
-					truefont.FontFile = projectLoader.DeployFunction as ProcessStream;
+					truefont.FontFile = projectLoader.Payload as ProcessStream;
 				}
 
 				truefont.UpdateTextSubset(s);
@@ -2317,7 +2317,7 @@ namespace Mivoza.Pdf.Graphics
 
 				if (projectLoader != null)
 				{
-					trueTypeFont.FontFile = projectLoader.DeployFunction as ProcessStream;
+					trueTypeFont.FontFile = projectLoader.Payload as ProcessStream;
 				}
 
 				trueTypeFont.UpdateTextSubset(s);
@@ -2867,7 +2867,7 @@ namespace Mivoza.Pdf.Graphics
 
                         if (projectLoader != null)
                         {
-                            pdfTrueTypeFont.FontFile = projectLoader.DeployFunction as ProcessStream;
+                            pdfTrueTypeFont.FontFile = projectLoader.Payload as ProcessStream;
                         }
 
                         pdfTrueTypeFont.UpdateTextSubset(pdfFormattedTextBlock.Text);

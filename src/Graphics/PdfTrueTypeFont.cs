@@ -104,7 +104,7 @@ namespace Mivoza.Pdf.Graphics
                 if (isEmbedded)
                 {
                     isEmbedded = value;
-                    fontFile.DisableAction = isEmbedded;
+                    fontFile.Subset = isEmbedded;
                     if (!isEmbedded)
                     {
                         string baseFontName = FontDictionary.GetStringOrDefault(XmlFileSite.SaveToolbox(176767), string.Empty);
@@ -320,7 +320,7 @@ namespace Mivoza.Pdf.Graphics
                     }
                     else
                     {
-                        Stream fontData = ProcessStream.FreeOptions(ProcessDomain, 0);
+                        Stream fontData = ProcessStream.OpenFontFile(ProcessDomain, 0);
                         fontFile = new Pcl.NodeStack(fontData);
                         fontFile.Load();
                         fontData = null;

@@ -174,19 +174,19 @@ namespace Mivoza.Pdf.Pcl
 
                         if (_saveAsImpl != null)
                         {
-                            ProcessStream _implFontInfo = _saveAsImpl.DeployFunction as ProcessStream;
+                            ProcessStream _implFontInfo = _saveAsImpl.Payload as ProcessStream;
                             string _subType = _dictFont.GetStringOrDefault(XmlFileSite.SaveToolbox(178784), "");
 
                             // Only Type0 fonts get their Encoding replaced with the value produced
                             // by the font info.
                             if (_subType == XmlFileSite.SaveToolbox(138411)) //	Type0
                             {
-                                _dictFont[XmlFileSite.SaveToolbox(183762)] = _implFontInfo.TestConnection(); //	Encoding
+                                _dictFont[XmlFileSite.SaveToolbox(183762)] = _implFontInfo.CreateGlyphMapStream(); //	Encoding
                             }
 
-                            PdfBlockStream _cosStream = _implFontInfo.LoadAction();
-                            bool _standardFont = _implFontInfo.DisableAction;
-                            PdfBlockStream _cidSet = _implFontInfo.ListCommand;
+                            PdfBlockStream _cosStream = _implFontInfo.WriteFontProgram();
+                            bool _standardFont = _implFontInfo.Subset;
+                            PdfBlockStream _cidSet = _implFontInfo.CidSet;
                             string _fontName = _dictFont.GetStringOrDefault(XmlFileSite.SaveToolbox(176767), ""); //	BaseFont
 
                             // For non-standard fonts that contain the marker text, the first 8

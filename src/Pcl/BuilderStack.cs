@@ -194,7 +194,7 @@ namespace Mivoza.Pdf.Pcl {
 					if (subType == XmlFileSite.SaveToolbox(33233)) {
 						// Decoding only happens when the context asks for it. Otherwise an empty
 						// image carrying just the geometry below is emitted.
-						var image = connectionContent.EditBuilder ? PdfImageDecoder.Decode(xObject, false, true) : new PdfVisualImage();
+						var image = connectionContent.IncludeImageData ? PdfImageDecoder.Decode(xObject, false, true) : new PdfVisualImage();
 
 						image.ImageID = xObjectName.Value;
 
@@ -405,7 +405,7 @@ namespace Mivoza.Pdf.Pcl {
 					image.DpiY = image.Height * 72 / image.DisplayHeight;
 				}
 
-				var inlineImage = HandleInlineImage(new PdfContentStreamContainer(connectionContent.Resources as PdfCosDictionaryContainer), imageDictionary, connectionContent.EditBuilder);
+				var inlineImage = HandleInlineImage(new PdfContentStreamContainer(connectionContent.Resources as PdfCosDictionaryContainer), imageDictionary, connectionContent.IncludeImageData);
 
 				// The parser hands on the data as it is encoded; it is decoded here through the
 				// filters, named in full or abbreviated, each with its parameters. If decoding
@@ -633,8 +633,8 @@ namespace Mivoza.Pdf.Pcl {
 
 				// One text object is emitted for each run the queue produced for this operator.
 				// Each one captures the text state as it is at this point.
-				for (var n = 0; n < this.pathCache.AddPackage.Count; n++) {
-					var text = this.pathCache.AddPackage[n];
+				for (var n = 0; n < this.pathCache.TextFragments.Count; n++) {
+					var text = this.pathCache.TextFragments[n];
 
 					var textObject = new PdfTextVisualObject(text);
 
@@ -660,7 +660,7 @@ namespace Mivoza.Pdf.Pcl {
 
 				// The queue's runs are cleared after being copied out. Without this, the next
 				// show-text operator would emit them again.
-				this.pathCache.AddPackage.Clear();
+				this.pathCache.TextFragments.Clear();
 				return;
 			}
 		}

@@ -49,7 +49,7 @@ namespace Mivoza.Pdf.Pcl
             if (!(this.context is QueueScope))
             {
                 QueueScope scope = new QueueScope(this.context as PdfCosDictionary);
-                scope.EditBuilder = this.includeImageData;
+                scope.IncludeImageData = this.includeImageData;
                 this.context = scope;
             }
 

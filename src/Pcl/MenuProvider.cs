@@ -519,7 +519,7 @@ namespace Mivoza.Pdf.Pcl
                             }
                             else
                             {
-                                Stream stream = ProcessStream.FreeOptions(fileName, 0);
+                                Stream stream = ProcessStream.OpenFontFile(fileName, 0);
                                 if (stream == null)
                                 {
                                     // If the stream cannot be opened, the original standard font

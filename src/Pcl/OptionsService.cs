@@ -264,7 +264,7 @@ namespace Mivoza.Pdf.Pcl
 				{
 					PdfFontMetrics metric = manager.FontMetrics[state.FontDictionary];
 
-					this.AddCondition(fragment, state, metric);
+					this.ComputeGlyphBoxes(fragment, state, metric);
 
 					// Walks backwards so that removing a glyph does not skip the one after it.
 					for (int j = fragment.Glyphs.Count - 1; j >= 0; j--)

@@ -99,7 +99,7 @@ namespace Mivoza.Pdf.Pcl
                 {
                     pending[i] = pad;
                 }
-                cipher.ListResource(pending, 0, output, outputOffset + written);
+                cipher.TransformBlock(pending, 0, output, outputOffset + written);
                 written += BlockSize;
             }
             else
@@ -109,7 +109,7 @@ namespace Mivoza.Pdf.Pcl
                     throw new CryptographicException("last block incomplete in decryption");
                 }
                 byte[] block = new byte[BlockSize];
-                cipher.ListResource(pending, 0, block, 0);
+                cipher.TransformBlock(pending, 0, block, 0);
                 // Every padding byte holds the padding length.
                 int pad = block[BlockSize - 1];
                 bool valid = pad >= 1 && pad <= BlockSize;
@@ -140,7 +140,7 @@ namespace Mivoza.Pdf.Pcl
                 Array.Copy(pending, 0, output, outputOffset, BlockSize);
                 return BlockSize;
             }
-            cipher.ListResource(pending, 0, output, outputOffset);
+            cipher.TransformBlock(pending, 0, output, outputOffset);
             return BlockSize;
         }
     }

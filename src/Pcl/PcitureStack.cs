@@ -77,7 +77,7 @@ namespace Mivoza.Pdf.Pcl
 
         #region Internal
 
-        internal long UncheckProcess
+        internal long ContentsStart
         {
             get
             {
@@ -101,7 +101,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        internal long ReplaceLine
+        internal long ByteRangeStart
         {
             get
             {

@@ -310,7 +310,7 @@ namespace Mivoza.Pdf.Pcl
             set { namesList = value; }
         }
 
-        internal bool DisableAction
+        internal bool Subset
         {
             get
             {
@@ -328,12 +328,12 @@ namespace Mivoza.Pdf.Pcl
             get { return optionsToken; }
         }
 
-        internal MaxpTable ProcessDomain
+        internal MaxpTable MaximumProfile
         {
             get { return variableMap; }
         }
 
-        internal HeadTable PublishPane
+        internal HeadTable FontHeader
         {
             get { return node; }
         }
@@ -354,7 +354,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        internal PdfBlockStream ListCommand
+        internal PdfBlockStream CidSet
         {
             get
             {
@@ -362,7 +362,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        internal int DeployFunction
+        internal int FontDescriptorFlags
         {
             get
             {
@@ -390,7 +390,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        internal PdfBlockStream LoadAction()
+        internal PdfBlockStream WriteFontProgram()
         {
             PdfBlockStream resultStream = null;
             EditorStream subsetter = new EditorStream(this, currentLine);
@@ -403,7 +403,7 @@ namespace Mivoza.Pdf.Pcl
             return resultStream;
         }
 
-        internal PdfCosStream TestConnection()
+        internal PdfCosStream CreateGlyphMapStream()
         {
             byte[] buff = new byte[1024];
 
@@ -564,7 +564,7 @@ namespace Mivoza.Pdf.Pcl
                         };
 
             fontDescriptor[PdfNames.FontBBox] = new PdfCosArray(array);
-            fontDescriptor[PdfNames.Flags] = new PdfCosNumber((double)DeployFunction);
+            fontDescriptor[PdfNames.Flags] = new PdfCosNumber((double)FontDescriptorFlags);
 
             PdfCosDictionaryContainer descriptonFont = new PdfCosDictionaryContainer();
             descriptonFont[PdfNames.Type] = PdfNames.Font;
@@ -611,7 +611,7 @@ namespace Mivoza.Pdf.Pcl
                         };
 
             fontDescriptor[PdfNames.FontBBox] = new PdfCosArray(array);
-            fontDescriptor[PdfNames.Flags] = new PdfCosNumber((double)DeployFunction);
+            fontDescriptor[PdfNames.Flags] = new PdfCosNumber((double)FontDescriptorFlags);
             fontDescriptor[PdfNames.CIDSet] = PdfCosNull.Instance;
 
             PdfCosDictionary cidSystemInfo = new PdfCosDictionary();
@@ -646,14 +646,14 @@ namespace Mivoza.Pdf.Pcl
 
         protected void ReadTables()
         {
-            HideIcon();
-            DisposeMemory();
-            ExtractProcess();
-            DisposeSelection();
-            DeployDomain();
-            DisconnectPane();
+            ReadFontNames();
+            ReadFontHeader();
+            ReadHorizontalHeader();
+            ReadOS2Table();
+            ReadHorizontalMetrics();
+            ReadMaximumProfile();
             ReadPostTable();
-            ReplaceLine();
+            ReadCharacterMap();
 
             foreach (KeyValuePair<string, DirectoryEntry> kvp in optionsToken)
             {
@@ -671,7 +671,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        private void HideIcon()
+        private void ReadFontNames()
         {
             DirectoryEntry entry = FindTableEntry(XmlFileSite.SaveToolbox(211717));
             if (entry != null)
@@ -745,7 +745,7 @@ namespace Mivoza.Pdf.Pcl
             handlerSet = handlerSet.Replace(XmlFileSite.SaveToolbox(13304), XmlFileSite.SaveToolbox(330));
         }
 
-        private void DisposeMemory()
+        private void ReadFontHeader()
         {
             DirectoryEntry entry = FindTableEntry(XmlFileSite.SaveToolbox(269974));
             node = new HeadTable();
@@ -784,7 +784,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        private void ExtractProcess()
+        private void ReadHorizontalHeader()
         {
             DirectoryEntry entry = FindTableEntry(XmlFileSite.SaveToolbox(269983));
             if (entry != null)
@@ -825,7 +825,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        private void DeployDomain()
+        private void ReadHorizontalMetrics()
         {
             DirectoryEntry entry = FindTableEntry(XmlFileSite.SaveToolbox(269992));
             if (entry != null)
@@ -853,7 +853,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        private void DisposeSelection()
+        private void ReadOS2Table()
         {
             DirectoryEntry entry = FindTableEntry(XmlFileSite.SaveToolbox(270753));
             if (entry != null)
@@ -915,7 +915,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        private void DisconnectPane()
+        private void ReadMaximumProfile()
         {
             DirectoryEntry entry = FindTableEntry(XmlFileSite.SaveToolbox(270001));
             if (entry != null)
@@ -935,7 +935,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        private void GenerateXmlFile()
+        private void ReadGlyphOffsets()
         {
             DirectoryEntry entry = FindTableEntry(XmlFileSite.SaveToolbox(269920));
             if (entry != null)
@@ -969,7 +969,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        private void UncheckProcess()
+        private void ReadGlyphOutlines()
         {
             DirectoryEntry entry = FindTableEntry(XmlFileSite.SaveToolbox(269929));
             if (entry != null)
@@ -1020,24 +1020,24 @@ namespace Mivoza.Pdf.Pcl
 
                                 if ((flagsComposite & 8) == 8)
                                 {
-                                    component.XScale = Reduce(timerCount);
+                                    component.XScale = ReadF2Dot14(timerCount);
                                     component.YScale = component.XScale;
                                 }
                                 else
                                 {
                                     if ((flagsComposite & 64) == 64)
                                     {
-                                        component.XScale = Reduce(timerCount);
-                                        component.YScale = Reduce(timerCount);
+                                        component.XScale = ReadF2Dot14(timerCount);
+                                        component.YScale = ReadF2Dot14(timerCount);
                                     }
                                     else
                                     {
                                         if ((flagsComposite & 128) == 128)
                                         {
-                                            component.XScale = Reduce(timerCount);
-                                            component.Scale01 = Reduce(timerCount);
-                                            component.Scale10 = Reduce(timerCount);
-                                            component.YScale = Reduce(timerCount);
+                                            component.XScale = ReadF2Dot14(timerCount);
+                                            component.Scale01 = ReadF2Dot14(timerCount);
+                                            component.Scale10 = ReadF2Dot14(timerCount);
+                                            component.YScale = ReadF2Dot14(timerCount);
                                         }
                                     }
                                 }
@@ -1266,7 +1266,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        private void ReplaceLine()
+        private void ReadCharacterMap()
         {
             DirectoryEntry entry = FindTableEntry(XmlFileSite.SaveToolbox(269947));
             if (entry != null)
@@ -1529,7 +1529,7 @@ namespace Mivoza.Pdf.Pcl
                 }
             }
         }
-        protected int DetachFunction(string optionsSet)
+        protected int FindGlyphIndexByName(string optionsSet)
         {
             if (parentId != null)
             {
@@ -1549,7 +1549,7 @@ namespace Mivoza.Pdf.Pcl
             return optionsSet.ReadByte();
         }
 
-        protected double Reduce(BinaryReader optionsSet)
+        protected double ReadF2Dot14(BinaryReader optionsSet)
         {
             ushort dw = ResolveImage(optionsSet);
             ushort tmp = (ushort)(dw >> 14);
@@ -1589,7 +1589,7 @@ namespace Mivoza.Pdf.Pcl
             return (short)ResolveImage(optionsSet);
         }
 
-        internal static Stream FreeOptions(string optionsSet, int managerInstance)
+        internal static Stream OpenFontFile(string optionsSet, int managerInstance)
         {
             return null;
         }

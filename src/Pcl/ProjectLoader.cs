@@ -48,7 +48,7 @@ namespace Mivoza.Pdf.Pcl
 
         #region Properties
 
-        internal object DeployFunction
+        internal object Payload
         {
             get { return payload; }
             set { payload = value; }

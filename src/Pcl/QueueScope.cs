@@ -28,7 +28,7 @@ namespace Mivoza.Pdf.Pcl
 
         #region Internal Properties
 
-        internal bool EditBuilder
+        internal bool IncludeImageData
         {
             get { return editBuilder; }
             set { editBuilder = value; }

@@ -57,7 +57,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Gets the columns of one data region.
         /// </summary>
-        internal int EditBuilder
+        internal int RegionColumns
         {
             get { return this.RegionWidth; }
         }
@@ -65,7 +65,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Gets the rows of one data region.
         /// </summary>
-        internal int ListResource
+        internal int RegionRows
         {
             get { return this.RegionHeight; }
         }
@@ -113,7 +113,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Gets the data codewords of one block.
         /// </summary>
-        internal int UnregisterDisk
+        internal int BlockDataCodewordCount
         {
             get { return this.IColumns; }
         }

@@ -53,7 +53,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Gets the Bates numbers found, in content order.
         /// </summary>
-        internal List<string> DetachFunction
+        internal List<string> BatesNumbers
         {
             get { return this.batesNumbers; }
         }

@@ -140,7 +140,7 @@ namespace Mivoza.Pdf.Pcl
 		}
 		
 		/// <summary> Reverses all bits in the array.</summary>
-		internal void ListResource()
+		internal void Reverse()
 		{
 			// Reverses only the first size bits; unused high bits of the last word end up zero.
 			int[] newBits = new int[optionsSet.Length];

@@ -31,7 +31,7 @@ namespace Mivoza.Pdf.Pcl
         /// <param name="inputOffset">The offset of the block in the input.</param>
         /// <param name="output">The output array.</param>
         /// <param name="outputOffset">The offset of the block in the output.</param>
-        internal void ListResource(byte[] input, int inputOffset, byte[] output, int outputOffset)
+        internal void TransformBlock(byte[] input, int inputOffset, byte[] output, int outputOffset)
         {
             this.transform.TransformBlock(input, inputOffset, 16, output, outputOffset);
         }

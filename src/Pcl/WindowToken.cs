@@ -57,7 +57,7 @@ namespace Mivoza.Pdf.Pcl
             }
         }
 
-        internal PdfScreenAnnotation EditBuilder
+        internal PdfScreenAnnotation ScreenAnnotation
         {
             set
             {

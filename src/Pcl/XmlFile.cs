@@ -36,7 +36,7 @@ namespace Mivoza.Pdf.Pcl
         /// The fragments collected so far, in the order the text operators were met; fragments from
         /// nested forms follow the fragments shown before the form was drawn.
         /// </summary>
-        internal List<PdfTextFragment> AddPackage
+        internal List<PdfTextFragment> TextFragments
         {
             get
             {
@@ -217,9 +217,9 @@ namespace Mivoza.Pdf.Pcl
                         control.Resources = resources;
                         // The child's fragments are appended after the ones already collected
                         // here, which keeps page order.
-                        for (int i = 0; i < scanner.AddPackage.Count; i++)
+                        for (int i = 0; i < scanner.TextFragments.Count; i++)
                         {
-                            childUserData.Add(scanner.AddPackage[i]);
+                            childUserData.Add(scanner.TextFragments[i]);
                         }
 
                         return;
@@ -352,7 +352,7 @@ namespace Mivoza.Pdf.Pcl
                     if (control.FontMetrics.ContainsKey(gs.FontDictionary))
                     {
                         PdfFontMetrics fontMetric = control.FontMetrics[gs.FontDictionary];
-                        AddCondition(fragment, gs, fontMetric);
+                        ComputeGlyphBoxes(fragment, gs, fontMetric);
                         // The array's adjustments move the line matrix as well.
                         MoveLineByAdjustments(gs, glyphDisplacement);
                     }
@@ -388,7 +388,7 @@ namespace Mivoza.Pdf.Pcl
                 if (manager.FontMetrics.ContainsKey(state.FontDictionary))
                 {
                     PdfFontMetrics fontMetric = manager.FontMetrics[state.FontDictionary];
-                    AddCondition(fragment, state, fontMetric);
+                    ComputeGlyphBoxes(fragment, state, fontMetric);
                 }
             }
         }
@@ -412,7 +412,7 @@ namespace Mivoza.Pdf.Pcl
         /// 12 the factor k is 0.012, so a 500-unit glyph advances 6 points before horizontal
         /// scaling.
         /// </summary>
-        protected void AddCondition(PdfTextFragment fragment, PdfGraphicsState state, PdfFontMetrics fontMetrics)
+        protected void ComputeGlyphBoxes(PdfTextFragment fragment, PdfGraphicsState state, PdfFontMetrics fontMetrics)
         {
             PdfTextGlyphCollection glyphs = fragment.Glyphs;
             double x = 0;

@@ -470,7 +470,7 @@ namespace Mivoza.Pdf.Transforms
                     return imageStream;
                 }
 
-                imageStream = CloneImage(image);
+                imageStream = CreateCmykImage(image);
                 KeepMasks(imageStream, image);
 
             }
@@ -498,7 +498,7 @@ namespace Mivoza.Pdf.Transforms
         /// <summary>
         /// Builds a new DeviceCMYK image XObject from decoded samples of 8 bits per component.
         /// </summary>
-        private PdfCosStream CloneImage(PdfVisualImage image)
+        private PdfCosStream CreateCmykImage(PdfVisualImage image)
         {
 
             byte[] buffer = workBuffer;

@@ -201,7 +201,7 @@ namespace Mivoza.Pdf.Core.Security
             byte[] result = new byte[data.Length / 16 * 16];
             for (int i = 0; i < result.Length; i += 16)
             {
-                cipher.ListResource(data, i, result, i);
+                cipher.TransformBlock(data, i, result, i);
             }
             return result;
         }

@@ -690,7 +690,7 @@ public abstract class PdfStandardSecurityHandler : PdfSecurityHandler
             num = 0;
             while (num < num2)
             {
-                treeNodeProvider.ListResource(array2, num, array5, num);
+                treeNodeProvider.TransformBlock(array2, num, array5, num);
                 num += 16;
             }
             int num3 = 0;

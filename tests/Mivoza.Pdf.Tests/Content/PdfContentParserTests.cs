@@ -74,7 +74,7 @@ namespace Mivoza.Pdf.Tests.Content
             {
             }
 
-            internal void Run(PdfTextFragment fragment, PdfGraphicsState state, PdfFontMetrics metrics) => this.AddCondition(fragment, state, metrics);
+            internal void Run(PdfTextFragment fragment, PdfGraphicsState state, PdfFontMetrics metrics) => this.ComputeGlyphBoxes(fragment, state, metrics);
         }
 
         private static PdfTextGlyph Glyph(string text, int code)
