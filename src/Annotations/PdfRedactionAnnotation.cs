@@ -244,7 +244,7 @@ namespace Mivoza.Pdf.Annotations
         }
 
         /// <summary>
-        /// Builds the normal appearance (border only) and shares one stream built by OrderOptions
+        /// Builds the normal appearance (border only) and shares one stream built by BuildOverlayAppearance
         /// for both the rollover and down appearances.
         /// </summary>
         internal override void BuildAppearance()

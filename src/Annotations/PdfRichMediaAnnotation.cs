@@ -263,7 +263,7 @@ namespace Mivoza.Pdf.Annotations
                     double width = 0;
                     double height = 0;
 
-                    // The appearance size comes from CloseConfig first, then VisualRectangle, and
+                    // The appearance size comes from Rectangle first, then VisualRectangle, and
                     // is 0 by 0 when both are null.
                     if (Rectangle != null)
                     {

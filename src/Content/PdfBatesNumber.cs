@@ -199,7 +199,7 @@ namespace Mivoza.Pdf.Content
                 PdfBlockStream blockStream = new PdfBlockStream();
 
                 int i = 0;
-                // Streams whose DetachFunction flag is false are gathered into one buffer and
+                // Streams whose IsNewStream flag is false are gathered into one buffer and
                 // parsed together, since marked content may span stream boundaries;
                 // firstBufferedIndex marks where the run starts.
                 int firstBufferedIndex = -1;

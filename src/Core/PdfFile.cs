@@ -642,7 +642,7 @@ public class PdfFile
       xrefInfo.LoadInfo();
 
       // Page data is loaded only when pages will be edited. Catalog keys whose feature is off are
-      // still handled through DisableAction below, while other keys always are.
+      // still handled through ResolveCatalogEntry below, while other keys always are.
       if (features.EnablePages)
       {
         xrefInfo.LoadPageTreeRoot();

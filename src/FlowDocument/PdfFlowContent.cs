@@ -124,7 +124,7 @@ namespace Mivoza.Pdf.FlowDocument
 		internal abstract int LayoutContent(double left, double top, double width, double height, PdfVisualRectangle[] rectangles, ref double usedHeight);
 
 		/// <summary>
-		/// Draws the part loaded by the last LoadAction call.
+		/// Draws the part loaded by the last LayoutContent call.
 		/// </summary>
 		internal abstract void DrawContent(PdfGraphics graphics, double x, double y, double width, double height, PdfVisualRectangle[] rectangles);
 		#endregion

@@ -30,7 +30,7 @@ namespace Mivoza.Pdf.FlowDocument
             this.Background = source.Background;
             this.InnerMargins = new PdfFlowContentMargins(source.InnerMargins);
             this.HorizontalAlign = source.HorizontalAlign;
-            // The copy always starts with ListCommand and DeployFunction cleared instead of taking
+            // The copy always starts with HorizontalAlignSpecified and VerticalAlignSpecified cleared instead of taking
             // the source's values.
             this.HorizontalAlignSpecified = false;
             this.VerticalAlign = source.VerticalAlign;
@@ -164,7 +164,7 @@ namespace Mivoza.Pdf.FlowDocument
                 var content = this.content[index].SplitContent(boundsWidth, boundsHeight - height);
 
                 // Nothing fits when the first item cannot be split at all; the result is an empty
-                // cell marked with TestConnection, and this cell stays whole as the remainder.
+                // cell marked with IsEmptySplitPart, and this cell stays whole as the remainder.
                 if (content[0] == null && index == 0)
                 {
                     fitCell = this.CloneWithoutContent() as PdfFlowTableCompositeCell;
@@ -248,7 +248,7 @@ namespace Mivoza.Pdf.FlowDocument
             for (int index = 0; index < this.content.Count; index++)
             {
                 this.content[index].ResetLayout();
-                // LoadAction reports the item's height through height1, which then moves contentY
+                // LayoutContent reports the item's height through height1, which then moves contentY
                 // down so the next item is placed below it.
                 this.content[index].LayoutContent(contentX, contentY, boundsWidth, boundsHeight, contentClipRects, ref height1);
                 this.content[index].DrawContent(graphics, contentX, contentY, boundsWidth, boundsHeight, contentClipRects);

@@ -298,7 +298,7 @@ namespace Mivoza.Pdf.FlowDocument
 
 		/// <summary>
 		/// Resets all paging state and rebuilds the span grid from the rows the user set. This must
-		/// run before each LoadAction pass that starts from the top.
+		/// run before each LayoutContent pass that starts from the top.
 		/// </summary>
 		internal override void ResetLayout()
 		{
@@ -449,7 +449,7 @@ namespace Mivoza.Pdf.FlowDocument
 			double yPos = bounds[0].Top;
 			double rh = 0;
             double ww;
-			// Draws only the rows placed by the most recent LoadAction pass.
+			// Draws only the rows placed by the most recent LayoutContent pass.
 			for (r = _startRowIndex; r <= _firstValidRowIndex; r++)
 			{
 				xpos = bounds[0].Left;

@@ -730,7 +730,7 @@ namespace Mivoza.Pdf.Forms
         /// </summary>
         internal override void BuildAppearance()
         {
-            // Nothing is regenerated when the widget rectangle fails this check on CloseConfig;
+            // Nothing is regenerated when the widget rectangle fails this check on Rectangle;
             // any appearances already stored are kept.
             if (!this.Rectangle.IsEmpty)
             {

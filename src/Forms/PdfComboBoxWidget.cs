@@ -35,7 +35,7 @@ namespace Mivoza.Pdf.Forms
 		#region Methods
 
 		/// <summary>
-		/// Regenerates the normal appearance. When CloseConfig.IsEmpty is set, the method
+		/// Regenerates the normal appearance. When Rectangle.IsEmpty is set, the method
 		/// returns and nothing is drawn.
 		/// </summary>
 		internal override void BuildAppearance()

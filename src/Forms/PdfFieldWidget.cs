@@ -212,7 +212,7 @@ namespace Mivoza.Pdf.Forms
 
             set
             {
-                // Zero is allowed and means no border is drawn; FreeOptions then returns zero
+                // Zero is allowed and means no border is drawn; DrawBorder then returns zero
                 // margins.
                 if (value < 0)
                 {

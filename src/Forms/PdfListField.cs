@@ -360,7 +360,7 @@ namespace Mivoza.Pdf.Forms
 		}
 
 		/// <summary>
-		/// ReadOnly is lifted temporarily because the ProcessDomain setter ignores writes while the
+		/// ReadOnly is lifted temporarily because the TextValue setter ignores writes while the
 		/// field is read-only.
 		/// </summary>
 		internal override void ImportXfdfField(XfaFieldValue source)

@@ -972,7 +972,7 @@ namespace Mivoza.Pdf.Graphics
 
     /// <summary>
     /// Page graphics hold two extra streams, a visual one and a print one. Both are set to
-    /// DetachFunction, as are the main content streams it creates.
+    /// IsNewStream, as are the main content streams it creates.
     /// </summary>
     public class PdfPageGraphics : PdfGraphics
     {

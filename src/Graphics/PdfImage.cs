@@ -466,7 +466,7 @@ namespace Mivoza.Pdf.Graphics
         }
 
         /// <summary>
-        /// The counterpart of EditBuilder: height for the listed formats, width for all others.
+        /// The counterpart of OrientedWidth: height for the listed formats, width for all others.
         /// </summary>
         internal int OrientedHeight
         {

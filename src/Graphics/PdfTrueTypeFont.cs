@@ -415,7 +415,7 @@ namespace Mivoza.Pdf.Graphics
         {
             byte[] result = null;
             StringBuilder builder = new StringBuilder(XmlFileSite.SaveToolbox(35826));
-            // Same output as UnregisterDisk, taking glyph ids directly. Negative ids are skipped.
+            // Same output as EncodeStringOperand, taking glyph ids directly. Negative ids are skipped.
             for (int i = 0; i < glyphs.Length; i++)
             {
                 int glyph = glyphs[i];

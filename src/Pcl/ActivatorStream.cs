@@ -39,7 +39,7 @@ namespace Mivoza.Pdf.Pcl
       }
 
       /// <summary>
-      /// When id is non-null, CloneDialog runs even if parsing throws; the exception is still
+      /// When id is non-null, FinishLoad runs even if parsing throws; the exception is still
       /// rethrown.
       /// </summary>
       internal static ActivatorStream Load(string id, Stream documentStream)

@@ -102,7 +102,7 @@ namespace Mivoza.Pdf.Pcl
         }
 
         /// <summary>
-        /// Reads the markers, as ExtractView does, then decodes the data and writes the samples
+        /// Reads the markers, as ReadHeader does, then decodes the data and writes the samples
         /// to the output. Three components are turned from YCbCr to RGB when an Adobe marker
         /// asks for it, or, without a marker, unless SetNoColorTransform turned this off; four are
         /// turned from YCCK to CMYK when an Adobe marker asks for it.

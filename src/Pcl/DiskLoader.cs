@@ -165,10 +165,10 @@ namespace Mivoza.Pdf.Pcl
         }
 
         /// <summary>
-        /// Bit flags built from the attributes. Bit value 1 comes from ProcessDomain. Exactly one
-        /// of 32 or 4 is always set, depending on DeployFunction. 64 is set when DropCollect is
-        /// negative. Then 131072 and 262144 come from text matches on TypeName and DisableAction.
-        /// For example, ProcessDomain true with a non-matching path and nothing else gives 1 | 4 =
+        /// Bit flags built from the attributes. Bit value 1 comes from Policy. Exactly one
+        /// of 32 or 4 is always set, depending on Path. 64 is set when DropCollect is
+        /// negative. Then 131072 and 262144 come from text matches on TypeName and CheckIndent.
+        /// For example, Policy true with a non-matching path and nothing else gives 1 | 4 =
         /// 5.
         /// </summary>
         internal int Flags

@@ -59,7 +59,7 @@ namespace Mivoza.Pdf.Pcl
 		}
 
 		/// <summary>
-		/// Gets the CIDSet stream written by ListCommand: one bit a glyph id, high bit of the
+		/// Gets the CIDSet stream written by WriteFontProgram: one bit a glyph id, high bit of the
 		/// first byte for glyph 0, set for each glyph the font program keeps.
 		/// </summary>
 		internal PdfBlockStream CidSet

@@ -539,7 +539,7 @@ namespace Mivoza.Pdf.Pcl
                         }
 
                         // This is reached only when the font is not a standard font. A TrueType
-                        // font without SplitCommand, or any other font, comes back unchanged.
+                        // font without IsSingleByteEncoding, or any other font, comes back unchanged.
                         PdfTrueTypeFont ttf = optionsSet as PdfTrueTypeFont;
                         if (ttf != null && ttf.IsSingleByteEncoding)
                         {
@@ -559,7 +559,7 @@ namespace Mivoza.Pdf.Pcl
 
                         break;
                     case 3:
-                        // A font whose DisableAction is already a DockingPaneTree is used as it
+                        // A font whose Encoding is already a DockingPaneTree is used as it
                         // is. Otherwise one shared DialogResolver is used per kind, created at the
                         // first caller's size.
                         if (optionsSet.Encoding != null && optionsSet.Encoding is DockingPaneTree)

@@ -251,7 +251,7 @@ namespace Mivoza.Pdf.Pcl
 
 				for (int j = 0; j < glyphs.Count; j++)
 				{
-					// Every glyph starts from startX, and AddCondition then lays out the positions
+					// Every glyph starts from startX, and ComputeGlyphBoxes then lays out the positions
 					// from that value.
 					glyphs[j].GlyphCorners[0].X = startX;
 				}
@@ -344,7 +344,7 @@ namespace Mivoza.Pdf.Pcl
 								array.Add(textPart);
 							}
 
-							// The run's advance in thousandths of text space, taken as AddCondition
+							// The run's advance in thousandths of text space, taken as ComputeGlyphBoxes
 							// takes it: glyph width, character spacing and word spacing.
 							advance = 0;
 							for (int k = partIndex; k < partIndex + partCount; k++)
@@ -503,7 +503,7 @@ namespace Mivoza.Pdf.Pcl
 
 						for (int j = 0; j < scanLineIntersections.Length; j++)
 						{
-							// Rows that no edge reached stay null, and ListPath is not called for
+							// Rows that no edge reached stay null, and ClearRowSpan is not called for
 							// them.
 							if (scanLineIntersections[j] != null)
 							{

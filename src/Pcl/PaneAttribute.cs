@@ -157,7 +157,7 @@ namespace Mivoza.Pdf.Pcl
                 if ((current.Y < y_const && next.Y > y_const) || (current.Y > y_const && next.Y < y_const))
                 {
                     // The two points differ in Y here, so the slope form is used only when X also
-                    // differs. That keeps the divisions in EditBuilder and ListResource away from
+                    // differs. That keeps the divisions in ComputeLineCoefficients and IntersectAtY away from
                     // zero.
                     if (current.X == next.X) // Vertical line
                     {

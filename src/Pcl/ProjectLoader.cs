@@ -23,7 +23,7 @@ namespace Mivoza.Pdf.Pcl
         }
 
         /// <summary>
-        /// The payload is kept only as DeployFunction and plays no part in writing.
+        /// The payload is kept only as Payload and plays no part in writing.
         /// </summary>
         internal ProjectLoader(object value)
         {

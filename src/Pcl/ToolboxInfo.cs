@@ -156,7 +156,7 @@ namespace Mivoza.Pdf.Pcl{
         internal override byte[] EncodeStringOperand(string text)
         {
             byte[] result = null;
-            // The text goes through ListPath and is wrapped between two fixed strings before being
+            // The text goes through EscapeString and is wrapped between two fixed strings before being
             // encoded to bytes.
             text = XmlFileSite.SaveToolbox(146731) + EscapeString(text) + XmlFileSite.SaveToolbox(146734);
             result = DockingPaneTree.Instance.Encode(text);

@@ -309,7 +309,7 @@ namespace Mivoza.Pdf.Pcl
                     PdfTextDecoder fontEncoding = control.FontEncodings[gs.FontDictionary];
                     // Running sum of the array's numeric adjustments; each glyph from a later
                     // string has its first corner X set to the sum reached so far, and
-                    // AddCondition subtracts that value from its advance.
+                    // ComputeGlyphBoxes subtracts that value from its advance.
                     double glyphDisplacement = 0;
 
                     for (int i = 0; i < array.Length; i++)

@@ -45,7 +45,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 		static PdfContentStreamOperator()
 		{
 			// This table is filled once in the static constructor and is shared by all operators.
-			// Any type not listed here throws KeyNotFoundException in ExtractView, OpCode and
+			// Any type not listed here throws KeyNotFoundException in GetOperatorText, OpCode and
 			// WriteTo.
 			opCodes = new Dictionary<PdfContentStreamOperatorType, string>();
 			opCodes[PdfContentStreamOperatorType.CloseFillNonZeroStroke] = "b";
@@ -148,7 +148,7 @@ namespace Mivoza.Pdf.Graphics.Operators
 		}
 		
 		/// <summary>
-		/// This is the same packing as ClearDatabase, but it works on raw bytes, reading only the
+		/// This is the same packing as GetOperatorType, but it works on raw bytes, reading only the
 		/// first length bytes of the buffer.
 		/// </summary>
 		internal static PdfContentStreamOperatorType GetOperatorType(byte[] bytes, int length)
