@@ -177,6 +177,27 @@ namespace Mivoza.Pdf.Graphics
         }
 
         /// <summary>
+        /// The number of values each colour table entry takes in the value cache: the alternate
+        /// space's component count for a Separation or DeviceN base, else the base's own count.
+        /// </summary>
+        private int GetCachedColorComponentCount()
+        {
+            var separationColorSpace = m_BaseColorSpace as PdfSeparationColorSpace;
+            if (separationColorSpace != null)
+            {
+                return separationColorSpace.AlternateColorSpace.ColorComponentCount;
+            }
+
+            var deviceNColorSpace = m_BaseColorSpace as PdfDeviceNColorSpace;
+            if (deviceNColorSpace != null && m_BaseColorSpace.Type == PdfColorSpaceType.DeviceN)
+            {
+                return deviceNColorSpace.AlternateColorSpace.ColorComponentCount;
+            }
+
+            return m_BaseColorSpace.ColorComponentCount;
+        }
+
+        /// <summary>
         /// Caps the declared count at the number of whole entries the table actually holds, so a
         /// short table cannot cause out-of-range reads; for example, hival 9 with 3 components and
         /// a 24-byte table gives 8.
@@ -340,19 +361,12 @@ namespace Mivoza.Pdf.Graphics
                         {
                             var colorTable = this.ColorTable;
 
-                            var colorComponentsPerAlternateColor = m_BaseColorSpace.ColorComponentCount;
+                            // A separation base has one component, but its output width is its
+                            // alternate space's count, so the cache is sized by that.
+                            var colorComponentsPerAlternateColor = GetCachedColorComponentCount();
                             var colorComponentsPerColor = m_BaseColorSpace.ColorComponentCount;
                             var colorValues = new double[colorComponentsPerColor];
                             var colorCount = GetTableColorCount(colorTable, colorComponentsPerColor);
-
-
-                            // A separation base has one component, but its output width is its
-                            // alternate space's count, so the cache is sized by that.
-                            var baseColorSpace = m_BaseColorSpace as PdfSeparationColorSpace;
-                            if (baseColorSpace != null)
-                            {
-                                colorComponentsPerAlternateColor = baseColorSpace.AlternateColorSpace.ColorComponentCount;
-                            }
 
                             m_ColorValueTableCache = new double[colorComponentsPerAlternateColor * colorCount];
 
@@ -399,19 +413,7 @@ namespace Mivoza.Pdf.Graphics
         internal override void ConvertToDeviceColor(double[] colorValues, int colorValueIndex, double[] destination, int index)
         {
             var colorTableIndex = (int)colorValues[colorValueIndex];
-            var colorComponents = m_BaseColorSpace.ColorComponentCount;
-
-            // Separation and DeviceN entries are cached at the width of their alternate space.
-            var separationColorSpace = m_BaseColorSpace as PdfSeparationColorSpace;
-            var deviceNColorSpace = m_BaseColorSpace as PdfDeviceNColorSpace;
-            if (separationColorSpace != null)
-            {
-                colorComponents = separationColorSpace.AlternateColorSpace.ColorComponentCount;
-            }
-            else if (deviceNColorSpace != null && m_BaseColorSpace.Type == PdfColorSpaceType.DeviceN)
-            {
-                colorComponents = deviceNColorSpace.AlternateColorSpace.ColorComponentCount;
-            }
+            var colorComponents = GetCachedColorComponentCount();
 
             // The long cast keeps component count × index from overflowing int on large indices;
             // indices out of range leave destination unchanged.
