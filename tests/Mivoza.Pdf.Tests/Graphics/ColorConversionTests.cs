@@ -54,12 +54,10 @@ namespace Mivoza.Pdf.Tests.Graphics
             // A separation with a CMYK alternate keeps four values for each index. The spaces are
             // made without their constructors, which read the string table.
             PdfSeparationColorSpace separation = (PdfSeparationColorSpace)RuntimeHelpers.GetUninitializedObject(typeof(PdfSeparationColorSpace));
-            typeof(PdfSeparationColorSpace).GetField("alternateColorSpace", BindingFlags.Instance | BindingFlags.NonPublic)
-                .SetValue(separation, RuntimeHelpers.GetUninitializedObject(typeof(PdfCmykColorSpace)));
+            SetField(separation, "alternateColorSpace", RuntimeHelpers.GetUninitializedObject(typeof(PdfCmykColorSpace)));
             PdfIndexedColorSpace indexed = (PdfIndexedColorSpace)RuntimeHelpers.GetUninitializedObject(typeof(PdfIndexedColorSpace));
-            typeof(PdfIndexedColorSpace).GetField("m_BaseColorSpace", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(indexed, separation);
-            typeof(PdfIndexedColorSpace).GetField("m_ColorValueTableCache", BindingFlags.Instance | BindingFlags.NonPublic)
-                .SetValue(indexed, new[] { 0, 0, 0, 0, 0.1, 0.2, 0.3, 0.4 });
+            SetField(indexed, "m_BaseColorSpace", separation);
+            SetField(indexed, "m_ColorValueTableCache", new[] { 0, 0, 0, 0, 0.1, 0.2, 0.3, 0.4 });
             double[] cmyk = new double[4];
 
             indexed.ConvertToDeviceColor(new double[] { 1 }, 0, cmyk, 0);
