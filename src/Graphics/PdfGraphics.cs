@@ -1762,29 +1762,9 @@ namespace Mivoza.Pdf.Graphics
 
 				if (width < 0 && height < 0)
 				{
-					width = -width;
-					height = -height;
-
+					FitInBox(ratio, ref width, ref height);
 					size.Width = width;
 					size.Height = height;
-
-					// Both sides negative means fit inside a box of abs(width) by abs(height) and
-					// keep the aspect ratio. With ratio 2 and a box of 300 by 100, ratio2 is 150,
-					// which is taller than 100. Height therefore wins: width becomes 100 * 2 = 200
-					// and the returned size is 200 by 100.
-					double ratio2 = width / ratio;
-					if (ratio2 > height)
-					{
-						width = height * ratio;
-						size.Width = width;
-					}
-					else
-					{
-						// The width-driven height fits inside the box, so width stays as given.
-						// With ratio 2 and a box of 300 by 200, height becomes 150.
-						height = ratio2;
-						size.Height = height;
-					}
 				}
 				else if (height <= 0)
 				{
@@ -1984,23 +1964,9 @@ namespace Mivoza.Pdf.Graphics
 
             if (width < 0 && height < 0)
             {
-                width = -width;
-                height = -height;
-
+                FitInBox(ratioo, ref width, ref height);
                 size.Width = width;
                 size.Height = height;
-
-                double ratio2 = width / ratioo;
-                if (ratio2 > height)
-                {
-                    width = height * ratioo;
-                    size.Width = width;
-                }
-                else
-                {
-                    height = ratio2;
-                    size.Height = height;
-                }
             }
             else if (height <= 0)
             {
@@ -3343,6 +3309,29 @@ namespace Mivoza.Pdf.Graphics
 		}
 		
 		/// <summary>
+		/// Fits a box given as a negative width and height: both sides become positive, and the
+		/// longer one shrinks so that the size keeps the aspect ratio (width over height) and fits
+		/// inside abs(width) by abs(height). With ratio 2 and a box of 300 by 100, the
+		/// width-driven height 150 is taller than 100, so height wins and width becomes 200. With
+		/// a box of 300 by 200, height becomes 150 and width stays 300.
+		/// </summary>
+		private static void FitInBox(double ratio, ref double width, ref double height)
+		{
+			width = -width;
+			height = -height;
+
+			double ratio2 = width / ratio;
+			if (ratio2 > height)
+			{
+				width = height * ratio;
+			}
+			else
+			{
+				height = ratio2;
+			}
+		}
+
+		/// <summary>
 		/// Draws the specified form xobject.
 		/// </summary>
 		/// <param name="formXObject">
@@ -3508,19 +3497,7 @@ namespace Mivoza.Pdf.Graphics
 			// form's aspect ratio, as in DrawImage.
 			if (width < 0 && height < 0)
 			{
-				width = -width;
-				height = -height;
-
-				double ratio = formXObject.Width / formXObject.Height;
-				double ratio2 = width / ratio;
-				if (ratio2 > height)
-				{
-					width = height * ratio;
-				}
-				else
-				{
-					height = ratio2;
-				}
+				FitInBox(formXObject.Width / formXObject.Height, ref width, ref height);
 			}
 
 			PdfSvgDrawing drawing = formXObject as PdfSvgDrawing;
