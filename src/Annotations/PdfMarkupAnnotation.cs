@@ -132,6 +132,13 @@ namespace Mivoza.Pdf.Annotations
     {
       get
       {
+        // A loaded annotation holds its reply link only in the dictionary; it is read on first use.
+        PdfCosDictionary inReplyToDictionary = AddPackage[PdfNames.IRT] as PdfCosDictionary;
+        if (inReplyTo == null && inReplyToDictionary != null)
+        {
+          inReplyTo = PdfAnnotation.CreateFromDictionary(inReplyToDictionary);
+        }
+
         return inReplyTo;
       }
       set
