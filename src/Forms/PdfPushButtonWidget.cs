@@ -398,10 +398,17 @@ namespace Mivoza.Pdf.Forms
 			PaneAttribute.ClipNonZero(destination.Graphics.ContentStream.InternalStream);
 
 			string caption = this.Caption;
-			// Without a font or caption only the border and clip are written, and the graphics are
-			// left open.
+			// Without a font or caption no text is written: the icon, if any, is centred in the box
+			// and the graphics are closed.
 			if (Font == null || string.IsNullOrEmpty(caption))
+			{
+				if (icon != null && iconSize != null && iconSize.Width > 0 && iconSize.Height > 0)
+				{
+					destination.Graphics.DrawFormXObject(icon, (destination.Width - iconSize.Width) / 2d, (destination.Height - iconSize.Height) / 2d, iconSize.Width, iconSize.Height);
+				}
+				destination.Graphics.CompressAndClose();
 				return;
+			}
 
 			Dictionary<string, object> formatInformation = null;
 			if (Field.Form != null)
