@@ -1355,7 +1355,7 @@ namespace Mivoza.Pdf
         /// </summary>
         private void UpdateOptionalContentProperties()
         {
-            // With no groups, OCProperties is removed and the catalog is marked clean, so a
+            // With no groups, OCProperties is removed and the catalog keeps its dirty state, so a
             // document with no layers writes none.
             if (optionalContentProperties != null && optionalContentProperties.OptionalContentGroups.Count > 0)
             {
@@ -1456,8 +1456,9 @@ namespace Mivoza.Pdf
             }
             else
             {
+                bool i = pdfFile.ListResource.IsModified;
                 pdfFile.ListResource[PdfNames.OCProperties] = null;
-                pdfFile.ListResource.IsModified = false;
+                pdfFile.ListResource.IsModified = i;
             }
 
         }
