@@ -1066,7 +1066,11 @@ namespace Mivoza.Pdf
 
                     // Form XObjects are removed from the kept resources, including nested ones, to
                     // release their memory; images and other resources stay.
-                    this.RemoveFormXObjects(resourcesToSaveCos);
+                    // A page that inherits its resources from its parent has none of its own.
+                    if (resourcesToSaveCos != null)
+                    {
+                        this.RemoveFormXObjects(resourcesToSaveCos);
+                    }
                 }
             }
         }
