@@ -55,8 +55,9 @@ namespace Mivoza.Pdf.Portfolios
                     visited.Add(d);
                     PdfPortfolioFolder folder = new PdfPortfolioFolder(d);
                     // Uses the base insert so reading an existing chain does not rewrite its Next
-                    // links or reassign Parent.
+                    // links; the loaded folder's Parent is this collection's folder.
                     base.InsertItem(i, folder);                
+                    folder.Parent = this.parent;
 
                     ++i;
                     d = d[PdfNames.Next] as PdfCosDictionary;
