@@ -53,6 +53,8 @@ namespace Mivoza.Pdf.FlowDocument
       HorizontalAlignSpecified = false;
       VerticalAlign = source.VerticalAlign;
       VerticalAlignSpecified = false;
+      Borders = source.Borders;
+      BordersSpecified = source.BordersSpecified;
       m_formXObjectSize = new PdfSize();
     }
 
@@ -184,8 +186,8 @@ namespace Mivoza.Pdf.FlowDocument
     }
 
     /// <summary>
-    /// The copy constructor resets Border and UseExtendedSettings to false and leaves ColSpan and
-    /// RowSpan unset, which is why Split sets the spans itself.
+    /// The copy constructor keeps the source's borders but leaves ColSpan and RowSpan unset, which
+    /// is why Split sets the spans itself.
     /// </summary>
     internal override PdfFlowTableCell CloneCell()
     {

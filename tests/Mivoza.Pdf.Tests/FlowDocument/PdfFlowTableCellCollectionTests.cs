@@ -1,4 +1,6 @@
+using System.Runtime.CompilerServices;
 using Mivoza.Pdf.FlowDocument;
+using Mivoza.Pdf.Graphics;
 using Xunit;
 
 namespace Mivoza.Pdf.Tests.FlowDocument
@@ -16,6 +18,22 @@ namespace Mivoza.Pdf.Tests.FlowDocument
             row.Cells.RemoveAt(0);
 
             Assert.Empty(row.Cells);
+        }
+
+        // Both pieces of a split form cell draw the cell's own top border, not the table's. The
+        // pen is made without its constructor, whose colour space reads the string table.
+        [Fact]
+        public void SplitFormCellPiecesKeepTheCellBorders()
+        {
+            PdfPen pen = (PdfPen)RuntimeHelpers.GetUninitializedObject(typeof(PdfPen));
+            PdfFlowTableFormXObjectCell cell = new PdfFlowTableFormXObjectCell();
+            cell.Borders = new PdfFlowContentBorders();
+            cell.Borders.Top = pen;
+
+            PdfFlowTableCell[] pieces = cell.SplitCell(100, 50);
+
+            Assert.Same(pen, pieces[0].GetTopBorder());
+            Assert.Same(pen, pieces[1].GetTopBorder());
         }
     }
 }
