@@ -53,6 +53,8 @@ namespace Mivoza.Pdf.FlowDocument
       HorizontalAlignSpecified = false;
       VerticalAlign = source.VerticalAlign;
       VerticalAlignSpecified = false;
+      Borders = source.Borders;
+      BordersSpecified = source.BordersSpecified;
       // The computed size is copied, but m_width is not, so the copy recalculates on its first
       // nonzero width.
       m_imageSize = new PdfSize(source.m_imageSize.Width, source.m_imageSize.Height);

@@ -35,5 +35,20 @@ namespace Mivoza.Pdf.Tests.FlowDocument
             Assert.Same(pen, pieces[0].GetTopBorder());
             Assert.Same(pen, pieces[1].GetTopBorder());
         }
+
+        // Both pieces of a split image cell draw the cell's own top border, not the table's.
+        [Fact]
+        public void SplitImageCellPiecesKeepTheCellBorders()
+        {
+            PdfPen pen = (PdfPen)RuntimeHelpers.GetUninitializedObject(typeof(PdfPen));
+            PdfFlowTableImageCell cell = new PdfFlowTableImageCell();
+            cell.Borders = new PdfFlowContentBorders();
+            cell.Borders.Top = pen;
+
+            PdfFlowTableCell[] pieces = cell.SplitCell(100, 50);
+
+            Assert.Same(pen, pieces[0].GetTopBorder());
+            Assert.Same(pen, pieces[1].GetTopBorder());
+        }
     }
 }
