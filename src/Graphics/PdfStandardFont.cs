@@ -868,13 +868,13 @@ namespace Mivoza.Pdf.Graphics
 				double leading = 0.0;
 				double capHeight = MemoryScope.namesList[indexFont];
 				double xHeight = MemoryScope.previousManager[indexFont];
-				double averageWidth = 0.0;
+				double averageWidth = MemoryScope.currentLine[indexFont];
 				double maxWidth = 0.0;
-				double stemV = MemoryScope.currentLine[indexFont];
+				double stemV = 0.0;
 				double stemH = 0.0;
 				// The arguments are passed positionally, so the order must match the constructor's
 				// parameter order.
-				fontMetrics = new PdfFontMetrics(fontName, ascent, descent, leading, capHeight, xHeight, averageWidth, maxWidth, stemV, stemH, positions);
+				fontMetrics = new PdfFontMetrics(fontName, ascent, descent, leading, capHeight, xHeight, stemV, stemH, averageWidth, maxWidth, positions);
 			}
 			else
 			{
