@@ -170,7 +170,7 @@ namespace Mivoza.Pdf.Graphics
                 double stemv = fontDescriptorDictionary.GetKeyValueAsNumber(PdfNames.StemV, 0.0);
                 double stemh = fontDescriptorDictionary.GetKeyValueAsNumber(PdfNames.StemH, 0.0);
                 double avgWidth = fontDescriptorDictionary.GetKeyValueAsNumber(PdfNames.AvgWidth, 0.0);
-                double missingWidth = fontDescriptorDictionary.GetKeyValueAsNumber(PdfNames.MissingWidth, 0.0);
+                double maxWidth = fontDescriptorDictionary.GetKeyValueAsNumber(PdfNames.MaxWidth, 0.0);
 
                 fontMetrics = new PdfFontMetrics(fontName,
                     ascent,
@@ -181,7 +181,7 @@ namespace Mivoza.Pdf.Graphics
                     stemv,
                     stemh,
                     avgWidth,
-                    missingWidth,
+                    maxWidth,
                     arr.ListCommand());
             }
         }
