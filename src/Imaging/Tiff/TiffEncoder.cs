@@ -168,11 +168,6 @@ namespace Mivoza.Pdf.Imaging.Tiff
 				samplesPerPixel = 4;
 			}
 			WriteEntry(writer, 277, 3, samplesPerPixel);
-			if (m_includeAlpha)
-			{
-				// Extra sample value 1 declares the fourth sample as associated alpha.
-				WriteEntry(writer, 338, 3, 1);
-			}
 			WriteEntry(writer, 278, 4, height);
 			// Byte count is the input length as is, so the input must already be compressed to
 			// match the compression tag.
@@ -189,6 +184,11 @@ namespace Mivoza.Pdf.Imaging.Tiff
 				// Count is the palette byte count, one 16 bit value per byte, which matches the 2
 				// bytes per entry written below.
 				WriteEntry(writer, 320, 3, (int)dataOffset - paletteLength, m_palette.Length);
+			}
+			if (m_includeAlpha)
+			{
+				// Extra sample value 1 declares the fourth sample as associated alpha.
+				WriteEntry(writer, 338, 3, 1);
 			}
 
 			// Offset of the next directory, 0 for the last frame.

@@ -45,6 +45,26 @@ namespace Mivoza.Pdf.Tests.Imaging
             Assert.Equal(new byte[] { 1, 2, 3, 4 }, tiff[stripOffset..(stripOffset + 4)]);
         }
 
+        [Fact]
+        public void TiffEncoderWritesAlphaDirectoryInAscendingTagOrder()
+        {
+            PdfBlockStream samples = new PdfBlockStream();
+            samples.Write(new byte[] { 1, 2, 3, 4 }, 0, 4);
+            samples.Position = 0;
+            TiffEncoder encoder = new TiffEncoder(1, 1, samples) { BitsPerComponent = 8, PhotometricInterpretation = 2, IncludeAlphaChannel = true };
+            MemoryStream output = new MemoryStream();
+
+            encoder.Encode(output);
+            byte[] tiff = output.ToArray();
+
+            // 16 entries of 12 bytes from offset 10; TIFF readers expect their tags ascending.
+            Assert.Equal(16, BitConverter.ToInt16(tiff, 8));
+            for (int i = 1; i < 16; i++)
+            {
+                Assert.True(BitConverter.ToUInt16(tiff, 10 + i * 12) > BitConverter.ToUInt16(tiff, 10 + (i - 1) * 12));
+            }
+        }
+
         [Theory]
         [InlineData(0xFF, false)]
         [InlineData(0x00, true)]
