@@ -328,8 +328,8 @@ namespace Mivoza.Pdf.Pcl
 		}
 
 		/// <summary>
-		/// Splits interleaved samples into the first three colour bytes and the fourth byte for
-		/// alpha, row by row.
+		/// Splits interleaved samples into the colour bytes and the first extra byte for alpha, row
+		/// by row.
 		/// </summary>
 		private PdfBlockStream ExtractAlpha(Stream input, DriveEventArgs photometric, Stream alpha)
 		{
@@ -338,12 +338,14 @@ namespace Mivoza.Pdf.Pcl
 			int colorRowLength = 0;
 			int width = Width;
 			int samples = m_bitsPerSample.Length;
-			// Only applies to RGB with at least four samples; the overflow guard keeps samples
-			// times width within int. Otherwise rows are empty and no data is copied.
-			if (photometric == DriveEventArgs.timerCount && samples >= 4 && width > 0 && width <= int.MaxValue / samples)
+			// The samples before the extra ones are colour: 1 for grey or palette, 3 for RGB, 4
+			// for CMYK. The overflow guard keeps samples times width within int. Otherwise rows
+			// are empty and no data is copied.
+			int colors = samples - m_extraSamples.Length;
+			if (colors > 0 && colors < samples && width > 0 && width <= int.MaxValue / samples)
 			{
 				rowLength = samples * width;
-				colorRowLength = 3 * width;
+				colorRowLength = colors * width;
 			}
 			else
 			{
@@ -357,15 +359,15 @@ namespace Mivoza.Pdf.Pcl
 			{
 				for (int i = 0; i < width; i++)
 				{
-					// Copies 3 colour bytes per pixel, skipping the alpha and any further samples.
-					Array.Copy(row, i * samples, colorRow, 3 * i, 3);
+					// Copies the colour bytes of each pixel, skipping the alpha and any further samples.
+					Array.Copy(row, i * samples, colorRow, colors * i, colors);
 				}
 				if (!object.ReferenceEquals(alpha, null))
 				{
 					for (int i = 0; i < width; i++)
 					{
-						alpha.WriteByte(row[samples * i + 3]);
-						if (row[samples * i + 3] != 255)
+						alpha.WriteByte(row[samples * i + colors]);
+						if (row[samples * i + colors] != 255)
 						{
 							m_hasTransparency = true;
 						}

@@ -130,6 +130,20 @@ namespace Mivoza.Pdf.Tests.Imaging
         }
 
         [Fact]
+        public void TiffGreyWithAlphaKeepsItsGreySamples()
+        {
+            // Two grey-and-alpha pixels of 8 bits a sample: grey 10 and 20, alpha 80 and FF (hex).
+            MethodSite tiff = new MethodSite { BitsPerSample = new[] { 8, 8 }, ExtraSamples = new[] { 2 } };
+            tiff.Entries[ActivatorAttribute.timerCount] = new PluginList { Value = 2 };
+            MemoryStream alpha = new MemoryStream();
+
+            PdfBlockStream grey = (PdfBlockStream)typeof(MethodSite).GetMethod("ExtractAlpha", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tiff, new object[] { new MemoryStream(new byte[] { 10, 0x80, 20, 0xFF }), DriveEventArgs.managerInstance, alpha });
+
+            Assert.Equal(new byte[] { 10, 20 }, grey.ToArray());
+            Assert.Equal(new byte[] { 0x80, 0xFF }, alpha.ToArray());
+        }
+
+        [Fact]
         public void JpegHeaderGivesSizeComponentsAdobeMarkerAndExifOrientation()
         {
             byte[] jpeg =
