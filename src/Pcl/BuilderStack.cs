@@ -257,7 +257,9 @@ namespace Mivoza.Pdf.Pcl {
 							graphicsState.CTM.Multiply(m);
 						}
 
-						var formBuilder = new BuilderStack(graphicsState);
+						// The form parses against a copy of the state, so what its content changes
+						// at its top level does not carry over to objects drawn after it.
+						var formBuilder = new BuilderStack(new PdfGraphicsState(graphicsState));
 
 						// The nested builder shares this list rather than copying it. That way a
 						// form that draws itself at any depth is detected by the IsFormOpen check.
