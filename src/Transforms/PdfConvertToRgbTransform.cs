@@ -55,10 +55,13 @@ namespace Mivoza.Pdf.Transforms
 			}
 			else if (input.Type == PdfContentStreamOperatorType.RestoreGraphicsState)
 			{
-				// A restore with no matching save would pop the base entry and leave the stacks
-				// empty, and the next colour operator would then fail on the index.
-				strokeColorSpaces.RemoveAt(strokeColorSpaces.Count - 1);
-				fillColorSpaces.RemoveAt(fillColorSpaces.Count - 1);
+				// The base entry is never removed, so a restore with no matching save leaves the
+				// initial gray space in place instead of emptying the stacks.
+				if (strokeColorSpaces.Count > 1)
+				{
+					strokeColorSpaces.RemoveAt(strokeColorSpaces.Count - 1);
+					fillColorSpaces.RemoveAt(fillColorSpaces.Count - 1);
+				}
 			}
 			else if (input.Type == PdfContentStreamOperatorType.SetStrokeColorSpace || input.Type == PdfContentStreamOperatorType.SetFillColorSpace)
 			{

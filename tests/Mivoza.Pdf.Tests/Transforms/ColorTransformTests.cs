@@ -78,6 +78,21 @@ namespace Mivoza.Pdf.Tests.Transforms
         }
 
         [Fact]
+        public void RgbTransformKeepsItsBaseColourSpaceOnARestoreWithoutSave()
+        {
+            var transform = RuntimeHelpers.GetUninitializedObject(typeof(PdfConvertToRgbTransform));
+            var gray = (PdfColorSpace)RuntimeHelpers.GetUninitializedObject(typeof(PdfGrayColorSpace));
+            var fillSpaces = new List<PdfColorSpace> { gray };
+            typeof(PdfConvertToRgbTransform).GetField("strokeColorSpaces", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(transform, new List<PdfColorSpace> { gray });
+            typeof(PdfConvertToRgbTransform).GetField("fillColorSpaces", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(transform, fillSpaces);
+
+            Run(transform, new PdfContentStreamOperator(PdfContentStreamOperatorType.RestoreGraphicsState));
+            Run(transform, new PdfContentStreamOperator(PdfContentStreamOperatorType.RestoreGraphicsState));
+
+            Assert.Same(gray, Assert.Single(fillSpaces));
+        }
+
+        [Fact]
         public void RgbTransformSpreadsGrayOverTheThreeChannels()
         {
             var rgb = Assert.IsType<PdfSetRgbStrokeOperator>(Run<PdfConvertToRgbTransform>(new PdfSetGrayStrokeOperator(0.4)));
