@@ -35,6 +35,8 @@ namespace Mivoza.Pdf.FlowDocument
             this.HorizontalAlignSpecified = false;
             this.VerticalAlign = source.VerticalAlign;
             this.VerticalAlignSpecified = false;
+            this.Borders = source.Borders;
+            this.BordersSpecified = source.BordersSpecified;
 
             // Content items are added by reference, so the copy and the source share the same item
             // objects.

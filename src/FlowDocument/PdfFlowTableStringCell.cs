@@ -56,6 +56,8 @@ namespace Mivoza.Pdf.FlowDocument
       HorizontalAlignSpecified = false;
       VerticalAlign = source.VerticalAlign;
       VerticalAlignSpecified = false;
+      Borders = source.Borders;
+      BordersSpecified = source.BordersSpecified;
     }
 
     /// <summary>

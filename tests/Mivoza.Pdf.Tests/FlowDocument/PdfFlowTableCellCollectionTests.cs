@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.CompilerServices;
 using Mivoza.Pdf.FlowDocument;
 using Mivoza.Pdf.Graphics;
@@ -20,28 +21,16 @@ namespace Mivoza.Pdf.Tests.FlowDocument
             Assert.Empty(row.Cells);
         }
 
-        // Both pieces of a split form cell draw the cell's own top border, not the table's. The
-        // pen is made without its constructor, whose colour space reads the string table.
-        [Fact]
-        public void SplitFormCellPiecesKeepTheCellBorders()
+        // Both pieces of a split cell draw the cell's own top border, not the table's. The pen is
+        // made without its constructor, whose colour space reads the string table.
+        [Theory]
+        [InlineData(typeof(PdfFlowTableFormXObjectCell))]
+        [InlineData(typeof(PdfFlowTableImageCell))]
+        [InlineData(typeof(PdfFlowTableCompositeCell))]
+        public void SplitCellPiecesKeepTheCellBorders(Type cellType)
         {
             PdfPen pen = (PdfPen)RuntimeHelpers.GetUninitializedObject(typeof(PdfPen));
-            PdfFlowTableFormXObjectCell cell = new PdfFlowTableFormXObjectCell();
-            cell.Borders = new PdfFlowContentBorders();
-            cell.Borders.Top = pen;
-
-            PdfFlowTableCell[] pieces = cell.SplitCell(100, 50);
-
-            Assert.Same(pen, pieces[0].GetTopBorder());
-            Assert.Same(pen, pieces[1].GetTopBorder());
-        }
-
-        // Both pieces of a split image cell draw the cell's own top border, not the table's.
-        [Fact]
-        public void SplitImageCellPiecesKeepTheCellBorders()
-        {
-            PdfPen pen = (PdfPen)RuntimeHelpers.GetUninitializedObject(typeof(PdfPen));
-            PdfFlowTableImageCell cell = new PdfFlowTableImageCell();
+            PdfFlowTableCell cell = (PdfFlowTableCell)Activator.CreateInstance(cellType);
             cell.Borders = new PdfFlowContentBorders();
             cell.Borders.Top = pen;
 
