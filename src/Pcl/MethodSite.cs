@@ -202,7 +202,7 @@ namespace Mivoza.Pdf.Pcl
 						{
 							if (m_extraSamples != null)
 							{
-								PdfBlockStream color = ExtractAlpha(new MemoryStream(m_rows[i]), photometric, alpha);
+								PdfBlockStream color = ExtractAlpha(new MemoryStream(m_rows[i]), alpha);
 								color.WriteTo(content);
 							}
 							else
@@ -227,7 +227,7 @@ namespace Mivoza.Pdf.Pcl
 							}
 							if (m_extraSamples != null)
 							{
-								dest = ExtractAlpha(dest, photometric, alpha);
+								dest = ExtractAlpha(dest, alpha);
 							}
 							dest.WriteTo(content);
 						}
@@ -251,7 +251,7 @@ namespace Mivoza.Pdf.Pcl
 							}
 							if (m_extraSamples != null)
 							{
-								dest = ExtractAlpha(dest, photometric, alpha);
+								dest = ExtractAlpha(dest, alpha);
 							}
 							dest.WriteTo(content);
 						}
@@ -331,7 +331,7 @@ namespace Mivoza.Pdf.Pcl
 		/// Splits interleaved samples into the colour bytes and the first extra byte for alpha, row
 		/// by row.
 		/// </summary>
-		private PdfBlockStream ExtractAlpha(Stream input, DriveEventArgs photometric, Stream alpha)
+		private PdfBlockStream ExtractAlpha(Stream input, Stream alpha)
 		{
 			PdfBlockStream component = new PdfBlockStream();
 			int rowLength = 0;

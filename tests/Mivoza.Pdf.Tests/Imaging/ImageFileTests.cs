@@ -137,7 +137,7 @@ namespace Mivoza.Pdf.Tests.Imaging
             tiff.Entries[ActivatorAttribute.timerCount] = new PluginList { Value = 2 };
             MemoryStream alpha = new MemoryStream();
 
-            PdfBlockStream grey = (PdfBlockStream)typeof(MethodSite).GetMethod("ExtractAlpha", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tiff, new object[] { new MemoryStream(new byte[] { 10, 0x80, 20, 0xFF }), DriveEventArgs.managerInstance, alpha });
+            PdfBlockStream grey = (PdfBlockStream)typeof(MethodSite).GetMethod("ExtractAlpha", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tiff, new object[] { new MemoryStream(new byte[] { 10, 0x80, 20, 0xFF }), alpha });
 
             Assert.Equal(new byte[] { 10, 20 }, grey.ToArray());
             Assert.Equal(new byte[] { 0x80, 0xFF }, alpha.ToArray());
