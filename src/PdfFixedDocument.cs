@@ -1585,8 +1585,8 @@ namespace Mivoza.Pdf
 
             if (documentFeatures.EnablePages == true)
             {
-                // Pages is only allocated when EnablePages is set; form, link and optional content
-                // setup below all index into pages and depend on it.
+                // Pages is only allocated when EnablePages is set; form and link setup below index
+                // into pages and depend on it.
                 pages = new PdfPageCollection(this, documentFeatures.EnablePageGraphics, documentFeatures.EnablePageAnnotations, documentFeatures.EnableDocumentFormFields);
             }
 
@@ -1797,7 +1797,7 @@ namespace Mivoza.Pdf
                 {
                     var destinationPageDictionary = destination.DestinationArray[0] as PdfCosDictionary;
 
-                    if (destinationPageDictionary != null)
+                    if (destinationPageDictionary != null && pages != null)
                     {
                         for (var ix = 0; ix < pages.Count; ix++)
                         {
@@ -1823,7 +1823,7 @@ namespace Mivoza.Pdf
                         {
                             var destinationPageDictionary = destination.DestinationArray[0] as PdfCosDictionary;
 
-                            if (destinationPageDictionary != null)
+                            if (destinationPageDictionary != null && pages != null)
                             {
                                 for (var ix = 0; ix < pages.Count; ix++)
                                 {
@@ -1946,7 +1946,7 @@ namespace Mivoza.Pdf
                         // found.
                         var pageNumber = pdfFile.FileReader.GetPageIndex(page.GenerateXmlFile);
 
-                        if (pageNumber >= 0)
+                        if (pageNumber >= 0 && pages != null)
                         {
                             destination.Page = pages[pageNumber];
                         }
@@ -1983,9 +1983,8 @@ namespace Mivoza.Pdf
             if (ocProperties != null)
             {
                 optionalContentProperties = new PdfOptionalContentProperties(ocProperties);
-                // This loops over pages without a null check, so a document with OCProperties
-                // needs EnablePages.
-                for (var ix = 0; ix < pages.Count; ix++)
+                // Groups are linked to pages only when pages are loaded.
+                for (var ix = 0; pages != null && ix < pages.Count; ix++)
                 {
                     var resources = pages[ix].CosDictionary[PdfNames.Resources] as PdfCosDictionary;
 
