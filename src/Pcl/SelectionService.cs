@@ -163,7 +163,7 @@ namespace Mivoza.Pdf.Pcl
         /// result is the end of the link chain, with selected attributes of each linking gradient
         /// copied onto it.
         /// </summary>
-        internal static XmlTreeNode FindGradient(XmlTreeNode node, Deployment referenceAttribute)
+        internal static XmlTreeNode FindGradient(XmlTreeNode node, Deployment referenceAttribute, HashSet<XmlTreeNode> visited = null)
         {
             XmlTreeNode result = null;
 
@@ -239,11 +239,21 @@ namespace Mivoza.Pdf.Pcl
                 // another gradient.
                 Deployment linkAttribute = new Deployment(XmlFileSite.SaveToolbox(279590));
 
+                // Each gradient on the chain is followed once, so a link back to one already
+                // visited ends the chain at that gradient.
+                if (visited == null)
+                {
+                    visited = new HashSet<XmlTreeNode>();
+                }
+
+                if (!visited.Add(result))
+                {
+                    return result;
+                }
+
                 if (result.Attributes.ContainsKey(linkAttribute))
                 {
-                    // The recursion has no cycle guard, so gradients that link to each other in a
-                    // loop never return.
-                    XmlTreeNode linkedDefinition = FindGradient(result, linkAttribute);
+                    XmlTreeNode linkedDefinition = FindGradient(result, linkAttribute, visited);
 
                     if (linkedDefinition != null)
                     {
