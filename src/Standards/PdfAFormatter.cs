@@ -309,6 +309,10 @@ namespace Mivoza.Pdf.Standards
                 for (var i = 0; i < annotations.Length; i++)
                 {
                     var annotation = annotations[i] as PdfCosDictionary;
+                    if (annotation == null)
+                    {
+                        continue;
+                    }
                     // Every annotation gets the general checks, and widgets then also get the
                     // form-field checks, so a single widget can report errors from both methods.
                     var subtype = annotation.GetKeyValueAsString(PdfNames.Subtype, "");
