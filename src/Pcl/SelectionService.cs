@@ -309,6 +309,7 @@ namespace Mivoza.Pdf.Pcl
         /// <summary>
         /// Returns defaultColor when no gradient is found or its designation is neither gradient
         /// kind.
+        /// A gradient with no stops gives null, which paints nothing, as "none" does.
         /// </summary>
         internal static PdfColor GetGradientColor(XmlTreeNode node, Deployment attribute, PdfVisualRectangle bounds, PdfColor defaultColor, PdfGraphics graphics)
         {
@@ -364,6 +365,11 @@ namespace Mivoza.Pdf.Pcl
             }
 
             PdfFunction function = CreateGradientFunction(gradient);
+
+            if (function == null)
+            {
+                return null;
+            }
 
             PdfAxialShading shading = new PdfAxialShading();
             // Both ends extend, so the area beyond the axis ends is painted with the first and
@@ -421,6 +427,11 @@ namespace Mivoza.Pdf.Pcl
 
             PdfFunction function = CreateGradientFunction(gradient);
 
+            if (function == null)
+            {
+                return null;
+            }
+
             PdfRadialShading shading = new PdfRadialShading();
             shading.ExtendStart = true;
             shading.ExtendEnd = true;
@@ -467,8 +478,8 @@ namespace Mivoza.Pdf.Pcl
         }
 
         /// <summary>
-        /// Builds the colour function from the child stops. It needs at least one child, because
-        /// numbers[0] is read with no emptiness check.
+        /// Builds the colour function from the child stops. A gradient with no stops gives no
+        /// function, since it paints nothing.
         /// </summary>
         private static PdfFunction CreateGradientFunction(XmlTreeNode gradient)
         {
@@ -492,6 +503,11 @@ namespace Mivoza.Pdf.Pcl
                 // a stop, colors[i].SplitCommand would throw later.
                 PdfColor color = ParseColor(GetInheritedAttribute(childSet, new Deployment(XmlFileSite.SaveToolbox(280455))), PdfRgbColor.Black);
                 colors.Add(color);
+            }
+
+            if (numbers.Count == 0)
+            {
+                return null;
             }
 
             // Pads the stop list so it starts at 0 by repeating the first colour. Stops 0.2 and
