@@ -1281,6 +1281,11 @@ namespace Mivoza.Pdf.Graphics.Svg
 
 			PdfSize spanSize = new PdfSize(0, 0);
 
+			// The size returned is the advance from the given position, so the next span follows
+			// this one also where its own x or y moves it.
+			double startX = x;
+			double startY = y;
+
 			x = SelectionService.GetLengthAttribute(span, this.svgNames.GetToken(XmlFileSite.SaveToolbox(134025)), x);
 			y = SelectionService.GetLengthAttribute(span, this.svgNames.GetToken(XmlFileSite.SaveToolbox(134202)), y);
 			double offsetX = SelectionService.GetLengthAttribute(span, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279997)), 0);
@@ -1379,8 +1384,8 @@ namespace Mivoza.Pdf.Graphics.Svg
 				// starts after it.
 				double textWidth = font.GetTextWidth(span.Text + XmlFileSite.SaveToolbox(13304));
 
-				spanSize.Width = offsetX + textWidth;
-				spanSize.Height = offsetY;
+				spanSize.Width = x - startX + textWidth;
+				spanSize.Height = y - startY;
 
 				font.Size = originalSize;
 				font.Underline = false;
