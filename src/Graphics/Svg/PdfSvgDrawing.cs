@@ -17,6 +17,7 @@ namespace Mivoza.Pdf.Graphics.Svg
 		private NodeSet svgNames;
 		private bool isRendered;
 		private Dictionary<XmlTreeNode, bool> savedStates;
+		private HashSet<XmlTreeNode> usedDefinitions = new HashSet<XmlTreeNode>();
 
 		/// <summary>
 		/// Initializes a new instance of the <see cref="PdfSvgDrawing"/> class from a stream that contains an SVG drawing.
@@ -218,11 +219,22 @@ namespace Mivoza.Pdf.Graphics.Svg
 				return;
 			}
 
+			XmlTreeNode definition = null;
+
 			if (element.Name.Name == XmlFileSite.SaveToolbox(279583))
 			{
 				// This element is replaced by the node that FindDefinition returns. A null result
 				// skips it.
 				element = SelectionService.FindDefinition(element, this.svgNames.GetToken(XmlFileSite.SaveToolbox(279590)));
+
+				// A definition that is already being drawn through a use further up is skipped,
+				// so uses that refer back to it end there.
+				if (element != null && !this.usedDefinitions.Add(element))
+				{
+					return;
+				}
+
+				definition = element;
 			}
 
 			if (element != null)
@@ -239,6 +251,11 @@ namespace Mivoza.Pdf.Graphics.Svg
 				}
 
 				this.EndElement(graphics, element);
+			}
+
+			if (definition != null)
+			{
+				this.usedDefinitions.Remove(definition);
 			}
 		}
 
