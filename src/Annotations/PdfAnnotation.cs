@@ -720,17 +720,33 @@ namespace Mivoza.Pdf.Annotations
 		{
 			// A content stream tagged with this /Type name is reused, so repeated flattening on a
 			// page appends to that single stream. Only a newly created stream is added to the
-			// page's /Contents. This code expects /Contents to hold an array of streams.
+			// page's /Contents, which is made an array first when it is not one.
 			PdfCosStream pageContent = null;
 			bool placePageContent = true;
 
 			// Attempt to extract direct stream from content
 			PdfCosArray keyPageContent = this.Page.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
 
+			// A single stream, a reference to one or a missing entry is wrapped into a new array,
+			// as the page graphics setup does, so the flattened stream can be added after it.
+			if (keyPageContent == null)
+			{
+				keyPageContent = new PdfCosArray();
+
+				PdfCosObject singlePageContent = this.Page.ContentStreamContainer[PdfNames.Contents];
+
+				if (singlePageContent is PdfCosStream || singlePageContent is DockingPaneProvider)
+				{
+					keyPageContent.Add(singlePageContent);
+				}
+
+				this.Page.ContentStreamContainer[PdfNames.Contents] = keyPageContent;
+			}
+
 			for (int i = 0; i < keyPageContent.Length; i++)
 			{
 				PdfCosStream itemCosStream = keyPageContent[i] as PdfCosStream;
-				if (itemCosStream.GetStringOrDefault("/Type", "") == "/PdfNames.MivoZa.Pdf.PCL_Stamps")
+				if (itemCosStream != null && itemCosStream.GetStringOrDefault("/Type", "") == "/PdfNames.MivoZa.Pdf.PCL_Stamps")
 				{
 					pageContent = itemCosStream;
 					placePageContent = false;
