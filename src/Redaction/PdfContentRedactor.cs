@@ -178,13 +178,27 @@ namespace Mivoza.Pdf.Redaction
         private void ApplyRedactions(List<PdfStandardRectangle> areas, List<PdfColor> colors)
         {
             // The page gets an array of its own first, so merging streams below does not change
-            // an array that another page shares. Only a Contents array is rewritten; a page with a
-            // single content stream is left unparsed here.
+            // an array that another page shares. A single content stream is put in an array of
+            // its own, so it is parsed as well.
             PdfPageNormalizer.PrepareContent(this.page.ContentStreamContainer);
             PdfCosArray contents = this.page.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
 
+            if (contents == null && this.page.ContentStreamContainer[PdfNames.Contents] is PdfCosStream)
+            {
+                contents = new PdfCosArray();
+                contents.Add(this.page.ContentStreamContainer[PdfNames.Contents]);
+                this.page.ContentStreamContainer[PdfNames.Contents] = contents;
+            }
+
             if (contents != null)
             {
+                // A gathered run is parsed only when a flagged stream follows it, so an empty
+                // flagged stream is put last while parsing, for a run at the end of Contents.
+                PdfCosStream endStream = new PdfCosStream();
+                endStream.InternalStream = new PdfBlockStream();
+                endStream.IsNewStream = true;
+                contents.Add(endStream);
+
                 OptionsService parser = new OptionsService();
 
                 PdfContentLegacyConverter converter = new PdfContentLegacyConverter(this.page.ContentStreamContainer);
@@ -288,6 +302,8 @@ namespace Mivoza.Pdf.Redaction
                     ++streamIndex;
                 }
                 while (streamIndex < contents.Length);
+
+                contents.RemoveAt(contents.Length - 1);
             }
 
             PdfBrush brush = new PdfBrush();
