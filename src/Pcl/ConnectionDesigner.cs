@@ -845,11 +845,11 @@ namespace Mivoza.Pdf.Pcl {
                 for (int i = (read - keyword.Length); (0 <= i); i = (i - 1)) {
                     if (DirectoryDictionary.BytesEqual(tail, i, keyword, 0, keyword.Length)) {
                         i = (i + 9);
-                        for (; (DirectoryDictionary.IsWhitespace(tail[i]) && (i < read)); i = (i + 1)) {
+                        for (; ((i < read) && DirectoryDictionary.IsWhitespace(tail[i])); i = (i + 1)) {
                         }
                         int numberStart = i;
-                        for (; ((tail[i] >= 48) 
-                                    && ((tail[i] <= 57) && (i < read))); i = (i + 1)) {
+                        for (; ((i < read) 
+                                    && ((tail[i] >= 48) && (tail[i] <= 57))); i = (i + 1)) {
                         }
                         offset = ((long)(VectorDictionary.ParseNumber(tail, numberStart, (i - numberStart))));
                         break;

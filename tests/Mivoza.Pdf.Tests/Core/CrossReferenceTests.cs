@@ -27,6 +27,19 @@ namespace Mivoza.Pdf.Tests.Core
             Assert.Equal(81, reader.XrefEntries[2].Offset);
         }
 
+        // A file of 1024 bytes or more fills the whole tail, so the keyword or the number can end
+        // on its last byte.
+        [Theory]
+        [InlineData("startxref", 0)]
+        [InlineData("startxref\n1234", 1234)]
+        public void StartXRefAtTheVeryEndOfTheFileIsRead(string end, long expected)
+        {
+            byte[] file = Encoding.ASCII.GetBytes("%PDF-1.4\n" + new string(' ', 1100) + end);
+            ConnectionDesigner reader = new ConnectionDesigner(new MemoryStream(file));
+
+            Assert.Equal(expected, reader.FindStartXRef());
+        }
+
         [Fact]
         public void LineReadStopsWhenACarriageReturnFillsTheBuffer()
         {
