@@ -346,6 +346,8 @@ namespace Mivoza.Pdf.Forms
 				if (icon != null)
 				{
 					this.icon = new PdfFormXObject(icon);
+					// As the Icon setter does, the size is taken from the icon, so a redraw keeps it.
+					this.iconSize = new PdfSize(this.icon.Width, this.icon.Height);
 				}
 			}
 		}
