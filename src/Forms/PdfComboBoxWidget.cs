@@ -157,6 +157,10 @@ namespace Mivoza.Pdf.Forms
 
 				appearance.Graphics.CompressAndClose();
 			}
+			else
+			{
+				appearance.Graphics.CompressAndClose();
+			}
 		}
 
 		#endregion

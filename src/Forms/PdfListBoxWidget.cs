@@ -88,7 +88,10 @@ namespace Mivoza.Pdf.Forms
 	        // Without a font neither the text nor the selection can be laid out, so the appearance
 	        // keeps only its background and border.
 	        if (Font == null)
+            {
+                appearance.Graphics.CompressAndClose();
                 return;
+            }
 
             // The form-level default resources are created on first use so the font can be
             // registered in them.

@@ -131,6 +131,7 @@ namespace Mivoza.Pdf.Forms
 
 			if (Font == null)
 			{
+				appearance.Graphics.CompressAndClose();
 				return;
 			}
 
