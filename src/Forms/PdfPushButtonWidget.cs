@@ -459,6 +459,7 @@ namespace Mivoza.Pdf.Forms
 			string content = BuildDefaultAppearance(font, this.TextColor);
 			// A font size of 0 means auto size; 10 is used and the command rebuilt so the stream
 			// never sets a zero size.
+			bool autoSize = font.Size == 0;
 			if (font.Size == 0)
 			{
 				font.Size = 10;
@@ -572,6 +573,12 @@ namespace Mivoza.Pdf.Forms
 				TreeNodeSerializer.WriteString(destination.Graphics.ContentStream.InternalStream, "Q");
 			}
 			destination.Graphics.CompressAndClose();
+			// The auto size is restored after drawing, as the text and combo boxes do, so other
+			// fields sharing the font still size their text to fit.
+			if (autoSize)
+			{
+				font.Size = 0;
+			}
 		}
 
 		/// <summary>
