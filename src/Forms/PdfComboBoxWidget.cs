@@ -154,13 +154,9 @@ namespace Mivoza.Pdf.Forms
 
 				TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11660));
 				TreeNodeSerializer.WriteString(appearance.Graphics.ContentStream.InternalStream, XmlFileSite.SaveToolbox(11669));
+			}
 
-				appearance.Graphics.CompressAndClose();
-			}
-			else
-			{
-				appearance.Graphics.CompressAndClose();
-			}
+			appearance.Graphics.CompressAndClose();
 		}
 
 		#endregion
